@@ -1,0 +1,9 @@
+using UnityEngine;
+using mmbk;
+
+/// <summary>
+/// Declares no members; everything comes from CUiPrefab.
+/// </summary>
+public class CUiGarageCustomLimitL2 : CUiPrefab
+{
+};

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Prefab class with no members of its own.
+/// </summary>
+public class CUiGarageFriendRequestTankD : CUiPrefab
+{
+}

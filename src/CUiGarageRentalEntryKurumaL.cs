@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty prefab subclass.
+/// </summary>
+public class CUiGarageRentalEntryKurumaL : CUiPrefab
+{
+}

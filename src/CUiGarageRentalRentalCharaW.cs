@@ -1,0 +1,6 @@
+/// <summary>
+/// This class has no members of its own.
+/// </summary>
+public class CUiGarageRentalRentalCharaW : CUiPrefab
+{
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Holds no state or behaviour.
+/// </summary>
+public class CUiGarageTeamSelectCharaL 
+{
+
+
+
+
+	public CUiGarageTeamSelectCharaL()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using PartsCore;
+
+/// <summary>
+/// Prefab class with no members of its own.
+/// </summary>
+public class CUiGarageWareHouseCharaSellD : CUiPrefab
+{}

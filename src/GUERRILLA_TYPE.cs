@@ -1,0 +1,26 @@
+/// <summary>
+/// MAX equals 19, the number of bonus types before it; add new types before MAX.
+/// </summary>
+public enum GUERRILLA_TYPE
+{
+	NOP,
+	EXP,
+	GOLD,
+	ATK,
+	SKILL,
+	FEVER_ALL,
+	FEVER,
+	JUKUREN,
+	FUEL,
+	TANK_DAISEIKOU,
+	TANK_SYNTHESIZE_COST,
+	CHARA_DAISEIKOU,
+	CHARA_SYNTHESIZE_COST,
+	RAREMETAL,
+	RAREMETAL_COST,
+	PAINT_COST,
+	ANA_CUSTOMIZE_COST,
+	DOUBLE_ENGINE_COST,
+	DOUBLE_CUNIT_COST,
+	MAX
+}

@@ -1,0 +1,53 @@
+/// <summary>
+/// Backed by byte, so every value must stay within 0 to 255.
+/// </summary>
+public enum ITEM_CATEGO : byte
+{
+	CATEGO_INVALID,
+	CATEGO_M_BUKI,
+	_CATEGO_M_ATAMA,
+	_CATEGO_M_KARADA,
+	_CATEGO_M_ASHI,
+	_CATEGO_M_UDE,
+	_CATEGO_M_AKUSE,
+	CATEGO_M_DOUGU,
+	CATEGO_M_KAIHUKU,
+	CATEGO_M_SENTOU,
+	_CATEGO_EMPTY1,
+	CATEGO_T_SYASI,
+	CATEGO_T_ENGINE,
+	CATEGO_T_CUNIT,
+	CATEGO_T_TAIHOU,
+	CATEGO_T_KIJUU,
+	CATEGO_T_SE,
+	CATEGO_T_K_TAIHOU,
+	CATEGO_T_K_KIJUU,
+	CATEGO_T_K_SE,
+	CATEGO_T_DOUGU,
+	_CATEGO_T_DOUGU_SW,
+	_CATEGO_T_SOUBIDOUGU,
+	_CATEGO_T_COAT,
+	_CATEGO_T_SCRAP,
+	_CATEGO_T_TETUKUZU,
+	_CATEGO_T_LUMBER,
+	CATEGO_TICKET,
+	CATEGO_TOKUI,
+	CATEGO_NG_ICON,
+	_CATEGO_INTERIOR,
+	_CATEGO_SAKE,
+	CATEGO_OK_ICON,
+	_CATEGO_T_DOUGU_SW_ON,
+	_CATEGO_T_SOUBIDOUGU_ON,
+	CATEGO_NANIKA_ICON,
+	CATEGO_EVENT,
+	CATEGO_KIRIFUDA,
+	CATEGO_CHARA,
+	/// <summary>
+	/// CATEGO_MAX is 38; CATEGO_KURUMA_SET sits past it at 39, so loops bounded by MAX skip it.
+	/// </summary>
+	CATEGO_MAX,
+	/// <summary>
+	/// Adding a member before MAX shifts MAX to 39, clashing with this value.
+	/// </summary>
+	CATEGO_KURUMA_SET = 39
+}

@@ -1,0 +1,470 @@
+using System.Collections.Generic;
+using static AT_FLAG;
+using static COMMAND_ID;
+using static GM2DSCRIPT_WORK;
+using static GM2D_OBJ_TYPE;
+using static J_COND_WORK;
+using static MAP_DATA_T;
+using static ms2;
+using static SB_PARA;
+using static SCENARIO_TYPE;
+using static SYURUI_TAG;
+using static TRGT_TYPE;
+using static cm2;
+using static D2EFFECT_INFO;
+using static GMPRG_WORK;
+using static PRG_TBL;
+using static PROG_WORK;
+using static SPRITE_GROUP_INFO;
+using static SPRITE_OBJ;
+using static SPR_GROUP_HINDEX;
+using static SPR_GROUP_VINDEX;
+using static WORLD_PARAM;
+using static SYSTEM_COMMON;
+public partial class mm4
+{
+	public static void nakama_yobu(
+		SB_ATK a,
+		int b,
+		uint c,
+		int d)
+	{
+		byte[][] e = new byte[][]
+		{
+			new byte[]{(byte)0, (byte)1},
+			new byte[]{(byte)128, (byte)2},
+			new byte[]{(byte)129, (byte)4},
+			new byte[]{(byte)0, (byte)3},
+			new byte[]{(byte)0, (byte)1},
+			new byte[2],
+			new byte[]{(byte)10, (byte)1},
+			new byte[]{(byte)10, (byte)6},
+			new byte[]{(byte)0, (byte)5},
+			new byte[]{(byte)0, (byte)1}
+		};
+		if (btl_flg != 0)
+		{
+			SB_CTRL(a, (int)12, 0);
+			return;
+		}
+		// b indexes e directly and must be 0..9; column 1 is stored in data4 and column 0 selects
+		// the arrival message.
+		a.data4 = e[b][1];
+		switch (b)
+		{
+		case 4:
+			// Case 4 fails outright off the field map, setting data1 to 0 without summoning.
+			if (!is_fieldmap())
+			{
+				SB_MSG_SET(fac, (uint)1, 18);
+				a.zokusei = 6;
+				a.data1 = 0;
+				return;
+			}
+			a.zokusei = 6;
+			break;
+		case 9:
+			a.zokusei = 7;
+			break;
+		default:
+			a.zokusei = 6;
+			break;
+		}
+		int f;
+		// A zero c means the caller's own species is summoned.
+		if (c == 0U)
+		{
+			f = btl_para[fac].no;
+		}
+		else
+		{
+			f = (int)c;
+		}
+		int g = 0;
+		for (int i = 0; i < d; i++)
+		{
+			dprintf("スペースチェック\n");
+			// SERIES_GENERATE returns the free slot count; zero means no room, and the attempt is
+			// skipped.
+			byte m = (byte)SERIES_GENERATE(f, (int)1);
+			if ((int)m >= (int)1)
+			{
+				g++;
+				dprintf("成功=%d,%d,%d\n", (int)m, (int)(uint)i, (int)(uint)g);
+				byte r = (byte)0;
+				IsSpanMonster((ushort)f, m, (byte)0, ref r, a, -1, null, false);
+				fad = (int)r;
+				// Kind 6 pushes each new arrival into the turn order straight away.
+				if (b == 6)
+				{
+					jyunban_warikomi((int)fad);
+				}
+				// Zero in column 0 picks message 116 or 117 by whether the species is a leader.
+				if ((int)e[b][0] == 0)
+				{
+					if ((int)new GDCMonData(f).leader == 1)
+					{
+						SB_MSG_SET((int)fad, (uint)0, (int)(uint)116);
+					}
+					else
+					{
+						SB_MSG_SET((int)fad, (uint)0, (int)(uint)117);
+					}
+				}
+				else
+				{
+					SB_MSG_SET((int)fad, (uint)0, (int)e[b][0]);
+				}
+			}
+		}
+		// data2 and data3 record species and count only on success; on failure just data1 is
+		// cleared.
+		if (g >= (int)1)
+		{
+			a.data1 = (int)1;
+			a.data2 = (short)f;
+			a.data3 = (short)g;
+		}
+		else
+		{
+			dprintf("失敗=%d,%d,%d\n", (int)d, (int)(uint)fac, (int)e[b][0]);
+			if ((int)e[b][0] == 0)
+			{
+				dprintf("失敗メッセージ表示=%d\n", (int)e[b][0]);
+				SB_MSG_SET(fac, (uint)1, (int)(uint)118);
+			}
+			a.data1 = (int)0;
+		}
+	}
+	public static List<int> nakama_yobu_x_list(uint a)
+	{
+		List<int> b = new List<int>();
+		uint c = a;
+		if (c != 0U)
+		{
+		}
+		else
+		{
+			b.Add((int)184);
+			b.Add((int)185);
+		}
+		return b;
+	}
+	public static void nakama_yobu_x(
+		SB_ATK atk,
+		uint a,
+		uint b)
+	{
+		List<int> c;
+		int d, e;
+		uint f = a;
+		if (f != 0U)
+		{
+		}
+		else
+		{
+			c = nakama_yobu_x_list(a);
+			if (c != null)
+			{
+				for (d = 0, e = c.Count; d < e; d++)
+				{
+					mons_in((ushort)c[d], (byte)1);
+				}
+				SB_MSG_SET(fad, (uint)0, (int)(uint)181);
+			}
+		}
+		SB_CTRL(atk, (int)12, (int)1);
+	}
+	public static void kisyu_tuika(
+		SB_ATK atk,
+		uint a,
+		byte kind)
+	{
+		int b;
+		byte[][] c = new byte[][]
+		{
+			new byte[]{(byte)5, (byte)3},
+			new byte[]{(byte)4, (byte)1},
+			new byte[]{(byte)4, (byte)10},
+			new byte[]{(byte)10, (byte)1}
+		};
+		dprintf(
+			"！！！！！！！！！！！！！！！奇襲追加:%d,%d,%d\n",
+			(int)fac,
+			(int)a,
+			(int)kind);
+		if (a == 0U)
+		{
+			b = btl_para[fac].no;
+		}
+		else
+		{
+			b = (int)a;
+		}
+		byte d = c[(int)kind][0];
+		byte e = c[(int)kind][1];
+		// Scans the 12 encounter slots. A slot with the same species and zokusei has its count
+		// raised, an empty slot (no 0) is filled, and if none qualify nothing is added.
+		for (int f = 0; f < 12; f++)
+		{
+			if (DATA.mons[f].no == b)
+			{
+				if (DATA.mons[f].zokusei == d)
+				{
+					// hikisu is a byte, so repeated additions wrap past 255.
+					DATA.mons[f].hikisu += (byte)((int)e);
+					dprintf("奇襲追加セット:%d,%d,%d\n", (int)fac, (int)a, (int)kind);
+					break;
+				}
+			}
+			else if (DATA.mons[f].no == 0)
+			{
+				DATA.mons[f].no = (ushort)b;
+				DATA.mons[f].hikisu = (byte)((int)e);
+				DATA.mons[f].zokusei = (byte)((int)d);
+				dprintf("奇襲追加セット:%d,%d,%d\n", (int)fac, (int)a, (int)kind);
+				break;
+			}
+		}
+		SB_CTRL(atk, (int)12, (int)1);
+	}
+	public static void neraituke_syori(SB_ATK atk)
+	{
+		MOVE_TURN_SET_RATIO(fac, (int)54);
+		// Every valid entry (0..22) of ezm is pointed at fad as its next target.
+		for (int a = 0; a < 23; a++)
+		{
+			int b = ezm[a];
+			if (b >= 0)
+			{
+				if (b < 23)
+				{
+					btl_para[b].next_trg = (sbyte)fad;
+				}
+			}
+		}
+		SB_CTRL(atk, (int)12, (int)1);
+	}
+	public static void gurd_syori(SB_ATK a)
+	{
+		btl_para[fac].flg2 |= (byte)1;
+		SB_CTRL(a, (int)12, (int)1);
+	}
+	public static void act_msg_syori(int a)
+	{
+		SB_MSG_SET(fac, (uint)1, (int)((uint)a));
+	}
+	public static void jyunban_henkou(
+		SB_ATK a,
+		uint mode,
+		sbyte b)
+	{
+		int c, d, e, f;
+		int g = 0;
+		int i;
+		int[] m = new int[]{(int)145, (int)146};
+		switch (mode)
+		{
+		case 0U:
+			g = btl_para[fac].no;
+			i = 0;
+			break;
+		case 1U:
+			i = 1;
+			break;
+		case 2U:
+			g = btl_para[fac].no;
+			i = 2;
+			break;
+		case 3U:
+			i = 1;
+			break;
+		default:
+			g = (int)mode;
+			i = 0;
+			break;
+		}
+		c = 0;
+		for (; c < 23; c++)
+		{
+			if (ezk[c] != -1)
+			{
+				f = ezk[c];
+				if (btl_para[f].seizon != 0)
+				{
+					if ((btl_para[f].jyotai & (uint)272629819) == 0U)
+					{
+						if (btl_para[f].type == 3 || btl_para[f].type == 4)
+						{
+							// Mode 1 (and 3) takes the species from each candidate itself, so
+							// every living, unblocked type 3 or 4 ally qualifies.
+							if (i == 1)
+							{
+								g = btl_para[f].no;
+							}
+							if (btl_para[f].no == g)
+							{
+								if (btl_para[f].kodo[(int)b].kodo_no != 0)
+								{
+									// Only allies whose chosen action slot b has a nonzero kodo_no
+									// are moved; others keep their place in the queue.
+									ezl[c] = -1;
+									btl_para[f].act = -1;
+									btl_para[f].next_act = b;
+									if (i == 2)
+									{
+										btl_para[f].next_trg = (sbyte)fac;
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+		// Exchange sort ascending on ezl, swapping ezk in step so each slot keeps its pair; allies
+		// whose ezl was set to -1 above sort to the front and act next.
+		c = 0;
+		for (; c < 22; c++)
+		{
+			for (d = c + 1; d < 23; d++)
+			{
+				if (ezl[c] > ezl[d])
+				{
+					e = ezl[d];
+					ezl[d] = ezl[c];
+					ezl[c] = e;
+					e = ezk[d];
+					ezk[d] = ezk[c];
+					ezk[c] = e;
+				}
+			}
+		}
+		// Queue position counters are reset after the reorder so the turn order is walked again
+		// from the start.
+		ezo = 0;
+		ezy = 0;
+		ezp = 0;
+		switch (mode)
+		{
+		case 0U:
+		case 3U:
+			break;
+		case 2U:
+			btl_para[fac].next_trg = -1;
+			btl_para[fac].act = -2;
+			break;
+		default:
+			btl_para[fac].act = -2;
+			break;
+		}
+		// Only modes 0 and 1 have a message; m holds exactly two entries, so larger modes must not
+		// index it.
+		if (mode <= 1U)
+		{
+			act_msg_syori(m[(int)mode]);
+		}
+		SB_CTRL(a, (int)12, (int)1);
+	}
+	public static void car_dasi_syori(
+		SB_ATK atk,
+		int arg1,
+		int arg2)
+	{
+		SB_CTRL(atk, (int)12, (int)0);
+	}
+	public static void kyuketu_syori(SB_ATK atk)
+	{
+		// When data2 is 2, nothing is drained or healed.
+		if ((int)atk.data2 != 2)
+		{
+			fad = fac;
+			HP_kaifuku(
+				atk,
+				fae,
+				(int)MON_TYPE_DATA[(int)btl_para[fad].syuzoku],
+				(int)0);
+			atk.zokusei = (byte)1;
+		}
+	}
+	public static void mons_item_in(
+		SB_ATK a,
+		int item)
+	{
+		SB_CTRL(a, (int)12, (int)0);
+	}
+	public static void copy_syori()
+	{
+		SB_PARA a = btl_para[fad];
+		// Only a target of type 0 is copied; any other type leaves the attacker unchanged.
+		if (a.type == 0)
+		{
+			btl_para[fac].type = (byte)4;
+			// The attacker's own number is kept in pic1 before no is overwritten with the
+			// target's.
+			btl_para[fac].pic1 = (ushort)btl_para[fac].no;
+			btl_para[fac].no = a.no;
+			btl_para[fac].job = a.job;
+			btl_para[fac].turn = (sbyte)0;
+			btl_para[fac].syubi_type = (byte)0;
+			btl_para[fac].lv = a.lv;
+			// HP is raised only when below a fifth of the target's HP plus one, and hp_max is
+			// copied only in that case; e.g. target hp 250 gives a floor of 51.
+			if (btl_para[fac].hp < a.hp / 5U + 1U)
+			{
+				btl_para[fac].hp = a.hp / 5U + 1U;
+				btl_para[fac].hp_max = a.hp_max;
+			}
+			// Attack is doubled in a ushort cast, so a source value above 32767 wraps around.
+			btl_para[fac].kougeki = (ushort)
+				((int)a.kougeki * 2);
+			btl_para[fac].syubi = a.syubi;
+			btl_para[fac].meicyu = a.meicyu;
+			btl_para[fac].kaihi = a.kaihi;
+			btl_para[fac].subayasa = a.subayasa;
+			btl_para[fac].dmg_ritu = (ushort)100;
+			btl_para[fac].chinou = (byte)1;
+			btl_para[fac].kodo_ptn = (sbyte)0;
+			btl_para[fac].syuuri = (byte)0;
+			btl_para[fac].geigeki = (sbyte)0;
+			btl_para[fac].syori_no = (sbyte)((int)a.syori_no);
+			btl_para[fac].next_trg = (sbyte)-1;
+		}
+	}
+	public static void pc_hensin_syori(
+		SB_ATK atk,
+		int a)
+	{
+		SB_CENTER_SET(atk);
+		SB_ANIME_SET(atk);
+		btl_para[fad].up_ritu[0] = (ushort)fal;
+		int b = fam;
+		// Turn count is fam plus a random amount scaled by level/8+1, capped at 99 to fit the
+		// sbyte.
+		b += (int)RANSU_SET2((int)((int)btl_para[fad].lv / 8 + 1));
+		if (b > 99)
+		{
+			b = 99;
+		}
+		btl_para[fad].up_turn[0] = (sbyte)((int)b);
+		if (a == 8)
+		{
+			btl_para[fad].geigeki = (sbyte)27;
+		}
+		else
+		{
+			btl_para[fad].geigeki = (sbyte)33;
+		}
+		// A count of 255 is stored in geigeki_cnt.
+		btl_para[fad].geigeki_cnt = (byte)255;
+		HP_kaifuku(atk, (int)btl_para[fad].hp_max, (int)1, (int)0);
+		jyoutai_henka(atk, a, (int)100, (int)1);
+	}
+	public static void nugu_syori(
+		SB_ATK a,
+		int b,
+		int c)
+	{
+		SB_CTRL(a, (int)12, (int)0);
+	}
+}

@@ -1,0 +1,2196 @@
+public class mm4 {
+    /// <summary>
+    /// Resolves one queued attack: looks up the skill row for atk.atk_no, finds attacker and target
+    /// slots, runs the effect for the skill's atk_type, then clears a pending death-action flag on
+    /// the attacker. Ends by setting fat to 1.
+    /// </summary>
+    public static void Btl_Naibu_Syori(SB_ATK atk) {
+        dprintf("Btl_Naibu_Syori: atk_no %d, type %d, zoku %d, id %d, trg %d\n", new object[] { atk.atk_no, ࢊ[atk.atk_no].atk_type, ࢊ[atk.atk_no].zokusei, atk.id, atk.trg });
+        // The result fields are reset first, because several branches only write some of them and
+        // later checks such as "atk.data2 != 2" read whatever is left here.
+        atk.zokusei = 0;
+        atk.data1 = 0;
+        atk.data2 = 0;
+        atk.data3 = 0;
+        atk.data4 = 0;
+        atk.data5 = 0;
+        atk.data6 = 0;
+        // fac is the attacker's slot and fad the target's slot. A branch may later overwrite fac,
+        // so the original attacker slot is kept in selfIdx for the death-flag check at the end.
+        fac = fde(atk.id);
+        int selfIdx = fac;
+
+        fad = fde(atk.trg);
+        // If either side can't be resolved to a slot (-1), the attack is posted as result type 12
+        // with a 0 flag and nothing else runs, not even the final death-flag handling or setting
+        // fat.
+        if (fac == -1 || fad == -1) {
+            ࢅ(atk, 12, 0);
+            return;
+        }
+        // A target of type 0 is redirected to the slot returned by ࡉ before any effect applies.
+        // Every branch below therefore sees that slot, never the type-0 slot.
+        if (btl_para[fad].type == 0) {
+            fad = ࡉ(fad);
+            Debug.Log((object) ("対象が人間だったのでクルマに変更:%d" + fad));
+        }
+        // data6 starts at -1 for every resolved attack. Only a few branches (buff grants and the
+        // instant kill) set it to a specific value.
+        atk.data6 = -1;
+        faf = 0;
+        int atkNo;
+        int rnd;
+        int work;
+        int lvVal;
+        int bunkaiRate;
+        int cancelRate;
+        int savedTrg;
+        int failed;
+        int failed2;
+        int barrierVal;
+        int loopIdx;
+        int loopIdx2;
+        int done;
+        byte[] carRates;
+        int gexVal, lvRate, power;
+        int gexVal2, lvRate2, power2;
+        int defChange;
+        int weaponAtk;
+        int healRate;
+        int deathRate;
+        int weaponAtk2, rate;
+        int weaponAtk3, rate2, hitParam;
+        int weaponAtk4, rate4;
+        int partIdx;
+        int value;
+        int minRate, maxRate;
+        byte[] flagBits;
+        byte[] messages;
+        int giantVal;
+        int giantVal2;
+        int[] kodoIdx;
+        int kodoNo;
+        int tamaCount;
+        int skillRate;
+        int carIdx;
+        int carIdx2;
+        uint mode;
+
+        atkNo = atk.atk_no;
+        // The skill row supplies four shared working values: fag (effect type), fah (element), fal
+        // (data1, unsigned) and fam (data2, signed). Many branches rescale or replace fal and fam
+        // in place before using them.
+        fag = ࢊ[atkNo].atk_type;
+        fah = ࢊ[atkNo].zokusei;
+        dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!atk_zokuseiセット！！！！！！！！！！！！！！！%d,%d\n", new object[] { fah, fac });
+        // faj holds the attack power taken from the queued attack. Several branches replace it
+        // with a derived power before calling ࠄ with a rate of 100.
+        fai = atk.tama_type;
+        faj = atk.atk_data0;
+        fak = atk.kaisin;
+        fal = (uint) ࢊ[atkNo].data1;
+        fam = (int) ࢊ[atkNo].data2;
+        switch (fag) {
+        case 0:
+            atk.zokusei = 12;
+            dprintf("まったくなにもしない:%d,%d\n", new object[] { fac, fad });
+            break;
+        case 1:
+        case 56:
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 2:
+            faj = (ushort) fal;
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 199:
+            // Power grows linearly with the attacker's level: with fal = 3, lv = 20 and fam = 10,
+            // faj is 3*20+10 = 70. The ushort casts wrap results above 65535.
+            faj = (ushort) ((ushort) ((ushort) (btl_para[fac].lv * fal) + fam));
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 165:
+            // This type is skipped without any damage when ࡣ finds a match for the attacker.
+            // Otherwise the unit in btl_para[fac].komochi is marked dead before the hit is dealt.
+            if (ࡣ(fac) != -1) {
+                dprintf("kodomo skip %d\n", new object[] { fac });
+                break;
+            }
+            dprintf("ACT_KODOMO_NAGE %d %d\n", new object[] { fac, btl_para[fac].komochi });
+            mons_sini_set(btl_para[fac].komochi);
+    
+            ࠄ((int) fal, fam, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 3:
+
+            ࠄ((int) fal, fam, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 179:
+            // The two lvdata_set columns give the rate and second parameter for this skill at the
+            // attack's level, in place of fal and fam from the skill row.
+            lvVal = lvdata_set(atk.sub_act1, atk.lv_d, 0);
+            work = lvdata_set(atk.sub_act1, atk.lv_d, 1);
+
+            ࠄ(lvVal, work, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 187:
+            // The skill-row rate and parameter apply only when the target carries J_KODOFUNO_FLG.
+            // Otherwise the hit is a plain 100-rate attack.
+            if ((btl_para[fad].jyotai & J_KODOFUNO_FLG) != 0) {
+                ࠄ((int) fal, fam, 0);
+            } else {
+    
+                ࠄ(100, -1, 0);
+            }
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 4:
+            // With fam == 1, the rate scales with the attacker's remaining HP but never falls
+            // below 50. For example, fal = 150 at 40/100 HP gives 60, and at 10/100 HP it gives
+            // 15, which is raised to 50. A fam of 0 or 1 ends up as -1 before ࠄ runs.
+            if (fam == 1) {
+                // hp_max is the divisor here, so a unit whose hp_max is 0 would throw.
+                fal = (uint) ((int) btl_para[fac].hp * fal / (int) btl_para[fac].hp_max);
+                if (fal < 50) {
+                    fal = 50;
+                }
+                fam = -1;
+            }
+            if (fam == 0) {
+                fam = -1;
+            }
+
+            ࠄ((int) fal, fam, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 5:
+        case 55:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 6:
+            // Fixed damage from the fal..fam range plus the attacker's teisu_dmg_hosei. The
+            // (0,1,0) flags on HP_genzan select the fixed-damage path instead of the weapon-hit
+            // path.
+            fae = teisu_keisan((int) fal, fam) + (int) btl_para[fac].teisu_dmg_hosei;
+            HP_genzan(atk, 0, 1, 0);
+            break;
+        case 7:
+            fae = teisu_keisan((int) fal, fam) + (int) btl_para[fac].teisu_dmg_hosei;
+            HP_genzan(atk, 0, 1, 0);
+            // After the fixed hit, the attacker becomes the target so that tamakazu_up_syori
+            // refills the attacker's own ammo by 1.
+            fad = fac;
+            tamakazu_up_syori(atk, 1, 1);
+            break;
+        case 8:
+            // The target is remapped through PC_taisyo_henkou, and atk.trg is rewritten to match,
+            // so the result reflects the unit that was really hit.
+            fad = PC_taisyo_henkou(fad);
+            atk.trg = btl_para[fad].id;
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 0, 0, 0);
+            break;
+        case 212:
+            dprintf("ＮＰＣダメージ:%d,%d\n", new object[] { fad, btl_para[fad].no });
+            // Units whose no is below 4 take normal range damage. Any other unit takes 100–199% of
+            // its own max HP, and type 2 units also get hakai_syori at 100/100.
+            if (btl_para[fad].no < (int) (4)) {
+
+                ࠂ((int) fal, fam);
+                HP_genzan(atk, 0, 0, 0);
+                dprintf("ＰＣダメージ:%d,%d\n", new object[] { fad, btl_para[fad].no });
+            } else {
+                dprintf("ＮＰＣダメージ:%d,%d\n", new object[] { fad, btl_para[fad].no });
+                rnd = (int) RANSU_SET(100);
+                // RANSU_SET(100) adds 0..99 percent, so hp_max = 500 gives between 500 and 995
+                // damage.
+                fae = (int) btl_para[fad].hp_max * (int) (100 + rnd) / (int) (100);
+
+                HP_genzan(atk, 0, 0, 0);
+                if (btl_para[fad].type == (int) (2)) {
+                    hakai_syori(atk, 100, 100);
+                }
+            }
+            break;
+        case 9:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            // Follow-up effects in the branches below run only when the hit landed. atk.zokusei 4
+            // and atk.data2 2 are the results HP_genzan leaves when it did not, so this guard
+            // recurs throughout.
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                // The shock follow-up only fires when the hit did at least 5 damage.
+                if (fae >= 5) {
+                    syogeki_atk(atk, fam);
+                }
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 10:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                // Targets whose race has bit 2 in MON_TYPE_DATA get a different status index from
+                // all other targets.
+                if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (2)) != 0) {
+                    jyoutai_henka(atk, 24, fam, 0);
+                } else {
+                    jyoutai_henka(atk, 19, fam, 0);
+                }
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 11:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (2)) != 0) {
+                    jyoutai_henka(atk, 25, fam, 0);
+                } else {
+                    // For targets without bit 2, the element is forced to 5 before the status
+                    // roll, so that roll resists as element 5, not as the skill's own element.
+                    fah = (int) (5);
+                    jyoutai_henka(atk, 2, fam, 0);
+                }
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 12:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (2)) != 0) {
+                    jyoutai_henka(atk, 26, fam, 0);
+                } else {
+                    fah = (int) (5);
+                    jyoutai_henka(atk, 3, fam, 0);
+                }
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 13:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (2)) != 0) {
+                    jyoutai_henka(atk, 27, fam, 0);
+                } else {
+                    fah = (int) (5);
+                    jyoutai_henka(atk, 10, fam, 0);
+                }
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 19:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 10, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 14:
+            tekkou_dan(atk, (int) fal, fam, 0, 0);
+            break;
+        case 15:
+
+            // Attacker types 3–5 attack with second parameter 37 and other types with -1. faf then
+            // decides the follow-up: if it is 0, tekkou_dan runs; otherwise damage is applied
+            // normally.
+            switch (btl_para[fac].type) {
+            case 3:
+            case 4:
+            case 5:
+    
+                ࠄ(100, 37, 0);
+                break;
+            default:
+    
+                ࠄ(100, -1, 0);
+                break;
+            }
+            if (faf == 0) {
+                tekkou_dan(atk, (int) fal, fam, 0, 0);
+            } else {
+    
+                HP_genzan(atk, 1, 0, 0);
+            }
+            break;
+        case 16:
+
+            switch (btl_para[fac].type) {
+            case 3:
+            case 4:
+            case 5:
+    
+                ࠄ(100, 62, 0);
+                break;
+            default:
+    
+                ࠄ(100, -1, 0);
+                break;
+            }
+            if (faf == 0) {
+                tekkou_dan(atk, (int) fal, fam, 31, 0);
+            } else {
+    
+                HP_genzan(atk, 1, 0, 0);
+            }
+            break;
+        case 17:
+
+            switch (btl_para[fac].type) {
+            case 3:
+            case 4:
+            case 5:
+    
+                // fal is passed as ࠄ's third argument here, not as the rate, which stays fixed at
+                // 100.
+                ࠄ(100, fam, (int) fal);
+                break;
+            default:
+    
+                ࠄ(100, -1, (int) fal);
+                break;
+            }
+
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 18:
+            // A rate of 0 in the skill data means the rate follows the attacker's current HP
+            // percent: 300/400 HP gives 75.
+            if (fal == 0) {
+                fal = btl_para[fac].hp * 100 / btl_para[fac].hp_max;
+            }
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 21, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 20:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 17, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 21:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 14, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 22:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 17, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 23:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 14, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 24:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 11, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 25:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 18, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 26:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 15, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 27:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 18, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 28:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 15, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 29:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 12, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 31:
+            // This type first clears both sibou entries on the attacker, then behaves like type
+            // 30.
+            btl_para[fac].sibou[0] = 0;
+            btl_para[fac].sibou[1] = 0;
+
+            // Damage range runs from a third of fal up to fal: fal = 90 gives 30..90. fam is used
+            // only as the shock parameter.
+            ࠂ((int) fal / 3, (int) fal);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                denki_shock(atk, fam);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 30:
+
+            ࠂ((int) fal / 3, (int) fal);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                denki_shock(atk, fam);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 32:
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                denki_shock(atk, 18);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 33:
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                // The second hit uses element 3 and the skill's own range, applied with
+                // HP_genzan's third flag.
+                fah = (int) (3);
+                ࠂ((int) fal, fam);
+                HP_genzan(atk, 0, 0, 1);
+            }
+            break;
+        case 34:
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                // The extra hit is fal percent of the first hit's damage: fae 200 with fal 30
+                // gives 60.
+                fae = (int) (fae * fal / (uint) (100));
+                HP_genzan(atk, 0, 0, 1);
+            }
+            break;
+        case 35:
+            dprintf(
+                "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!分解アタック:%d\n",
+                new object[] { fac }
+            );
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                bunkaiRate = (int) fal;
+                dprintf(
+                    "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!分解アタック0:%d\n",
+                    new object[] { bunkaiRate }
+                );
+                if (bunkaiRate == 0) {
+                    // With no rate in the data, the chance is the level ratio ×10: attacker lv 50
+                    // against target lv 20 gives 100*50/10/20 = 25, capped at 55. A target level
+                    // of 0 would divide by zero.
+                    bunkaiRate = (int) (100 * btl_para[fac].lv / 10 / btl_para[fad].lv);
+                    dprintf(
+                        "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!分解アタック1:%d\n",
+                        new object[] { bunkaiRate }
+                    );
+                    if (bunkaiRate > 55) {
+                        bunkaiRate = (int) (55);
+                    }
+                }
+                dprintf(
+                    "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!分解アタック2:%d\n",
+                    new object[] { bunkaiRate }
+                );
+                bunkai_syori(atk, bunkaiRate, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 36:
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                hakai_syori(atk, (int) fal, fam);
+            }
+            break;
+        case 211:
+            dprintf(
+                "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!モヒカンスラッガー:%d\n",
+                new object[] { fad }
+            );
+
+            ࠄ((int) fal, fam, 0);
+            HP_genzan(atk, 1, 0, 0);
+            // The breaking follow-up applies only to targets of type 1 or 2.
+            if (btl_para[fad].type == 1 || btl_para[fad].type == 2) {
+                if (atk.zokusei != 4 && atk.data2 != 2) {
+                    hakai_syori(atk, (int) fal, fam);
+                }
+            }
+            break;
+        case 37:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 4, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 38:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 2, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 39:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 10, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 40:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 3, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 41:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 32, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 42:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 20, fam, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 43:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                // Knockback happens with a fam-percent chance, using the RANSU_SET2 stream.
+                rnd = (int) RANSU_SET2(100);
+                if (rnd < fam) {
+                    fukitobasi_syori(atk, LFLAG_09);
+                }
+            }
+            break;
+        case 71:
+            nigeru_check4(atk, (ushort) fal);
+            break;
+        case 183:
+            btl_fukki_syori(atk);
+            break;
+        case 44:
+
+            ࠄ(100, -1, 0);
+            // ࢄ runs between the damage roll and its application.
+            ࢄ();
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 45:
+
+            ࠂ((int) fal, fam);
+            ࢄ();
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 46:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 20, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 47:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 3, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 48:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 16, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 49:
+            cancelRate = (int) fal;
+            if (cancelRate == 0) {
+                // A rate of 0 falls back to the skill's own data value.
+                cancelRate = (int) DATA.SKIL_DATA[atk.sub_act1].data;
+            }
+
+            kodo_cancel(atk, (int) cancelRate, fam);
+            break;
+        case 51:
+            fae = teisu_keisan((int) fal, fam) + (int) btl_para[fac].teisu_dmg_hosei;
+            HP_genzan(atk, 2, 0, 0);
+            kyuketu_syori(atk);
+            break;
+        case 52:
+            fae = teisu_keisan((int) fal, fam) + (int) btl_para[fac].teisu_dmg_hosei;
+            // When the target already has bit 1 set in jyotai, the drain amount is written
+            // straight into data1 and HP_genzan is skipped, but kyuketu_syori still runs.
+            if (((uint) btl_para[fad].jyotai & 1) != 0) {
+                atk.data1 = (int) fae;
+                atk.data2 = (int) (0);
+                atk.data3 = (int) (0);
+                atk.data5 = (int) (0);
+            } else {
+                HP_genzan(atk, 0, 0, 0);
+            }
+            kyuketu_syori(atk);
+            break;
+        case 53:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (1)) != 0) {
+                // Drain takes fam percent of the damage done, and only from targets with bit 1 in
+                // their race type.
+                fae = (int) fae * fam / (int) (100);
+                kyuketu_syori(atk);
+            }
+            break;
+        case 206:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 0, 0, 0);
+            fae = (int) fae * fam / (int) (100);
+            kyuketu_syori(atk);
+            break;
+        case 54:
+            rnd = (int) RANSU_SET2(100);
+            // Half the time the hit is a weapon attack cut to a tenth of its damage. Otherwise it
+            // uses the fixed range.
+            if (rnd < 50) {
+
+                ࠄ(100, -1, 0);
+                fae = (int) fae / (10);
+            } else {
+                ࠂ((int) fal, fam);
+            }
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 57:
+            taiatari_dmg(atk, fal);
+            break;
+        case 58:
+            // Power comes from the attacker's defence: syubi 200 with fal 50 and fam 10 gives 110.
+            faj = (ushort) (((uint) (btl_para[fac].syubi * fal / 100)
+            + fam));
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 59:
+            // The target slot is swapped to the attacker only for the self-buff. It is restored so
+            // that the attack that follows hits the real target, with the attacker's buffed stat 3
+            // as its power.
+            savedTrg = (int) fad;
+            fad = (int) fac;
+            status_up_syori(atk, 3, fam, 0);
+            faj = (ushort) ࢽ(fac, 3);
+            fad = (int) savedTrg;
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 60:
+            speed_chg_syori(atk, fam, fad, 1);
+            break;
+        case 189:
+            btl_para[fad].flg1 |= (ushort) fal;
+            ࢅ(atk, 12, 1);
+            break;
+        case 190:
+            // Clears the fal bits in flg1. The byte cast drops any bits above 8.
+            btl_para[fad].flg1 = (byte) (btl_para[fad].flg1 & ~fal);
+            ࢅ(atk, 12, 1);
+            break;
+        case 188:
+            btl_para[fad].flg1 = (byte) (btl_para[fad].flg1 & ~fal);
+            // After clearing the flags, this type runs the same attack-change logic as type 61.
+            goto case 61;
+
+        case 61:
+            failed = (int) (0);
+            // Type 1 targets are first routed through fdq. Type 2 targets always fail, with
+            // message 122.
+            switch (btl_para[fad].type) {
+            case 1:
+                fdq(atk);
+                break;
+            case 2:
+                failed = (int) (1);
+                break;
+            }
+            if (failed == 0) {
+                kougeki_chg_syori(atk, fam, fad);
+            } else {
+                fdh(fad, 1, 122);
+                ࢅ(atk, 12, 0);
+            }
+            break;
+        case 62:
+            failed2 = (int) (0);
+            switch (btl_para[fad].type) {
+            case 1:
+                fdq(atk);
+                break;
+            case 2:
+                failed2 = (int) (1);
+                break;
+            }
+
+            if (failed2 == 0) {
+                switch (fal) {
+                case 4:
+                    status_up_syori_all(atk, fam);
+                    break;
+                case 5:
+                    // Subtypes 5–7 restrict the all-stats buff: 5 excludes units that pass
+                    // man_check, 6 needs gex < 0 and 7 needs gex > 0.
+                    if (!_CHARACTER_T.man_check(btl_para[fad].job)) {
+                        status_up_syori_all(atk, fam);
+                    } else {
+                        fdh(fad, 1, 122);
+                        ࢅ(atk, 12, 0);
+                    }
+                    break;
+                case 6:
+                    if (new valnetor.GDChara(btl_para[fad].no).gex < 0) {
+                        status_up_syori_all(atk, fam);
+                    } else {
+                        fdh(fad, 1, 122);
+                        ࢅ(atk, 12, 0);
+                    }
+                    break;
+                case 7:
+                    if (new valnetor.GDChara(btl_para[fad].no).gex > 0) {
+                        status_up_syori_all(atk, fam);
+                    } else {
+                        fdh(fad, 1, 122);
+                        ࢅ(atk, 12, 0);
+                    }
+                    break;
+                default:
+    
+                    status_up_syori(atk, (int) fal, fam, 1);
+                    break;
+                }
+            } else {
+                fdh(fad, 1, 122);
+                ࢅ(atk, 12, 0);
+            }
+            break;
+        case 156:
+            zokusei_chg_syori(atk, (int) fal, fam);
+            break;
+        case 157:
+            zokusei_chg_syoriB(atk, (int) fal, fam);
+            break;
+        case 63:
+            meicyu_henka(atk, fam);
+            break;
+        case 185:
+            meicyu_henka(atk, fam);
+
+            // Damage range is fal to fal×1.2: fal = 50 gives 50..60.
+            ࠂ((int) fal, (int) (fal * 120 / 100));
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 64:
+            kaihi_henka(atk, fam);
+            break;
+        case 65:
+            jyoutai_henka(atk, (int) fal, fam, 1);
+            break;
+        case 66:
+            fad = PC_taisyo_henkou(fad);
+            atk.trg = btl_para[fad].id;
+            jyoutai_henka(atk, (int) fal, fam, 1);
+            break;
+        case 67:
+            jyoutai_henka(atk, 22, 100, 1);
+            // Unit no 10551 always receives a miss rate of 100, whatever the skill data says.
+            if (btl_para[fad].no == 10551) {
+                fal = (uint) (100);
+            }
+            btl_para[fad].miss_ritu = (byte) fal;
+            break;
+        case 68:
+            nigeru_check1(atk);
+            break;
+        case 69:
+            nigeru_check2(atk, (int) fal, fam);
+            break;
+        case 70:
+            nigeru_check3(atk);
+            break;
+        case 72:
+            // fax is bumped before the forced escape check at rate 200.
+            fax++;
+            nigeru_check2(atk, 200, 1);
+            break;
+        case 73:
+
+            ࠄ((int) fal, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            // After the hit, the attacker becomes the escaping unit.
+            fad = fac;
+            nigeru_check2(atk, 200, fam);
+            break;
+        case 74:
+
+            ࠄ(100, (int) fal, 0);
+            HP_genzan(atk, 1, 0, 0);
+            jibaku_syori(atk, fam);
+            break;
+        case 75:
+            tamakazu_up_syori(atk, (int) fal, fam);
+            break;
+        case 172:
+            tamakazu_up_syori(atk, (int) fal, fam);
+            jibaku_syori(atk, 2);
+            break;
+        case 76:
+            fae = teisu_keisan((int) fal, fam);
+            // Repair runs only for a positive amount. A fixed roll of 0 or less does nothing.
+            if (fae > 0) {
+                syuuri_syori(atk, (int) fae, 0);
+            }
+            break;
+        case 168:
+            fae = teisu_keisan((int) fal, fam);
+            if (fae > 0) {
+                syuuri_syori(atk, (int) fae, 1);
+            }
+            break;
+        case 77:
+            jyotai_cler(atk, (int) fal, fam, 1);
+            break;
+        case 78:
+            dprintf(
+                "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!再生カプセル:%d[%d]\n",
+                new object[] { fad, fam }
+            );
+            jyotai_cler(atk, 0, fam, 1);
+            // Healing follows only if jyotai_cler reported success in data1. fal == 1 restores
+            // exactly 1 HP; any other value restores fal percent of max HP, scaled by
+            // kaifuku_baika_syori.
+            if (atk.data1 == 1) {
+                dprintf(
+                    "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!再生カプセル成功！！:%d[%d]\n",
+                    new object[] { fad, fam }
+                );
+                if (fal != 1) {
+                    fae = (int) (btl_para[fad].hp_max * fal / (uint) (100));
+                    kaifuku_baika_syori();
+                } else {
+                    fae = (int) (1);
+                }
+                HP_kaifuku(atk, (int) fae, 1, 2);
+                ࢅ(atk, 12, 1);
+            }
+            break;
+        case 79:
+            fae = teisu_keisan((int) fal, fam) + (int) btl_para[fac].teisu_dmg_hosei;
+
+            kaifuku_baika_syori();
+            HP_kaifuku(atk, (int) fae, 1, 1);
+            break;
+        case 80:
+            fae = teisu_keisan((int) fal, fam) + (int) btl_para[fac].teisu_dmg_hosei;
+            kaifuku_baika_syori();
+            HP_kaifuku(atk, (int) fae, 1, 1);
+            jyotai_cler(atk, 29, 100, 0);
+            break;
+        case 81:
+            fdq(atk);
+            ࢧ(atk);
+            fae = (int) btl_para[fad].hp_max;
+            HP_kaifuku(atk, (int) fae, 1, 1);
+            break;
+        case 82:
+            ࣂ(atk);
+            fae = (int) btl_para[fad].hp_max;
+            HP_kaifuku(atk, (int) fae, 2, 1);
+            break;
+        case 83:
+            fdq(atk);
+            ࢧ(atk);
+            fae = (int) btl_para[fad].hp_max;
+
+            HP_kaifuku(atk, (int) fae, 1, 1);
+            jyoutai_henka(atk, 2, 100, 1);
+            break;
+        case 84:
+            // The attacker gives up fal percent of its current HP and the target is healed by that
+            // amount: 300 HP at 40 moves 120.
+            fae = (int) (btl_para[fac].hp * fal / 100);
+            btl_para[fac].hp -= (uint) fae;
+            HP_kaifuku(atk, (int) fae,
+                MON_TYPE_DATA[(int) btl_para[fad].syuzoku], 1);
+            break;
+        case 85:
+            // fam == 0 means a full heal to max HP.
+            if (fam == 0) {
+                fae = (int) btl_para[fad].hp_max;
+            } else {
+                fae = teisu_keisan((int) fal, fam) + (int) btl_para[fac].teisu_dmg_hosei;
+            }
+
+            HP_kaifuku(atk, fae, MON_TYPE_DATA[(int) btl_para[fad].syuzoku], 0);
+            break;
+        case 86:
+            // Heal range is a percentage of the target's own max HP: 1000 max with 20..30 gives
+            // 200..300 plus the attacker's bonus.
+            fae = teisu_keisan((int) (btl_para[fad].hp_max * fal /
+                        100), (int) (btl_para[fad].hp_max * fam / 100)) + (int) btl_para[fac].teisu_dmg_hosei;
+            HP_kaifuku(atk, fae, MON_TYPE_DATA[(int) btl_para[fad].syuzoku], 0);
+            break;
+        case 87:
+            fae = teisu_keisan((int) fal, fam) + (int) btl_para[fac].teisu_dmg_hosei;
+            SP_kaifuku(atk, fae, 2);
+            break;
+        case 88:
+            fae = (int) (btl_para[fac].hp);
+            // The HP passed on from the self-destructing attacker is capped at BANM_CAM_NEXT.
+            if (fae > BANM_CAM_NEXT) {
+                fae = (int) (BANM_CAM_NEXT);
+            }
+
+            HP_kaifuku(atk, (int) fae, MON_TYPE_DATA[(int) btl_para[fad].syuzoku], 3);
+            jibaku_syori(atk, 2);
+            break;
+        case 89:
+            jyoutai_henka(atk, (int) fal, fam, 1);
+            jibaku_syori(atk, 1);
+            break;
+        case 90:
+            syuzoku_henka(atk, (byte) fal, (byte) fam);
+            break;
+        case 91:
+            yuubaku_henka(fal, (ushort) fam);
+            ࢅ(atk, 12, 1);
+            break;
+        case 92:
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            fad = fac;
+            yuubaku_henka(fal, (ushort) fam);
+            break;
+        case 93:
+            sizen_kaifuku_henka(atk, (byte) fal, (byte) fam);
+            kaigomori_syori();
+            break;
+        case 94:
+            btl_para[fac].flg1 = (byte) fal;
+            zokusei_henka(atk, 2, (short) fam);
+            kaigomori_syori();
+            break;
+        case 95:
+            sizen_kaifuku_henka(atk, (byte) fal, (byte) fam);
+            kaigomori_syori();
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 96:
+            sizen_kaifuku_henka(atk, (byte) fal, (byte) fam);
+            kaigomori_syori();
+            jyoutai_henka(atk, 5, 100, 1);
+            break;
+        case 97:
+            sizen_kaifuku_henka(atk, (byte) fal, (byte) fam);
+            kaigomori_syori();
+            taiatari_dmg(atk, (uint) (100));
+            break;
+        case 103:
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            fad = fac;
+            syubi_type_chg(atk, (int) fal, fam);
+            to_R_ATK_set(atk);
+            break;
+        case 98:
+        case 102:
+            syubi_type_chg(atk, (int) fal, fam);
+            break;
+        case 99:
+            syubi_type_chg(atk, (int) fal, fam);
+            zokusei_henka2();
+            break;
+        case 100:
+            syubi_type_chg(atk, (int) fal, fam);
+            // After the defence change, this type falls into type 50, which sets act to -2 for the
+            // attacker.
+            goto case 50;
+
+        case 50:
+            btl_para[fac].act = (int) (-2);
+            ࢅ(atk, 12, 1);
+            break;
+        case 169:
+            dprintf(
+                "!!!!!!!!!!!!!!!!!!!!!!!!ゴーストドリフト:%d\n",
+                new object[] { fad }
+            );
+            fad = fdp(fad);
+            dprintf(
+                "!!!!!!!!!!!!!!!!!!!!!!!!ゴーストドリフトターゲットチェンジ:%d\n",
+                new object[] { fad }
+            );
+            syubi_type_chg(atk, (int) fal, fam);
+            break;
+        case 200:
+            btl_para[fad].flg2 |= 16;
+            syubi_type_chg(atk, (int) fal, fam);
+            dprintf(
+                "鉄壁モード発動\n",
+                new object[] {}
+            );
+            break;
+        case 170:
+            btl_para[fad].flg2 |= 8;
+            syubi_type_chg(atk, (int) fal, fam);
+            break;
+        case 101:
+            syubi_type_chg(atk, (int) fal, -1);
+            btl_para[fad].baria += (ushort) fam;
+            ࢅ(atk, 12, 1);
+            break;
+        case 181:
+            // The barrier value is random in fal..fam-1. RANSU_SET is given fam minus fal, so fam
+            // should be greater than fal.
+            barrierVal = (int) (RANSU_SET((int) (fam - fal)) + fal);
+            syubi_type_chg(atk, 17, (int) barrierVal);
+            break;
+        case 104:
+            atk.zokusei = 12;
+            atk.data1 = (int) (1);
+            break;
+        case 105:
+            nakama_yobu(atk, 0, fal, fam);
+            break;
+        case 106:
+            nakama_yobu(atk, 1, fal, fam);
+            break;
+        case 107:
+            nakama_yobu(atk, 2, fal, fam);
+            break;
+        case 108:
+            nakama_yobu(atk, 3, fal, fam);
+            break;
+        case 109:
+            nakama_yobu(atk, 8, fal, fam);
+            break;
+        case 110:
+            nakama_yobu_x(atk, fal, (uint) (fam));
+            break;
+        case 111:
+            nakama_yobu(atk, 4, fal, fam);
+            break;
+        case 112:
+            syubi_type_chg(atk, 20, -1);
+            nakama_yobu(atk, 0, fal, fam);
+            break;
+        case 119:
+            sizen_kaifuku_henka(atk, 0, (byte) fam);
+            kaigomori_syori();
+            nakama_yobu(atk, 0, fal, 1);
+            break;
+        case 120:
+            nakama_yobu(atk, 9, fal, fam);
+            jibaku_syori(atk, 3);
+            break;
+        case 115:
+            hensin_syori(atk, (uint) fal, (int) fam);
+            nakama_yobu(atk, 0, fal, 1);
+            break;
+        case 114:
+        case 116:
+            hensin_syori(atk, (uint) fal, (int) fam);
+            break;
+        case 123:
+
+            ࠂ(fam, (int) (fam * 120 / 100));
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 118:
+            jibaku_syori(atk, 1);
+            // After self-destructing, the attacker slot is set to the target so that hensin_syori
+            // transforms that unit.
+            fac = (int) fad;
+
+            hensin_syori(atk, (uint) fal, (int) fam);
+            break;
+        case 122:
+            pc_hensin_syori(atk, 9);
+            break;
+        case 121:
+            pc_hensin_syori(atk, 8);
+            break;
+        case 184:
+            // Slots 13..22 lose all status if they hold the 8388608 bit, which is the same bit
+            // type 117 sets.
+            for (loopIdx = (int) (13); loopIdx < (int) (23); loopIdx++) {
+                if (((uint) btl_para[loopIdx].jyotai & (8388608)) != 0) {
+                    btl_para[loopIdx].jyotai = (uint) (0);
+                }
+            }
+            jyunban_henkou(atk, (uint) fal, (sbyte) fam);
+
+            break;
+        case 117:
+            dprintf(
+                "！！！！！！！！！！！！再生待機へ！= %d\n",
+                new object[] { fad }
+            );
+            hensin_syori(atk, (uint) fal, (int) fam);
+            // After transforming, the target's status is replaced entirely by 8388608, not
+            // combined with it, and its death-action flag is cleared.
+            btl_para[fad].jyotai = (uint) (8388608);
+            btl_para[fad].act_zokusei = 0;
+            btl_win_check();
+            // If the win check set bit 1 of btl_flg, every slot 0..22 whose syori_no is neither 44
+            // nor 37 goes through ࡠ.
+            if ((btl_flg & 1) != 0) {
+                for (loopIdx2 = (int) (0); loopIdx2 < (int) (23); loopIdx2++) {
+                    if (btl_para[loopIdx2].syori_no != (int) (44)
+                        && btl_para[loopIdx2].syori_no != (int) (37)) {
+                        dprintf(
+                            "！！！！！！！！！！！！再生待機死亡処理へ！= %d\n",
+                            new object[] { fad }
+                        );
+                        ࡠ(loopIdx2);
+                    }
+                }
+            }
+            break;
+        case 166:
+            btl_para[fad].act_zokusei = 0;
+            sibou_syori(atk, 0);
+            ࢅ(atk, 12, 1);
+            break;
+        case 195:
+            if (btl_para[fac].flg3 != 0) {
+                ࡠ(btl_para[fac].flg3);
+            }
+            ࢅ(atk, 12, 1);
+            break;
+        case 113:
+            done = (int) (0);
+            // Only type 3 targets of race 0, 10 or 11 that are not wanted targets and whose
+            // syori_no is not 35 or 39 are affected. The inner break leaves the switch straight
+            // away, so done is only read on the failure path.
+            if (btl_para[fad].type == 3) {
+                if (btl_para[fad].syuzoku == 0 || (int) btl_para[fad].syuzoku == 10
+                || btl_para[fad].syuzoku == 11) {
+                    if (Encount.wanted_id_check(btl_para[fad].no) == 0
+                        && btl_para[fad].syori_no != (int) (35)
+                        && btl_para[fad].syori_no != (int) (39)) {
+                        fgl(fad);
+                        ࢅ(atk, 12, 1);
+                        done = (int) (1);
+                        break;
+                    }
+                }
+            }
+            if (done == 0) {
+                fdh(fad, 1, 100);
+                ࢅ(atk, 12, 0);
+            }
+            break;
+        case 124:
+            copy_syori();
+            ࢅ(atk, 9, 1);
+            break;
+        case 125:
+            kisyu_tuika(atk, fal, (byte) fam);
+            break;
+        case 126:
+            neraituke_syori(atk);
+            break;
+        case 127:
+            jyunban_henkou(atk, (uint) fal, (sbyte) fam);
+            break;
+        case 128:
+            gurd_syori(atk);
+            break;
+        case 129:
+            car_dasi_syori(atk, (int) fal, fam);
+            break;
+        case 130:
+            carRates = new byte[] {100, 100, 60, 80, 95};
+
+            ࠂ(fam * 80 / 100, fam);
+            HP_genzan(atk, 1, 1, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                // fal indexes the five-entry carRates table, so it must be 0..4.
+                car_dasi_syori(atk, (int) fal, carRates[fal]);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 131:
+            break;
+        case 132:
+            syubi_type_chg(atk, 20, -1);
+            break;
+        case 153:
+            ࢅ(atk, 12, 0);
+            break;
+        case 133:
+            break;
+        case 135:
+            btl_para[fad].baria += (ushort) fam;
+            fdh(fad, 1, 197);
+            ࢅ(atk, 12, 1);
+            break;
+        case 134:
+            fdh(fac, 0, 95);
+            if (is_fieldmap()) {
+                ࢼࡁ[btl_para[fac].grp] |= (byte) fal;
+                ࢅ(atk, 12, 1);
+            } else
+            {
+                fdh(fac, 0, 17);
+                ࢅ(atk, 12, 0);
+            }
+            break;
+        case 136:
+            gexVal = new valnetor.GDChara(btl_para[fac].no).gex;
+            lvRate = lvdata_set(atk.sub_act1, atk.lv_d, 0);
+            // gex times the level rate: a positive gex scales power and a negative gex is clamped
+            // to 0.
+            power = gexVal * lvRate;
+            if (power < 0) {
+                power = 0;
+            }
+
+            faj = (ushort) power;
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 137:
+            gexVal2 = new valnetor.GDChara(btl_para[fac].no).gex;
+            lvRate2 = lvdata_set(atk.sub_act1, atk.lv_d, 0);
+            // The mirror of type 136: only a negative gex yields power, its absolute value. gex −3
+            // with rate 40 gives 120.
+            power2 = gexVal2 * lvRate2;
+            if (power2 < 0) {
+                power2 = System.Math.Abs(power2);
+            } else {
+                power2 = 0;
+            }
+
+            faj = (ushort) power2;
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 138:
+            btl_para[fad].next_trg = (sbyte) fac;
+            fdh(fad, 1, 77);
+            ࢅ(atk, 12, 1);
+            break;
+        case 140:
+            if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & 2) != (int) (0)) {
+                defChange = (int) (fam);
+                if (defChange == (int) (0)) {
+                    // With fam 0, the defence is lowered by the level table value.
+                    defChange = (int) (0 - lvdata_set(atk.sub_act1, atk.lv_d, 0));
+                }
+                syubi_chg_syori(atk, defChange, fad);
+            } else {
+                fdh(fad, 1, 122);
+            }
+            break;
+        case 197:
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                syubi_chg_syori(atk, fam, fad);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 141:
+            weaponAtk = (int) ࢽ(fac, 1);
+            faj = (ushort) (weaponAtk *
+                    lvdata_set(atk.sub_act1, atk.lv_d, 0) / 100);
+
+            ࠄ(100, -1, 0);
+            if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & (int) (2)) != 0) {
+                fae = (int) fae * fam / 100;
+            }
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 142:
+            bunkai_syori(atk, (int) lvdata_set(atk.sub_act1, atk.lv_d, 0), 1);
+            break;
+        case 213:
+            kino_teishi_syori(atk, (int) fal);
+            break;
+        case 143:
+            healRate = (int) DATA.SKIL_DATA[atk.sub_act1].data;
+            // Heals a percentage of missing HP. The long cast keeps the product from overflowing:
+            // 800 missing at 25 heals 200.
+            fae = (int) ((long) (btl_para[fad].hp_max -
+                    btl_para[fad].hp) * healRate / 100);
+
+            HP_kaifuku(atk, (int) fae, 1, 1);
+            break;
+        case 144:
+            dprintf(
+                "！！！！！！！！！！！！禁断の注射器の処理０= %d\n",
+                new object[] { fac }
+            );
+            if (fal != 0) {
+                // With fal set, damage is fixed at 1 and applied by the fixed path. Otherwise it
+                // is a weapon hit.
+                fae = (int) (1);
+            } else {
+
+                ࠄ(100, -1, 0);
+                dprintf(
+                    "！！！！！！！！！！！！禁断の注射器の処理＝武器処理１= %d\n",
+                    new object[] { fac }
+                );
+            }
+
+            if (fal != 0) {
+                HP_genzan(atk, 1, 1, 0);
+            } else {
+                HP_genzan(atk, 1, 0, 0);
+            }
+
+            dprintf(
+                "！！！！！！！！！！！！禁断の注射器の処理＝ダメージ= %d\n",
+                new object[] { fae }
+            );
+            if (atk.data2 != 2 && fae >= 1) {
+                dprintf(
+                    "！！！！！！！！！！！！禁断の注射器の処理２種族= %d\n",
+                    new object[] { btl_para[fad].syuzoku }
+                );
+                // The death roll applies only to races without any of the 32774 bits in
+                // MON_TYPE_DATA and to races other than 2.
+                if ((MON_TYPE_DATA[btl_para[fad].syuzoku] & 32774)
+                    == (int) (0) && btl_para[fad].syuzoku != (int) (2)) {
+                    deathRate = (int) (0);
+                    if (btl_para[fac].type == (int) (3)) {
+                        // Type 3 attackers use 70 minus twice the target's level above 40, with a
+                        // floor of 10: a target of lv 50 gives 50, and lv 70 gives 10.
+                        deathRate = (btl_para[fad].lv - 40) * 2;
+                        deathRate = 70 - deathRate;
+                        if (deathRate < 10) {
+                            deathRate = 10;
+                        }
+                    } else {
+                        dprintf(
+                            "！！！！！！！！！！！！禁断の注射器の処理３人間用= %d\n",
+                            new object[] { btl_para[fac].type }
+                        );
+                        deathRate = (int) fal;
+                        if (deathRate == (int) (0)) {
+                            deathRate = (int) (100 * btl_para[fac].lv / 10 / btl_para[fad].lv);
+                            if (deathRate > 55) {
+                                deathRate = (int) (55);
+                            }
+                            dprintf(
+                                "！！！！！！！！！！！！禁断の注射器の処理４武器用確率= %d\n",
+                                new object[] { deathRate }
+                            );
+                        } else {
+                            deathRate = (int) lvdata_set(atk.sub_act1, atk.lv_d, 0);
+                        }
+                    }
+                    // The chance is scaled by the target's resistance entry 7 as a percentage: 50
+                    // with resistance 60 gives 30.
+                    deathRate = deathRate * btl_para[fad].zokusei[7] / 100;
+                    dprintf(
+                        "！！！！！！！！！！！！禁断の注射器の死亡チェック処理へ！= %dx%d\n",
+                        new object[] { deathRate, btl_para[fad].zokusei[7] }
+                    );
+                    jyoutai_henka(atk, 0, deathRate, 0);
+                    to_R_ATK_set(atk);
+                }
+            }
+            break;
+        case 180:
+            fdq(atk);
+            ࢧ(atk);
+            fdh(fad, 0, F_DOZO_STEAL);
+            if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & (int) (1)) != 0) {
+                if (fal == 0) {
+                    fal = DATA.SKIL_DATA[atk.sub_act1].data;
+                }
+
+                btl_para[fad].kaifuku += (byte) fal;
+                // The regeneration value stops at 5. byte addition wraps above 255.
+                if (btl_para[fad].kaifuku >= 6) {
+                    btl_para[fad].kaifuku = (byte) (5);
+                }
+                ࢅ(atk, 12, 1);
+            } else {
+                fdh(fad, 1, 92);
+                ࢅ(atk, 12, 0);
+            }
+            break;
+        case 139:
+        case 202:
+            fad = PC_taisyo_henkou(fad);
+            atk.trg = btl_para[fad].id;
+            if (fal == 0) {
+                fal = DATA.SKIL_DATA[atk.sub_act1].data;
+            }
+
+            btl_para[fad].up_ritu[1] = (ushort) fal;
+            btl_para[fad].up_turn[1] = (sbyte) fam;
+
+            fdh(fad, 1, 125);
+
+            ࢅ(atk, 12, 1);
+            atk.data6 = 33;
+            break;
+        case 145:
+            fad = PC_taisyo_henkou(fad);
+            atk.trg = btl_para[fad].id;
+            btl_para[fad].up_ritu[2] = (ushort) fal;
+            btl_para[fad].up_turn[2] = (sbyte) fam;
+            btl_para[fad].hatudo_off = (int) (100);
+
+            fdh(fad, 1, 125);
+
+            ࢅ(atk, 12, 1);
+            atk.data6 = 39;
+            break;
+        case 146:
+            weaponAtk2 = (int) ࢽ(fac, 1);
+            rate = (int) fal;
+            if (rate == 0) {
+                rate = (int) DATA.SKIL_DATA[atk.sub_act1].data;
+            }
+            faj = (ushort) (weaponAtk2 * rate / 100);
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.data2 != 2 && (btl_para[fad].jyotai & 1) == (int) (0)) {
+                rate = (int) fam;
+                // If the first swing connected fully (faf 0), a new weapon hit is rolled at fam
+                // percent. Otherwise the existing damage is scaled by fam percent.
+                if (faf == (int) (0)) {
+                    faj = (ushort) (weaponAtk2 * rate / 100);
+
+                    ࠄ(100, 0, 0);
+                } else {
+                    fae = (int) fae * rate / 100;
+                }
+                HP_genzan(atk, 0, 0, 1);
+            }
+            break;
+        case 147:
+            weaponAtk3 = (int) ࢽ(fac, 1);
+            rate2 = (int) fal;
+            hitParam = (int) fam;
+            if (rate2 == (int) (0)) {
+                rate2 = lvdata_set(atk.sub_act1, atk.lv_d, 0);
+            }
+            if (hitParam == (int) (0)) {
+                hitParam = lvdata_set(atk.sub_act1, atk.lv_d, 1);
+            }
+
+            faj = (ushort) (weaponAtk3 * rate2 / 100);
+
+            ࠄ(100, hitParam, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 203:
+            dprintf(
+            "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!破甲脚[%d]\n",
+            new object[] { fac });
+            weaponAtk4 = (int) ࢽ(fac, 1);
+            rate4 = (int) fal;
+
+            faj = (ushort) (weaponAtk4 * rate4 / 100);
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.data2 != 2) {
+                bunkai_syori(atk, fam, 0);
+                // Part breaking is tried only when bunkai_syori left data1 at 0, against monster
+                // types 3–5 with race bit 2, and only with the level-table chance.
+                if (atk.data1 == 0) {
+                    if (btl_para[fad].type == 3 || btl_para[fad].type
+                        == 4 || btl_para[fad].type == 5) {
+                        if (((int) MON_TYPE_DATA[btl_para[fad]
+                                        .syuzoku] & 2) != 0) {
+                            rnd = (int) RANSU_SET2(100);
+                            rate4 = (int) lvdata_set(atk.sub_act1, atk.lv_d, 0);
+                            dprintf(
+                                "破甲脚＝パーツ破壊チェック[%d<%d]\n",
+                                new object[] { rnd, rate4 }
+                            );
+                            if (rnd < rate4) {
+                                partIdx = (int) hidan_kayso_check(0);
+                                dprintf(
+                                    "破甲脚＝パーツ破壊チェック[%d]\n",
+                                    new object[] { partIdx }
+                                );
+                                if (partIdx != -1) {
+                                    part_hakai_syori(atk, partIdx, 80);
+                                }
+                            }
+                        }
+                    }
+                }
+
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 148:
+            fad = PC_taisyo_henkou(fad);
+            atk.trg = btl_para[fad].id;
+            btl_para[fad].up_ritu[0] = (ushort) fal;
+            btl_para[fad].up_turn[0] = (sbyte) fam;
+            btl_para[fad].hatudo_off = (int) (100);
+
+            fdh(fad, 1, 125);
+            fdh(fad, 1, LFLAG_12);
+            fdh(fad, 1, LFLAG_13);
+
+            ࢅ(atk, 12, 1);
+            atk.data6 = 39;
+            break;
+        case 149:
+            // The marker bit is set on both linked units: type 0 on its ࡉ partner and types 1–2 on
+            // their ࢷ partner.
+            switch (btl_para[fad].type) {
+            case 0:
+                btl_para[fad].jyotai |= (uint) (4194304);
+                fad = ࡉ(fad);
+                btl_para[fad].jyotai |= (uint) (4194304);
+                ࢅ(atk, 12, 1);
+                break;
+            case 1:
+            case 2:
+                btl_para[fad].jyotai |= (uint) (4194304);
+                fad = ࢷ(fad);
+                btl_para[fad].jyotai |= (uint) (4194304);
+                ࢅ(atk, 12, 1);
+                break;
+            default:
+    
+                btl_para[fad].jyotai |= (uint) (4194304);
+                ࢅ(atk, 12, 1);
+                break;
+            }
+            break;
+        case 150:
+            if (fam != 0) {
+                ࠂ((int) fal, fam);
+            } else {
+                // With fam 0, damage is the attacker's current HP times dmg_ritu.
+                fae = (int) btl_para[fac].hp * btl_para[fac].dmg_ritu;
+            }
+
+            HP_genzan(atk, 1, 0, 0);
+            jibaku_syori(atk, 0);
+            break;
+        case 151:
+            jibaku_syori(atk, fam);
+            break;
+        case 154:
+            dprintf(
+                "！！！！！！！！！！！！！！！！！！！！！LV定数ダメージ処理開始:%d\n",
+                new object[] { fac }
+            );
+            // Damage scales with level: lv 40 with fal 150 and fam 200 gives 60..80.
+            ࠂ((int) (btl_para[fac].lv * fal / 100),
+                btl_para[fac].lv * (int) (fam) / (int) (100)
+            );
+
+            dprintf(
+                "！！！！！！！！！！！！！！！！！！！！！LV定数ダメージ:%d\n",
+                new object[] { fae }
+            );
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 230:
+            value = (int) lvdata_set(atk.sub_act1, atk.lv_d, 0);
+            // ±5% band: a value of 200 gives 190..210 percent of the attacker's level.
+            minRate = value * 95 / 100;
+
+            maxRate = value * 105 / 100;
+
+            ࠂ((int) (btl_para[fac].lv * minRate /
+                    (int) (100)), (int) (btl_para[fac].lv * maxRate / (int) (100))
+            );
+
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 152:
+            if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & (int) (1)) != 0
+            && btl_para[fad].type == (int) (3)
+            && (MON_TYPE_DATA[btl_para[fad].syuzoku] & (int) (NAKIGOTO_FLG))
+                == (int) (0) && btl_para[fad].syuzoku != (int) (10)) {
+                if (btl_para[fad].syubi != (int) (7)
+                    && btl_para[fad].ido != (int) (100)) {
+                    value = (int) DATA.SKIL_DATA[atk.sub_act1].data;
+
+                    nigeru_check2(atk, (int) value, (int) (5));
+                }
+                if (atk.data1 != (int) (1)) {
+                    // If the escape did not happen (data1 not 1), an action cancel is tried with
+                    // lv ratio ×100 / fal. A fal or target level of 0 would divide by zero.
+                    value = (int) (btl_para[fac].lv * 100 / (long) ((ulong) fal) / btl_para[fad].lv);
+                    kodo_cancel(atk, (int) value, (int) (0));
+                    ࢅ(atk, 12, 0);
+                }
+            } else {
+                fdh(fad, 1, 100);
+                ࢅ(atk, 12, 0);
+            }
+            break;
+        case 155:
+            nugu_syori(atk, (int) fal, fam);
+            ࢅ(atk, 12, 1);
+            break;
+        case 158:
+            if (fal == 0) {
+                far = (ushort) fam;
+
+                fdh(fac, 1, 22);
+            } else {
+                ࡃ = (ushort) fam;
+
+                fdh(fac, 1, 23);
+            }
+            ࢅ(atk, 12, 1);
+            break;
+        case 164:
+            fdh(fad, 1, (int) fal);
+
+            ࢅ(atk, 12, 1);
+            break;
+        case 160:
+            ࢅ(atk, 12, 1);
+            switch (fal) {
+            case 0:
+                btl_flg |= 1;
+                break;
+            case 1:
+                if (btl_para[fac].no != (int) (10652)) {
+                    hensin_syori(atk, (uint) (10652), 0);
+
+                    fdh(fac, 0, 195);
+                }
+                btl_flg |= 1;
+                break;
+            }
+            break;
+        case 161:
+            fae = (int) (btl_para[fad].hp_max * fal / (uint) (100));
+            fae = (int) teisu_keisan((int) fae, (int) (fae * 110 / (int) (100))
+                );
+            // A full-HP-percent skill that comes out at 200 or less is replaced with 1000..1009
+            // damage.
+            if (fal == (uint) (100) && fae <= (int) (200)) {
+                fae = (int) (1000 + RANSU_SET((int) (10)));
+            }
+
+            HP_genzan(atk, 0, 0, 0);
+            if (fam == 1) {
+                jyoutai_henka(atk, (int) (14), (int) (100), 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 162:
+            mode = fal;
+            if (mode != 1) {
+            } else {
+                btl_para[fad].hp = (uint) (0);
+                pc_sini_set(fad);
+                atk.data6 = (int) (0);
+                atk.data3 = (int) (1);
+                ࢅ(atk, 12, 1);
+            }
+
+            break;
+        case 163:
+
+            ࠂ((int) fal, fam);
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.data2 != 2) {
+                jyoutai_henka(atk, 14, 50, 0);
+                jyoutai_henka(atk, 15, 100, 0);
+                denki_shock(atk, 18);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 167:
+            fdh(fad, 1, LFLAG_25);
+            fas = (int) (1);
+            ࢅ(atk, 12, 1);
+            break;
+        case 171:
+            mons_sini_set(fad);
+            fad = fac;
+            nigeru_check2(atk, (int) fal, fam);
+            break;
+        case 176:
+            if (btl_para[fad].syubi_type == (int) (12)) {
+                faj = (ushort) ((uint) (faj) * fal / (uint) (100)
+                );
+            }
+
+            ࠄ(100, fam, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 194:
+            if (btl_para[fad].syuzoku == (int) (11)) {
+                faj = (ushort) ((uint) (faj) * fal / (uint) (100)
+                );
+            }
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 177:
+            flagBits = (byte[]) new byte[] {8, 16, 32};
+            messages = (byte[]) new byte[] {F_DOZO_DENSETU, F_DOZO_DENSETU_SIZE,
+                            F_DOZO_DENSETU_STAY};
+
+            // fal indexes both three-entry tables, so it must be 0..2.
+            btl_para[fad].flg1 |= flagBits[fal];
+            fdh(fad, 0, messages[fal]);
+            ࢅ(atk, 12, 1);
+            break;
+        case 209:
+            dprintf("巨大化処理=%d\n", new object[] { fad });
+            switch (btl_para[fad].type) {
+            case 0:
+                giantVal = (int) KyodaikaVal(fad);
+                // Only a KyodaikaVal of 100 allows enlargement. Type 0 gets attack and defence at
+                // 200; type 3 must also be race 0, 10 or 11.
+                if (giantVal == (int) (100)) {
+                    fdh(fad, 1, F_TOWN_GUARD);
+
+                    kougeki_chg_syori(atk, 200, fad);
+                    syubi_chg_syori(atk, 200, fad);
+
+                    atk.data2 = (int) (200);
+
+                    ࢅ(atk, 13, 1);
+                    dprintf("巨大化！\n", new object[] { fad });
+                } else {
+                    fdh(fad, 1, 100);
+                    ࢅ(atk, 13, 0);
+                }
+                break;
+            case 3:
+                giantVal2 = (int) KyodaikaVal(fad);
+                if (giantVal2 == (int) (100)) {
+                    if (btl_para[fad].syuzoku == (int) (0)
+                        || (int) btl_para[fad].syuzoku == 10
+                        || btl_para[fad].syuzoku == 11) {
+                        fdh(fad, 1, F_TOWN_GUARD);
+                        mons_kira_syori(atk);
+
+                        atk.data2 = (int) (200);
+                        ࢅ(atk, 13, 1);
+                        dprintf("巨大化！\n", new object[] { fad });
+                        break;
+                    }
+                }
+                fdh(fad, 1, 100);
+                ࢅ(atk, 13, 0);
+                break;
+            default:
+    
+                fdh(fad, 1, 100);
+                ࢅ(atk, 13, 0);
+                break;
+            }
+            break;
+        case 178:
+            mons_kira_syori(atk);
+
+            fdh(fad, 0, 158);
+            ࢅ(atk, 12, 1);
+            break;
+        case 173:
+            btl_para[fad].kabau_i = (sbyte) fac;
+            ࢅ(atk, 12, 1);
+            break;
+        case 174:
+            kodoIdx = new int[] {0, 1};
+            // fam indexes a two-entry table, so it must be 0 or 1.
+            kodoNo = (int) kodoIdx[fam];
+
+            // Damage grows with the chosen action's ammo count plus one: 4 rounds at fal 30 gives
+            // 150..180.
+            tamaCount = (int) (btl_para[fac].kodo[kodoNo].tamakazu + 1);
+            value = (int) ((uint) tamaCount * fal);
+
+            ࠂ(value, value * 120 / (int) (100));
+            HP_genzan(atk, 1, 0, 0);
+            if (fam == 1 && atk.zokusei != 4 && atk.data2 != 2) {
+                denki_shock(atk, 18);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 201:
+            rnd = (int) RANSU_SET((int) (100));
+            if (rnd < fal) {
+
+                ࠄ(DATA.SKIL_DATA[atk.sub_act1].data, (int) (100), (int) (100));
+                HP_genzan(atk, 0, 0, 0);
+            } else {
+                atk.zokusei = (int) (0);
+                atk.data1 = (int) (0);
+                atk.data2 = (int) (2);
+                fdh(fad, 1, F_ESCORT_TO_U_ANEMONE);
+            }
+            break;
+        case 204:
+            if (btl_para[fac].type == (int) (0)) {
+            }
+            break;
+        case 205:
+            skillRate = (int) DATA.SKIL_DATA[atk.sub_act1].data;
+            value = (int) (btl_para[fac].lv * skillRate);
+    
+            ࠂ(value * 9 / 10, value * 11 / 10);
+            if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & 2) != 0) {
+                fae = (int) ((long) fae * fal) / 100;
+            }
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 210:
+            ࢅ(atk, 12, 1);
+            break;
+        case 196:
+            btl_para[fad].geigeki_down = (byte) fal;
+            fdh(fad, 1, 185);
+            ࢅ(atk, 12, 1);
+            break;
+        case 214:
+            // These bonuses apply only when the target slot is exactly 9 above the attacker slot.
+            if (fac == fad - (int) (9)) {
+                kaisin_hosei1 += fdn(atk, 0);
+                // Only the part of the second value above 25 is added.
+                work = fdn(atk, 1) - (int) (25);
+                if (work > 0) {
+                    kaisin_hosei2 += work;
+                }
+            }
+            ࢅ(atk, 12, 1);
+            break;
+        case 215:
+            if (fac == fad - (int) (9)) {
+                kougeki_hosei += fdn(atk, 0);
+            }
+            ࢅ(atk, 12, 1);
+            break;
+        case 216:
+            if (((int) btl_para[fad].jyotai & 1) == (int) (0)
+            && btl_para[fad].hp != (uint) (0)) {
+                fae = (int) fdn(atk, 0);
+                SP_kaifuku(atk, (int) fae, 2);
+            } else {
+                ࢅ(atk, 12, 0);
+            }
+            break;
+        case 217:
+            btl_para[fad].enmaku_hosei1 += (byte) fdn(atk, 0);
+            btl_para[fad].enmaku_hosei2 += (byte) fdn(atk, 1);
+            ࢅ(atk, 12, 1);
+            break;
+        case 218:
+            if (fac == fad - (int) (9)) {
+                skill_inv_hosei += fdn(atk, 0);
+            }
+            ࢅ(atk, 12, 1);
+            break;
+        case 219:
+            faj = (ushort) fdn(atk, 0);
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 220:
+            carIdx = (int) fad;
+            // Type 0 keeps its target and also repairs its ࡉ partner. Types 1–2 repair their ࢷ
+            // partner first and then the original slot.
+            switch (btl_para[fad].type) {
+            case 0:
+                carIdx = (int) ࡉ(fad);
+                break;
+            case 1:
+            case 2:
+                fad = (int) ࢷ(fad);
+                break;
+            }
+            if (fad != -1) {
+                jyotai_cler(atk, 0, 100, 1);
+            }
+
+            Debug.Log(
+                (object) (
+                    "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!大破修理処理１！！:%d[%d]\n"
+                        + fad
+                )
+            );
+            if (carIdx != -1) {
+                fad = (int) carIdx;
+                Debug.Log(
+                    (object) (
+                        "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!大破修理処理２！！:%d[%d]\n"
+                            + fad
+                    )
+                );
+                jyotai_cler(atk, 0, 100, 1);
+                if (atk.data1 == (int) (1)) {
+                    fae = (int) fdn(atk, 0);
+
+                    Debug.Log(
+                        (object) (
+                            "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!大破修理成功！！:%d\n"
+                                + fae
+                        )
+                    );
+                    HP_kaifuku(atk, (int) fae, 2, 1);
+                    ࢅ(atk, 12, 1);
+                }
+            }
+
+            break;
+        case 221:
+            exp_get_hosei += fdn(atk, 0);
+            gold_get_hosei += fdn(atk, 0);
+
+            ࢅ(atk, 12, 1);
+            break;
+        case 222:
+            if (((int) btl_para[fad].jyotai & 1) == (int) (0)
+            && btl_para[fad].hp != (uint) (0)) {
+                fae = (int) teisu_keisan(
+                        (int) lvdata_set(atk.sub_act1, atk.lv_d, 0),
+                        (int) lvdata_set(atk.sub_act1, atk.lv_d, 0)
+                    );
+                SP_kaifuku(atk, (int) fae, 2);
+            } else {
+                ࢅ(atk, 12, 0);
+            }
+            break;
+        case 223:
+            carIdx2 = (int) fad;
+            switch (btl_para[fad].type) {
+            case 0:
+                carIdx2 = (int) ࡉ(fad);
+                break;
+            case 1:
+            case 2:
+                fad = (int) ࢷ(fad);
+                break;
+            }
+            if (fad != -1) {
+                jyotai_cler(atk, 0, 100, 1);
+            }
+            Debug.Log(
+                (object) (
+                    "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!大破修理処理１！！:%d[%d]\n"
+                        + carIdx2
+                )
+            );
+            if (carIdx2 != -1) {
+                fad = (int) carIdx2;
+                jyotai_cler(atk, 0, 100, 1);
+                if (atk.data1 == (int) (1)) {
+                    fae = (int) lvdata_set(atk.sub_act1, atk.lv_d, 0);
+
+                    Debug.Log(
+                        (object) (
+                            "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!大破修理成功！！:%d\n"
+                                + fae
+                        )
+                    );
+                    HP_kaifuku(atk, (int) fae, 2, 1);
+                    ࢅ(atk, 12, 1);
+                }
+            }
+            break;
+        case 224:
+
+            fae = (int) lvdata_set(atk.sub_act1, atk.lv_d, 0);
+
+            ࠂ(fae * 2 / 3, (int) (fae));
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                jyoutai_henka(atk, 14, 100, 0);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 225:
+            jyoutai_henka(atk, (int) fal, (int) lvdata_set(atk.sub_act1, atk.lv_d, 0),
+                1);
+            break;
+        case 226:
+
+            fae = (int) lvdata_set(atk.sub_act1, atk.lv_d, 0);
+
+            ࠂ(fae / 3, (int) (fae));
+            HP_genzan(atk, 1, 0, 0);
+            if (atk.zokusei != 4 && atk.data2 != 2) {
+                denki_shock(atk, fam);
+                to_R_ATK_set(atk);
+            }
+            break;
+        case 227:
+            faj = (ushort) ((uint) (btl_para[fac].lv) * lvdata_set(atk.sub_act1, atk.lv_d, 0)
+            );
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        case 228:
+            fad = PC_taisyo_henkou(fad);
+            atk.trg = btl_para[fad].id;
+            value = (int) ((uint) (btl_para[fad].hatudo_off) + lvdata_set(atk.sub_act1, atk.lv_d,
+                        0));
+
+            // Capped at 100 before being stored as a byte.
+            if (value 
+                > (int) (100)) {
+                value = (int) (100);
+            }
+            btl_para[fad].hatudo_off = (byte) value;
+
+            ࢅ(atk, 12, 1);
+
+            atk.data6 = (int) (40);
+            break;
+        case 229:
+            valnetor.GDChara chara = new valnetor.GDChara(btl_para[fac].no);
+
+            faj = (ushort) (chara.CalcWeaponLv() * lvdata_set(atk.sub_act1, atk.lv_d,
+                        0) / 100);
+
+            ࠄ(100, -1, 0);
+            HP_genzan(atk, 1, 0, 0);
+            break;
+        default:
+
+            break;
+        }
+        // A death-action flag on the queued attack clears the original attacker's flag and
+        // rechecks both win and loss. selfIdx is used because fac may have been changed.
+        if (atk.act_zokusei == 8) {
+            dprintf(
+                "！！！！！！！！！！！！！死亡行動フラグクリア= %d\n",
+                new object[] { selfIdx }
+            );
+            btl_para[selfIdx].act_zokusei = 0;
+            btl_win_check();
+            btl_lose_check();
+        }
+        fat = (int) (1);
+    }
+}
