@@ -1840,7 +1840,7 @@ public class BT_CAM : mm4
             float rot = tgt.chara.Rot.y;
             switch (mm4.cam_sys.eve_cam)
             {
-                case (int)mm4.ECAM.ECAM_ZENSIN:
+                case (int)ECAM.ECAM_ZENSIN:
                     mm4.CurrentCamera.TargetPos = pos;
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, pos, rot + mm4.ANG_ROT(0), -tgt.chara.Hit1Radius * 1.4f - 3);
                     mm4.cam_hei(pos, tgt.chara.Hit1Size.y * 0.5f, pos, tgt.chara.Hit1Size.y * 0.5f);
@@ -1848,20 +1848,20 @@ public class BT_CAM : mm4
                     // these cases must keep setting it for the shots to behave alike.
                     mm4.CurrentCamera.TargetDistance = 12345f;
                     break;
-                case (int)mm4.ECAM.ECAM_BASUTO:
+                case (int)ECAM.ECAM_BASUTO:
                     mm4.CurrentCamera.TargetPos = pos;
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, pos, rot + mm4.ANG_ROT(0), -tgt.chara.Hit1Radius * 1.0f - 1);
                     mm4.cam_hei(pos, tgt.chara.Hit1Size.y * 0.65f, pos, tgt.chara.Hit1Size.y * 0.65f);
                     mm4.CurrentCamera.TargetDistance = 12345f;
                     break;
-                case (int)mm4.ECAM.ECAM_LVUP:
+                case (int)ECAM.ECAM_LVUP:
                     float zoom = 1.2f;
                     mm4.CurrentCamera.TargetPos = pos;
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, pos, rot + mm4.ANG_ROT(0), (-tgt.chara.Hit1Radius * 1.4f - 3) * zoom);
                     mm4.cam_hei(pos, tgt.chara.Hit1Size.y * 0.5f, pos, tgt.chara.Hit1Size.y * 0.5f);
                     mm4.CurrentCamera.TargetDistance = 12345f;
                     break;
-                case (int)mm4.ECAM.ECAM_CAR:
+                case (int)ECAM.ECAM_CAR:
                     float zoom2 = 1.0f;
                     mm4.CurrentCamera.TargetPos = pos;
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, pos, rot + mm4.ANG_ROT(10), (-tgt.chara.Hit1Radius * 1.4f - 3) * zoom2);

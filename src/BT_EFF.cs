@@ -238,7 +238,7 @@ public class BT_EFF : mm4
                 // Counter-attacks (RNG_GEIGEKI) keep the mounted weapon; every other PC attack has
                 // it removed here.
                 if (c != null && c.type == BattleChara.TYPE.TYPE_PC &&
-                    ts.atk.hani != mm4.EMC_HANI.RNG_GEIGEKI)
+                    ts.atk.hani != EMC_HANI.RNG_GEIGEKI)
                 {
                     ((BattlePc)c).WeaponMountRemove();
                 }
@@ -945,7 +945,7 @@ public class BT_EFF : mm4
 
         if (ts.shot.efg != 0)
         {
-            mm4.SBTLANIME sbt = mm4.bt_op_adrs[ts.shot.banm];
+            SBTLANIME sbt = mm4.bt_op_adrs[ts.shot.banm];
             TT_PROG tt = (TT_PROG)sbt.tt;
             bool is_comet_or_missile = false;
             switch (ts.shot.efg)
@@ -1518,8 +1518,8 @@ public class BT_EFF : mm4
             // Homing applies only to single-target attacks that are not counters. If homing pulls
             // the end within 1 unit of the start, the end is set back to its original spot.
             if (ts.atk != null && ts.gaigeki == null &&
-                ts.atk.hani != mm4.EMC_HANI.RNG_JIBUN_IGAI_1 &&
-                ts.atk.hani != mm4.EMC_HANI.RNG_JIBUN_IGAI)
+                ts.atk.hani != EMC_HANI.RNG_JIBUN_IGAI_1 &&
+                ts.atk.hani != EMC_HANI.RNG_JIBUN_IGAI)
             {
                 if (ts.ed.y < 1 && ts.st.y < 1)
                 {
@@ -1915,7 +1915,7 @@ public class BT_EFF : mm4
                             // on empty slots, and list[0].id would throw.
                             SB_PARA[] list = new SB_PARA[23];
                             mm4.bset(ref parent.flag2, 32768u);
-                            int hit_cnt = mm4.bt_hani_flag_SET(start, parent, target, mm4.EMC_HANI.RNG_ENEMY_ALL,
+                            int hit_cnt = mm4.bt_hani_flag_SET(start, parent, target, EMC_HANI.RNG_ENEMY_ALL,
                                 ts.atk.rhani, ts.atk.kyori, null);
                             mm4.bclr(ref parent.flag2, 32768u);
                             if (hit_cnt != 0)
@@ -1925,7 +1925,7 @@ public class BT_EFF : mm4
                                 if (sorted != 0)
                                 {
                                     ts.atk.trg = list[0].id;
-                                    mm4.atk_hit_pos(ts.atk.trg, out ts.ed, ts.atk.sub_act2, mm4.EMC_HANI.RNG_ENEMY_1);
+                                    mm4.atk_hit_pos(ts.atk.trg, out ts.ed, ts.atk.sub_act2, EMC_HANI.RNG_ENEMY_1);
                                 }
                             }
                         }
@@ -2035,7 +2035,7 @@ public class BT_EFF : mm4
                 break;
         }
 
-        mm4.SBTLANIME anm = mm4.bt_op_adrs[ts.atk.sub_act2];
+        SBTLANIME anm = mm4.bt_op_adrs[ts.atk.sub_act2];
         if (ts.frame == 0)
 		{
 			mm4.bset(ref ts.flag, 134217728u);
@@ -2859,7 +2859,7 @@ public class BT_EFF : mm4
 																   0, ts.st, mm4.NULL_Vector3, true));
 						mm4.bset(ref ts.watch.flag, 1048576u);
                         mm4.bset(ref ts.watch.flag2, 1u);
-						atk.hani = mm4.EMC_HANI.RNG_HEN_NA;
+						atk.hani = EMC_HANI.RNG_HEN_NA;
 						// Nine extra shots land randomly within a 12-unit circle around ed, with
 						// starts in a circle half that size.
 						for (int i = 0; i < 9; ++i)
@@ -3155,7 +3155,7 @@ public class BT_EFF : mm4
             {
                 switch (ts.atk.hani)
                 {
-                    case mm4.EMC_HANI.RNG_ENEMY_12:
+                    case EMC_HANI.RNG_ENEMY_12:
                         ts.kuruma_wait = 2;
                         break;
                     default:
@@ -3296,7 +3296,7 @@ public class BT_EFF : mm4
 				SB_ATK bkAtk = new SB_ATK();
 				bkAtk.set(ts.atk);
 				mm4.WeaponPos(ts);
-				bkAtk.hani = mm4.EMC_HANI.RNG_HEN_NA;
+				bkAtk.hani = EMC_HANI.RNG_HEN_NA;
 				for (int d = 0; d < 9; ++d)
 				{
 					float rot = mm4.randf(12.56f);
@@ -3315,7 +3315,7 @@ public class BT_EFF : mm4
 				SB_ATK bkAtk = new SB_ATK();
 				bkAtk.set(ts.atk);
 				mm4.WeaponPos(ts);
-				bkAtk.hani = mm4.EMC_HANI.RNG_HEN_NA;
+				bkAtk.hani = EMC_HANI.RNG_HEN_NA;
 				int shotEfg = ts.shot.efh;
 				ts.shot.efh = 115;
 				for (int d = 0; d < 7; ++d)
@@ -3339,7 +3339,7 @@ public class BT_EFF : mm4
                 float rot = mm4.randf(62.800003f);
                 SB_ATK bkAtk = new SB_ATK();
                 bkAtk.set(ts.atk);
-                bkAtk.hani = mm4.EMC_HANI.RNG_HEN_NA;
+                bkAtk.hani = EMC_HANI.RNG_HEN_NA;
                 bkAtk.sub_act2 = 36;
                 if (ts.atk.sub_act2 == mm4.F_SIMBOL_ENEMY_KYOJ2)
                 {
@@ -3459,7 +3459,7 @@ public class BT_EFF : mm4
                 // The last hit of 132 switches to shot 133's effects.
                 if (ts.attack01_cnt == 1)
                 {
-                    mm4.SBTLANIME anm = mm4.bt_op_adrs[133];
+                    SBTLANIME anm = mm4.bt_op_adrs[133];
                     ts.shot.banm = 133;
                     ts.shot.prog = 1;
                     ts.shot.efg = anm.tm;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TR2;
 
 /// <summary>
 /// Screen that shows one item card with its target text and a row of up to four tank buttons with

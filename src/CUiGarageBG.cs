@@ -1,5 +1,4 @@
 using UnityEngine;
-using mmcc;
 using valnetor;
 
 public class CUiGarageBG {

@@ -1,5 +1,5 @@
 using System.Collections;
-using AGAPI;
+using static AGAPI;
 using UnityEngine;
 
 /// <summary>

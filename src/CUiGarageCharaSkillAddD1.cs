@@ -101,7 +101,7 @@ public class CUiGarageCharaSkillAddD1 : CUiPrefab
 		// The two conditions are exact complements, so each call sets the button's colour and
 		// touch state once. A cost equal to the gold held still counts as affordable.
 		if ( in_is_enable == false ||
-			 valnetor.UserWork.Gold < ml_money )
+			 UserWork.Gold < ml_money )
 		{
 			//押せない状態にする
 			menu_object[(int)eOBJECT_ID.BTN_GOUSEI].SetColorRGB( new Color( 0.5f, 0.5f, 0.5f, 1.0f ) );
@@ -110,7 +110,7 @@ public class CUiGarageCharaSkillAddD1 : CUiPrefab
 		}
 
 		if ( in_is_enable == true   &&
-			 valnetor.UserWork.Gold >= ml_money )
+			 UserWork.Gold >= ml_money )
 		{
 			//押せる状態にする
 			menu_object[(int)eOBJECT_ID.BTN_GOUSEI].SetColorRGB( new Color( 1.0f, 1.0f, 1.0f, 1.0f ) );
@@ -212,7 +212,7 @@ public class CUiGarageCharaSkillAddD1 : CUiPrefab
 		}
 
 		//所持金より、講習費が高かったら赤色
-		if ( valnetor.UserWork.Gold >= ml_money )
+		if ( UserWork.Gold >= ml_money )
 		{
 			ml_text[(int)eTEXT_ID.TEXT_MONEY].SetText( ml_money );
 		}

@@ -130,7 +130,7 @@ public class CUiGarageCharaSkillAddD2 : CUiPrefab
 			}
 
 			// The rate is looked up from the skill id and level, and "%" is added here.
-			ml_text[(int)eTEXT_ID.TEXT_HATUDOURITU].SetText( valnetor.DATA.get_skill_rate( (int)in_skill.id, (int)in_skill.lv ) + "%" );
+			ml_text[(int)eTEXT_ID.TEXT_HATUDOURITU].SetText( DATA.get_skill_rate( (int)in_skill.id, (int)in_skill.lv ) + "%" );
 
 			ml_text[(int)eTEXT_ID.TEXT_SKILL_KAISETU].SetText( wk_skill_data.GetCommentary( in_skill.lv ) );
 

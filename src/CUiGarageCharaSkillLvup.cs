@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using valnetor;
-using AG;
-using UCSS;
+using static UCSS;
 
 /// <summary>
 /// Screen controller for raising one skill level of the base character by consuming a material

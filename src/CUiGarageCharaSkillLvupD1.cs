@@ -1,5 +1,5 @@
 using valnetor;
-using UCSS;
+using static UCSS;
 using UnityEngine;
 
 /// <summary>

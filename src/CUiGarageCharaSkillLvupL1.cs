@@ -1,6 +1,5 @@
 using valnetor;
-using AG;
-using UCSS;
+using static UCSS;
 using UnityEngine;
 
 public class CUiGarageCharaSkillLvupL1 : CUiPrefab

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using nbmotion;
-using nbmessage;
-using nbsound;
 
 //
 //.R

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using nbmotion;
-using nbmessage;
 
 //
 //.REX

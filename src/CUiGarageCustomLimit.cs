@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using mmbk;
 
 /// <summary>
 /// Garage screen for raising the level cap of a fully upgraded part, run as a mode_ state machine.

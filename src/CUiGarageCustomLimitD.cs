@@ -1,5 +1,4 @@
 using UnityEngine;
-using mmbk;
 
 /// <summary>
 /// Bottom panel that shows the material and money a raise costs. The confirm button is enabled only

@@ -1,5 +1,4 @@
 using UnityEngine;
-using mmbk;
 
 /// <summary>
 /// Top panel showing how many of item 13 the player owns.

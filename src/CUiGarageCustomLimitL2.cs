@@ -1,5 +1,4 @@
 using UnityEngine;
-using mmbk;
 
 /// <summary>
 /// Declares no members; everything comes from CUiPrefab.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using mmbk;
 
 /// <summary>
 /// Left panel showing the selected vehicle's number and name.

@@ -1,3 +1,4 @@
+using UnityEngine;
 public class CUiGarageExtendList : CUiPrefab
 {
   private enum eTEXT_ID

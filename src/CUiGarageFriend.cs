@@ -1,4 +1,4 @@
-using AGAPI;
+using static AGAPI;
 using UnityEngine;
 
 /// <summary>

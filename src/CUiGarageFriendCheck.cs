@@ -2,16 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using mdm;
-using mdm2;
-using mdm3;
-using mdm6;
-using mdm7;
-using mdm9;
-using mdm10;
-using mdm11;
-using m67;
-using mx;
 
 
 /// <summary>

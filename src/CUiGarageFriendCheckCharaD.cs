@@ -1,15 +1,5 @@
 using System;
 using UnityEngine;
-using mdm;
-using mdm2;
-using mdm3;
-using mdm6;
-using mdm7;
-using mdm9;
-using mdm10;
-using mdm11;
-using m67;
-using mx;
 
 /// <summary>
 /// Stat panel for a character: position counter, level, experience gauge, stats and up to three

@@ -1,14 +1,4 @@
 using UnityEngine;
-using mdm;
-using mdm2;
-using mdm3;
-using mdm6;
-using mdm7;
-using mdm9;
-using mdm10;
-using mdm11;
-using m67;
-using mx;
 
 public class CUiGarageFriendCheckCharaW : CUiPrefab
 {

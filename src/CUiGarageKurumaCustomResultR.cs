@@ -1,6 +1,4 @@
 using UnityEngine;
-using local;
-using CustomClass;
 
 //===================================================================
 /// <summary>

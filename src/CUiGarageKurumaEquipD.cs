@@ -6,23 +6,12 @@ using f32 = System.Single;
 using BOOL = System.Boolean;
 using NullReferenceException = System.NullReferenceException;
 using UnityEngine = UnityEngine;
-using GL = Global;
-using DG = DataTable;
-using DB = DataBase;
-using mordhau;
-using mordhau.acs;
-using mmbattle;
-using mmlib;
-using mmsnd;
-using muUT;
-using mmData;
 using System;
 using System.Net.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Boomlagoon.JSON;
 
 //-----------------------------------
 //	車庫画面　車両装備内容表示

@@ -1,5 +1,5 @@
 using System.Collections;
-using AGAPI;
+using static AGAPI;
 
 /// <summary>
 /// Friend request popup for a vehicle's owner; is_end turns true on cancel, on a failed request, or

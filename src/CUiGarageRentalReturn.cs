@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using AGAPI;
+using static AGAPI;
 using UnityEngine;
 
 /// <summary>

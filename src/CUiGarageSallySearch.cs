@@ -133,7 +133,7 @@ public class CUiGarageSallySearch
 						CUiMessageWindow.ShowDialog( context.GetErrorMessage(), CUiMessageWindow.BTN.OK_CANCEL ) );
 					
 					//「はい」が押された場合は ガレージのトップメニューへ戻る
-					if(CUiMessageWindow.push_btn == CUiMessageWindow.BTN_ID.GENE03)
+					if(CUiMessageWindow.push_btn == BTN_ID.GENE03)
 					{
 						//ショップへ移行する
 						m_select.set_visible(false);
@@ -214,7 +214,7 @@ public class CUiGarageSallySearch
 	{
 		if (m_dialog.is_end())
 		{
-			if (m_dialog.get_press_button() == (int)CUiMessageWindow.BTN_ID.GENE03)
+			if (m_dialog.get_press_button() == (int)BTN_ID.GENE03)
 			{
 				m_dialog.release();
 				m_dialog = null;
@@ -225,7 +225,7 @@ public class CUiGarageSallySearch
 				GL.StartCoroutine(ApiMapStart());
 				m_mode = (int)eMODE.WAIT_API;
 			}
-			else if (m_dialog.get_press_button() == (int)CUiMessageWindow.BTN_ID.GENE01)
+			else if (m_dialog.get_press_button() == (int)BTN_ID.GENE01)
 			{
 				m_dialog.release();
 				m_dialog = null;

@@ -237,7 +237,7 @@ public class CUiGarageSallyStory
 						CUiMessageWindow.ShowDialog( context.GetErrorMessage(), CUiMessageWindow.BTN.OK_CANCEL ) );
 
 					//「OK」が押された場合は ガレージのトップメニューへ戻る
-					if(CUiMessageWindow.push_btn == CUiMessageWindow.BTN_ID.GENE03)
+					if(CUiMessageWindow.push_btn == BTN_ID.GENE03)
 					{
 						//ショップへ移行する
 						m_select.set_visible(false);

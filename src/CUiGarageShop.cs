@@ -1,6 +1,5 @@
 using UnityEngine;
-using XeApp.Game.Common;
-using AGAPI;
+using static AGAPI;
 
 /// <summary>
 /// Garage shop hub. Shows the shop menu and runs one sub-screen at a time, either gacha, item, fuel

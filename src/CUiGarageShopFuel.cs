@@ -1,6 +1,5 @@
 using System.Collections;
-using XeApp.Game.Common;
-using AGAPI;
+using static AGAPI;
 
 /// <summary>
 /// Fuel refill screen. It costs REFUEL_COST platina coins and restores fuel to the maximum. In

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XeApp.Game.Common;
 
 /// <summary>
 /// Fuel shop panel prefab. It shows current fuel, the maximum and the coin cost, with a decide

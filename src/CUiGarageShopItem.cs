@@ -1,6 +1,5 @@
 using System.Collections;
-using XeApp.Game.Common;
-using AGAPI;
+using static AGAPI;
 
 /// <summary>
 /// Item shop. It fetches the list from the server, lets the player pick a quantity within what

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AGUIMenu;
 
 // ガレージ チームメニュー
 public class CUiGarageTeamMenu : CUiPrefab

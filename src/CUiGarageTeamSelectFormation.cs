@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
-using mmdb;
-using mmdb.net;
 using valnetor;
-using MML;
 
 /// <summary>
 /// ガレージのチーム編成写真

@@ -1,6 +1,5 @@
 using valnetor;
 
-using VeltaNia.TuningCar;
 
 /// <summary>
 /// Top button bar of the garage screen. Each button is wrapped by its eOBJECT_ID slot, and ICON is

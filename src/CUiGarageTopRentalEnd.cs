@@ -1,5 +1,3 @@
-using mmbiz;
-using XI;
 
 /// <summary>
 /// Shows the notice that the rental has ended, then the friend panel if one exists, and releases

@@ -1,4 +1,3 @@
-using mmbiz;
 using valnetor;
 
 /// <summary>

@@ -1,6 +1,3 @@
-using mmbiz;
-using GameMessage;
-using XI;
 
 /// <summary>
 /// ガレージUI(街).

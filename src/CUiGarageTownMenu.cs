@@ -1,4 +1,3 @@
-using mmbiz;
 
 /// <summary>
 /// ショップＵＩ(トップメニュー).

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PartsCore;
 
 /// <summary>
 /// 車庫倉庫

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PartsCore;
-using DebugDispItem;
 
 /// <summary>
 /// 車庫キャラそうこ

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PartsCore;
 
 /// <summary>
 /// Tab holding the button that switches to sell mode.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PartsCore;
 
 /// <summary>
 /// Prefab class with no members of its own.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using AGAPI;
+using static AGAPI;
 
 /**
 * @brief 倉庫画面（切り札）

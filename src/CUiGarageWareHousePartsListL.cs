@@ -1,5 +1,4 @@
-using rlib.def;
-using UCSS;
+using static UCSS;
 
 /// <summary>
 /// Left warehouse panel: shows the chosen part as a 3D model (tank or part viewer), plus its three

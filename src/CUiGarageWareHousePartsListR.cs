@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UCSS;
+using static UCSS;
 
 /// <summary>
 /// Right warehouse panel: a scroll list of owned parts with eight tabs shown four at a time over

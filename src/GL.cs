@@ -10,8 +10,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using mm4;
-using MapScript;
+using static mm4;
 
 
 /*

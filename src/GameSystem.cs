@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using UnityEngine;
-using webp;
 
 public class _CHARACTER_T {
 

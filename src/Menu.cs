@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UCSS;
+using static UCSS;
 
 public class Menu : GlobalMonoBehaviour
 {

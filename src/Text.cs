@@ -1,9 +1,7 @@
 using System.Text;
 using UnityEngine;
 
-using Def;
 
-using DWR.WND;
 
 
 // テキストクラス

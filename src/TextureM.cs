@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using Def;
 
-using DWR.WND;
 
 
 // テクスチャクラス

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using AGAPI;
+using static AGAPI;
 using valnetor;
 using UnityEngine;
 
-using Debug = UnityEngine.Debug;
 using Exception = System.Exception;
 
 public partial class XxTest : GlobalMonoBehaviour

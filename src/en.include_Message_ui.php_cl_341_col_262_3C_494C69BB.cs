@@ -478,7 +478,7 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
                 // Weapon slots start at tank slot 5, so slot 5 becomes index 0 for GetAnaType.
                 int i = m_tank_ana - 5;
 
-                if (tank.GetAnaType(i, valnetor.ITEM_CATEGO.CATEGO_T_TAIHOU) == valnetor.ST_ANA_TYPE.ST_ANA_TAIHO)
+                if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_TAIHOU) == valnetor.ST_ANA_TYPE.ST_ANA_TAIHO)
                 {
                     Debug.Log("大砲装備化");
                     scroll.add_tab(eTAB_ID.TAB_TAIHOU);
@@ -489,7 +489,7 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
                     // gun and 4 SE, even when the slot cannot take that type.
                     scroll.add_tab(eTAB_ID.TAB_DUMMY);
                 }
-                if (tank.GetAnaType(i, valnetor.ITEM_CATEGO.CATEGO_T_KIJUU) == valnetor.ST_ANA_TYPE.ST_ANA_KIJYU)
+                if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_KIJUU) == valnetor.ST_ANA_TYPE.ST_ANA_KIJYU)
                 {
                     Debug.Log("機銃装備化");
                     scroll.add_tab(eTAB_ID.TAB_KIJUU);
@@ -498,7 +498,7 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
                 {
                     scroll.add_tab(eTAB_ID.TAB_DUMMY);
                 }
-                if (tank.GetAnaType(i, valnetor.ITEM_CATEGO.CATEGO_T_SE) == valnetor.ST_ANA_TYPE.ST_ANA_SE)
+                if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_SE) == valnetor.ST_ANA_TYPE.ST_ANA_SE)
                 {
                     Debug.Log("SE装備化");
                     scroll.add_tab(eTAB_ID.TAB_SE);
@@ -541,19 +541,19 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
 
             // Tabs whose type the slot cannot take are greyed to half brightness and made
             // untouchable, matching the dummy tabs added above.
-            if (tank.GetAnaType(i, valnetor.ITEM_CATEGO.CATEGO_T_TAIHOU) != valnetor.ST_ANA_TYPE.ST_ANA_TAIHO)
+            if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_TAIHOU) != valnetor.ST_ANA_TYPE.ST_ANA_TAIHO)
             {
                 menu_object[(int)eOBJECT_ID.TAB_TXT02].SetColorRGB( new Color( 0.5f, 0.5f, 0.5f ) );
                 menu_object[(int)eOBJECT_ID.TAB_02].SetColorRGB( new Color( 0.5f, 0.5f, 0.5f ) );
                 menu_object[(int)eOBJECT_ID.TAB_02].SetTouchEnabled( false );
             }
-            if (tank.GetAnaType(i, valnetor.ITEM_CATEGO.CATEGO_T_KIJUU) != valnetor.ST_ANA_TYPE.ST_ANA_KIJYU)
+            if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_KIJUU) != valnetor.ST_ANA_TYPE.ST_ANA_KIJYU)
             {
                 menu_object[(int)eOBJECT_ID.TAB_TXT03].SetColorRGB( new Color( 0.5f, 0.5f, 0.5f ) );
                 menu_object[(int)eOBJECT_ID.TAB_03].SetColorRGB( new Color( 0.5f, 0.5f, 0.5f ) );
                 menu_object[(int)eOBJECT_ID.TAB_03].SetTouchEnabled( false );
             }
-            if (tank.GetAnaType(i, valnetor.ITEM_CATEGO.CATEGO_T_SE) != valnetor.ST_ANA_TYPE.ST_ANA_SE)
+            if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_SE) != valnetor.ST_ANA_TYPE.ST_ANA_SE)
             {
                 menu_object[(int)eOBJECT_ID.TAB_TXT04].SetColorRGB( new Color( 0.5f, 0.5f, 0.5f ) );
                 menu_object[(int)eOBJECT_ID.TAB_04].SetColorRGB( new Color( 0.5f, 0.5f, 0.5f ) );

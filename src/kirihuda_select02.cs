@@ -1,5 +1,4 @@
 using UnityEngine;
-using TR2;
 
 /**
 // 切り札のカード

@@ -1,5 +1,4 @@
 using UnityEngine;
-using mj;
 
 public partial class mm4
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using UCSS;
+using static UCSS;
 
 public partial class mm4
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using huJSON = SimpleJSON;
-using webp;
 
 public partial class mm4
 {

@@ -1,8 +1,5 @@
 using System;
-using mcrs;
 using UnityEngine;
-using linq;
-using dnk.btl;
 
 public partial class mm4
 {

@@ -1,14 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using mmd;
-using mmdTv4;
-using mmdw;
 using valnetor;
-using UCSS;
+using static UCSS;
 using UnityEngine;
-using webp;
-using Debug = UnityEngine.Debug;
 using Random = System.Random;
 
 public partial class mm4

@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using BLPlugin.Objects;
-using MAPEDITER;
 using valnetor;
-using mmf;
 using UnityEngine;
 
 public partial class mm4
@@ -1088,13 +1085,13 @@ public partial class mm4
 		{
 			if (DATA.in_player[i].no >= 0)
 			{
-				string fileName = valnetor.Player.GetFileName(BattlePc.GetPcFileID(DATA.in_player[i].no));
+				string fileName = Player.GetFileName(BattlePc.GetPcFileID(DATA.in_player[i].no));
 				yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName));
 				needOfFiles.Add(fileName);
 				if (DATA.in_player[i].tank >= 0)
 				{
 					int t2 = new valnetor.GDTank((int)DATA.in_player[i].tank).Model();
-					string fileName2 = valnetor.Tank.GetFileName(t2);
+					string fileName2 = Tank.GetFileName(t2);
 					yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName2));
 					needOfFiles.Add(fileName2);
 				}
@@ -1106,7 +1103,7 @@ public partial class mm4
 			{
 				int num = (int)DATA.mons[k].no;
 				GDCMonData gDCMonData = new GDCMonData(num);
-				string fileName3 = valnetor.Enemy.GetFileName(gDCMonData.model_no);
+				string fileName3 = Enemy.GetFileName(gDCMonData.model_no);
 				yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName3));
 				int change_no = gDCMonData.change_no;
 				// Follows the change chain until change_no is 0; a chain that loops back on itself
@@ -1114,7 +1111,7 @@ public partial class mm4
 				while (change_no != 0)
 				{
 					gDCMonData = new GDCMonData(change_no);
-					fileName3 = valnetor.Enemy.GetFileName(gDCMonData.model_no);
+					fileName3 = Enemy.GetFileName(gDCMonData.model_no);
 					yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName3));
 					change_no = gDCMonData.change_no;
 				}
@@ -1208,7 +1205,7 @@ public partial class mm4
 			if (data1 != 0U)
 			{
 				GDCMonData gDCMonData = new GDCMonData((int)data1);
-				string fileName = valnetor.Enemy.GetFileName(gDCMonData.model_no);
+				string fileName = Enemy.GetFileName(gDCMonData.model_no);
 				yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName));
 			}
 			break;
@@ -1224,7 +1221,7 @@ public partial class mm4
 				while (num2 < count)
 				{
 					GDCMonData gDCMonData2 = new GDCMonData(list[num2]);
-					string fileName2 = valnetor.Enemy.GetFileName(gDCMonData2.model_no);
+					string fileName2 = Enemy.GetFileName(gDCMonData2.model_no);
 					yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName2));
 					num2++;
 				}

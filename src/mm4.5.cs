@@ -493,7 +493,7 @@ public partial class mm4
                                 }
                                 if (num4 >= 1)
                                 {
-                                    int act_no = mm4.DATA.SKIL_DATA[num3].act_no;
+                                    int act_no = DATA.SKIL_DATA[num3].act_no;
                                     if (num3 == 31)
                                     {
                                         // Skill 31 picks one of four acts using cumulative
@@ -714,12 +714,12 @@ public partial class mm4
                         if (mm4.btl_para[num3].noriori != 0)
                         {
                             num4 = mm4.ࡉ(num3);
-                            int tank = mm4.DATA.in_player[num3].tank;
+                            int tank = DATA.in_player[num3].tank;
                             if (tank >= 0)
                             {
                                 for (int num5 = 0; num5 < num3; num5++)
                                 {
-                                    if (tank == mm4.DATA.in_player[num5].tank && mm4.btl_para[num5].noriori != 0)
+                                    if (tank == DATA.in_player[num5].tank && mm4.btl_para[num5].noriori != 0)
                                     {
                                         num4 = -1;
                                         break;
@@ -1173,9 +1173,9 @@ public partial class mm4
         int num = 0;
         for (int i = 0; i < 12; i++)
         {
-            if (mm4.DATA.in_mons[i].no != 0)
+            if (DATA.in_mons[i].no != 0)
             {
-                num += (int)mm4.DATA.in_mons[i].hikisu;
+                num += (int)DATA.in_mons[i].hikisu;
             }
         }
         int d = 58;
@@ -1226,37 +1226,37 @@ public partial class mm4
                 mm4.ࢢ();
                 for (int num = 0; num < 12; num++)
                 {
-                    if (mm4.DATA.mons[num].no != 0 && mm4.DATA.mons[num].hikisu > 0 && mm4.DATA.mons[num].zokusei >= 4)
+                    if (DATA.mons[num].no != 0 && DATA.mons[num].hikisu > 0 && DATA.mons[num].zokusei >= 4)
                     {
                         int num2 = mm4.RANSU_SET(100);
                         // For example, zokusei 4 is always below 100, so it always passes, while
                         // zokusei 9 passes at under 10.
-                        if (num2 < array[(int)(mm4.DATA.mons[num].zokusei - 4)])
+                        if (num2 < array[(int)(DATA.mons[num].zokusei - 4)])
                         {
                             mm4.dprintf("kisu_check mons[%d].no %d, hikisu %d, zokusei %d\n", new object[]
                             {
                                 num,
-                                mm4.DATA.mons[num].no,
-                                mm4.DATA.mons[num].hikisu,
-                                mm4.DATA.mons[num].zokusei
+                                DATA.mons[num].no,
+                                DATA.mons[num].hikisu,
+                                DATA.mons[num].zokusei
                             });
-                            int num3 = mm4.fgk(mm4.DATA.mons[num].no, 1);
+                            int num3 = mm4.fgk(DATA.mons[num].no, 1);
                             if (num3 != 0)
                             {
                                 SB_ATK sb_ATK = new SB_ATK();
                                 // Zokusei 10 uses call mode 7; the others use 6.
-                                if (mm4.DATA.mons[num].zokusei == 10)
+                                if (DATA.mons[num].zokusei == 10)
                                 {
-                                    mm4.nakama_yobu(sb_ATK, 7, mm4.DATA.mons[num].no, 1);
+                                    mm4.nakama_yobu(sb_ATK, 7, DATA.mons[num].no, 1);
                                 }
                                 else
                                 {
-                                    mm4.nakama_yobu(sb_ATK, 6, mm4.DATA.mons[num].no, 1);
+                                    mm4.nakama_yobu(sb_ATK, 6, DATA.mons[num].no, 1);
                                 }
                                 // A hikisu of 99 is never reduced, so those calls never run out.
-                                if (mm4.DATA.mons[num].hikisu != 99)
+                                if (DATA.mons[num].hikisu != 99)
                                 {
-                                    mm4.DATA.mons[num].hikisu--;
+                                    DATA.mons[num].hikisu--;
                                 }
                             }
                         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using mmbattle.mainmod;
 using valnetor;
 
 public partial class mm4

@@ -1,26 +1,5 @@
 using System.Collections.Generic;
-using static AT_FLAG;
-using static COMMAND_ID;
-using static GM2DSCRIPT_WORK;
-using static GM2D_OBJ_TYPE;
-using static J_COND_WORK;
-using static MAP_DATA_T;
-using static ms2;
 using static SB_PARA;
-using static SCENARIO_TYPE;
-using static SYURUI_TAG;
-using static TRGT_TYPE;
-using static cm2;
-using static D2EFFECT_INFO;
-using static GMPRG_WORK;
-using static PRG_TBL;
-using static PROG_WORK;
-using static SPRITE_GROUP_INFO;
-using static SPRITE_OBJ;
-using static SPR_GROUP_HINDEX;
-using static SPR_GROUP_VINDEX;
-using static WORLD_PARAM;
-using static SYSTEM_COMMON;
 public partial class mm4
 {
 	public static void nakama_yobu(

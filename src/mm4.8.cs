@@ -1,4 +1,4 @@
-public class mm4 {
+public partial class mm4 {
     /// <summary>
     /// Resolves one queued attack: looks up the skill row for atk.atk_no, finds attacker and target
     /// slots, runs the effect for the skill's atk_type, then clears a pending death-action flag on

@@ -860,11 +860,6 @@ public partial class mm4
         return 0;
     }
     
-    int GetNoTarget(int a, int b)
-    {
-        return -1;
-    }
-    
     static byte CountMonsterType(int monsterType)
     {
         byte my = 0;
