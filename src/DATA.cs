@@ -1358,16 +1358,16 @@ public partial class DATA
 		for (int i = 0; i < 5; i++)
 		{
 			Debug.Log((object)("穴" + i));
-			if (item.GetST_SYASI().anaType[i] == 1)
+			if (item.GetST_SYASI().Ana[i] == 1)
 			{
 				Debug.Log((object)"汎用穴");
 			}
 			else
 			{
-				Debug.Log((object)("固定武器" + new GDCItemData(ST_ANA_DATA[item.GetST_SYASI().anaType[i]].kotei).Name()));
+				Debug.Log((object)("固定武器" + new GDCItemData(ST_ANA_DATA[item.GetST_SYASI().Ana[i]].kotei).Name()));
 				continue;
 			}
-			_ST_ANA_KAIZO_ANA kaizo = item.GetST_SYASI().Kihon().gdh.Get(i);
+			_ST_ANA_KAIZO_ANA kaizo = item.GetST_SYASI().Kihon().AnaKaizo.Get(i);
 			if (kaizo.kaizo[0] == 0)
 			{
 				Debug.Log((object)"大砲装備不可");
@@ -1479,7 +1479,7 @@ public partial class DATA
 		if (t.geu[shiam].no != 0)
 		{
 			GDCItemData item = new GDCItemData(t.geu[shiam].no);
-			if (item.syurui == ITEM_CATEGO.CATEGO_T_CUNIT)
+			if (item.ItemType == ITEM_CATEGO.CATEGO_T_CUNIT)
 			{
 				_ST_CUNIT cunit = item.GetST_CUNIT();
 				for (int i = 0; i < cunit.tokui.Length; i++)
@@ -1508,36 +1508,36 @@ public partial class DATA
 			{
 				power = t.GetSoubi(shiam).CalcEnginePower();
 			}
-			if (item.syurui == ITEM_CATEGO.CATEGO_T_ENGINE)
+			if (item.ItemType == ITEM_CATEGO.CATEGO_T_ENGINE)
 			{
 				switch ((ENGINE_TYPE)item.GetST_ENGINE().etype)
 				{
 				case ENGINE_TYPE.ET_CAR:
-					if (kihon.gdf == ST_SYASI_TYPE.ST_CAR_TYPE)
+					if (kihon.Type == ST_SYASI_TYPE.ST_CAR_TYPE)
 					{
 						bonus = power * 80 / 100;
 					}
 					break;
 				case ENGINE_TYPE.ET_TANK:
-					if (kihon.gdf == ST_SYASI_TYPE.ST_TANK_TYPE)
+					if (kihon.Type == ST_SYASI_TYPE.ST_TANK_TYPE)
 					{
 						bonus = power * 80 / 100;
 					}
 					break;
 				case ENGINE_TYPE.ET_UNTANK:
-					if (kihon.gdf != ST_SYASI_TYPE.ST_TANK_TYPE)
+					if (kihon.Type != ST_SYASI_TYPE.ST_TANK_TYPE)
 					{
 						bonus = power * 80 / 100;
 					}
 					break;
 				case ENGINE_TYPE.ET_BIKE:
-					if (kihon.gdf == ST_SYASI_TYPE.ST_BIKE_TYPE)
+					if (kihon.Type == ST_SYASI_TYPE.ST_BIKE_TYPE)
 					{
 						bonus = power * 80 / 100;
 					}
 					break;
 				case ENGINE_TYPE.ET_SINGLE:
-					if (t.GetSoubi(0).kosu == 0)
+					if (t.GetSoubi(0).EngineFlag == 0)
 					{
 						bonus = power * 80 / 100;
 					}
@@ -1561,7 +1561,7 @@ public partial class DATA
 					}
 					break;
 				case ENGINE_TYPE.ET_HEAVY:
-					if (t.GetSoubi(0).fzx >= 1500)
+					if (t.GetSoubi(0).Weight >= 1500)
 					{
 						bonus = t.GetSoubi(shiam).CalcEnginePower() * 15 / 100;
 					}
@@ -1635,7 +1635,7 @@ public partial class DATA
 			{
 				if (t.geu[i].no == 729)
 				{
-					total += 1000 + t.geu[i].wanted_lv * 100;
+					total += 1000 + t.geu[i].kaizo_lv * 100;
 				}
 			}
 		}
@@ -1685,13 +1685,13 @@ public partial class DATA
 
 	private static byte _get_st_ana_type_from_anaid(int ana_id)
 	{
-		return new GDCTSyasiAnaData(ana_id).ana_type;
+		return new GDCTSyasiAnaData(ana_id).Type;
 	}
 
 	internal static ST_ANA_TYPE getAnaType(int ana_id)
 	{
 		byte kaizouType = _get_st_ana_type_from_anaid(ana_id);
-		return new GDCTSyasiKaizouData((int)kaizouType).ana_type;
+		return new GDCTSyasiKaizouData((int)kaizouType).AnaType;
 	}
 
 	public static int K_check(System.Array nn)

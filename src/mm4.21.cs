@@ -1136,7 +1136,7 @@ public partial class mm4
 		// array.
 		string text = UT.Load<TextAsset>("xls/data/" + a, null).text;
 		JsonDataBindingImpl<T> binding = new JsonDataBindingImpl<T>(text);
-		v = binding.gat;
+		v = binding.Data;
 	}
 	internal static void LoadLocalJsonData()
 	{

@@ -1,0 +1,14 @@
+namespace calmeno.json {
+   /// <summary>
+   /// The kind of a parsed value.
+   /// </summary>
+   public enum JsonType{
+      Null,
+      Object,
+      Array,
+      String,
+      Integer,
+      Float,
+      Boolean
+   }
+}
