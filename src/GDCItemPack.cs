@@ -1,4 +1,5 @@
 using System;
+using valnetor;
 using XmlUtil = UCSS.XmlUtil;
 
 /// <summary>

@@ -60,11 +60,11 @@ public class PreviewTank
         if (itemData.IsST_HEIKI() && ana <= 1)
         {
             int kaizoIndex = 0;
-            if (itemData.Catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
+            if (itemData.ItemType == ITEM_CATEGO.CATEGO_T_TAIHOU)
                 kaizoIndex = 0;
-            else if (itemData.Catego == ITEM_CATEGO.CATEGO_T_KIJUU)
+            else if (itemData.ItemType == ITEM_CATEGO.CATEGO_T_KIJUU)
                 kaizoIndex = 1;
-            else if (itemData.Catego == ITEM_CATEGO.CATEGO_T_SE)
+            else if (itemData.ItemType == ITEM_CATEGO.CATEGO_T_SE)
                 kaizoIndex = 2;
 
             GDCItemData syasiData = new GDCItemData(syasi.no);

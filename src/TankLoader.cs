@@ -23,7 +23,7 @@ public class TankLoader : mm4
 	/// </summary>
 	private static int getKaisen(GDCItemData item)
 	{
-		switch (item.p_category)
+		switch (item.ItemType)
 		{
 		case ITEM_CATEGO.CATEGO_T_KIJUU:
 		case ITEM_CATEGO.CATEGO_T_K_KIJUU:
@@ -76,7 +76,7 @@ public class TankLoader : mm4
 			{
 				if (tank != null)
 				{
-					kaisen = tank.soubi[0].index + 1;
+					kaisen = tank.soubi[0].BodyColor + 1;
 				}
 				return true;
 			}
@@ -91,7 +91,7 @@ public class TankLoader : mm4
 			{
 				// These models select a colour bank by chassis model, offsetting the body colour
 				// by 20, 40 or 60.
-				int color = tank.soubi[0].index + 1;
+				int color = tank.soubi[0].BodyColor + 1;
 				switch (new GDCItemData(tank.soubi[0].no).GetST_SYASI().Model())
 				{
 				case 12:
@@ -126,16 +126,16 @@ public class TankLoader : mm4
 			return false;
 		}
 		GDCTSyasiData gDCTSyasiData = gDCItemData.GetST_SYASI();
-		for (int i = 0; i < gDCTSyasiData.arms.Length; i++)
+		for (int i = 0; i < gDCTSyasiData.Ana.Length; i++)
 		{
-			int anaId = gDCTSyasiData.arms[i];
+			int anaId = gDCTSyasiData.Ana[i];
 			if (anaId <= 1)
 			{
 				GDCItemData gDCItemData2 = new GDCItemData(prev.soubi[5 + i].no);
 				if (gDCItemData2.IsST_HEIKI())
 				{
-					_ST_ANA_KAIZO_ANA ana = new GDCTSyasiKihonData(gDCTSyasiData.syatai).kaizo.Get(i);
-					switch (gDCItemData2.p_category)
+					_ST_ANA_KAIZO_ANA ana = new GDCTSyasiKihonData(gDCTSyasiData.KihonId).AnaKaizo.Get(i);
+					switch (gDCItemData2.ItemType)
 					{
 					case ITEM_CATEGO.CATEGO_T_TAIHOU:
 					case ITEM_CATEGO.CATEGO_T_K_TAIHOU:
@@ -152,7 +152,7 @@ public class TankLoader : mm4
 					}
 				}
 			}
-			if (new GDCTSyasiAnaData(anaId).ana == wt)
+			if (new GDCTSyasiAnaData(anaId).Pos == wt)
 			{
 				return true;
 			}
@@ -184,7 +184,7 @@ public class TankLoader : mm4
 	public static void FromPreviewTank(ControlTank gctank, PreviewTank prev, int character, bool set_scale = true)
 	{
 		// Body colour index is zero-based; part colours use index+1.
-		int bodyColor = prev.GetSoubi(0).index;
+		int bodyColor = prev.GetSoubi(0).BodyColor;
 		int defaultColor = bodyColor + 1;
 		for (int i = 0; i < 6; i++)
 		{
@@ -194,8 +194,8 @@ public class TankLoader : mm4
 				continue;
 			}
 			int bukiModel = getBukiModel(soubi.no);
-			int ana = prev.GetAnaData(i, soubi.no).ana;
-			int color = prev.GetSoubi(5 + i).color;
+			int ana = prev.GetAnaData(i, soubi.no).Pos;
+			int color = prev.GetSoubi(5 + i).HeikiColor;
 			isKayou(bukiModel, prev, ref color);
 			Debug.Log($"武器追加 {prev.name} {new GDCItemData(soubi.no).Name()} ana:{ana} model:{bukiModel} col:{color}");
 			gctank.SetTankWeapon(bukiModel, i, ana, color);
@@ -274,11 +274,11 @@ public class TankLoader : mm4
 			int ana = 0;
 			int model = 0;
 			GDCTSyasiAnaData anaData = prev.GetAnaData(j, prev.GetSoubi(5 + j).no);
-			if (anaData.kaizo != 0)
+			if (anaData.Type != 0)
 			{
-				GDCTSyasiKaizouData gDCTSyasiKaizouData = new GDCTSyasiKaizouData(anaData.kaizo);
-				model = gDCTSyasiKaizouData.model;
-				ana = gDCTSyasiKaizouData.ana;
+				GDCTSyasiKaizouData gDCTSyasiKaizouData = new GDCTSyasiKaizouData(anaData.Type);
+				model = gDCTSyasiKaizouData.Model;
+				ana = gDCTSyasiKaizouData.Ana;
 			}
 			// Runs after the first pass, so these per-hole checks can override or clear extra
 			// parts chosen above.

@@ -903,7 +903,7 @@ public static class UserWork
 			if(current.Value.parent_serial == 0u)
 			{
 				GDCItemData gDCItemData = new GDCItemData((int)current.Value.no);
-				if(!categories.Contains(gDCItemData.ࡴ))
+				if(!categories.Contains(gDCItemData.ItemType))
 				{
 					continue;
 				}
@@ -986,7 +986,7 @@ public static class UserWork
 			if(current.Value.parent_serial == 0u)
 			{
 				GDCItemData gDCItemData = new GDCItemData((int)current.Value.no);
-				if(!categories.Contains(gDCItemData.ࡴ))
+				if(!categories.Contains(gDCItemData.ItemType))
 				{
 					continue;
 				}
@@ -1734,7 +1734,7 @@ public static class UserWork
 				{
 					int serial = array[i];
 					GDCItemData gDCItemData = new GDCItemData((int)UserWork.GetParts(serial).no);
-					if(categories.Contains(gDCItemData.ࡴ))
+					if(categories.Contains(gDCItemData.ItemType))
 					{
 						list.Add(serial);
 					}
@@ -1784,10 +1784,10 @@ public static class UserWork
 				// Chassis score. SP and the field scaled by 255 are normalised to roughly 0 to 1,
 				// each extra slot flag adds 0.2, and every point of fzx costs 0.01.
 				score += item.CalcMaxSP() / 9999f;
-				score += item.ࡀ / 255f;
-				score += item.ࠏ * 0.2f;
-				score += item.ࡵ * 0.2f;
-				score -= item.fzx * 0.01f;
+				score += item.Syubi / 255f;
+				score += item.CUnitFlag * 0.2f;
+				score += item.EngineFlag * 0.2f;
+				score -= item.Weight * 0.01f;
 				return score;
 			};
 			foreach(int current in syasiList)
@@ -1814,7 +1814,7 @@ public static class UserWork
 			int childIndex = 1;
 			for(; childIndex < selectSyasiSet.Length; childIndex++)
 			{
-				ITEM_CATEGO category = new GDCItemData((int)UserWork.GetParts(selectSyasiSet[childIndex]).no).ࡴ;
+				ITEM_CATEGO category = new GDCItemData((int)UserWork.GetParts(selectSyasiSet[childIndex]).no).ItemType;
 				if(category == ITEM_CATEGO.CATEGO_T_ENGINE)
 				{
 					if(ret.soubi[3] == 0)
@@ -1852,7 +1852,7 @@ public static class UserWork
 					int num3 = selectSyasiSet[j + childIndex];
 					GDCItemData gDCItemData = new GDCItemData((int)UserWork.GetParts(num3).no);
 					UnityEngine.Debug.Log(string.Concat(j, gDCItemData.Name()));
-					ST_ANA_TYPE aNA_TYPE = gDTank.GetAnaType(j, gDCItemData.ࡴ);
+					ST_ANA_TYPE aNA_TYPE = gDTank.GetAnaType(j, gDCItemData.ItemType);
 					if(aNA_TYPE != default(ST_ANA_TYPE))
 					{
 						ret.soubi[5 + j] = selectSyasiSet[j + childIndex];
@@ -1866,7 +1866,7 @@ public static class UserWork
 			ret.soubi[0] = baseTank.soubi[0];
 		}
 		// A nonzero value here on the chassis allows a second engine in slot 4.
-		bool flag = UserWork.GetParts(ret.soubi[0]).ࡵ != 0;
+		bool flag = UserWork.GetParts(ret.soubi[0]).EngineFlag != 0;
 		IEnumerable<int> engineList = availabilityPartsList(new ITEM_CATEGO[]
 		{
 			ITEM_CATEGO.CATEGO_T_ENGINE
@@ -1957,7 +1957,7 @@ public static class UserWork
 		}
 		// A nonzero value here allows a second C-unit in slot 2. The two C-unit slots never hold
 		// the same part.
-		bool flag2 = UserWork.GetParts(ret.soubi[0]).ࠏ != 0;
+		bool flag2 = UserWork.GetParts(ret.soubi[0]).CUnitFlag != 0;
 		IEnumerable<int> cunitList = availabilityPartsList(new ITEM_CATEGO[]
 		{
 			ITEM_CATEGO.CATEGO_T_CUNIT
@@ -1968,7 +1968,7 @@ public static class UserWork
 			float score = 0f;
 			score += item.CalcCUnitMeicyu() / 99f;
 			score += item.CalcCUnitKaihi() / 99f;
-			score -= item.fzx * 0.01f;
+			score -= item.Weight * 0.01f;
 			return score;
 		};
 		if(baseTank.soubi[1] == 0)
@@ -2029,7 +2029,7 @@ public static class UserWork
 		int koteiIdx = 0;
 		Func<GDTank, int, bool> ana = delegate(GDTank tank, int hole)
 		{
-			int itemNo = tank.GetAnaData(hole, default(ITEM_CATEGO)).ࡅ;
+			int itemNo = tank.GetAnaData(hole, default(ITEM_CATEGO)).Kotei;
 			while(koteiIdx < selectSyasiSet.Length)
 			{
 				if((int)UserWork.GetParts(selectSyasiSet[koteiIdx]).no == itemNo)
@@ -2100,7 +2100,7 @@ public static class UserWork
 					if(!flag3)
 					{
 						_ST_ITEM efg = UserWork.GetParts(current8);
-						if((int)efg.fzx <= num16)
+						if((int)efg.Weight <= num16)
 						{
 							int num18 = efg.CalcWeaponTotalPower();
 							if(num18 > num17)
@@ -2578,7 +2578,7 @@ public static class UserWork
 		{
 			AGEnemyDestroy aGEnemyDestroy = enemy_destroy[i];
 			int num = aGEnemyDestroy.monster_id;
-			num = new GDCMonData(num).ࢢ;
+			num = new GDCMonData(num).Zukan;
 			if(num != 0)
 			{
 				if(UserWork.MonsterZukan.Keys.Contains(num))
@@ -3037,7 +3037,7 @@ public static class UserWork
 	{
 		public static int ZukanIndex(int x, int y)
 		{
-			return new GDCItemData((int)UserWork.partsTable[x].no).ࢨ - new GDCItemData((int)UserWork.partsTable[y].no).ࢨ;
+			return new GDCItemData((int)UserWork.partsTable[x].no).Id - new GDCItemData((int)UserWork.partsTable[y].no).Id;
 		}
 		public static int ItemId(int x, int y)
 		{
@@ -3045,7 +3045,7 @@ public static class UserWork
 		}
 		public static int Rarity(int x, int y)
 		{
-			return new GDCItemData((int)UserWork.partsTable[x].no).ࠀ - new GDCItemData((int)UserWork.partsTable[y].no).ࠀ;
+			return new GDCItemData((int)UserWork.partsTable[x].no).RareLevel - new GDCItemData((int)UserWork.partsTable[y].no).RareLevel;
 		}
 		/// <summary>
 		/// Orders by serial.
@@ -3076,7 +3076,7 @@ public static class UserWork
 		}
 		public static int SYA_Def(int x, int y)
 		{
-			return UserWork.partsTable[x].ࡀ - UserWork.partsTable[y].ࡀ;
+			return UserWork.partsTable[x].Syubi - UserWork.partsTable[y].Syubi;
 		}
 		public static int SYA_TokuseiLv(int x, int y)
 		{
@@ -3132,7 +3132,7 @@ public static class UserWork
 		}
 		public static int CHA_Otoko(int x, int y)
 		{
-			return new GDChara(x).gex - new GDChara(y).gex;
+			return new GDChara(x).Manliness - new GDChara(y).Manliness;
 		}
 		public static int CHA_BattleLv(int x, int y)
 		{

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Holds unique item ids. Sorting is deferred until enumeration and orders ids by the ࢨ value of
+/// Holds unique item ids. Sorting is deferred until enumeration and orders ids by the Id value of
 /// GDCItemData.
 /// </summary>
 public class ZukanData : IEnumerable, IEnumerable<int>
@@ -16,7 +16,7 @@ public class ZukanData : IEnumerable, IEnumerable<int>
 	IEnumerator IEnumerable.GetEnumerator() {
 		if (needsSort) {
 			items.Sort((int x, int y)=>{ 
-				return new GDCItemData(x).ࢨ.CompareTo(new GDCItemData(y).ࢨ);
+				return new GDCItemData(x).Id.CompareTo(new GDCItemData(y).Id);
 			});
 			
 			needsSort = false;
@@ -70,7 +70,7 @@ public class ZukanData : IEnumerable, IEnumerable<int>
 	{
 		if (needsSort) {
 			items.Sort((int x, int y)=>{
-				return new GDCItemData(x).ࢨ.CompareTo(new GDCItemData(y).ࢨ);
+				return new GDCItemData(x).Id.CompareTo(new GDCItemData(y).Id);
 			});
 			
 			needsSort = false;

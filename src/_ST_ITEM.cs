@@ -65,7 +65,7 @@ public class _ST_ITEM : System.ICloneable
 
             int jyo = itemData.GetST_SYASI().Syubi;
             int tasu = para1[1] * 1;
-            int ret = jyo + tasu * DATA.getRareHosei(itemData.Rare) / 100;
+            int ret = jyo + tasu * DATA.getRareHosei(itemData.RareLevel) / 100;
             if (ret > 255)
                 ret = 255;
             return (ushort)ret;
@@ -78,9 +78,9 @@ public class _ST_ITEM : System.ICloneable
         if (!itemData.IsST_SYASI())
             throw new InvalidOperationException();
 
-        int jyo = itemData.GetST_SYASI().Sp;
+        int jyo = itemData.GetST_SYASI().SP;
         int tasu = jyo * para1[0] * 50 / 1000;
-        int ret = jyo + tasu * DATA.getRareHosei(itemData.Rare) / 100;
+        int ret = jyo + tasu * DATA.getRareHosei(itemData.RareLevel) / 100;
         if (ret > 9999)
             ret = 9999;
         return (ushort)ret;
@@ -91,7 +91,7 @@ public class _ST_ITEM : System.ICloneable
         get
         {
             int ret = 0;
-            ret = (new GDCItemData(no)).GetST_SYASI().TokuiInitialLv;
+            ret = (new GDCItemData(no)).GetST_SYASI().Tokui_initial_lv;
             ret += para1[2];
             return ret;
         }
@@ -141,7 +141,7 @@ public class _ST_ITEM : System.ICloneable
 		
 		int jyo = itemData.GetST_HEIKI().kougeki;
 		int tasu = jyo*para1[0] *50/1000;
-		int ret = jyo + tasu *DATA.getRareHosei(itemData.Rare)/100;
+		int ret = jyo + tasu *DATA.getRareHosei(itemData.RareLevel)/100;
 		if (ret > 9999)
 			ret = 9999;
 		return (ushort)ret;
@@ -155,7 +155,7 @@ public class _ST_ITEM : System.ICloneable
 		
 		int jyo = itemData.GetST_HEIKI().rensya;
 		int tasu = para1[1] * 5;
-		int ret = (int)(jyo + tasu *DATA.getRareHosei(itemData.Rare)/100);
+		int ret = (int)(jyo + tasu *DATA.getRareHosei(itemData.RareLevel)/100);
 		if (ret > 900)
 			ret = 900;
 		if (ret < jyo)
@@ -171,7 +171,7 @@ public class _ST_ITEM : System.ICloneable
 		
 		int jyo = itemData.GetST_HEIKI().kaisin;
 		int tasu = para1[2] * 1;
-        int ret = (int)(jyo + tasu * DATA.getRareHosei(itemData.Rare) / 100);
+        int ret = (int)(jyo + tasu * DATA.getRareHosei(itemData.RareLevel) / 100);
 		if (ret > 85)
 			ret = 85;
 		if (ret < jyo)
@@ -225,7 +225,7 @@ public class _ST_ITEM : System.ICloneable
 		
 		int jyo = itemData.GetST_ENGINE().sekisai;
 		int tasu = jyo * para1[0] * 25 / 1000;
-		int ret = jyo + tasu * DATA.getRareHosei(itemData.Rare) / 100;
+		int ret = jyo + tasu * DATA.getRareHosei(itemData.RareLevel) / 100;
 		if (ret > 999999)
 			ret = 999999;
 		return (ushort)ret;
@@ -239,7 +239,7 @@ public class _ST_ITEM : System.ICloneable
 
         int jyo = itemData.GetST_CUNIT().meicyu;
         int tasu = para1[0] * 1;
-        int ret = jyo + tasu * DATA.getRareHosei(itemData.Rare) / 100;
+        int ret = jyo + tasu * DATA.getRareHosei(itemData.RareLevel) / 100;
         if (ret > 99)
             ret = 99;
         return ret;
@@ -253,7 +253,7 @@ public class _ST_ITEM : System.ICloneable
 
         int jyo = itemData.GetST_CUNIT().kaihi;
         int tasu = para1[1]  * 1;
-        int ret = jyo + tasu * DATA.getRareHosei(itemData.Rare) / 100;
+        int ret = jyo + tasu * DATA.getRareHosei(itemData.RareLevel) / 100;
         if (ret > 99)
             ret = 99;
         return ret;
@@ -303,7 +303,7 @@ public class _ST_ITEM : System.ICloneable
 		int ret = 0;
         if (itemData.IsST_SYASI())
         {
-            ret = itemData.GetST_SYASI().KaizoMax;
+            ret = itemData.GetST_SYASI().Kaizo_max;
         }
         if (itemData.IsST_CUNIT())
         {
@@ -329,7 +329,7 @@ public class _ST_ITEM : System.ICloneable
         get { return new GDCItemData(no).GetWeight(); }
 	}
 
-    public int Rare { get { return new GDCItemData(no).Rare; } }
+    public int Rare { get { return new GDCItemData(no).RareLevel; } }
 
     public byte DummyByte
     {
@@ -364,13 +364,13 @@ public class _ST_ITEM : System.ICloneable
         else if (itemData.IsST_SYASI())
         {
             GDCTSyasiData stKihonSyasi = itemData.GetST_SYASI();
-            item.BodyColor = stKihonSyasi.BodyColor;
+            item.BodyColor = stKihonSyasi.Color;
             item.para3[0] = (byte)item.GetInitAnaKazu();
-            if (stKihonSyasi.DEngineF == 2)
+            if (stKihonSyasi.D_engine_f == 2)
             {
                 item.EngineFlag = 1;
             }
-            if (stKihonSyasi.DCUnitF == 2)
+            if (stKihonSyasi.D_cunit_f == 2)
             {
                 item.CUnitFlag = 1;
             }
@@ -401,7 +401,7 @@ public class _ST_ITEM : System.ICloneable
         }
         else
         {
-            throw new InvalidOperationException(itemData.Catego + "の初期化処理は未実装");
+            throw new InvalidOperationException(itemData.ItemType + "の初期化処理は未実装");
         }
 
         return item;
@@ -419,7 +419,7 @@ public class _ST_ITEM : System.ICloneable
 
         if (serial == 0)
             return false;
-        return UserWork.LastSeenSerial < serial;
+        return UserWork.NewPartsSerial < serial;
     }
 	
 	public bool IsEquipSyasi()
