@@ -899,7 +899,7 @@ public class BattleMMS : GlobalMonoBehaviour
 					// next_lv stays 0 for members without a level-up, and both arrays hold -1 for
 					// empty or rental slots. So prev_lv < next_lv holds only for members that
 					// levelled.
-					int		member_num	= UserWork.ࡑ.member.Length;
+					int		member_num	= UserWork.CurrentTeam.member.Length;
 					int[]	prev_lv	= new int[member_num];
 					int[]	next_lv	= new int[member_num];
 					bool	lvup	= AddMemberExp(ref prev_lv,ref next_lv);
@@ -1464,9 +1464,9 @@ public class BattleMMS : GlobalMonoBehaviour
 		bool	lvup	= false;
 		int		exp		= BattleAi.GetExp();
 		
-		for(int  i = 0,max = UserWork.ࡑ.member.Length;i < max;i++)
+		for(int  i = 0,max = UserWork.CurrentTeam.member.Length;i < max;i++)
 		{
-			int serial = UserWork.ࡑ.member[i];
+			int serial = UserWork.CurrentTeam.member[i];
 
 			// Negative serials are empty slots, and the rental character gets no experience. Both
 			// report -1 levels.

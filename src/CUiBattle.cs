@@ -819,7 +819,7 @@ public class CUiBattle
                 // The touched gauge window's m_sub_id is the party slot. It indexes both the
                 // member list and the status level arrays, so the two must share slot order.
                 int sub_id = InputManager.GetTouchBtn(true).GetComponent<ControlButton>().m_sub_id;
-                int chara_id = UserWork.ࡑ.member[sub_id];
+                int chara_id = UserWork.CurrentTeam.member[sub_id];
                 int prev_lv = this.get_status().get_prev_lv(sub_id);
                 int next_lv = this.get_status().get_next_lv(sub_id);
                 this.m_level_up = new CUiLevelUp();

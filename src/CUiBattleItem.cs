@@ -289,7 +289,7 @@ public class CUiBattleItem
                 // check with m_tank_sp.Length.
                 if( i != target ) continue;
 
-                int tankId = UserWork.m_party.tank[ i ];
+                int tankId = UserWork.CurrentTeam.tank[ i ];
                 if( tankId == -1 ) continue;
 
                 int sp = GL.m_map.m_tank_sp[ i ];

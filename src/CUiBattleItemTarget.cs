@@ -72,7 +72,7 @@ public class CUiBattleItemTarget : CUiPrefab
 
 		for (int i = 0; i < m_tank_num; ++i)
 		{
-			valnetor.GDTank pcTank = new valnetor.GDTank((int)UserWork.m_pcWorkSet.tank[i]);
+			valnetor.GDTank pcTank = new valnetor.GDTank((int)UserWork.CurrentTeam.tank[i]);
 			// The icon file is chosen by tank model, padded to two digits, so model 7 gives
 			// "icon_tank07".
 			m_icon_path[i] = "ui_tex/tex_icon_tank/icon_tank" + string.Format("{0:D2}", pcTank.Model());
@@ -217,7 +217,7 @@ public class CUiBattleItemTarget : CUiPrefab
 		if (this.menu_prefab == null)
 			return;
 
-		valnetor.GDTank pcTank = new valnetor.GDTank((int)UserWork.m_pcWorkSet.tank[index]);
+		valnetor.GDTank pcTank = new valnetor.GDTank((int)UserWork.CurrentTeam.tank[index]);
 		if (null == pcTank)
 			return;
 

@@ -1023,11 +1023,11 @@ public class CUiBattleStatus
 			// 表示インデックス(UIフレーム[戦闘メニュー]に対して) 0-3 (失敗時-1)
 			int disp_wnd_index = member_set_index( j );
 			
-			valnetor.GDChara gd_chara = new valnetor.GDChara( UserWork.MyInfo.member[ disp_wnd_index ] );
+			valnetor.GDChara gd_chara = new valnetor.GDChara( UserWork.CurrentTeam.member[ disp_wnd_index ] );
 
 			int chara_icon = gd_chara.icon;
 
-			valnetor.GDTank m_tank = new valnetor.GDTank( (int)UserWork.MyInfo.tank[ disp_wnd_index ] );
+			valnetor.GDTank m_tank = new valnetor.GDTank( (int)UserWork.CurrentTeam.tank[ disp_wnd_index ] );
 			int m_model = m_tank.Model();
 
 			load_texture_chara( j, chara_icon ); 
@@ -1103,7 +1103,7 @@ public class CUiBattleStatus
 	{
 		for ( int i = 0; i < MEMBER_MAX; i++ ) 
 		{
-			int member = UserWork.MyInfo.member[i];
+			int member = UserWork.CurrentTeam.member[i];
 
 			if ( 0 > member ) 
 			{
@@ -1114,7 +1114,7 @@ public class CUiBattleStatus
 
 			set_chara( i, gd_chara.icon );
 
-			int tank = UserWork.MyInfo.tank[i];
+			int tank = UserWork.CurrentTeam.tank[i];
 
 			valnetor.GDTank m_tank = new valnetor.GDTank(tank);
 
@@ -1200,7 +1200,7 @@ public class CUiBattleStatus
 		
 		for ( int index = 0; index < MEMBER_MAX; index++ )
 		{
-			if ( 0 <= UserWork.MyInfo.member[index] )
+			if ( 0 <= UserWork.CurrentTeam.member[index] )
 			{	
 				if ( active_num == count ) 
 				{

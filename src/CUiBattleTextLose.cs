@@ -86,7 +86,7 @@ public class CUiBattleTextLose : CUiPrefab
 		});
 		this.m_nums[0].SetNum(0, null);
 		// The coin balance is shown without a cap here, unlike the turn-over banner.
-		this.m_nums[1].SetNum(UserWork.platina_coin, null);
+		this.m_nums[1].SetNum(UserWork.PCoinTotal, null);
 		this.m_nums[2].SetNum(UserWork.GetFuelMax(-1), null);
 		this.m_nums[3].SetNum(UserWork.GetFuel(), null);
 		this.m_camera = GL.AddCameraUiEx(" for BattleTextLose", LAYER.USER_1);
@@ -122,7 +122,7 @@ public class CUiBattleTextLose : CUiPrefab
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				// The cost of 10 matches the coin count stated in the message text.
-				if (10 <= UserWork.platina_coin)
+				if (10 <= UserWork.PCoinTotal)
 				{
 					this.m_is_continue = true;
 					this.mode = 9;

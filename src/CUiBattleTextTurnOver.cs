@@ -105,7 +105,7 @@ public class CUiBattleTextTurnOver : CUiPrefab
 			new FindList(3, "over_nenryo_bunshi_num"),
 		});
 		// Caps the display to what the number objects can show: coins at 9999999, fuel at 999.
-		int num = UserWork.platina_coin;
+		int num = UserWork.PCoinTotal;
 		if (9999999 < num)
 		{
 			num = 9999999;

@@ -90,7 +90,7 @@ public class CUiGarage {
 				m_uiBG.create();
 				// Queues the lead tank of the default team so proc_tutorial_bg can place it once
 				// the tutorial step advances to 2.
-				CUiManager.load_file_tank(UserWork.m_teamDefault.tank[0]);
+				CUiManager.load_file_tank(UserWork.CurrentTeam.tank[0]);
 				m_eMode = (int)eMODE.TUTORIAL_BG;
 			}
 			else {
@@ -118,7 +118,7 @@ public class CUiGarage {
 			m_uiTutorial_tank.initialize(LAYER.USER_1, true, true, 0.0f);
 			// The tank starts at y -100 and is slid in from the right by move_right_to_center, so
 			// this mode only ends when the automatic move reports done.
-			m_uiTutorial_tank.add_tank((int)UserWork.m_teamDefault.tank[0], 0.0f, -100.0f, 0.0f, 1.0f);
+			m_uiTutorial_tank.add_tank((int)UserWork.CurrentTeam.tank[0], 0.0f, -100.0f, 0.0f, 1.0f);
 			m_uiTutorial_tank.move_right_to_center();
 			m_eMode = (int)eMODE.TUTORIAL_TANK_IN;
 		}
@@ -368,7 +368,7 @@ public class CUiGarage {
 		else if (m_uiTop.get_press_button() == 10) {
 			// Outside the tutorial, an empty present list shows a notice instead of opening the
 			// present screen.
-			if (!Menu.IsTutorial() && UserWork.m_aPresent.Length == 0) {
+			if (!Menu.IsTutorial() && UserWork.Presents.Length == 0) {
 				m_uiMessageWindow = new CUiMessageWindow();
 				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("現在、受け取れるプレゼントはありません。");
@@ -381,21 +381,21 @@ public class CUiGarage {
 		}
 		else {
 			// ログインボーナスチェック
-			if (!Menu.IsTutorial() && UserWork.m_aLoginBonus.Count > 0) {
+			if (!Menu.IsTutorial() && UserWork.LoginBonusQueue.Count > 0) {
 				m_uiLoginBonus = new CUiGarageLoginBonus();
 				m_uiLoginBonus.initialize();
 				m_eMode = (int)eMODE.LOGIN_BONUS;
 				return;
 			}
 			// ローン完済
-			if (UserWork.m_refRental != null && !Menu.IsTutorial()) {
+			if (UserWork.RentalReward != null && !Menu.IsTutorial()) {
 				m_uiRentalReward = new CUiGarageRentalReward();
 				m_uiRentalReward.initialize();
 				m_eMode = (int)eMODE.RENTAL_REWARD;
 				return;
 			}
 			// レンタル終了
-			if (UserWork.m_status != null && UserWork.m_status.expire < UserWork.GetGameTime() && !Menu.IsTutorial()) {
+			if (UserWork.RentalInfo != null && UserWork.RentalInfo.expire < UserWork.GetGameTime() && !Menu.IsTutorial()) {
 				m_uiTopRentalEnd = new CUiGarageTopRentalEnd();
 				m_uiTopRentalEnd.initialize();
 				m_eMode = (int)eMODE.RENTAL_END;
@@ -919,14 +919,14 @@ public class CUiGarage {
 	/// </summary>
 	/// <returns>The team status.</returns>
 	private int check_team_status() {
-		S_TEAM team = UserWork.m_teamDefault;
+		S_TEAM team = UserWork.CurrentTeam;
 
 		// 何も編成されていない
 		if(team.tank[0] < 0 && team.member[0] < 0) {
 			return 2;
 		}
 
-		for(int team_num = 0; team_num < UserWork.TEAM_MAX_COUNT; ++team_num) {
+		for(int team_num = 0; team_num < team.tank.Length; ++team_num) {
 			if(0 <= team.tank[team_num]) {
 				GDTank DeckTank = new GDTank((int)team.tank[team_num]);
 

@@ -80,7 +80,7 @@ public class CUiGarageChallengeHunt {
 		// データ準備
 		AGAPI.Context_ArrayT<AGCHuntData> ctx = AGAPI.CHunt.GetList (1);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		huntData = UserWork.gem;
+		huntData = UserWork.ChallengeHunts;
 		if (huntData == null) {
 			huntData = new AGCHuntData[0];
 		}

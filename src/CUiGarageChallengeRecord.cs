@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Battle record window. With mIndex -1 it fetches the player's own history from the server.
-/// Otherwise it reads a history already loaded in UserWork.userScrollDetail.
+/// Otherwise it reads a history already loaded in UserWork.Friends.
 /// </summary>
 public class CUiGarageChallengeRecord : CUiPrefab {
 	// オブジェクトＩＤ
@@ -121,7 +121,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 
 		// データがセットされていたら使う
 		if (mIndex >= 0) {
-			history = UserWork.userScrollDetail[mIndex].glory_history;
+			history = UserWork.Friends[mIndex].glory_history;
 			first = true;
 		}
 

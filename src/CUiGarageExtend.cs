@@ -524,7 +524,7 @@ public class CUiGarageExtend
 				// dialog opens in place of the confirmation.
 				if (InputManager.IsRelease ()) {
 					//プラチナコインが足りないとき
-					if (UserWork.coin < 10) {
+					if (UserWork.PCoinTotal < 10) {
 						SoundManager.PlayMenuSE (SoundManager.MENU_SE.NG);
 						coin_short = new CUiGarageShopPlatina ();
 						coin_short.initialize_coin_short (LAYER.UI);

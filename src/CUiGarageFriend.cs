@@ -219,7 +219,7 @@ public class CUiGarageFriend
   /// </summary>
   public static string get_friend_name(int userId)
   {
-    foreach (AGFriend agFriend in UserWork.ࡉ)
+    foreach (AGFriend agFriend in UserWork.Friends)
     {
       if (agFriend.user_id == userId)
         return agFriend.glory_history.user_name;

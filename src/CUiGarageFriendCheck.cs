@@ -59,8 +59,8 @@ public class CUiGarageFriendCheck
 		m_friend_count = 0;
 		// Only entries with status 1 are counted; file_load and file_unload apply the same filter,
 		// so loads and releases stay paired.
-		for(int i=0;i<UserWork.friend_list.Length;i++){
-			if( UserWork.friend_list[i].status == 1 ){
+		for(int i=0;i<UserWork.Friends.Length;i++){
+			if( UserWork.Friends[i].status == 1 ){
 				m_friend_count++;
 			}
 		}
@@ -477,8 +477,8 @@ public class CUiGarageFriendCheck
 		
 		// フレンド数を再取得
 		m_friend_count = 0;
-		for(int i=0;i<UserWork.friend_list.Length;i++){
-			if( UserWork.friend_list[i].status == 1 ){
+		for(int i=0;i<UserWork.Friends.Length;i++){
+			if( UserWork.Friends[i].status == 1 ){
 				m_friend_count++;
 			}
 		}
@@ -516,7 +516,7 @@ public class CUiGarageFriendCheck
 	{		
 		// file_unload walks the same status-1 entries in the same order, so each texture loaded
 		// here is released there.
-		foreach( AGFriend fre in UserWork.friend_list ){
+		foreach( AGFriend fre in UserWork.Friends ){
 			if( fre.status == 1 ){
 				// SetPreview changes shared preview state, and the path below depends on it, so it
 				// must be called before each friend's path is built.
@@ -546,7 +546,7 @@ public class CUiGarageFriendCheck
 	
 	private void file_unload()
 	{
-		foreach( AGFriend fre in UserWork.friend_list ){
+		foreach( AGFriend fre in UserWork.Friends ){
 			if( fre.status == 1 ){
 				UserWork.SetPreview( fre.another_rental );
 				

@@ -57,8 +57,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		MAX,
 	}
 	/// <summary>
-	/// FRIEND reads CUiScroll's list, SINSEI reads UserWork.friend_list with status 3, HENKYAKU
-	/// reads henkyaku_data, and any other value reads UserWork.gen.
+	/// FRIEND reads CUiScroll's list, SINSEI reads UserWork.Friends with status 3, HENKYAKU
+	/// reads henkyaku_data, and any other value reads UserWork.RentalSearchFriends.
 	/// </summary>
 	enum eCHARA_TYPE : int
 	{
@@ -285,8 +285,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		int cur_index = 0;
 		// The counter is 1-based among status-3 entries only; e.g. if index 5 is the second
 		// status-3 entry, the counter shows 2.
-		for(int i=0;i<UserWork.friend_list.Length;i++){
-			if( UserWork.friend_list[i].status == 3 ){
+		for(int i=0;i<UserWork.Friends.Length;i++){
+			if( UserWork.Friends[i].status == 3 ){
 				cur_index++;
 				if( i == index )
 					break;
@@ -306,7 +306,7 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		valnetor.GDChara chara= new valnetor.GDChara(UserWork.CurrentPreviewrCharaSerial);
 		valnetor.GDTank tank = new valnetor.GDTank(110);
 		
-		AGFriend friend = UserWork.friend_list[index];
+		AGFriend friend = UserWork.Friends[index];
 
 		// テキスト設定
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
@@ -352,12 +352,12 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 	
 	private void rental( int index )
 	{
-		// index selects into UserWork.gen, and the total shown is gen.Length, not m_max_index.
-		AGFriend friend = UserWork.gen[index];
+		// index selects into UserWork.RentalSearchFriends, and the total shown is gen.Length, not m_max_index.
+		AGFriend friend = UserWork.RentalSearchFriends[index];
 		
 		// numの数字を変更
 		m_num[ (int)eNUM_ID.NUM_CURRENT_TOP ].SetNum( index + 1,null);
-		m_num[ (int)eNUM_ID.NUM_MAX_TOP ].SetNum( UserWork.gen.Length, null);
+		m_num[ (int)eNUM_ID.NUM_MAX_TOP ].SetNum( UserWork.RentalSearchFriends.Length, null);
 		
 		// アイコン変更
 		if(friend.status == 1){
@@ -423,7 +423,7 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 	
 	public void set_henykaku_chara()
 	{
-		AGFriend friend = UserWork.henkyaku_data.friend;
+		AGFriend friend = UserWork.RentalInfo.friend;
 		
 		// With no returned-friend data the panel is left unchanged.
 		if( friend == null ){

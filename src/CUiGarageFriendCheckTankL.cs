@@ -355,14 +355,14 @@ public class CUiGarageFriendCheckTankL : CUiPrefab
     /// </summary>
     private void create_tank_rental( int index, int camera_step_ )
     {
-        AGFriend friend_chara = UserWork.gen[index];
+        AGFriend friend_chara = UserWork.RentalSearchFriends[index];
         GDTank tank = new GDTank(110);
 
         //車数情報.
         m_tank_full_up.set_tank_number(110);
 
         m_num[(int)eNUM_ID.NUM_CURRENT_TOP].SetNum( index + 1 );
-        m_num[(int)eNUM_ID.NUM_MAX_TOP].SetNum( UserWork.gen.Length );
+        m_num[(int)eNUM_ID.NUM_MAX_TOP].SetNum( UserWork.RentalSearchFriends.Length );
 
         m_hi_text[(int)eTEXT_ID.TEXT_KURUMA].SetText( tank.Name );
         m_hi_text[(int)eTEXT_ID.TEXT_USER_NAME].SetText( friend_chara.glory_history.user_name );
@@ -408,7 +408,7 @@ public class CUiGarageFriendCheckTankL : CUiPrefab
     /// </summary>
     public void set_henkyaku_tank()
     {
-        AGFriend friend_chara = UserWork.gen_delete.friend;
+        AGFriend friend_chara = UserWork.RentalInfo.friend;
         GDTank tank = new GDTank(110);
 
         //車数情報.

@@ -95,7 +95,7 @@ public class CUiGarageFriendMenu : CUiPrefab
         this.menu_object[(int)eOBJECT_ID.SHOP] = new GameObject2( this.menu_prefab.FindObject("navi_fukidashi") );
 
         // フレンドの申請がない場合、申請が来ているかのボタンを押せないようにする
-        if (UserWork.RentalFriendData == null)
+        if (UserWork.RentalInfo == null)
         {
             this.m_Button[2].set_enable_btn_touch(false);
             this.m_Button[2].set_enable_btn_color(false);
@@ -125,7 +125,7 @@ public class CUiGarageFriendMenu : CUiPrefab
     public override void start_in_after()
     {
         // フレンドの申請がない場合、申請が来ているかのボタンを押せないようにする
-        if (UserWork.RentalFriendData == null)
+        if (UserWork.RentalInfo == null)
         {
             this.m_Button[2].set_enable_btn_touch(false);
             this.m_Button[2].set_enable_btn_color(false);
@@ -237,9 +237,9 @@ public class CUiGarageFriendMenu : CUiPrefab
     {
         int num = 0;
 
-        for (int friend_num = 0; friend_num < UserWork.FriendData_array.Length; friend_num++ )
+        for (int friend_num = 0; friend_num < UserWork.Friends.Length; friend_num++ )
         {
-            if( UserWork.FriendData_array[friend_num].status == 1 )
+            if( UserWork.Friends[friend_num].status == 1 )
             {
                num++; 
             }
@@ -255,9 +255,9 @@ public class CUiGarageFriendMenu : CUiPrefab
     {
         int num = 0;
 
-        for (int friend_num = 0; friend_num < UserWork.FriendData_array.Length; friend_num++)
+        for (int friend_num = 0; friend_num < UserWork.Friends.Length; friend_num++)
         {
-            if (UserWork.FriendData_array[friend_num].status == 3)
+            if (UserWork.Friends[friend_num].status == 3)
             {
                 num++;
             }

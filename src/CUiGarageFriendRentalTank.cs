@@ -45,7 +45,7 @@ public class CUiGarageFriendRentalTank
 	public void initialize()
 	{
         // 送られてきたデータをセット
-        AGFriend f_data = UserWork.RentalFriendData.friend;
+        AGFriend f_data = UserWork.RentalInfo.friend;
 
         // The preview must be set before the character path is built, since it reads
         // CurrentPreviewrCharaSerial.
@@ -71,7 +71,7 @@ public class CUiGarageFriendRentalTank
 	{
         // Builds the same paths as initialize so each loaded texture and vehicle 110 is released
         // once.
-        AGFriend f_data = UserWork.RentalFriendData.friend;
+        AGFriend f_data = UserWork.RentalInfo.friend;
 
         CUiManager.release_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial)); // キャラ画像の解放
 
@@ -139,7 +139,7 @@ public class CUiGarageFriendRentalTank
 				if( InputManager.IsRelease() )
 				{
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
-                    AGFriend f_data = UserWork.RentalFriendData.friend;
+                    AGFriend f_data = UserWork.RentalInfo.friend;
                     GL.StartCoroutine(Request_AGAPI(f_data.user_id));
                     // WAIT_API blocks further input until the request coroutine sets DIALOG or
                     // RELEASE.
@@ -194,7 +194,7 @@ public class CUiGarageFriendRentalTank
         if (CUiManager.is_file_load_end())
         {/* ロード終了 */
             // 送られてきたデータをセット
-            AGFriend f_data = UserWork.RentalFriendData.friend;
+            AGFriend f_data = UserWork.RentalInfo.friend;
 
             /*GRありフレンド登録画面の生成*/
             this.m_Dialog = new CUiGarageFriendDialog();

@@ -62,7 +62,7 @@ public class CUiGarageFriendRequest
     private int                             m_friend_cnt;
     
     /// <summary>
-    /// Index into UserWork.FriendList, not a user id.
+    /// Index into UserWork.Friends, not a user id.
     /// </summary>
     private int                             m_id;
 
@@ -94,8 +94,8 @@ public class CUiGarageFriendRequest
         m_list.initialize();
 
         m_friend_cnt = 0;
-        for( int i = 0 ; i < UserWork.FriendList.Length ; i++ ){
-            if( UserWork.FriendList[i].status == AGFriend.AG_FRIEND_STATUS.REQUEST ){
+        for( int i = 0 ; i < UserWork.Friends.Length ; i++ ){
+            if( UserWork.Friends[i].status == AGFriend.AG_FRIEND_STATUS.REQUEST ){
                 m_friend_cnt++;
             }
         }
@@ -213,8 +213,8 @@ public class CUiGarageFriendRequest
             m_id = command - 2000;
 
             // 使うキューマを設定
-            if( UserWork.FriendList[m_id].another_rental != null ){
-                UserWork.SetPreview( UserWork.FriendList[m_id].another_rental );
+            if( UserWork.Friends[m_id].another_rental != null ){
+                UserWork.SetPreview( UserWork.Friends[m_id].another_rental );
             }
             m_tank = new CUiGarageFriendRequestTank();
             m_tank.initialize( m_id, m_friend_cnt );
@@ -234,12 +234,12 @@ public class CUiGarageFriendRequest
             m_id = command - 1000;
 
             // 使うキューマを設定
-            if( UserWork.FriendList[m_id].another_rental != null ){
-                UserWork.SetPreview( UserWork.FriendList[m_id].another_rental );
+            if( UserWork.Friends[m_id].another_rental != null ){
+                UserWork.SetPreview( UserWork.Friends[m_id].another_rental );
             }
 
             m_dialog = new CUiGarageFriendDialog();
-            m_dialog.initialize( UserWork.FriendList[m_id], LAYER.USER_7 );
+            m_dialog.initialize( UserWork.Friends[m_id], LAYER.USER_7 );
             m_dialog.set_mode_friend_answer( false );
 
             m_dialog_next = 0;
@@ -254,12 +254,12 @@ public class CUiGarageFriendRequest
             m_id = command - 3000;
 
             // Unlike the other branches, this one has no null check on another_rental.
-            UserWork.SetPreview( UserWork.FriendList[m_id].another_rental );
+            UserWork.SetPreview( UserWork.Friends[m_id].another_rental );
 
             m_list.set_enable_touch( false );
 
             m_dialog = new CUiGarageFriendDialog();
-            m_dialog.initialize( UserWork.FriendList[m_id], LAYER.USER_7 );
+            m_dialog.initialize( UserWork.Friends[m_id], LAYER.USER_7 );
             m_dialog.set_mode_friend_answer( true );
 
             m_dialog_next = 0;
@@ -308,14 +308,14 @@ public class CUiGarageFriendRequest
                 m_id = m_tank.m_sel_id;
 
                 // 使うキューマを設定
-                if( UserWork.FriendList[m_id].another_rental != null ){
-                    UserWork.SetPreview( UserWork.FriendList[m_id].another_rental );
+                if( UserWork.Friends[m_id].another_rental != null ){
+                    UserWork.SetPreview( UserWork.Friends[m_id].another_rental );
                 }
 
                 m_tank.set_enable_touch( false );
 
                 m_dialog = new CUiGarageFriendDialog();
-                m_dialog.initialize( UserWork.FriendList[m_id], LAYER.USER_7 );
+                m_dialog.initialize( UserWork.Friends[m_id], LAYER.USER_7 );
                 m_dialog.set_mode_friend_answer( false );
 
                 // After the dialog closes, the flow returns to the tank view instead of the list.
@@ -332,14 +332,14 @@ public class CUiGarageFriendRequest
                 m_id = m_tank.m_sel_id;
 
                 // 使うキューマを設定
-                if( UserWork.FriendList[m_id].another_rental != null ){
-                    UserWork.SetPreview( UserWork.FriendList[m_id].another_rental );
+                if( UserWork.Friends[m_id].another_rental != null ){
+                    UserWork.SetPreview( UserWork.Friends[m_id].another_rental );
                 }
 
                 m_tank.set_enable_touch( false );
 
                 m_dialog = new CUiGarageFriendDialog();
-                m_dialog.initialize( UserWork.FriendList[m_id], LAYER.USER_7 );
+                m_dialog.initialize( UserWork.Friends[m_id], LAYER.USER_7 );
                 m_dialog.set_mode_friend_answer( true );
 
                 m_dialog_next = (int)eMODE.RENTAL_TANK;
@@ -380,7 +380,7 @@ public class CUiGarageFriendRequest
             if( InputManager.IsRelease( true ) ){
                 SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );    // 決定SE
 
-                int friend_id = UserWork.FriendList[m_id].user_id;
+                int friend_id = UserWork.Friends[m_id].user_id;
 
                 // Set before the coroutine starts so no dialog input is handled while the API call
                 // is pending.
@@ -416,7 +416,7 @@ public class CUiGarageFriendRequest
             if( InputManager.IsRelease( true ) ){
                 SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );    // 決定SE
 
-                int friend_id = UserWork.FriendList[m_id].user_id;
+                int friend_id = UserWork.Friends[m_id].user_id;
 
                 // The name is looked up before the denial, because the later list refresh may no
                 // longer contain this friend.
@@ -469,8 +469,8 @@ public class CUiGarageFriendRequest
 
             // Recounted because the refreshed FriendList may have changed.
             m_friend_cnt = 0;
-            for( int i = 0 ; i < UserWork.FriendList.Length ; i++ ){
-                if( UserWork.FriendList[i].status == AGFriend.AG_FRIEND_STATUS.REQUEST ){
+            for( int i = 0 ; i < UserWork.Friends.Length ; i++ ){
+                if( UserWork.Friends[i].status == AGFriend.AG_FRIEND_STATUS.REQUEST ){
                     m_friend_cnt++;
                 }
             }
@@ -512,7 +512,7 @@ public class CUiGarageFriendRequest
     private void    _request_texture()
     {
         // This loop must match _release_texture exactly so every load has a matching release.
-        foreach( AGFriend friend in UserWork.FriendList ){
+        foreach( AGFriend friend in UserWork.Friends ){
             if(friend.status == AGFriend.AG_FRIEND_STATUS.REQUEST){
                 // Sets the preview so CurrentPreviewrCharaSerial refers to this friend's
                 // character.
@@ -541,7 +541,7 @@ public class CUiGarageFriendRequest
 
     private void    _release_texture()
     {
-        foreach( AGFriend friend in UserWork.FriendList ){
+        foreach( AGFriend friend in UserWork.Friends ){
             if(friend.status == AGFriend.AG_FRIEND_STATUS.REQUEST){
                 UserWork.SetPreview( friend.another_rental );
 

@@ -82,7 +82,7 @@ public class CUiGarageFriendRequestList : CUiPrefab
     private void    _request_texture()
     {
         // Matches _release_texture so each icon load has a matching release.
-        foreach( AGFriend friend in UserWork.FriendList ){
+        foreach( AGFriend friend in UserWork.Friends ){
             if(friend.status == AGFriend.AG_FRIEND_STATUS.REQUEST){
                 GDCItemData item = new GDCItemData(friend.glory_history.user_icon);
                 int charano = item.GetCHARACTER().pic;
@@ -95,7 +95,7 @@ public class CUiGarageFriendRequestList : CUiPrefab
 
     private void    _release_texture()
     {
-        foreach( AGFriend friend in UserWork.FriendList ){
+        foreach( AGFriend friend in UserWork.Friends ){
             if(friend.status == AGFriend.AG_FRIEND_STATUS.REQUEST){
                 GDCItemData item = new GDCItemData(friend.glory_history.user_icon);
                 int charano = item.GetCHARACTER().pic;

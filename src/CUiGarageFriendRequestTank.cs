@@ -306,9 +306,9 @@ public class CUiGarageFriendRequestTank
             }
 
             // 申請中のフレンドを探す
-            for(int i = 0 ; i < UserWork.FriendList.Length ; ++i){
-                m_select_tank = UT.Repeat( (m_select_tank + add), 0, UserWork.FriendList.Length );
-                if(UserWork.FriendList[m_select_tank].status == AGFriend.AG_FRIEND_STATUS.REQUEST){
+            for(int i = 0 ; i < UserWork.Friends.Length ; ++i){
+                m_select_tank = UT.Repeat( (m_select_tank + add), 0, UserWork.Friends.Length );
+                if(UserWork.Friends[m_select_tank].status == AGFriend.AG_FRIEND_STATUS.REQUEST){
                     break;
                 }
             }
@@ -405,16 +405,16 @@ public class CUiGarageFriendRequestTank
             }
 
             // 申請中のフレンドを探す
-            for(int i = 0 ; i < UserWork.FriendList.Length ; ++i){
-                m_select_tank = UT.Repeat( (m_select_tank + add), 0, UserWork.FriendList.Length );
-                if(UserWork.FriendList[m_select_tank].status == AGFriend.AG_FRIEND_STATUS.REQUEST){
+            for(int i = 0 ; i < UserWork.Friends.Length ; ++i){
+                m_select_tank = UT.Repeat( (m_select_tank + add), 0, UserWork.Friends.Length );
+                if(UserWork.Friends[m_select_tank].status == AGFriend.AG_FRIEND_STATUS.REQUEST){
                     break;
                 }
             }
 
             // The preview must be updated before set_chara_status so the new friend's character is
             // shown.
-            UserWork.SetPreview( UserWork.FriendList[m_select_tank].another_rental );
+            UserWork.SetPreview( UserWork.Friends[m_select_tank].another_rental );
 
             m_chara_d.set_chara_status( m_select_tank );
         }
@@ -423,7 +423,7 @@ public class CUiGarageFriendRequestTank
     private void _set_info( int add )
     {
         // The preview is set first so the widgets below read the newly selected friend's rental.
-        UserWork.SetPreview( UserWork.FriendList[m_select_tank].another_rental );
+        UserWork.SetPreview( UserWork.Friends[m_select_tank].another_rental );
 
         m_garage_l.set_kuruma( m_select_tank, add );
 

@@ -731,7 +731,7 @@ public class CUiGarageGachaResult : CUiPrefab
         }
 
 
-        S_TEAM team = UserWork.T_TEAM;
+        S_TEAM team = UserWork.CurrentTeam;
         foreach (int model in this.gacha_load_file_tank)
         {
             bool no_unload = true;
@@ -754,7 +754,7 @@ public class CUiGarageGachaResult : CUiPrefab
                     }
                 }
 
-                if (UserWork.VEH_MYCAR_SERIAL != null)
+                if (UserWork.RentalInfo != null)
                 {
                     ST_SERIAL tank = UserWork.GetTank(100);
                     ST_SERIAL parts = UserWork.GetParts(tank.soubi[0]);

@@ -154,7 +154,7 @@ public class CUiGarageGachaSelectCount : CUiPrefab {
 			new FindList((int)eTEXT_ID.TEXT_NUM_RT, "num_gacha_coin_gold04"),
 		});
 		// Read once here; the window does not refresh if the balance changes while open.
-		int user_platina = UserWork.Platina;
+		int user_platina = UserWork.PCoinTotal;
 
 		//連戦回数表示
 		m_text_list[(int)eTEXT_ID.TEXT_COMMENT02].SetText(string.Empty);

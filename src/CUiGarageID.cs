@@ -42,7 +42,7 @@ public class	CUiGarageID : CUiPrefab
 		text_object[(int)eTEXT_ID.TEXT_ID_02] = Text.Find(menu_prefab,"id02");
 		text_object[(int)eTEXT_ID.TEXT_ID_NUM] = Text.Find(menu_prefab,"id_num");
 		// The player's ID is written once, when the widget is created.
-		text_object[(int)eTEXT_ID.TEXT_ID_NUM].SetText(UserWork.ged);
+		text_object[(int)eTEXT_ID.TEXT_ID_NUM].SetText(UserWork.UserIdText);
 	}
 	// 解放
 	public override void release_after()

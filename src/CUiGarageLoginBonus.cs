@@ -93,7 +93,7 @@ public class CUiGarageLoginBonus
 			ui_prefab_top.set_enable_touch(true);
 			// seq indexes the peeked bonus array, so it must stay below its length; local_top ends
 			// the screen before it can go past it.
-			AGLoginBonus aGLoginBonus = UserWork.g_login_bonus_recived.Peek()[seq];
+			AGLoginBonus aGLoginBonus = UserWork.LoginBonusQueue.Peek()[seq];
 			int num = 0;
 			System.Collections.Generic.List<System.Collections.Generic.List<LOGIN_BONUS_REWARD>> list = new System.Collections.Generic.List<System.Collections.Generic.List<LOGIN_BONUS_REWARD>>();
 			System.Collections.Generic.List<LOGIN_BONUS_REWARD> list2 = null;
@@ -175,7 +175,7 @@ public class CUiGarageLoginBonus
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.CLOSE);
 				seq++;
 				// Past the last bonus the screen ends without an out-animation.
-				if (seq >= UserWork.g_login_bonus_recived.Peek().Length)
+				if (seq >= UserWork.LoginBonusQueue.Peek().Length)
 				{
 					mode = eMODE.RELEASE;
 					break;

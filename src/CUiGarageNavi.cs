@@ -17,9 +17,9 @@ public class CUiGarageNavi : CUiPrefab
 	public void initialize(int charaId = 700)
 	{
 		m_name = UT.GetChara2DPath(charaId);
-		if (UserWork.g_main_tribe > 0)
+		if (UserWork.NaviImageId > 0)
 		{
-			m_name += UserWork.g_main_tribe;
+			m_name += UserWork.NaviImageId;
 		}
 		CUiManager.add_prefab(this);
 	}

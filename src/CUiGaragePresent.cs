@@ -75,13 +75,13 @@ public class CUiGaragePresent
 				{
 					//現在になる
 					List<AGPresent> list;
-					if( UserWork.m_present == null )
+					if( UserWork.Presents == null )
 					{
 						list = new List<AGPresent>();
 					}
 					else
 					{
-						list = new List<AGPresent>(UserWork.m_present);
+						list = new List<AGPresent>(UserWork.Presents);
 					}
 					// A page holds 10 gifts; with 23 gifts page 2 shows 23 - 20 = 3, and the
 					// result is clamped to 0..10.
@@ -132,7 +132,7 @@ public class CUiGaragePresent
 					
 					// The empty-gifts message is skipped during the tutorial, which must reach the
 					// claim step.
-					if( Menu.IsTutorial() == false && ( UserWork.m_present == null || UserWork.m_present.Length == 0 ) )
+					if( Menu.IsTutorial() == false && ( UserWork.Presents == null || UserWork.Presents.Length == 0 ) )
 					{
 						m_dialog = new CUiMessageWindow();
 						m_dialog.initialize(2,1,LAYER.DIALOG);
@@ -204,7 +204,7 @@ public class CUiGaragePresent
 				break;
 			case BTN_ID.LIST105:			//←ボタンを押した
 			case BTN_ID.LIST106:			//→ボタンを押した
-				if( UserWork.m_present != null )
+				if( UserWork.Presents != null )
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 					int old_page = m_page;
@@ -217,7 +217,7 @@ public class CUiGaragePresent
 						m_page++;
 					}
 					
-					int max_page = ( UserWork.m_present.Length + 9 ) / 10;
+					int max_page = ( UserWork.Presents.Length + 9 ) / 10;
 					if( max_page < 1 )
 					{
 						max_page = 1;
@@ -314,7 +314,7 @@ public class CUiGaragePresent
 			// In the tutorial nothing is sent to the server; gold gifts (item_id 1) are added
 			// locally and the gift list is cleared through UserWork.OnPresent(null).
 			Menu.m_tutorial_break = true;
-			foreach(AGPresent ap in UserWork.m_present)
+			foreach(AGPresent ap in UserWork.Presents)
 			{
 				if(ap.item_id == 1)
 				{
@@ -334,13 +334,13 @@ public class CUiGaragePresent
 			m_dialog = null;
 			{
 				//UserWork.m_presentが最終更新値になっている
-				if( UserWork.m_present == null )
+				if( UserWork.Presents == null )
 				{
 					m_page = 0;
 				}
 				else
 				{
-					int max_page = ( UserWork.m_present.Length + 9 ) / 10;
+					int max_page = ( UserWork.Presents.Length + 9 ) / 10;
 					if( max_page < 1 )
 					{
 						max_page = 1;

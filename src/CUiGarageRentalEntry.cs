@@ -49,7 +49,7 @@ public class CUiGarageRentalEntry
     public void initialize()
     {
         // ユーザーワークをプレビュー用設定
-        UserWork.SetPreview(UserWork.Data);
+        UserWork.SetPreview(UserWork.RegisterInfo);
 
         // 110 is the starting tank value. _exit_screen and _check_parts_status compare against the
         // same literal, so change all three together.
@@ -57,7 +57,7 @@ public class CUiGarageRentalEntry
         m_chara_id      = UserWork.CurrentPreviewrCharaSerial;
         // The price starts as the preview user's gold. _exit_screen treats any other value as an
         // unsaved change.
-        m_money_id      = UserWork.Data.gold;
+        m_money_id      = UserWork.RegisterInfo.gold;
 
         _on_create_left();
         _on_talk_load();
@@ -350,7 +350,7 @@ public class CUiGarageRentalEntry
             }
 
             // 会話用テクスチャの解放
-            int cid = new GDCItemData(UserWork.Gdci).GetCHARACTER().pic;
+            int cid = new GDCItemData(UserWork.UserIcon).GetCHARACTER().pic;
             // The talk texture path does not depend on the picked character. It is released here
             // and loaded again below, so the calls stay paired.
             CUiManager.release_file_tex("ui_tex/tex_icon_chara/icon_charabig" + string.Format("{0:D3}", cid));
@@ -532,7 +532,7 @@ public class CUiGarageRentalEntry
         // Returns 0 when the data is current, and 1 when it is out of date but the set tank can
         // drive and is adopted. Returns 2 when the set tank cannot drive, and 3 when there is no
         // data or no tank.
-        if( null == UserWork.Data )
+        if( null == UserWork.RegisterInfo )
         {
             return 3;
         }
@@ -545,7 +545,7 @@ public class CUiGarageRentalEntry
         }
 
         // セット中のタンクとパーツが一致しているかどうか
-        AGSetFrame  set_frame   = UserWork.Data.set_frame;
+        AGSetFrame  set_frame   = UserWork.RegisterInfo.set_frame;
         int         user_tank_id        = set_frame.user_set_id;
         _STANK      user_tank_data      = UserWork.GetTank( user_tank_id );
         // All eleven soubi slots must match, each against the set_frame field in the order shown.
@@ -600,7 +600,7 @@ public class CUiGarageRentalEntry
         _ST_ITEM l_parts        = UserWork.GetParts( lhs );
         // lhs goes through GetParts and rhs through the raw parts list and conv. The two results
         // are compared with ==.
-        _ST_ITEM r_parts        = UserWork.conv( System.Array.Find(UserWork.Data.parts_list, (AGParts o) => { return o.user_item_serial == rhs; }));
+        _ST_ITEM r_parts        = UserWork.conv( System.Array.Find(UserWork.RegisterInfo.parts_list, (AGParts o) => { return o.user_item_serial == rhs; }));
         return  l_parts == r_parts;
     }
 
@@ -609,7 +609,7 @@ public class CUiGarageRentalEntry
     {
         // Returns 0 when current, 1 when out of date and replaced by the set character, and 2 when
         // there is no data or no valid set character.
-        if( null == UserWork.Data )
+        if( null == UserWork.RegisterInfo )
         {
             return 2;
         }
@@ -624,7 +624,7 @@ public class CUiGarageRentalEntry
 
         // 出撃キャラクターが設定されている状態
         // 有効なパーツIDになっている
-        int go_game_chara_id    = UserWork.Data.set_chara_serial;
+        int go_game_chara_id    = UserWork.RegisterInfo.set_chara_serial;
         _ST_ITEM item           = UserWork.GetParts(go_game_chara_id);
         if( 0 == item.no )
         {
@@ -870,7 +870,7 @@ public class CUiGarageRentalEntry
     private void _exit_screen()
     {
         // 変更がある場合は確認ダイアログへ
-        if( m_tank_id != 110 || UserWork.CurrentPreviewrCharaSerial != m_chara_id || UserWork.Data.gold != m_money_id )
+        if( m_tank_id != 110 || UserWork.CurrentPreviewrCharaSerial != m_chara_id || UserWork.RegisterInfo.gold != m_money_id )
         {
             // Reached when the tank, character or price differs from the values set in initialize.
             // The answer is read in DIALOG_02.
@@ -899,7 +899,7 @@ public class CUiGarageRentalEntry
     // 会話用テクスチャの初期読み込み
     private void _on_talk_load()
     {
-        int cid = new GDCItemData(UserWork.Gdci).GetCHARACTER().pic;
+        int cid = new GDCItemData(UserWork.UserIcon).GetCHARACTER().pic;
         // Loaded here and released in _off_talk_load. _mode_chara releases and reloads it in
         // between, keeping the calls paired.
         CUiManager.load_file_tex("ui_tex/tex_icon_chara/icon_charabig" + string.Format("{0:D3}", cid));
@@ -915,7 +915,7 @@ public class CUiGarageRentalEntry
     // 会話用テクスチャの解放
     private void _off_talk_load()
     {
-        int cid = new GDCItemData(UserWork.Gdci).GetCHARACTER().pic;
+        int cid = new GDCItemData(UserWork.UserIcon).GetCHARACTER().pic;
         CUiManager.release_file_tex("ui_tex/tex_icon_chara/icon_charabig" + string.Format("{0:D3}", cid));
 
         if( 0 < m_chara_id )

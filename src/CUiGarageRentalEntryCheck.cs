@@ -201,7 +201,7 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 		// Without a prefab only the state is stored; create() calls this again to draw.
 		if( menu_prefab != null )
 		{
-			AGFriend				friend		= UserWork.friend_list[rental_slot];
+			AGFriend				friend		= UserWork.Friends[rental_slot];
 			valnetor.GDTank				tankdata	= new valnetor.GDTank(110);
 			valnetor.GDChara			charadata	= new valnetor.GDChara(UserWork.CurrentPreviewrCharaSerial);
 
@@ -307,7 +307,7 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 			}
 	
 			//キャラアイコン
-			GDCItemData	item = new GDCItemData( UserWork.CurrentIconSerial );
+			GDCItemData	item = new GDCItemData( UserWork.UserIcon );
 			GameObject	chara_icon = menu_prefab.FindObject("icon_rtank_henkyaku_charabig");
 			if(chara_icon != null)
 			{

@@ -31,9 +31,9 @@ public class CUiGarageRentalEntryTopL : CUiPrefab
 			// first part fitted, that tank's model too; both are loaded here and released in
 			// release_after.
 			tank_model = new GDCItemData( (int)new GDTank( tank_num ).equip[ 0 ].no ).GetST_SYASI().Model();
-			if( UserWork.GetTank( UserWork.tank_deck.set_frame.user_set_id ).soubi[0] > 0)
+			if( UserWork.GetTank( UserWork.RegisterInfo.set_frame.user_set_id ).soubi[0] > 0)
 			{
-				d_tank_model = new GDCItemData( (int)new GDTank( UserWork.tank_deck.set_frame.user_set_id ).equip[ 0 ].no ).GetST_SYASI().Model();
+				d_tank_model = new GDCItemData( (int)new GDTank( UserWork.RegisterInfo.set_frame.user_set_id ).equip[ 0 ].no ).GetST_SYASI().Model();
 			}else{
 				d_tank_model = -1;
 			}

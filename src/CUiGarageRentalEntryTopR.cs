@@ -253,7 +253,7 @@ public class CUiGarageRentalEntryTopR : CUiPrefab
 		// own number plus one, e.g. 3 shows as 4.
 		if(kuruma > 100)
 		{
-			icons[ (int)eNUM_ID.NUM_KURUMA_NUM ].SetNum(UserWork.tank_deck.set_frame.user_set_id + 1, null);
+			icons[ (int)eNUM_ID.NUM_KURUMA_NUM ].SetNum(UserWork.RegisterInfo.set_frame.user_set_id + 1, null);
 		}else{
 			icons[ (int)eNUM_ID.NUM_KURUMA_NUM ].SetNum(kuruma+1, null);
 		}

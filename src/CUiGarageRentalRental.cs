@@ -82,7 +82,7 @@ public class CUiGarageRentalRental
 		m_back_mode = 1;
 		// When a rental is already active, a notice dialog is shown first that it will be
 		// returned. Otherwise the screen goes straight to search.
-		if (UserWork.ࢠ != null)
+		if (UserWork.RentalInfo != null)
 		{
 			m_window = new CUiMessageWindow();
 			m_window.initialize(2, 1, LAYER.DIALOG);
@@ -97,7 +97,7 @@ public class CUiGarageRentalRental
 
 	public void release()
 	{
-		// Textures go first, while UserWork.gen still describes what was loaded for the search
+		// Textures go first, while UserWork.RentalSearchFriends still describes what was loaded for the search
 		// results.
 		release_textures();
 		if (m_search != null)
@@ -369,7 +369,7 @@ public class CUiGarageRentalRental
 			{
 				m_rental_car_id = m_kuruma.gcg;
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
-				UserWork.SetPreview(UserWork.gen[m_rental_car_id].another_rental);
+				UserWork.SetPreview(UserWork.RentalSearchFriends[m_rental_car_id].another_rental);
 				m_kuruma.set_enable_touch(false);
 				m_window = new CUiMessageWindow();
 				m_window.initialize(4, 1, LAYER.DIALOG);
@@ -465,7 +465,7 @@ public class CUiGarageRentalRental
 			if (InputManager.IsRelease(true))
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
-				UserWork.SetPreview(UserWork.gen[m_rental_car_id].another_rental);
+				UserWork.SetPreview(UserWork.RentalSearchFriends[m_rental_car_id].another_rental);
 				m_window = new CUiMessageWindow();
 				m_window.initialize(4, 1, LAYER.DIALOG);
 				m_window.set_text("レンタルタンクを借りる時間を選択してください。\r\n※規定の時間が過ぎると自動で返却します\r\n（クエスト実行時を除く）");
@@ -546,7 +546,7 @@ public class CUiGarageRentalRental
 			m_entry_check = null;
 			// With no current rental the offer is decided at once. Otherwise the current one must
 			// be confirmed for return first.
-			if (UserWork.ࢠ == null)
+			if (UserWork.RentalInfo == null)
 			{
 				GL.StartCoroutine(decide_coroutine());
 				m_mode = 14;
@@ -586,7 +586,7 @@ public class CUiGarageRentalRental
 				m_return_check = null;
 				// The owner of the current rental is saved before it is returned, so a friend
 				// request can be offered to them afterwards.
-				m_csUser = UserWork.ࢠ.friend;
+				m_csUser = UserWork.RentalInfo.friend;
 				GL.StartCoroutine(release_coroutine());
 				m_mode = 14;
 			}
@@ -609,7 +609,7 @@ public class CUiGarageRentalRental
 		// loaded.
 		if (CUiManager.is_file_load_end())
 		{
-			UserWork.SetPreview(UserWork.gen[0].another_rental);
+			UserWork.SetPreview(UserWork.RentalSearchFriends[0].another_rental);
 			m_tab = new CUiGarageRentalTab();
 			m_tab.initialize();
 			m_kuruma = new CUiGarageRentalRentalKuruma();
@@ -678,7 +678,7 @@ public class CUiGarageRentalRental
 	/// </summary>
 	private void set_rental_kuruma()
 	{
-		int num = UserWork.gen.Length;
+		int num = UserWork.RentalSearchFriends.Length;
 		if (m_rental_car_id < 0)
 		{
 			m_rental_car_id = num - 1;
@@ -687,13 +687,13 @@ public class CUiGarageRentalRental
 		{
 			m_rental_car_id = 0;
 		}
-		UserWork.SetPreview(UserWork.gen[m_rental_car_id].another_rental);
+		UserWork.SetPreview(UserWork.RentalSearchFriends[m_rental_car_id].another_rental);
 		m_kuruma.set_rental(m_rental_car_id);
 	}
 
 	private void change_chara()
 	{
-		int num = UserWork.gen.Length;
+		int num = UserWork.RentalSearchFriends.Length;
 		if (m_rental_car_id < 0)
 		{
 			m_rental_car_id = num - 1;
@@ -702,7 +702,7 @@ public class CUiGarageRentalRental
 		{
 			m_rental_car_id = 0;
 		}
-		UserWork.SetPreview(UserWork.gen[m_rental_car_id].another_rental);
+		UserWork.SetPreview(UserWork.RentalSearchFriends[m_rental_car_id].another_rental);
 		m_chara.set_chara_status(m_rental_car_id);
 	}
 
@@ -719,10 +719,10 @@ public class CUiGarageRentalRental
 			yield break;
 		}
 		int i = 0;
-		int num = UserWork.gen.Length;
+		int num = UserWork.RentalSearchFriends.Length;
 		while (i < num)
 		{
-			AGFriend rental = UserWork.gen[i];
+			AGFriend rental = UserWork.RentalSearchFriends[i];
 			UserWork.SetPreview(rental.another_rental);
 			if (rental.another_rental.set_chara_serial > 0)
 			{
@@ -744,9 +744,9 @@ public class CUiGarageRentalRental
 			i++;
 		}
 		// The current rental's assets are loaded as well, so the return dialog can show them.
-		if (UserWork.ࢠ != null)
+		if (UserWork.RentalInfo != null)
 		{
-			AGFriend friend = UserWork.ࢠ.friend;
+			AGFriend friend = UserWork.RentalInfo.friend;
 			UserWork.SetPreview(friend.another_rental);
 			CUiManager.load_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial));
 			int pic2 = new GDCItemData(friend.glory_history.user_icon).GetCHARACTER().pic;
@@ -766,7 +766,7 @@ public class CUiGarageRentalRental
 
 	private IEnumerator decide_coroutine()
 	{
-		int user_gamee_id = UserWork.gen[m_rental_car_id].user_id;
+		int user_gamee_id = UserWork.RentalSearchFriends[m_rental_car_id].user_id;
 		AGAPI.Context<AGRentalDecideResult> ctx = AGAPI.Rental.Decide(user_gamee_id, m_rental_time);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 		if (ctx.gec != valnetor.Context.Error.None)
@@ -808,13 +808,13 @@ public class CUiGarageRentalRental
 		sortConfig.SortFunc[0] = UserWork.PartsSorter.Rarity;
 		ITEM_CATEGO[] m_item_categos = new ITEM_CATEGO[1] { ITEM_CATEGO.CATEGO_T_SYASI };
 		List<int> partsList = UserWork.GetPartsList(sortConfig, m_item_categos);
-		if (UserWork.gen != null)
+		if (UserWork.RentalSearchFriends != null)
 		{
 			int i = 0;
-			int num = UserWork.gen.Length;
+			int num = UserWork.RentalSearchFriends.Length;
 			for (; i < num; i++)
 			{
-				AGFriend rental = UserWork.gen[i];
+				AGFriend rental = UserWork.RentalSearchFriends[i];
 				UserWork.SetPreview(rental.another_rental);
 				if (rental.another_rental.set_chara_serial > 0)
 				{
@@ -832,9 +832,9 @@ public class CUiGarageRentalRental
 					CUiManager.release_file_tank_direct(mdl_id);
 				}
 			}
-			if (UserWork.ࢠ != null)
+			if (UserWork.RentalInfo != null)
 			{
-				AGFriend friend = UserWork.ࢠ.friend;
+				AGFriend friend = UserWork.RentalInfo.friend;
 				UserWork.SetPreview(friend.another_rental);
 				CUiManager.release_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial));
 				int pic2 = new GDCItemData(friend.glory_history.user_icon).GetCHARACTER().pic;

@@ -23,7 +23,7 @@ public class CUiGarageRentalRentalChara
 		m_d = new CUiGarageFriendCheckCharaD();
 		m_d.initialize();
 		m_d.set_chara_type_rental();
-		// _CardOrder is an index into UserWork.gen.
+		// _CardOrder is an index into UserWork.RentalSearchFriends.
 		m_d.set_chara_status(_CardOrder);
 		m_mode = 0;
 	}

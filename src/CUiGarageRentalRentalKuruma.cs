@@ -1,6 +1,6 @@
 /// <summary>
 /// Vehicle view for rental offers. It shows the tank, a parts list and a parts info panel. Flicks
-/// or arrows step through UserWork.gen, and gcg returns the offer currently shown.
+/// or arrows step through UserWork.RentalSearchFriends, and gcg returns the offer currently shown.
 /// </summary>
 public class CUiGarageRentalRentalKuruma
 {
@@ -227,12 +227,12 @@ public class CUiGarageRentalRentalKuruma
 	}
 
 	/// <summary>
-	/// Wraps m_select_tank within UserWork.gen, then rebuilds all three panels for that entry.
+	/// Wraps m_select_tank within UserWork.RentalSearchFriends, then rebuilds all three panels for that entry.
 	/// _arrow is 2 for a right flick and 1 for a left flick.
 	/// </summary>
 	private void re_create_scroll(int _arrow)
 	{
-		int num = UserWork.gen.Length;
+		int num = UserWork.RentalSearchFriends.Length;
 		if (m_select_tank < 0)
 		{
 			m_select_tank = num - 1;
@@ -241,7 +241,7 @@ public class CUiGarageRentalRentalKuruma
 		{
 			m_select_tank = 0;
 		}
-		UserWork.SetPreview(UserWork.gen[m_select_tank].another_rental);
+		UserWork.SetPreview(UserWork.RentalSearchFriends[m_select_tank].another_rental);
 		m_tankL.set_kuruma(m_select_tank, _arrow);
 		m_tankR.re_create_scroll();
 		m_tankD.set_kuruma_status(110);

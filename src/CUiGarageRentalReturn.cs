@@ -78,9 +78,9 @@ public class CUiGarageRentalReturn
 		m_camera.depth = 2f;
 		// Without rental info no textures are queued and friend stays null, so release() skips
 		// unloading them.
-		if (UserWork.rental_info != null)
+		if (UserWork.RentalInfo != null)
 		{
-			friend = UserWork.rental_info.friend;
+			friend = UserWork.RentalInfo.friend;
 			UserWork.SetPreview(friend.another_rental);
 			load_character_file();
 		}
@@ -323,7 +323,7 @@ public class CUiGarageRentalReturn
 				m_check.release();
 				m_check = null;
 				// Lender is read again just before the call so the result step uses current data.
-				friend = UserWork.rental_info.friend;
+				friend = UserWork.RentalInfo.friend;
 				GL.StartCoroutine(press_return_button());
 				// Mode 7 leaves update doing nothing while the coroutine runs; it moves to mode 4
 				// only on success.

@@ -101,7 +101,7 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		m_tukai_text[9] = Text.Find(menu_prefab, "rental_nokori_num_s");
 		m_tukai_text[10] = Text.Find(menu_prefab, "rental_nokori_num_m");
 		m_tukai_text[11] = Text.Find(menu_prefab, "rental_nokori_num_h");
-		AGRentalInfo rental_info = UserWork.rental_info;
+		AGRentalInfo rental_info = UserWork.RentalInfo;
 		AGFriend friend = rental_info.friend;
 		UserWork.SetPreview(friend.another_rental);
 		valnetor.GDTank tank = new valnetor.GDTank(110);
@@ -212,11 +212,11 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 
 	private void upate_text()
 	{
-		if (!(menu_prefab == null) && UserWork.rental_info != null)
+		if (!(menu_prefab == null) && UserWork.RentalInfo != null)
 		{
 			// Only the seconds, minutes and hours fields are shown, so days are dropped: 1 day 2 h
 			// 3 m shows as 02:03:00. Once expired each part is clamped to 00.
-			System.TimeSpan ret = UserWork.rental_info.expire - UserWork.GetGameTime();
+			System.TimeSpan ret = UserWork.RentalInfo.expire - UserWork.GetGameTime();
 			m_tukai_text[9].SetText(((ret.Seconds > 0) ? ret.Seconds : 0).ToString("D2"));
 			m_tukai_text[10].SetText(((ret.Minutes > 0) ? ret.Minutes : 0).ToString("D2"));
 			m_tukai_text[11].SetText(((ret.Hours > 0) ? ret.Hours : 0).ToString("D2"));

@@ -128,11 +128,11 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 
 		// Only a non-null rental_info means a tank is lent out; every field read below depends on
 		// it, and the else branch leaves the buttons greyed and untouchable.
-		if(UserWork.rental_info != null)
+		if(UserWork.RentalInfo != null)
 		{
 			menu_object[(int)eOBJECT_ID.RENTAL_OFF].SetVisible(false);
 
-			AGFriend friend = UserWork.rental_info.friend;
+			AGFriend friend = UserWork.RentalInfo.friend;
 			GDChara chara	= new GDChara(UserWork.RentalCharaSerial);
 			// The tank shown is fixed by serial, while tank_status and add_tank below use 110, so
 			// the name, SP and power come from different serials.
@@ -236,7 +236,7 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 	// --------------------------------------------------
 	public override void start_in_after()
 	{
-		AGRentalInfo obj = UserWork.rental_info;
+		AGRentalInfo obj = UserWork.RentalInfo;
 
 		if (obj != null)
 		{
@@ -271,11 +271,11 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 			return;
 		}
 
-		if (UserWork.rental_info != null)
+		if (UserWork.RentalInfo != null)
 		{
 			// Once expire has passed each component clamps to 0, giving "00" instead of a negative
 			// value. Days are dropped: 1 day 2 h 5 min shows as 02:05:ss.
-			TimeSpan zanzan = UserWork.rental_info.expire - UserWork.GetGameTime();
+			TimeSpan zanzan = UserWork.RentalInfo.expire - UserWork.GetGameTime();
 
 			m_text[(int)eTEXT_ID.TEXT_NOKORI_S].SetText(string.Format("{0:D2}",
 				zanzan.Seconds <= 0 ? 0 : zanzan.Seconds));

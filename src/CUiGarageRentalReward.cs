@@ -99,9 +99,9 @@ public class CUiGarageRentalReward {
 		if (m_ui_login_bonus_top.is_normal() &&
 			m_ui_login_bonus_top.is_anim_end()) {
 
-			// UserWork.gel is read only once the animation has finished and is assumed non-null
+			// UserWork.RentalReward is read only once the animation has finished and is assumed non-null
 			// here.
-			AGRentalReward d = UserWork.gel;
+			AGRentalReward d = UserWork.RentalReward;
 
 			// テキスト、リスト表示
 			m_ui_login_bonus_top.set_list_visible(true,1);

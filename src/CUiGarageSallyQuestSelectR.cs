@@ -128,13 +128,13 @@ public class CUiGarageSallyQuestSelectR : CUiPrefab
 		
 		// Puts the cursor after the leading run of progress 1 quests of the chosen category; the
 		// count stops at the first one in another state. With progress 1, 1, 0 the cursor is 2.
-		for (int i = 0,max = UserWork.gef.Length; i < max; i++ )
+		for (int i = 0,max = UserWork.MapQuests.Length; i < max; i++ )
 		{
-			QUEST_DATA qd = DATA.QUEST_DATA[ UserWork.gef[i].id ];
+			QUEST_DATA qd = DATA.QUEST_DATA[ UserWork.MapQuests[i].id ];
 			
 			if ( qd.category == (int)use_category )
 			{
-				if ( UserWork.gef[i].progress == 1 )
+				if ( UserWork.MapQuests[i].progress == 1 )
 				{
 					cursor += 1;
 				}
@@ -394,9 +394,9 @@ public class CUiGarageSallyQuestSelectR : CUiPrefab
 		bool is_tutorial = Menu.IsTutorial();
 		
 		// クエスト情報を洗い出し
-		for (int i = 0,max = UserWork.gef.Length; i < max; i++ )
+		for (int i = 0,max = UserWork.MapQuests.Length; i < max; i++ )
 		{
-			QUEST_DATA q_data = DATA.QUEST_DATA[ UserWork.gef[i].id ] as QUEST_DATA;
+			QUEST_DATA q_data = DATA.QUEST_DATA[ UserWork.MapQuests[i].id ] as QUEST_DATA;
 			
 			if( is_tutorial == false )
 			{

@@ -351,15 +351,15 @@ public class CUiGarageSallySearchSelectR : CUiPrefab
 	int get_open_wide()
 	{
 		int wide = -1;
-		if(UserWork.gef != null){
+		if(UserWork.MapQuests != null){
 			//クエストが進んでいない
 
 			QUEST_DATA data = null;
-			// The last matching entry in UserWork.gef wins, not the one with the highest area.
-			for(int i=0 ; i<UserWork.gef.Length ; i++)
+			// The last matching entry in UserWork.MapQuests wins, not the one with the highest area.
+			for(int i=0 ; i<UserWork.MapQuests.Length ; i++)
 			{
 				//開始している中でチャック
-				QUEST_DATA temp = DATA.QUEST_DATA[UserWork.gef[i].id];
+				QUEST_DATA temp = DATA.QUEST_DATA[UserWork.MapQuests[i].id];
 				if( temp.category == m_detail ){
 					
 					//クリアをしている

@@ -36,7 +36,7 @@ public class CUiGarageSallyStory
 		m_select = new CUiGarageSallyQuestSelect();
 		int now_quest_num;
 
-		if (UserWork.gef != null)
+		if (UserWork.MapQuests != null)
 		{
 			if (!Menu.IsTutorial())
 			{
@@ -49,7 +49,7 @@ public class CUiGarageSallyStory
 		}
 		else
 		{
-			// 75 is used as the quest count when there is no quest progress in UserWork.gef.
+			// 75 is used as the quest count when there is no quest progress in UserWork.MapQuests.
 			now_quest_num = 75;
 		}
 

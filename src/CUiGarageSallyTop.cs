@@ -88,7 +88,7 @@ public class CUiGarageSallyTop : CUiPrefab
 		CreateBtn((int)eOBJECT_ID.BTN_SEARCH);
 		CreateBtn((int)eOBJECT_ID.BTN_WANTED);
 		// Event and emergency buttons are only laid out while a quest of that category has started
-		// in UserWork.gef.
+		// in UserWork.MapQuests.
 		if(is_enable_guerrilla_event())
 			CreateBtn((int)eOBJECT_ID.BTN_EVENT);
 		if(is_enable_danger_zone())
@@ -252,11 +252,11 @@ public class CUiGarageSallyTop : CUiPrefab
 	public bool is_enable_guerrilla_event()
 	{
 		//開始中のクエストをチェック
-		if(UserWork.gef != null){
+		if(UserWork.MapQuests != null){
 			// True once any started quest belongs to the event category.
-			for(int i=0 ; i<UserWork.gef.Length ; i++)
+			for(int i=0 ; i<UserWork.MapQuests.Length ; i++)
 			{
-				QUEST_DATA temp = DATA.QUEST_DATA[UserWork.gef[i].id];
+				QUEST_DATA temp = DATA.QUEST_DATA[UserWork.MapQuests[i].id];
 				if( temp.category == (int)QUEST_CATEGO.GUERRILLA ){
 					return true;
 				}
@@ -273,10 +273,10 @@ public class CUiGarageSallyTop : CUiPrefab
 	public bool is_enable_danger_zone()
 	{
 		//開始中のクエストをチェック
-		if(UserWork.gef != null){
-			for(int i=0 ; i<UserWork.gef.Length ; i++)
+		if(UserWork.MapQuests != null){
+			for(int i=0 ; i<UserWork.MapQuests.Length ; i++)
 			{
-				QUEST_DATA temp = DATA.QUEST_DATA[UserWork.gef[i].id];
+				QUEST_DATA temp = DATA.QUEST_DATA[UserWork.MapQuests[i].id];
 				if( temp.category == (int)QUEST_CATEGO.DANGEROUS ){
 					return true;
 				}

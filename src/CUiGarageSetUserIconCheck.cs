@@ -61,7 +61,7 @@ public class CUiGarageSetUserIconCheck : CUiPrefab
 			
 		});
 		
-		GDCItemData cur_id = new GDCItemData( UserWork.zukan_id );
+		GDCItemData cur_id = new GDCItemData( UserWork.UserIcon );
 		// The picture number is zero-padded to three digits to build texture names; for example,
 		// pic 7 becomes "icon_charabig007".
 		string left_pic_no = string.Format( "{0:D3}", cur_id.GetCHARACTER().pic ); 

@@ -61,7 +61,7 @@ public class CUiGarageSetUserIconTop : CUiPrefab
 		visible_object[2] = menu_object[(int)eOBJECT_ID.BTN_CHANGE];
 		
 		// アイコン画像設定.
-		GDCItemData current_id = new GDCItemData( UserWork.zukan_id );
+		GDCItemData current_id = new GDCItemData( UserWork.UserIcon );
 		menu_object[(int)eOBJECT_ID.ICON   ].SetTexture( CUiManager.create_texture( work_pic_path ) );
 		menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( current_id.Hati, 0.0f );
 		menu_object[(int)eOBJECT_ID.ICON_FL].SetUV( current_id.Hati, 0.0f );
@@ -90,7 +90,7 @@ public class CUiGarageSetUserIconTop : CUiPrefab
 
 	private void create_player_icon_res()
 	{
-		string pic_no = string.Format( "{0:D3}", new GDCItemData( UserWork.zukan_id ).GetCHARACTER().pic ); 
+		string pic_no = string.Format( "{0:D3}", new GDCItemData( UserWork.UserIcon ).GetCHARACTER().pic ); 
 		work_pic_path = "ui_tex/tex_icon_chara/icon_charabig" + pic_no;
 		CUiManager.load_file_tex( work_pic_path );
 	}

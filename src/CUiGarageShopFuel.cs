@@ -93,7 +93,7 @@ public class CUiGarageShopFuel
                     m_shop_fuel_menu.SetCost(REFUEL_COST);
                     // The cost is shown in red when the player cannot afford it. The screen goes
                     // back to LOAD after dialogs, so this colour is re-evaluated.
-                    m_shop_fuel_menu.SetCostColor((UserWork.Platina >= REFUEL_COST) ? UnityEngine.Color.white : UnityEngine.Color.red);
+                    m_shop_fuel_menu.SetCostColor((UserWork.PCoinTotal >= REFUEL_COST) ? UnityEngine.Color.white : UnityEngine.Color.red);
                     m_shop_fuel_menu.SetFuelMax(UserWork.GetFuelMax());
                     m_mode = eMODE.IN;
                     update_in();
@@ -163,7 +163,7 @@ public class CUiGarageShopFuel
                         m_mw.set_text("燃料は満タンです。\r\n燃料回復の必要はありません。");
                         m_mode = eMODE.ALREADY_FULL_DIAG;
                     }
-					else if(UserWork.Platina < REFUEL_COST) //コイン不足
+					else if(UserWork.PCoinTotal < REFUEL_COST) //コイン不足
 					{
 						//ウィンドウ出す
 						ShortCoinWindow = new CUiGarageShopPlatina();
@@ -184,8 +184,8 @@ public class CUiGarageShopFuel
 								"燃料を最大値まで回復します。\r\n\r\n" + 
 								"プラチナコイン\u3000\u3000{0}\u3000→\u3000{1}\r\n" +
 								"燃料\u3000\u3000\u3000\u3000\u3000\u3000\u3000{2}\u3000→\u3000{3}",
-								UT.itos_zen(UserWork.Platina,7),					//合字対応全角化
-								UT.itos_zen(UserWork.Platina - REFUEL_COST,-7),
+								UT.itos_zen(UserWork.PCoinTotal,7),					//合字対応全角化
+								UT.itos_zen(UserWork.PCoinTotal - REFUEL_COST,-7),
 								UT.itos_zen(get_fuel(),7),					//合字対応全角化
 								UT.itos_zen(get_fuel() + UserWork.GetFuelMax(),-7)));
                         m_mode = eMODE.RECONFIRM_DIAG;

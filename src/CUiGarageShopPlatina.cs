@@ -365,7 +365,7 @@ public class CUiGarageShopPlatina
 					this.m_mode = (int)eMODE.CANT_BUY;
 					return;
 				}
-				else if( UserWork.Platina + m_item[itemNo].Value > 9999999 )
+				else if( UserWork.PCoinTotal + m_item[itemNo].Value > 9999999 )
 				{
 					this.m_win_coin_short = new CUiMessageWindow();
 					this.m_win_coin_short.initialize(2, 1, LAYER.DIALOG);
@@ -400,7 +400,7 @@ public class CUiGarageShopPlatina
 		{
 			this.m_win_coin_short = new CUiMessageWindow();
 			this.m_win_coin_short.initialize(2,1,LAYER.DIALOG);
-			this.m_win_coin_short.set_text( "プラチナコインの購入が完了しました。\r\n現在の所持枚数　：" + UserWork.Platina );
+			this.m_win_coin_short.set_text( "プラチナコインの購入が完了しました。\r\n現在の所持枚数　：" + UserWork.PCoinTotal );
 			// Waits for the dialog but leaves at once if the flow was released meanwhile.
 			while( m_mode != (int)eMODE.END && !m_win_coin_short.is_end() )
  			{

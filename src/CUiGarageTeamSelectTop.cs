@@ -28,7 +28,7 @@ public class CUiGarageTeamSelectTop : CUiPrefab
 	CUiGarageTeamSelectTopCharaFrame[]		m_teamFrame;
 
 	/// <summary>
-	/// Three slots, or four when UserWork.m_ageha is set; initialize decides this.
+	/// Three slots, or four when UserWork.RentalInfo is set; initialize decides this.
 	/// </summary>
 	int										kTEAM_COUNT		=	3;
 
@@ -47,7 +47,7 @@ public class CUiGarageTeamSelectTop : CUiPrefab
 	{
 		CUiManager.add_prefab(this);
 
-		if (UserWork.m_ageha == null)
+		if (UserWork.RentalInfo == null)
 		{
 			kTEAM_COUNT	=	3;
 		}else
@@ -114,7 +114,7 @@ public class CUiGarageTeamSelectTop : CUiPrefab
 
 		int kCombatPower	= UserWork.calcTeamCombatPower();
 		
-		if ( UserWork.m_ageha != null)
+		if ( UserWork.RentalInfo != null)
 		{	
 			// The extra power from calcCombatPower(100) is added only here, so team_change_button
 			// shows the total without it.

@@ -96,7 +96,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 		CUiManager.load_file("teamselect_nakami","textmesh");
 		
 		//	キャラ設定
-		S_TEAM team = UserWork.m_team;
+		S_TEAM team = UserWork.CurrentTeam;
 		
 		// Indices 0 to 2 are the user's team slots; any higher index is the rental member, which
 		// always uses rental character serial and tank 100.
@@ -175,7 +175,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 	public override void create_after(){
 		set_visible_text_all(true);
 		
-		S_TEAM team = UserWork.m_team;
+		S_TEAM team = UserWork.CurrentTeam;
 
 		int chara = 0;
 		int tank = 0;
@@ -294,9 +294,9 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 		CUiManager.release_file("teamselect_nakami");
 		CUiManager.release_file_tex(m_chara_tex_name);
 		if(m_team_idx <3){
-			if(UserWork.m_team.tank[m_team_idx] >= 0)
+			if(UserWork.CurrentTeam.tank[m_team_idx] >= 0)
 			{
-				CUiManager.release_file_tank(UserWork.m_team.tank[m_team_idx]);
+				CUiManager.release_file_tank(UserWork.CurrentTeam.tank[m_team_idx]);
 			}
 		}else{
 			CUiManager.release_file_tank(100);
@@ -338,7 +338,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 	
 	//　使用可能かチェック
 	private bool check_utilize(int num){
-		S_TEAM team = UserWork.m_team;
+		S_TEAM team = UserWork.CurrentTeam;
 		bool enable_flag = true;
 		int chara = 0;
 		valnetor.GDTank gtank = null;

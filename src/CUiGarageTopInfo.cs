@@ -323,14 +323,14 @@ public class CUiGarageTopInfo : CUiPrefab
     private int info_num_get()
     {
         int num = 0;
-        foreach (AGInformationDetail agInformationDetail in UserWork.gei.info_list)
+        foreach (AGInformationDetail agInformationDetail in UserWork.Information.info_list)
         {
             if (UserWork.CheckInformationIsNew(agInformationDetail.id))
             {
                 num++;
             }
         }
-        foreach (AGInformationDetail agInformationDetail2 in UserWork.gei.event_list)
+        foreach (AGInformationDetail agInformationDetail2 in UserWork.Information.event_list)
         {
             if (UserWork.CheckInformationIsNew(agInformationDetail2.id))
             {
@@ -346,7 +346,7 @@ public class CUiGarageTopInfo : CUiPrefab
     private int friend_num_get()
     {
         int num = 0;
-        foreach (AGFriend agfriend in UserWork.friend_array)
+        foreach (AGFriend agfriend in UserWork.Friends)
         {
             if (agfriend.is_new != 0)
             {
@@ -361,7 +361,7 @@ public class CUiGarageTopInfo : CUiPrefab
     /// </summary>
     private int presebt_num_get()
     {
-        int num = UserWork.present.Length;
+        int num = UserWork.Presents.Length;
         return num;
     }
     

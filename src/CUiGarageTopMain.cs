@@ -105,7 +105,7 @@ public class CUiGarageTopMain : CUiPrefab
             this.set_fuel_gauge((float)fuel / (float)fuelMax);
         }
         this.set_fuel_time(UserWork.GetFuelNextSecnods());
-        this.set_platina_coin(UserWork.ulp_num);
+        this.set_platina_coin(UserWork.PCoinTotal);
         this.set_gold(UserWork.Gold);
         // If the current team is empty, step down through at most all five teams until one has a
         // member or tank; with all five empty the id ends where it started.

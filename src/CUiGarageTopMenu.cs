@@ -178,9 +178,9 @@ public class CUiGarageTopMenu : CUiPrefab
 	public static bool ChallengeHuntNewIconCheck()
 	{
 		// 依頼判定.
-	    if( UserWork.HuntDataList != null )
+	    if( UserWork.ChallengeHunts != null )
 	    {
-		    foreach( AGCHuntData data in UserWork.HuntDataList )
+		    foreach( AGCHuntData data in UserWork.ChallengeHunts )
 		    {
 			    // A request counts when it is new or complete, so finished but unreported requests
 			    // also light the badge.

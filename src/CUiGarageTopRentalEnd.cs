@@ -29,7 +29,7 @@ public class CUiGarageTopRentalEnd
 	public void initialize()
 	{
 		// This uses RentalFriendInfo without a null check, although release checks it.
-		m_character_pat = UT.GetCharaBigPath2( new GDCItemData( UserWork.RentalFriendInfo.friend.glory_history.user_icon ).GetCHARACTER().pic );
+		m_character_pat = UT.GetCharaBigPath2( new GDCItemData( UserWork.RentalInfo.friend.glory_history.user_icon ).GetCHARACTER().pic );
 		m_chara_pat = UT.GetCharaBigPath( UserWork.RentalCharaSerial );
 		CUiManager.load_file_tex( m_character_pat );
 		CUiManager.load_file_tex( m_chara_pat );
@@ -51,9 +51,9 @@ public class CUiGarageTopRentalEnd
 		int rental_model_id = 0;
 
 		// キャラ画像取得
-		if( UserWork.RentalFriendInfo != null )
+		if( UserWork.RentalInfo != null )
 		{
-			GDCItemData item_data = new GDCItemData( UserWork.RentalFriendInfo.friend.glory_history.user_icon );
+			GDCItemData item_data = new GDCItemData( UserWork.RentalInfo.friend.glory_history.user_icon );
 			if( item_data != null && item_data.IsCHARA() )
 			{
 				friend_character_pic = item_data.GetCHARACTER().pic;
@@ -165,10 +165,10 @@ public class CUiGarageTopRentalEnd
 			m_message.release();
 			m_message = null;
 			// Without friend info the friend panel is skipped and the sequence ends straight away.
-			if( UserWork.RentalFriendInfo != null )
+			if( UserWork.RentalInfo != null )
 			{
 				m_rental_friend = new CUiGarageRentalFriend();
-				m_rental_friend.initialize( UserWork.RentalFriendInfo.friend );
+				m_rental_friend.initialize( UserWork.RentalInfo.friend );
 				m_mode = eMODE.FRIEND;
 			}
 			else

@@ -19,7 +19,7 @@ public class CUiGarageWantedInfoList : CUiPrefab
 	}
 
 	/// <summary>
-	/// Index into UserWork.gef, not a quest id; set_quest_number must be called before the list is
+	/// Index into UserWork.MapQuests, not a quest id; set_quest_number must be called before the list is
 	/// created.
 	/// </summary>
 	int m_quest_idx;
@@ -109,7 +109,7 @@ public class CUiGarageWantedInfoList : CUiPrefab
 		{
 			// Runs every frame while the info tab is shown, so the fuel figure keeps following
 			// DATA.GetWantedLvFuel; on the drop tab list object 0 is a drop row, not the info row.
-			AGMapQuest qq = UserWork.gef[ this.m_quest_idx ];
+			AGMapQuest qq = UserWork.MapQuests[ this.m_quest_idx ];
 
 			GameObject2 obj = this.scroll.get_list_object(0);
 
@@ -158,7 +158,7 @@ public class CUiGarageWantedInfoList : CUiPrefab
 		// The drop ids are cleared here, so get_select_item_id returns -1 while this tab is shown.
 		this.m_drop_list_id = null;
 
-		AGMapQuest qq = UserWork.gef[ this.m_quest_idx ];
+		AGMapQuest qq = UserWork.MapQuests[ this.m_quest_idx ];
 		QUEST_DATA data = DATA.QUEST_DATA[qq.id];
 
 		//tab.
@@ -346,7 +346,7 @@ public class CUiGarageWantedInfoList : CUiPrefab
 		this.menu_object[(int)eOBJECT_ID.TAB_01].SetAnimClip("002");
 		this.menu_object[(int)eOBJECT_ID.TAB_02].SetAnimClip("003");
 
-		AGMapQuest qq = UserWork.gef[ this.m_quest_idx ];
+		AGMapQuest qq = UserWork.MapQuests[ this.m_quest_idx ];
 
 		// When the data has no item list, the ids are left as they were; after
 		// set_wanted_info_mode they are null, which gives the single "なし" row.

@@ -96,16 +96,16 @@ public class CUiGarageWantedSelect
 		this.m_qids = new int[ this.ms_MAX ];
 
 		int cnt = 0;
-		for(int i = 0, m = UserWork.gef.Length; i < m; ++i)
+		for(int i = 0, m = UserWork.MapQuests.Length; i < m; ++i)
 		{
-			QUEST_DATA data = DATA.QUEST_DATA[UserWork.gef[ i ].id];
+			QUEST_DATA data = DATA.QUEST_DATA[UserWork.MapQuests[ i ].id];
 			
 			if(data.category == (int)(QUEST_TYPE.ITEM_CAMP) ||
 				data.category == (int)(QUEST_TYPE.PEACE_NPC) ||
 				data.category == (int)(QUEST_TYPE.PEACE_NPC_CHALLENGE) ||
 				data.category == (int)(QUEST_TYPE.PEACE_BATL))
 			{
-				int add_lv = UserWork.gef[ i ].wanted_lv;
+				int add_lv = UserWork.MapQuests[ i ].wanted_lv;
 
 				this.m_poster[cnt] = new CUiGarageWantedPoster();
 				this.m_poster[cnt].initialize(data.wanted_texture);
@@ -118,7 +118,7 @@ public class CUiGarageWantedSelect
 				this.m_poster[cnt].set_money(data.get_gold + add_lv * m_guerrilla_gold);
 				this.m_poster[cnt].set_type(data.category);
 
-				this.m_poster[cnt].set_qid(UserWork.gef[ i ].id);
+				this.m_poster[cnt].set_qid(UserWork.MapQuests[ i ].id);
 
 				// Stores the gef index, not the quest id; the info list and the start request both
 				// index gef with it.
@@ -327,7 +327,7 @@ public class CUiGarageWantedSelect
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 
-				AGMapQuest qq = UserWork.gef[ this.m_qids[ this.m_current_view ] ];
+				AGMapQuest qq = UserWork.MapQuests[ this.m_qids[ this.m_current_view ] ];
 
 				int val = DATA.GetWantedLvFuel(qq.id);
 					
@@ -514,7 +514,7 @@ public class CUiGarageWantedSelect
 			{	
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 
-				AGMapQuest qq = UserWork.gef[ this.m_qids[ this.m_current_view ] ];
+				AGMapQuest qq = UserWork.MapQuests[ this.m_qids[ this.m_current_view ] ];
 
 				int val = DATA.GetWantedLvFuel(qq.id);
 
@@ -756,7 +756,7 @@ public class CUiGarageWantedSelect
 	/// </summary>
 	private System.Collections.IEnumerator api_map_start_rec()
 	{
-		AGMapQuest qq = UserWork.gef[this.m_qids[this.m_current_view]];
+		AGMapQuest qq = UserWork.MapQuests[this.m_qids[this.m_current_view]];
 
 		GL.m_map.m_quest_id = qq.id;
 			

@@ -26,7 +26,7 @@ public class CUiMapClear : CUiPrefab
 		CUiManager.add_prefab( this );
 		// Uses only the first party member's character; its texture path is needed both by load
 		// and by release_after.
-		chara_path = UT.GetChara2DPath(new GDChara(UserWork.party.member[0]).chara_id);
+		chara_path = UT.GetChara2DPath(new GDChara(UserWork.CurrentTeam.member[0]).chara_id);
 		create_end = false;
 	}
 
@@ -80,7 +80,7 @@ public class CUiMapClear : CUiPrefab
 		ui_tank = new CUiTank();	
 		// The tank is created hidden along with the prefab; map_clear shows both together.
 		ui_tank.initialize( LAYER.USER_1 , false , true );
-		ui_tank.add_tank((int)UserWork.party.tank[0] , 0.0f , 0.0f , 0.0f , 1.5f);
+		ui_tank.add_tank((int)UserWork.CurrentTeam.tank[0] , 0.0f , 0.0f , 0.0f , 1.5f);
 		menu_prefab.SetVisible(false);
 		ui_tank.set_visible(false);
 	}

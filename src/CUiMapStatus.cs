@@ -31,7 +31,7 @@ public class CUiMapStatus
         m_save_cursor = 0;
 
         m_team_num = 0;
-        foreach (int id in UserWork.TEAM.member)
+        foreach (int id in UserWork.CurrentTeam.member)
         {
             if (id < 0)
             {
@@ -133,7 +133,7 @@ public class CUiMapStatus
 
                             //表示チームを最初のキャラにする
                             int i = 0;
-                            S_TEAM team = UserWork.TEAM;
+                            S_TEAM team = UserWork.CurrentTeam;
                             // This scans forward from the selected slot to the first non-negative
                             // member. If every slot from there on is empty, index 0 is used.
                             for (int num = m_save_cursor; num < team.member.Length; num++)
@@ -164,7 +164,7 @@ public class CUiMapStatus
 
                             //表示チームを最初のキャラの車にする
                             int id = 0;
-                            S_TEAM team = UserWork.TEAM;
+                            S_TEAM team = UserWork.CurrentTeam;
                             // This scans the tank array the same way. If no slot from the cursor
                             // on holds a tank, id stays 0 and is passed on as the vehicle id.
                             for (int num = m_save_cursor; num < team.tank.Length; num++)

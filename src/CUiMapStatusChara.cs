@@ -90,7 +90,7 @@ public class CUiMapStatusChara : CUiPrefab
 
         // The slot index must point at a non-negative member id here. The big image path is
         // resolved now so that create can load it later.
-        int charaID = UserWork.TEAM.member[m_team_serial];
+        int charaID = UserWork.CurrentTeam.member[m_team_serial];
         m_filePath = UT.GetCharaBigPath(charaID);
     }
 
@@ -206,7 +206,7 @@ public class CUiMapStatusChara : CUiPrefab
     {
         // The skills are refreshed after the intro animation. When the member is the rental
         // character, the tank number is hidden.
-        int charaID = UserWork.TEAM.member[m_team_serial];
+        int charaID = UserWork.CurrentTeam.member[m_team_serial];
         set_chara_skill(charaID);
 
         if (charaID == UserWork.RentalCharaSerial)
@@ -227,9 +227,9 @@ public class CUiMapStatusChara : CUiPrefab
     private void SetStatus()
     {
         //車のスロット番号
-        int no = UserWork.TEAM.tank[m_team_serial];
+        int no = UserWork.CurrentTeam.tank[m_team_serial];
         //女キャラのシリアル番号
-        int id = UserWork.TEAM.member[m_team_serial];
+        int id = UserWork.CurrentTeam.member[m_team_serial];
 
         //顔
         m_charaUpTopUI.set_texture_chara_serial(id);

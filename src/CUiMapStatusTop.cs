@@ -65,7 +65,7 @@ public class CUiMapStatusTop : CUiPrefab
         // The real member count replaces the default of 4. It sets the frame array size and the
         // upper limit of the cursor.
         m_team_num = UserWork.GetMemberNum();
-        S_TEAM team = UserWork.TEAM;
+        S_TEAM team = UserWork.CurrentTeam;
 
         m_frame = new CUiGarageTeamSelectFormationFrame[m_team_num];
         int num = 0;
@@ -74,7 +74,7 @@ public class CUiMapStatusTop : CUiPrefab
             m_frame[i] = new CUiGarageTeamSelectFormationFrame();
 
             // When a rental character exists, the last frame shows it under the fixed id 100.
-            if (UserWork.RentalChara != null && i == m_team_num - 1)
+            if (UserWork.RentalInfo != null && i == m_team_num - 1)
             {
                 m_frame[i].initialize(true, 100);//レンタル
             }
@@ -119,7 +119,7 @@ public class CUiMapStatusTop : CUiPrefab
         m_text[(int)eTEXT_ID.TEXT_TEAM_NAME] = Text.Find(menu_prefab, "text_teamname");
         m_text[(int)eTEXT_ID.TEXT_TEAM_POWER] = Text.Find(menu_prefab, "text_teamsentounum");
         m_text[(int)eTEXT_ID.TEXT_TEAM_POWER].SetText(UserWork.calcTeamCombatPower());
-        m_text[(int)eTEXT_ID.TEXT_TEAM_NAME].SetText(UserWork.TEAM.name);
+        m_text[(int)eTEXT_ID.TEXT_TEAM_NAME].SetText(UserWork.CurrentTeam.name);
 
         m_num[(int)eNUM_ID.TEAM].SetNum(UserWork.CurrentTeamId + 1);
 

@@ -2076,7 +2076,7 @@ public class CUiScroll
 
 	/// <summary>
 	/// This is a NORMAL list with no cursor. dicObj is keyed by the friend's index in
-	/// UserWork.m_friend, so sort_friend can reorder the same row objects.
+	/// UserWork.Friends, so sort_friend can reorder the same row objects.
 	/// </summary>
 	private void InitScroll_FriendList(GameObject2 parent, int scroll_no, int sz)
 	{
@@ -2088,7 +2088,7 @@ public class CUiScroll
 		int count = friendList.Count;
 		while (i < count)
 		{
-			AGFriend agfriend = UserWork.m_friend[friendList[i]];
+			AGFriend agfriend = UserWork.Friends[friendList[i]];
 			GameObject2 list_object = this.get_list_object(i);
 			list_object.FindText("rental_username").SetText(agfriend.glory_history.user_name);
 			list_object.FindText("rental_classlevel_num").SetText(agfriend.glory_history.user_level);
@@ -2148,10 +2148,10 @@ public class CUiScroll
 	{
 		int num = 0;
 		int i = 0;
-		int num2 = UserWork.m_friend.Length;
+		int num2 = UserWork.Friends.Length;
 		while (i < num2)
 		{
-			if (UserWork.m_friend[i].status == 3)
+			if (UserWork.Friends[i].status == 3)
 			{
 				num++;
 			}
@@ -2160,10 +2160,10 @@ public class CUiScroll
 		this.initialize(scroll_no, SCROLL_TYPE.NORMAL, num, sz, parent, "friend_shinsei_list");
 		int num3 = 0;
 		int j = 0;
-		int num4 = UserWork.m_friend.Length;
+		int num4 = UserWork.Friends.Length;
 		while (j < num4)
 		{
-			AGFriend agfriend = UserWork.m_friend[j];
+			AGFriend agfriend = UserWork.Friends[j];
 			if (agfriend.status == 3)
 			{
 				GameObject2 list_object = this.get_list_object(num3);
@@ -2235,10 +2235,10 @@ public class CUiScroll
 		this.initialize(scroll_no, SCROLL_TYPE.CURSOR, (int)UserWork.GetMapQuestNum(quest_CATEGO), sz, parent, "list_quest_list");
 		int i = 0;
 		int j = 0;
-		int count = UserWork.m_quests.Length;
+		int count = UserWork.MapQuests.Length;
 		while (j < count)
 		{
-			QUEST_DATA quest_DATA = DATA.QUEST_DATA[(int)UserWork.m_quests[j].id];
+			QUEST_DATA quest_DATA = DATA.QUEST_DATA[(int)UserWork.MapQuests[j].id];
 			if ((int)quest_DATA.category == (int)quest_CATEGO)
 			{
 				GameObject2 list_object = this.get_list_object(i);
@@ -2251,7 +2251,7 @@ public class CUiScroll
 				});
 				UT.SetVisible(list_object.FindObject("list_statusevent_R"), false);
 				list_object.FindText("storyquestname").SetText(quest_DATA.quest_name);
-				if (UserWork.m_quests[j].progress == 1)
+				if (UserWork.MapQuests[j].progress == 1)
 				{
 					this.m_lockEnableFlag[i] = false;
 					array[0].SetVisible(true, false);
@@ -2274,11 +2274,11 @@ public class CUiScroll
 				textureNum.SetNum((int)quest_DATA.sub_id, null);
 				textureNum.SetColor(color);
 				this.ir_item[i] = j;
-				this.i_quest_id[i] = (int)UserWork.m_quests[j].id;
+				this.i_quest_id[i] = (int)UserWork.MapQuests[j].id;
 				i++;
 				if (array[1] != null)
 				{
-					array[1].GetComponent<ControlButton>().m_sub_id = (int)UserWork.m_quests[j].id;
+					array[1].GetComponent<ControlButton>().m_sub_id = (int)UserWork.MapQuests[j].id;
 				}
 			}
 			j++;
@@ -2291,10 +2291,10 @@ public class CUiScroll
 		this.initialize(scroll_no, SCROLL_TYPE.CURSOR, (int)UserWork.GetMapQuestNum(quest_CATEGO), sz, parent, "list_tansaku_list");
 		int i = 0;
 		int j = 0;
-		int count = UserWork.m_quests.Length;
+		int count = UserWork.MapQuests.Length;
 		while (j < count)
 		{
-			QUEST_DATA quest_DATA = DATA.QUEST_DATA[(int)UserWork.m_quests[j].id];
+			QUEST_DATA quest_DATA = DATA.QUEST_DATA[(int)UserWork.MapQuests[j].id];
 			if ((int)quest_DATA.category == (int)quest_CATEGO)
 			{
 				GameObject2 list_object = this.get_list_object(i);
@@ -2320,7 +2320,7 @@ public class CUiScroll
 				});
 				list_object.FindText("storyquestname").SetText(quest_DATA.quest_name);
 				UT.SetVisible(list_object.FindObject("list_statusevent_R"), false);
-				int progress = (int)UserWork.m_quests[j].progress;
+				int progress = (int)UserWork.MapQuests[j].progress;
 				// Progress is shown as up to six stars, one per threshold reached at 5, 15, 30,
 				// 50, 75 and 100. For example, progress 40 lights 3 stars. Unlit stars use the
 				// second UV strip.
@@ -2367,11 +2367,11 @@ public class CUiScroll
 				textureNum.SetNum((int)quest_DATA.sub_id, null);
 				textureNum.SetColor(color);
 				this.ir_item[i] = j;
-				this.i_quest_id[i] = (int)UserWork.m_quests[j].id;
+				this.i_quest_id[i] = (int)UserWork.MapQuests[j].id;
 				i++;
 				if (array[6] != null)
 				{
-					array[6].GetComponent<ControlButton>().m_sub_id = (int)UserWork.m_quests[j].id;
+					array[6].GetComponent<ControlButton>().m_sub_id = (int)UserWork.MapQuests[j].id;
 				}
 			}
 			j++;
@@ -2384,17 +2384,17 @@ public class CUiScroll
 		this.initialize(scroll_no, SCROLL_TYPE.CURSOR, (int)UserWork.GetMapQuestNum(quest_CATEGO), sz, parent, "list_quest_list");
 		int i = 0;
 		int j = 0;
-		int count = UserWork.m_quests.Length;
+		int count = UserWork.MapQuests.Length;
 		while (j < count)
 		{
-			QUEST_DATA quest_DATA = DATA.QUEST_DATA[(int)UserWork.m_quests[j].id];
+			QUEST_DATA quest_DATA = DATA.QUEST_DATA[(int)UserWork.MapQuests[j].id];
 			if ((int)quest_DATA.category == (int)quest_CATEGO)
 			{
 				GameObject2 list_object = this.get_list_object(i);
 				Color color = list_object.GetColor();
 				UT.SetVisible(list_object.FindObject("list_statusevent_R"), false);
 				list_object.FindText("storyquestname").SetText(quest_DATA.quest_name);
-				if (UserWork.m_quests[j].progress == 1)
+				if (UserWork.MapQuests[j].progress == 1)
 				{
 					UT.SetVisible(list_object.FindObject("list_clearicon"), true);
 				}
@@ -2416,12 +2416,12 @@ public class CUiScroll
 				textureNum.SetNum((int)quest_DATA.sub_id, null);
 				textureNum.SetColor(color);
 				this.ir_item[i] = j;
-				this.i_quest_id[i] = (int)UserWork.m_quests[j].id;
+				this.i_quest_id[i] = (int)UserWork.MapQuests[j].id;
 				i++;
 				GameObject obj = list_object.FindObject("btn_list_main");
 				if (obj != null)
 				{
-					obj.GetComponent<ControlButton>().m_sub_id = (int)UserWork.m_quests[j].id;
+					obj.GetComponent<ControlButton>().m_sub_id = (int)UserWork.MapQuests[j].id;
 				}
 			}
 			j++;
@@ -2434,10 +2434,10 @@ public class CUiScroll
 		this.initialize(scroll_no, SCROLL_TYPE.CURSOR, (int)UserWork.GetMapQuestNum(quest_CATEGO), sz, parent, "list_tansaku_list");
 		int i = 0;
 		int j = 0;
-		int count = UserWork.m_quests.Length;
+		int count = UserWork.MapQuests.Length;
 		while (j < count)
 		{
-			QUEST_DATA quest_DATA = DATA.QUEST_DATA[(int)UserWork.m_quests[j].id];
+			QUEST_DATA quest_DATA = DATA.QUEST_DATA[(int)UserWork.MapQuests[j].id];
 			if ((int)quest_DATA.category == (int)quest_CATEGO)
 			{
 				GameObject2 list_object = this.get_list_object(i);
@@ -2463,7 +2463,7 @@ public class CUiScroll
 				});
 				list_object.FindText("storyquestname").SetText(quest_DATA.quest_name);
 				UT.SetVisible(list_object.FindObject("list_statusevent_R"), false);
-				int progress = (int)UserWork.m_quests[j].progress;
+				int progress = (int)UserWork.MapQuests[j].progress;
 				int num = 0;
 				if (5 <= progress)
 				{
@@ -2508,11 +2508,11 @@ public class CUiScroll
 				textureNum.SetNum((int)quest_DATA.sub_id, null);
 				textureNum.SetColor(color);
 				this.ir_item[i] = j;
-				this.i_quest_id[i] = (int)UserWork.m_quests[j].id;
+				this.i_quest_id[i] = (int)UserWork.MapQuests[j].id;
 				i++;
 				if (array[6] != null)
 				{
-					array[6].GetComponent<ControlButton>().m_sub_id = (int)UserWork.m_quests[j].id;
+					array[6].GetComponent<ControlButton>().m_sub_id = (int)UserWork.MapQuests[j].id;
 				}
 			}
 			j++;
@@ -3486,7 +3486,7 @@ public class CUiScroll
 		List<AGFriend> list = new List<AGFriend>();
 		foreach (int index in friendList)
 		{
-			list.Add(UserWork.m_friend[index]);
+			list.Add(UserWork.Friends[index]);
 		}
 		return list;
 	}

@@ -325,9 +325,9 @@ public class CUiTitle : CUiPrefab
 				}
 				// Text is only rewritten when it differs, so this per-frame check does not reset
 				// the text each update.
-				if (this.m_text[(int)eTEXT_ID.TEXT_ID_NUM].GetText() != UserWork.UserInherit)
+				if (this.m_text[(int)eTEXT_ID.TEXT_ID_NUM].GetText() != UserWork.UserIdText)
 				{
-					this.m_text[(int)eTEXT_ID.TEXT_ID_NUM].SetText(UserWork.UserInherit);
+					this.m_text[(int)eTEXT_ID.TEXT_ID_NUM].SetText(UserWork.UserIdText);
 				}
 			}
 			if (this.m_text[(int)eTEXT_ID.TEXT_VER].GetVisible() == false)

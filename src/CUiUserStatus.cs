@@ -207,7 +207,7 @@ public class CUiUserStatus : CUiPrefab
 		// Splits seconds into minutes and seconds, e.g. 125 gives 2 and 5.
 		number_object[(int)eNUM_ID.FUEL_MIN].SetNum( rest_count / 60 );
 		number_object[(int)eNUM_ID.FUEL_SEC].SetNum( rest_count % 60 );
-		int platina = UserWork.m_platina;
+		int platina = UserWork.PCoinTotal;
 		// Capped at seven digits for display only.
 		if(9999999 < platina) platina = 9999999;
         number_object[(int)eNUM_ID.PLATINA_COIN].SetNum(platina);

@@ -148,7 +148,7 @@ public class CUiGarageFriendSearch
 		// 空のメッセージウインドウ
         m_messagewindow = new CUiMessageWindow();
         m_messagewindow.initialize(6, 1, LAYER.DIALOG);
-        m_messagewindow.set_text(string.Format("あなたのＩＤ：{0}\r\nお友達のＩＤを入力してフレンド申請しましょう！", UserWork.ged));
+        m_messagewindow.set_text(string.Format("あなたのＩＤ：{0}\r\nお友達のＩＤを入力してフレンド申請しましょう！", UserWork.UserIdText));
 		m_messagewindow.set_find_text(m_keyboard_text);
 		
 		m_mode = (int)eMODE.SEARCH;
@@ -606,12 +606,12 @@ public class CUiGarageGacha
 			break;
 		case (int)eMODE.RESULT_READY:
 			m_gacha_result = new CUiGarageGachaResult();
-			// Outside the tutorial, the server result in UserWork.m_gacha_result is shown. Before
+			// Outside the tutorial, the server result in UserWork.GachaGetParts is shown. Before
 			// tutorial point 15, a fixed one-item result of 530 is shown instead and no API call
 			// is made, matching the RESULT_READY shortcut in update_select_count_p.
 			if (!Menu.IsTutorial() == true)
 			{
-				m_gacha_result.initialize(m_type, UserWork.m_gacha_result);
+				m_gacha_result.initialize(m_type, UserWork.GachaGetParts);
 			}
 			else
 			{
@@ -621,7 +621,7 @@ public class CUiGarageGacha
 				}
 				else
 				{
-					m_gacha_result.initialize(m_type, UserWork.m_gacha_result);
+					m_gacha_result.initialize(m_type, UserWork.GachaGetParts);
 				}
 			}
 			m_mode			= (int)eMODE.RESULT;
@@ -782,7 +782,7 @@ public class CUiGarageGacha
 				// A count of 0 from the count dialog is treated as a platinum shortage as well.
 				// The cost checked is 30 platinum for PLATINUM and 80 for HIGH_CLASS; a ticket
 				// draw (m_select_type 1) skips this check.
-				if (g_count == 0 || UserWork.Platina < cost)
+				if (g_count == 0 || UserWork.PCoinTotal < cost)
 				{
 					// The coroutine drives the shop itself; COIN_SHORT has no case in update(), so
 					// the state machine stays idle until show_coin_short sets SELECT_COUNT_P
@@ -916,7 +916,7 @@ public class CUiGarageGacha
 		if (m_gacha_result.is_end_sell())
 		{
 			m_gacha_sell = new CUiGarageGachaSell();
-			m_gacha_sell.initialize(UserWork.m_gacha_result);
+			m_gacha_sell.initialize(UserWork.GachaGetParts);
 			m_mode = (int)eMODE.SELL;
 		}
 		if (m_gacha_result.is_end_get())

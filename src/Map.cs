@@ -685,13 +685,13 @@ public class Map : GlobalMonoBehaviour
 
         // Stores references to the live UserWork objects, not copies, so later changes to them
         // show up here too.
-        GL.m_map.m_map_user_admin   = UserWork.m_user;
+        GL.m_map.m_map_user_admin   = UserWork.UserAdmin;
         GL.m_map.m_map_fuel         = new AGFuel();
         GL.m_map.m_map_fuel.fuel    = UserWork.GetFuelD();
         GL.m_map.m_map_fuel.fuel_start_time = UserWork.GetFuelStartTimeD();
-        GL.m_map.m_map_parts        = UserWork.m_parts;
-        GL.m_map.m_map_item         = UserWork.m_items;
-        GL.m_map.m_map_card         = UserWork.m_cards;
+        GL.m_map.m_map_parts        = UserWork.RawPartsList;
+        GL.m_map.m_map_item         = UserWork.RawItemList;
+        GL.m_map.m_map_card         = UserWork.Cards;
     }
 
     /// <summary>
@@ -1162,15 +1162,15 @@ public class Map : GlobalMonoBehaviour
     /// </summary>
     public static void AddMapGold( int gold )
     {
-        int now = UserWork.m_user.gold;
+        int now = UserWork.UserAdmin.gold;
         now += gold;
         if ( now > 9999999 ) {
             now = 9999999;
         } else if ( now < 0 ) {
             now = 0;
         }
-        UserWork.m_user.gold = now;
-        UserWork.OnUserAdmin( UserWork.m_user, false );
+        UserWork.UserAdmin.gold = now;
+        UserWork.OnUserAdmin( UserWork.UserAdmin, false );
     }
 
     /// <summary>
@@ -1180,7 +1180,7 @@ public class Map : GlobalMonoBehaviour
     public static void AddMapParts( int item_no, int limit_break )
     {
         AGParts parts = new AGParts();
-        parts.user_item_serial = UserWork.m_parts.Count + 1;
+        parts.user_item_serial = UserWork.RawPartsList.Count + 1;
         parts.possess_flag = 0;
         parts.parent_item_serial = 0u;
         parts.item_no = (ushort)item_no;
@@ -1188,8 +1188,8 @@ public class Map : GlobalMonoBehaviour
         parts.item_super = (byte)limit_break;
         parts.item_lv = 1;
         parts.item_exp = 0u;
-        UserWork.m_parts.Add( parts );
-        UserWork.OnPartsList( UserWork.m_parts.ToArray(), false );
+        UserWork.RawPartsList.Add( parts );
+        UserWork.OnPartsList( UserWork.RawPartsList.ToArray(), false );
     }
 
     /// <summary>
@@ -1201,8 +1201,8 @@ public class Map : GlobalMonoBehaviour
     {
         int ret = 0;
         AGItem item;
-        for ( int i = 0, max = UserWork.m_items.Count; i < max; i++ ) {
-            item = UserWork.m_items[i];
+        for ( int i = 0, max = UserWork.RawItemList.Count; i < max; i++ ) {
+            item = UserWork.RawItemList[i];
             if ( item.item_id == item_id ) {
                 if ( item.count >= 999 ) {
                     return 2;
@@ -1222,9 +1222,9 @@ public class Map : GlobalMonoBehaviour
             if ( item.count > 999 ) {
                 item.count = 999;
             }
-            UserWork.m_items.Add( item );
+            UserWork.RawItemList.Add( item );
         }
-        UserWork.OnItemList( UserWork.m_items.ToArray(), false );
+        UserWork.OnItemList( UserWork.RawItemList.ToArray(), false );
         return ret;
     }
 
@@ -1232,8 +1232,8 @@ public class Map : GlobalMonoBehaviour
     static int AddMapCard( int row, bool log = true )
     {
         int ret = 1;
-        for ( int i = 0, max = UserWork.m_cards.Length; i < max; i++ ) {
-            AGCard card = UserWork.m_cards[i];
+        for ( int i = 0, max = UserWork.Cards.Length; i < max; i++ ) {
+            AGCard card = UserWork.Cards[i];
             if ( card.card_row == 0 ) {
                 card.card_id = i;
                 card.card_row = row;
@@ -1246,7 +1246,7 @@ public class Map : GlobalMonoBehaviour
             }
         }
         if ( ret == 0 ) {
-            UserWork.OnCardList( UserWork.m_cards, false );
+            UserWork.OnCardList( UserWork.Cards, false );
         }
         return ret;
     }
@@ -1296,11 +1296,11 @@ public class Map : GlobalMonoBehaviour
         UserWork.SetRentalTank( true );
         GL.m_partytrack_wanted = 0;
         if ( GL.m_map.m_init == false ) {
-            UserWork.m_user.active_team_id = UserWork.CurrentTeamId;
+            UserWork.UserAdmin.active_team_id = UserWork.CurrentTeamId;
             GL.m_map.Clear();
             GL.m_map.m_camera_z = CAMERA_Z_DEF;
             for ( int i = 0, max = GL.m_map.m_tank_sp.Length; i < max; ++i ) {
-                int tno = UserWork.m_party.tank[ i ];
+                int tno = UserWork.CurrentTeam.tank[ i ];
                 if ( tno != -1 ) {
                     // Full SP for every party tank at the start of a map.
                     GL.m_map.m_tank_sp[ i ] = new valnetor.GDTank( tno ).SpMax();
@@ -1320,10 +1320,10 @@ public class Map : GlobalMonoBehaviour
                     GL.m_map.m_guerrilla[i].m_data1 = gb.data1;
                 }
             }
-            if ( UserWork.m_map_quest != null ) {
-                for ( int i = 0, max = UserWork.m_map_quest.Length; i < max; ++i ) {
-                    if ( GL.m_map.m_quest_id == UserWork.m_map_quest[i].id ) {
-                        GL.m_map.m_quest = UserWork.m_map_quest[i];
+            if ( UserWork.MapQuests != null ) {
+                for ( int i = 0, max = UserWork.MapQuests.Length; i < max; ++i ) {
+                    if ( GL.m_map.m_quest_id == UserWork.MapQuests[i].id ) {
+                        GL.m_map.m_quest = UserWork.MapQuests[i];
                     }
                 }
             }
@@ -1365,7 +1365,7 @@ public class Map : GlobalMonoBehaviour
             m_pass_off_one = GL.m_map.m_pass_off;
         }
         // Party tank 0 is the model shown on the map.
-        m_tank_no = new valnetor.GDTank( UserWork.m_party.tank[0] ).Model();
+        m_tank_no = new valnetor.GDTank( UserWork.CurrentTeam.tank[0] ).Model();
         yield return StartCoroutine( GL.m_server.ReadyCacheMemory( ASSET_MAP ) );
         yield return StartCoroutine( GL.m_server.ReadyCacheMemory( ASSET_MAP_EFF ) );
         yield return StartCoroutine( GL.m_server.ReadyCacheMemory( ASSET_TWEPON ) );
@@ -2456,9 +2456,9 @@ public class Map : GlobalMonoBehaviour
     {
         AGMapHistory p = new AGMapHistory();
         p.quest_id      = GL.m_map.m_quest_id;
-        p.parts_list    = UserWork.m_parts.ToArray();
-        p.item_list     = UserWork.m_items.ToArray();
-        p.user_card     = UserWork.m_cards;
+        p.parts_list    = UserWork.RawPartsList.ToArray();
+        p.item_list     = UserWork.RawItemList.ToArray();
+        p.user_card     = UserWork.Cards;
         p.exit_type     = success ? 1 : 0;
 
         AGQuestLog q = new AGQuestLog();
@@ -2833,12 +2833,12 @@ public class Map : GlobalMonoBehaviour
         //======================================================================
         // レンタル操作の終了
         //======================================================================
-        if( UserWork.m_freind != null && UserWork.m_freind.friend.status != 1 && UserWork.rental_map_clear_request == false ) {
+        if( UserWork.RentalInfo != null && UserWork.RentalInfo.friend.status != 1 && UserWork.rental_map_clear_request == false ) {
             UserWork.rental_map_clear_request = true;
             //------------------------------
             // 事前読込
             //------------------------------
-            String user_face = UT.GetCharaBigPath2(new GDCItemData(UserWork.m_freind.friend.glory_history.user_icon).GetCHARACTER().pic);
+            String user_face = UT.GetCharaBigPath2(new GDCItemData(UserWork.RentalInfo.friend.glory_history.user_icon).GetCHARACTER().pic);
             String chara_face = UT.GetCharaBigPath( UserWork.RentalCharaSerial );
             CUiManager.load_file_tex( user_face );
             CUiManager.load_file_tex( chara_face );
@@ -2851,7 +2851,7 @@ public class Map : GlobalMonoBehaviour
             }
             CUiGarageRentalFriend ui = new CUiGarageRentalFriend();
             if ( ui != null ) {
-                ui.initialize( UserWork.m_freind.friend );
+                ui.initialize( UserWork.RentalInfo.friend );
                 for (;;) {
                     ui.update();
                     if ( ui.is_end() ) {
@@ -3612,7 +3612,7 @@ public class Map : GlobalMonoBehaviour
                     yield return 0;
                     msg_scp.Set( "「はい、OKよ！\r\n　では、良い旅を！" );
                     for ( int i = 0, max = GL.m_map.m_tank_sp.Length; i < max; ++i ) {
-                        int no = UserWork.m_party.tank[ i ];
+                        int no = UserWork.CurrentTeam.tank[ i ];
                         if ( no != -1 ) {
                             valnetor.GDTank t = new valnetor.GDTank( no );
                             GL.m_map.m_tank_sp[ i ] = t.SpMax();
@@ -3987,7 +3987,7 @@ public class Map : GlobalMonoBehaviour
             m_tank_obj.Delete();
             m_tank_obj = null;
         }
-        m_tank_obj = TankLoader.FromSTANK( UserWork.GetTank( UserWork.m_party.tank[0] ) );
+        m_tank_obj = TankLoader.FromSTANK( UserWork.GetTank( UserWork.CurrentTeam.tank[0] ) );
         m_tank_obj.AddScl( SC_MAX );
         m_tank_obj.SetLayer( LAYER.USER_7 );
         m_tank_obj.StopAnim( false );
@@ -4401,8 +4401,8 @@ public class Map : GlobalMonoBehaviour
     public static void SubMapCard( int no )
     {
         bool flag = false;
-        for ( int i = 0, max = UserWork.m_cards.Length; i < max; ++i ) {
-            AGCard data = UserWork.m_cards[i];
+        for ( int i = 0, max = UserWork.Cards.Length; i < max; ++i ) {
+            AGCard data = UserWork.Cards[i];
             //-------------------------
             // 対象のID
             //-------------------------
@@ -4419,12 +4419,12 @@ public class Map : GlobalMonoBehaviour
         // IDの整列
         //-------------------------
         if ( flag ) {
-            for ( int i = 0, max = UserWork.m_cards.Length; i < max; ++i ) {
-                AGCard data = UserWork.m_cards[i];
+            for ( int i = 0, max = UserWork.Cards.Length; i < max; ++i ) {
+                AGCard data = UserWork.Cards[i];
                 data.card_id = i;
                 if ( data.card_row == 0 ) {
                     for (int j = (i + 1); j < max; ++j) {
-                        AGCard set = UserWork.m_cards[j];
+                        AGCard set = UserWork.Cards[j];
                         if (set.card_row != 0) {
                             //------------------------------
                             // 後ろの切り札を詰める
@@ -4438,7 +4438,7 @@ public class Map : GlobalMonoBehaviour
                     }
                 }
             }
-            UserWork.OnCardList(UserWork.m_cards, false);
+            UserWork.OnCardList(UserWork.Cards, false);
         }
     }
 
@@ -4449,8 +4449,8 @@ public class Map : GlobalMonoBehaviour
     public static void SynMapCard( int [] set_list, int add )
     {
         bool flag = false;
-        for ( int i = 0, max = UserWork.m_cards.Length; i < max; ++i ) {
-            AGCard data = UserWork.m_cards[i];
+        for ( int i = 0, max = UserWork.Cards.Length; i < max; ++i ) {
+            AGCard data = UserWork.Cards[i];
             //-------------------------
             // 合成先
             //-------------------------
@@ -4459,7 +4459,7 @@ public class Map : GlobalMonoBehaviour
                     int add_card = 1;
                     int s_id = set_list[j];
                     if ( s_id < max ) {
-                        add_card = UserWork.m_cards[ s_id ].card_lv;
+                        add_card = UserWork.Cards[ s_id ].card_lv;
                     } else {
                         add = -1;
                     }
@@ -4474,8 +4474,8 @@ public class Map : GlobalMonoBehaviour
         //-------------------------
         // 合成素材を消す
         //-------------------------
-        for ( int i = 0, max = UserWork.m_cards.Length; i < max; ++i ) {
-            AGCard data_b = UserWork.m_cards[i];
+        for ( int i = 0, max = UserWork.Cards.Length; i < max; ++i ) {
+            AGCard data_b = UserWork.Cards[i];
             for ( int j = 1, max_ = set_list.Length; j < max_; ++j ) {
                 if ( i == set_list[j] ) {
                     data_b.card_id = 0;
@@ -4491,12 +4491,12 @@ public class Map : GlobalMonoBehaviour
         // IDの整列
         //-------------------------
         if ( flag ) {
-            for ( int i = 0, max = UserWork.m_cards.Length; i < max; ++i ) {
-                AGCard data = UserWork.m_cards[i];
+            for ( int i = 0, max = UserWork.Cards.Length; i < max; ++i ) {
+                AGCard data = UserWork.Cards[i];
                 data.card_id = i;
                 if ( data.card_row == 0 ) {
                     for (int j = (i + 1); j < max; ++j) {
-                        AGCard set = UserWork.m_cards[j];
+                        AGCard set = UserWork.Cards[j];
                         if (set.card_row != 0) {
                             //------------------------------
                             // 後ろの切り札を詰める
@@ -4514,8 +4514,8 @@ public class Map : GlobalMonoBehaviour
             // 切り札発生
             //-------------------------
             if (add >= 0) {
-                for (int i = 0, max = UserWork.m_cards.Length; i < max; ++i) {
-                    AGCard data = UserWork.m_cards[i];
+                for (int i = 0, max = UserWork.Cards.Length; i < max; ++i) {
+                    AGCard data = UserWork.Cards[i];
                     if (data.card_row == 0) {
                         data.card_row = add;
                         data.card_lv = 1;
@@ -4525,7 +4525,7 @@ public class Map : GlobalMonoBehaviour
                 }
             }   
         }
-        UserWork.OnCardList(UserWork.m_cards, false);
+        UserWork.OnCardList(UserWork.Cards, false);
         //-------------------------
         // 合成素材の一覧
         //-------------------------
@@ -4547,8 +4547,8 @@ public class Map : GlobalMonoBehaviour
     public static void Syn6DelMapCard( int no, int row )
     {
         bool flag = false;
-        for ( int i = 0, max = UserWork.m_cards.Length; i < max; ++i ) {
-            AGCard data = UserWork.m_cards[i];
+        for ( int i = 0, max = UserWork.Cards.Length; i < max; ++i ) {
+            AGCard data = UserWork.Cards[i];
             //-------------------------
             // 対象のID
             //-------------------------
@@ -4565,17 +4565,17 @@ public class Map : GlobalMonoBehaviour
         // IDの整列
         //-------------------------
         if ( flag ) {
-            for ( int i = 0, max = UserWork.m_cards.Length - 1; i < max; ++i ) {
-                AGCard data = UserWork.m_cards[i];
+            for ( int i = 0, max = UserWork.Cards.Length - 1; i < max; ++i ) {
+                AGCard data = UserWork.Cards[i];
                 data.card_id = i;
                 if ( data.card_row == 0 ) {
-                    AGCard set = UserWork.m_cards[i + 1];
+                    AGCard set = UserWork.Cards[i + 1];
                     data.card_row = set.card_row;
                     data.card_lv = set.card_lv;
                     set.card_row = 0;
                 }
             }
-            UserWork.OnCardList(UserWork.m_cards, false);
+            UserWork.OnCardList(UserWork.Cards, false);
             AddMapCard(row, true);
         }
     }
@@ -4603,8 +4603,8 @@ public class Map : GlobalMonoBehaviour
     public static void SubMapItem( int no )
     {
         bool flag = false;
-        for ( int i = 0, max = UserWork.m_items.Count; i < max; ++i ) {
-            AGItem data = UserWork.m_items[i];
+        for ( int i = 0, max = UserWork.RawItemList.Count; i < max; ++i ) {
+            AGItem data = UserWork.RawItemList[i];
             if ( data.item_id == no ) {
                 if ( data.count > 0 ) {
                     //------------------------
@@ -4621,7 +4621,7 @@ public class Map : GlobalMonoBehaviour
             }
         }
         if ( flag ) {
-            UserWork.OnItemList(UserWork.m_items.ToArray(), false);
+            UserWork.OnItemList(UserWork.RawItemList.ToArray(), false);
         }
     }
 
@@ -4669,10 +4669,10 @@ public class Map : GlobalMonoBehaviour
     // パーティのキャラのレベルと経験値をパーツ一覧に反映する
     public static void UpdateChara()
     {
-        int len = UserWork.m_party.member.Length;
-        foreach ( AGParts data in UserWork.m_parts ) {
+        int len = UserWork.CurrentTeam.member.Length;
+        foreach ( AGParts data in UserWork.RawPartsList ) {
             for ( int i = 0; i < len; ++i ) {
-                int no = UserWork.m_party.member[i];
+                int no = UserWork.CurrentTeam.member[i];
                 if ( data.user_item_serial == no ) {
 			        valnetor.GDChara chara_data = new valnetor.GDChara(no);
                     data.item_lv = chara_data.m_lv;
@@ -4681,7 +4681,7 @@ public class Map : GlobalMonoBehaviour
                 }
             }
         } 
-        UserWork.OnPartsList(UserWork.m_parts.ToArray (), false);
+        UserWork.OnPartsList(UserWork.RawPartsList.ToArray (), false);
     }
     #endregion
 

@@ -1590,11 +1590,11 @@ public class Menu : GlobalMonoBehaviour
 					UnlockTutorial.SCENE us = UnlockTutorial.SCENE.GARAGE_IN;
 					bool err = false;
 					// エラー出てたら無しで
-					if( UserWork.m_mission != null && UserWork.m_mission.expire < UserWork.GetGameTime() )
+					if( UserWork.RentalInfo != null && UserWork.RentalInfo.expire < UserWork.GetGameTime() )
 					{
 						err = true;
 					}
-					if( UserWork.fit_enhancement.Count > 0 )
+					if( UserWork.LoginBonusQueue.Count > 0 )
 					{
 						err = true;
 					}
@@ -1643,11 +1643,11 @@ public class Menu : GlobalMonoBehaviour
 	/// <param name="b">サブID</param>
 	public static bool IsClearQuest( int a, int b )
 	{
-		if( UserWork.m_quest_prog != null )
+		if( UserWork.MapQuests != null )
 		{
-			for( int i = 0, imax = UserWork.m_quest_prog.Length; i < imax; i++ )
+			for( int i = 0, imax = UserWork.MapQuests.Length; i < imax; i++ )
 			{
-				AGMapQuest quest = UserWork.m_quest_prog[i];
+				AGMapQuest quest = UserWork.MapQuests[i];
 				// Any progress above 0 counts as cleared. A null progress list means nothing is
 				// cleared.
 				if( quest.progress > 0 )
@@ -1732,11 +1732,11 @@ public class Menu : GlobalMonoBehaviour
 	/// </summary>
 	public static bool IsNextStory( int id = -1 )
 	{
-		if( UserWork.m_quest_prog != null )
+		if( UserWork.MapQuests != null )
 		{
-			for( int i = 0, imax = UserWork.m_quest_prog.Length; i < imax; i++ )
+			for( int i = 0, imax = UserWork.MapQuests.Length; i < imax; i++ )
 			{
-				AGMapQuest quest = UserWork.m_quest_prog[i];
+				AGMapQuest quest = UserWork.MapQuests[i];
 				// Only quests with progress 0 and category 1 count as an open story.
 				if( quest.progress == 0 )
 				{

@@ -1862,9 +1862,9 @@ public class Scp {
 			if( CheckBranch( dbg ) ) {
 				break;
 			}
-			for( int i = 0, count = UserWork.gef.Length; i < count; ++i ) {
-				if( GL.m_map.m_quest_id == UserWork.gef[i].id ) {
-					UserWork.gef[i].progress += point;
+			for( int i = 0, count = UserWork.MapQuests.Length; i < count; ++i ) {
+				if( GL.m_map.m_quest_id == UserWork.MapQuests[i].id ) {
+					UserWork.MapQuests[i].progress += point;
 					break;
 				}
 			}

@@ -378,9 +378,9 @@ public class ScpMsg
 						// the first entry that matches either type. Slots holding -1 are empty.
 						string type_name = "バイク";
 						bool decide = false;
-						for( int j = 0, jmax = UserWork.m_watari.tank.Length; j < jmax; j ++ ){
+						for( int j = 0, jmax = UserWork.CurrentTeam.tank.Length; j < jmax; j ++ ){
 
-							int tank_id = UserWork.m_watari.tank[j];
+							int tank_id = UserWork.CurrentTeam.tank[j];
 							if( tank_id == -1 )
 							{
 								continue;
@@ -414,7 +414,7 @@ public class ScpMsg
 						int count = i - m_index + 1;
 						m_msg = m_msg.Remove( m_index, count );
 						// Uses slot 0 with no -1 check, unlike the {T} loop.
-						m_msg = m_msg.Insert( m_index, new valnetor.GDTank( (int)UserWork.m_watari.tank[ 0 ] ).m_name );
+						m_msg = m_msg.Insert( m_index, new valnetor.GDTank( (int)UserWork.CurrentTeam.tank[ 0 ] ).m_name );
 						m_strNum = m_msg.Length;
 						return;
 					}

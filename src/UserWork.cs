@@ -205,6 +205,16 @@ public static class UserWork
 	public static string InviteCode = "empty";
 	public static int DataVersion = 0;
 	public static bool rental_map_clear_request = false;
+	/// <summary>
+	/// Rental mode talks to the alternate host and keeps no account file.
+	/// </summary>
+	public static bool rental_mode = false;
+	/// <summary>
+	/// While the game server is in maintenance, the API and resources come from the alternate hosts.
+	/// </summary>
+	public static bool m_api_gamemaintenance = false;
+	public static bool InviteCodeDone = false;
+	public static bool IsAppleJudge = false;
 	public static List<AGTicket> Tickets = new List<AGTicket>();
 	private static int fuel = 0;
 	/// <summary>

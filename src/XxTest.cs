@@ -90,9 +90,9 @@ public partial class XxTest : GlobalMonoBehaviour
         // member without a tank, so both are checked before building their data.
         for (int chara = 0; chara < (int)ePARTY_CHARA.PARTY_MAX; ++chara)
         {
-            if (UserWork.SaveData.member[chara] >= 0)
+            if (UserWork.CurrentTeam.member[chara] >= 0)
             {
-                GDChara ch = new GDChara(UserWork.SaveData.member[chara]);
+                GDChara ch = new GDChara(UserWork.CurrentTeam.member[chara]);
                 Debug.Log(ch.m_name);
                 Debug.Log(ch.m_charaName);
                 foreach (ushort no in ch.m_soubi)
@@ -101,9 +101,9 @@ public partial class XxTest : GlobalMonoBehaviour
                 }
             }
 
-            if (UserWork.SaveData.tank[chara] != -1)
+            if (UserWork.CurrentTeam.tank[chara] != -1)
             {
-                GDTank ta = new GDTank(UserWork.SaveData.tank[chara]);
+                GDTank ta = new GDTank(UserWork.CurrentTeam.tank[chara]);
                 Debug.Log(ta.m_name);
                 Debug.Log(ta.Model());
                 Debug.Log(string.Format("sp:{0}/{1}", ta.m_sub_skil_point, ta.SpMax()));

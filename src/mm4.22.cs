@@ -677,7 +677,7 @@ public partial class mm4
 	{
 		get
 		{
-			return UserWork.party.member;
+			return UserWork.CurrentTeam.member;
 		}
 	}
 
@@ -685,7 +685,7 @@ public partial class mm4
 	{
 		get
 		{
-			return UserWork.party.tank;
+			return UserWork.CurrentTeam.tank;
 		}
 	}
 
