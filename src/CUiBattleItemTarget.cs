@@ -233,7 +233,7 @@ public class CUiBattleItemTarget : CUiPrefab
 		string sp = path + "_num01";
 		string spmax = path + "_num02";
 
-		string text_name = pcTank.tankName;
+		string text_name = pcTank.Name;
 		// m_tank_sp is indexed by party slot, the same index used for UserWork tank.
 		int text_sp = GL.m_map.m_tank_sp[index];
 		int text_spmax = pcTank.SpMax();

@@ -1036,7 +1036,7 @@ public class CUiBattleStatus
 
 			load_texture_kuruma( j, m_model );
 			
-			m_status_window[j].set_kuruma_color( (int)m_tank.car_color[ 0 ] );
+			m_status_window[j].set_kuruma_color( (int)m_tank.Color() );
 		}	
 	}
 

@@ -69,7 +69,7 @@ public class CUiGarageCustomDoubleL2 : CUiPrefab
 		if( m_tank_number >= 0 ) {
 			// The number shown is one-based, e.g. tank index 0 appears as 1.
 			valnetor.GDTank a_tank = new valnetor.GDTank( m_tank_number );
-			ms_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( a_tank.name );// タンク名を表示
+			ms_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( a_tank.Name );// タンク名を表示
 			mp_num[0].SetNum( m_tank_number+1);
 		}
 	}

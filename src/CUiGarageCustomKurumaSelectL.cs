@@ -311,7 +311,7 @@ public class CUiGarageCustomKurumaSelectL : CUiPrefab
             m_text[(int)eTEXT_ID.TEXT_WEIGHT].SetText( "-" );
             m_text[(int)eTEXT_ID.TEXT_ANA_NO_KAZU].SetText( "-" );
         }
-        m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText( tank.m_namae );
+        m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText( tank.Name );
         // Shown 1-based: index 0 displays 1.
         m_num[(int) eNUM_ID.NUM_NUMBER].SetNum( m_select_kuruma + 1 , null);
 

@@ -84,7 +84,7 @@ public class CUiGarageCustomLimitL3 : CUiPrefab
 
 		// Numbers are shown one-based, so tank 0 displays as 1.
 		num_tank_[(int)eNUM_ID.NUM_KURUMA_NUM].SetNum(tank_number+1);
-		n_tank_[(int)eTEXT_ID.TEXT_KURUMA].SetText(cdata.cGdName);
+		n_tank_[(int)eTEXT_ID.TEXT_KURUMA].SetText(cdata.Name);
 	}
 
 	enum eOBJECT_ID

@@ -230,7 +230,7 @@ public class CUiGarageCustomPaint
 			{
 				valnetor.GDTank gd_tank = new valnetor.GDTank(tank_list[tank_index]);
 				// A vehicle without a chassis cannot be painted.
-				if (gd_tank.soubi[0].no == 0)
+				if (gd_tank.geu[0].no == 0)
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
 					return;
@@ -241,13 +241,13 @@ public class CUiGarageCustomPaint
 				paint_l.SlideIn();
 				paint_r.SlideIn();
 				colors = new int[7];
-				colors[0] = gd_tank.soubi[0].body_color;
+				colors[0] = gd_tank.geu[0].BodyColor;
 				int paintable = 0;
 				paint_r.SetButtonEnabled(0, 1f, true);
 				paint_r.SetButtonColor(0, gd_tank.Model(), colors[0]);
 				for (int i = 0; i < 6; i++)
 				{
-					_ST_ITEM item = gd_tank.soubi[5 + i];
+					_ST_ITEM item = gd_tank.geu[5 + i];
 					if (item.no == 0)
 					{
 						colors[i + 1] = -1;
@@ -256,7 +256,7 @@ public class CUiGarageCustomPaint
 					}
 					else
 					{
-						colors[i + 1] = to_color_index(item.weapon_color, item.no);
+						colors[i + 1] = to_color_index(item.HeikiColor, item.no);
 						GDCItemData data = new GDCItemData((int)item.no);
 						// Weapons marked not paintable are shown dimmed and are not counted.
 						if (data.IsST_HEIKI() && data.GetST_HEIKI().paint_ok == 0)
@@ -410,14 +410,14 @@ public class CUiGarageCustomPaint
 			colors = (int[])colors_org.Clone();
 			// Reset restores both the colour indices and the preview model to the values captured
 			// when the panel opened.
-			preview.soubi[0].body_color = to_item_color(colors[0], preview.soubi[0].no);
+			preview.soubi[0].BodyColor = to_item_color(colors[0], preview.soubi[0].no);
 			paint_r.SetButtonColor(0, preview.Model(), colors[0]);
 			for (int i = 5; i <= 10; i++)
 			{
 				int button = i - 5 + 1;
 				if (preview.soubi[i].no != 0)
 				{
-					preview.soubi[i].weapon_color = to_item_color(colors[button], preview.soubi[i].no);
+					preview.soubi[i].HeikiColor = to_item_color(colors[button], preview.soubi[i].no);
 				}
 				paint_r.SetButtonColor(button, 0, colors[button]);
 			}
@@ -531,7 +531,7 @@ public class CUiGarageCustomPaint
 		if (target == 0)
 		{
 			colors[target] = color;
-			preview.soubi[0].body_color = to_item_color(color, preview.soubi[0].no);
+			preview.soubi[0].BodyColor = to_item_color(color, preview.soubi[0].no);
 			TankLoader.FromPreviewTank(tank.root, preview, preview.Model(), false);
 			paint_r.SetButtonColor(target, preview.Model(), color);
 		}
@@ -550,7 +550,7 @@ public class CUiGarageCustomPaint
 					continue;
 				}
 				colors[i + 1] = color;
-				preview.soubi[5 + i].weapon_color = to_item_color(color, preview.soubi[5 + i].no);
+				preview.soubi[5 + i].HeikiColor = to_item_color(color, preview.soubi[5 + i].no);
 				paint_r.SetButtonColor(i + 1, 0, color);
 			}
 			TankLoader.FromPreviewTank(tank.root, preview, preview.Model(), false);
@@ -560,7 +560,7 @@ public class CUiGarageCustomPaint
 		{
 			colors[target] = color;
 			int slot = target - 1;
-			preview.soubi[5 + slot].weapon_color = to_item_color(color, preview.GetSoubi(5 + slot).no);
+			preview.soubi[5 + slot].HeikiColor = to_item_color(color, preview.GetSoubi(5 + slot).no);
 			TankLoader.FromPreviewTank(tank.root, preview, preview.Model(), false);
 			paint_r.SetButtonColor(target, 0, color);
 			paint_r.SetButtonColor(7, 0, get_all_weapon_color());

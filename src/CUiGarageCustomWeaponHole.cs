@@ -212,7 +212,7 @@ public class CUiGarageCustomWeaponHole : CUiPrefab
 		Set_under_btn();
 
 		//戦車の名前
-		text[(int)eTEXT_ID.TEXT_KURUMA].SetText ( tank.name );
+		text[(int)eTEXT_ID.TEXT_KURUMA].SetText ( tank.Name );
 		//戦車の番号
 		TextureNum.Find(menu_prefab,("kurumaname_num")).SetNum((tank_no + 1), null);
 

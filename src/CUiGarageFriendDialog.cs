@@ -202,7 +202,7 @@ public class CUiGarageFriendDialog : CUiPrefab
         m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_G_NUM].SetText( m_Data.glory_history.gold );
 
         // 選択している借りてきた車の情報
-        m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_KURUMA].SetText(user_tank.name);
+        m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_KURUMA].SetText(user_tank.Name);
         // Combat power is computed for the same vehicle id 110 that is used for user_tank and the
         // 3D model.
         m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_SOUGOURYOKU].SetText(UserWork.calcCombatPower(110));

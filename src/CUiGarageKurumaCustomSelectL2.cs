@@ -258,7 +258,7 @@ class CUiGarageKurumaCustomSelectL2 : CUiPrefab
 			m_tank_dir = 0;
 			m_next = -1;
 		}
-		m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText(new GDTank(m_serial).name);
+		m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText(new GDTank(m_serial).Name);
 		// The number shown is 1-based.
 		m_num[(int)eNUM_ID.NUM_NUMBER].SetNum(m_serial + 1);
 		

@@ -1039,7 +1039,7 @@ public class CUiGarageKurumaEntry
                     m_cMessage = new CUiMessageWindow();
                     m_cMessage.initialize(8, 1, LAYER.DIALOG);
                     m_cMessage.set_text(string.Format("クルマ{0}\r\n名前を登録してください。\r\n<color=red>（１～８文字入力できます。）</color>", (m_garage_no % 200) + 1));
-                    m_cMessage.set_find_text((new valnetor.GDTank(m_garage_no)).ModName);
+                    m_cMessage.set_find_text((new valnetor.GDTank(m_garage_no)).Name);
                     modeNo = (int)eMODE.AUTO_EQUIP;
                     old_update_no = (int)eMODE.DIALOG_01;
                     break;

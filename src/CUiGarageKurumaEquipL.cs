@@ -372,7 +372,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 				m_auto_turn = type;
 			}
 		}
-		m_text[0].SetText(tankData.name);
+		m_text[0].SetText(tankData.Name);
 		// Shows a 1-based number modulo 100, so vehicle 0 shows 1 and vehicle 105 shows 6.
 		m_num[0].SetNum(kuruma_no % 100 + 1);
 		m_kuruma_state_icon.set_icon(kuruma_no);

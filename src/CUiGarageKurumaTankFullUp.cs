@@ -137,7 +137,7 @@ internal class CUiGarageKurumaTankFullUp : CUiPrefab
 			m_menu_save.SetVisible(true);
 			m_menu_save.SetTouchEnabled(true);
 			valnetor.GDTank tank = new valnetor.GDTank(m_load_tank_no);
-			m_text_tank_name[0].SetText(tank.m_name);
+			m_text_tank_name[0].SetText(tank.Name);
 			// Numbers below 30 or from 200 up show a plate number; for example 5 shows 6 and 205
 			// shows 6 as well, since the value is taken mod 200 plus 1. Numbers 30–199 show the
 			// rental plate instead.

@@ -213,7 +213,7 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 			text[3].SetText(UserWork.GetLastLoginTimeString(friend.glory_history.last_login));
 			text[4].SetText(friend.glory_history.gold);
 			text[5].SetText(charadata.name);
-			text[6].SetText(tankdata.name);
+			text[6].SetText(tankdata.Name);
 
 			text[7].SetText(calc_weapon_power(110));
 			text[8].SetText(tankdata.SpMax());
@@ -292,7 +292,7 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 			text[3].SetText("0");
 			text[4].SetText(register_money);
 			text[5].SetText(charadata.name);
-			text[6].SetText(tankdata.name);
+			text[6].SetText(tankdata.Name);
 	
 			text[7].SetText(calc_weapon_power(in_tank));
 			text[8].SetText(tankdata.SpMax());

@@ -257,7 +257,7 @@ public class CUiGarageRentalEntryTopR : CUiPrefab
 		}else{
 			icons[ (int)eNUM_ID.NUM_KURUMA_NUM ].SetNum(kuruma+1, null);
 		}
-		text[ (int)eTEXT_ID.TEXT_KURUMA_NAME ].SetText(tankdata.name);
+		text[ (int)eTEXT_ID.TEXT_KURUMA_NAME ].SetText(tankdata.Name);
 	}
 
 	public void init_chara()

@@ -189,7 +189,7 @@ public class CUiGarageRentalFriendWindow : CUiPrefab
 		menu_text[(int)eTEXT_ID.TEXT_KURUMA].SetText( gdTank.Name );
 		menu_text[(int)eTEXT_ID.TEXT_SOUGOURYOKU].SetText( CalTankSouPower( 110 ) );
 		
-		menu_text[(int)eTEXT_ID.TEXT_SP_NUM].SetText( (int)gdTank.Hp );
+		menu_text[(int)eTEXT_ID.TEXT_SP_NUM].SetText( gdTank.SpMax() );
 		
 		//ゴールド
 		menu_text[(int)eTEXT_ID.TEXT_RENTAL_G_NUM].SetText(cAgFriend_.another_rental.gold);

@@ -127,7 +127,7 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		m_tukai_text[0].SetText(friend.glory_history.user_name);
 		m_tukai_text[1].SetText(friend.glory_history.user_level);
 		m_tukai_text[3].SetText(friend.glory_history.gold);
-		m_tukai_text[5].SetText(tank.name);
+		m_tukai_text[5].SetText(tank.Name);
 		m_tukai_text[6].SetText(calc_weapon_power(110));
 		m_tukai_text[7].SetText(tank.SpMax());
 		m_tukai_text[8].SetText(friend.another_rental.gold);

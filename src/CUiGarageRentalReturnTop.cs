@@ -140,7 +140,7 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 
 			m_texture_num[(int)eNUM_ID.NUM_LV].SetNum(chara.lv);
 			m_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText(chara.name);
-			m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText(tank.name);
+			m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText(tank.Name);
 
 			m_text[(int)eTEXT_ID.TEXT_USER_NAME].SetText(friend.glory_history.user_name);
 			m_text[(int)eTEXT_ID.TEXT_SOUGOU_NUM].SetText(tank_status(110));

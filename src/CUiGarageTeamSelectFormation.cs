@@ -633,7 +633,7 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
         if (m_SP != -1)
         {
             valnetor.GDTank gdTank = new valnetor.GDTank(m_SP);
-            m_Text[(int)eTEXT_ID.TEXT_KURUMA].SetText(gdTank.name);
+            m_Text[(int)eTEXT_ID.TEXT_KURUMA].SetText(gdTank.Name);
             m_Text[(int)eTEXT_ID.TEXT_SOUGOU_NUM].SetText(calc_weapon(m_SP));
 			m_Text[(int)eTEXT_ID.TEXT_SP_NUM].SetText(gdTank.SpMax());
 

@@ -219,7 +219,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 		// One x per card position; pos_num must be 0 to 3 or this lookup throws.
 		float[] tank_disp_x = new float[4]{-420.0f, -140.0f , 140.0f , 420.0f};
 		if(gdtank != null){
-			obj_text[((int)eTEXT_ID.TEXT_KURUMA)].SetText(gdtank.name);
+			obj_text[((int)eTEXT_ID.TEXT_KURUMA)].SetText(gdtank.Name);
 			obj_text[((int)eTEXT_ID.TEXT_SOUGOU_NUM)].SetText(CalcCharaPower(tank));
 			obj_text[((int)eTEXT_ID.TEXT_SP_NUM)].SetText(gdtank.SpMax());
 			// A tank model is placed only if its first slot holds a part, matching the check in

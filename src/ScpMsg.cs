@@ -414,7 +414,7 @@ public class ScpMsg
 						int count = i - m_index + 1;
 						m_msg = m_msg.Remove( m_index, count );
 						// Uses slot 0 with no -1 check, unlike the {T} loop.
-						m_msg = m_msg.Insert( m_index, new valnetor.GDTank( (int)UserWork.CurrentTeam.tank[ 0 ] ).m_name );
+						m_msg = m_msg.Insert( m_index, new valnetor.GDTank( (int)UserWork.CurrentTeam.tank[ 0 ] ).Name );
 						m_strNum = m_msg.Length;
 						return;
 					}

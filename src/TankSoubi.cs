@@ -35,14 +35,14 @@ public class TankSoubi : mm4
 		valnetor.GDTank tank = new valnetor.GDTank( tankNo );
         if (tank != null)
         {
-            name = tank.name;
+            name = tank.Name;
             // Each slot's item number is cast to int and looked up only to get its display name.
-            ana1 = new GDCItemData((int)tank.gSoubi[5].no).Name();
-            ana2 = new GDCItemData((int)tank.gSoubi[6].no).Name();
-            ana3 = new GDCItemData((int)tank.gSoubi[7].no).Name();
-            ana4 = new GDCItemData((int)tank.gSoubi[8].no).Name();
-            ana5 = new GDCItemData((int)tank.gSoubi[9].no).Name();
-            ana6 = new GDCItemData((int)tank.gSoubi[10].no).Name();
+            ana1 = new GDCItemData((int)tank.geu[5].no).Name();
+            ana2 = new GDCItemData((int)tank.geu[6].no).Name();
+            ana3 = new GDCItemData((int)tank.geu[7].no).Name();
+            ana4 = new GDCItemData((int)tank.geu[8].no).Name();
+            ana5 = new GDCItemData((int)tank.geu[9].no).Name();
+            ana6 = new GDCItemData((int)tank.geu[10].no).Name();
         }
 	}
 }

@@ -77,7 +77,7 @@ public partial class XxTest : GlobalMonoBehaviour
         {
             GDTank tank = new GDTank(no);
             Debug.Log(string.Format("{0} sya:{1} cunit:{2} engine:{3}",
-                tank.m_name, 
+                tank.Name, 
                 new GDCItemData((int)tank.GetSoubi((int)eSOUBI.SYASI).no).Name(), 
                 new GDCItemData((int)tank.GetSoubi((int)eSOUBI.CUNIT).no).Name(), 
                 new GDCItemData((int)tank.GetSoubi((int)eSOUBI.ENGINE).no).Name()));
@@ -104,10 +104,10 @@ public partial class XxTest : GlobalMonoBehaviour
             if (UserWork.CurrentTeam.tank[chara] != -1)
             {
                 GDTank ta = new GDTank(UserWork.CurrentTeam.tank[chara]);
-                Debug.Log(ta.m_name);
+                Debug.Log(ta.Name);
                 Debug.Log(ta.Model());
-                Debug.Log(string.Format("sp:{0}/{1}", ta.m_sub_skil_point, ta.SpMax()));
-                foreach (_ST_ITEM item in ta.m_soubi)
+                Debug.Log(string.Format("sp:{0}/{1}", ta.gd_tank.sp, ta.SpMax()));
+                foreach (_ST_ITEM item in ta.geu)
                 {
                     Debug.Log("  " + new GDCItemData((int)item.no));
                 }

@@ -400,7 +400,7 @@ public partial class mm4
       btl_para[index].type = 2;
     btl_para[index].noriori = (byte) 0;
     btl_para[index].tank_i = -1;
-    btl_para[index].jyotai = gdTank.ges;
+    btl_para[index].jyotai = gdTank.gd_tank.jyotai;
     btl_para[index].job = (byte) gdChara.ࡩ;
     btl_para[index].turn = (byte) 0;
     btl_para[index].syubi_turn = 0;
@@ -419,7 +419,7 @@ public partial class mm4
     btl_para[index].syuzoku = (byte) 6;
     // When the map holds live SP values they override the stored SP. The table is indexed from 0
     // at battle slot 9, so vehicle slots must begin at 9.
-    btl_para[index].hp = GL.m_map.m_tank_sp != null ? (uint) GL.m_map.m_tank_sp[index - 9] : gdTank.ࢶ;
+    btl_para[index].hp = GL.m_map.m_tank_sp != null ? (uint) GL.m_map.m_tank_sp[index - 9] : (uint) gdTank.SpMax();
     btl_para[index].hp_max = (uint) gdTank.SpMax();
     btl_para[index].hp2 = btl_para[index].hp;
     btl_para[index].hp_max2 = btl_para[index].hp_max;
