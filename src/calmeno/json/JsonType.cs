@@ -1,14 +1,14 @@
 namespace calmeno.json {
    /// <summary>
-   /// The kind of a parsed value.
+   /// The kind of value a JsonData holds.
    /// </summary>
    public enum JsonType{
       Null,
-      Object,
-      Array,
-      String,
+      Boolean,
       Integer,
       Float,
-      Boolean
+      String,
+      Array,
+      Object,
    }
 }
