@@ -929,7 +929,7 @@ public class BT_EFF : mm4
                     int no = g.geu[ts.atk.sub_act1].no;
 
                     GDCItemData item = new GDCItemData(no);
-                    switch (item.cat)
+                    switch (item.ItemType)
                     {
                         case ITEM_CATEGO.CATEGO_T_TAIHOU:
                         case ITEM_CATEGO.CATEGO_T_K_TAIHOU:

@@ -29,7 +29,7 @@ class BattleEnemy : BattleChara {
         mot = -1;
         type = TYPE.TYPE_ENEMY;
         var data = new GDCMonData(monId);
-        var ma = bt_toujouanim(data.gdo);
+        var ma = bt_toujouanim(data.Toujyou_type);
         // When the entry and idle motions match, the loop starts on a random frame so several
         // copies of the same enemy do not animate in step.
         if(ma.mot1 == ma.mot2) {
@@ -42,8 +42,8 @@ class BattleEnemy : BattleChara {
             SetAnimNo(ma.mot1, AnimMode.ANIM_MODE_ONETIME);
             SetIdleAnimNo(ma.mot2);
         }
-        var size = KyodaikaSet(data.sizeType, data.sizeRate * 0.01f);
-        var apSize = size * CalcApRatio(data.sizeRate);
+        var size = KyodaikaSet(data.Kyodaika, data.Size * 0.01f);
+        var apSize = size * CalcApRatio(data.Size);
         //アサインの当たり座標
         Hit1BoneIdx = GetModel().FindObject("Hit1");
         GetModel().GetMeshBox("Hit1", ref Hit1Pos, ref Hit1Size);
@@ -162,7 +162,7 @@ class BattleEnemy : BattleChara {
     
     public static BattleEnemy Create(int sa_monId) {
         var data = new GDCMonData(sa_monId);
-        var path = Enemy.GetFileName(data.fileNo);
+        var path = Enemy.GetFileName(data.Pic1);
         var spEnemy = new BattleEnemy(sa_monId, path);
         BattleScene.AddEnemyModel(spEnemy);
         spEnemy.SetRot(0, Mathf.PI * 0.5f, 0);

@@ -716,14 +716,14 @@ public class BattleMMS : GlobalMonoBehaviour
 						{
 							KIRIFUDA_T	kirifuda = UserWork.GetKirifuda(select_id);
 							
-							if(kirifuda.gaa.GetSM_DOUGU().kouka == (int)_ITEM_KOUKA.TICKET)
+							if(kirifuda.ItemData.GetSM_DOUGU().kouka == (int)_ITEM_KOUKA.TICKET)
 							{
 								// A TICKET card's level is added to the bonus list stored with the
 								// result.
 								battleResult.bonus.Add(kirifuda.lv);
 							}
 							
-							uiBattle.start_kirihuda_effect_card( kirifuda.gaa.GetSM_DOUGU().icon , kirifuda.lv );
+							uiBattle.start_kirihuda_effect_card( kirifuda.ItemData.GetSM_DOUGU().icon , kirifuda.lv );
 							kirifudaId	= select_id;
 							uiBattle.reset_use_kirihuda_id();
 							uiBattle.BattleCommandOut();
@@ -840,11 +840,11 @@ public class BattleMMS : GlobalMonoBehaviour
 				{
 					// 物神呼び出しと同じ演出
 					KIRIFUDA_T kirifuda=UserWork.GetKirifuda(kirifudaId);
-					BattleAi.kirifuda_anime_set( kirifuda.gaa.GetSM_DOUGU().kouka , kirifuda.lv , 0 );
+					BattleAi.kirifuda_anime_set( kirifuda.ItemData.GetSM_DOUGU().kouka , kirifuda.lv , 0 );
 					m_btl_kiri	= true;
 
 					// 切り札カードをつける演出
-					if(kirifuda.gaa.GetSM_DOUGU().kouka == (int)_ITEM_KOUKA.TICKET)
+					if(kirifuda.ItemData.GetSM_DOUGU().kouka == (int)_ITEM_KOUKA.TICKET)
 					{
 						uiBattle.start_kirihuda_effect(1);
 					}
@@ -860,7 +860,7 @@ public class BattleMMS : GlobalMonoBehaviour
 					// 切り札エフェクト開始
 					KIRIFUDA_T	kirifuda=UserWork.GetKirifuda(kirifudaId);
 					
-					switch((_ITEM_KOUKA)kirifuda.gaa.GetSM_DOUGU().kouka)
+					switch((_ITEM_KOUKA)kirifuda.ItemData.GetSM_DOUGU().kouka)
 					{
 					case _ITEM_KOUKA.KAISIN_UP:			uiBattle.start_kirihuda_effect(2);	break;
 					case _ITEM_KOUKA.KOUGEKI_UP:		uiBattle.start_kirihuda_effect(3);	break;
@@ -1353,7 +1353,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						// other value). Other items show their own name.
 						if(item_data.IsParts() || item_data.IsCHARA())
 						{
-							switch(item_data.ࠀ)
+							switch(item_data.RareLevel)
 							{
 							default:
 								item_name	= "鉄の金庫";
@@ -1427,7 +1427,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						// The UV column follows the same grouping as the result names: 1 for the
 						// default, 2 for value 2, 3 for values 3 and 4. Only that last group keeps
 						// the kira object visible.
-						switch(item_data.ࠀ)
+						switch(item_data.RareLevel)
 						{
 						default:
 							u				= 1;

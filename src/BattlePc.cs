@@ -55,7 +55,7 @@ class BattlePc : BattleChara {
         if(pcId == -2) {
             return 50;
         }
-        return new GDChara(pcId).fileId;
+        return new GDChara(pcId).ModelID;
     }
 
     int GetPcID() {
@@ -69,7 +69,7 @@ class BattlePc : BattleChara {
         if(pcId == -2) {
             return "宇宙ドール";
         }
-        return new GDChara(pcId).name;
+        return new GDChara(pcId).Name;
     }
 
     public string GetName() {
@@ -132,7 +132,7 @@ class BattlePc : BattleChara {
                 key = string.Format("{0:D3}", anim_id);
             }
             else {
-                switch(new GDChara(m_SaPcID).kind) {
+                switch(new GDChara(m_SaPcID).ModelID) {
                     case 108:
                     case 109:
                         anim_id = CharaModelDefine.FromId(GetPcFileID(GetPcID()) + (BikeAttachCheck ? FID_HUNTER_MULE : 1000)).GetAnim((CA)F_WARP_PRO);

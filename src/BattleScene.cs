@@ -629,8 +629,8 @@ internal class BattleScene : mm4
 					// For gdv 38 or 3, childTotal adds up the counts of the DATA.mons entries that
 					// come before the child's entry. Those slots are kept free for the entries
 					// ahead.
-					if (monData.gdv == 38 || monData.gdv == 3) {
-						int childNo = monData.ࢷ;
+					if (monData.SyoriNo == 38 || monData.SyoriNo == 3) {
+						int childNo = monData.komochi;
 						if (childNo != 0) {
 							for (int j = 0; j < monsCount; j++) {
 								if (DATA.mons [j].no == childNo) {
@@ -654,8 +654,8 @@ internal class BattleScene : mm4
 						Vector3 pos = Vector3.zero;
 						bool isChild = false;
 						bool noParent = false;
-						if (monData.gdv == 38 || monData.gdv == 3) {
-							int childNo = monData.ࢷ;
+						if (monData.SyoriNo == 38 || monData.SyoriNo == 3) {
+							int childNo = monData.komochi;
 							if (childNo != 0) {
 								int freeSlots = 0;
 								for (int l = 13; l < 23; l++) {
@@ -664,7 +664,7 @@ internal class BattleScene : mm4
 									}
 								}
 								// A gdv 3 parent also holds back two more slots.
-								if (monData.gdv == 3) {
+								if (monData.SyoriNo == 3) {
 									freeSlots -= 2;
 								}
 								// When the free slots would not cover childTotal, the instance is
@@ -681,7 +681,7 @@ internal class BattleScene : mm4
 						for (int m = 0; m < monsCount; m++) {
 							if (i != m) {
 								GDCMonData otherData = new GDCMonData ((int)DATA.mons [m].no);
-								if (DATA.mons [i].no == otherData.ࢷ) {
+								if (DATA.mons [i].no == otherData.komochi) {
 									isChild = true;
 									noParent = true;
 									for (int l = 13; l < 23; l++) {
@@ -781,7 +781,7 @@ internal class BattleScene : mm4
 			_S_MONS parent = mons [i];
 			int no = (int)parent.no;
 			if (no != 0) {
-				int childNo = new GDCMonData (no).ࢷ;
+				int childNo = new GDCMonData (no).komochi;
 				if (childNo != 0) {
 					for (int j = 0; j < count; j++) {
 						if (i != j) {
@@ -819,7 +819,7 @@ internal class BattleScene : mm4
 		if (model == null) {
 			return;
 		}
-		int childNo = new GDCMonData (para.no).ࢷ;
+		int childNo = new GDCMonData (para.no).komochi;
 		if (childNo > 0) {
 			if (para.komochi != 0) {
 				return;
@@ -845,7 +845,7 @@ internal class BattleScene : mm4
 			for (int i = 13; i < 23; i++) {
 				SB_PARA other = mm4.bt_find_para (i + 1);
 				if (other != null && other.komochi == 0) {
-					if ((int)para.no == new GDCMonData ((int)other.no).ࢷ) {
+					if ((int)para.no == new GDCMonData ((int)other.no).komochi) {
 						if (para.id != other.id) {
 							other.komochi = (byte)index;
 							para.oyamochi = (byte)i;
@@ -924,7 +924,7 @@ internal class BattleScene : mm4
 				if (child == null) {
 					break;
 				}
-				byte gdv = new GDCMonData ((int)child.no).gdv;
+				byte gdv = new GDCMonData ((int)child.no).SyoriNo;
 				if (gdv != 7) {
 					BattleChara battleChara = mm4.bt_BattleChara (child);
 					if (battleChara != null) {
@@ -965,7 +965,7 @@ internal class BattleScene : mm4
 							para.no,
 							other.id,
 							other.no,
-							new GDCMonData ((int)other.no).ࢷ
+							new GDCMonData ((int)other.no).komochi
 						});
 					}
 				} else {
@@ -974,7 +974,7 @@ internal class BattleScene : mm4
 					// number turns up there, para is attached to the end of other's current chain,
 					// or directly to other when it has no child yet.
 					while (true) {
-						no = new GDCMonData (no).ࢷ;
+						no = new GDCMonData (no).komochi;
 						if (no == 0) {
 							break;
 						}
@@ -1025,7 +1025,7 @@ internal class BattleScene : mm4
 						if (parentModel != null) {
 							// gdv 4, 5 and 6 children copy the parent's animation frame as well as
 							// its position. Other children copy only the position.
-							switch (new GDCMonData ((int)para.no).gdv) {
+							switch (new GDCMonData ((int)para.no).SyoriNo) {
 							case 4:
 							case 5:
 							case 6:
@@ -1077,7 +1077,7 @@ internal class BattleScene : mm4
 				if (parent == null) {
 					return;
 				}
-				byte gdv = new GDCMonData ((int)parent.no).gdv;
+				byte gdv = new GDCMonData ((int)parent.no).SyoriNo;
 				switch (gdv) {
 				// When a child of a gdv 38 parent dies, the parent switches to animation 20 for
 				// both its idle and current animation.

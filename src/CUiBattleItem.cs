@@ -193,7 +193,7 @@ public class CUiBattleItem
 
                 m_selectCard = m_select.get_item_id( m_selectItem );
 
-                if( new GDCItemData( m_selectCard ).m_category == ITEM_CATEGO.CATEGO_TICKET )
+                if( new GDCItemData( m_selectCard ).ItemType == ITEM_CATEGO.CATEGO_TICKET )
                 {
                     // Tickets skip the tank picker. use_tickets starts the API call, and state 2
                     // then waits for m_apiResult.

@@ -140,7 +140,7 @@ public class CUiBattleItemSelectWindow : CUiPrefab
         m_texts[(int)eTEXT_NAME.TEXT_NAME].SetText( iItem.Name() );
         m_texts[(int)eTEXT_NAME.TEXT_MSG].SetVisible( true );
         // The newline pushes the description down one line.
-        m_texts[(int)eTEXT_NAME.TEXT_MSG].SetText( "\n" + iItem.m_description );
+        m_texts[(int)eTEXT_NAME.TEXT_MSG].SetText( "\n" + iItem.Commentary );
     }
 
     public void set_visible_arrow( bool left, bool right )

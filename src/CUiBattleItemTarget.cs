@@ -200,7 +200,7 @@ public class CUiBattleItemTarget : CUiPrefab
 
 		_text[(int)eTEXT_ID.TEXT_MSG].SetVisible(true);
 		// The leading newline pushes the target text down one line in the message box.
-		_text[(int)eTEXT_ID.TEXT_MSG].SetText("\n" + pcItem.target);
+		_text[(int)eTEXT_ID.TEXT_MSG].SetText("\n" + pcItem.Commentary);
 	}
 
 	public void update_tank_info()

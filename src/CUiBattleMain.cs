@@ -1025,14 +1025,14 @@ public class CUiBattleStatus
 			
 			valnetor.GDChara gd_chara = new valnetor.GDChara( UserWork.CurrentTeam.member[ disp_wnd_index ] );
 
-			int chara_icon = gd_chara.icon;
+			int chara_icon = gd_chara.Picture;
 
 			valnetor.GDTank m_tank = new valnetor.GDTank( (int)UserWork.CurrentTeam.tank[ disp_wnd_index ] );
 			int m_model = m_tank.Model();
 
 			load_texture_chara( j, chara_icon ); 
 
-			set_chara_rarrity( j, gd_chara.rarity );
+			set_chara_rarrity( j, gd_chara.Rarity );
 
 			load_texture_kuruma( j, m_model );
 			
@@ -1112,7 +1112,7 @@ public class CUiBattleStatus
 
 			valnetor.GDChara gd_chara = new valnetor.GDChara(member);
 
-			set_chara( i, gd_chara.icon );
+			set_chara( i, gd_chara.Picture );
 
 			int tank = UserWork.CurrentTeam.tank[i];
 

@@ -229,21 +229,21 @@ public class CUiGarageChallengeDataCharaL : CUiPrefab
 		valnetor.GDChara Chara			= new valnetor.GDChara( chara_data );
 		_CHARACTER_T character		= res.GetCHARACTER();
 
-		m_text[(int)eTEXT_ID.TEXT_KATAGAKI].SetText( Chara.gew + Chara.ࡐ );
+		m_text[(int)eTEXT_ID.TEXT_KATAGAKI].SetText( Chara.Title + Chara.Name );
 		m_text[(int)eTEXT_ID.TEXT_NAME].SetText( "" );
 		m_text[(int)eTEXT_ID.TEXT_JOB_NAME].SetText( Chara.JobName() );
 		m_text[(int)eTEXT_ID.TEXT_RARTY].SetText( Chara.RareName() );
 		
 		// The encyclopedia always shows 0 exp and an empty gauge. Only the level and the
 		// next-level requirement come from the chara.
-		m_text[(int)eTEXT_ID.TEXT_LV_NUM].SetText( (int)Chara.ࠚ );
+		m_text[(int)eTEXT_ID.TEXT_LV_NUM].SetText( (int)Chara.Level );
 		m_text[(int)eTEXT_ID.TEXT_EXP_NUM].SetText( "0" );
 		m_text[( int )eTEXT_ID.TEXT_NEXT_EXP].SetText( Chara.CalcNextExp().ToString() );
 		menu_object[( int )eOBJECT_ID.EXP_GAUGE].SetSclX( 0 );
 
 		m_text[(int)eTEXT_ID.TEXT_WAN_NUM].SetText( (int)Chara.CalcAttack() );
 		m_text[(int)eTEXT_ID.TEXT_SOU_NUM].SetText( (int)Chara.CalcAgility() );
-		m_text[(int)eTEXT_ID.TEXT_OTOKO_NUM].SetText( (int)Chara.gex );
+		m_text[(int)eTEXT_ID.TEXT_OTOKO_NUM].SetText( (int)Chara.Manliness );
 		m_text[(int)eTEXT_ID.TEXT_SENN_NUM].SetText( (int)Chara.CalcBattleLv() );
 		m_text[(int)eTEXT_ID.TEXT_UNN_NUM].SetText( (int)Chara.CalcDriveLv() );
 		m_text[(int)eTEXT_ID.TEXT_BUKI_NUM].SetText( (int)Chara.CalcWeaponLv() );
@@ -252,8 +252,8 @@ public class CUiGarageChallengeDataCharaL : CUiPrefab
 		menu_object[(int)eOBJECT_ID.ICON].SetTexture( create_texture( path ) );
 		// The UV column of the frame and background comes from res.ࠀ. Column 0 is the one used for
 		// an empty entry.
-		menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( res.ࠀ, 0 );
-		menu_object[(int)eOBJECT_ID.ICON_FL].SetUV( res.ࠀ, 0 );
+		menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( res.RareLevel, 0 );
+		menu_object[(int)eOBJECT_ID.ICON_FL].SetUV( res.RareLevel, 0 );
 		
 		// Skills are drawn only in the normal state, so a refresh does not overwrite the skill
 		// layout while another state is shown.
@@ -289,7 +289,7 @@ public class CUiGarageChallengeDataCharaL : CUiPrefab
 		}
 
 		valnetor.GDChara chara			= new valnetor.GDChara( zukan_chara );
-		_CHARACTER_T.Skill[] skill	= chara.ࡘ;
+		_CHARACTER_T.Skill[] skill	= chara.Skills;
 				
 		//スキル
 		for( int i=0, max=skill.Length; i<max; i++ )
@@ -323,7 +323,7 @@ public class CUiGarageChallengeDataCharaL : CUiPrefab
 	public void set_chara_skill( int zukan_chara )
 	{
 		valnetor.GDChara chara			= new valnetor.GDChara( zukan_chara );
-		_CHARACTER_T.Skill[] skill	= chara.ࡘ;
+		_CHARACTER_T.Skill[] skill	= chara.Skills;
 		
 		int[] text_id_tbl		= new int[]{(int)eTEXT_ID.TEXT_SKILL_01, (int)eTEXT_ID.TEXT_SKILL_02, (int)eTEXT_ID.TEXT_SKILL_03};
 		int[] num_id_tbl		= new int[]{(int)eNUM_ID.NUM_SKILL_01,	 (int)eNUM_ID.NUM_SKILL_02,  (int)eNUM_ID.NUM_SKILL_03};

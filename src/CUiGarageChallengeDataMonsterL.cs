@@ -105,17 +105,17 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 		{
 			GDCMonData monster_data = new GDCMonData(monster_id_);
 			
-			CUiManager.release_file_monster(monster_data.model);
+			CUiManager.release_file_monster(monster_data.Pic1);
 			
-			int next_monster_id = monster_data.next_id;
+			int next_monster_id = monster_data.komochi;
 			
 			while(next_monster_id != 0)
 			{
 				GDCMonData next_monster_data = new GDCMonData(next_monster_id);
 				
-				CUiManager.release_file_monster(next_monster_data.model);
+				CUiManager.release_file_monster(next_monster_data.Pic1);
 				
-				next_monster_id = next_monster_data.next_id;
+				next_monster_id = next_monster_data.komochi;
 			}
 			
 			monster_id_ = -1;
@@ -172,17 +172,17 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 		{
 			GDCMonData monster_data = new GDCMonData(monster_id_);
 			
-			CUiManager.release_file_monster(monster_data.model);
+			CUiManager.release_file_monster(monster_data.Pic1);
 			
-			int next_monster_id = monster_data.next_id;
+			int next_monster_id = monster_data.komochi;
 			
 			while(next_monster_id != 0)
 			{
 				GDCMonData next_monster_data = new GDCMonData(next_monster_id);
 				
-				CUiManager.release_file_monster(next_monster_data.model);
+				CUiManager.release_file_monster(next_monster_data.Pic1);
 				
-				next_monster_id = next_monster_data.next_id;
+				next_monster_id = next_monster_data.komochi;
 			}
 			
 			// Reset before the early return so a negative id never makes a later release free the
@@ -239,17 +239,17 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 	{
 		GDCMonData monster_data = new GDCMonData(monster_id);
 		
-		CUiManager.load_file_monster(monster_data.model);
+		CUiManager.load_file_monster(monster_data.Pic1);
 		
-		int next_monster_id = monster_data.next_id;
+		int next_monster_id = monster_data.komochi;
 		
 		while(next_monster_id != 0)
 		{
 			GDCMonData next_monster_data = new GDCMonData(next_monster_id);
 			
-			CUiManager.load_file_monster(next_monster_data.model);
+			CUiManager.load_file_monster(next_monster_data.Pic1);
 			
-			next_monster_id = next_monster_data.next_id;
+			next_monster_id = next_monster_data.komochi;
 		}
 		
 		// Yields one frame at a time until CUiManager reports that every queued file is loaded;
@@ -263,7 +263,7 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 		parts.initialize(LAYER.USER_1, true, true, 2);
 		parts.set_camera_rect(new Rect(12, 142, 550, 360));
 		
-		GameObject2 object_ = parts.add_monster(monster_data.model, 0, -6, 0, 1.0f);
+		GameObject2 object_ = parts.add_monster(monster_data.Pic1, 0, -6, 0, 1.0f);
 		
 		Vector3 middle = default(Vector3);
 		Vector3 size = default(Vector3);
@@ -301,14 +301,14 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 
 		// Chained models are placed at the parent's position with the same uniform scale, so they
 		// line up with the main model as one figure.
-		next_monster_id = monster_data.next_id;
+		next_monster_id = monster_data.komochi;
 		Vector2 parent_pos = object_.GetPos();
 		
 		while(next_monster_id != 0)
 		{
 			GDCMonData next_monster_data = new GDCMonData(next_monster_id);
 			
-			int model_no = next_monster_data.model;
+			int model_no = next_monster_data.Pic1;
 			GameObject2 next_object = new Enemy(model_no, Enemy.GetObj(model_no));
 			
 			if(next_object != null)
@@ -326,7 +326,7 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 				equip_objs.Add(next_object);
 			}
 			
-			next_monster_id = next_monster_data.next_id;
+			next_monster_id = next_monster_data.komochi;
 		}
 		
 		// If the window is still animating in, the new previews stay hidden until start_in_after

@@ -211,16 +211,16 @@ public class CUiGarageChallengeDataPartsL : CUiPrefab
 			// soubi[0] holds the chassis itself, and soubi[5+i] holds what goes into hole i, so a
 			// chassis with n holes fills slots 5 to 5+n-1.
 			preview_tank.soubi[0] = st_cunit;
-			for(int i=0; i<tank.ana_kazu.Length; i++)
+			for(int i=0; i<tank.Ana.Length; i++)
 			{
-				GDCTSyasiAnaData ana = new GDCTSyasiAnaData(tank.ana_kazu[i]);
-				if(ana.reward != 0)
+				GDCTSyasiAnaData ana = new GDCTSyasiAnaData(tank.Ana[i]);
+				if(ana.Kotei != 0)
 				{
-					preview_tank.soubi[5+i] = _ST_ITEM.FromItemId(ana.reward);
+					preview_tank.soubi[5+i] = _ST_ITEM.FromItemId(ana.Kotei);
 				}
-				else if(i==0 && tank.ana_kazu[i]==1)
+				else if(i==0 && tank.Ana[i]==1)
 				{
-					_ST_ANA_KAIZO_ANA kaizo_ana = new GDCTSyasiKihonData(tank.kihon).kaizo_ana.Get(0);
+					_ST_ANA_KAIZO_ANA kaizo_ana = new GDCTSyasiKihonData(tank.KihonId).kaizo_ana.Get(0);
 					if(kaizo_ana.kaizo[0] != 0)
 					{
 						preview_tank.soubi[5] = _ST_ITEM.FromItemId(383);
@@ -245,7 +245,7 @@ public class CUiGarageChallengeDataPartsL : CUiPrefab
 			
 			ui_car.set_camera_rect(12, 174, 550, 263);
 			
-			ui_car.set_color(st_cunit.tank_color);
+			ui_car.set_color(st_cunit.BodyColor);
 			
 			// Previews built while the window animates in stay hidden until start_in_after.
 			if(is_anim_end() == false)
@@ -260,7 +260,7 @@ public class CUiGarageChallengeDataPartsL : CUiPrefab
 			ui_item.initialize(LAYER.USER_1, true, true, 2);
 			
 			ui_item.add_parts_souko(st_cunit.no);
-			ui_item.set_color(st_cunit.color);
+			ui_item.set_color(st_cunit.HeikiColor);
 			
 			if(is_anim_end() == false)
 			{

@@ -130,7 +130,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 			// The icon UV is set only when history is already present at create time. On the
 			// request path, history may arrive later.
 			GameObject obj = menu_prefab.FindObject ("icon_challenge_senseki_charaicon");
-			new GameObject2 (obj).SetUV (new GDCItemData (history.user_icon).iconOffset, 0f);
+			new GameObject2 (obj).SetUV (new GDCItemData (history.user_icon).RareLevel, 0f);
 		}
 
 

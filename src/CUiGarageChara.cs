@@ -247,7 +247,7 @@ public class CUiGarageChara {
 	private bool is_skill_lvup_OK(int index) {
 		GDChara cd=new GDChara(index);
 		/* 各技の処理 */
-		_CHARACTER_T.Skill [] skill = cd.SkillArray;
+		_CHARACTER_T.Skill [] skill = cd.Skills;
 		bool add_OK = false;
 		for (int i = 0; i < skill.Length; i++) {
 			/* 技が有る事と技がMAXレベルでない事を確認する */

@@ -325,7 +325,7 @@ public class CUiGarageCharaLvup
 						select_chara_id_backup[select_touch_idx] = -1;
 
 						// amount to exp.
-						player_exp -= DATA.GOUSEI_EXP[UserWork.GetParts(serial_id).rarity].exp + (int)((float)UserWork.GetParts(serial_id).exp * 0.2f);
+						player_exp -= DATA.GOUSEI_EXP[UserWork.GetParts(serial_id).Rare].exp + (int)((float)UserWork.GetParts(serial_id).exp * 0.2f);
 						lvup_d1.set_enable_gouse_btn ( false );
 						lvup_d1.set_exp(player_exp);
 
@@ -455,7 +455,7 @@ public class CUiGarageCharaLvup
 			// Serial ids of 0 or below show 0 exp. The preview uses GDChara.CalcCumulativeExp,
 			// while removal in update_normal subtracts UserWork.GetParts(...).exp.
 			if(chara_id>0)
-				lvup_d2.set_exp_num( DATA.GOUSEI_EXP[(int)new valnetor.GDChara(chara_id).rarity].exp + (int)((float)new valnetor.GDChara(chara_id).CalcCumulativeExp() * 0.2f));
+				lvup_d2.set_exp_num( DATA.GOUSEI_EXP[(int)new valnetor.GDChara(chara_id).Rarity].exp + (int)((float)new valnetor.GDChara(chara_id).CalcCumulativeExp() * 0.2f));
 			else
 				lvup_d2.set_exp_num(0);
 		}
@@ -636,7 +636,7 @@ public class CUiGarageCharaLvup
 			
 			top_l.set_chara_status(chara_id, false);
 			if(chara_id>0)
-				lvup_d2.set_exp_num( DATA.GOUSEI_EXP[(int)new valnetor.GDChara(chara_id).rarity].exp + (int)((float)new valnetor.GDChara(chara_id).CalcCumulativeExp() * 0.2f));
+				lvup_d2.set_exp_num( DATA.GOUSEI_EXP[(int)new valnetor.GDChara(chara_id).Rarity].exp + (int)((float)new valnetor.GDChara(chara_id).CalcCumulativeExp() * 0.2f));
 			else
 				lvup_d2.set_exp_num(0);
 		}
@@ -900,7 +900,7 @@ public class CUiGarageCharaLvup
 
 				// Read before the call so that update_gousei can tell whether the fusion raised
 				// the level.
-				player_level = new valnetor.GDChara(current_chara_idx).level;
+				player_level = new valnetor.GDChara(current_chara_idx).Level;
 
 				GL.StartCoroutine(api_synthesis());
 
@@ -991,7 +991,7 @@ public class CUiGarageCharaLvup
 			else
 			{
 				level_up = new CUiLevelUp();
-				level_up.initialize(current_chara_idx, player_level, new valnetor.GDChara(current_chara_idx).level);
+				level_up.initialize(current_chara_idx, player_level, new valnetor.GDChara(current_chara_idx).Level);
 				level_up.set_se();
 				mode = (int)eMODE.RESULT;
 			}
@@ -1046,7 +1046,7 @@ public class CUiGarageCharaLvup
 
 		// gousei_aへ渡す値の設定
 		tex_main = UT.GetCharaBigPath(current_chara_idx);
-		main_rare = (int)UserWork.GetParts(current_chara_idx).rarity;
+		main_rare = (int)UserWork.GetParts(current_chara_idx).Rare;
 
 		tex_material = new string[material_chara_id.Length];
 		material_rare = new int[material_chara_id.Length];
@@ -1054,7 +1054,7 @@ public class CUiGarageCharaLvup
 		for(int i=0, c=material_chara_id.Length;i<c;i++)
 		{
 			tex_material[i] = UT.GetCharaBigPath(material_chara_id[i]);
-			material_rare[i] = (int)UserWork.GetParts(material_chara_id[i]).rarity;
+			material_rare[i] = (int)UserWork.GetParts(material_chara_id[i]).Rare;
 		}
 
 		// The result of a non-zero error_code is only that the coroutine ends; the mode stays
@@ -1140,7 +1140,7 @@ public class CUiGarageCharaLvup
 				_ST_ITEM item = UserWork.GetParts(parts_id);
 				GDCItemData master_data = new GDCItemData((int)item.no);
 				// ぷちレア以上
-				if(master_data.rarity >= 1)
+				if(master_data.RareLevel >= 1)
 				{
 					// col_ids is indexed by the count of filled slots, so warning entries share
 					// positions with material_chara_id, and non-rare positions stay -1.
@@ -1184,7 +1184,7 @@ public class CUiGarageCharaLvup
 					
 					message.add_icon(
 						UT.GetCharaBigPath(col_id),
-						master_data.rarity, 
+						master_data.RareLevel, 
 						true);
 				}
 			}
@@ -1201,7 +1201,7 @@ public class CUiGarageCharaLvup
 			CUiGarage.get_user_status().set_visible(false);
 			
 			// 合成前のレベル
-			player_level = new valnetor.GDChara(current_chara_idx).level;
+			player_level = new valnetor.GDChara(current_chara_idx).Level;
 
 			GL.StartCoroutine(api_synthesis());
 
@@ -1224,7 +1224,7 @@ public class CUiGarageCharaLvup
 		
 		// Lockの存在判定
 		_ST_ITEM st_item = UserWork.GetParts(parts_id);
-		if(st_item.lock_st)
+		if(st_item.HasPossessFlag2)
 		{
 			state = false;
 		}
@@ -1322,7 +1322,7 @@ public class CUiGarageCharaLvup
 			if(select_chara_id[i]>0)
 			{
 				valnetor.GDChara chara = new valnetor.GDChara(select_chara_id[i]);
-				player_exp += DATA.GOUSEI_EXP[(int)chara.rarity].exp + (int)((float)chara.CalcCumulativeExp() * 0.2f);
+				player_exp += DATA.GOUSEI_EXP[(int)chara.Rarity].exp + (int)((float)chara.CalcCumulativeExp() * 0.2f);
 			}
 		}
 
@@ -1381,7 +1381,7 @@ public class CUiGarageCharaLvup
 			if(select_chara_id[i]>0)
 			{
 				valnetor.GDChara chara = new valnetor.GDChara(select_chara_id[i]);
-				player_exp += DATA.GOUSEI_EXP[(int)chara.rarity].exp + (int)((float)chara.CalcCumulativeExp() * 0.2f);
+				player_exp += DATA.GOUSEI_EXP[(int)chara.Rarity].exp + (int)((float)chara.CalcCumulativeExp() * 0.2f);
 			}
 		}
 		

@@ -163,10 +163,10 @@ public class CUiGarageCharaLvupR1 : CUiPrefab
 					// The background and frame cells are picked by the character's image type;
 					// off_character resets both to cell 5.
 					obj = menu_prefab.FindObject( root + "_bg" );
-					(new GameObject2( obj )).SetUV( wk_gdchara.iIMAGE_TYPE, 0.0f);
+					(new GameObject2( obj )).SetUV( wk_gdchara.Rarity, 0.0f);
 
 					obj = menu_prefab.FindObject( root + "_waku" );
-					(new GameObject2( obj )).SetUV( wk_gdchara.iIMAGE_TYPE, 0.0f);
+					(new GameObject2( obj )).SetUV( wk_gdchara.Rarity, 0.0f);
 					
 
 					set_enable_all_off( true );

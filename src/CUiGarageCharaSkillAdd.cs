@@ -56,7 +56,7 @@ public class CUiGarageCharaSkillAdd
 		this.m_seikou_plus_base = 0;
 		// The cost is fixed by the base character's rarity, which must be 0 to 4. For example,
 		// rarity 2 costs 20000 before any event discount.
-		this.m_hiyou = this.m_take_cost[(int)new valnetor.GDChara(this.m_base_serial_id).rare];
+		this.m_hiyou = this.m_take_cost[(int)new valnetor.GDChara(this.m_base_serial_id).Rarity];
 		this.create_main();
 		this.m_mode = 0;
 	}
@@ -549,10 +549,10 @@ public class CUiGarageCharaSkillAdd
 			{
 				valnetor.GDChara gdchara = new valnetor.GDChara(this.m_base_serial_id);
 				valnetor.GDChara gdchara2 = new valnetor.GDChara(select_serial_id2);
-				_CHARACTER_T.Skill[] charaSkill = gdchara.skill;
+				_CHARACTER_T.Skill[] charaSkill = gdchara.Skills;
 				// The skill that gets added is always the take character's first skill. It is
 				// refused if the base character already has any skill with the same id.
-				_CHARACTER_T.Skill skill = gdchara2.skill[0];
+				_CHARACTER_T.Skill skill = gdchara2.Skills[0];
 				foreach (_CHARACTER_T.Skill skill2 in charaSkill)
 				{
 					if (skill.id == skill2.id)
@@ -1095,20 +1095,20 @@ public class CUiGarageCharaSkillAdd
 		// were when the request was made.
 		AGAPI.Context<AGSynthesisResult> context = AGAPI.Custom.CharaSkillLearn(this.m_base_serial_id, this.m_take_chara, spt, this.m_anim_t, 0);
 		valnetor.GDChara baseChara = new valnetor.GDChara(this.m_base_serial_id);
-		string mainPath = UT.GetCharaBigPath2(baseChara.chara_no);
-		int mainRare = baseChara.rare;
+		string mainPath = UT.GetCharaBigPath2(baseChara.Picture);
+		int mainRare = baseChara.Rarity;
 		valnetor.GDChara takeChara = new valnetor.GDChara(this.m_take_chara);
-		string subPath = UT.GetCharaBigPath2(takeChara.chara_no);
-		int subRare = takeChara.rare;
+		string subPath = UT.GetCharaBigPath2(takeChara.Picture);
+		int subRare = takeChara.Rarity;
 		string[] materialPaths = new string[spt.Length];
 		int[] materialRares = new int[spt.Length];
 		for (int i = 0, num = spt.Length; i < num; i++)
 		{
 			valnetor.GDChara materialChara = new valnetor.GDChara(spt[i]);
-			materialPaths[i] = UT.GetCharaBigPath2(materialChara.chara_no);
-			materialRares[i] = materialChara.rare;
+			materialPaths[i] = UT.GetCharaBigPath2(materialChara.Picture);
+			materialRares[i] = materialChara.Rarity;
 		}
-		string skillName = DATA.SKIL_DATA[(int)takeChara.skill[0].id].name;
+		string skillName = DATA.SKIL_DATA[(int)takeChara.Skills[0].id].name;
 		string kekka = string.Format("特技「{0}」が付加された！", skillName);
 		yield return GL.StartCoroutine(context.WaitForAPI());
 		// On an error the panels are unlocked and the screen goes back to the take-chosen state
@@ -1189,7 +1189,7 @@ public class CUiGarageCharaSkillAdd
 				// A support needs rarity 1 or higher to trigger the warning, while the take
 				// character needs rarity 2 or higher. The take character's icon is still shown in
 				// the warning from rarity 1 up.
-				if (gdcitemData.rare >= 1)
+				if (gdcitemData.RareLevel >= 1)
 				{
 					array[num2] = num3;
 					flag = true;
@@ -1199,7 +1199,7 @@ public class CUiGarageCharaSkillAdd
 		}
 		_ST_ITEM param2 = UserWork.GetParts(this.m_take_chara);
 		GDCItemData gdcitemData2 = new GDCItemData((int)param2.no);
-		if (gdcitemData2.rare >= 2)
+		if (gdcitemData2.RareLevel >= 2)
 		{
 			flag = true;
 		}
@@ -1222,9 +1222,9 @@ public class CUiGarageCharaSkillAdd
 			this.m_message.set_text("ぷちレア以上のキャラクターが含まれています。\r\n本当によろしいですか？");
 			_ST_ITEM param3 = UserWork.GetParts(this.m_take_chara);
 			GDCItemData gdcitemData3 = new GDCItemData((int)param3.no);
-			if (gdcitemData3.rare >= 1)
+			if (gdcitemData3.RareLevel >= 1)
 			{
-				this.m_message.add_icon(UT.GetCharaBigPath(this.m_take_chara), gdcitemData3.rare, true);
+				this.m_message.add_icon(UT.GetCharaBigPath(this.m_take_chara), gdcitemData3.RareLevel, true);
 			}
 			foreach (int num5 in array)
 			{
@@ -1233,7 +1233,7 @@ public class CUiGarageCharaSkillAdd
 				{
 					_ST_ITEM param4 = UserWork.GetParts(num5);
 					GDCItemData gdcitemData4 = new GDCItemData((int)param4.no);
-					this.m_message.add_icon(UT.GetCharaBigPath(num5), gdcitemData4.rare, true);
+					this.m_message.add_icon(UT.GetCharaBigPath(num5), gdcitemData4.RareLevel, true);
 				}
 			}
 			this.m_mode = 9;
@@ -1256,7 +1256,7 @@ public class CUiGarageCharaSkillAdd
 	{
 		bool result = true;
 		_ST_ITEM parts = UserWork.GetParts(a_serial_id);
-		if (parts.is_lock)
+		if (parts.HasPossessFlag2)
 		{
 			result = false;
 		}
@@ -1344,7 +1344,7 @@ public class CUiGarageCharaSkillAdd
 		// The bonus is taken from m_seikou_plus by rarity, which must be 0 to 4. It is doubled
 		// when the support is the same kind as the base, e.g. rarity 2 gives 10, or 20 for the
 		// same kind.
-		int num = this.m_seikou_plus[(int)gdchara.rare];
+		int num = this.m_seikou_plus[(int)gdchara.Rarity];
 		if (UserWork.GetParts(a_serial_id).no == UserWork.GetParts(this.m_base_serial_id).no)
 		{
 			num *= 2;

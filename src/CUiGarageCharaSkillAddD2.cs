@@ -107,7 +107,7 @@ public class CUiGarageCharaSkillAddD2 : CUiPrefab
 			//キャラのデータ
 			valnetor.GDChara		wk_chara	= new valnetor.GDChara( in_id );
 			//持っているスキル
-			_CHARACTER_T.Skill	in_skill	= wk_chara.SkillTable [ 0 ];
+			_CHARACTER_T.Skill	in_skill	= wk_chara.Skills [ 0 ];
 			//スキルのマスターデータ
 			_SS_SKIL			wk_skill_data = DATA.SKIL_DATA[ (int)in_skill.id ];
 			

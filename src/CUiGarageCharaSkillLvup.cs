@@ -507,11 +507,11 @@ public class CUiGarageCharaSkillLvup
 		AGAPI.Context<AGSynthesisResult> result = AGAPI.Custom.CharaSkillUp(chara_serial_id, select_spt_serial_id, select_skill_no);
 		GDChara chara_m				= new GDChara(chara_serial_id);
 		GDChara chara_s				= new GDChara(select_spt_serial_id);
-		string m_texname			= UT.GetCharaBigPath2(chara_m.CharaId);
-		int    m_rare				= chara_m.Rare;
-		string s_texname			= UT.GetCharaBigPath2(chara_s.CharaId);
-		int    s_rare				= chara_s.Rare;
-		string skill_name			= DATA.SKIL_DATA[(int)chara_m.Skill[select_skill_no].id].name;
+		string m_texname			= UT.GetCharaBigPath2(chara_m.Picture);
+		int    m_rare				= chara_m.Rarity;
+		string s_texname			= UT.GetCharaBigPath2(chara_s.Picture);
+		int    s_rare				= chara_s.Rarity;
+		string skill_name			= DATA.SKIL_DATA[(int)chara_m.Skills[select_skill_no].id].name;
 		string kekka_mozi			= string.Format("特技「{0}」のレベルが上昇した！", skill_name);
 		yield return GL.StartCoroutine(result.WaitForAPI());
 		if(result.result != AGAPI.Result.OK){
@@ -544,11 +544,11 @@ public class CUiGarageCharaSkillLvup
 	{
 		_ST_ITEM data = UserWork.GetParts(select_spt_serial_id);
 		GDCItemData item_data_main	= new GDCItemData((int)data.no);
-		if(item_data_main.rare >= 1){
+		if(item_data_main.RareLevel >= 1){
 			cui_message = new CUiMessageWindow();
 			cui_message.initialize(0, 1, LAYER.DIALOG);
 			cui_message.set_text("ぷちレア以上のキャラクターが含まれています。\r\n本当によろしいですか？");
-			cui_message.add_icon(UT.GetCharaBigPath(select_spt_serial_id), item_data_main.rare, true);
+			cui_message.add_icon(UT.GetCharaBigPath(select_spt_serial_id), item_data_main.RareLevel, true);
 			seq = (int)eMODE.DIALOG_01;
 			return;
 		}
@@ -566,7 +566,7 @@ public class CUiGarageCharaSkillLvup
 	{
 		bool result = true;
 		_ST_ITEM data = UserWork.GetParts(sid);
-		if (data.isLocked == true) {
+		if (data.HasPossessFlag2 == true) {
 			result = false;
 		} else if (sid == chara_serial_id) {
 			result = false;
@@ -589,8 +589,8 @@ public class CUiGarageCharaSkillLvup
 		_ST_ITEM partsdata1					= UserWork.GetParts(chara_serial_id);
 		_ST_ITEM partsdata2					= UserWork.GetParts(charalist_no);
 		// Needs select_skill_no >= 0, or the index is out of range.
-		int needsp							= needsp_table[charadata1.Skill[select_skill_no].lv];
-		int charalevel						= charalevel_table[charadata2.Rare];
+		int needsp							= needsp_table[charadata1.Skills[select_skill_no].lv];
+		int charalevel						= charalevel_table[charadata2.Rarity];
 		int charaskill;
 		// Characters whose parts number matches count double.
 		if(partsdata1.no == partsdata2.no){
@@ -680,7 +680,7 @@ public class CUiGarageCharaSkillLvup
 	private bool IsChangeableSkill(int sid)
 	{
 		GDChara chara = new GDChara(sid);
-		_CHARACTER_T.Skill[] skills = chara.Skill;
+		_CHARACTER_T.Skill[] skills = chara.Skills;
 		bool result = false;
 		foreach(_CHARACTER_T.Skill skill in skills){
 			// A skill can be raised only if its slot is filled and its level is below 10.

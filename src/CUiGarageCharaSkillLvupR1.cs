@@ -254,7 +254,7 @@ public class CUiGarageCharaSkillLvupR1 : CUiPrefab
 	public void set_chara_skill(int sid)
 	{
 		GDChara chara = new GDChara(sid);
-		_CHARACTER_T.Skill[] skills = chara.Skill;
+		_CHARACTER_T.Skill[] skills = chara.Skills;
 
 		int[] text_id		= new int[]{(int)eTEXT_ID.TEXT_SKILL_01, (int)eTEXT_ID.TEXT_SKILL_02, (int)eTEXT_ID.TEXT_SKILL_03};
 		int[] num_id		= new int[]{(int)eNUM_ID.NUM_SKILL_01, (int)eNUM_ID.NUM_SKILL_02, (int)eNUM_ID.NUM_SKILL_03};
@@ -300,7 +300,7 @@ public class CUiGarageCharaSkillLvupR1 : CUiPrefab
 		Text level = menu_object[(int)eOBJECT_ID.BTN_CHARA_AF].FindText("list03_charalevel_num");
 		level.SetText(chara.Level.ToString());
 		GameObject2 rare = new GameObject2(menu_object[(int)eOBJECT_ID.BTN_CHARA_AF].FindObject("btn_list_main"));
-		rare.SetUV(0, chara.Rare);
+		rare.SetUV(0, chara.Rarity);
 	}
 
 	/// <summary>

@@ -158,7 +158,7 @@ public class CUiGarageCharaSkillLvupR2 : CUiPrefab
 	{
 		this.baseCharaSerialId = serial_id;
 		this.isBaseCharaInTeam = UserWork.IsCharaBelongToTeam(serial_id);
-		this.visibleJob = new valnetor.GDChara(serial_id).job;
+		this.visibleJob = new valnetor.GDChara(serial_id).Job;
 	}
 
 	public void sort_scroll_list(int[] sort_types, bool[] sort_orders)

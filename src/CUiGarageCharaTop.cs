@@ -243,7 +243,7 @@ public class CUiGarageCharaTop
 	private IEnumerator lock_chara(int select_id)
 	{
 		_ST_ITEM item = UserWork.GetParts(select_id);
-		bool isLock = !item.is_lock;
+		bool isLock = !item.HasPossessFlag2;
 		AGAPI.Context_ArrayT<AGParts> context = AGAPI.SetPartsLock(select_id, isLock);
 		yield return GL.StartCoroutine(context.WaitForAPI());
 		if (context.result == 0)

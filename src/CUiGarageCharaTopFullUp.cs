@@ -392,7 +392,7 @@ internal class CUiGarageCharaTopFullUp : CUiPrefab
 		}
 		GDCItemData gdcitemData = new GDCItemData(chara_id);
 		int pic = gdcitemData.GetCHARACTER().pic;
-		this.rare = gdcitemData.rare;
+		this.rare = gdcitemData.RareLevel;
 		this.charaTexPath = UT.GetChara2DPath(pic);
 	}
 

@@ -182,7 +182,7 @@ public class CUiGarageCharaTopL : CUiPrefab {
       // start_in_after.
       int[]   anIcon	= new int[]{ (int)eOBJECT_ID.SKILL_01, (int)eOBJECT_ID.SKILL_02, (int)eOBJECT_ID.SKILL_03 };
       valnetor.GDChara data  = new valnetor.GDChara( sereal );
-      _CHARACTER_T.Skill[] aSkill  = data.skill;
+      _CHARACTER_T.Skill[] aSkill  = data.Skills;
       for(int i=0, e=aSkill.Length; i<e; i++) {
          if( aSkill[i].id!=0 ) {
             // The skill type is used as the V coordinate, so each type maps to one row of the icon
@@ -245,13 +245,13 @@ public class CUiGarageCharaTopL : CUiPrefab {
 
       // The family name and the given name are joined into one label, so the separate name field
       // is cleared and hidden.
-      m_textSkill[(int)eTEXT_ID.TEXT_KATAGAKI].SetText( data.fam + data.name );
+      m_textSkill[(int)eTEXT_ID.TEXT_KATAGAKI].SetText( data.Title + data.Name );
       m_textSkill[(int)eTEXT_ID.TEXT_NAME	    ].SetText( string.Empty );
       m_textSkill[(int)eTEXT_ID.TEXT_NAME	].SetVisible( false );
 
       m_textSkill[(int)eTEXT_ID.TEXT_JOB_NAME].SetText( data.JobName() );
       m_textSkill[(int)eTEXT_ID.TEXT_RARTY  ].SetText( data.RareName() );
-      m_textSkill[(int)eTEXT_ID.TEXT_LV_NUM ].SetText( (int)data.m_bLv );
+      m_textSkill[(int)eTEXT_ID.TEXT_LV_NUM ].SetText( (int)data.Level );
 
       m_textSkill[(int)eTEXT_ID.TEXT_EXP_NUM ].SetText( data.CalcCumulativeExp().ToString() );
       m_textSkill[(int)eTEXT_ID.TEXT_NEXT_EXP].SetText( data.CalcNextExp().ToString() );
@@ -259,16 +259,16 @@ public class CUiGarageCharaTopL : CUiPrefab {
       float sclx	= 0.0f;
       // Level 99 is treated as the cap. There the gauge stays empty and the table row for the next
       // level is not indexed.
-      if(data.m_bLv<99) {
+      if(data.Level<99) {
          // Progress within the current level, e.g. 150 exp against a 600 requirement gives a scale
          // of 0.25.
-         sclx	= (float)data.m_wExp / (float)DATA.CHARACTER_EXP[data.m_bLv].exp;
+         sclx	= (float)data.Experience / (float)DATA.CHARACTER_EXP[data.Level].exp;
       }
       menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( sclx );
 
       m_textSkill[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)data.CalcAttack() );
       m_textSkill[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)data.CalcAgility() );
-      m_textSkill[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)data.defence );
+      m_textSkill[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)data.Manliness );
       m_textSkill[ (int)eTEXT_ID.TEXT_SENN_NUM	].SetText( (int)data.CalcBattleLv() );
       m_textSkill[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)data.CalcDriveLv() );
       m_textSkill[ (int)eTEXT_ID.TEXT_BUKI_NUM	].SetText( (int)data.CalcWeaponLv() );
@@ -281,17 +281,17 @@ public class CUiGarageCharaTopL : CUiPrefab {
       _ST_ITEM state_part	= UserWork.GetParts( in_serial );
 
       // The lock key shows V=0 when the part state is true and V=1 otherwise.
-      if( state_part.state==true ) {
+      if( state_part.HasPossessFlag2==true ) {
          menu_object[ (int)eOBJECT_ID.LOCK_KEY ].SetUV( 0.0f, 0.0f );
       } else {
          menu_object[ (int)eOBJECT_ID.LOCK_KEY ].SetUV( 0.0f, 1.0f );
       }
 
-      menu_object[ (int)eOBJECT_ID.ICON   ].SetTexture( createTexture(data.piece) );
+      menu_object[ (int)eOBJECT_ID.ICON   ].SetTexture( createTexture(data.Picture) );
       // data.bg selects the U column, so the background and the frame always share the same color
       // variant.
-      menu_object[ (int)eOBJECT_ID.ICON_BG].SetUV( data.bg, 0.0f );
-      menu_object[ (int)eOBJECT_ID.ICON_FL].SetUV( data.bg, 0.0f );
+      menu_object[ (int)eOBJECT_ID.ICON_BG].SetUV( data.Rarity, 0.0f );
+      menu_object[ (int)eOBJECT_ID.ICON_FL].SetUV( data.Rarity, 0.0f );
    }
 
    //
@@ -319,7 +319,7 @@ public class CUiGarageCharaTopL : CUiPrefab {
       }
 
       valnetor.GDChara data		= new valnetor.GDChara( chara_serial );
-      _CHARACTER_T.Skill[] aSkill  = data.skill;
+      _CHARACTER_T.Skill[] aSkill  = data.Skills;
 
       // Loops over aSkill.Length but indexes three-entry tables, so a character must never have
       // more than three skills.

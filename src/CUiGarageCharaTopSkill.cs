@@ -201,11 +201,11 @@ public class CUiGarageCharaTopSkill : CUiPrefab {
 
       valnetor.GDChara data = new valnetor.GDChara( ST_ITEM );
 
-      m_TextSkill[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( data.fam + data.name );
+      m_TextSkill[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( data.Title + data.Name );
       m_TextSkill[ (int)eTEXT_ID.TEXT_NAME	    ].SetText( string.Empty );
       m_TextSkill[ (int)eTEXT_ID.TEXT_JOB_NAME	].SetText( data.JobName() );
 
-      m_TextSkill[ (int)eTEXT_ID.TEXT_LV ].SetText( (int)data.m_bLv );
+      m_TextSkill[ (int)eTEXT_ID.TEXT_LV ].SetText( (int)data.Level );
       m_TextSkill[ (int)eTEXT_ID.TEXT_RARE		].SetText( data.RareName() );
 
       int[]   anName	= new int[]{ (int)eTEXT_ID.TEXT_SKILL_NAME_01,    (int)eTEXT_ID.TEXT_SKILL_NAME_02,    (int)eTEXT_ID.TEXT_SKILL_NAME_03 };
@@ -217,7 +217,7 @@ public class CUiGarageCharaTopSkill : CUiPrefab {
       int[]   anLvIcon	= new int[]{ (int)eOBJECT_ID.SKILL_LV_01, (int)eOBJECT_ID.SKILL_LV_02, (int)eOBJECT_ID.SKILL_LV_03 };
       int[]   anHatsudoIcon = new int[]{ (int)eOBJECT_ID.SKILL_HATUDOU_01, (int)eOBJECT_ID.SKILL_HATUDOU_02, (int)eOBJECT_ID.SKILL_HATUDOU_03 };
       int[]   anPercentIcon = new int[]{ (int)eOBJECT_ID.SKILL_PERCENT_01, (int)eOBJECT_ID.SKILL_PERCENT_02, (int)eOBJECT_ID.SKILL_PERCENT_03 };
-      _CHARACTER_T.Skill[] aSkill  = data.skill;
+      _CHARACTER_T.Skill[] aSkill  = data.Skills;
 
       for(int i=0, e=aSkill.Length; i<e; i++) {
          if(aSkill[i].id!=0) {

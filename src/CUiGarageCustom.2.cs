@@ -159,8 +159,8 @@ public class CUiGarageCustomRareMetalTop : CUiPrefab {
                     _ST_ITEM st_item = UserWork.GetParts( no );
                     GDCItemData st_data = new GDCItemData( (int)st_item.no );
                     obj[0].SetTexture( CUiManager.create_texture( get_path( st_data ) ) );
-                    obj[1].SetUV( st_data.rare, 0 );
-                    obj[2].SetUV( st_data.rare, 0 );
+                    obj[1].SetUV( st_data.RareLevel, 0 );
+                    obj[2].SetUV( st_data.RareLevel, 0 );
                     initialize_parts = true;
 
                     ++material_num;

@@ -359,15 +359,15 @@ public class CUiGarageCustomCloseM : CUiPrefab
 				new FindList(0, "icon_weapon_SE0" + (i + 1)),
 			});
 
-			if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_TAIHOU) == ST_ANA_TYPE.ST_ANA_TAIHO) {
+			if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_TAIHOU) == valnetor.ST_ANA_TYPE.ST_ANA_TAIHO) {
 				// object_list indexes are in reverse order to the FindList order: 0 is SE, 1 is
 				// machine gun, 2 is cannon. So each check hides whichever icon that index maps to.
 				object_list[0].SetVisible(false, false);
 			}
-			if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_KIJUU) == ST_ANA_TYPE.ST_ANA_KIJYU) {
+			if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_KIJUU) == valnetor.ST_ANA_TYPE.ST_ANA_KIJYU) {
 				object_list[1].SetVisible(false, false);
 			}
-			if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_SE) == ST_ANA_TYPE.ST_ANA_SE) {
+			if (tank.GetAnaType(i, ITEM_CATEGO.CATEGO_T_SE) == valnetor.ST_ANA_TYPE.ST_ANA_SE) {
 				object_list[2].SetVisible(false, false);
 			}
 		}

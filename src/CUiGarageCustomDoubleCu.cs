@@ -295,7 +295,7 @@ public class CUiGarageCustomDoubleCu
 
                 // Only the value 1 triggers the question; a chassis whose double engine flag holds
                 // any other value goes straight to the cost screen.
-                if (st_item.double_engine==1)   //ダブルエンジンに改造済みのとき
+                if (st_item.EngineFlag==1)   //ダブルエンジンに改造済みのとき
                 {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
                     m_gui_dialog = new CUiMessageWindow();
@@ -560,7 +560,7 @@ public class CUiGarageCustomDoubleCu
         // before the call, so the picture reflects the chassis before conversion.
         int syasi_serial   = UserWork.GetTank(m_tank_number).soubi[0];
         string tex = UT.GetSyasiPath(UserWork.GetParts(syasi_serial).no);
-        int    rare   = UserWork.GetParts(syasi_serial).rare_no;
+        int    rare   = UserWork.GetParts(syasi_serial).Rare;
 
         // The server converts the chassis picked in the picker, which may differ from the one
         // mounted in slot 0 above.

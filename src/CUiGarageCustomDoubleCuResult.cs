@@ -298,8 +298,8 @@ public class CUiGarageCustomDoubleCuResult : CUiPrefab
 
         //-------------------------基本SP
         m_text[(int)eTEXT_ID.TEXT_SP_KIHON].SetText((int)st_item.CalcMaxSP());
-        m_text[(int)eTEXT_ID.TEXT_DEFENCE].SetText( (int)st_item.def );
-        m_text[(int)eTEXT_ID.TEXT_LV_TOKUSEI].SetText( st_item.skill_level );
+        m_text[(int)eTEXT_ID.TEXT_DEFENCE].SetText( (int)st_item.Syubi );
+        m_text[(int)eTEXT_ID.TEXT_LV_TOKUSEI].SetText( st_item.TokuiLv );
         m_text[(int)eTEXT_ID.TEXT_ANA_NO_KAZU].SetText( (int)st_item.para3[0] );
         // The weight is stored in hundredths of a tonne. For example, 1250 shows as "12.50t".
         m_text[(int)eTEXT_ID.TEXT_WEIGHT].SetText( (cItem.GetWeight()/100.0f).ToString("f")+"t" );
@@ -316,7 +316,7 @@ public class CUiGarageCustomDoubleCuResult : CUiPrefab
         menu_object[(int)eOBJECT_ID.GAUGE3].SetSclX(kaizou_per03*0.01f);
 
         //-----------------------特殊技能
-        m_text[(int)eTEXT_ID.TEXT_SKILL].SetText(cItem.GetST_SYASI().skill.name);
+        m_text[(int)eTEXT_ID.TEXT_SKILL].SetText(cItem.GetST_SYASI().TokuiInfo.name);
 
 
         //-----------------------特殊機能
@@ -326,11 +326,11 @@ public class CUiGarageCustomDoubleCuResult : CUiPrefab
 
         // Double engine is checked first, so if both flags were set, only "double engine" would
         // show.
-        if (st_item.double_engine != 0)
+        if (st_item.EngineFlag != 0)
         {
             m_text[(int)eTEXT_ID.TEXT_TOKUSYU].SetText("ダブルエンジン");
         }
-        else if(st_item.double_cunit != 0)
+        else if(st_item.CUnitFlag != 0)
         {
             m_text[(int)eTEXT_ID.TEXT_TOKUSYU].SetText("ダブルCユニット");
         }
@@ -347,17 +347,17 @@ public class CUiGarageCustomDoubleCuResult : CUiPrefab
 
 
         //-----------------------特殊性能
-        if (cItem.GetST_SYASI().tokusei_no != 0)
+        if (cItem.GetST_SYASI().TokuiID != 0)
         {
             menu_object[(int)eOBJECT_ID.BTN_TOKUSEI].SetUV(0.0f, 0.0f);
             // When the chassis has a special trait, its name overwrites the skill name set just
             // above.
-            m_text[(int)eTEXT_ID.TEXT_SKILL].SetText(DATA.GetTokuiName(cItem.GetST_SYASI().tokusei_no));
+            m_text[(int)eTEXT_ID.TEXT_SKILL].SetText(DATA.GetTokuiName(cItem.GetST_SYASI().TokuiID));
             menu_object[(int)eOBJECT_ID.TOKUSEI_LV].SetVisible(true, false);
             
             // At skill level 0 or 10, no number is shown and the level object switches to its
             // alternate frame.
-            if (st_item.skill_level == 0 || st_item.skill_level == 10)
+            if (st_item.TokuiLv == 0 || st_item.TokuiLv == 10)
             {
                 m_num[(int)eNUM_ID.NUM_SKILL_LV].SetVisible(false);
                 menu_object[(int)eOBJECT_ID.TOKUSEI_LV].SetUV(0.0f, 1.0f);
@@ -366,7 +366,7 @@ public class CUiGarageCustomDoubleCuResult : CUiPrefab
             {
                 m_num[(int)eNUM_ID.NUM_SKILL_LV].m_obj.SetVisible(true, false);
                 menu_object[(int)eOBJECT_ID.TOKUSEI_LV].SetUV(0.0f, 0.0f);
-                m_num[(int)eNUM_ID.NUM_SKILL_LV].SetNum(st_item.skill_level);
+                m_num[(int)eNUM_ID.NUM_SKILL_LV].SetNum(st_item.TokuiLv);
             }
         }
         else
@@ -379,6 +379,6 @@ public class CUiGarageCustomDoubleCuResult : CUiPrefab
 
 
         //--------------------アイテム説明
-        m_text[(int)eTEXT_ID.TEXT_KAISETU].SetText( st_item.detail );
+        m_text[(int)eTEXT_ID.TEXT_KAISETU].SetText( st_item.Commentary );
     }
 }

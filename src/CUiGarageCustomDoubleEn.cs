@@ -245,7 +245,7 @@ public class CUiGarageCustomDoubleEn
                 _ST_ITEM st_item = UserWork.GetParts( m_select_syasi );
 
                 // Only the value 1 triggers the conversion question.
-                if (st_item.double_cunit == 1)     //ダブルCユニットに改造済みのとき
+                if (st_item.CUnitFlag == 1)     //ダブルCユニットに改造済みのとき
                 {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
                     m_gui_dialog = new CUiMessageWindow();
@@ -496,7 +496,7 @@ public class CUiGarageCustomDoubleEn
         // the server changes anything.
         int syasi_serial   = UserWork.GetTank(m_tank_number).soubi[0];
         string tex = UT.GetSyasiPath(UserWork.GetParts(syasi_serial).no);
-        int    rare   = UserWork.GetParts(syasi_serial).rare_no;
+        int    rare   = UserWork.GetParts(syasi_serial).Rare;
 
 
         AGAPI.Context<AGCustomizeResult> con = AGAPI.Custom.DoubleEngine(m_select_syasi);

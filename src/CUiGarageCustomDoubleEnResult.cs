@@ -249,8 +249,8 @@ public class CUiGarageCustomDoubleEnResult : CUiPrefab
 			ms_text[ (int)eTEXT_ID.TEXT_STAR ].SetText( string.Empty );					// スーパーレアなし
 		}
 		ms_text[ (int)eTEXT_ID.TEXT_SP_KIHON ].SetText(   (int)a_item.CalcMaxSP() );	// 改造後の基本SP				// 基本SP
-		ms_text[ (int)eTEXT_ID.TEXT_DEFENCE ].SetText( (int)a_item.defence);			// 守備力
-		ms_text[ (int)eTEXT_ID.TEXT_LV_TOKUSEI ].SetText( a_item.tokusei_lv);					// 特性
+		ms_text[ (int)eTEXT_ID.TEXT_DEFENCE ].SetText( (int)a_item.Syubi);			// 守備力
+		ms_text[ (int)eTEXT_ID.TEXT_LV_TOKUSEI ].SetText( a_item.TokuiLv);					// 特性
 		ms_text[ (int)eTEXT_ID.TEXT_ANA_NO_KAZU ].SetText(  (int)a_item.para3[0] );		// 穴の数
 		// Weight is stored in hundredths, e.g. 1250 is shown as "12.50t".
 		ms_text[ (int)eTEXT_ID.TEXT_WEIGHT ].SetText(   ( a_data.GetWeight() / 100.0f ).ToString( "f" ) + "t" );				// 重さ
@@ -269,7 +269,7 @@ public class CUiGarageCustomDoubleEnResult : CUiPrefab
 		menu_object[(int)eOBJECT_ID.GAUGE2].SetSclX( gauge_per2* 0.01f );
 		menu_object[(int)eOBJECT_ID.GAUGE3].SetSclX( gauge_per3* 0.01f );
 		
-		ms_text[ (int)eTEXT_ID.TEXT_SKILL ].SetText( a_data.GetST_SYASI().skill.name );			// スキル名
+		ms_text[ (int)eTEXT_ID.TEXT_SKILL ].SetText( a_data.GetST_SYASI().TokuiInfo.name );			// スキル名
 		// The special-bonus button is first reset to shown before the checks below, because
 		// set_status can run more than once on the same objects.
 		menu_object[ (int)eOBJECT_ID.BTN_TOKUSY ].SetUV(0.0f, 3.0f );
@@ -278,8 +278,8 @@ public class CUiGarageCustomDoubleEnResult : CUiPrefab
 		
 		// Double engine wins if both flags are set; with neither, the button and label are scaled
 		// to zero and given the blank UV.
-		if( a_item.double_engine != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルエンジン");
-		else if( a_item.double_cunit != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルCユニット");
+		if( a_item.EngineFlag != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルエンジン");
+		else if( a_item.CUnitFlag != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルCユニット");
 		else 
 		{
 			ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText( string.Empty );		// 特殊の場合の名前
@@ -289,19 +289,19 @@ public class CUiGarageCustomDoubleEnResult : CUiPrefab
 		}
 
 		////	特性を持った車かどうか
-		if( a_data.GetST_SYASI().tokui != 0 ) {
+		if( a_data.GetST_SYASI().TokuiID != 0 ) {
 			menu_object[ (int)eOBJECT_ID.BTN_TOKUSEI ].SetUV( 0.0f, 0.0f );
-			ms_text[ (int)eTEXT_ID.TEXT_SKILL	].SetText( DATA.GetTokuiName( a_data.GetST_SYASI().tokui ) );
+			ms_text[ (int)eTEXT_ID.TEXT_SKILL	].SetText( DATA.GetTokuiName( a_data.GetST_SYASI().TokuiID ) );
 			menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetVisible( true,false );			// 改造x
 
 			// At skill level 0 or 10 the number is hidden and the text uses the other UV frame.
-			if( ( a_item.tokusei_lv == 0 ) || (a_item.tokusei_lv == 10) ) {		// [調整中しない]
+			if( ( a_item.TokuiLv == 0 ) || (a_item.TokuiLv == 10) ) {		// [調整中しない]
 				mp_num[0].SetVisible( false );						//特性レベルはボタンで%表示なのでスキルレベル自体は消しておく
 				menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetUV( 0.0f, 1.0f );
 			}else {
 				mp_num[0].m_obj.SetVisible( true,false );			// SKILL_LV
 				menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetUV( 0.0f, 0.0f );
-				mp_num[0].SetNum( a_item.tokusei_lv );
+				mp_num[0].SetNum( a_item.TokuiLv );
 			}
 		}else {
 			menu_object[ (int)eOBJECT_ID.BTN_TOKUSEI ].SetUV( 0.0f, 4.0f );
@@ -310,7 +310,7 @@ public class CUiGarageCustomDoubleEnResult : CUiPrefab
 			menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetVisible( false,false );
 		}
 
-		ms_text[ (int)eTEXT_ID.TEXT_KAISETU ].SetText( a_item.kaisetsu );		// パーツ情報を表示
+		ms_text[ (int)eTEXT_ID.TEXT_KAISETU ].SetText( a_item.Commentary );		// パーツ情報を表示
 
 		return ;
 	}

@@ -264,7 +264,7 @@ public class CUiGarageCustomDoubleLCU : CUiPrefab
 		// This panel shows kaizo_lv against the chassis' kaizo_max, unlike the completion dialog
 		// which sums para1.
 		ms_text[ (int)eTEXT_ID.TEXT_CURRENT_LV ].SetText( (int)a_item.kaizo_lv );		// 現在レベル
-		ms_text[ (int)eTEXT_ID.TEXT_MAX_LV ].SetText( (int)a_data.GetST_SYASI().kaizo_max );		// 最大レベル
+		ms_text[ (int)eTEXT_ID.TEXT_MAX_LV ].SetText( (int)a_data.GetST_SYASI().Kaizo_max );		// 最大レベル
 
 		if( a_item.super != 0 ) {
 			ms_text[ (int)eTEXT_ID.TEXT_STAR_KIGOU ].SetText( "★" );
@@ -274,13 +274,13 @@ public class CUiGarageCustomDoubleLCU : CUiPrefab
 			ms_text[ (int)eTEXT_ID.TEXT_STAR ].SetText( string.Empty );					// スーパーレアなし
 		}
 		ms_text[ (int)eTEXT_ID.TEXT_SP_KIHON ].SetText(   (int)a_item.CalcMaxSP() );	// 改造後の基本SP				// 基本SP
-		ms_text[ (int)eTEXT_ID.TEXT_DEFENCE ].SetText( (int)a_item.defence);				// 守備力
+		ms_text[ (int)eTEXT_ID.TEXT_DEFENCE ].SetText( (int)a_item.Syubi);				// 守備力
 		// A skill level of 0 shows "-" for both the level and its gauge percent, while gauge three
 		// is still scaled.
-		if( a_item.tokusei_lv == 0 ) {
+		if( a_item.TokuiLv == 0 ) {
 			ms_text[ (int)eTEXT_ID.TEXT_LV_TOKUSEI ].SetText( "-" );					// 特性レベルは0
 		}else {
-			ms_text[ (int)eTEXT_ID.TEXT_LV_TOKUSEI ].SetText( a_item.tokusei_lv );					// 特性
+			ms_text[ (int)eTEXT_ID.TEXT_LV_TOKUSEI ].SetText( a_item.TokuiLv );					// 特性
 		}
 		ms_text[ (int)eTEXT_ID.TEXT_ANA_NO_KAZU ].SetText(  (int)a_item.para3[0] );		// 穴の数
 		ms_text[ (int)eTEXT_ID.TEXT_WEIGHT ].SetText( ( a_data.GetWeight() / 100.0f ).ToString( "f" ) + "t" );				// 重さ
@@ -292,7 +292,7 @@ public class CUiGarageCustomDoubleLCU : CUiPrefab
 		
 		ms_text[ (int)eTEXT_ID.TEXT_SP_KAIZOU ].SetText( gauge_per1 );				// SP改造値
 		ms_text[ (int)eTEXT_ID.TEXT_DEF_KAIZOU ].SetText( gauge_per2 );				// 守備力改造値
-		if( a_item.tokusei_lv == 0 ) {
+		if( a_item.TokuiLv == 0 ) {
 			ms_text[ (int)eTEXT_ID.TEXT_TOKU_KAIZOU ].SetText( "-" );					// 特性レベルは0
 		}else {
 			ms_text[ (int)eTEXT_ID.TEXT_TOKU_KAIZOU ].SetText( gauge_per3 );			// 特性改造値
@@ -303,14 +303,14 @@ public class CUiGarageCustomDoubleLCU : CUiPrefab
 		menu_object[(int)eOBJECT_ID.GAUGE2].SetSclX( gauge_per2* 0.01f );
 		menu_object[(int)eOBJECT_ID.GAUGE3].SetSclX( gauge_per3* 0.01f );
 		
-		ms_text[ (int)eTEXT_ID.TEXT_SKILL ].SetText( a_data.GetST_SYASI().skill.name );			// スキル名
+		ms_text[ (int)eTEXT_ID.TEXT_SKILL ].SetText( a_data.GetST_SYASI().TokuiInfo.name );			// スキル名
 		// Reset to shown first because set_status runs again on each start_in_after.
 		menu_object[ (int)eOBJECT_ID.BTN_TOKUSY ].SetUV(0.0f, 3.0f );
 		menu_object[ (int)eOBJECT_ID.BTN_TOKUSY ].SetSclX(1.0f);
 		visible_object[1].SetSclX(1.0f);
 		
-		if( a_item.double_engine != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルエンジン");
-		else if( a_item.double_cunit != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルCユニット");
+		if( a_item.EngineFlag != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルエンジン");
+		else if( a_item.CUnitFlag != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルCユニット");
 		else 
 		{
 			ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText( string.Empty );		// 特殊の場合の名前
@@ -320,20 +320,20 @@ public class CUiGarageCustomDoubleLCU : CUiPrefab
 		}
 
 		////	特性を持った車かどうか
-		if( a_data.GetST_SYASI().tokui != 0 ) {
+		if( a_data.GetST_SYASI().TokuiID != 0 ) {
 			menu_object[ (int)eOBJECT_ID.BTN_TOKUSEI ].SetUV( 0.0f, 0.0f );
-			ms_text[ (int)eTEXT_ID.TEXT_SKILL	].SetText( DATA.GetTokuiName( a_data.GetST_SYASI().tokui ) );
+			ms_text[ (int)eTEXT_ID.TEXT_SKILL	].SetText( DATA.GetTokuiName( a_data.GetST_SYASI().TokuiID ) );
 			menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetVisible( true,false );			// 改造x
 
 			// Level 0 or 10 hides the number and uses UV frame 1; other levels show the number on
 			// frame 0.
-			if( ( a_item.tokusei_lv == 0 ) || (a_item.tokusei_lv == 10) ) {		// [調整中しない]
+			if( ( a_item.TokuiLv == 0 ) || (a_item.TokuiLv == 10) ) {		// [調整中しない]
 				mp_num[0].SetVisible( false );						//特性レベルはボタンで%表示なのでスキルレベル自体は消しておく
 				menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetUV( 0.0f, 1.0f );
 			}else {
 				mp_num[0].m_obj.SetVisible( true,false );			// SKILL_LV
 				menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetUV( 0.0f, 0.0f );
-				mp_num[0].SetNum( a_item.tokusei_lv );
+				mp_num[0].SetNum( a_item.TokuiLv );
 			}
 		}else {
 			menu_object[ (int)eOBJECT_ID.BTN_TOKUSEI ].SetUV( 0.0f, 4.0f );
@@ -509,7 +509,7 @@ public class CUiGarageCustomDoubleLEn : CUiPrefab
 		ms_text[ (int)eTEXT_ID.TEXT_NAME ].SetText( a_data.Name() );				// パーツ名
 		ms_text[ (int)eTEXT_ID.TEXT_RARITY ].SetText( a_data.RareName() );			// レア
 		ms_text[ (int)eTEXT_ID.TEXT_CURRENT_LV ].SetText( (int)a_item.kaizo_lv );		// 現在レベル
-		ms_text[ (int)eTEXT_ID.TEXT_MAX_LV ].SetText( (int)a_data.GetST_SYASI().kaizo_max );		// 最大レベル
+		ms_text[ (int)eTEXT_ID.TEXT_MAX_LV ].SetText( (int)a_data.GetST_SYASI().Kaizo_max );		// 最大レベル
 
 		if( a_item.super != 0 ) {
 			ms_text[ (int)eTEXT_ID.TEXT_STAR_KIGOU ].SetText( "★" );
@@ -519,12 +519,12 @@ public class CUiGarageCustomDoubleLEn : CUiPrefab
 			ms_text[ (int)eTEXT_ID.TEXT_STAR ].SetText( string.Empty );					// スーパーレアなし
 		}
 		ms_text[ (int)eTEXT_ID.TEXT_SP_KIHON ].SetText(   (int)a_item.CalcMaxSP() );	// 改造後の基本SP				// 基本SP
-		ms_text[ (int)eTEXT_ID.TEXT_DEFENCE ].SetText( (int)a_item.defence);				// 守備力
+		ms_text[ (int)eTEXT_ID.TEXT_DEFENCE ].SetText( (int)a_item.Syubi);				// 守備力
 		// A skill level of 0 shows "-" instead of the number.
-		if( a_item.tokusei_lv == 0 ) {
+		if( a_item.TokuiLv == 0 ) {
 			ms_text[ (int)eTEXT_ID.TEXT_LV_TOKUSEI ].SetText( "-" );					// 特性レベルは0
 		}else {
-			ms_text[ (int)eTEXT_ID.TEXT_LV_TOKUSEI ].SetText( a_item.tokusei_lv );					// 特性
+			ms_text[ (int)eTEXT_ID.TEXT_LV_TOKUSEI ].SetText( a_item.TokuiLv );					// 特性
 		}
 		ms_text[ (int)eTEXT_ID.TEXT_ANA_NO_KAZU ].SetText(  (int)a_item.para3[0] );		// 穴の数
 		ms_text[ (int)eTEXT_ID.TEXT_WEIGHT ].SetText( ( a_data.GetWeight() / 100.0f ).ToString( "f" ) + "t" );				// 重さ
@@ -536,7 +536,7 @@ public class CUiGarageCustomDoubleLEn : CUiPrefab
 		
 		ms_text[ (int)eTEXT_ID.TEXT_SP_KAIZOU ].SetText( gauge_per1 );				// SP改造値
 		ms_text[ (int)eTEXT_ID.TEXT_DEF_KAIZOU ].SetText( gauge_per2 );				// 守備力改造値
-		if( a_item.tokusei_lv == 0 ) {
+		if( a_item.TokuiLv == 0 ) {
 			ms_text[ (int)eTEXT_ID.TEXT_TOKU_KAIZOU ].SetText( "-" );					// 特性レベルは0
 		}else {
 			ms_text[ (int)eTEXT_ID.TEXT_TOKU_KAIZOU ].SetText( gauge_per3 );			// 特性改造値
@@ -547,15 +547,15 @@ public class CUiGarageCustomDoubleLEn : CUiPrefab
 		menu_object[(int)eOBJECT_ID.GAUGE2].SetSclX( gauge_per2* 0.01f );
 		menu_object[(int)eOBJECT_ID.GAUGE3].SetSclX( gauge_per3* 0.01f );
 		
-		ms_text[ (int)eTEXT_ID.TEXT_SKILL ].SetText( a_data.GetST_SYASI().skill.name );			// スキル名
+		ms_text[ (int)eTEXT_ID.TEXT_SKILL ].SetText( a_data.GetST_SYASI().TokuiInfo.name );			// スキル名
 		menu_object[ (int)eOBJECT_ID.BTN_TOKUSY ].SetUV(0.0f, 3.0f );
 		menu_object[ (int)eOBJECT_ID.BTN_TOKUSY ].SetSclX(1.0f);
 		visible_object[1].SetSclX(1.0f);
 		
 		// Double engine is checked first; with neither flag the special button and its label are
 		// scaled to zero.
-		if( a_item.double_engine != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルエンジン");
-		else if( a_item.double_cunit != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルCユニット");
+		if( a_item.EngineFlag != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルエンジン");
+		else if( a_item.CUnitFlag != 0 ) ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText("ダブルCユニット");
 		else 
 		{
 			ms_text[ (int)eTEXT_ID.TEXT_TOKUSYU ].SetText( string.Empty );		// 特殊の場合の名前
@@ -565,19 +565,19 @@ public class CUiGarageCustomDoubleLEn : CUiPrefab
 		}
 
 		////	特性を持った車かどうか
-		if( a_data.GetST_SYASI().tokui != 0 ) {
+		if( a_data.GetST_SYASI().TokuiID != 0 ) {
 			menu_object[ (int)eOBJECT_ID.BTN_TOKUSEI ].SetUV( 0.0f, 0.0f );
-			ms_text[ (int)eTEXT_ID.TEXT_SKILL	].SetText( DATA.GetTokuiName( a_data.GetST_SYASI().tokui ) );
+			ms_text[ (int)eTEXT_ID.TEXT_SKILL	].SetText( DATA.GetTokuiName( a_data.GetST_SYASI().TokuiID ) );
 			menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetVisible( true,false );			// 改造x
 
 			// Level 0 or 10 hides the number and uses UV frame 1.
-			if( ( a_item.tokusei_lv == 0 ) || (a_item.tokusei_lv == 10) ) {		// [調整中しない]
+			if( ( a_item.TokuiLv == 0 ) || (a_item.TokuiLv == 10) ) {		// [調整中しない]
 				mp_num[0].SetVisible( false );						//特性レベルはボタンで%表示なのでスキルレベル自体は消しておく
 				menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetUV( 0.0f, 1.0f );
 			}else {
 				mp_num[0].m_obj.SetVisible( true,false );			// SKILL_LV
 				menu_object[ (int)eOBJECT_ID.TOKUSEI_LV ].SetUV( 0.0f, 0.0f );
-				mp_num[0].SetNum( a_item.tokusei_lv );
+				mp_num[0].SetNum( a_item.TokuiLv );
 			}
 		}else {
 			menu_object[ (int)eOBJECT_ID.BTN_TOKUSEI ].SetUV( 0.0f, 4.0f );

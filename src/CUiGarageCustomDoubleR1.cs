@@ -124,7 +124,7 @@ public class CUiGarageCustomDoubleR1 : CUiPrefab
             GameObject2 bg = new GameObject2( main_btn );
             // The rarity value becomes the V offset of the button background, so each rarity picks
             // its own row of the texture.
-            bg.SetUV( 0.0f, uitem.m_rare );
+            bg.SetUV( 0.0f, uitem.RareLevel );
         }
 
         if( m_type == 1 )

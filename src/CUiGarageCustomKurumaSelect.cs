@@ -122,12 +122,12 @@ public class CUiGarageCustomKurumaSelect
             {
                 // Order matters: "already done" is checked before "possible", so a converted
                 // chassis never re-enables OK.
-                if (uitem.double_engine == 1)
+                if (uitem.EngineFlag == 1)
                 {
                     m_left.kaizou_state_double_engine_end();
                     m_right.set_enable_btn_ok(false);
                 }
-                else if (citem.GetST_SYASI().engine_slot != 0)
+                else if (citem.GetST_SYASI().D_engine_f != 0)
                 {
                     m_left.kaizou_state_double_engine_ok();
                     m_right.set_enable_btn_ok(true);
@@ -140,12 +140,12 @@ public class CUiGarageCustomKurumaSelect
             }
             else if (m_type == (int)eKAIZOU_TYPE.DOUBLE_UNIT)
             {
-                if (uitem.c_unit == 1)
+                if (uitem.CUnitFlag == 1)
                 {
                     m_left.kaizou_state_double_unit_end();
                     m_right.set_enable_btn_ok(false);
                 }
-                else if( citem.GetST_SYASI().c_unit_slot != 0 )
+                else if( citem.GetST_SYASI().D_cunit_f != 0 )
                 {
                     m_left.kaizou_state_double_unit_ok();
                     m_right.set_enable_btn_ok(true);
@@ -292,12 +292,12 @@ public class CUiGarageCustomKurumaSelect
 
             if (m_type == (int)eKAIZOU_TYPE.DOUBLE_ENGINE)
             {
-                if (uitem.double_engine == 1)
+                if (uitem.EngineFlag == 1)
                 {
                     m_left.kaizou_state_double_engine_end();
                     m_right.set_enable_btn_ok(false);
                 }
-                else if (citem.GetST_SYASI().engine_slot != 0)
+                else if (citem.GetST_SYASI().D_engine_f != 0)
                 {
                     m_left.kaizou_state_double_engine_ok();
                     m_right.set_enable_btn_ok(true);
@@ -310,12 +310,12 @@ public class CUiGarageCustomKurumaSelect
             }
             else if (m_type == (int)eKAIZOU_TYPE.DOUBLE_UNIT)
             {
-                if (uitem.c_unit == 1)
+                if (uitem.CUnitFlag == 1)
                 {
                     m_left.kaizou_state_double_unit_end();
                     m_right.set_enable_btn_ok(false);
                 }
-                else if (citem.GetST_SYASI().c_unit_slot != 0)
+                else if (citem.GetST_SYASI().D_cunit_f != 0)
                 {
                     m_left.kaizou_state_double_unit_ok();
                     m_right.set_enable_btn_ok(true);

@@ -324,7 +324,7 @@ public class CUiGarageCustomLimit
 		string main_tex = get_parts_path(select_kuruma_id_last_);
 		// The texture path and rarity are read before the server call, so the animation is set up
 		// from the part as it was before the raise.
-		int rare = UserWork.GetParts(select_kuruma_id_last_).rare;
+		int rare = UserWork.GetParts(select_kuruma_id_last_).Rare;
 
 		// 通信中
 		AGAPI.Context<AGCustomizeResult> ctx = AGAPI.Custom.Super(select_kuruma_id_last_);

@@ -140,15 +140,15 @@ public class CUiGarageCustomLimitLChassis : CUiPrefab
 
 		select_veh_Text_[(int)eTEXT_ID.TEXT_BASE_SP].SetText((int)item.CalcMaxSP());	//基本SP
 
-		select_veh_Text_[(int)eTEXT_ID.TEXT_DEFENCE].SetText((int)item.defend);																//防御力
+		select_veh_Text_[(int)eTEXT_ID.TEXT_DEFENCE].SetText((int)item.Syubi);																//防御力
 
-		if(item.fzv == 0)															//特性レベルが0なら
+		if(item.TokuiLv == 0)															//特性レベルが0なら
 		{
 			select_veh_Text_[(int)eTEXT_ID.TEXT_TOKUSEI_LV].SetText("-");							//特性レベル「-」
         }
 		else
 		{
-			select_veh_Text_[(int)eTEXT_ID.TEXT_TOKUSEI_LV].SetText(item.fzv);						//0でないなら表示
+			select_veh_Text_[(int)eTEXT_ID.TEXT_TOKUSEI_LV].SetText(item.TokuiLv);						//0でないなら表示
 		}
 		select_veh_Text_[(int)eTEXT_ID.TEXT_ANA].SetText((int)item.para3[0]);
 		select_veh_Text_[(int)eTEXT_ID.TEXT_OMOSA].SetText((cdata.GetWeight()/100.0f).ToString("f")+"t");	//供給量（重さ）
@@ -163,7 +163,7 @@ public class CUiGarageCustomLimitLChassis : CUiPrefab
 		select_veh_Text_[(int)eTEXT_ID.TEXT_KAZOU02].SetText(bougo);
 
 		//特性レベルはレベル0の車のパーツでレベルアップ出来ない仕様になったので０の場合は「-」で表記
-		if(item.fzv == 0)
+		if(item.TokuiLv == 0)
 		{
 			select_veh_Text_[(int)eTEXT_ID.TEXT_KAZOU03].SetText("-");
 		}
@@ -186,11 +186,11 @@ public class CUiGarageCustomLimitLChassis : CUiPrefab
 		visible_object[1].SetSclX(1);
 
 		//二倍目のスキル情報がついてる場合の表示
-		if(item.ex_skill != 0)
+		if(item.EngineFlag != 0)
 		{
 			select_veh_Text_[(int)eTEXT_ID.TEXT_TOKUSYU].SetText("ダブルエンジン");
 		}
-		else if(item.ex_skill_cunit != 0)
+		else if(item.CUnitFlag != 0)
 		{
 			select_veh_Text_[(int)eTEXT_ID.TEXT_TOKUSYU].SetText("ダブルCユニット");
 		}
@@ -205,14 +205,14 @@ public class CUiGarageCustomLimitLChassis : CUiPrefab
 		//表示されてるときに情報処理
 		if(menu_prefab.GetVisible() == true)
 		{
-			if(cdata.GetST_SYASI().gdb != 0)
+			if(cdata.GetST_SYASI().TokuiID != 0)
 			{
 				menu_object[(int)eOBJECT_ID.BTN_TOKUSEI].SetUV(0, 0);
-				select_veh_Text_[(int)eTEXT_ID.TEXT_SKILL].SetText(DATA.GetTokuiName(cdata.GetST_SYASI().gdb));
+				select_veh_Text_[(int)eTEXT_ID.TEXT_SKILL].SetText(DATA.GetTokuiName(cdata.GetST_SYASI().TokuiID));
 				menu_object[(int)eOBJECT_ID.TOKUSEI_LV].SetVisible(true , false);
 				// At level 0 or 10 the number is hidden and the level graphic switches to its
 				// other UV.
-				if(item.fzv == 0 || item.fzv == 10)
+				if(item.TokuiLv == 0 || item.TokuiLv == 10)
 				{
 					select_veh_TexNum_[(int)eNUM_ID.NUM_SKILL_LV].SetVisible(false);
 					menu_object[(int)eOBJECT_ID.TOKUSEI_LV].SetUV(0.0f, 1);
@@ -221,7 +221,7 @@ public class CUiGarageCustomLimitLChassis : CUiPrefab
 				{
 					select_veh_TexNum_[(int)eNUM_ID.NUM_SKILL_LV].m_obj.SetVisible(true , false);
 					menu_object[(int)eOBJECT_ID.TOKUSEI_LV].SetUV(0.0f, 0);
-					select_veh_TexNum_[(int)eNUM_ID.NUM_SKILL_LV].SetNum(item.fzv);
+					select_veh_TexNum_[(int)eNUM_ID.NUM_SKILL_LV].SetNum(item.TokuiLv);
 				}
 			}
 			else

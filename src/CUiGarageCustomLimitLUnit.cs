@@ -156,9 +156,9 @@ public class CUiGarageCustomLimitLUnit : CUiPrefab
 		texts[14].SetText(DATA.SKIL_DATA[gDCItemData.GetST_CUNIT().tokui[0]].name);
 		texts[15].SetText(DATA.SKIL_DATA[gDCItemData.GetST_CUNIT().tokui[1]].name);
 		texts[16].SetText(DATA.SKIL_DATA[gDCItemData.GetST_CUNIT().tokui[2]].name);
-		nums[0].SetNum(parts.fzw[0]);
-		nums[1].SetNum(parts.fzw[1]);
-		nums[2].SetNum(parts.fzw[2]);
+		nums[0].SetNum(parts.Para3[0]);
+		nums[1].SetNum(parts.Para3[1]);
+		nums[2].SetNum(parts.Para3[2]);
 		// Slot visuals are refreshed only while the prefab is visible. start_in_after calls this
 		// method again so that the slots are drawn once the panel is shown.
 		if (menu_prefab.GetVisible())
@@ -173,7 +173,7 @@ public class CUiGarageCustomLimitLUnit : CUiPrefab
 					menu_object[7 + i].SetVisible(true);
 					// A level of 0 or 10 hides the number and uses the second UV row of the level
 					// label instead of showing digits.
-					if (parts.fzw[i] == 0 || parts.fzw[i] == 10)
+					if (parts.Para3[i] == 0 || parts.Para3[i] == 10)
 					{
 						nums[0 + i].SetVisible(false);
 						menu_object[7 + i].SetUV(0f, 1f);
@@ -182,7 +182,7 @@ public class CUiGarageCustomLimitLUnit : CUiPrefab
 					{
 						nums[0 + i].m_obj.SetVisible(true);
 						menu_object[7 + i].SetUV(0f, 0f);
-						nums[0 + i].SetNum(parts.fzw[i]);
+						nums[0 + i].SetNum(parts.Para3[i]);
 					}
 				}
 				else

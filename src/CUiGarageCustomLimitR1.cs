@@ -76,7 +76,7 @@ public class CUiGarageCustomLimitR1 : CUiPrefab
 			Text text = Text.Find(menu_object[2], "list03_soubihenkouparts");
 			text.SetText(gDCItemData.Name());
 			GameObject self_obj = menu_object[2].FindObject("btn_list_main");
-			new GameObject2(self_obj).SetUV(0f, gDCItemData._type);
+			new GameObject2(self_obj).SetUV(0f, gDCItemData.RareLevel);
 			// The amount needed is the part's upgrade max divided by 10 using integer division, so
 			// a max of 45 needs 4.
 			int num = partsWithChild[0].CalcKaizoMax() / 10;

@@ -358,15 +358,15 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 			this.m_texts[5].SetText(string.Empty);
 		}
 		this.m_texts[6].SetText((int)parts.CalcMaxSP());
-		this.m_texts[7].SetText((int)parts.ࡀ);
+		this.m_texts[7].SetText((int)parts.Syubi);
 		// A zero skill level is shown as "-" instead of 0.
-		if (parts.fzv == 0)
+		if (parts.TokuiLv == 0)
 		{
 			this.m_texts[8].SetText("-");
 		}
 		else
 		{
-			this.m_texts[8].SetText(parts.fzv);
+			this.m_texts[8].SetText(parts.TokuiLv);
 		}
 		this.m_texts[9].SetText((int)parts.para3[0]);
 		// Weight is stored in hundredths of a ton. A stored 1250 shows as "12.50t", since "f"
@@ -380,7 +380,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		int num3 = (int)((float)parts.para2[2] / (float)DATA.CUSTOMIZE_GAUGE[(int)parts.para1[2]].exp * 100f);
 		this.m_texts[11].SetText(num);
 		this.m_texts[12].SetText(num2);
-		if (parts.fzv == 0)
+		if (parts.TokuiLv == 0)
 		{
 			this.m_texts[13].SetText("-");
 		}
@@ -391,7 +391,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		this.m_objects[0].SetSclX((float)num * 0.01f);
 		this.m_objects[1].SetSclX((float)num2 * 0.01f);
 		this.m_objects[2].SetSclX((float)num3 * 0.01f);
-		this.m_texts[14].SetText(DATA.GetTokuiName(gDCItemData.GetST_SYASI().gdb));
+		this.m_texts[14].SetText(DATA.GetTokuiName(gDCItemData.GetST_SYASI().TokuiID));
 		// UV row 3 shows the special-feature plate. The else branch below switches it to row 5 and
 		// collapses it to zero width when the chassis has neither double feature.
 		this.m_objects[5].SetUV(0f, 3f);
@@ -399,11 +399,11 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		// visible_object[1] is the bonus label created in setup_shasi. It is scaled together with
 		// m_objects[5] so that both appear or disappear as one.
 		this.visible_object[1].SetSclX(1f);
-		if (parts.ࡵ != 0)
+		if (parts.EngineFlag != 0)
 		{
 			this.m_texts[15].SetText("ダブルエンジン");
 		}
-		else if (parts.ࠏ != 0)
+		else if (parts.CUnitFlag != 0)
 		{
 			this.m_texts[15].SetText("ダブルCユニット");
 		}
@@ -416,14 +416,14 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		}
 		// A skill id of 0 means the chassis has no skill. In that case the slot uses UV row 4 and
 		// its level widgets are hidden.
-		if (gDCItemData.GetST_SYASI().gdb != 0)
+		if (gDCItemData.GetST_SYASI().TokuiID != 0)
 		{
 			this.m_objects[3].SetUV(0f, 0f);
-			this.m_texts[14].SetText(DATA.GetTokuiName(gDCItemData.GetST_SYASI().gdb));
+			this.m_texts[14].SetText(DATA.GetTokuiName(gDCItemData.GetST_SYASI().TokuiID));
 			this.m_objects[4].SetVisible(true, false);
 			// Levels 0 and 10 both hide the number and show UV row 1 on the level badge. Every
 			// other level shows the badge in row 0 with the digits drawn on it.
-			if (parts.fzv == 0 || parts.fzv == 10)
+			if (parts.TokuiLv == 0 || parts.TokuiLv == 10)
 			{
 				this.m_nums[0].SetVisible(false);
 				this.m_objects[4].SetUV(0f, 1f);
@@ -432,7 +432,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 			{
 				this.m_nums[0].SetVisible(true);
 				this.m_objects[4].SetUV(0f, 0f);
-				this.m_nums[0].SetNum((int)parts.fzv, null);
+				this.m_nums[0].SetNum((int)parts.TokuiLv, null);
 			}
 		}
 		else
@@ -445,7 +445,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		// The two extra window frames are not used by the chassis layout.
 		this.menu_object[1].SetVisible(false, false);
 		this.menu_object[2].SetVisible(false, false);
-		this.m_texts[16].SetText(parts.fzz);
+		this.m_texts[16].SetText(parts.Commentary);
 	}
 
 	/// <summary>
@@ -500,9 +500,9 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		this.m_texts[14].SetText(DATA.SKIL_DATA[(int)gDCItemData.GetST_CUNIT().tokui[0]].name);
 		this.m_texts[15].SetText((int)gDCItemData.GetST_CUNIT().tokui[0]);
 		this.m_texts[16].SetText(DATA.SKIL_DATA[(int)gDCItemData.GetST_CUNIT().tokui[2]].name);
-		this.m_nums[0].SetNum(parts.fzw[0], null);
-		this.m_nums[1].SetNum(parts.fzw[1], null);
-		this.m_nums[2].SetNum(parts.fzw[2], null);
+		this.m_nums[0].SetNum(parts.Para3[0], null);
+		this.m_nums[1].SetNum(parts.Para3[1], null);
+		this.m_nums[2].SetNum(parts.Para3[2], null);
 		// Slot i uses m_objects[3+i] for the skill button, m_objects[6+i] for the level badge,
 		// m_nums[i] for the digits and m_texts[14+i] for the name. These offsets must match the
 		// FindList order in setup_cunit.
@@ -514,7 +514,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 				this.m_texts[14 + i].SetText(DATA.GetTokuiName(gDCItemData.GetST_CUNIT().tokui[i]));
 				this.m_objects[6 + i].SetVisible(true, false);
 				// The same rule as the chassis: levels 0 and 10 hide the digits.
-				if (parts.fzw[i] == 0 || parts.fzw[i] == 10)
+				if (parts.Para3[i] == 0 || parts.Para3[i] == 10)
 				{
 					this.m_nums[0 + i].SetVisible(false);
 					this.m_objects[6 + i].SetUV(0f, 1f);
@@ -523,7 +523,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 				{
 					this.m_nums[0 + i].m_obj.SetVisible(true, false);
 					this.m_objects[6 + i].SetUV(0f, 0f);
-					this.m_nums[0 + i].SetNum(parts.fzw[i], null);
+					this.m_nums[0 + i].SetNum(parts.Para3[i], null);
 				}
 			}
 			else
@@ -534,7 +534,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 				this.m_objects[6 + i].SetVisible(false, false);
 			}
 		}
-		this.m_texts[17].SetText(parts.fzz);
+		this.m_texts[17].SetText(parts.Commentary);
 	}
 
 	/// <summary>
@@ -575,7 +575,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		{
 			this.m_objects[1].SetUV(0f, 5f);
 		}
-		this.m_texts[10].SetText(parts.fzz);
+		this.m_texts[10].SetText(parts.Commentary);
 	}
 
 	/// <summary>
@@ -645,7 +645,7 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		// The element icon comes from GetIconPath and is applied as the U coordinate of
 		// m_objects[3].
 		this.m_objects[3].SetUV(gDCItemData.GetST_HEIKI().GetIconPath(), 0f);
-		this.m_texts[17].SetText(parts.fzz);
+		this.m_texts[17].SetText(parts.Commentary);
 	}
 
 	/// <summary>

@@ -876,7 +876,7 @@ public class CUiGarageCustomRareMetal
 			}
 
 			tex_list[count] = tex_path;
-			rare_list[count] = item_data.rare;
+			rare_list[count] = item_data.RareLevel;
 			count++;
 		}
 
@@ -1137,7 +1137,7 @@ public class CUiGarageCustomRareMetal
 		// Only the first entry is checked for the lock flag. Locked parts and equipped parts can't
 		// be picked.
 		_ST_ITEM[] parts = UserWork.GetPartsWithChild(id);
-		if (parts[0].is_lock)
+		if (parts[0].HasPossessFlag2)
 		{
 			flag = false;
 		}
@@ -1212,7 +1212,7 @@ public class CUiGarageCustomRareMetal
                 var item = UserWork.GetParts(list);
                 GDCItemData item_data = new GDCItemData((int)item.no);
                 // Any part with rarity 1 or more triggers the rare warning.
-                if (item_data.rare >= 1)
+                if (item_data.RareLevel >= 1)
                 {
                     is_rare_list[p] = list;
                     is_rare = true;
@@ -1266,7 +1266,7 @@ public class CUiGarageCustomRareMetal
                         tex_path = UT.GetPartsPath2(item_data.GetST_HEIKI().model);
                     }
 
-					message_window.add_icon (tex_path, item_data.rare);
+					message_window.add_icon (tex_path, item_data.RareLevel);
                 }
             }
 

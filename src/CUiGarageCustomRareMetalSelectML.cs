@@ -161,7 +161,7 @@ public class CUiGarageCustomRareMetalSelectML : CUiPrefab {
 			} else {
 				parts.add_parts((int)item.GetST_HEIKI().model, -12, 3, 0f);
 			}
-			parts.set_color (st_item.alpha);
+			parts.set_color (st_item.HeikiColor);
 			
 		} else if (item.IsST_CUNIT()) {
 			parts = new CUiParts();
@@ -175,7 +175,7 @@ public class CUiGarageCustomRareMetalSelectML : CUiPrefab {
 
 
 		// Sold parts use the first UV row of the lock icon; other parts use the second.
-		if (st_item.sale) {
+		if (st_item.HasPossessFlag2) {
 			menu_object [(int)eOBJECT_ID.LOCK_KEY].SetUV (0, 0);
 		} else {
 			menu_object [(int)eOBJECT_ID.LOCK_KEY].SetUV (0, 1);

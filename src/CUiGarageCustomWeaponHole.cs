@@ -221,11 +221,11 @@ public class CUiGarageCustomWeaponHole : CUiPrefab
 
 		// One entry per hole type in the chassis data; there can be more entries than the five
 		// hole widgets show.
-		st_ana_data_idx = new int[dataST_SYA_LIST.ana_syubetu.Length];
-		for(var idx = 0; idx < dataST_SYA_LIST.ana_syubetu.Length; idx++)
+		st_ana_data_idx = new int[dataST_SYA_LIST.Ana.Length];
+		for(var idx = 0; idx < dataST_SYA_LIST.Ana.Length; idx++)
 		{
 			//穴のインデックス値を戦車データから取得
-			var n = dataST_SYA_LIST.ana_syubetu[idx];
+			var n = dataST_SYA_LIST.Ana[idx];
 
 			//取得できなかったら戦車データの数字から判定する
 			{
@@ -234,7 +234,7 @@ public class CUiGarageCustomWeaponHole : CUiPrefab
 				// reads the same row.
 				if(n == 0)
 				{
-					var arr = dataST_SYA_LIST.Kihon().gdh.Get(cur_pos).kaizo;
+					var arr = dataST_SYA_LIST.Kihon().AnaKaizo.Get(cur_pos).kaizo;
 					if(arr[0] != 0){
 						n = arr[0];
 					}else

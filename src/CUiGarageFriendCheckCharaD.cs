@@ -237,13 +237,13 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
 		m_text[ (int)eTEXT_ID.TEXT_USER_NAME ].SetText( friend.glory_history.user_name );		// ユーザー名
 		
-		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.RareId + chara.EpithetName );		// 称号？
+		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.Title + chara.Name );		// 称号？
 		
 		m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText( "" ); m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetVisible( false );	// キャラクター名(表示しない)
 		m_text[ (int)eTEXT_ID.TEXT_JOB_NAME ].SetText( chara.JobName() );		// 職業名
 		m_text[ (int)eTEXT_ID.TEXT_RARTY ].SetText( chara.RareName() );		// レアリティ
 		
-		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Lv.ToString() );		// キャラクターレベル
+		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Level.ToString() );		// キャラクターレベル
 	
 		m_text[ (int)eTEXT_ID.TEXT_EXP_NUM ].SetText( chara.CalcCumulativeExp().ToString() );	// 累計経験値
 		m_text[ (int)eTEXT_ID.TEXT_NEXT_EXP ].SetText( chara.CalcNextExp().ToString() );		// 次の経験地
@@ -251,15 +251,15 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		// The gauge stays empty at level 99 and above and is not looked up in the table; e.g. Exp
 		// 150 against a table value of 600 gives a scale of 0.25.
 		float exp_scale = 0;
-		if( chara.Lv < 99 ){
-			exp_scale = (float)(chara.Exp)/(float)(DATA.CHARACTER_EXP[(int)chara.Lv].exp);
+		if( chara.Level < 99 ){
+			exp_scale = (float)(chara.Experience)/(float)(DATA.CHARACTER_EXP[(int)chara.Level].exp);
 		}
 		menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( exp_scale );
 	
 		// ステータス数字
 		m_text[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)chara.CalcAttack() );				// 頑丈	白
 		m_text[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)chara.CalcAgility() );				// 走行
-		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.GentlemanLv );		// 男気
+		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.Manliness );		// 男気
 		m_text[ (int)eTEXT_ID.TEXT_SENN_NUM ].SetText( (int)chara.CalcBattleLv() );			// 戦闘
 		m_text[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)chara.CalcDriveLv() );				// 運転
 		m_text[ (int)eTEXT_ID.TEXT_BUKI_NUM ].SetText( (int)chara.CalcWeaponLv() );			// 武器
@@ -267,13 +267,13 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_G_NUM ].SetText( friend.another_rental.gold );		// ゴールド
 	
 		// Picture id is padded to three digits, e.g. 12 gives "icon_charabig012".
-		String charaName = String.Format("{0:D3}", chara.PictureId);
+		String charaName = String.Format("{0:D3}", chara.Picture);
 		GameObject fram = menu_prefab.FindObject ("waku_chara01");
 		UT.SetTexture( fram, CUiManager.create_texture("ui_tex/tex_icon_chara/icon_charabig" + charaName) );
 		
 		// キャラクター背景
-		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.FrameType,0);
-		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.FrameType,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.Rarity,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.Rarity,0);
 		
 		// スキル
 		chara_skill();
@@ -312,27 +312,27 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
 		m_text[ (int)eTEXT_ID.TEXT_USER_NAME ].SetText( friend.glory_history.user_name );		// ユーザー名
 		
-		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.RareId + chara.EpithetName );		// 称号？
+		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.Title + chara.Name );		// 称号？
 		
 		m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText( "" ); m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetVisible( false );	// キャラクター名(表示しない)
 		m_text[ (int)eTEXT_ID.TEXT_JOB_NAME ].SetText( chara.JobName() );		// 職業名
 		m_text[ (int)eTEXT_ID.TEXT_RARTY ].SetText( chara.RareName() );		// レアリティ
 		
-		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Lv.ToString() );		// キャラクターレベル
+		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Level.ToString() );		// キャラクターレベル
 	
 		m_text[ (int)eTEXT_ID.TEXT_EXP_NUM ].SetText( chara.CalcCumulativeExp().ToString() );	// 累計経験値
 		m_text[ (int)eTEXT_ID.TEXT_NEXT_EXP ].SetText( chara.CalcNextExp().ToString() );		// 次の経験地
 	
 		float exp_scale = 0;
-		if( chara.Lv < 99 ){
-			exp_scale = (float)(chara.Exp)/(float)(DATA.CHARACTER_EXP[(int)chara.Lv].exp);
+		if( chara.Level < 99 ){
+			exp_scale = (float)(chara.Experience)/(float)(DATA.CHARACTER_EXP[(int)chara.Level].exp);
 		}
 		menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( exp_scale );
 	
 		// ステータス数字
 		m_text[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)chara.CalcAttack() );				// 頑丈	白
 		m_text[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)chara.CalcAgility() );				// 走行
-		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.GentlemanLv );		// 男気
+		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.Manliness );		// 男気
 		m_text[ (int)eTEXT_ID.TEXT_SENN_NUM ].SetText( (int)chara.CalcBattleLv() );			// 戦闘
 		m_text[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)chara.CalcDriveLv() );				// 運転
 		m_text[ (int)eTEXT_ID.TEXT_BUKI_NUM ].SetText( (int)chara.CalcWeaponLv() );			// 武器
@@ -343,8 +343,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		UT.SetTexture( fram, CUiManager.create_texture( UT.GetCharaBigPath( UserWork.CurrentPreviewrCharaSerial )) );
 		
 		// キャラクター背景
-		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.FrameType,0);
-		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.FrameType,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.Rarity,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.Rarity,0);
 		
 		// スキル
 		chara_skill();
@@ -382,27 +382,27 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
 		m_text[ (int)eTEXT_ID.TEXT_USER_NAME ].SetText(friend.glory_history.user_name );		// ユーザー名
 		
-		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.RareId + chara.EpithetName );		// 称号？
+		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.Title + chara.Name );		// 称号？
 		
 		m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText( "" ); m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetVisible( false );	// キャラクター名(表示しない)
 		m_text[ (int)eTEXT_ID.TEXT_JOB_NAME ].SetText( chara.JobName() );		// 職業名
 		m_text[ (int)eTEXT_ID.TEXT_RARTY ].SetText( chara.RareName() );		// レアリティ
 		
-		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Lv.ToString() );		// キャラクターレベル
+		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Level.ToString() );		// キャラクターレベル
 	
 		m_text[ (int)eTEXT_ID.TEXT_EXP_NUM ].SetText( chara.CalcCumulativeExp().ToString() );	// 累計経験値
 		m_text[ (int)eTEXT_ID.TEXT_NEXT_EXP ].SetText( chara.CalcNextExp().ToString() );		// 次の経験地
 	
 		float exp_scale = 0;
-		if( chara.Lv < 99 ){
-			exp_scale = (float)(chara.Exp)/(float)(DATA.CHARACTER_EXP[(int)chara.Lv].exp);
+		if( chara.Level < 99 ){
+			exp_scale = (float)(chara.Experience)/(float)(DATA.CHARACTER_EXP[(int)chara.Level].exp);
 		}
 		menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( exp_scale );
 
 		// ステータス数字
 		m_text[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)chara.CalcAttack() );				// 頑丈	白
 		m_text[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)chara.CalcAgility() );				// 走行
-		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.GentlemanLv );		// 男気
+		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.Manliness );		// 男気
 		m_text[ (int)eTEXT_ID.TEXT_SENN_NUM ].SetText( (int)chara.CalcBattleLv() );			// 戦闘
 		m_text[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)chara.CalcDriveLv() );				// 運転
 		m_text[ (int)eTEXT_ID.TEXT_BUKI_NUM ].SetText( (int)chara.CalcWeaponLv() );			// 武器
@@ -414,8 +414,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		UT.SetTexture( fram, CUiManager.create_texture( UT.GetCharaBigPath( UserWork.CurrentPreviewrCharaSerial )) );
 		
 		// キャラクター背景
-		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.FrameType,0);
-		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.FrameType,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.Rarity,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.Rarity,0);
 		
 		// スキル
 		chara_skill();
@@ -451,27 +451,27 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
 		m_text[ (int)eTEXT_ID.TEXT_USER_NAME ].SetText( friend.glory_history.user_name );		// ユーザー名
 		
-		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.RareId + chara.EpithetName );		// 称号？
+		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.Title + chara.Name );		// 称号？
 		
 		m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText( "" ); m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetVisible( false );	// キャラクター名(表示しない)
 		m_text[ (int)eTEXT_ID.TEXT_JOB_NAME ].SetText( chara.JobName() );		// 職業名
 		m_text[ (int)eTEXT_ID.TEXT_RARTY ].SetText( chara.RareName() );		// レアリティ
 		
-		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Lv.ToString() );		// キャラクターレベル
+		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Level.ToString() );		// キャラクターレベル
 		
 		m_text[ (int)eTEXT_ID.TEXT_EXP_NUM ].SetText( chara.CalcCumulativeExp().ToString() );	// 累計経験値
 		m_text[ (int)eTEXT_ID.TEXT_NEXT_EXP ].SetText( chara.CalcNextExp().ToString() );		// 次の経験地
 		
 		float exp_scale = 0;
-		if( chara.Lv < 99 ){
-			exp_scale = (float)(chara.Exp)/(float)(DATA.CHARACTER_EXP[(int)chara.Lv].exp);
+		if( chara.Level < 99 ){
+			exp_scale = (float)(chara.Experience)/(float)(DATA.CHARACTER_EXP[(int)chara.Level].exp);
 		}
 		menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( exp_scale );
 		
 		// ステータス数字
 		m_text[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)chara.CalcAttack() );				// 頑丈	白
 		m_text[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)chara.CalcAgility() );				// 走行
-		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.GentlemanLv );		// 男気
+		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.Manliness );		// 男気
 		m_text[ (int)eTEXT_ID.TEXT_SENN_NUM ].SetText( (int)chara.CalcBattleLv() );			// 戦闘
 		m_text[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)chara.CalcDriveLv() );				// 運転
 		m_text[ (int)eTEXT_ID.TEXT_BUKI_NUM ].SetText( (int)chara.CalcWeaponLv() );			// 武器
@@ -482,8 +482,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		UT.SetTexture( fram, CUiManager.create_texture( UT.GetCharaBigPath( UserWork.CurrentPreviewrCharaSerial )) );
 
 		// キャラクター背景
-		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.FrameType,0);
-		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.FrameType,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.Rarity,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.Rarity,0);
 		
 		// スキル
 		chara_skill();

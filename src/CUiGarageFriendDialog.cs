@@ -163,9 +163,9 @@ public class CUiGarageFriendDialog : CUiPrefab
         this.menu_object[(int)eOBJECT_ID.TANK_STATUS] = new GameObject2(menu_prefab.FindObject("kuruma_status"));
 
         // 仕事UVセット
-        menu_object[(int)eOBJECT_ID.JOB].SetUV( 0f, user_chara.uv_job_y);
+        menu_object[(int)eOBJECT_ID.JOB].SetUV( 0f, user_chara.Job);
         // 背景UVセット
-        menu_object[(int)eOBJECT_ID.BG].SetUV( user_chara.uv_bg_x, 0f);           
+        menu_object[(int)eOBJECT_ID.BG].SetUV( user_chara.Rarity, 0f);           
       
         // 表示物
         this.visible_object = new GameObject2[2];
@@ -178,7 +178,7 @@ public class CUiGarageFriendDialog : CUiPrefab
         // 人レベル
         this.m_TexNum[(int)eNUM_ID.NUM_CHARA_LV] = TextureNum.Find( menu_prefab, "ren_fre_lv_num" );
         // ※Textureの操作を直接せずにSetNumを使うこと※
-        this.m_TexNum[(int)eNUM_ID.NUM_CHARA_LV].SetNum(user_chara.num, null);
+        this.m_TexNum[(int)eNUM_ID.NUM_CHARA_LV].SetNum(user_chara.Level, null);
 
         // TextTop
 		FindList.Text( menu_prefab, ref m_TextTopGlory,
@@ -222,8 +222,8 @@ public class CUiGarageFriendDialog : CUiPrefab
         string str1 = string.Format("{0:D3}", item.GetCHARACTER().pic);
         UT.SetTexture(icon_comu, CUiManager.create_texture("ui_tex/tex_icon_chara/icon_charabig" + str1));
 
-        new GameObject2(menu_prefab.FindObject("icon_fresagasu_chara_bg")).SetUV(item.uv_bg_x, 0);// 枠
-        new GameObject2(menu_prefab.FindObject("icon_fresagasu_chara_huti")).SetUV(item.uv_bg_x, 0);// プロフォイル影
+        new GameObject2(menu_prefab.FindObject("icon_fresagasu_chara_bg")).SetUV(item.RareLevel, 0);// 枠
+        new GameObject2(menu_prefab.FindObject("icon_fresagasu_chara_huti")).SetUV(item.RareLevel, 0);// プロフォイル影
 
         /*******************************************************
          * 自分のアイコンのセット
@@ -232,9 +232,9 @@ public class CUiGarageFriendDialog : CUiPrefab
         if (user_chara != null)
         {
             GameObject iconbig = menu_prefab.FindObject("icon_frend_fresagasu_chara");
-            string str = string.Format("{0:D3}", user_chara.pic);
+            string str = string.Format("{0:D3}", user_chara.Picture);
             UT.SetTexture(iconbig, CUiManager.create_texture("ui_tex/tex_icon_chara/icon_charabig" + str));
-            m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_CHARA_NAME].SetText(user_chara.name);
+            m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_CHARA_NAME].SetText(user_chara.Name);
         }
 
         /*******************************************************

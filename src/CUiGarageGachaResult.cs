@@ -411,7 +411,7 @@ public class CUiGarageGachaResult : CUiPrefab
             string name_cutin = null;
             int p_type = 0;
 
-            Debug.Log("ガチャ取得 " + item.Name() + " " + item.category + " " + item.rare);
+            Debug.Log("ガチャ取得 " + item.Name() + " " + item.ItemType + " " + item.RareLevel);
             // Each branch picks a single texture path. Only characters also queue a 2D cut-in
             // texture and set p_type to 1.
             if (item.IsParts())
@@ -451,7 +451,7 @@ public class CUiGarageGachaResult : CUiPrefab
             if (item.GetSM_DOUGU() != null)
             {
                 int id = item.GetSM_DOUGU().icon;
-                switch (item.category)
+                switch (item.ItemType)
                 {
                     case ITEM_CATEGO._CATEGO_T_SCRAP:
                     case ITEM_CATEGO._CATEGO_T_TETUKUZU:
@@ -744,8 +744,8 @@ public class CUiGarageGachaResult : CUiPrefab
                 {
                     if (t_tank_no >= 0)
                     {
-                        ST_SERIAL tank = UserWork.GetTank(t_tank_no);
-                        ST_SERIAL parts = UserWork.GetParts(tank.soubi[0]);
+                        _STANK tank = UserWork.GetTank(t_tank_no);
+                        _ST_ITEM parts = UserWork.GetParts(tank.soubi[0]);
                         int tank_model = new GDCItemData(parts.no).GetST_SYASI().Model();
                         if (tank_model == model) 
                         {
@@ -756,8 +756,8 @@ public class CUiGarageGachaResult : CUiPrefab
 
                 if (UserWork.RentalInfo != null)
                 {
-                    ST_SERIAL tank = UserWork.GetTank(100);
-                    ST_SERIAL parts = UserWork.GetParts(tank.soubi[0]);
+                    _STANK tank = UserWork.GetTank(100);
+                    _ST_ITEM parts = UserWork.GetParts(tank.soubi[0]);
                     int tank_model = new GDCItemData(parts.no).GetST_SYASI().Model();
                     if (tank_model == model) 
                     {
@@ -1629,11 +1629,11 @@ public class CUiGarageGachaResult : CUiPrefab
 
                             if (gacha_data_list[this.gacha_image].m_serial > 0)
                             {
-                                this.parts.set_color(UserWork.GetParts(gacha_data_list[this.gacha_image].m_serial).color);
+                                this.parts.set_color(UserWork.GetParts(gacha_data_list[this.gacha_image].m_serial).HeikiColor);
                             }
                             else
                             {
-                                this.parts.set_color(_ST_ITEM.FromItemId(item.GetItemId()).color);
+                                this.parts.set_color(_ST_ITEM.FromItemId(item.GetItemId()).HeikiColor);
                             }
                         }
 
@@ -1798,11 +1798,11 @@ public class CUiGarageGachaResult : CUiPrefab
 
                     if (gacha_data_list[this.gacha_image].m_serial > 0)
                     {
-                        this.parts.set_color(UserWork.GetParts(gacha_data_list[this.gacha_image].m_serial).color);
+                        this.parts.set_color(UserWork.GetParts(gacha_data_list[this.gacha_image].m_serial).HeikiColor);
                     }
                     else
                     {
-                        this.parts.set_color(_ST_ITEM.FromItemId(data_item.GetItemId()).color);
+                        this.parts.set_color(_ST_ITEM.FromItemId(data_item.GetItemId()).HeikiColor);
                     }
                 }
 
@@ -2215,11 +2215,11 @@ public class CUiGarageGachaResult : CUiPrefab
 
                                 if (gacha_data_list[num].m_serial > 0)
                                 {
-                                    this.parts.set_color(UserWork.GetParts(gacha_data_list[num].m_serial).color);
+                                    this.parts.set_color(UserWork.GetParts(gacha_data_list[num].m_serial).HeikiColor);
                                 }
                                 else
                                 {
-                                    this.parts.set_color(_ST_ITEM.FromItemId(item.GetItemId()).color);
+                                    this.parts.set_color(_ST_ITEM.FromItemId(item.GetItemId()).HeikiColor);
                                 }
                             }
 
@@ -2487,7 +2487,7 @@ public class CUiGarageGachaResult : CUiPrefab
 
             this.m_item = new GDCItemData(no);
 
-            this.m_rare = m_item.rare;
+            this.m_rare = m_item.RareLevel;
             this.m_first = true;
 
             // The first-get check uses the collection snapshot taken before the draw if there is

@@ -714,7 +714,7 @@ public class CUiGarageGachaSell
 				GDCItemData item_data 	= new GDCItemData(item.no);
 
 				// RareNo of 1 or more triggers the rare warning.
-				if( item_data.RareNo >= 1 )
+				if( item_data.RareLevel >= 1 )
 				{
 					send_data[count] = data;
 					store_confirme_wait = true;
@@ -774,7 +774,7 @@ public class CUiGarageGachaSell
 					else if(engine != null)			str = UT.GetEnginePath2(engine.model);
 					else							str = UT.GetPartsPath2(heiki.model);
 					
-					p_message_window.add_icon(str,item_data.RareNo,false);
+					p_message_window.add_icon(str,item_data.RareLevel,false);
 				}
 			}
 			m_mode = (int)eMODE.DIALOG_01;

@@ -219,7 +219,7 @@ public class	CUiGarageGachaSellR : CUiPrefab
 			if(cell_text[(int)eCellTEXT.PARTS_NAME] != null) cell_text[(int)eCellTEXT.PARTS_NAME].SetText(item_data.Name());
 			
 			// レアUV
-			if( cell_object[(int)eCellOBJECT.BG_UI] != null) cell_object[(int)eCellOBJECT.BG_UI].SetUV(0,item_data.RareNo);
+			if( cell_object[(int)eCellOBJECT.BG_UI] != null) cell_object[(int)eCellOBJECT.BG_UI].SetUV(0,item_data.RareLevel);
 
 			// サムネイル
 			if( cell_object[(int)eCellOBJECT.THUMB] != null ) cell_object[(int)eCellOBJECT.THUMB].SetTexture( get_thumbnail_data(item_data) );

@@ -421,7 +421,7 @@ public class CUiGarageKurumaCustom
 					int cnt = 0;
 					for( int i = 0; i < 3; i++ )
 					{
-						if( 0 != item.GetST_CUNIT().tokui[i] && 0 != parts.fzw[i] && 10 != parts.fzw[i] )
+						if( 0 != item.GetST_CUNIT().tokui[i] && 0 != parts.Para3[i] && 10 != parts.Para3[i] )
 						{
 							idx[cnt++] = i;
 						}
@@ -447,7 +447,7 @@ public class CUiGarageKurumaCustom
 
 						for( int i = 0; i < cnt; i++ )
 						{
-							int now_lv = parts.fzw[ m_tokuseiList[i] ];
+							int now_lv = parts.Para3[ m_tokuseiList[i] ];
 							int next_num = now_lv +1;
 
 							string tokusei_name = DATA.GetTokuiName( item.GetST_CUNIT().tokui[ m_tokuseiList[i] ] );
@@ -1469,7 +1469,7 @@ public class CUiGarageKurumaCustom
 				itemTable item = new itemTable( (int)param.no );
 				// Rarity 1 and above counts as rare. These materials are gathered into tmpParts so
 				// their icons can be shown in the warning.
-				if ( item.rare >= 1 )
+				if ( item.RareLevel >= 1 )
 				{
 					tmpParts[cnt] = id;
 					selectParts = true;
@@ -1510,19 +1510,19 @@ public class CUiGarageKurumaCustom
 					itemTable itemt = new itemTable( (int)mparam.no );
 					if ( itemt.IsST_SYASI() ) 
 					{
-						m_CUiMessageWindow.add_icon( UT.GetSyasiPath( mparam.no ) , itemt.rare , false );
+						m_CUiMessageWindow.add_icon( UT.GetSyasiPath( mparam.no ) , itemt.RareLevel , false );
 					}
 					if ( itemt.IsST_CUNIT() ) 
 					{
-						m_CUiMessageWindow.add_icon( UT.GetCUnitPath( mparam.no ) , itemt.rare , false );
+						m_CUiMessageWindow.add_icon( UT.GetCUnitPath( mparam.no ) , itemt.RareLevel , false );
 					}
 					if ( itemt.IsST_ENGINE() ) 
 					{
-						m_CUiMessageWindow.add_icon( UT.GetEnginePath( mparam.no ) , itemt.rare , false );
+						m_CUiMessageWindow.add_icon( UT.GetEnginePath( mparam.no ) , itemt.RareLevel , false );
 					}
 					if ( itemt.IsST_HEIKI() ) 
 					{
-						m_CUiMessageWindow.add_icon( UT.GetPartsPath( mparam.no ) , itemt.rare , false );
+						m_CUiMessageWindow.add_icon( UT.GetPartsPath( mparam.no ) , itemt.RareLevel , false );
 					}
 				}
 			}
@@ -1558,13 +1558,13 @@ public class CUiGarageKurumaCustom
 		m_before_parmaeter[2] = before_a.para1[2];
 		
 		string tex_main = get_parts_from_SerialID( m_setSelectId );
-		int main_rare = UserWork.GetParts( m_setSelectId ).rare;
+		int main_rare = UserWork.GetParts( m_setSelectId ).Rare;
 		string[] tex_material = new string[m_setPartsArray.Length];
 		int[] material_rare = new int[m_setPartsArray.Length];
 		for ( int i = 0, imax = m_setPartsArray.Length; i < imax; i ++ ) 
 		{
 			tex_material[ i ] = get_parts_from_SerialID( m_setPartsArray[ i ] );
-			material_rare[ i ] = UserWork.GetParts( m_setPartsArray[ i ] ).rare;
+			material_rare[ i ] = UserWork.GetParts( m_setPartsArray[ i ] ).Rare;
 		}
 
 		AGAPI.Context<AGSynthesisResult> ctx = AGAPI.Custom.PartsSynthesis( m_setSelectId, m_setPartsArray, m_setTokusei );
@@ -1963,7 +1963,7 @@ public class CUiGarageKurumaCustom
 		
 		// 合成にわたせない
 		_ST_ITEM[] param = UserWork.GetPartsWithChild( idx );
-		if( param[ 0 ].isRockOrUse )
+		if( param[ 0 ].HasPossessFlag2 )
 		{
 			result = false;
 		}

@@ -561,10 +561,10 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 			m_text[(int)eTEXT_SYASI_ID.TEXT_STAR].SetText(string.Empty);
 		}
 		m_text[(int)eTEXT_SYASI_ID.TEXT_SP_KIHON].SetText((int)ms[0].CalcMaxSP() );
-		m_text[(int)eTEXT_SYASI_ID.TEXT_DEFENCE].SetText( (int)ms[0].defense );
-		if (ms[0].fzv != 0)
+		m_text[(int)eTEXT_SYASI_ID.TEXT_DEFENCE].SetText( (int)ms[0].Syubi );
+		if (ms[0].TokuiLv != 0)
 		{
-			m_text[(int)eTEXT_SYASI_ID.TEXT_LV_TOKUSEI].SetText(ms[0].fzv);
+			m_text[(int)eTEXT_SYASI_ID.TEXT_LV_TOKUSEI].SetText(ms[0].TokuiLv);
 		}
 		else
 		{
@@ -583,7 +583,7 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 		
 		// With no skill level (fzv of zero), the third gauge's percent shows as "-", though its
 		// bar below is still scaled by per2.
-		if (ms[0].fzv != 0)
+		if (ms[0].TokuiLv != 0)
 		{
 			m_text[(int)eTEXT_SYASI_ID.TEXT_TOKU_KAIZOU].SetText(per2);
 		}
@@ -615,7 +615,7 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 		m_object[(int)eOBJECT_SYASI_ID.UP_ARROW2].SetSclX( percent1 );
 		m_object[(int)eOBJECT_SYASI_ID.UP_ARROW3].SetSclX( percent2 );
 
-		m_text[(int)eTEXT_SYASI_ID.TEXT_SKILL].SetText(DATA.GetTokuiName(gd.GetST_SYASI().gdb));
+		m_text[(int)eTEXT_SYASI_ID.TEXT_SKILL].SetText(DATA.GetTokuiName(gd.GetST_SYASI().TokuiID));
 
 		// 属性の耐久値関係の処理.
 		{
@@ -628,11 +628,11 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 		}
 
 		// 二頭立てかチェック.
-		if ( ms[0].bevel_engine != 0)
+		if ( ms[0].EngineFlag != 0)
 		{
 			m_text[(int)eTEXT_SYASI_ID.TEXT_TOKUSYU].SetText("ダブルエンジン");
 		}
-		else if ( ms[0].bevel_cunit != 0 )
+		else if ( ms[0].CUnitFlag != 0 )
 		{
 			m_text[(int)eTEXT_SYASI_ID.TEXT_TOKUSYU].SetText("ダブルCユニット");
 		}
@@ -650,16 +650,16 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 		if ( menu_object[(int)eOBJECT_ID.TOKUSEI].GetVisible() == true )
 		{
 			//0スキルある場合
-			if( gd.GetST_SYASI().gdb != 0)
+			if( gd.GetST_SYASI().TokuiID != 0)
 			{
 				m_object[(int)eOBJECT_SYASI_ID.TOKUSEI].SetUV( 0f , 0f  );
-				m_text[(int)eTEXT_SYASI_ID.TEXT_SKILL].SetText(DATA.GetTokuiName( gd.GetST_SYASI().gdb ) );
+				m_text[(int)eTEXT_SYASI_ID.TEXT_SKILL].SetText(DATA.GetTokuiName( gd.GetST_SYASI().TokuiID ) );
 
 				m_object[(int)eOBJECT_SYASI_ID.TOKUSEI_LV].SetVisible(true);
 
 				// A skill level of 0 or 10 hides the number and switches the level label to UV row
 				// 1 instead of drawing digits.
-				if ( ms[0].fzv == 0 || ms[0].fzv == 10 )
+				if ( ms[0].TokuiLv == 0 || ms[0].TokuiLv == 10 )
 				{
 					m_num[(int)eNUM_SYASI_ID.NUM_SKILL_LV].SetVisible(false);
 
@@ -670,7 +670,7 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 					m_num[(int)eNUM_SYASI_ID.NUM_SKILL_LV].SetVisible(true);
 
 					m_object[(int)eOBJECT_SYASI_ID.TOKUSEI_LV].SetUV( 0f , 0f  );
-					m_num[(int)eNUM_SYASI_ID.NUM_SKILL_LV].SetNum(ms[0].fzv);
+					m_num[(int)eNUM_SYASI_ID.NUM_SKILL_LV].SetNum(ms[0].TokuiLv);
 				}
 
 			}
@@ -861,7 +861,7 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 
 		// A C-unit's skill level is the total of its three fzw values, for example 2 + 0 + 5 shows
 		// 7; a total of zero shows "-" in both the skill level and the third gauge text.
-		int num2 = ms[0].fzw[0] + ms[0].fzw[1] + ms[0].fzw[2];
+		int num2 = ms[0].Para3[0] + ms[0].Para3[1] + ms[0].Para3[2];
 		if (num2 != 0)
 		{
 			m_text[(int)eTEXT_UNIT_ID.TEXT_LV_TOKUSEI].SetText(num2);
@@ -914,9 +914,9 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 
 		// Level numbers are set for all three slots whatever the panel state; the loop below
 		// decides which of them are shown.
-		m_num[0].SetNum( ms[0].fzw[0] );
-		m_num[1].SetNum( ms[0].fzw[1] );
-		m_num[2].SetNum( ms[0].fzw[2] );
+		m_num[0].SetNum( ms[0].Para3[0] );
+		m_num[1].SetNum( ms[0].Para3[1] );
+		m_num[2].SetNum( ms[0].Para3[2] );
 	
 
 		// 0ｘ有る場合のテクスチャとか、合成が素材のパーツリストで0ｘが有る場合しか処理をしない.
@@ -934,7 +934,7 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 
 					// As with the chassis, levels 0 and 10 show the label on UV row 1 with no
 					// number.
-					if ( ms[0].fzw[num1] == 0 || ms[0].fzw[num1] == 10)
+					if ( ms[0].Para3[num1] == 0 || ms[0].Para3[num1] == 10)
 					{
 						m_num[0+num1].SetVisible(false);
 
@@ -946,7 +946,7 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 
 						m_object[(int)eOBJECT_UNIT_ID.TOKUSEI_LV_01 + num1].SetUV( 0f , 0f  );
 
-						m_num[0+num1].SetNum( ms[0].fzw[num1] );
+						m_num[0+num1].SetNum( ms[0].Para3[num1] );
 					}
 				}
 				else

@@ -196,7 +196,7 @@ public class CUiGarageKurumaCustomSelectL : CUiPrefab
 			m_cunit = new CUiParts();
 			m_cunit.initialize(LAYER.USER_1, true, true, 2);
 			m_cunit.add_parts_souko(user_parts.no);
-			m_cunit.set_color(user_parts.durability);
+			m_cunit.set_color(user_parts.HeikiColor);
 		}
 
 		// --------------------------------------
@@ -221,7 +221,7 @@ public class CUiGarageKurumaCustomSelectL : CUiPrefab
 		
 		// --------------------------------------
 
-		if (user_parts.is_locked == true)
+		if (user_parts.HasPossessFlag2 == true)
 		{
 			// ロックの時
 			menu_object[(int)eOBJECT_ID.LOCK_KEY].SetUV(0, 0);

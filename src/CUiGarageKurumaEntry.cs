@@ -337,16 +337,16 @@ public class CUiGarageKurumaEntry
                 int child_count = 1;
                 int[] child_parts = UserWork.GetPartsWithChildSerial(serial);
                 GDCTSyasiData fData = new GDCItemData((int)(UserWork.GetParts(serial)).no).GetST_SYASI();
-                for (int i = 0; i < fData.arrAna.Length; i++)
+                for (int i = 0; i < fData.Ana.Length; i++)
                 {
-                    GDCTSyasiAnaData aData = new GDCTSyasiAnaData(fData.arrAna[i]);
-                    if (aData.cunit == 0)
+                    GDCTSyasiAnaData aData = new GDCTSyasiAnaData(fData.Ana[i]);
+                    if (aData.Kotei == 0)
                     {
                         continue;
                     }
                     for (; child_count < child_parts.Length; child_count++)
                     {
-                        if((UserWork.GetParts(child_parts[child_count])).no == aData.cunit)
+                        if((UserWork.GetParts(child_parts[child_count])).no == aData.Kotei)
                         {
                             m_st_tank.soubi[(5 + i)] = child_parts[child_count];
                             ++child_count;
@@ -1284,7 +1284,7 @@ public class CUiGarageKurumaEntry
         if (serial < item.para3[0])
         {
             GDCItemData data = new GDCItemData((int)item.no);
-            if (data.GetST_SYASI().arrAna[serial] == 1)
+            if (data.GetST_SYASI().Ana[serial] == 1)
             {
                 return 1;
             }

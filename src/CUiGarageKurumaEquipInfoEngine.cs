@@ -209,7 +209,7 @@ internal class CUiGarageKurumaEquipInfoEngine : CUiPrefab
 		//	海ゲージ
 		m_text[(int)eTEXT_ID.TEXT_SEKI_KAIZOU].SetText( waruData );
 		//	機能の説明
-		m_text[(int)eTEXT_ID.TEXT_KAISETU].SetText( item.fzz );
+		m_text[(int)eTEXT_ID.TEXT_KAISETU].SetText( item.Commentary );
 		
 		m_text[(int)eTEXT_ID.TEXT_BONUS].SetText( tmp.GetST_ENGINE().GetBonusName() );
 		

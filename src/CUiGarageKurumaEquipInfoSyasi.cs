@@ -254,12 +254,12 @@ internal class CUiGarageKurumaEquipInfoSyasi : CUiPrefab
 		//	SP（海の部分）
 		m_text[(int)eTEXT_ID.TEXT_SP_KIHON].SetText( (int)item.CalcMaxSP() );
 		//	防御（陸の部分）
-		m_text[(int)eTEXT_ID.TEXT_DEFENCE].SetText( (int)item.fDefense ); 
+		m_text[(int)eTEXT_ID.TEXT_DEFENCE].SetText( (int)item.Syubi ); 
 		//	特性の数字
-		if( item.fzv == 0 ){
+		if( item.TokuiLv == 0 ){
 			m_text[(int)eTEXT_ID.TEXT_LV_TOKUSEI].SetText( "-" );
 		}else{
-			m_text[(int)eTEXT_ID.TEXT_LV_TOKUSEI].SetText( item.fzv );
+			m_text[(int)eTEXT_ID.TEXT_LV_TOKUSEI].SetText( item.TokuiLv );
 		}
 		//	穴の数
 		m_text[(int)eTEXT_ID.TEXT_ANA_NO_KAZU].SetText( (int)item.para3[0] );
@@ -275,7 +275,7 @@ internal class CUiGarageKurumaEquipInfoSyasi : CUiPrefab
 		//	陸パーセント
 		m_text[(int)eTEXT_ID.TEXT_DEF_KAIZOU].SetText( waruData1 );
 		//	特性パーセント
-		if( item.fzv == 0 ){
+		if( item.TokuiLv == 0 ){
 			m_text[(int)eTEXT_ID.TEXT_TOKU_KAIZOU].SetText( "-" );
 		}else{
 			m_text[(int)eTEXT_ID.TEXT_TOKU_KAIZOU].SetText( waruData2 );
@@ -293,9 +293,9 @@ internal class CUiGarageKurumaEquipInfoSyasi : CUiPrefab
 		menu_object[(int)eOBJECT_ID.BONUS].SetSclX(  1.0f );
 		
 		// When both flags are set, double engine wins, because only one label fits.
-		if( item.doubleEngine != 0 ){
+		if( item.EngineFlag != 0 ){
 			m_text[(int)eTEXT_ID.TEXT_TOKUSYU].SetText( "ダブルエンジン" );
-		}else if( item.doubleCunit != 0 ){
+		}else if( item.CUnitFlag != 0 ){
 			m_text[(int)eTEXT_ID.TEXT_TOKUSYU].SetText( "ダブルCユニット" );
 		}else{
 			m_text[(int)eTEXT_ID.TEXT_TOKUSYU].SetText( "" );
@@ -305,14 +305,14 @@ internal class CUiGarageKurumaEquipInfoSyasi : CUiPrefab
 		}
 
 		// A chassis with no special skill (gdb 0) gets UV row 4, an empty name and a hidden level.
-		if( tmp.GetST_SYASI().gdb != 0 )
+		if( tmp.GetST_SYASI().TokuiID != 0 )
 		{
 			menu_object[(int)eOBJECT_ID.BTN_TOKUSEI].SetUV( 0.0f , 0.0f );
-			m_text[(int)eTEXT_ID.TEXT_SKILL].SetText( DATA.GetTokuiName(tmp.GetST_SYASI().gdb) );
+			m_text[(int)eTEXT_ID.TEXT_SKILL].SetText( DATA.GetTokuiName(tmp.GetST_SYASI().TokuiID) );
 			menu_object[(int)eOBJECT_ID.TOKUSEI_LV].SetVisible(true,false);
 			
 			//	装甲特性の数字が0の場合は表示しない
-			if( item.fzv == 0 || item.fzv == 10)
+			if( item.TokuiLv == 0 || item.TokuiLv == 10)
 			{
 				// Levels 0 and 10 both hide the number and switch the level label to UV row 1.
 				m_num[0].SetVisible(false);
@@ -321,7 +321,7 @@ internal class CUiGarageKurumaEquipInfoSyasi : CUiPrefab
 			{
 				m_num[0].m_obj.SetVisible(true,false);
 				menu_object[(int)eOBJECT_ID.TOKUSEI_LV].SetUV( 0.0f , 0.0f ); 
-				m_num[0].SetNum( item.fzv , null );
+				m_num[0].SetNum( item.TokuiLv , null );
 			}
 		}else
 		{

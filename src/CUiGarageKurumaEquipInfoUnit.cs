@@ -182,7 +182,7 @@ public class CUiGarageKurumaEquipInfoUnit : CUiPrefab
 		base.menu_object[2].SetSclX((float)gauge1 * 0.01f);
 		base.menu_object[3].SetSclX((float)gauge2 * 0.01f);
 		base.menu_object[4].SetSclX((float)gauge3 * 0.01f);
-		texts[17].SetText(item.fzz);
+		texts[17].SetText(item.Commentary);
 		_ST_CUNIT cunit = itemData.GetST_CUNIT();
 		for (int i = 0; i < 3; i++)
 		{
@@ -193,7 +193,7 @@ public class CUiGarageKurumaEquipInfoUnit : CUiPrefab
 				base.menu_object[7 + i].SetUV(0f, 0f);
 				texts[14 + i].SetText(DATA.GetTokuiName(cunit.tokui[i]));
 				base.menu_object[10 + i].SetVisible(true);
-				int level = item.fzw[i];
+				int level = item.Para3[i];
 				// At level 0 and level 10 the number is hidden, and UV row 1 of the level label is
 				// shown instead of the digits.
 				if (level == 0 || level == 10)

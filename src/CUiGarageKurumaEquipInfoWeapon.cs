@@ -148,7 +148,7 @@ internal class CUiGarageKurumaEquipInfoWeapon : CUiPrefab
 		// The trait level indexes BTL_ATK_DATA directly, so it must lie inside that table.
 		texts[16].SetText(DATA.BTL_ATK_DATA[(int)itemData.GetST_HEIKI().tokusei].name);
 		base.menu_object[7].SetUV(0f, 3f);
-		texts[17].SetText(item.fzz);
+		texts[17].SetText(item.Commentary);
 		// Selects the attribute icon through the U offset given by GetIconPath.
 		base.menu_object[8].SetUV(itemData.GetST_HEIKI().GetIconPath(), 0f);
 	}

@@ -431,7 +431,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 			m_parts = new CUiParts();
 			m_parts.initialize(LAYER.USER_1, is_rotate: true, is_pause: true);
 			m_parts.add_parts_souko(parts.no);
-			m_parts.set_color(parts.colorType);
+			m_parts.set_color(parts.HeikiColor);
 		}
 		else if (itemData.IsST_CUNIT())
 		{

@@ -207,12 +207,12 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 
 
 			//キャラレベル
-			icons[0].SetNum(charadata.level, null);
+			icons[0].SetNum(charadata.Level, null);
 			text[1].SetText(friend.glory_history.user_name);
 			text[2].SetText(friend.glory_history.user_level);
 			text[3].SetText(UserWork.GetLastLoginTimeString(friend.glory_history.last_login));
 			text[4].SetText(friend.glory_history.gold);
-			text[5].SetText(charadata.name);
+			text[5].SetText(charadata.Name);
 			text[6].SetText(tankdata.Name);
 
 			text[7].SetText(calc_weapon_power(110));
@@ -244,17 +244,17 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 			GameObject	chara_bg = menu_prefab.FindObject("icon_henkyaku_chara_bg");
 			if(chara_bg != null)
 			{
-				new GameObject2(chara_bg).SetUV(item.rarity,0);
+				new GameObject2(chara_bg).SetUV(item.RareLevel,0);
 			}
 
 			GameObject	chara_huti = menu_prefab.FindObject("icon_henkyaku_chara_huti");
 			if(chara_huti != null)
 			{
-				new GameObject2(chara_huti).SetUV(item.rarity,0);
+				new GameObject2(chara_huti).SetUV(item.RareLevel,0);
 			}
 
-			menu_object[(int)eOBJECT_ID.CHARA_BG].SetUV(charadata.rarity, 0.0f );
-			menu_object[(int)eOBJECT_ID.JOB].SetUV(0, charadata.job );
+			menu_object[(int)eOBJECT_ID.CHARA_BG].SetUV(charadata.Rarity, 0.0f );
+			menu_object[(int)eOBJECT_ID.JOB].SetUV(0, charadata.Job );
 
 			// Each call creates a new CUiTank without releasing the previous one.
 			tank_obj = new CUiTank();
@@ -286,12 +286,12 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 			valnetor.GDChara			charadata	= new valnetor.GDChara( in_chara );
 
 			//キャラレベル
-			icons[0].SetNum(charadata.level, null);
+			icons[0].SetNum(charadata.Level, null);
 			text[1].SetText(UserWork.UserName);
 			text[2].SetText(UserWork.Lv);
 			text[3].SetText("0");
 			text[4].SetText(register_money);
-			text[5].SetText(charadata.name);
+			text[5].SetText(charadata.Name);
 			text[6].SetText(tankdata.Name);
 	
 			text[7].SetText(calc_weapon_power(in_tank));
@@ -320,17 +320,17 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 			GameObject	chara_bg = menu_prefab.FindObject("icon_henkyaku_chara_bg");
 			if(chara_bg != null)
 			{
-				new GameObject2(chara_bg).SetUV(item.rarity,0);
+				new GameObject2(chara_bg).SetUV(item.RareLevel,0);
 			}
 	
 			GameObject	chara_huti = menu_prefab.FindObject("icon_henkyaku_chara_huti");
 			if(chara_huti != null)
 			{
-				new GameObject2(chara_huti).SetUV(item.rarity,0);
+				new GameObject2(chara_huti).SetUV(item.RareLevel,0);
 			}
 	
-			menu_object[(int)eOBJECT_ID.CHARA_BG].SetUV(charadata.rarity, 0.0f );
-			menu_object[(int)eOBJECT_ID.JOB].SetUV(0, charadata.job );
+			menu_object[(int)eOBJECT_ID.CHARA_BG].SetUV(charadata.Rarity, 0.0f );
+			menu_object[(int)eOBJECT_ID.JOB].SetUV(0, charadata.Job );
 	
 			//レンタル時間
 			menu_object[(int)eOBJECT_ID.RENTAL_TIME_FL].SetVisible(false,false);

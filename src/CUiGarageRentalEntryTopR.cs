@@ -285,16 +285,16 @@ public class CUiGarageRentalEntryTopR : CUiPrefab
 			menu_object[ (int)eOBJECT_ID.BTN_CHARA_AF ].SetTouchEnabled(true);
 
 			GDChara				charadata	= new GDChara(chara);
-			text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText(charadata.name);
+			text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText(charadata.Name);
 			text[ (int)eTEXT_ID.TEXT_CHARA_JOB ].SetText(charadata.JobName());
-			text[ (int)eTEXT_ID.TEXT_CHARA_LV ].SetText(charadata.level.ToString());
+			text[ (int)eTEXT_ID.TEXT_CHARA_LV ].SetText(charadata.Level.ToString());
 
 			//キャラ絵
 			GameObject		chara_img = menu_object[ (int)eOBJECT_ID.BTN_CHARA_AF ].FindObject("icon_list03_chara00");
 			UT.SetTexture(chara_img, CUiManager.create_texture(UT.GetCharaListPath(chara)));
 
 			GameObject		object_bg = menu_object[ (int)eOBJECT_ID.BTN_CHARA_AF ].FindObject("btn_list_main");
-			new GameObject2(object_bg).SetUV( 0, charadata.rarity);
+			new GameObject2(object_bg).SetUV( 0, charadata.Rarity);
 		}
 	}
 

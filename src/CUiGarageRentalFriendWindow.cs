@@ -171,16 +171,16 @@ public class CUiGarageRentalFriendWindow : CUiPrefab
 
 		// キャラ情報取得
 		if( gdChara != null ){
-			menu_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText( gdChara.name );
-			menu_num[(int)eNUM_ID.NUM_CHARA_LV].SetNum( gdChara.level );
+			menu_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText( gdChara.Name );
+			menu_num[(int)eNUM_ID.NUM_CHARA_LV].SetNum( gdChara.Level );
 			GameObject gameObject = menu_prefab.FindObject("icon_rtank_henkyaku01_chara");
 			//テクスチャを差し替え
-			menu_object[2].SetUV(0.0f , gdChara.job);
-			menu_object[1].SetUV(gdChara.tribe,0.0f);
+			menu_object[2].SetUV(0.0f , gdChara.Job);
+			menu_object[1].SetUV(gdChara.Rarity,0.0f);
 			
 			if ( gameObject != null ){
 				// D3 pads the number to three digits, so no 7 loads "icon_charabig007".
-				string	szTileNo = string.Format( "{0:D3}" , (int)gdChara.no );			
+				string	szTileNo = string.Format( "{0:D3}" , (int)gdChara.Picture );			
 				UT.SetTexture( gameObject , CUiManager.create_texture( "ui_tex/tex_icon_chara/icon_charabig" + szTileNo ) );
 				
 			}
@@ -208,13 +208,13 @@ public class CUiGarageRentalFriendWindow : CUiPrefab
 		GameObject teamLight	= menu_prefab.FindObject( "icon_henkyaku_chara_bg" );
 		if( teamLight != null ){
 			GameObject2	obj2	= new GameObject2( teamLight );
-			obj2.SetUV( gdCarefull.COL_TEAM , 0.0f );		
+			obj2.SetUV( gdCarefull.RareLevel , 0.0f );		
 		}
 		//↑の枠
 		GameObject charaFrame	= menu_prefab.FindObject( "icon_henkyaku_chara_huti" );
 		if( charaFrame != null ){
 			GameObject2	obj2	= new GameObject2( charaFrame );
-			obj2.SetUV( gdCarefull.COL_TEAM , 0.0f );		
+			obj2.SetUV( gdCarefull.RareLevel , 0.0f );		
 		}
 		//タンクを自分で見れるよう
 		GDCItemData gdWeapon = new GDCItemData( gdTank.geu[0].no );						//武器

@@ -114,10 +114,10 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		}
 		if (chara != null)
 		{
-			m_tukai_text[4].SetText(chara.name);
-			m_tukai_num[0].SetNum(chara.level);
-			menu_object[1].SetUV(chara.name_uv, 0f);
-			menu_object[2].SetUV(0f, chara.job_uv);
+			m_tukai_text[4].SetText(chara.Name);
+			m_tukai_num[0].SetNum(chara.Level);
+			menu_object[1].SetUV(chara.Rarity, 0f);
+			menu_object[2].SetUV(0f, chara.Job);
 			GameObject chara_icon = menu_prefab.FindObject("icon_rtank_henkyaku01_chara");
 			if (chara_icon != null)
 			{
@@ -142,12 +142,12 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		GameObject icon_bg = menu_prefab.FindObject("icon_henkyaku_chara_bg");
 		if (icon_bg != null)
 		{
-			new GameObject2(icon_bg).SetUV(item_data.icon_uv, 0f);
+			new GameObject2(icon_bg).SetUV(item_data.RareLevel, 0f);
 		}
 		GameObject icon_frame = menu_prefab.FindObject("icon_henkyaku_chara_huti");
 		if (icon_frame != null)
 		{
-			new GameObject2(icon_frame).SetUV(item_data.icon_uv, 0f);
+			new GameObject2(icon_frame).SetUV(item_data.RareLevel, 0f);
 		}
 		m_tank = new CUiTank();
 		// Preview renders one layer up and just behind the tank camera's depth.

@@ -138,8 +138,8 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 			// the name, SP and power come from different serials.
 			GDTank tank		= new GDTank(100);
 
-			m_texture_num[(int)eNUM_ID.NUM_LV].SetNum(chara.lv);
-			m_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText(chara.name);
+			m_texture_num[(int)eNUM_ID.NUM_LV].SetNum(chara.Level);
+			m_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText(chara.Name);
 			m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText(tank.Name);
 
 			m_text[(int)eTEXT_ID.TEXT_USER_NAME].SetText(friend.glory_history.user_name);
@@ -147,7 +147,7 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 			m_text[(int)eTEXT_ID.TEXT_SP_NUM].SetText(tank.SpMax());
 			m_text[(int)eTEXT_ID.TEXT_RENTARU_NUM].SetText(friend.another_rental.gold);
 			// Visible
-			menu_object[(int)eOBJECT_ID.JOB].SetUV(0.0f, chara.job_type);
+			menu_object[(int)eOBJECT_ID.JOB].SetUV(0.0f, chara.Job);
 
 			GameObject bg_obj = menu_prefab.FindObject("icon_chara_henkyaku");
 			if (bg_obj != null)
@@ -158,7 +158,7 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 			}
 			GameObject obj = menu_prefab.FindObject("BG_icon_chara_henkyaku");
 			GameObject2 obj2 = new GameObject2(obj);
-			obj2.SetUV((float)chara.class_type, 0.0f);
+			obj2.SetUV((float)chara.Rarity, 0.0f);
 			//残り時間
 			PlayRemaning();
 

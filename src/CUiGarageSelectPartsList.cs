@@ -232,18 +232,18 @@ public class CUiGarageSelectPartsList : CUiPrefab
         // pack by name, for example image_no 7 gives "icon_charabig007".
         if (mIsCaptureTex)
         {
-            tex = CUiManager.create_texture(UT.GetCharaBigPath2(data.image_no));
+            tex = CUiManager.create_texture(UT.GetCharaBigPath2(data.Picture));
         }
         else
         {
-            string name = "icon_charabig" + string.Format("{0:D3}", data.image_no);
+            string name = "icon_charabig" + string.Format("{0:D3}", data.Picture);
 
             tex = CUiManager.create_texture_pack(name, "ui_tex/tex_icon_chara");
         }
 
         this.menu_object[5 + list_no].SetTexture(tex);
-        this.menu_object[10 + list_no].SetUV((float)data.frame_index, 0f);
-        this.menu_object[15 + list_no].SetUV((float)data.frame_index, 0f);
+        this.menu_object[10 + list_no].SetUV((float)data.Rarity, 0f);
+        this.menu_object[15 + list_no].SetUV((float)data.Rarity, 0f);
         this.menu_object[20 + list_no].SetVisible(false);
     }
 
@@ -329,8 +329,8 @@ public class CUiGarageSelectPartsList : CUiPrefab
         }
 
         this.menu_object[5 + list_no].SetTexture(tex);
-        this.menu_object[10 + list_no].SetUV((float)(item_data.frame_index), 0f);
-        this.menu_object[15 + list_no].SetUV((float)item_data.frame_index, 0f);
+        this.menu_object[10 + list_no].SetUV((float)(item_data.RareLevel), 0f);
+        this.menu_object[15 + list_no].SetUV((float)item_data.RareLevel, 0f);
         this.menu_object[20 + list_no].SetVisible(false);
     }
 

@@ -83,11 +83,11 @@ public class CUiGarageSetUserIconCheck : CUiPrefab
 
 		menu_object[(int)eOBJECT_ID.ICON_LEFT   ].SetTexture( CUiManager.create_texture_pack( left_path, "ui_tex/tex_icon_chara" ) );
 		// Hati selects the horizontal UV offset of the background and frame for each icon.
-		menu_object[(int)eOBJECT_ID.ICON_LEFT_BG].SetUV( cur_id.Hati, 0.0f );
-		menu_object[(int)eOBJECT_ID.ICON_LEFT_FL].SetUV( cur_id.Hati, 0.0f );
+		menu_object[(int)eOBJECT_ID.ICON_LEFT_BG].SetUV( cur_id.RareLevel, 0.0f );
+		menu_object[(int)eOBJECT_ID.ICON_LEFT_FL].SetUV( cur_id.RareLevel, 0.0f );
 		menu_object[(int)eOBJECT_ID.ICON_RIGHT  ].SetTexture( CUiManager.create_texture_pack( right_path, "ui_tex/tex_icon_chara" ) );
-		menu_object[(int)eOBJECT_ID.ICON_RIGHT_BG].SetUV( sel_id.Hati, 0.0f );
-		menu_object[(int)eOBJECT_ID.ICON_RIGHT_FL].SetUV( sel_id.Hati, 0.0f );
+		menu_object[(int)eOBJECT_ID.ICON_RIGHT_BG].SetUV( sel_id.RareLevel, 0.0f );
+		menu_object[(int)eOBJECT_ID.ICON_RIGHT_FL].SetUV( sel_id.RareLevel, 0.0f );
 	}
 	
 //--------------------------------------------------------------------------------

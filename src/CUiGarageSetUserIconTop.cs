@@ -63,8 +63,8 @@ public class CUiGarageSetUserIconTop : CUiPrefab
 		// アイコン画像設定.
 		GDCItemData current_id = new GDCItemData( UserWork.UserIcon );
 		menu_object[(int)eOBJECT_ID.ICON   ].SetTexture( CUiManager.create_texture( work_pic_path ) );
-		menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( current_id.Hati, 0.0f );
-		menu_object[(int)eOBJECT_ID.ICON_FL].SetUV( current_id.Hati, 0.0f );
+		menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( current_id.RareLevel, 0.0f );
+		menu_object[(int)eOBJECT_ID.ICON_FL].SetUV( current_id.RareLevel, 0.0f );
 	}
 	
 //--------------------------------------------------------------------------------

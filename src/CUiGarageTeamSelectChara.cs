@@ -686,7 +686,7 @@ public class CUiGarageTeamSelectChara{
 			if (i == m_entry_num) continue;				// 今入れ替えようとしている場所は見ても意味はない。
 			if (team.member [i] <= 0) continue;			// 空のスロットはチェック不要。
 			// 名前取り
-			if( current_chara.name == new valnetor.GDChara(team.member [i]).name )
+			if( current_chara.Name == new valnetor.GDChara(team.member [i]).Name )
 			{
 				
 				// ダイアログ表示

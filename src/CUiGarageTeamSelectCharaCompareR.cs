@@ -207,7 +207,7 @@ public class CUiGarageTeamSelectCharaCompareR : CUiPrefab
 		valnetor.GDChara gchara = new valnetor.GDChara(chara_id);
 		_ST_ITEM pst_item = UserWork.GetParts( chara_id);
 		
-		m_text[(int)eTEXT_ID.TEXT_KATAGAKI	].SetText( gchara.GenNam + gchara.name );
+		m_text[(int)eTEXT_ID.TEXT_KATAGAKI	].SetText( gchara.Title + gchara.Name );
 		
 		// The name is shown as part of the title text, so the separate name field is cleared and
 		// hidden.
@@ -217,18 +217,18 @@ public class CUiGarageTeamSelectCharaCompareR : CUiPrefab
 		m_text[(int)eTEXT_ID.TEXT_JOB_NAME	].SetText( gchara.JobName());
 		m_text[(int)eTEXT_ID.TEXT_RARTY		].SetText( gchara.RareName());
 		
-		m_text[(int)eTEXT_ID.TEXT_LV_NUM	].SetText( gchara.level);
-		m_text[(int)eTEXT_ID.TEXT_EXP_NUM	].SetText( gchara.exp.ToString());
+		m_text[(int)eTEXT_ID.TEXT_LV_NUM	].SetText( gchara.Level);
+		m_text[(int)eTEXT_ID.TEXT_EXP_NUM	].SetText( gchara.Experience.ToString());
 		
 		m_text[(int)eTEXT_ID.TEXT_WAN_NUM	].SetText( gchara.CalcAttack());
 		m_text[(int)eTEXT_ID.TEXT_SOU_NUM	].SetText( gchara.CalcAgility());
-		m_text[(int)eTEXT_ID.TEXT_OTOKO_NUM	].SetText( gchara.au);
+		m_text[(int)eTEXT_ID.TEXT_OTOKO_NUM	].SetText( gchara.Manliness);
 		
 		m_text[(int)eTEXT_ID.TEXT_SENN_NUM	].SetText( gchara.CalcBattleLv());
 		m_text[(int)eTEXT_ID.TEXT_UNN_NUM	].SetText( gchara.CalcDriveLv());
 		m_text[(int)eTEXT_ID.TEXT_BUKI_NUM	].SetText( gchara.CalcWeaponLv());
 		
-		if( pst_item.@lock == true )
+		if( pst_item.HasPossessFlag2 == true )
 		{
 			menu_object[(int)eOBJECT_ID.LOCK_KEY].SetUV( 0.0f, 0.0f);
 		}else
@@ -239,17 +239,17 @@ public class CUiGarageTeamSelectCharaCompareR : CUiPrefab
 		// Characters at level 99 or above keep the gauge empty. Below that, the scale is exp
 		// divided by that level's table exp, e.g. 30 / 120 = 0.25.
 		float gauge_rate = 0.0f;
-		if( gchara.level < 99)
+		if( gchara.Level < 99)
 		{
-			gauge_rate = ((float)(gchara.exp )*1.0f/(float)(DATA.CHARACTER_EXP[ gchara.level].exp)*1.0f);
+			gauge_rate = ((float)(gchara.Experience )*1.0f/(float)(DATA.CHARACTER_EXP[ gchara.Level].exp)*1.0f);
 		}
 		menu_object[(int)eOBJECT_ID.EXP_GAUGE].SetSclX( gauge_rate);
 		
 		
 		
 		menu_object[(int)eOBJECT_ID.ICON_CHARA].SetTexture( CUiManager.create_texture( m_tex02_name));
-		menu_object[(int)eOBJECT_ID.ICON_FL	].SetUV( gchara.ClassUV , 0.0f);
-		menu_object[(int)eOBJECT_ID.ICON_BG	].SetUV( gchara.ClassUV, 0.0f);
+		menu_object[(int)eOBJECT_ID.ICON_FL	].SetUV( gchara.Rarity , 0.0f);
+		menu_object[(int)eOBJECT_ID.ICON_BG	].SetUV( gchara.Rarity, 0.0f);
 		
 	}
 
@@ -260,7 +260,7 @@ public class CUiGarageTeamSelectCharaCompareR : CUiPrefab
 	public void set_chara_skill( int entry_num)
 	{
 		valnetor.GDChara gchara = new valnetor.GDChara(entry_num );
-		_CHARACTER_T.Skill[] skill = gchara.ActiveSkills;
+		_CHARACTER_T.Skill[] skill = gchara.Skills;
 		int[] text_num = new int[]{ (int)eTEXT_ID.TEXT_SKILL_01,(int)eTEXT_ID.TEXT_SKILL_02,(int)eTEXT_ID.TEXT_SKILL_03};
 		int[] column_num = new int[]{ (int)eNUM_ID.NUM_SKILL_01,(int)eNUM_ID.NUM_SKILL_02,(int)eNUM_ID.NUM_SKILL_03};
 		int[] skill_num = new int[]{(int)eOBJECT_ID.SKILL_01,(int)eOBJECT_ID.SKILL_02,(int)eOBJECT_ID.SKILL_03};

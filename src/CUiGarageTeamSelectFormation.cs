@@ -617,10 +617,10 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
 				menu_object[(int)eOBJECT_ID.CHARA].SetVisible(false, false);
 			}
             
-            m_Text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText( gdChara.name );
-            m_TextureNum[(int)eNUM_ID.NUM_LV].SetNum( gdChara.lv );
-			menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( gdChara.attri, 0 );
-			menu_object[(int)eOBJECT_ID.JOB].SetUV( 0, gdChara.job );
+            m_Text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText( gdChara.Name );
+            m_TextureNum[(int)eNUM_ID.NUM_LV].SetNum( gdChara.Level );
+			menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( gdChara.Rarity, 0 );
+			menu_object[(int)eOBJECT_ID.JOB].SetUV( 0, gdChara.Job );
         }
         else
         {

@@ -207,10 +207,10 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 			}else{
 				menu_object[(int)eOBJECT_ID.CHARA].SetVisible(false);
 			}
-			obj_text[((int)eTEXT_ID.TEXT_CHARA_NAME)].SetText(gdchara.name);
-			menu_object[(int)eOBJECT_ID.JOB].SetUV(0,gdchara.job_icon_pos);
-			menu_object[(int)eOBJECT_ID.ICON_BG].SetUV(gdchara.icon_water_pos,0);
-			obj_num[(int)eNUM_ID.NUM_LV].SetNum(gdchara.lv, null);
+			obj_text[((int)eTEXT_ID.TEXT_CHARA_NAME)].SetText(gdchara.Name);
+			menu_object[(int)eOBJECT_ID.JOB].SetUV(0,gdchara.Job);
+			menu_object[(int)eOBJECT_ID.ICON_BG].SetUV(gdchara.Rarity,0);
+			obj_num[(int)eNUM_ID.NUM_LV].SetNum(gdchara.Level, null);
 		}else{
 			obj_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText("---");
 			menu_object[(int)eOBJECT_ID.JOB].SetVisible(false);

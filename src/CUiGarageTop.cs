@@ -429,7 +429,7 @@ public class CUiGarageTopCharaIcon{
 			// Reads team slots 0 to m_team_num-1 directly, so m_team_num must not exceed the team
 			// member array.
 			if(0 <= UserWork.CurrentTeam.member[i]){
-				int icon = (new valnetor.GDChara(UserWork.CurrentTeam.member[i])).icon;	//	アイコンNo取得
+				int icon = (new valnetor.GDChara(UserWork.CurrentTeam.member[i])).Picture;	//	アイコンNo取得
 				// The icon number is zero-padded to three digits, for example 7 gives
 				// "icon_charabig007".
 				m_tex_name[i] = "ui_tex/tex_icon_chara/icon_charabig" + string.Format("{0,0:D3}",icon);

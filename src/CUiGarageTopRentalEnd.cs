@@ -61,7 +61,7 @@ public class CUiGarageTopRentalEnd
 		}
 		if( UserWork.RentalCharaSerial != 0 )
 		{
-			rental_character_pic = new valnetor.GDChara( UserWork.RentalCharaSerial ).pic;
+			rental_character_pic = new valnetor.GDChara( UserWork.RentalCharaSerial ).Picture;
 		}
 		if( rental_tank_item != null )
 		{
@@ -84,7 +84,7 @@ public class CUiGarageTopRentalEnd
 			// Values of 0 or below mark empty member slots.
 			if( 0 < a_no )
 			{
-				int a_pic = new valnetor.GDChara( a_no ).pic;
+				int a_pic = new valnetor.GDChara( a_no ).Picture;
 				if( friend_character_pic == a_pic )
 				{
 					character_pic_release = false;

@@ -267,7 +267,7 @@ public class CUiGarageTopTeamName : CUiPrefab
 			// which requires a value above 0.
 			if( 0 <= UserWork.CurrentTeam.member[i] )
 			{
-				int char_no = new valnetor.GDChara( UserWork.CurrentTeam.member[i] ).icon_no;
+				int char_no = new valnetor.GDChara( UserWork.CurrentTeam.member[i] ).Picture;
 				// 読み込みテクスチャのパス更新
 				m_char_icon_tex_path[i] = "ui_tex/tex_icon_chara/icon_charabig" + string.Format("{0,0:D3}", char_no);
 				// テクスチャ読み込み

@@ -399,7 +399,7 @@ public class CUiGarageWantedInfoList : CUiPrefab
 				if(!data.IsSM_DOUGU())
 				{
 					GameObject2 icon = new GameObject2(obj.FindObject("btn_list_main"));
-					icon.SetUV(0.0f, data.m_upoint);
+					icon.SetUV(0.0f, data.RareLevel);
 				}
 			}
 		}

@@ -707,7 +707,7 @@ public class CUiGarageWareHouseChara
     {
         _ST_ITEM parts = UserWork.GetParts(select_id);
         // The request sets the opposite of the current lock.
-        bool favorite = !parts.m_bLock;
+        bool favorite = !parts.HasPossessFlag2;
 
         AGAPI.Context_ArrayT<AGParts> ctx = AGAPI.SetPartsLock(select_id, favorite);
         yield return GL.StartCoroutine(ctx.WaitForAPI());
@@ -734,7 +734,7 @@ public class CUiGarageWareHouseChara
         // True means sellable; locked or team characters return false.
         bool ban = true;
         _ST_ITEM[] chara_info = UserWork.GetPartsWithChild(item_id);
-        if (chara_info[0].m_bLock == true)
+        if (chara_info[0].HasPossessFlag2 == true)
         {   // 鍵付き
             ban = false;
         }
@@ -799,7 +799,7 @@ public class CUiGarageWareHouseChara
                 _ST_ITEM parts = UserWork.GetParts(item);
                 GDCItemData gdci = new GDCItemData((int)parts.no);
                 m_sell_total += gdci.GetUrine();
-                if (gdci.m_rare >= 1)
+                if (gdci.RareLevel >= 1)
                 {
                     // Rare ids are stored at the pick count index, so they pack in order.
                     name_id[sell_count] = item;
@@ -855,7 +855,7 @@ public class CUiGarageWareHouseChara
                 {
                     _ST_ITEM parts = UserWork.GetParts(name);
                     GDCItemData gdci = new GDCItemData((int)parts.no);
-                    m_message_window.add_icon(UT.GetCharaBigPath(name), gdci.m_rare, true);
+                    m_message_window.add_icon(UT.GetCharaBigPath(name), gdci.RareLevel, true);
                 }
             }
             m_mode = (int)eMODE.DIALOG_01;

@@ -520,7 +520,7 @@ public class CUiGarageWareHouseCharaSellR : CUiPrefab
 				}
 				
 				//--- お気に入り判定 ---
-				if (data.fav)
+				if (data.HasPossessFlag2)
 				{
 					UT.SetVisible( scroll.get_scroll_item_serial(id).FindObject("list_favkey"), true );
 				}

@@ -136,7 +136,7 @@ public class CUiGarageWareHouseItem
 				GDCItemData item_data = new GDCItemData(item_id);
 				// Use is offered only for tickets with a positive effect value; the dialog below
 				// tests non-zero instead.
-				if (item_data.category == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka > 0)
+				if (item_data.ItemType == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka > 0)
 				{
 					su = true;
 				}
@@ -197,7 +197,7 @@ public class CUiGarageWareHouseItem
 					m_message.initialize(0, 1);
 
 					//--- メッセージ ---
-					if (item_data.category == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka != 0)
+					if (item_data.ItemType == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka != 0)
 					{
 						// The ticket text is left empty here and filled every frame in
 						// update_mode_dialog_02 with the live remaining time.
@@ -361,9 +361,9 @@ public class CUiGarageWareHouseItem
 		var item_array = UserWork.GetItemList().ToArray();
 		GDCItemData item_data = new GDCItemData(item_array[m_current_select]);
 		// Refreshed every frame so the countdown keeps moving while the dialog is open.
-		if (item_data.category == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka != 0)
+		if (item_data.ItemType == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka != 0)
 		{
-			this.m_message.set_text(string.Format("『{0}』\r\n\r\n{1}\r\n\r\n効果時間\r\n残り　{2}", item_data.Name(), item_data.description, get_item_expire_text(item_data)));
+			this.m_message.set_text(string.Format("『{0}』\r\n\r\n{1}\r\n\r\n効果時間\r\n残り　{2}", item_data.Name(), item_data.Commentary, get_item_expire_text(item_data)));
 		}
 
 		if( m_message.is_end() )

@@ -176,7 +176,7 @@ public class CUiGarageWareHouseItemL : CUiPrefab
 
 		m_tab_text[(int)eTEXT_ID.TEXT_URINE_NUM].SetText( item_data.GetUrine() );
 		m_tab_text[(int)eTEXT_ID.TEXT_ITEM_NAME].SetText(item_data.CardDispName());
-		m_tab_text[(int)eTEXT_ID.TEXT_ITEM_KAISETU].SetText(item_data.description);
+		m_tab_text[(int)eTEXT_ID.TEXT_ITEM_KAISETU].SetText(item_data.Commentary);
 
 		//=== アイコン ===
 		GameObject dummy = menu_prefab.FindObject("bg_souko_itemdummy");

@@ -114,7 +114,7 @@ public class CUiGarageWareHouseKirihudaL : CUiPrefab
 			GDCItemData item_data = new GDCItemData(kirifuda.itemId);
 			int uv_num = item_data.GetItemId();
 			visible_object[0].SetTexture(CUiManager.create_texture_pack(UT.GetCardBigPath4(kirifuda.itemId), m_load_path));
-			m_text[(int)eTEXT_ID.TEXT_ITEM_KAISETU].SetText(kirifuda.Description);
+			m_text[(int)eTEXT_ID.TEXT_ITEM_KAISETU].SetText(kirifuda.Commentary);
 		}
 	}
 }

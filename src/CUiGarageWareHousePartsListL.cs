@@ -185,7 +185,7 @@ public class CUiGarageWareHousePartsListL : CUiPrefab
             m_pUiParts = new CUiParts();
             m_pUiParts.initialize(m_Layer, true, true, m_Depth);
             m_pUiParts.add_parts_souko(item.no);
-            m_pUiParts.set_color(item.color);
+            m_pUiParts.set_color(item.HeikiColor);
 
             if (!is_anim_end())
             {
@@ -216,7 +216,7 @@ public class CUiGarageWareHousePartsListL : CUiPrefab
         }
 
         // ロックボタンの表示設定
-        if (item.@lock)
+        if (item.HasPossessFlag2)
         {
             menu_object[(int) eOBJECT_ID.LOCK_KEY].SetUV(0f, 0f);
         }

@@ -76,7 +76,7 @@ public class CUiLevelUp : CUiPrefab
 
         // The pack name is derived from the character's texture path and is reused for both the
         // load and the release.
-        mPackName = UT.GetChara2DPath(new GDChara(chara_id).tex_path);
+        mPackName = UT.GetChara2DPath(new GDChara(chara_id).Picture);
 
         set_layer(LAYER.USER_2) ;
 
@@ -246,7 +246,7 @@ public class CUiLevelUp : CUiPrefab
         }
 
         // 肩書き
-        m_text[(int)eTEXT_ID.TEXT_KATAGAKI].SetText( chara.name + chara.name_suffix );
+        m_text[(int)eTEXT_ID.TEXT_KATAGAKI].SetText( chara.Title + chara.Name );
 
         // キャラ名
         m_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText( string.Empty );

@@ -26,7 +26,7 @@ public class CUiMapClear : CUiPrefab
 		CUiManager.add_prefab( this );
 		// Uses only the first party member's character; its texture path is needed both by load
 		// and by release_after.
-		chara_path = UT.GetChara2DPath(new GDChara(UserWork.CurrentTeam.member[0]).chara_id);
+		chara_path = UT.GetChara2DPath(new GDChara(UserWork.CurrentTeam.member[0]).Picture);
 		create_end = false;
 	}
 

@@ -92,7 +92,7 @@ public class CUiMapDropItemBox : CUiPrefab {
 		GDCItemData item_data = new GDCItemData( m_itemId );
 		// Rarity 1 and any unknown rarity share the first box frame, and rarities 3 and 4 share
 		// the third frame.
-		switch ( item_data.rare )
+		switch ( item_data.RareLevel )
 		{
 		case 1:
 		default:
@@ -111,7 +111,7 @@ public class CUiMapDropItemBox : CUiPrefab {
 		menu_object[(int)eOBJECT_ID.FRAME].GetComponent<ControlButton>().m_sub_id = m_itemId;
 		// The frame frame index is the raw rarity, so a rarity of 4 uses frame 4 here even though
 		// the box uses frame 3.
-		menu_object[(int)eOBJECT_ID.FRAME].SetUV( item_data.rare, 0 );
+		menu_object[(int)eOBJECT_ID.FRAME].SetUV( item_data.RareLevel, 0 );
 
 		// Everything except the box starts hidden, and only set_open or set_open_skip reveals it.
 		menu_object[(int)eOBJECT_ID.CHARA].SetVisible( false, false );

@@ -563,7 +563,7 @@ public class CUiMapDropItemBoxList {
 
             // Rarity below 4 plays the ordinary sound, and rarity 4 or higher plays the special
             // one.
-            if( m_loot_data[m_current_page + m_page_idx * 10].item.m_rare < 4 ) {
+            if( m_loot_data[m_current_page + m_page_idx * 10].item.RareLevel < 4 ) {
                 SoundManager.RawPlaySE( SPKG_L.medal61 );
             }
             else {
@@ -593,7 +593,7 @@ public class CUiMapDropItemBoxList {
                 return;
             }
 
-            int rare = m_loot_data[m_current_page + m_page_idx*10].item.m_rare;
+            int rare = m_loot_data[m_current_page + m_page_idx*10].item.RareLevel;
             int rare_textureed = m_loot_data[m_current_page + m_page_idx * 10].GetTexIdx();
 
             //tex preload
@@ -853,7 +853,7 @@ public class CUiMapDropItemBoxList {
             int get_item_count;
             GDCItemData open_draw_data = m_loot_data[m_current_page + m_page_idx*10].item;
             open_set = null;
-            get_item_count = open_draw_data.m_rare;
+            get_item_count = open_draw_data.RareLevel;
 
             if( open_draw_data.IsCHARA() ) {
                 GameObject2 chara_full = new GameObject2( m_gacha_msg_logo.FindObject( "chara_full" ) );
@@ -1148,7 +1148,7 @@ public class CUiMapDropItemBoxList {
 
             // The rarity index is computed from the tapped item, not from m_loot_data, since the
             // tapped id may come from any box.
-            int target_rare_textureed = UT.GetRareTexIdx( target_info.m_rare );
+            int target_rare_textureed = UT.GetRareTexIdx( target_info.RareLevel );
 
             //tex preload
             if( create_texture( m_item_get_list[target_rare_textureed - 1] ) == null ) {
@@ -1384,7 +1384,7 @@ public class CUiMapDropItemBoxList {
         /// array index minus one.
         /// </summary>
         public int GetTexIdx() {
-            return UT.GetRareTexIdx( item.m_rare );
+            return UT.GetRareTexIdx( item.RareLevel );
         }
     }
 }

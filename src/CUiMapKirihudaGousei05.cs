@@ -111,7 +111,7 @@ public class CUiMapKirihudaGousei05
 			int		lv  = UserWork.GetKirifuda( i ).lv;
 			m_card[i] = new CUiBattleKirihudaCard();
 			m_card[i].initialize( i, id, lv, true );
-			m_card[i].set_kirihuda_name( "\n" + UserWork.GetKirifuda( i ).gab );
+			m_card[i].set_kirihuda_name( "\n" + UserWork.GetKirifuda( i ).Name );
 			m_card[i].set_pos( pos, 0f );
 			m_card[i].set_layer( LAYER.USER_2 );
 		}

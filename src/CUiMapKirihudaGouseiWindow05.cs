@@ -181,8 +181,8 @@ public class CUiMapKirihudaGouseiWindow05 : CUiPrefab
 		// index is a slot in UserWork, so it must be below GetKirifudaNum.
 		KIRIFUDA_T card = UserWork.GetKirifuda( index );
 
-		m_text[(int)eTEXT_ID.CARD_NAME].SetText( card.gab );
-		m_text[(int)eTEXT_ID.CARD_KAISETU].SetText( "\n" + card.gousei_desc );
+		m_text[(int)eTEXT_ID.CARD_NAME].SetText( card.Name );
+		m_text[(int)eTEXT_ID.CARD_KAISETU].SetText( "\n" + card.Commentary );
 
 		menu_object[(int)eOBJECT_ID.CARD].SetVisible( true );
 		string path = UT.GetCardBigPath4( card.itemId );

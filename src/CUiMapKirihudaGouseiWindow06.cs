@@ -156,7 +156,7 @@ public class CUiMapKirihudaGouseiWindow06 : CUiPrefab
 		// 説明文の表示
 		//---------------------------------------------
 		m_text[(int)eTEXT_ID.TEXT_MSG].SetVisible( true );
-		m_text[(int)eTEXT_ID.TEXT_MSG].SetText( "\n" + card.gousei_desc );
+		m_text[(int)eTEXT_ID.TEXT_MSG].SetText( "\n" + card.Commentary );
 	}
 	//---------------------------------------------------------
 	// ボタンの有効・無効によって色を変える

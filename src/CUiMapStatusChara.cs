@@ -240,13 +240,13 @@ public class CUiMapStatusChara : CUiPrefab
         m_num[(int)eNUM_ID.NUM_TANK].SetNum(no + 1);
 
         m_text[(int)eTEXT_ID.TEXT_TANK_NAME].SetText(UserWork.GetTank(no).name);//戦闘機の名前
-        m_text[(int)eTEXT_ID.TEXT_KATAGAKI].SetText(c_tank_data.katagaki + c_tank_data.name);
+        m_text[(int)eTEXT_ID.TEXT_KATAGAKI].SetText(c_tank_data.Title + c_tank_data.Name);
         //キャラクターの船内での名前
         m_text[(int)eTEXT_ID.TEXT_NAME].SetText("");
         m_text[(int)eTEXT_ID.TEXT_NAME].SetVisible(false);
         m_text[(int)eTEXT_ID.TEXT_JOB_NAME].SetText(c_tank_data.JobName());//戦闘機の職業
         m_text[(int)eTEXT_ID.TEXT_RARTY].SetText(c_tank_data.RareName());//戦闘機のレアリティー
-        m_text[(int)eTEXT_ID.TEXT_LV_NUM].SetText((int)c_tank_data.lv);//戦闘機のレベル
+        m_text[(int)eTEXT_ID.TEXT_LV_NUM].SetText((int)c_tank_data.Level);//戦闘機のレベル
         m_text[(int)eTEXT_ID.TEXT_EXP_NUM].SetText(c_tank_data.CalcCumulativeExp().ToString());//戦闘機の現在の経験値
         m_text[(int)eTEXT_ID.TEXT_NEXT_EXP].SetText(c_tank_data.CalcNextExp().ToString());//戦闘機の次のレベルまでの経験値
 
@@ -256,8 +256,8 @@ public class CUiMapStatusChara : CUiPrefab
         // At level 99 or above no next-level entry is read, so the gauge stays empty. Below that,
         // the gauge is exp over the requirement for this level, as a percent. For example, 30 of
         // 120 gives 25, which becomes a scale of 0.25.
-        if (c_tank_data.lv < 99)
-            nowexp = (int)(((float)c_tank_data.exp / (float)DATA.CHARACTER_EXP[(int)c_tank_data.lv].exp) * 100.0f);//数値処理
+        if (c_tank_data.Level < 99)
+            nowexp = (int)(((float)c_tank_data.Experience / (float)DATA.CHARACTER_EXP[(int)c_tank_data.Level].exp) * 100.0f);//数値処理
         // A full 100 percent wraps to 0 here, so the gauge never shows over-full.
         nowexp %= 100;//数字表示過多
         next_exp_time = nowexp * 0.01f;
@@ -267,7 +267,7 @@ public class CUiMapStatusChara : CUiPrefab
 
         m_text[(int)eTEXT_ID.TEXT_WAN_NUM].SetText((int)c_tank_data.CalcAttack());//戦闘機の攻撃力
         m_text[(int)eTEXT_ID.TEXT_SOU_NUM].SetText((int)c_tank_data.CalcAgility());//戦闘機の速さ
-        m_text[(int)eTEXT_ID.TEXT_OTOKO_NUM].SetText((int)c_tank_data.otoko);//戦闘機の男度
+        m_text[(int)eTEXT_ID.TEXT_OTOKO_NUM].SetText((int)c_tank_data.Manliness);//戦闘機の男度
         m_text[(int)eTEXT_ID.TEXT_SENN_NUM].SetText((int)c_tank_data.CalcBattleLv());
         m_text[(int)eTEXT_ID.TEXT_UNN_NUM].SetText((int)c_tank_data.CalcDriveLv());//戦闘機の運転指数
         m_text[(int)eTEXT_ID.TEXT_BUKI_NUM].SetText((int)c_tank_data.CalcWeaponLv());//戦闘機の武器指数
@@ -280,7 +280,7 @@ public class CUiMapStatusChara : CUiPrefab
         }
 
         _ST_ITEM parts = UserWork.GetParts(id);
-        if (parts.is_lock)
+        if (parts.HasPossessFlag2)
         {
             menu_object[(int)eOBJECT_ID.LOCK_KEY].SetUV(0, 0);
         }
@@ -292,9 +292,9 @@ public class CUiMapStatusChara : CUiPrefab
         //アイコン画像
         menu_object[(int)eOBJECT_ID.ICON].SetTexture(CUiManager.create_texture(m_filePath));
         //アイコン背景
-        menu_object[(int)eOBJECT_ID.ICON_BG].SetUV(c_tank_data.rare, 0);
+        menu_object[(int)eOBJECT_ID.ICON_BG].SetUV(c_tank_data.Rarity, 0);
         //アイコンフチ
-        menu_object[(int)eOBJECT_ID.ICON_FL].SetUV(c_tank_data.rare, 0);
+        menu_object[(int)eOBJECT_ID.ICON_FL].SetUV(c_tank_data.Rarity, 0);
     }
 
     /// <summary>
@@ -323,7 +323,7 @@ public class CUiMapStatusChara : CUiPrefab
 
 
         valnetor.GDChara cha = new valnetor.GDChara(chara);
-        _CHARACTER_T.Skill[] skills = cha.skills;
+        _CHARACTER_T.Skill[] skills = cha.Skills;
         for (int i = 0; i < skills.Length; i++)
         {
             if (skills[i].id != 0)

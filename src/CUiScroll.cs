@@ -1133,15 +1133,15 @@ public class CUiScroll
 						str = string.Format("{0:D4}", model3);
 						string tex_name3 = "icon_parts" + str;
 						UT.SetTexture(gameObject6, CUiManager.create_texture_pack(tex_name3, "ui_tex/tex_icon_parts"));
-						if (gdcitemData.item.catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
+						if (gdcitemData.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU)
 						{
 							num2 = 4;
 						}
-						if (gdcitemData.item.catego == ITEM_CATEGO.CATEGO_T_KIJUU)
+						if (gdcitemData.item.gad == ITEM_CATEGO.CATEGO_T_KIJUU)
 						{
 							num2 = 5;
 						}
-						if (gdcitemData.item.catego == ITEM_CATEGO.CATEGO_T_SE)
+						if (gdcitemData.item.gad == ITEM_CATEGO.CATEGO_T_SE)
 						{
 							num2 = 6;
 						}
@@ -1180,7 +1180,7 @@ public class CUiScroll
 					}
 				}
 				GameObject gameObject11 = array[3];
-				if (gameObject11 != null && !parts.bInfo)
+				if (gameObject11 != null && !parts.HasPossessFlag2)
 				{
 					UT.SetVisible(gameObject11, false);
 				}
@@ -1189,7 +1189,7 @@ public class CUiScroll
 				{
 					// The button's V offset is taken from the item's Weight value, which selects
 					// the row background strip.
-					new GameObject2(gameObject12).SetUV(0f, gdcitemData.Weight);
+					new GameObject2(gameObject12).SetUV(0f, gdcitemData.RareLevel);
 				}
 				list.Add(list_object);
 			}
@@ -1314,7 +1314,7 @@ public class CUiScroll
 				GameObject gameObject10 = list_object2.FindObject("btn_list_main");
 				if (gameObject10 != null)
 				{
-					new GameObject2(gameObject10).SetUV(0f, gdcitemData.Weight);
+					new GameObject2(gameObject10).SetUV(0f, gdcitemData.RareLevel);
 				}
 				// i_item_id maps each visible row back to the item's position in
 				// UserWork.ItemZukan, counting the items that were filtered out as well.
@@ -1427,12 +1427,12 @@ public class CUiScroll
 				Text text7 = array[2];
 				if (text7 != null)
 				{
-					text7.SetText((int)gdchara.Lv);
+					text7.SetText((int)gdchara.Level);
 				}
 				GameObject gameObject6 = array2[0];
 				if (gameObject6 != null)
 				{
-					int pic = gdchara.pic;
+					int pic = gdchara.Picture;
 					string str = string.Format("{0:D3}", pic);
 					string tex_name = "icon_charalist" + str;
 					UT.SetTexture(gameObject6, CUiManager.create_texture_pack(tex_name, "ui_tex/tex_icon_chara_alpha_s"));
@@ -1449,14 +1449,14 @@ public class CUiScroll
 					UT.SetVisible(gameObject8, false);
 				}
 				GameObject gameObject9 = array2[2];
-				if (gameObject9 != null && !parts.bInfo)
+				if (gameObject9 != null && !parts.HasPossessFlag2)
 				{
 					UT.SetVisible(gameObject9, false);
 				}
 				GameObject gameObject10 = array2[3];
 				if (gameObject10 != null)
 				{
-					new GameObject2(gameObject10).SetUV(0f, gdchara.match);
+					new GameObject2(gameObject10).SetUV(0f, gdchara.Rarity);
 				}
 				list.Add(list_object);
 			}
@@ -1613,7 +1613,7 @@ public class CUiScroll
 				GameObject gameObject9 = list_object2.FindObject("btn_list_main");
 				if (gameObject9 != null)
 				{
-					new GameObject2(gameObject9).SetUV(0f, gdcitemData.Weight);
+					new GameObject2(gameObject9).SetUV(0f, gdcitemData.RareLevel);
 				}
 				GameObject gameObject10 = list_object2.FindObject("icon_challecenter_new");
 				if (gameObject10 != null)
@@ -1772,7 +1772,7 @@ public class CUiScroll
 				Text text3 = Text.Find(list_object2, "list06_sokoitem_listitem");
 				if (text3 != null)
 				{
-					text3.SetText(kirifuda2.name);
+					text3.SetText(kirifuda2.Name);
 				}
 				Text text4 = Text.Find(list_object2, "list06_sokoitem_listitemnum02");
 				if (text4 != null)
@@ -1922,7 +1922,7 @@ public class CUiScroll
 			GameObject gameObject6 = list_object.FindObject("btn_list_main");
 			if (gameObject6 != null)
 			{
-				new GameObject2(gameObject6).SetUV(0f, gdcitemData.Weight);
+				new GameObject2(gameObject6).SetUV(0f, gdcitemData.RareLevel);
 			}
 			this.dicObj[num2] = list_object;
 			GameObject gameObject7 = this.ITEM[num2].FindObject("btn_list_main");
@@ -2046,7 +2046,7 @@ public class CUiScroll
 			GameObject gameObject3 = list_object.FindObject("btn_list_main");
 			if (gameObject3 != null)
 			{
-				new GameObject2(gameObject3).SetUV(0f, gdcitemData.Weight);
+				new GameObject2(gameObject3).SetUV(0f, gdcitemData.RareLevel);
 			}
 			// A row can be used only when the equipped part's three para1 values add up exactly to
 			// CalcKaizoMax(). Every other row is locked: it is dimmed by UpdateColorCursor and
@@ -2705,7 +2705,7 @@ public class CUiScroll
 				gameObject2.GetComponent<ControlButton>().m_id = (this.ScrollID + 1) * 1000 + i;
 			}
 			GameObject gameObject3 = this.dicObj[num].FindObject("list_favkey");
-			if (gameObject3 != null && !parts.bInfo)
+			if (gameObject3 != null && !parts.HasPossessFlag2)
 			{
 				UT.SetVisible(gameObject3, false);
 			}
@@ -3236,15 +3236,15 @@ public class CUiScroll
 		}
 		if (item.IsST_HEIKI())
 		{
-			if (Categ == 4 && item.item.catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
+			if (Categ == 4 && item.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU)
 			{
 				return true;
 			}
-			if (Categ == 5 && item.item.catego == ITEM_CATEGO.CATEGO_T_KIJUU)
+			if (Categ == 5 && item.item.gad == ITEM_CATEGO.CATEGO_T_KIJUU)
 			{
 				return true;
 			}
-			if (Categ == 6 && item.item.catego == ITEM_CATEGO.CATEGO_T_SE)
+			if (Categ == 6 && item.item.gad == ITEM_CATEGO.CATEGO_T_SE)
 			{
 				return true;
 			}
@@ -3299,7 +3299,7 @@ public class CUiScroll
 
 	private bool MatchMonCategory(GDCMonData item, int Categ)
 	{
-		if (item.mode == 0)
+		if (item.Zukan == 0)
 		{
 			return false;
 		}
@@ -3329,35 +3329,35 @@ public class CUiScroll
 		{
 			return true;
 		}
-		if (Categ == 19 && rankCateg[(int)item.rank] == 0)
+		if (Categ == 19 && rankCateg[(int)item.Syuzoku] == 0)
 		{
 			return true;
 		}
-		if (Categ == 20 && rankCateg[(int)item.rank] == 1)
+		if (Categ == 20 && rankCateg[(int)item.Syuzoku] == 1)
 		{
 			return true;
 		}
-		if (Categ == 21 && rankCateg[(int)item.rank] == 2)
+		if (Categ == 21 && rankCateg[(int)item.Syuzoku] == 2)
 		{
 			return true;
 		}
-		if (Categ == 22 && rankCateg[(int)item.rank] == 3)
+		if (Categ == 22 && rankCateg[(int)item.Syuzoku] == 3)
 		{
 			return true;
 		}
-		if (Categ == 23 && rankCateg[(int)item.rank] == 4)
+		if (Categ == 23 && rankCateg[(int)item.Syuzoku] == 4)
 		{
 			return true;
 		}
-		if (Categ == 24 && rankCateg[(int)item.rank] == 5)
+		if (Categ == 24 && rankCateg[(int)item.Syuzoku] == 5)
 		{
 			return true;
 		}
-		if (Categ == 25 && rankCateg[(int)item.rank] == 6)
+		if (Categ == 25 && rankCateg[(int)item.Syuzoku] == 6)
 		{
 			return true;
 		}
-		if (Categ == 26 && rankCateg[(int)item.rank] == 7)
+		if (Categ == 26 && rankCateg[(int)item.Syuzoku] == 7)
 		{
 			return true;
 		}

@@ -355,7 +355,7 @@ public class CUiTank
 			for (; i < partsWithChild.Length; i++)
 			{
 				GDCItemData gDCItemData = new GDCItemData(partsWithChild[i].no);
-				if (gDCItemData.cat != ITEM_CATEGO.CATEGO_T_CUNIT && gDCItemData.cat != ITEM_CATEGO.CATEGO_T_ENGINE)
+				if (gDCItemData.ItemType != ITEM_CATEGO.CATEGO_T_CUNIT && gDCItemData.ItemType != ITEM_CATEGO.CATEGO_T_ENGINE)
 				{
 					break;
 				}
@@ -374,8 +374,8 @@ public class CUiTank
 				// until parts run out.
 				for (int k = 0; k < previewTank.soubi[0].para3[0]; k++)
 				{
-					GDCTSyasiAnaData gDCTSyasiAnaData = new GDCTSyasiAnaData(sYASI.idx[k]);
-					if (gDCTSyasiAnaData.escape != 0)
+					GDCTSyasiAnaData gDCTSyasiAnaData = new GDCTSyasiAnaData(sYASI.Ana[k]);
+					if (gDCTSyasiAnaData.Kotei != 0)
 					{
 						previewTank.soubi[5 + k] = partsWithChild[i];
 						i++;

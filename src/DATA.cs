@@ -612,7 +612,7 @@ public partial class DATA
 		_MD_PARTY.Elem[] party = DATA.MON_PARTY_DATA[tbl_idx].party;
 		foreach (_MD_PARTY.Elem elem in party)
 		{
-			if (elem.num != 0 && new GDCMonData(elem.monNo).BaseMonsterID == monster_id)
+			if (elem.num != 0 && new GDCMonData(elem.monNo).Zukan == monster_id)
 			{
 				return true;
 			}
@@ -632,7 +632,7 @@ public partial class DATA
 				}
 				continue;
 			}
-			if (new GDCMonData(enc_data.in_tbl[i]).BaseMonsterID == monster_id)
+			if (new GDCMonData(enc_data.in_tbl[i]).Zukan == monster_id)
 			{
 				return true;
 			}
@@ -643,9 +643,9 @@ public partial class DATA
 	public static string GetShutugenQuestStr(int monster_id)
 	{
 		GDCMonData monData = new GDCMonData(monster_id);
-		if (monData.BaseMonsterID != monster_id)
+		if (monData.Zukan != monster_id)
 		{
-			monster_id = monData.BaseMonsterID;
+			monster_id = monData.Zukan;
 			if (monster_id == 0)
 			{
 				return string.Empty;

@@ -1,6 +1,5 @@
 using System;
 using valnetor;
-using XmlUtil = UCSS.XmlUtil;
 
 /// <summary>
 /// アイテムデータ

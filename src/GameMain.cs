@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using XmlUtil = UCSS.XmlUtil ;
 
 public class GameMain : GameMainStatic
 {

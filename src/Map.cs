@@ -1470,7 +1470,7 @@ public class Map : GlobalMonoBehaviour
                     _MD_PARTY mp = DATA.MON_PARTY_DATA[ sp_party ];
                     int mons_no = mp.party[0].monNo;
                     if ( mons_no > 0 ) {
-                        mons_no = new GDCMonData( mons_no ).m_model;
+                        mons_no = new GDCMonData( mons_no ).Pic1;
                         yield return StartCoroutine( GL.m_server.ReadyCacheMemory( Enemy.GetFileName( mons_no ) ) );
                     }
                 }
@@ -2176,7 +2176,7 @@ public class Map : GlobalMonoBehaviour
             _MD_PARTY party = DATA.MON_PARTY_DATA[ party_id ];
             int mons_no = party.party[0].monNo;
             if ( mons_no > 0 ) {
-                model = new GDCMonData( mons_no ).m_model;
+                model = new GDCMonData( mons_no ).Pic1;
             }
         }
         if ( model == -1 ) {
@@ -4675,8 +4675,8 @@ public class Map : GlobalMonoBehaviour
                 int no = UserWork.CurrentTeam.member[i];
                 if ( data.user_item_serial == no ) {
 			        valnetor.GDChara chara_data = new valnetor.GDChara(no);
-                    data.item_lv = chara_data.m_lv;
-                    data.item_exp = chara_data.m_exp;
+                    data.item_lv = chara_data.Level;
+                    data.item_exp = chara_data.Experience;
                     break;
                 }
             }

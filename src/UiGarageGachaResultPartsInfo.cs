@@ -135,7 +135,7 @@ internal class UiGarageGachaResultPartsInfo
 			m_bg_end.SetPosZ(-100f);
 		}
 		GameObject2 game_object = null;
-		int rareTexIdx = UT.GetRareTexIdx(s_item.rare);
+		int rareTexIdx = UT.GetRareTexIdx(s_item.Rare);
 		GDCItemData item_data = new GDCItemData((int)s_item.no);
 		if (item_data.IsCHARA())
 		{
@@ -479,28 +479,28 @@ internal class UiGarageGachaResultPartsInfo
 			list_anim[13].SetVisible(false);
 		}
 		valnetor.GDChara c_ch = new valnetor.GDChara(s_item);
-		list_text[0].SetText(c_ch.name_a + c_ch.name_b);
+		list_text[0].SetText(c_ch.Title + c_ch.Name);
 		list_text[1].SetText(string.Empty);
 		list_text[2].SetText(c_ch.JobName());
-		list_text[3].SetText((int)c_ch.lv);
+		list_text[3].SetText((int)c_ch.Level);
 		list_text[4].SetText(c_ch.RareName());
 		list_text[5].SetText(c_ch.CalcCumulativeExp().ToString());
 		// Gauge width is the fraction of the exp needed for the current level. For example, exp 50
 		// against a table value of 200 gives 0.25. At level 99 or higher the bar stays at 0 and
 		// the table is not read.
 		float scl_x = 0f;
-		if (c_ch.lv < 99)
+		if (c_ch.Level < 99)
 		{
-			scl_x = 1f * (float)c_ch.exp / (float)DATA.CHARACTER_EXP[c_ch.lv].exp;
+			scl_x = 1f * (float)c_ch.Experience / (float)DATA.CHARACTER_EXP[c_ch.Level].exp;
 		}
 		list_anim[12].SetSclX(scl_x);
 		list_text[6].SetText((int)c_ch.CalcAttack());
 		list_text[7].SetText((int)c_ch.CalcAgility());
-		list_text[8].SetText((int)c_ch.pilot);
+		list_text[8].SetText((int)c_ch.Manliness);
 		list_text[9].SetText((int)c_ch.CalcBattleLv());
 		list_text[10].SetText((int)c_ch.CalcDriveLv());
 		list_text[11].SetText((int)c_ch.CalcWeaponLv());
-		_CHARACTER_T.Skill[] s_skl = c_ch.m_skl;
+		_CHARACTER_T.Skill[] s_skl = c_ch.Skills;
 		// The three skill slots come from m_skl entries 0..2. An id of 0 means an empty slot: its
 		// level, label and name are hidden, and UV row 4 is used.
 		for (int i = 0; i < 3; i++)
@@ -531,9 +531,9 @@ internal class UiGarageGachaResultPartsInfo
 				list_anim[3 + i].SetUV(0f, 4f);
 			}
 		}
-		list_anim[0].SetTexture(CUiManager.create_texture(UT.GetCharaBigPath2(c_ch.type)));
-		list_anim[1].SetUV(c_ch.parts_color, 0f);
-		list_anim[2].SetUV(c_ch.parts_color, 0f);
+		list_anim[0].SetTexture(CUiManager.create_texture(UT.GetCharaBigPath2(c_ch.Picture)));
+		list_anim[1].SetUV(c_ch.Rarity, 0f);
+		list_anim[2].SetUV(c_ch.Rarity, 0f);
 		list_anim[9].SetUV(0f, 1f);
 		// Text and number widgets stay hidden until frame clip 001 ends. They are shown again
 		// afterwards, and then the level numbers are re-hidden by the same per-slot rules.
@@ -643,14 +643,14 @@ internal class UiGarageGachaResultPartsInfo
 			list_text[5].SetText(s_item.super);
 		}
 		list_text[6].SetText((int)s_item.CalcMaxSP());
-		list_text[7].SetText((int)s_item.basicKaihi);
-		if (s_item.tokusei_lv == 0)
+		list_text[7].SetText((int)s_item.CalcCUnitKaihi());
+		if (s_item.TokuiLv == 0)
 		{
 			list_text[8].SetText("-");
 		}
 		else
 		{
-			list_text[8].SetText(s_item.tokusei_lv);
+			list_text[8].SetText(s_item.TokuiLv);
 		}
 		list_text[9].SetText((int)s_item.para3[0]);
 		// Weight is stored in hundredths, so 150 displays as "1.50t".
@@ -664,7 +664,7 @@ internal class UiGarageGachaResultPartsInfo
 		list_text[12].SetText(num2);
 		// The third gauge number shows "-" when the trait level is 0, but its bar is still scaled
 		// by num3.
-		if (s_item.tokusei_lv == 0)
+		if (s_item.TokuiLv == 0)
 		{
 			list_text[13].SetText("-");
 		}
@@ -675,13 +675,13 @@ internal class UiGarageGachaResultPartsInfo
 		list_anim[5].SetSclX((float)num * 0.01f);
 		list_anim[6].SetSclX((float)num2 * 0.01f);
 		list_anim[7].SetSclX((float)num3 * 0.01f);
-		if (gDCItemData.GetST_SYASI().tokui != 0)
+		if (gDCItemData.GetST_SYASI().TokuiID != 0)
 		{
 			list_anim[0].SetUV(0f, 0f);
-			list_text[14].SetText(DATA.GetTokuiName(gDCItemData.GetST_SYASI().tokui));
+			list_text[14].SetText(DATA.GetTokuiName(gDCItemData.GetST_SYASI().TokuiID));
 			list_anim[2].SetVisible(true);
 			// Trait levels 0 and 10 both hide the number and show the row 1 label in its place.
-			if (s_item.tokusei_lv == 0 || s_item.tokusei_lv == 10)
+			if (s_item.TokuiLv == 0 || s_item.TokuiLv == 10)
 			{
 				list_num[0].SetVisible(false);
 				list_anim[2].SetUV(0f, 1f);
@@ -689,7 +689,7 @@ internal class UiGarageGachaResultPartsInfo
 			else
 			{
 				list_num[0].SetVisible(true);
-				list_num[0].SetNum(s_item.tokusei_lv);
+				list_num[0].SetNum(s_item.TokuiLv);
 				list_anim[2].SetUV(0f, 0f);
 			}
 		}
@@ -702,14 +702,14 @@ internal class UiGarageGachaResultPartsInfo
 		}
 		// The double C-unit check comes before the double engine check, so if both counts are
 		// non-zero the C-unit label wins.
-		if (s_item.WUnitNum != 0)
+		if (s_item.CUnitFlag != 0)
 		{
 			list_text[15].SetText("ダブルCユニット");
 			list_anim[1].SetSclX(1f);
 			list_anim[3].SetSclX(1f);
 			list_anim[1].SetUV(0f, 3f);
 		}
-		else if (s_item.WEngineNum != 0)
+		else if (s_item.EngineFlag != 0)
 		{
 			list_text[15].SetText("ダブルエンジン");
 			list_anim[1].SetSclX(1f);
@@ -737,9 +737,9 @@ internal class UiGarageGachaResultPartsInfo
 			}
 		}
 		set_visible_text_all(m_anim_chassis, true);
-		if (gDCItemData.GetST_SYASI().tokui != 0)
+		if (gDCItemData.GetST_SYASI().TokuiID != 0)
 		{
-			if (s_item.tokusei_lv == 0 || s_item.tokusei_lv == 10)
+			if (s_item.TokuiLv == 0 || s_item.TokuiLv == 10)
 			{
 				list_num[0].SetVisible(false);
 			}
@@ -871,7 +871,7 @@ internal class UiGarageGachaResultPartsInfo
 				list_anim[0 + i].SetUV(0f, 0f);
 				list_text[13 + i].SetText(DATA.GetTokuiName(gDCItemData.GetST_CUNIT().tokui[i]));
 				list_anim[3 + i].SetVisible(true);
-				if (s_item.unit_tokusei_lv[i] == 0 || s_item.unit_tokusei_lv[i] == 10)
+				if (s_item.Para3[i] == 0 || s_item.Para3[i] == 10)
 				{
 					list_num[0 + i].SetVisible(false);
 					list_anim[3 + i].SetUV(0f, 1f);
@@ -880,7 +880,7 @@ internal class UiGarageGachaResultPartsInfo
 				{
 					list_num[0 + i].SetVisible(true);
 					list_anim[3 + i].SetUV(0f, 0f);
-					list_num[0 + i].SetNum(s_item.unit_tokusei_lv[i]);
+					list_num[0 + i].SetNum(s_item.Para3[i]);
 				}
 			}
 			else
@@ -891,7 +891,7 @@ internal class UiGarageGachaResultPartsInfo
 				list_anim[3 + i].SetVisible(false);
 			}
 		}
-		list_text[16].SetText(s_item.explanation);
+		list_text[16].SetText(s_item.Commentary);
 		set_visible_text_all(m_anim_unit, false);
 		while (true)
 		{
@@ -909,7 +909,7 @@ internal class UiGarageGachaResultPartsInfo
 		{
 			if (gDCItemData.GetST_CUNIT().tokui[j] != 0)
 			{
-				if (s_item.unit_tokusei_lv[j] == 0 || s_item.unit_tokusei_lv[j] == 10)
+				if (s_item.Para3[j] == 0 || s_item.Para3[j] == 10)
 				{
 					list_num[0 + j].SetVisible(false);
 				}
@@ -990,7 +990,7 @@ internal class UiGarageGachaResultPartsInfo
 		list_text[8].SetText(num);
 		list_anim[3].SetSclX((float)num * 0.01f);
 		list_text[9].SetText(gDCItemData.GetST_ENGINE().GetBonusName());
-		list_text[10].SetText(s_item.explanation);
+		list_text[10].SetText(s_item.Commentary);
 		if (gDCItemData.GetST_ENGINE().etype != 0)
 		{
 			list_anim[0].SetUV(0f, 3f);
@@ -1062,7 +1062,7 @@ internal class UiGarageGachaResultPartsInfo
 		list_text[0].SetText(gDCItemData.Name());
 		// Both regular and K weapon categories share the cannon, machine-gun and S-E labels. Other
 		// categories leave the panel's text unchanged.
-		ITEM_CATEGO catego = gDCItemData.item.catego;
+		ITEM_CATEGO catego = gDCItemData.item.gad;
 		if (catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
 		{
 			list_text[1].SetText("大砲");
@@ -1124,7 +1124,7 @@ internal class UiGarageGachaResultPartsInfo
 		list_anim[6].SetSclX((float)num2 * 0.01f);
 		list_anim[7].SetSclX((float)num3 * 0.01f);
 		list_text[16].SetText(DATA.BTL_ATK_DATA[(int)gDCItemData.GetST_HEIKI().tokusei].name);
-		list_text[17].SetText(s_item.explanation);
+		list_text[17].SetText(s_item.Commentary);
 		list_anim[0].SetUV(0f, 3f);
 		list_anim[1].SetUV(0f, 2f);
 		list_anim[2].SetUV(gDCItemData.GetST_HEIKI().GetIconPath(), 0f);

@@ -2325,7 +2325,7 @@ public static class UserWork
 		item.serial = (uint)parts.user_item_serial;
 		item.possess_flag = parts.possess_flag;
 		item.parent_serial = parts.parent_item_serial;
-		item.no = (int)parts.item_no;
+		item.no = (ushort)parts.item_no;
 		item.kaizo_lv = parts.item_kaizo_lv;
 		item.super = parts.item_super;
 		item.lv = parts.item_lv;
@@ -3159,7 +3159,7 @@ public static class UserWork
 		public static int FRI_Login(int x, int y)
 		{
 			// The time difference is cut down to whole seconds.
-			return (int)(UserWork.Friends[x].glory_history.ࠇ - UserWork.Friends[y].glory_history.ࠇ).TotalSeconds;
+			return (int)(UserWork.Friends[x].glory_history.last_login_time - UserWork.Friends[y].glory_history.last_login_time).TotalSeconds;
 		}
 		public static int FRI_Regist(int x, int y)
 		{

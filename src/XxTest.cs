@@ -49,14 +49,14 @@ public partial class XxTest : GlobalMonoBehaviour
         {
             _ST_ITEM res = UserWork.GetParts(serial);
             GDCItemData item = new GDCItemData((int)res.no);
-            Debug.Log(string.Format("{0} rare:{1} serial:{2}", item.Name(), item.m_rare, serial));
+            Debug.Log(string.Format("{0} rare:{1} serial:{2}", item.Name(), item.RareLevel, serial));
         }
 
         List<int> il = UserWork.GetItemList();
         foreach (int no in il)
         {
             GDCItemData item = new GDCItemData(no);
-            Debug.Log(string.Format("{0} rare:{1} num:{2}", item.Name(), item.m_rare, UserWork.GetItemNum(no)));
+            Debug.Log(string.Format("{0} rare:{1} num:{2}", item.Name(), item.RareLevel, UserWork.GetItemNum(no)));
         }
 
         // Checks the first five card slots; a slot whose itemId is 0 is treated as empty and
@@ -67,7 +67,7 @@ public partial class XxTest : GlobalMonoBehaviour
             if (krfd.itemId == 0)
                 continue;
             Debug.Log(string.Format("{0} kouka:{1} data1:{2} data2:{3}",
-                krfd.gab, krfd.gac, krfd.CalcData1(), krfd.CalcData2()));
+                krfd.Name, krfd.Commentary, krfd.CalcData1(), krfd.CalcData2()));
         }
 
         // Each tank is logged with the names of its chassis, C-unit and engine parts, looked up
@@ -93,9 +93,9 @@ public partial class XxTest : GlobalMonoBehaviour
             if (UserWork.CurrentTeam.member[chara] >= 0)
             {
                 GDChara ch = new GDChara(UserWork.CurrentTeam.member[chara]);
-                Debug.Log(ch.m_name);
-                Debug.Log(ch.m_charaName);
-                foreach (ushort no in ch.m_soubi)
+                Debug.Log(ch.Name);
+                Debug.Log(ch.Title);
+                foreach (ushort no in ch.Weapon)
                 {
                     Debug.Log("  " + new GDCItemData(no));
                 }

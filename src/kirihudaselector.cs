@@ -247,10 +247,10 @@ public class CUiBattleKirihudaSelectWindow : CUiPrefab
 		_num01[(int)eNUM_ID.NUM_CARD].SetNum(a_card.lv);
 
 		_text[(int)eTEXT_ID.TEXT_NAME].SetVisible(true);
-		_text[(int)eTEXT_ID.TEXT_NAME].SetText(a_card.name);
+		_text[(int)eTEXT_ID.TEXT_NAME].SetText(a_card.Name);
 
 		_text[(int)eTEXT_ID.TEXT_MSG].SetVisible(true);
-		_text[(int)eTEXT_ID.TEXT_MSG].SetText("\n" + a_card.target);
+		_text[(int)eTEXT_ID.TEXT_MSG].SetText("\n" + a_card.Commentary);
 	}
 
 }

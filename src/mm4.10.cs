@@ -103,7 +103,7 @@ public partial class mm4
 					// A monster that brings a child needs two free enemy slots (13..22), one for
 					// itself and one for the child. With fewer than two it is refused so that no
 					// parent is left without its child.
-					if (gDCMonData.ࢷ != 0)
+					if (gDCMonData.komochi != 0)
 					{
 						int num7 = 0;
 						for (int j = 13; j < 23; j++)
@@ -212,7 +212,7 @@ public partial class mm4
 					case 1:
 						{
 							GDCMonData gDCMonData4 = new GDCMonData(gno);
-							BTL_TOUJOUANIM bTL_TOUJOUANIM = bt_toujouanim(gDCMonData4.gdo);
+							BTL_TOUJOUANIM bTL_TOUJOUANIM = bt_toujouanim(gDCMonData4.Toujyou_type);
 							if (bTL_TOUJOUANIM.mot1 != bTL_TOUJOUANIM.mot2)
 							{
 								break;
@@ -430,7 +430,7 @@ public partial class mm4
 
 		if (num != 0 && fix != byte.MaxValue)
 		{
-			int komochi = new GDCMonData(gno).ࢷ;
+			int komochi = new GDCMonData(gno).komochi;
 			if (komochi != 0)
 			{
 				dprintf("[CHILD CHK] MONSTER: %d CHILD: %d HIKISU: %d\n", gno, komochi, num4);
@@ -478,7 +478,7 @@ public partial class mm4
 
 	public static void MONS_ANIME_SE_CALL(ushort gno, int mot)
 	{
-		int gdo = new GDCMonData(gno).ࡐ;
+		int gdo = new GDCMonData(gno).Pic1;
 		MonsAnimeSeData se = MonsAnimeSeData.GetSe(gdo, mot);
 		if (se.IsNull())
 		{
@@ -632,8 +632,8 @@ public partial class mm4
 		GDChara gDChara = new GDChara(no);
 		// Sets temp value 13 through SetTempValue and also directly in btTempValue so both stay
 		// the same.
-		SetTempValue(13, gDChara.ࡐ);
-		btTempValue[13] = gDChara.ࡐ;
+		SetTempValue(13, gDChara.Name);
+		btTempValue[13] = gDChara.Name;
 	}
 
 	public static void BattleTurnStart()

@@ -113,7 +113,7 @@ public partial class mm4
         switch (DATA.SKIL_DATA[skillId].siyou_jyoken)
         {
             default:
-                return gDChara.gez[0];
+                return gDChara.CutinImages[0];
             case 6:
             case 7:
             case 8:
@@ -121,7 +121,7 @@ public partial class mm4
             case 10:
             case 28:
             case 29:
-                return gDChara.gez[1];
+                return gDChara.CutinImages[1];
         }
     }
 
@@ -257,8 +257,8 @@ public partial class mm4
                 int num2 = bt_work.act[i].para.tank_i;
                 int hp = (int)btl_para[num2].hp;
                 int hp_max = (int)btl_para[num2].hp_max;
-                int gey = gDChara.gey;
-                int ࡿ = gDTank.GetSoubi(0).ࡿ;
+                int gey = gDChara.Picture;
+                int ࡿ = gDTank.GetSoubi(0).BodyColor;
                 BattleMMS.BTL_STATUS ja = BattleMMS.BTL_STATUS.NON;
                 BattleMMS.BTL_STATUS nON = BattleMMS.BTL_STATUS.NON;
                 // Movement states come from the player's own entry i, while the death and damage
@@ -335,7 +335,7 @@ public partial class mm4
                     break;
                 }
                 GDCMonData gDCMonData = new GDCMonData(btl_para[index].no);
-                if ((gDCMonData.ࡴ >= 2 && gDCMonData.ࡴ <= 6) || gDCMonData.ࡴ == 26)
+                if ((gDCMonData.Kira >= 2 && gDCMonData.Kira <= 6) || gDCMonData.Kira == 26)
                 {
                     // drop_cnt records how many boss drops have been given, so each HP threshold
                     // pays out once, in order. The 25% step must have paid out before the final

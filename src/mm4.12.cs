@@ -382,7 +382,7 @@ public partial class mm4
                                 // the parent, because the loop breaks right after that.
                                 while( true )
                                 {
-                                        ctr_mb_no = new GDCMonData( ctr_mb_no ).kodomo;
+                                        ctr_mb_no = new GDCMonData( ctr_mb_no ).komochi;
 
                                         if( ctr_mb_no == 0 )
                                                 { break;  }

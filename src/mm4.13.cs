@@ -778,10 +778,10 @@ public partial class mm4
 	    GDCMonData dat2 = new GDCMonData(bt_work.act[cp.id-1].no);	/* 現在のモンス番号 */
 
 	    // Same model: the swap only replays the entry motion, without building a new model.
-	    if(dat.model_no == dat2.model_no){
+	    if(dat.Pic1 == dat2.Pic1){
             {
 			    BattleChara bc = bt_BattleChara(cp);
-			    BTL_TOUJOUANIM mot = bt_toujouanim(dat.gdo);
+			    BTL_TOUJOUANIM mot = bt_toujouanim(dat.Toujyou_type);
     			
                 if( mot.mot1 == mot.mot2 ){
 			    }

@@ -1144,7 +1144,7 @@ public partial class mm4
             actpara.die_frame = 0;
             actpara.over_kill_time = 0;
         }
-        BTL_TOUJOUANIM toujou_anim = bt_toujouanim((int)mon_data.gdo);
+        BTL_TOUJOUANIM toujou_anim = bt_toujouanim((int)mon_data.Toujyou_type);
         actpara.stay_no = toujou_anim.mot2;
         byte kyodaika = actpara.kyodaika;
         if (kyodaika != 0)

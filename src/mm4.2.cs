@@ -204,7 +204,7 @@ private static int FindWeaponSlot(int index)
     valnetor.GDChara chara = new valnetor.GDChara(mm4.btl_para[index].no);
     for (int i = 0; i < 3; i++)
     {
-        int kind = mm4.CheckWeaponIcon((int)chara.ࡿ[i]);
+        int kind = mm4.CheckWeaponIcon((int)chara.Weapon[i]);
         if (kind != -1)
         {
             return i;
@@ -600,20 +600,20 @@ public static void mons_kodo_chg(int monsId)
     });
     int index = mm4.fad;
     GDCMonData monData = new GDCMonData(monsId);
-    mm4.btl_para[index].chinou = (int)monData.ࡄ;
-    mm4.btl_para[index].kodo_ptn = monData.ࠒ;
-    mm4.btl_para[index].renzoku = monData.gds;
-    mm4.btl_para[index].fukusuu = monData.gdt;
+    mm4.btl_para[index].chinou = (int)monData.Chinou;
+    mm4.btl_para[index].kodo_ptn = monData.Kodo_ptn;
+    mm4.btl_para[index].renzoku = monData.Renzoku;
+    mm4.btl_para[index].fukusuu = monData.Fukusuu;
     mm4.btl_para[index].turn = 0;
     mm4.btl_para[index].act = -1;
     // Six behavior entries are copied and their states reset; turn 0 and act -1 restart the
     // pattern from the start.
     for (int i = 0; i < 6; i++)
     {
-        mm4.btl_para[index].kodo[i].kodo_no = monData.gdx[i].kodo_no;
-        mm4.btl_para[index].kodo[i].tamakazu = monData.gdx[i].tamakazu;
-        mm4.btl_para[index].kodo[i].chino_no = monData.gdx[i].chino_no;
-        mm4.btl_para[index].kodo[i].act = monData.gdx[i].act;
+        mm4.btl_para[index].kodo[i].kodo_no = monData.Kodo[i].kodo_no;
+        mm4.btl_para[index].kodo[i].tamakazu = monData.Kodo[i].tamakazu;
+        mm4.btl_para[index].kodo[i].chino_no = monData.Kodo[i].chino_no;
+        mm4.btl_para[index].kodo[i].act = monData.Kodo[i].act;
         mm4.btl_para[index].kodo_jyotai[i] = 0;
     }
 }
@@ -1006,7 +1006,7 @@ public static void PC_Para_Set(int index)
         mm4.btl_para[index].jyotai |= 8u;
     }
     mm4.ࠍ[index] = 0u;
-    mm4.btl_para[index].job = (int)chara.ࡩ;
+    mm4.btl_para[index].job = (int)chara.Job;
     mm4.btl_para[index].turn = 0;
     mm4.btl_para[index].syubi_turn = 0;
     mm4.btl_para[index].guard_time = 0;
@@ -1030,7 +1030,7 @@ public static void PC_Para_Set(int index)
     }
     mm4.btl_para[index].up_ritu[3] = 0;
     mm4.btl_para[index].up_ritu[4] = 0;
-    mm4.btl_para[index].lv = (int)chara.ࠚ;
+    mm4.btl_para[index].lv = (int)chara.Level;
     mm4.btl_para[index].syuzoku = 0;
     mm4.btl_para[index].hp = 100u;
     mm4.btl_para[index].hp_max = 100u;
@@ -1103,14 +1103,14 @@ public static void PC_Para_Set(int index)
     }
     for (int i = 0; i < 3; i++)
     {
-        mm4.btl_para[index].skill_id[i] = (int)chara.ࡘ[i].id;
-        mm4.btl_para[index].skill_lv[i] = (int)chara.ࡘ[i].lv;
+        mm4.btl_para[index].skill_id[i] = (int)chara.Skills[i].id;
+        mm4.btl_para[index].skill_lv[i] = (int)chara.Skills[i].lv;
     }
     // Skill bonuses are added after base stats are set, since several of them add onto kougeki,
     // meicyu, kaihi and subayasa.
     for (int i = 0; i < 3; i++)
     {
-        mm4.ApplySkillBonus(index, (int)chara.ࡘ[i].id, (int)chara.ࡘ[i].lv);
+        mm4.ApplySkillBonus(index, (int)chara.Skills[i].id, (int)chara.Skills[i].lv);
     }
     // The damage flags are recomputed after hp is reset to 100, which clears any near-death flag.
     mm4.RefreshDamageFlags(index);
@@ -1130,7 +1130,7 @@ public static int kodomo_check(int index)
         return 1;
     }
     // A monster record with ࢢ set also counts, whatever its syori_no.
-    if (new GDCMonData((int)mm4.btl_para[index].no).ࢢ != 0)
+    if (new GDCMonData((int)mm4.btl_para[index].no).Zukan != 0)
     {
         return 1;
     }
@@ -1152,7 +1152,7 @@ public static void syutugen_cunt(int index)
     {
         if (DATA.in_mons[slot].no != 0)
         {
-            if (new GDCMonData((int)DATA.in_mons[slot].no).gdk == new GDCMonData(no).gdk)
+            if (new GDCMonData((int)DATA.in_mons[slot].no).Zukan == new GDCMonData(no).Zukan)
             {
                 mm4.dprintf("モンスター出現カウント１＝同名モンスター発見[%d]=[%d]\n", new object[]
                 {

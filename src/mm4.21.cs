@@ -1086,7 +1086,7 @@ public partial class mm4
 	}
 	public static byte SYORI_CHK(int cMonNumber)
 	{
-		return new GDCMonData(cMonNumber).gdv;
+		return new GDCMonData(cMonNumber).SyoriNo;
 	}
 	public static SBTLANIME[] btlanm
 	{

@@ -915,7 +915,7 @@ public partial class mm4
 					btc_btl_mode_flg = 0;
 					bt_turn = 4;
 					vs_BtlEscape = -999;
-					SetTempValue(13, new valnetor.GDChara(btl_para[0].no).name);
+					SetTempValue(13, new valnetor.GDChara(btl_para[0].no).Name);
 					SetTempValue(0, new GDCMonData(0).Name());
 				}
 				else if (sniper_flg <= 0)
@@ -1103,21 +1103,21 @@ public partial class mm4
 			{
 				int num = (int)DATA.mons[k].no;
 				GDCMonData gDCMonData = new GDCMonData(num);
-				string fileName3 = Enemy.GetFileName(gDCMonData.model_no);
+				string fileName3 = Enemy.GetFileName(gDCMonData.Pic1);
 				yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName3));
-				int change_no = gDCMonData.change_no;
+				int change_no = gDCMonData.komochi;
 				// Follows the change chain until change_no is 0; a chain that loops back on itself
 				// would never end.
 				while (change_no != 0)
 				{
 					gDCMonData = new GDCMonData(change_no);
-					fileName3 = Enemy.GetFileName(gDCMonData.model_no);
+					fileName3 = Enemy.GetFileName(gDCMonData.Pic1);
 					yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName3));
-					change_no = gDCMonData.change_no;
+					change_no = gDCMonData.komochi;
 				}
-				for (int a = 0; a < gDCMonData.actions.Length; a++)
+				for (int a = 0; a < gDCMonData.Kodo.Length; a++)
 				{
-					yield return GL.StartCoroutine(bt_kodo_ready(gDCMonData.actions[a].kodo_no));
+					yield return GL.StartCoroutine(bt_kodo_ready(gDCMonData.Kodo[a].kodo_no));
 				}
 				yield return GL.StartCoroutine(bt_kodo_ready(gDCMonData.kodo_list[0]));
 			}
@@ -1205,7 +1205,7 @@ public partial class mm4
 			if (data1 != 0U)
 			{
 				GDCMonData gDCMonData = new GDCMonData((int)data1);
-				string fileName = Enemy.GetFileName(gDCMonData.model_no);
+				string fileName = Enemy.GetFileName(gDCMonData.Pic1);
 				yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName));
 			}
 			break;
@@ -1221,7 +1221,7 @@ public partial class mm4
 				while (num2 < count)
 				{
 					GDCMonData gDCMonData2 = new GDCMonData(list[num2]);
-					string fileName2 = Enemy.GetFileName(gDCMonData2.model_no);
+					string fileName2 = Enemy.GetFileName(gDCMonData2.Pic1);
 					yield return GL.StartCoroutine(GL.m_server.ReadyCacheMemory(fileName2));
 					num2++;
 				}

@@ -122,62 +122,62 @@ public partial class mm4
     }
     btl_para[index1].up_ritu[3] = 0;
     btl_para[index1].up_ritu[4] = 0;
-    btl_para[index1].pic1 = gdcMonData.ࡐ;
-    btl_para[index1].pic2 = gdcMonData.gdn;
+    btl_para[index1].pic1 = gdcMonData.Pic1;
+    btl_para[index1].pic2 = gdcMonData.Pic2;
     btl_para[index1].syubi_type = gdcMonData.ࡆ;
-    btl_para[index1].lv = gdcMonData.gdp;
+    btl_para[index1].lv = gdcMonData.Lv;
     btl_para[index1].syuzoku = gdcMonData.ࢩ;
-    btl_para[index1].hp = gdcMonData.ࢆ;
-    btl_para[index1].hp_max = gdcMonData.ࢆ;
-    btl_para[index1].hp2 = gdcMonData.ࢱ;
-    btl_para[index1].hp_max2 = gdcMonData.ࢱ;
-    btl_para[index1].kougeki = gdcMonData.gdl;
-    btl_para[index1].syubi = gdcMonData.ࡉ;
-    btl_para[index1].meicyu = gdcMonData.gdq;
+    btl_para[index1].hp = gdcMonData.HP;
+    btl_para[index1].hp_max = gdcMonData.HP;
+    btl_para[index1].hp2 = gdcMonData.MP;
+    btl_para[index1].hp_max2 = gdcMonData.MP;
+    btl_para[index1].kougeki = gdcMonData.Kougeki;
+    btl_para[index1].syubi = gdcMonData.Def;
+    btl_para[index1].meicyu = gdcMonData.Meicyu;
     btl_para[index1].meicyu2 = (ushort) 0;
-    btl_para[index1].kaihi = gdcMonData.ࡒ;
+    btl_para[index1].kaihi = gdcMonData.Kaihi;
     btl_para[index1].part_hakai = (byte) 0;
-    btl_para[index1].subayasa = gdcMonData.ࢧ;
-    btl_para[index1].ido = gdcMonData.gdr;
-    btl_para[index1].exp = gdcMonData.gdm;
-    btl_para[index1].gold = gdcMonData.ࠎ;
-    btl_para[index1].kira = (int) gdcMonData.ࡴ;
+    btl_para[index1].subayasa = gdcMonData.Subayasa;
+    btl_para[index1].ido = gdcMonData.Ido;
+    btl_para[index1].exp = gdcMonData.Exp;
+    btl_para[index1].gold = gdcMonData.Gold;
+    btl_para[index1].kira = (int) gdcMonData.Kira;
     btl_para[index1].teisu_dmg_hosei = 0;
     // Eight attribute slots come from the data; slot 8 is always forced to 100.
     for (int index2 = 0; index2 < 8; ++index2)
-      btl_para[index1].zokusei[index2] = gdcMonData.gdw[index2];
+      btl_para[index1].zokusei[index2] = gdcMonData.Zokusei[index2];
     btl_para[index1].zokusei[8] = (short) 100;
-    btl_para[index1].chinou = gdcMonData.ࡄ;
-    btl_para[index1].kodo_ptn = gdcMonData.ࠒ;
+    btl_para[index1].chinou = gdcMonData.Chinou;
+    btl_para[index1].kodo_ptn = gdcMonData.Kodo_ptn;
     // Monster types whose MON_TYPE_DATA has bit 2 set take a damage rate of 20 instead of 100, the
     // same 20 used for vehicles.
     btl_para[index1].dmg_ritu = (0 >= ((int) mm4.MON_TYPE_DATA[(int) btl_para[index1].syuzoku] & 2) ? (byte) 100 : (byte) 20);
     for (int index2 = 0; index2 < 6; ++index2)
     {
-      btl_para[index1].kodo[index2].kodo_no = gdcMonData.gdx[index2].kodo_no;
-      btl_para[index1].kodo[index2].tamakazu = gdcMonData.gdx[index2].tamakazu;
-      btl_para[index1].kodo[index2].chino_no = gdcMonData.gdx[index2].chino_no;
-      btl_para[index1].kodo[index2].act = gdcMonData.gdx[index2].act;
+      btl_para[index1].kodo[index2].kodo_no = gdcMonData.Kodo[index2].kodo_no;
+      btl_para[index1].kodo[index2].tamakazu = gdcMonData.Kodo[index2].tamakazu;
+      btl_para[index1].kodo[index2].chino_no = gdcMonData.Kodo[index2].chino_no;
+      btl_para[index1].kodo[index2].act = gdcMonData.Kodo[index2].act;
       btl_para[index1].kodo_jyotai[index2] = 0;
     }
-    btl_para[index1].renzoku = gdcMonData.gds;
-    btl_para[index1].fukusuu = gdcMonData.gdt;
-    btl_para[index1].kyodaika = gdcMonData.ࠨ;
+    btl_para[index1].renzoku = gdcMonData.Renzoku;
+    btl_para[index1].fukusuu = gdcMonData.Fukusuu;
+    btl_para[index1].kyodaika = gdcMonData.Kyodaika;
     btl_para[index1].size = (float) gdcMonData.ࣅ * 0.01f;
-    btl_para[index1].syucyu = gdcMonData.ࢍ;
-    btl_para[index1].kaifuku = gdcMonData.gdu;
-    btl_para[index1].syuuri = gdcMonData.ࠍ;
+    btl_para[index1].syucyu = gdcMonData.Syucyu;
+    btl_para[index1].kaifuku = gdcMonData.Kaifuku;
+    btl_para[index1].syuuri = gdcMonData.Syuuri;
     // For the same bit-2 types the repair value is raised to the current game level when it is
     // lower.
     if (0 < ((int) mm4.MON_TYPE_DATA[(int) btl_para[index1].syuzoku] & 2) && (int) mm4.game_lv > (int) btl_para[index1].syuuri)
       btl_para[index1].syuuri = mm4.game_lv;
-    btl_para[index1].bunretu = gdcMonData.ࡢ;
-    btl_para[index1].sibou[0] = gdcMonData.ࢳ[0];
+    btl_para[index1].bunretu = gdcMonData.Bunretu;
+    btl_para[index1].sibou[0] = gdcMonData.Sibou[0];
     Debug.Log((object) ("モンスター№:" + (object) monIndex));
     Debug.Log((object) ("モンスター死亡データ0:" + (object) btl_para[index1].sibou[0]));
-    btl_para[index1].sibou[1] = gdcMonData.ࢳ[1];
-    btl_para[index1].sibou[2] = gdcMonData.ࢳ[2];
-    btl_para[index1].geigeki = gdcMonData.ࡱ;
+    btl_para[index1].sibou[1] = gdcMonData.Sibou[1];
+    btl_para[index1].sibou[2] = gdcMonData.Sibou[2];
+    btl_para[index1].geigeki = gdcMonData.Geigeki;
     // The counter uses start at the ammo count of the slot's counter-attack entry.
     btl_para[index1].geigeki_cnt = DATA.GEIGEKI_DATA[(int) btl_para[index1].geigeki].tamakazu;
     btl_para[index1].next_trg = -1;
@@ -185,7 +185,7 @@ public partial class mm4
     btl_para[index1].drop_hosei = (sbyte) 0;
     btl_para[index1].drop_cnt = 0;
     btl_para[index1].kabau_i = -1;
-    btl_para[index1].syori_no = gdcMonData.gdv;
+    btl_para[index1].syori_no = gdcMonData.SyoriNo;
     btl_para[index1].hatudo_off = 0;
     btl_para[index1].act_zokusei = 3;
     // Rolls 0 to 999 against the rare chance of the monster's own kira entry. On a hit the variant
@@ -350,7 +350,7 @@ public partial class mm4
     if ((int) tank.geu[partNo].no != 0)
     {
       GDCItemData gdcItemData = new GDCItemData((int) tank.geu[partNo].no);
-      if (gdcItemData.ࡴ == ITEM_CATEGO.CATEGO_T_CUNIT)
+      if (gdcItemData.ItemType == ITEM_CATEGO.CATEGO_T_CUNIT)
       {
         int num1 = (int) gdcItemData.GetST_CUNIT().shoki_tokuseisu;
         for (int tokui1 = 0; tokui1 < num1; ++tokui1)
@@ -401,7 +401,7 @@ public partial class mm4
     btl_para[index].noriori = (byte) 0;
     btl_para[index].tank_i = -1;
     btl_para[index].jyotai = gdTank.gd_tank.jyotai;
-    btl_para[index].job = (byte) gdChara.ࡩ;
+    btl_para[index].job = (byte) gdChara.Job;
     btl_para[index].turn = (byte) 0;
     btl_para[index].syubi_turn = 0;
     btl_para[index].guard_time = 0;
@@ -426,7 +426,7 @@ public partial class mm4
     btl_para[index].kougeki = (ushort) 0;
     // Defense is chassis defense raised by the facility percent. Example: 200 with a bonus of 10
     // gives 220.
-    btl_para[index].syubi = (ushort) ((int) gdTank.geu[0].ࡀ * (100 + mm4.tank_hosei) / 100);
+    btl_para[index].syubi = (ushort) ((int) gdTank.geu[0].Syubi * (100 + mm4.tank_hosei) / 100);
     btl_para[index].meicyu = gdChara.CalcDriveLv();
     btl_para[index].meicyu2 = (ushort) 0;
     btl_para[index].kaihi = gdChara.CalcDriveLv();
@@ -472,15 +472,15 @@ public partial class mm4
     int num1 = 0;
     // The order is chassis trait, then unit parts 1 and 2, so skills fill slots in that order and
     // traits that overwrite values are applied last-wins.
-    mm4.ApplyTokui((int) gdcItemData.GetST_SYASI().gdb, index);
-    num1 = mm4.AddTokuiSkill((int) gdcItemData.GetST_SYASI().gdb, (int) gdTank.geu[0].fzv, index, num1);
+    mm4.ApplyTokui((int) gdcItemData.GetST_SYASI().TokuiID, index);
+    num1 = mm4.AddTokuiSkill((int) gdcItemData.GetST_SYASI().TokuiID, (int) gdTank.geu[0].TokuiLv, index, num1);
     num1 = mm4.ApplyCUnit(gdTank, index, 1, num1);
     num1 = mm4.ApplyCUnit(gdTank, index, 2, num1);
     // fds is called for the three crew skill entries, after the trait skills.
     for (int index2 = 0; index2 < 3; ++index2)
     {
-      int num2 = (int) gdChara.ࡘ[index2].id;
-      int lv = (int) gdChara.ࡘ[index2].lv;
+      int num2 = (int) gdChara.Skills[index2].id;
+      int lv = (int) gdChara.Skills[index2].lv;
       int num3 = index;
       mm4.fds(num3, (ushort) num2, (byte) lv);
     }

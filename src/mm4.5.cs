@@ -231,7 +231,7 @@ public partial class mm4
                                             // action is dropped.
                                             for (i = (int)(mm4.btl_para[a].sub_act1 + 1); i < 3; i++)
                                             {
-                                                if (chara.ࡿ[i] != 0)
+                                                if (chara.Weapon[i] != 0)
                                                 {
                                                     num3 = 1;
                                                     break;
@@ -266,7 +266,7 @@ public partial class mm4
                                                 {
                                                     i = 0;
                                                 }
-                                                if (mm4.ࡂ(chara.ࡿ[i]) != -1)
+                                                if (mm4.ࡂ(chara.Weapon[i]) != -1)
                                                 {
                                                     num3 = 1;
                                                     break;
@@ -295,7 +295,7 @@ public partial class mm4
                                             int i = mm4.RANSU_SET(3);
                                             for (int j = 0; j < 3; j++)
                                             {
-                                                if (chara.ࡿ[i] != 0)
+                                                if (chara.Weapon[i] != 0)
                                                 {
                                                     num3 = 1;
                                                     break;
@@ -335,7 +335,7 @@ public partial class mm4
                                     }
                                     else
                                     {
-                                        num4 = (int)chara.ࡿ[sub_act];
+                                        num4 = (int)chara.Weapon[sub_act];
                                     }
                                     int num5 = mm4.buki_check(num4);
                                     GDCItemData itemData = new GDCItemData(num5);

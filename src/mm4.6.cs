@@ -902,8 +902,8 @@ public partial class mm4
                     break;
                 case 47:
                 case 67:
-                    SetTempValue(13, new GDChara((int)btl_para[0].no).ࡐ);
-                    SetTempValue(0, new GDChara((int)btl_para[1].no).ࡐ);
+                    SetTempValue(13, new GDChara((int)btl_para[0].no).Name);
+                    SetTempValue(0, new GDChara((int)btl_para[1].no).Name);
                     sys_msgU(274);
                     break;
             }
@@ -1372,7 +1372,7 @@ public partial class mm4
 				{
 					item = new GDCItemData( (int) tank.geu[ idx ].no );
 					
-					switch( item.ࡴ )
+					switch( item.ItemType )
 					{
 					case ITEM_CATEGO.CATEGO_T_SYASI:
 						

@@ -39,10 +39,10 @@ public partial class mm4
             if (s.geu[slot].fzy < 100)
             {//壊れてない
                 GDCItemData st = new GDCItemData((int)s.geu[slot].no);
-                switch (st.ࡴ)
+                switch (st.ItemType)
                 {
                     case ITEM_CATEGO.CATEGO_T_SYASI:
-                        if (st.GetST_SYASI().gdb == 23)
+                        if (st.GetST_SYASI().TokuiID == 23)
                         {
                             return 20;
                         }
@@ -214,10 +214,10 @@ public partial class mm4
             if (s.geu[slot].fzy < 100)
             {//壊れてない
                 GDCItemData st = new GDCItemData((int)s.geu[slot].no);
-                switch (st.ࡴ)
+                switch (st.ItemType)
                 {
                     case ITEM_CATEGO.CATEGO_T_SYASI:
-                        return geigeki_set_sub2(no, st.GetST_SYASI().gdb);
+                        return geigeki_set_sub2(no, st.GetST_SYASI().TokuiID);
                     case ITEM_CATEGO.CATEGO_T_CUNIT:
                         int max = st.GetST_CUNIT().shoki_tokuseisu;
                         for (int i = 0; i < max; i++)
@@ -480,7 +480,7 @@ public partial class mm4
                                                     // applied through this path.
                                                     SB_PARA so = btl_para[fac];
                                                     valnetor.GDChara bn = new valnetor.GDChara(so.no);
-                                                    int bm = bn.ࡿ[btl_para[fac].sub_act1];
+                                                    int bm = bn.Weapon[btl_para[fac].sub_act1];
                                                     GDCItemData weapon = new GDCItemData(buki_check(bm));
                                                     NN_ASSERT(weapon.IsSM_BUKI());
                                                     so.sub_act2 = weapon.GetSM_BUKI().anime;
