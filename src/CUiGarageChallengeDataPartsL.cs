@@ -220,7 +220,7 @@ public class CUiGarageChallengeDataPartsL : CUiPrefab
 				}
 				else if(i==0 && tank.Ana[i]==1)
 				{
-					_ST_ANA_KAIZO_ANA kaizo_ana = new GDCTSyasiKihonData(tank.KihonId).kaizo_ana.Get(0);
+					_ST_ANA_KAIZO_ANA kaizo_ana = new GDCTSyasiKihonData(tank.KihonId).AnaKaizo.Get(0);
 					if(kaizo_ana.kaizo[0] != 0)
 					{
 						preview_tank.soubi[5] = _ST_ITEM.FromItemId(383);

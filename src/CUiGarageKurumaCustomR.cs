@@ -315,7 +315,7 @@ public class CUiGarageKurumaCustomR : CUiPrefab {
 
 			GameObject parts_kind_obj = menu_object[(int)eOBJECT_ID.PARTS_AF].FindObject( "btn_list_main" );
 			GameObject2 parts_kind_obj2 = new GameObject2( parts_kind_obj );
-			parts_kind_obj2.SetUV( 0.0f, gd_parts.kind );
+			parts_kind_obj2.SetUV( 0.0f, gd_parts.RareLevel );
 		}
 	}
 
@@ -368,8 +368,8 @@ public class CUiGarageKurumaCustomR : CUiPrefab {
 			}
 
 			menu_object[(int)eOBJECT_ID.PARTS_ICON_01 + index].SetVisible( true );
-			menu_object[(int)eOBJECT_ID.PARTS_BG_01 + index].SetUV( gd_parts.kind, 0 );
-			menu_object[(int)eOBJECT_ID.PARTS_FL_01 + index].SetUV( gd_parts.kind, 0 );
+			menu_object[(int)eOBJECT_ID.PARTS_BG_01 + index].SetUV( gd_parts.RareLevel, 0 );
+			menu_object[(int)eOBJECT_ID.PARTS_FL_01 + index].SetUV( gd_parts.RareLevel, 0 );
 			menu_object[(int)eOBJECT_ID.BTN_OFF_01 + index].SetUV( 0, 1 );
 
 			// Enabling "remove all" here means the button stays enabled as long as at least one

@@ -116,7 +116,7 @@ public class CUiGarageKurumaCustomResultR : CUiPrefab {
 
 			GameObject parts_kind_obj = menu_object[ 1 ].FindObject( "btn_list_main" );
 			GameObject2 parts_kind_obj2 = new GameObject2( parts_kind_obj );
-			parts_kind_obj2.SetUV( 0.0f, gd_parts.kind );
+			parts_kind_obj2.SetUV( 0.0f, gd_parts.RareLevel );
 		}
 	}
 

@@ -200,7 +200,7 @@ public class CUiGarageShopItemL : CUiPrefab
 		
 		m_text[(int)eTEXT_ID.TEXT_BUY_NAME].SetText( data.CardDispName() );
 		m_text[(int)eTEXT_ID.TEXT_BUY_HELD].SetText( item_num.ToString() );
-		m_text[(int)eTEXT_ID.TEXT_ITEM_BUY02].SetText( data.Urine );
+		m_text[(int)eTEXT_ID.TEXT_ITEM_BUY02].SetText( data.GetUrine() );
 
 		if( item_num >= m_max )
 		{

@@ -172,7 +172,7 @@ public class TankLoader : mm4
 			Debug.LogError(model + "のクルマモデルの読み込みに失敗");
 		}
 		Tank tank = new Tank(model, obj);
-		FromSTANK(tank.gcb, tdata, model);
+		FromSTANK(tank.Control, tdata, model);
 		return tank;
 	}
 
@@ -341,9 +341,9 @@ public class TankLoader : mm4
 		gctank.SetColor(bodyColor);
 		if (set_scale)
 		{
-			// scale_rate is a percentage, so 150 gives scale 1.5.
+			// BattleScale is a percentage, so 150 gives scale 1.5.
 			CharaModelDefine charaModelDefine = CharaModelDefine.FromId(character + BtEffectID_EFH);
-			gctank.SetScl((float)charaModelDefine.scale_rate / 100f);
+			gctank.SetScl((float)charaModelDefine.BattleScale / 100f);
 		}
 	}
 }

@@ -1137,7 +1137,7 @@ public partial class mm4
         else
         {
             GDCMonData ori_data = new GDCMonData(actpara.ori_no);
-            if (mon_data.mon_group != ori_data.mon_group)
+            if (mon_data.Zukan != ori_data.Zukan)
             {
                 actpara.ori_no = (short)mons_no;
             }
@@ -1188,7 +1188,7 @@ public partial class mm4
     internal static int bt_getLayer(GDCMonData mon_data)
     {
         int result = 0;
-        switch (mon_data.mon_type)
+        switch (mon_data.Syuzoku)
         {
             case 1:
             case 2:

@@ -1119,7 +1119,7 @@ public partial class mm4
 				{
 					yield return GL.StartCoroutine(bt_kodo_ready(gDCMonData.Kodo[a].kodo_no));
 				}
-				yield return GL.StartCoroutine(bt_kodo_ready(gDCMonData.kodo_list[0]));
+				yield return GL.StartCoroutine(bt_kodo_ready(gDCMonData.Kodo[0].kodo_no));
 			}
 		}
 		string fileName4 = "chara/tweapon";
