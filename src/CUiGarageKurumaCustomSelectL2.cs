@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using valnetor;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Vehicle preview that can be swiped to turn, slid left or right to switch tanks, and tapped to

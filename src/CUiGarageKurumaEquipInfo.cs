@@ -5,7 +5,6 @@ using s32 = System.Int32;
 using f32 = System.Single;
 using BOOL = System.Boolean;
 using NullReferenceException = System.NullReferenceException;
-using UnityEngine = UnityEngine;
 using System;
 using System.Net.Security;
 using System.Security.Cryptography;

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Title screen controller. update() runs one step of a state machine keyed by m_mode; the

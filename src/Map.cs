@@ -3967,7 +3967,7 @@ public class Map : GlobalMonoBehaviour
                         m_tank_obj.SetPos( end_pos );
                         miss = true;
                     }else {
-                        m_tank_obj.AddPos( add.f() );
+                        m_tank_obj.AddPos( add );
                     }
                 }
                 SetMapRotate();

@@ -1,0 +1,118 @@
+// Stands in for the Unity engine's animation, sound and particle components (Animation, AnimationState,
+// AnimationClip, AudioSource, AudioClip, AudioListener, ParticleSystem). They keep their state and play
+// nothing: whatever is asked "is it playing?" answers no, so wait loops end.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode
+	{
+		Default = 0,
+		Once = 1,
+		Clamp = 1,
+		Loop = 2,
+		PingPong = 4,
+		ClampForever = 8
+	}
+
+	public enum AnimationCullingType
+	{
+		AlwaysAnimate = 0,
+		BasedOnRenderers = 1
+	}
+
+	public class AnimationClip : Object
+	{
+		public float length { get; set; }
+		public WrapMode wrapMode { get; set; }
+	}
+
+	public class AnimationState
+	{
+		public string name { get; set; }
+		public AnimationClip clip { get; set; }
+		public bool enabled { get; set; }
+		public float length { get { return clip != null ? clip.length : 0f; } }
+		public float time { get; set; }
+		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
+		public float speed { get; set; } = 1f;
+		public float weight { get; set; }
+		public WrapMode wrapMode { get; set; }
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		readonly List<AnimationState> m_states = new List<AnimationState>();
+
+		public AnimationClip clip { get; set; }
+		public AnimationCullingType cullingType { get; set; }
+		public WrapMode wrapMode { get; set; }
+		public bool isPlaying { get { return false; } }
+
+		public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
+
+		public IEnumerator GetEnumerator() { return m_states.GetEnumerator(); }
+		public int GetClipCount() { return m_states.Count; }
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			AnimationState s = new AnimationState();
+			s.name = newName;
+			s.clip = clip;
+			m_states.Add(s);
+		}
+
+		public bool IsPlaying(string name) { return false; }
+		public bool Play() { return clip != null; }
+		public bool Play(string animation) { return this[animation] != null; }
+		public AnimationState PlayQueued(string animation) { return this[animation]; }
+		public void Stop() { }
+		public void Stop(string name) { }
+		public void Sample() { }
+
+		internal override Component CloneFor(GameObject go)
+		{
+			Animation a = (Animation)base.CloneFor(go);
+			a.m_states.Clear();
+			foreach (AnimationState s in m_states)
+			{
+				a.AddClip(s.clip, s.name);
+			}
+			return a;
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		public float length { get; set; }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public bool loop { get; set; }
+		public float time { get; set; }
+		public float volume { get; set; } = 1f;
+		public bool isPlaying { get { return false; } }
+		public void Play() { }
+		public void Pause() { }
+		public void Stop() { time = 0f; }
+	}
+
+	public class AudioListener : Behaviour
+	{
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool loop { get; set; } = true;
+		public float playbackSpeed { get; set; } = 1f;
+		public float time { get; set; }
+		public bool isPlaying { get { return false; } }
+		public void Play() { }
+		public void Play(bool withChildren) { }
+		public void Stop() { }
+		public void Clear() { }
+	}
+}

@@ -1,0 +1,136 @@
+// Stands in for the Unity engine's application-level statics: Application, Time, Screen, SleepTimeout,
+// SystemInfo, Caching, Debug and the SerializeField attribute.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum ThreadPriority
+	{
+		Low = 0,
+		BelowNormal = 1,
+		Normal = 2,
+		High = 4
+	}
+
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+		LinuxPlayer = 13
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	public static class Application
+	{
+		/// <summary>URLs the game asked the system to open, in order (nothing is opened).</summary>
+		public static readonly List<string> openedURLs = new List<string>();
+
+		static string DataDir
+		{
+			get
+			{
+				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+				return string.IsNullOrEmpty(dir) ? Path.Combine(Path.GetTempPath(), "game-data") : dir;
+			}
+		}
+
+		static string Dir(string sub)
+		{
+			string dir = Path.Combine(DataDir, sub);
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		public static string persistentDataPath { get { return Dir("files"); } }
+		public static string temporaryCachePath { get { return Dir("cache"); } }
+		public static string dataPath { get { return AppContext.BaseDirectory; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static string loadedLevelName { get; internal set; } = "";
+		public static int targetFrameRate { get; set; } = -1;
+		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
+		public static bool isPlaying { get { return true; } }
+
+		/// <summary>The level is loaded at the end of the current frame.</summary>
+		public static void LoadLevel(string name) { PlayerLoop.s_pendingLevel = name; }
+
+		public static void OpenURL(string url) { openedURLs.Add(url); }
+
+		public static void Quit() { PlayerLoop.s_quit = true; }
+	}
+
+	public static class Time
+	{
+		static readonly Stopwatch s_clock = Stopwatch.StartNew();
+
+		public static int frameCount { get; private set; }
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float timeScale { get; set; } = 1f;
+		public static int captureFramerate { get; set; }
+		public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
+
+		internal static void Advance(float dt)
+		{
+			frameCount++;
+			unscaledDeltaTime = captureFramerate > 0 ? 1f / captureFramerate : dt;
+			deltaTime = unscaledDeltaTime * timeScale;
+			time += deltaTime;
+		}
+	}
+
+	public static class Screen
+	{
+		/// <summary>The host sets the size; the game lays out for 1136 x 640.</summary>
+		public static int width { get; set; } = 1136;
+		public static int height { get; set; } = 640;
+		public static int sleepTimeout { get; set; }
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceModel { get { return "Player"; } }
+		public static string deviceUniqueIdentifier { get { return "player-" + Environment.MachineName; } }
+		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+	}
+
+	public static class Caching
+	{
+		public static bool ready { get { return true; } }
+
+		public static bool CleanCache()
+		{
+			string dir = Path.Combine(Application.temporaryCachePath, "bundles");
+			if (Directory.Exists(dir))
+			{
+				Directory.Delete(dir, true);
+			}
+			return true;
+		}
+	}
+
+	public static class Debug
+	{
+		public static void Log(object message) { Console.Error.WriteLine(message); }
+		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
+		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
+		public static void LogException(Exception exception) { Console.Error.WriteLine("exception: " + exception); }
+	}
+}

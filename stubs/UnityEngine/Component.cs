@@ -1,0 +1,65 @@
+// Stands in for the Unity engine's UnityEngine.Component and Behaviour.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject m_gameObject;
+
+		public GameObject gameObject { get { return m_gameObject; } }
+		public Transform transform { get { return m_gameObject.transform; } }
+		public override string name { get { return m_gameObject != null ? m_gameObject.name : base.name; } set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; } }
+		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
+
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+
+		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public Component[] GetComponentsInChildren(Type type) { return m_gameObject.GetComponentsInChildren(type); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
+		public bool CompareTag(string tag) { return m_gameObject.tag == tag; }
+		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
+
+		/// <summary>A copy of this component for another object; fields are copied as they are.</summary>
+		internal virtual Component CloneFor(GameObject go)
+		{
+			Component c = (Component)MemberwiseClone();
+			c.m_gameObject = go;
+			return c;
+		}
+
+		internal override void DestroyNow()
+		{
+			if (m_destroyed)
+			{
+				return;
+			}
+			if (this is MonoBehaviour)
+			{
+				PlayerLoop.Removed((MonoBehaviour)this);
+			}
+			m_destroyed = true;
+			if (m_gameObject != null && !(this is Transform))
+			{
+				m_gameObject.m_components.Remove(this);
+			}
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		public bool enabled { get; set; } = true;
+	}
+}

@@ -1,0 +1,304 @@
+// Stands in for the Unity engine's UnityEngine.GameObject: components, active state, layer, Find by name or path.
+// A placeholder (made for missing art) answers transform.Find(name) with a blank child made on first look-up.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal static readonly List<GameObject> s_all = new List<GameObject>();
+		internal readonly List<Component> m_components = new List<Component>();
+		internal bool m_activeSelf = true;
+		internal bool m_keepOnLoad;
+		internal bool m_placeholder;
+		internal bool m_asset;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name) : this(name, new Type[0]) { }
+
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			s_all.Add(this);
+			AddComponent(typeof(Transform));
+			foreach (Type type in components)
+			{
+				AddComponent(type);
+			}
+		}
+
+		/// <summary>A blank asset (outside the scene until instantiated) that stands for missing art.</summary>
+		internal static GameObject Placeholder(string name)
+		{
+			GameObject go = new GameObject(name);
+			go.m_placeholder = true;
+			go.m_asset = true;
+			s_all.Remove(go);
+			return go;
+		}
+
+		public Transform transform { get { return (Transform)m_components[0]; } }
+		public GameObject gameObject { get { return this; } }
+		public int layer { get; set; }
+		public string tag { get; set; } = "Untagged";
+		public bool activeSelf { get { return m_activeSelf; } }
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				Transform p = transform.parent;
+				return m_activeSelf && (p == null || p.gameObject.activeInHierarchy);
+			}
+		}
+
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+		public void SetActive(bool value)
+		{
+			if (m_activeSelf == value)
+			{
+				return;
+			}
+			m_activeSelf = value;
+			if (value && activeInHierarchy)
+			{
+				PlayerLoop.Awaken(this);
+			}
+		}
+
+		public void SetActiveRecursively(bool state)
+		{
+			foreach (Transform t in transform.Walk())
+			{
+				t.gameObject.m_activeSelf = state;
+			}
+			if (state && activeInHierarchy)
+			{
+				PlayerLoop.Awaken(this);
+			}
+		}
+
+		public bool CompareTag(string tag) { return this.tag == tag; }
+
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			c.m_gameObject = this;
+			c.name = name;
+			m_components.Add(c);
+			if (c is MonoBehaviour && !m_asset)
+			{
+				PlayerLoop.Added((MonoBehaviour)c);
+			}
+			return c;
+		}
+
+		public Component AddComponent(string className) { return AddComponent(FindType(className)); }
+
+		internal static Type FindType(string className)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type t = a.GetType(className);
+				if (t != null)
+				{
+					return t;
+				}
+			}
+			return null;
+		}
+
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in m_components)
+			{
+				if (!c.m_destroyed && type.IsInstanceOfType(c))
+				{
+					return c;
+				}
+			}
+			return null;
+		}
+
+		public Component GetComponent(string type)
+		{
+			Type t = FindType(type);
+			return t == null ? null : GetComponent(t);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			List<T> list = new List<T>();
+			foreach (Component c in m_components)
+			{
+				if (!c.m_destroyed && c is T)
+				{
+					list.Add((T)(object)c);
+				}
+			}
+			return list.ToArray();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			T[] all = GetComponentsInChildren<T>();
+			return all.Length > 0 ? all[0] : default(T);
+		}
+
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			List<T> list = new List<T>();
+			foreach (Component c in GetComponentsInChildren(typeof(T), includeInactive))
+			{
+				list.Add((T)(object)c);
+			}
+			return list.ToArray();
+		}
+
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			List<Component> list = new List<Component>();
+			foreach (Transform t in transform.Walk())
+			{
+				if (!includeInactive && !t.gameObject.activeInHierarchy)
+				{
+					continue;
+				}
+				foreach (Component c in t.gameObject.m_components)
+				{
+					if (!c.m_destroyed && type.IsInstanceOfType(c))
+					{
+						list.Add(c);
+					}
+				}
+			}
+			return list.ToArray();
+		}
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null); }
+
+		public void SendMessage(string methodName, object value)
+		{
+			foreach (Component c in m_components.ToArray())
+			{
+				if (c is MonoBehaviour)
+				{
+					PlayerLoop.Call((MonoBehaviour)c, methodName, value);
+				}
+			}
+		}
+
+		/// <summary>Finds an active object by name, or by path "a/b" from a root object.</summary>
+		public static GameObject Find(string name)
+		{
+			string path = name.TrimStart('/');
+			int slash = path.IndexOf('/');
+			foreach (GameObject go in s_all.ToArray())
+			{
+				if (go.m_destroyed || !go.activeInHierarchy)
+				{
+					continue;
+				}
+				if (slash < 0)
+				{
+					if (go.name == path)
+					{
+						return go;
+					}
+				}
+				else if (go.transform.parent == null && go.name == path.Substring(0, slash))
+				{
+					Transform t = go.transform.Find(path.Substring(slash + 1));
+					if (t != null && t.gameObject.activeInHierarchy)
+					{
+						return t.gameObject;
+					}
+				}
+			}
+			return null;
+		}
+
+		internal override void DestroyNow()
+		{
+			if (m_destroyed)
+			{
+				return;
+			}
+			foreach (Transform child in transform.Children())
+			{
+				child.gameObject.DestroyNow();
+			}
+			foreach (Component c in m_components.ToArray())
+			{
+				c.DestroyNow();
+			}
+			transform.Detach();
+			m_destroyed = true;
+			s_all.Remove(this);
+		}
+
+		/// <summary>Copies the tree under original with copies of its components (fields copied shallowly).</summary>
+		internal static GameObject Clone(GameObject original, Transform parent)
+		{
+			GameObject go = new GameObject(parent == null ? original.name + "(Clone)" : original.name);
+			go.m_placeholder = original.m_placeholder;
+			go.layer = original.layer;
+			go.tag = original.tag;
+			go.m_activeSelf = original.m_activeSelf;
+			Transform src = original.transform, dst = go.transform;
+			if (parent != null)
+			{
+				dst.SetParentRaw(parent);
+			}
+			dst.localPosition = src.localPosition;
+			dst.localRotation = src.localRotation;
+			dst.localScale = src.localScale;
+			foreach (Component c in original.m_components)
+			{
+				if (c is Transform || c.m_destroyed)
+				{
+					continue;
+				}
+				Component copy = c.CloneFor(go);
+				go.m_components.Add(copy);
+			}
+			foreach (Transform child in src.Children())
+			{
+				Clone(child.gameObject, dst);
+			}
+			if (parent == null)
+			{
+				foreach (Transform t in dst.Walk())
+				{
+					foreach (Component c in t.gameObject.m_components)
+					{
+						if (c is MonoBehaviour)
+						{
+							PlayerLoop.Added((MonoBehaviour)c);
+						}
+					}
+				}
+			}
+			return go;
+		}
+	}
+}

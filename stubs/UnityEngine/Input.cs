@@ -1,0 +1,220 @@
+// Stands in for the Unity engine's input, touch, keyboard and ray casting: Input (fed by the host a frame at a
+// time), Touch, TouchPhase, TouchScreenKeyboard, Collider, BoxCollider and Physics.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TouchPhase
+	{
+		Began = 0,
+		Moved = 1,
+		Stationary = 2,
+		Ended = 3,
+		Canceled = 4
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public static class Input
+	{
+		// Per frame: the phase of the one finger, or null when nothing touches the screen.
+		static readonly Queue<KeyValuePair<Vector2, TouchPhase>> s_queue = new Queue<KeyValuePair<Vector2, TouchPhase>>();
+		static Touch[] s_touches = new Touch[0];
+		static Vector2 s_last;
+
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static int touchCount { get { return s_touches.Length; } }
+		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
+		public static Touch GetTouch(int index) { return s_touches[index]; }
+		public static Vector3 mousePosition { get { return s_last; } }
+		public static bool anyKey { get { return s_touches.Length > 0; } }
+		public static bool anyKeyDown { get { return GetMouseButtonDown(0); } }
+
+		public static bool GetMouseButton(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase != TouchPhase.Ended; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Began; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Ended; }
+
+		/// <summary>Queues a tap at a screen point (origin bottom left): down one frame, up the next.</summary>
+		public static void QueueTap(Vector2 position)
+		{
+			s_queue.Enqueue(new KeyValuePair<Vector2, TouchPhase>(position, TouchPhase.Began));
+			s_queue.Enqueue(new KeyValuePair<Vector2, TouchPhase>(position, TouchPhase.Ended));
+		}
+
+		internal static void NextFrame()
+		{
+			if (s_queue.Count == 0)
+			{
+				s_touches = new Touch[0];
+				return;
+			}
+			KeyValuePair<Vector2, TouchPhase> e = s_queue.Dequeue();
+			Touch t = new Touch();
+			t.position = e.Key;
+			t.deltaPosition = e.Key - s_last;
+			t.deltaTime = Time.deltaTime;
+			t.tapCount = 1;
+			t.phase = e.Value;
+			s_last = e.Key;
+			s_touches = new Touch[] { t };
+		}
+	}
+
+	public enum TouchScreenKeyboardType
+	{
+		Default = 0,
+		ASCIICapable = 1,
+		NumbersAndPunctuation = 2,
+		URL = 3,
+		NumberPad = 4,
+		PhonePad = 5,
+		NamePhonePad = 6,
+		EmailAddress = 7
+	}
+
+	public class TouchScreenKeyboard
+	{
+		/// <summary>The keyboard that is open now, if any; the host's text command answers it.</summary>
+		public static TouchScreenKeyboard current { get; private set; }
+
+		public static bool hideInput { get; set; }
+		public static bool isSupported { get { return true; } }
+		public static bool visible { get { return current != null && current.active; } }
+
+		public string text { get; set; }
+		public bool active { get; set; }
+		public bool done { get; private set; }
+		public bool wasCanceled { get; private set; }
+		public TouchScreenKeyboardType type { get; private set; }
+
+		public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return Open(text, keyboardType, true, false, false, false, ""); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection) { return Open(text, keyboardType, autocorrection, false, false, false, ""); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline) { return Open(text, keyboardType, autocorrection, multiline, false, false, ""); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure) { return Open(text, keyboardType, autocorrection, multiline, secure, false, ""); }
+
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
+		{
+			TouchScreenKeyboard k = new TouchScreenKeyboard();
+			k.text = text ?? "";
+			k.type = keyboardType;
+			k.active = true;
+			current = k;
+			return k;
+		}
+
+		/// <summary>The user types text and presses done (null cancels).</summary>
+		public static void Answer(string text)
+		{
+			if (current == null)
+			{
+				return;
+			}
+			if (text == null)
+			{
+				current.wasCanceled = true;
+			}
+			else
+			{
+				current.text = text;
+			}
+			current.done = true;
+			current.active = false;
+			current = null;
+		}
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			float d;
+			if (!enabled || !bounds.IntersectRay(ray, out d) || d > maxDistance)
+			{
+				return false;
+			}
+			hitInfo.point = ray.GetPoint(d);
+			hitInfo.distance = d;
+			hitInfo.collider = this;
+			return true;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; } = Vector3.one;
+
+		/// <summary>World box around the collider's corners.</summary>
+		public override Bounds bounds
+		{
+			get
+			{
+				Matrix4x4 m = transform.localToWorldMatrix;
+				Vector3 lo = m.MultiplyPoint3x4(center), hi = lo;
+				for (int i = 0; i < 8; i++)
+				{
+					Vector3 corner = center + Vector3.Scale(size * 0.5f, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f));
+					Vector3 w = m.MultiplyPoint3x4(corner);
+					lo = Vector3.Min(lo, w);
+					hi = Vector3.Max(hi, w);
+				}
+				return new Bounds((lo + hi) * 0.5f, hi - lo);
+			}
+		}
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
+
+		/// <summary>The nearest hit of an enabled collider on an active object in layerMask.</summary>
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
+			hitInfo = new RaycastHit();
+			foreach (RaycastHit h in hits)
+			{
+				if (hitInfo.collider == null || h.distance < hitInfo.distance)
+				{
+					hitInfo = h;
+				}
+			}
+			return hitInfo.collider != null;
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
+		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
+
+		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				RaycastHit h;
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out h, distance))
+				{
+					hits.Add(h);
+				}
+			}
+			return hits.ToArray();
+		}
+	}
+}

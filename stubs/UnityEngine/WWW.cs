@@ -1,0 +1,127 @@
+// Stands in for the Unity engine's UnityEngine.WWW: a real HTTP request. As a hosts file would, every request
+// goes to GAME_SERVER (default http://127.0.0.1:8400) keeping the URL's path and query.
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		static readonly HttpClient s_http = new HttpClient();
+		readonly Task m_task;
+		byte[] m_bytes;
+		string m_error;
+
+		public WWW(string url) : this(url, null) { }
+
+		public WWW(string url, byte[] postData)
+		{
+			this.url = url;
+			m_task = Run(postData);
+		}
+
+		public static string Redirect(string url)
+		{
+			string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+			if (string.IsNullOrEmpty(server))
+			{
+				server = "http://127.0.0.1:8400";
+			}
+			Uri u = new Uri(url);
+			return server.TrimEnd('/') + u.PathAndQuery;
+		}
+
+		async Task Run(byte[] postData)
+		{
+			try
+			{
+				HttpResponseMessage res = postData == null
+					? await s_http.GetAsync(Redirect(url))
+					: await s_http.PostAsync(Redirect(url), new ByteArrayContent(postData));
+				byte[] body = await res.Content.ReadAsByteArrayAsync();
+				if (res.IsSuccessStatusCode)
+				{
+					m_bytes = body;
+				}
+				else
+				{
+					m_bytes = new byte[0];
+					m_error = (int)res.StatusCode + " " + res.ReasonPhrase;
+				}
+			}
+			catch (Exception ex)
+			{
+				m_bytes = new byte[0];
+				m_error = ex.Message;
+			}
+		}
+
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
+
+		public string url { get; private set; }
+		public bool isDone { get { return m_task.IsCompleted; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public ThreadPriority threadPriority { get; set; }
+		public string error { get { return isDone ? m_error : null; } }
+		public byte[] bytes { get { m_task.Wait(); return m_bytes; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+		/// <summary>Art is missing: a bundle that did download gives a blank placeholder.</summary>
+		public AssetBundle assetBundle
+		{
+			get { return error == null ? new AssetBundle(System.IO.Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath)) : null; }
+		}
+
+		public void Dispose() { }
+	}
+
+	public class AssetBundle : Object
+	{
+		internal AssetBundle(string name) { this.name = name; }
+
+		public Object mainAsset { get { return GameObject.Placeholder(name); } }
+
+		public Object Load(string name) { return GameObject.Placeholder(name); }
+		public Object Load(string name, Type type) { return Resources.Blank(name, type); }
+
+		public void Unload(bool unloadAllLoadedObjects) { }
+	}
+
+	public static class Resources
+	{
+		/// <summary>Art is missing: a path gives a blank placeholder object.</summary>
+		public static Object Load(string path) { return GameObject.Placeholder(System.IO.Path.GetFileName(path)); }
+		public static Object Load(string path, Type type) { return Blank(System.IO.Path.GetFileName(path), type); }
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+		internal static Object Blank(string name, Type type)
+		{
+			if (type == null || type == typeof(Object) || type == typeof(GameObject))
+			{
+				return GameObject.Placeholder(name);
+			}
+			if (typeof(Texture).IsAssignableFrom(type))
+			{
+				Texture2D t = new Texture2D(1, 1);
+				t.name = name;
+				return t;
+			}
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				return GameObject.Placeholder(name).AddComponent(type);
+			}
+			return null;
+		}
+
+		public static void UnloadUnusedAssets() { }
+	}
+
+	public class TextAsset : Object
+	{
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public byte[] bytes { get; internal set; } = new byte[0];
+	}
+}
