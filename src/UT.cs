@@ -164,13 +164,13 @@ public static class UT
 	{
 		if ( type == null )
 		{
-			return Resources.Load( path ) as T;
+			return Resources.Load( path, typeof(T) ) as T;
 		}
 		return Resources.Load( path, type ) as T;
 	}
 	public static Texture2D LoadTexture(string path )
 	{
-		return Resources.Load( path ) as Texture2D;
+		return Resources.Load( path, typeof(Texture2D) ) as Texture2D;
 	}
 
 	public static string SFN( string str )

@@ -31,8 +31,23 @@ namespace UnityEngine
 	{
 	}
 
+	public enum LogType
+	{
+		Error = 0,
+		Assert = 1,
+		Warning = 2,
+		Log = 3,
+		Exception = 4
+	}
+
 	public static class Application
 	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		internal static LogCallback s_log;
+
+		public static void RegisterLogCallback(LogCallback handler) { s_log = handler; }
+
 		/// <summary>URLs the game asked the system to open, in order (nothing is opened).</summary>
 		public static readonly List<string> openedURLs = new List<string>();
 
@@ -126,11 +141,21 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Writes to stderr and hands each message to the callback registered with Application.</summary>
 	public static class Debug
 	{
-		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
-		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
-		public static void LogException(Exception exception) { Console.Error.WriteLine("exception: " + exception); }
+		public static void Log(object message) { Write(message + "", "", LogType.Log); }
+		public static void LogWarning(object message) { Write(message + "", "", LogType.Warning); }
+		public static void LogError(object message) { Write(message + "", "", LogType.Error); }
+		public static void LogException(Exception exception) { Write(exception.GetType().Name + ": " + exception.Message, exception.StackTrace, LogType.Exception); }
+
+		static void Write(string message, string stackTrace, LogType type)
+		{
+			Console.Error.WriteLine(type == LogType.Log ? message : type + ": " + message + (stackTrace == "" ? "" : "\n" + stackTrace));
+			if (Application.s_log != null)
+			{
+				Application.s_log(message, stackTrace, type);
+			}
+		}
 	}
 }

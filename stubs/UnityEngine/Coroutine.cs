@@ -31,6 +31,7 @@ namespace UnityEngine
 		object m_wait;
 		float m_until;
 		int m_frame;
+		bool m_yieldedAtEnd;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -39,14 +40,12 @@ namespace UnityEngine
 			m_stack.Push(routine);
 		}
 
-		internal bool AtEndOfFrame { get { return m_wait is WaitForEndOfFrame; } }
-
 		/// <summary>True when what the coroutine last yielded lets it go on.</summary>
 		internal bool Ready(bool endOfFrame)
 		{
 			if (m_wait is WaitForEndOfFrame)
 			{
-				return endOfFrame;
+				return endOfFrame && !(m_yieldedAtEnd && m_frame == Time.frameCount);
 			}
 			if (endOfFrame || m_frame == Time.frameCount)
 			{
@@ -96,6 +95,7 @@ namespace UnityEngine
 				}
 				m_wait = y;
 				m_frame = Time.frameCount;
+				m_yieldedAtEnd = PlayerLoop.s_endOfFrame;
 				if (y is WaitForSeconds)
 				{
 					m_until = Time.time + ((WaitForSeconds)y).m_seconds;

@@ -30,10 +30,10 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>A blank asset (outside the scene until instantiated) that stands for missing art.</summary>
+		/// <summary>A blank quad, an asset outside the scene until instantiated, that stands for missing art.</summary>
 		internal static GameObject Placeholder(string name)
 		{
-			GameObject go = new GameObject(name);
+			GameObject go = new GameObject(name, typeof(MeshRenderer));
 			go.m_placeholder = true;
 			go.m_asset = true;
 			s_all.Remove(go);
@@ -99,6 +99,10 @@ namespace UnityEngine
 			c.m_gameObject = this;
 			c.name = name;
 			m_components.Add(c);
+			if (c is TextMesh && GetComponent<Renderer>() == null)
+			{
+				AddComponent(typeof(MeshRenderer));
+			}
 			if (c is MonoBehaviour && !m_asset)
 			{
 				PlayerLoop.Added((MonoBehaviour)c);

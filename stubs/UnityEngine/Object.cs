@@ -144,7 +144,7 @@ namespace UnityEngine
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
 
-		public override bool Equals(object o) { return o is Object && this == (Object)o; }
+		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return m_id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 	}

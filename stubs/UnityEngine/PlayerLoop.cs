@@ -18,6 +18,7 @@ namespace UnityEngine
 		public static Action<string> LoadScene;
 
 		internal static string s_pendingLevel;
+		internal static bool s_endOfFrame;
 		internal static bool s_quit;
 
 		/// <summary>Application.Quit was called.</summary>
@@ -89,6 +90,13 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour b) { return !b.m_destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
+		/// <summary>Makes the first scene.</summary>
+		public static void StartScene(string level)
+		{
+			Application.loadedLevelName = level;
+			LoadScene(level);
+		}
+
 		/// <summary>Runs one frame of dt seconds (before Time.timeScale).</summary>
 		public static void Frame(float dt)
 		{
@@ -122,7 +130,9 @@ namespace UnityEngine
 					Call(b, "LateUpdate", null);
 				}
 			}
+			s_endOfFrame = true;
 			ResumeCoroutines(true);
+			s_endOfFrame = false;
 			foreach (KeyValuePair<Object, float> d in s_destroy.ToArray())
 			{
 				if (d.Value <= Time.time)
@@ -144,18 +154,26 @@ namespace UnityEngine
 			}
 		}
 
+		// Passes repeat so that a coroutine waiting for one that has just ended goes on in the same frame;
+		// one that has resumed waits at least for the next frame (Coroutine.Ready).
 		static void ResumeCoroutines(bool endOfFrame)
 		{
-			foreach (Coroutine co in s_coroutines.ToArray())
+			bool resumed = true;
+			while (resumed)
 			{
-				if (co.m_done || co.m_owner.m_destroyed || !co.m_owner.gameObject.activeInHierarchy)
+				resumed = false;
+				foreach (Coroutine co in s_coroutines.ToArray())
 				{
-					co.Stop();
-					s_coroutines.Remove(co);
-				}
-				else if (co.Ready(endOfFrame))
-				{
-					co.Resume();
+					if (co.m_done || co.m_owner.m_destroyed || !co.m_owner.gameObject.activeInHierarchy)
+					{
+						co.Stop();
+						s_coroutines.Remove(co);
+					}
+					else if (co.Ready(endOfFrame))
+					{
+						co.Resume();
+						resumed = true;
+					}
 				}
 			}
 		}

@@ -45,7 +45,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material[] m_materials = { new Material((Shader)null) };
+		Material[] m_materials = { new Material(Shader.Find("Diffuse")) };
 
 		public bool enabled { get; set; } = true;
 		public Material material { get { return m_materials[0]; } set { m_materials[0] = value; } }
@@ -275,7 +275,7 @@ namespace UnityEngine
 
 	public class Font : Object
 	{
-		public Material material { get; set; } = new Material((Shader)null);
+		public Material material { get; set; } = new Material(Shader.Find("Diffuse"));
 	}
 
 	public class TextMesh : Component

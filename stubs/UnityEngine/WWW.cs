@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's UnityEngine.WWW: a real HTTP request. As a hosts file would, every request
 // goes to GAME_SERVER (default http://127.0.0.1:8400) keeping the URL's path and query.
 using System;
+using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -72,7 +73,7 @@ namespace UnityEngine
 		/// <summary>Art is missing: a bundle that did download gives a blank placeholder.</summary>
 		public AssetBundle assetBundle
 		{
-			get { return error == null ? new AssetBundle(System.IO.Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath)) : null; }
+			get { return error == null ? new AssetBundle(Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath)) : null; }
 		}
 
 		public void Dispose() { }
@@ -92,9 +93,43 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>Art is missing: a path gives a blank placeholder object.</summary>
-		public static Object Load(string path) { return GameObject.Placeholder(System.IO.Path.GetFileName(path)); }
-		public static Object Load(string path, Type type) { return Blank(System.IO.Path.GetFileName(path), type); }
+		/// <summary>The game's data files (text assets) are read from the Resources folder beside the program.</summary>
+		static string DataFile(string path)
+		{
+			string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
+			foreach (string ext in new[] { ".txt", ".bytes", ".json", ".csv", ".tsv" })
+			{
+				if (File.Exists(Path.Combine(dir, path + ext)))
+				{
+					return Path.Combine(dir, path + ext);
+				}
+			}
+			return null;
+		}
+
+		public static Object Load(string path)
+		{
+			return DataFile(path) != null ? Load(path, typeof(TextAsset)) : Load(path, typeof(GameObject));
+		}
+
+		/// <summary>A text asset from its file (null when there is none); art is missing, so anything else is blank.</summary>
+		public static Object Load(string path, Type type)
+		{
+			if (type == typeof(TextAsset))
+			{
+				string file = DataFile(path);
+				if (file == null)
+				{
+					return null;
+				}
+				TextAsset t = new TextAsset();
+				t.name = Path.GetFileName(path);
+				t.bytes = File.ReadAllBytes(file);
+				return t;
+			}
+			return Blank(Path.GetFileName(path), type);
+		}
+
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
 		internal static Object Blank(string name, Type type)
@@ -103,17 +138,13 @@ namespace UnityEngine
 			{
 				return GameObject.Placeholder(name);
 			}
-			if (typeof(Texture).IsAssignableFrom(type))
-			{
-				Texture2D t = new Texture2D(1, 1);
-				t.name = name;
-				return t;
-			}
 			if (typeof(Component).IsAssignableFrom(type))
 			{
 				return GameObject.Placeholder(name).AddComponent(type);
 			}
-			return null;
+			Object o = typeof(Texture).IsAssignableFrom(type) ? new Texture2D(1, 1) : (Object)Activator.CreateInstance(type, true);
+			o.name = name;
+			return o;
 		}
 
 		public static void UnloadUnusedAssets() { }
