@@ -22,7 +22,7 @@ public static class UcssCodec
 		return writer.ToString ();
 	}
 
-	/// <summary>Decodes a body: tagged objects become the loaded class of that name.</summary>
+	/// <summary>Decodes a body (a JSON object or array): tagged objects become the loaded class of that name.</summary>
 	public static object Decode (string json)
 	{
 		var reader = new JsonReader (json);
@@ -120,6 +120,10 @@ public static class UcssCodec
 				return t;
 			}
 			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies ()) {
+				string asmName = asm.GetName ().Name;
+				if (asmName.StartsWith ("System") || asmName.StartsWith ("Microsoft")) {
+					continue;
+				}
 				Type[] all;
 				try {
 					all = asm.GetTypes ();
