@@ -178,7 +178,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 			}
 
 			// 最終ログイン時間の設定
-			menu_text [(int)eTEXT_ID.TEXT_SAISYUU_LOGIN].SetText(UserWork.GetLastLoginTimeString(history.living_time));
+			menu_text [(int)eTEXT_ID.TEXT_SAISYUU_LOGIN].SetText(UserWork.GetLastLoginTimeString(history.last_login_time));
 		}
 
 		if (CUiGarage.is_press_return ()) {

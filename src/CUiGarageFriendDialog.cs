@@ -198,7 +198,7 @@ public class CUiGarageFriendDialog : CUiPrefab
 		// below come from vehicle 110.
 		m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_CLASS_LV].SetText( m_Data.glory_history.user_level );
         m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_LAST_LOGIN_NUM].SetText(
-            UserWork.GetLastLoginTimeString(m_Data.glory_history.last_login));
+            UserWork.GetLastLoginTimeString(m_Data.glory_history.last_login_time));
         m_TextTopGlory[(int)eTEXT_TOP_ID.TEXT_TOP_G_NUM].SetText( m_Data.glory_history.gold );
 
         // 選択している借りてきた車の情報

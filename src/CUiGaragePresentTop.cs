@@ -133,7 +133,7 @@ public class CUiGaragePresentTop:CUiPrefab
 		
 		Text.Find(item_prefab,"text_present_naiyou").SetText(obj.title);
 		Text.Find(item_prefab,"text_present_item").SetText(DATA.GetItemText(obj.item_id,obj.item_num));
-		Text.Find(item_prefab,"text_num_jikan").SetText(UserWork.GetLastLoginTimeString(obj.ger));
+		Text.Find(item_prefab,"text_num_jikan").SetText(UserWork.GetLastLoginTimeString(AGAPI.Obj2DateTime(obj.created_time)));
 	}
 
 	/// ■ チェックボックスのON・OFF表示

@@ -210,7 +210,7 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 			icons[0].SetNum(charadata.level, null);
 			text[1].SetText(friend.glory_history.user_name);
 			text[2].SetText(friend.glory_history.user_level);
-			text[3].SetText(UserWork.GetLastLoginTimeString(friend.glory_history.last_login));
+			text[3].SetText(UserWork.GetLastLoginTimeString(friend.glory_history.last_login_time));
 			text[4].SetText(friend.glory_history.gold);
 			text[5].SetText(charadata.name);
 			text[6].SetText(tankdata.name);

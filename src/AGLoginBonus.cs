@@ -1,0 +1,9 @@
+/// <summary>
+/// A login bonus given today.
+/// </summary>
+public class AGLoginBonus
+{
+    public int login_bonus_id;
+    public int day;
+    public string message;
+}

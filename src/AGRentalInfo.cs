@@ -1,0 +1,7 @@
+/// <summary>
+/// The tank the player borrows and its owner.
+/// </summary>
+public class AGRentalInfo
+{
+    public AGFriend friend;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What lending a tank earned.
+/// </summary>
+public class AGRentalReward
+{
+    public int gold;
+}
