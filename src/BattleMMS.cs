@@ -320,7 +320,7 @@ public class BattleMMS : GlobalMonoBehaviour
 
 		ctx = AGAPI.Map.QuestContinue(info);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		continueResult		= ctx.gec;
+		continueResult		= ctx.result;
 	}
 
 	private IEnumerator RequestTurnContinue()
@@ -334,7 +334,7 @@ public class BattleMMS : GlobalMonoBehaviour
 
 		ctx = AGAPI.Map.QuestContinueTurn(info);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		turnContinueResult		= ctx.gec;
+		turnContinueResult		= ctx.result;
 	}
 	
 	/// <summary>

@@ -221,7 +221,7 @@ public class CUiGarage {
 
 		// On failure the screen fades out and the title scene is loaded; the endless loop keeps
 		// m_bWait true so nothing in this screen runs again.
-		if(ctx.gec != AGAPI.APIResult.AG_SUCCESS) {
+		if(ctx.result != AGAPI.APIResult.Success) {
 			FadeManager.FadeOut(7.5f);
 			while(!FadeManager.IsPlayEnd()) {
 				yield return null;
@@ -880,12 +880,12 @@ public class CUiGarage {
 		if(!tutorial) {
 			AGAPI.Context_ArrayT<AGMapQuest> ctx = AGAPI.Map.GetList();
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
-			m_apiResult = ctx.gec;
+			m_apiResult = ctx.result;
 		}
 		else {
 			AGAPI.Context_ArrayT<AGMapQuest> ctx = AGAPI.Tutorial.GetMapList();
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
-			m_apiResult = ctx.gec;
+			m_apiResult = ctx.result;
 			Menu.m_tutorial_break = true;
 		}
 	}
@@ -1135,7 +1135,7 @@ public class CUiGarage {
 		case (int)eMODE.TEAM_SELECT: proc_team_select(); break;
 		// The sortie screen waits here until the map list call started in proc_sally_in has
 		// succeeded.
-		case (int)eMODE.SALLY: if(m_apiResult == AGAPI.APIResult.AG_SUCCESS) { proc_sally(); } break;
+		case (int)eMODE.SALLY: if(m_apiResult == AGAPI.APIResult.Success) { proc_sally(); } break;
 		case (int)eMODE.DIALOG_01: proc_dialog_01(); break;
 		case (int)eMODE.DIALOG_02: proc_dialog_02(); break;
 		}

@@ -187,11 +187,11 @@ public class CUiGarageChallengeHunt {
 		// 報酬を取得
 		AGAPI.Context<AGCHuntReward> ctx = AGAPI.CHunt.GetReward (huntIdlist);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.ec == AGAPI.APIErrorLevel.Back) {
+		if (ctx.errorLevel == AGAPI.APIErrorLevel.Back) {
 			// 外部通信
 			msModeSeq = eMODE.RELEASE;
 			yield break;
-		} else if (ctx.ec != AGAPI.APIErrorLevel.None) {
+		} else if (ctx.errorLevel != AGAPI.APIErrorLevel.SuccessOK) {
 			// エラーなら戻る
 			msModeSeq = eMODE.NORMAL;
 			yield break;
@@ -199,7 +199,7 @@ public class CUiGarageChallengeHunt {
 
 
 		// リスト更新
-		huntData = ctx.data.hunt_data;
+		huntData = ctx.value.hunt_data;
 		if (huntData == null) {
 			huntData = new AGCHuntData[0];
 		}

@@ -62,14 +62,14 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
 		// エラーだったら終了
-		if (ctx.gec != AGAPI.APIErrorLevel.None) {
+		if (ctx.errorLevel != AGAPI.APIErrorLevel.SuccessOK) {
 			// 終了
 			mode = (int)CUiPrefab.eMODE.RELEASE;
 		}
 		else {
 			// OK
 			first = true;
-			history = ctx.data;
+			history = ctx.value;
 		}
 	}
 

@@ -1064,7 +1064,7 @@ public class CUiGarageCharaLvup
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
 
 			// コネクションエラー
-			if((int)ctx.error_code != 0)
+			if((int)ctx.result != 0)
 			{
 				yield break;
 			}
@@ -1072,7 +1072,7 @@ public class CUiGarageCharaLvup
 			// 画面遷移
 			CUiGarage.reset_system_message();
 			gousei_a = new CUiCharaGouseiTypeA();
-			gousei_a.initialize((int)ctx.result.effect_type);
+			gousei_a.initialize((int)ctx.value.effect_type);
 			gousei_a.set_main_texture(tex_main, main_rare);
 			gousei_a.set_material_texture(tex_material, material_rare);
 

@@ -1113,7 +1113,7 @@ public class CUiGarageCharaSkillAdd
 		yield return GL.StartCoroutine(context.WaitForAPI());
 		// On an error the panels are unlocked and the screen goes back to the take-chosen state
 		// with the selection kept, so the player can retry.
-		if (context.error != 0)
+		if (context.code != 0)
 		{
 			this.m_charaStatus_L.set_enable_touch(true);
 			this.m_charaSkillAddT.set_enable_touch(true);
@@ -1130,7 +1130,7 @@ public class CUiGarageCharaSkillAdd
 			int effectType = 0;
 			// The server's effect_type 1 selects animation variant 2. Every other value uses
 			// variant 0.
-			if (context.result.effect_type == 1)
+			if (context.value.effect_type == 1)
 			{
 				effectType = 2;
 			}

@@ -514,7 +514,7 @@ public class CUiGarageCharaSkillLvup
 		string skill_name			= DATA.SKIL_DATA[(int)chara_m.Skill[select_skill_no].id].name;
 		string kekka_mozi			= string.Format("特技「{0}」のレベルが上昇した！", skill_name);
 		yield return GL.StartCoroutine(result.WaitForAPI());
-		if(result.result != AGAPI.Result.OK){
+		if(result.result != AGAPI.APIResult.Success){
 			Debug.Log("era-");
 			Debug.Log(chara_serial_id);
 			Debug.Log(select_spt_serial_id);
@@ -524,7 +524,7 @@ public class CUiGarageCharaSkillLvup
 			chara_serial_id_list = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
 			int type				= (int)eGOUSEI_RESULT_TYPE.NORMAL;
 			// An effect_type of 1 picks the PUCHI variant of the result animation.
-			if(result.Data.effect_type == 1){
+			if(result.value.effect_type == 1){
 				type				= (int)eGOUSEI_RESULT_TYPE.PUCHI;
 			}
 			cui_gc_gousei = new CUiCharaGouseiTypeB();

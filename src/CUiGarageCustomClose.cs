@@ -295,10 +295,10 @@ public class CUiGarageCustomClose
 
 		yield return GL.StartCoroutine(context.WaitForAPI());
 
-		if (!context.is_response()) {
+		if (context.result != AGAPI.APIResult.Success) {
 			// A Back error leaves the whole screen. Any other failure returns to the hole screen
 			// so the player can try again.
-			if (context.api_error == AGAPI.APIErrorLevel.Back) {
+			if (context.errorLevel == AGAPI.APIErrorLevel.Back) {
 				m_mode = eMODE.RELEASE;
 			} else {
 				m_mode = eMODE.CLOSE;
@@ -339,8 +339,8 @@ public class CUiGarageCustomClose
 
 		yield return GL.StartCoroutine(context.WaitForAPI());
 
-		if (!context.is_response()) {
-			if (context.api_error == AGAPI.APIErrorLevel.Back) {
+		if (context.result != AGAPI.APIResult.Success) {
+			if (context.errorLevel == AGAPI.APIErrorLevel.Back) {
 				m_mode = eMODE.RELEASE;
 			} else {
 				m_mode = eMODE.CLOSE;

@@ -541,7 +541,7 @@ public class CUiGarageCustomDoubleCu
         yield return GL.StartCoroutine(con.WaitForAPI());
 
         // On failure nothing happens, and the mode stays WAIT_API.
-        if( con.gec != AGAPI.EC.SUCCEEDED )
+        if( con.result != AGAPI.APIResult.Success )
         {
         }
         else
@@ -567,7 +567,7 @@ public class CUiGarageCustomDoubleCu
         AGAPI.Context<AGCustomizeResult> con = AGAPI.Custom.DoubleCUnit(m_select_syasi);
         yield return GL.StartCoroutine(con.WaitForAPI());
 
-        if (con.gec != AGAPI.EC.SUCCEEDED)
+        if (con.result != AGAPI.APIResult.Success)
         {
         }
         else

@@ -479,7 +479,7 @@ public class CUiGarageCustomDoubleEn
         yield return GL.StartCoroutine(con.WaitForAPI());
 
         // On failure the mode stays WAIT_API and no input is handled.
-        if( con.gec != AGAPI.EC.SUCCEEDED )
+        if( con.result != AGAPI.APIResult.Success )
         {
         }
         else
@@ -502,7 +502,7 @@ public class CUiGarageCustomDoubleEn
         AGAPI.Context<AGCustomizeResult> con = AGAPI.Custom.DoubleEngine(m_select_syasi);
         yield return GL.StartCoroutine(con.WaitForAPI());
 
-        if (con.gec != AGAPI.EC.SUCCEEDED)
+        if (con.result != AGAPI.APIResult.Success)
         {
         }
         else

@@ -331,7 +331,7 @@ public class CUiGarageCustomLimit
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
 		//通信エラー
-		if(ctx.eState != AGAPI.CONTEXTSTATE.CONTEXT_STATE_COMPLETED)
+		if(ctx.result != AGAPI.APIResult.Success)
 		{
 			// On failure the parts view panels are still in place, so returning to PARTS_DATA lets
 			// the player try again.

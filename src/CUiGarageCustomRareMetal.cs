@@ -883,7 +883,7 @@ public class CUiGarageCustomRareMetal
         var api = AGAPI.Custom.Metallurgy(extract_serials);
         yield return GL.StartCoroutine(api.WaitForAPI());
         // On an API error the player returns to TOP and the selection is kept.
-        if((int)api.error_code != 0)
+        if((int)api.result != 0)
         {
             mode = (int)eMODE.TOP;
             yield break;
@@ -894,7 +894,7 @@ public class CUiGarageCustomRareMetal
         extract = new CUiGarageCustomRareMetalExtract();
         // result_list is expected to line up by index with extract_serials, so tex_list and
         // rare_list use the same order.
-        extract.initialize(tex_list, rare_list, api.result.result_list);
+        extract.initialize(tex_list, rare_list, api.value.result_list);
 		get_metal_num = UserWork.GetItemNum(GDEItemKind.METAL_RARE) - current_kosuu;
         mode = (int)eMODE.EXTRACT;
     }

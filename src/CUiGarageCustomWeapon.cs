@@ -337,7 +337,7 @@ public class CUiGarageCustomWeapon {
             yield break;
         }
         // Any status other than OK ends the whole screen instead of returning to selection.
-        if (ctx.gec != AGStatusCode.OK) {
+        if (ctx.result != AGAPI.APIResult.Success) {
             //
             //  [実行]を押したがエラーになった
             //

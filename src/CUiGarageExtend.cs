@@ -754,7 +754,7 @@ public class CUiGarageExtend
 		yield return GL.StartCoroutine( ctx.WaitForAPI() );
 		// If the server call fails, the screen goes back to the material view with no message
 		// beyond the log, and the dialog has already been released.
-		if( ctx.gec != API.OK )
+		if( ctx.result != AGAPI.APIResult.Success )
 		{
 			Debug.Log("施設のレベルアップ失敗");
 			mMode = (int)eMODE.MATERIAL;
@@ -790,7 +790,7 @@ public class CUiGarageExtend
 
 		var ctx = AGAPI.FacilityUpgradePCoin( (int)fact_id );
 		yield return GL.StartCoroutine( ctx.WaitForAPI() );
-		if( ctx.gec != API.OK )
+		if( ctx.result != AGAPI.APIResult.Success )
 		{
 			Debug.Log("施設のレベルアップ失敗");
 			mMode = (int)eMODE.MATERIAL;

@@ -451,7 +451,7 @@ public class CUiGarageFriendCheck
 		yield return GL.StartCoroutine( ctx_friend.WaitForAPI() );
 		// On an error no window is created; m_update_dialog treats the null window as already
 		// closed and moves on.
-		if( ctx_friend.gec == AGAPI.Err.None ) {
+		if( ctx_friend.result == AGAPI.APIResult.Success ) {
 			// ダイアログ表示
 			m_message_window = new CUiMessageWindow();
 			m_message_window.initialize( 2, 1, LAYER.DIALOG );

@@ -592,7 +592,7 @@ public class CUiGarageFriendRequest
         yield return GL.StartCoroutine( ctx.WaitForAPI() );
 
         // On failure no message is shown, and the flow still refreshes and continues as normal.
-        if( ctx.gec != AGAPI.ERROR_CODE.NO_ERROR ){
+        if( ctx.result != AGAPI.APIResult.Success ){
             m_dialog.release();
             m_dialog = null;
 
@@ -612,7 +612,7 @@ public class CUiGarageFriendRequest
         var ctx = AGAPI.Friend.Denial( friend_id );
         yield return GL.StartCoroutine( ctx.WaitForAPI() );
 
-        if( ctx.gec != AGAPI.ERROR_CODE.NO_ERROR ){
+        if( ctx.result != AGAPI.APIResult.Success ){
             m_dialog.release();
             m_dialog = null;
 

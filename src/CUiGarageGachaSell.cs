@@ -525,7 +525,7 @@ public class CUiGarageGachaSell
 
 		// On failure the list is kept and the screen returns to normal. On success the list is
 		// rebuilt.
-		if( ctx.gec != ResultCode.SUCCESS )
+		if( ctx.result != AGAPI.APIResult.Success )
 		{
 			p_pur_l.set_enable_touch(true);
 			p_pur_r.set_enable_touch(true);

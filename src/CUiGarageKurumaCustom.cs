@@ -1572,7 +1572,7 @@ public class CUiGarageKurumaCustom
 
 		// When the API fails, the screen goes back to NORMAL with the selection kept and touch
 		// enabled again, so the player can try again.
-		if ( ctx.errorCode != 0 ) 
+		if ( ctx.code != 0 ) 
 		{
 			m_CUiGarageKurumaCustomL2.set_enable_touch( true );
 			m_CUiGarageKurumaCustomR.set_enable_touch( true );
@@ -1588,7 +1588,7 @@ public class CUiGarageKurumaCustom
 		CUiGarage.get_user_status().set_visible( false );
 		CUiGarage.reset_system_message();// システムメッセージを初期化
 		m_CUiCharaGouseiTypeA = new CUiCharaGouseiTypeA();
-		m_CUiCharaGouseiTypeA.initialize( ctx.First.effect_type );
+		m_CUiCharaGouseiTypeA.initialize( ctx.value.effect_type );
 		m_CUiCharaGouseiTypeA.set_main_texture( tex_main , main_rare );
 		m_CUiCharaGouseiTypeA.set_material_texture( tex_material , material_rare );
 

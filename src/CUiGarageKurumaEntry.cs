@@ -1460,7 +1460,7 @@ public class CUiGarageKurumaEntry
         yield return GL.StartCoroutine(_success.WaitForAPI());
         // On error, the mode returns to the one that opened the name dialog, so the player can
         // retry.
-        if (_success.gec != AGAPI.GEC.OK)
+        if (_success.result != AGAPI.APIResult.Success)
         {
             old_update_no = modeNo;
         }

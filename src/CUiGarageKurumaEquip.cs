@@ -839,7 +839,7 @@ public class CUiGarageKurumaEquip
 		// The preview's equipment is sent under the live vehicle's index.
 		AGAPI.Context_ArrayT<AGSetFrame> ctx = AGAPI.SetTank(this.gcd, newTank);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.gec == AGAPI.Error.NO_ERROR)
+		if (ctx.result == AGAPI.APIResult.Success)
 		{
 			SoundManager.RawPlaySE(SPKG_L.SPKG000_0199);
 			this.m_left.SetKuruma(this.gcd, 0);

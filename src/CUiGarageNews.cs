@@ -262,9 +262,9 @@ public class CUiGarageNews
 
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-		if(ctx.gec == AGAPI.GECode.OK)
+		if(ctx.result == AGAPI.APIResult.Success)
 		{
-			m_api_data = ctx.response;
+			m_api_data = ctx.value;
 			m_list_prefab = new CUiGarageNewsList();
 			m_list_prefab.initialize();
 			// set_type_news or set_type_event called between initialize and the response chooses

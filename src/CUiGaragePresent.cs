@@ -287,7 +287,7 @@ public class CUiGaragePresent
 			AGAPI.Context<AGReceivePresent> ctx = AGAPI.ReceivePresent(present_id.ToArray());
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
 			
-			if (ctx.gec == AGAPI.GECode.OK)
+			if (ctx.result == AGAPI.APIResult.Success)
 			{
 				m_dialog = new CUiMessageWindow();
 				m_dialog.initialize(5,1,LAYER.DIALOG);

@@ -72,13 +72,13 @@ public class CUiGarageRentalEntry
     {
         AGAPI.Context<AGGloryHistory> ctx = AGAPI.GetGloryHistory();
         yield return GL.StartCoroutine(ctx.WaitForAPI());
-        if(ctx.res != 0)
+        if(ctx.result != 0)
         {
             // A failed fetch ends the screen, and is_end then reports true.
             m_mode = eMODE.RELEASE;
             yield break;
         }
-        m_glory = ctx.param;
+        m_glory = ctx.value;
 
         // 取得成功
         m_mode      = eMODE.TOP;
@@ -745,7 +745,7 @@ public class CUiGarageRentalEntry
         // Registers the tank, character and price held at this moment.
         AGAPI.Context<AGAnotherRental> ctx = AGAPI.Rental.Register(m_tank_id, m_chara_id, m_money_id);
         yield return GL.StartCoroutine(ctx.WaitForAPI());
-        if(ctx.res != 0)
+        if(ctx.result != 0)
         {
             m_mode              = eMODE.TOP;
             yield break;

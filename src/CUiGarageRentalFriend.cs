@@ -88,7 +88,7 @@ public class CUiGarageRentalFriend
 		Context_ArrayT<AGFriend> context = Friend.Request( user.user_id );
 		yield return GL.StartCoroutine( context.WaitForAPI() );
 		// On failure the popup closes with no message.
-		if ( context.result != AGAPI.Result.OK )
+		if ( context.result != AGAPI.APIResult.Success )
         {
             this.mode = (int)MODE.RELEASE;
             yield break;

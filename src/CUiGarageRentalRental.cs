@@ -711,7 +711,7 @@ public class CUiGarageRentalRental
 		AGAPI.Context_ArrayT<AGFriend> ctx = AGAPI.Rental.Search(m_type, m_min_money, m_max_money);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 		// On failure the search panel is rebuilt with the current filters and nothing is loaded.
-		if (ctx.gec != valnetor.Context.Error.None)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			m_search = new CUiGarageRentalRentalSearch();
 			m_search.initialize(m_min_money, m_max_money, m_type);
@@ -769,7 +769,7 @@ public class CUiGarageRentalRental
 		int user_gamee_id = UserWork.gen[m_rental_car_id].user_id;
 		AGAPI.Context<AGRentalDecideResult> ctx = AGAPI.Rental.Decide(user_gamee_id, m_rental_time);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.gec != valnetor.Context.Error.None)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			back_mode();
 			yield break;
@@ -787,7 +787,7 @@ public class CUiGarageRentalRental
 	{
 		AGAPI.Context<object> ctx = AGAPI.Rental.Release();
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.gec != valnetor.Context.Error.None)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			back_mode();
 			yield break;

@@ -416,7 +416,7 @@ public class CUiGarageRentalReturn
 		// On any error code the coroutine stops and m_mode stays 7.
 		Context<object> ctx = Rental.Release();
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.gec != GlobalErrorCode.ICODE_SUCCESS)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			yield break;
 		}

@@ -126,7 +126,7 @@ public class CUiGarageSallySearch
 			if( (int)context.result != 0 )
 			{
 				//燃料不足,
-				if(context.errorCode == 6017)
+				if(context.code == 6017)
 				{
 					//燃料ショップへの 移動確認ダイアログを表示する
 					yield return GL.StartCoroutine(
@@ -177,7 +177,7 @@ public class CUiGarageSallySearch
 					yield break;
 				}
 				//一日の探索回数オーバー
-				if(context.errorCode == 4046)
+				if(context.code == 4046)
 				{
 					m_mode = (int)eMODE.SELECT;
 					yield break;

@@ -230,7 +230,7 @@ public class CUiGarageSallyStory
 			if( (int)context.result != 0 )
 			{
 				//燃料不足,
-				if(context.errorCode == 6017)
+				if(context.code == 6017)
 				{
 					//燃料ショップへの 移動確認ダイアログを表示する
 					yield return GL.StartCoroutine(

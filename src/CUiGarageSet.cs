@@ -877,13 +877,13 @@ public class CUiGarageDataConvert
         window1.release();
         window1 = null;
 
-        if (ctx.result == AGAPI.Result.OK)
+        if (ctx.result == AGAPI.APIResult.Success)
         {
             window2 = new CUiGarageDataConvertWindow02();
-            window2.SetData(ctx.response);
+            window2.SetData(ctx.value);
             window2.initialize();
 
-            inheriting_code = ctx.response.inheriting_code;
+            inheriting_code = ctx.value.inheriting_code;
 
             mode = (int)eMODE.DATA_CONVERT_02;
         }

@@ -86,7 +86,7 @@ public class CUiGarageSetFriendInvite
 			yield return null;
 		}
 		
-		if (ctx.ec == AGECode.SUCCESS) {
+		if (ctx.result == AGAPI.APIResult.Success) {
 			// The count is cast to int because set() treats a negative count as "show nothing".
 			m_window.set (ctx.result.invite_code, (int)ctx.result.invite_count);
 			m_mode = eMODE.LOOP;

@@ -106,7 +106,7 @@ public class CUiGarageSetItemCode
 		var ctx = AGAPI.Support.PresentCodeInput (code);
 		yield return GL.StartCoroutine (ctx.WaitForAPI ());
 		
-		if (ctx.ec == AGECode.SUCCESS) {
+		if (ctx.result == AGAPI.APIResult.Success) {
 			string str = "以下のアイテムがプレゼントボックスへ送られました。";
 			var list = ctx.result.get_item_list;
 			for (int i = 0; i < list.Length; i++)

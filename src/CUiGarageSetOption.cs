@@ -99,7 +99,7 @@ public class CUiGarageSetOption
 		var ctx = AGAPI.Support.SetOption (m_window.gch);
 		yield return GL.StartCoroutine (ctx.WaitForAPI ());
 
-		if (ctx.ec == AGECode.SUCCESS) {
+		if (ctx.result == AGAPI.APIResult.Success) {
 			// Saves locally only after the server accepts, so the stored config never disagrees
 			// with the server.
 			mm4.g_config.Save();

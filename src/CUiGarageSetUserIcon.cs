@@ -272,7 +272,7 @@ public class CUiGarageSetUserIcon
 		// cleared after use.
 		AGAPI.Context<AGLogin> ctx = AGAPI.Support.SetIcon( gg_select );
 		yield return GL.StartCoroutine( ctx.WaitForAPI() );
-		if ( ctx.error_code != AG_ERROR_CODE.SUCCESS )
+		if ( ctx.result != AGAPI.APIResult.Success )
 		{
 			yield break;
 		}

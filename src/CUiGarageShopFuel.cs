@@ -235,7 +235,7 @@ public class CUiGarageShopFuel
 	{
         Context<AGRefuelResult> refuel_context = Shop.Refuel();
         yield return GL.StartCoroutine(refuel_context.WaitForAPI());
-		if(refuel_context.ErrorCode == 0)
+		if(refuel_context.code == 0)
 		{
 			// In battle, the refuel must be followed by the continue-turn call before anything is
 			// shown.
@@ -258,11 +258,11 @@ public class CUiGarageShopFuel
 		{
 			// On an Etc error the mode stays WAIT_API. The screen only leaves that state if the
 			// API layer handles it. A Back error closes the screen.
-			if (refuel_context.ErrorLv == APIErrorLevel.Etc)
+			if (refuel_context.errorLevel == APIErrorLevel.Etc)
 			{
 				yield break;
 			}
-			if(refuel_context.ErrorLv == APIErrorLevel.Back)
+			if(refuel_context.errorLevel == APIErrorLevel.Back)
 			{
 				m_mode = eMODE.RELEASE;
 			}
@@ -278,7 +278,7 @@ public class CUiGarageShopFuel
 			encount_id=GL.m_map.m_encount_id ,
 			sp_party=GL.m_map.m_sp_party_id});
 		yield return GL.StartCoroutine(continue_context.WaitForAPI());
-		if(continue_context.ErrorCode == 0)
+		if(continue_context.code == 0)
 		{
 			SoundManager.PlayMenuSE(SoundManager.MENU_SE.NENRYOU_REPAIR);
 			m_mw = new CUiMessageWindow();
@@ -289,11 +289,11 @@ public class CUiGarageShopFuel
 		}
 		else
 		{
-			if(continue_context.ErrorLv == APIErrorLevel.Etc)
+			if(continue_context.errorLevel == APIErrorLevel.Etc)
 			{
 				yield break;
 			}
-			if(continue_context.ErrorLv == APIErrorLevel.Back)
+			if(continue_context.errorLevel == APIErrorLevel.Back)
 			{
 				m_mode = eMODE.RELEASE;
 			}

@@ -194,7 +194,7 @@ public class CUiGarageShopItem
         Context_ArrayT<AGShopItem> item_context = Shop.GetList();
         yield return GL.StartCoroutine(item_context.WaitForAPI());
 
-        if (item_context.ErrorCode != 0)
+        if (item_context.code != 0)
         {
             // If the list fails to load, the whole item shop closes.
             m_mode = (int)eMODE.RELEASE;
@@ -202,9 +202,9 @@ public class CUiGarageShopItem
         else
         {
             //アイテムリストを情報を作成
-            m_item_list = new AGShopItem[item_context.Values.Length];
+            m_item_list = new AGShopItem[item_context.value.Length];
             int idx = 0;
-            foreach (AGShopItem _item in item_context.Values)
+            foreach (AGShopItem _item in item_context.value)
             {
                 // Only gold and item_id are copied into fresh objects. Other fields from the
                 // server are not kept.
@@ -232,7 +232,7 @@ public class CUiGarageShopItem
             Context<AGShopItemResult> ctx = Shop.PurchaseItem(id, num);
             yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-            if (ctx.ErrorCode != 0)
+            if (ctx.code != 0)
             {
                 // On failure the mode goes back to ITEM but the list stays untouchable, because
                 // set_enable_touch(false) is not undone on this path.

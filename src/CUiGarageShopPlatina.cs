@@ -116,13 +116,13 @@ public class CUiGarageShopPlatina
 			yield break;
 		}
 
-		if (ctx.resultCode != AGAPI.APIError.Success)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			m_mode = (int)eMODE.RELEASE;
 			yield break;
 		}
 
-		m_limit = ctx.responseData;
+		m_limit = ctx.value;
 		// Birth year 0 means no birth date is stored yet, so it must be entered before buying.
 		if (m_limit.birthday_year == 0)
 		{
@@ -320,10 +320,10 @@ public class CUiGarageShopPlatina
 		{
 			yield break;
 		}
-		if(ctx.resultCode != AGAPI.APIError.Success)
+		if(ctx.result != AGAPI.APIResult.Success)
 		{
 			// Back-level errors end the flow; others let the user enter the date again.
-			if(ctx.resultLevel == AGAPI.APIErrorLevel.Back)
+			if(ctx.errorLevel == AGAPI.APIErrorLevel.Back)
 			{
 				// ネットワーク的に、対処できないレベルのエラー
 				m_mode = (int)eMODE.RELEASE;
@@ -337,7 +337,7 @@ public class CUiGarageShopPlatina
 			m_mode = (int)eMODE.AGE_SET;
 			yield break;
 		}
-		m_limit = ctx.responseData;
+		m_limit = ctx.value;
 		GL.StartCoroutine(InAppBillingInit());
 		m_mode = (int)eMODE.RUN_IAB;
 	}

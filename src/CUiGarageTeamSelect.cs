@@ -455,7 +455,7 @@ public class CUiGarageTeamSelect
 		
 		// Either way the screen returns to the formation. The displayed name is refreshed only on
 		// success.
-		if(context.Error != eErrorCode.NOERROR)
+		if(context.result != AGAPI.APIResult.Success)
 		{
 			m_step = (int)eMODE.FORMATION;
 		}else{

@@ -142,7 +142,7 @@ public class CUiGarageUserName
 		
 		//エラーであったら、もう一度ダイアログを表示
 		//成功なら、解放
-		if ( ctx.error_code != AG_ERROR_CODE.SUCCESS )
+		if ( ctx.result != AGAPI.APIResult.Success )
 		{
 			// On failure the input dialog is built again with the last typed name; there is no
 			// error dialog.

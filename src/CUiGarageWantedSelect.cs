@@ -772,10 +772,10 @@ public class CUiGarageWantedSelect
 				yield break;
 			}
 
-			if( ctx.status != 0 )
+			if( ctx.result != 0 )
 			{
 				//６０１７：燃料不足につき回復から移動.
-				if(ctx.error_code == 6017)
+				if(ctx.code == 6017)
 				{
 					yield return GL.StartCoroutine( CUiMessageWindow.ShowDialog( ctx.GetErrorMessage(), BTN.OK_CANCEL ));
 
@@ -847,7 +847,7 @@ public class CUiGarageWantedSelect
 					}
 				}
 				//指名手配は同時参加できない.
-				else if(ctx.error_code == 4046)
+				else if(ctx.code == 4046)
 				{
 					this.m_step = this.m_dialog_temp;
 					yield break;

@@ -241,7 +241,7 @@ public class CUiGarageWareHouseKirihuda
 		Context_ArrayT<AGCard> Context = AGAPI.TrumpCard.Remove(select_id);
 		yield return GL.StartCoroutine(Context.WaitForAPI());
 
-		int ret = Context.errorCode;
+		int ret = Context.code;
 		
 		
 		// On failure touch comes back, but m_dialog is not released and stays referenced until

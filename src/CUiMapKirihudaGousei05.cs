@@ -445,7 +445,7 @@ public class CUiMapKirihudaGousei05
 		
 		// On failure the screen goes back to NORMAL with the selection kept, so the user can
 		// retry.
-		if ((AGAPI.APIResultCode)ctx.result_code != AGAPI.APIResultCode.SUCCESS) {
+		if (ctx.result != AGAPI.APIResult.Success) {
 			m_mode = (int)eMODE.NORMAL;
 			yield break;
 		}

@@ -687,7 +687,7 @@ public class CUiTitle : CUiPrefab
 		{
 			var ctx = AGAPI.CreateAccount("利用規約に同意");
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
-			if (ctx.ec != AGAPI.EC.OK)
+			if (ctx.result != AGAPI.APIResult.Success)
 			{
 				this.m_mode = TITLE_MODE.TITLE_WAIT;
 				yield break;
@@ -750,7 +750,7 @@ public class CUiTitle : CUiPrefab
 				{
 					var ctx = AGAPI.Tutorial.InputInviteCode(code);
 					yield return GL.StartCoroutine(ctx.WaitForAPI());
-					if (ctx.ec == AGAPI.EC.OK)
+					if (ctx.result == AGAPI.APIResult.Success)
 					{
 						yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("招待コードを受け付けました", CUiMessageWindow.BTN.CLOSE));
 						break;
@@ -782,7 +782,7 @@ public class CUiTitle : CUiPrefab
 		var ctx = AGAPI.Login();
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-		if (ctx.ec == AGAPI.EC.OK)
+		if (ctx.result == AGAPI.APIResult.Success)
 		{
 			FadeManager.FadeOut(4f * (60f / 32f));
 			this.m_mode = TITLE_MODE.FADE_OUT;

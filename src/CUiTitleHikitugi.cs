@@ -187,14 +187,14 @@ public class CUiTitleHikitugi : CUiPrefab
 					var ctx = AGAPI.Support.InheritingAccount(nId, code);
 					yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-					if (ctx.ec == AGAPI.EC.OK)
+					if (ctx.result == AGAPI.APIResult.Success)
 					{
 						// ログイン
 						var ctx_login = AGAPI.Login();
 						yield return GL.StartCoroutine(ctx_login.WaitForAPI());
 
 						// 引き継ぎ使用
-						if (ctx_login.ec == AGAPI.EC.OK)
+						if (ctx_login.result == AGAPI.APIResult.Success)
 						{
 							// Marks the code as used once login has succeeded, so the same code
 							// cannot be reused; its result is not checked.

@@ -80,7 +80,7 @@ public class Game : GlobalMonoBehaviour {
 		// resumable map, and its quest id is kept.
 		AGAPI.Context<AGMapStart> ctx = AGAPI.Map.CheckData();
 		yield return StartCoroutine( ctx.WaitForAPI() );
-		if( ctx.gec == AGAPI.ERROR_CODE.NONE &&
+		if( ctx.result == AGAPI.APIResult.Success &&
 			GL.m_map.m_api != null ) {					// 中身につめられているか
 			map_check = true;
 			map_quest_id = GL.m_map.m_quest_id;	

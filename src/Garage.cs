@@ -289,7 +289,7 @@ public class CUiGarageFriendSearch
 		var ctx = AGAPI.Friend.Search(id);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-		if (ctx.Error != AGAPI.APIResult.None)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			// On a search error a new search window is built; the previous one was already
 			// released in update_search.
@@ -297,7 +297,7 @@ public class CUiGarageFriendSearch
 		}
 		else
 		{
-			m_result = ctx.Result1;
+			m_result = ctx.value;
 			UserWork.SetPreview(m_result.another_rental);
 			CUiManager.load_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial));
 			
@@ -353,7 +353,7 @@ public class CUiGarageFriendSearch
 		// Web申請、失敗したら操作を受け付ける
 		var ctx = AGAPI.Friend.Request(id);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.Error != AGAPI.APIResult.None)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			// A failed request ends the whole sequence rather than returning to the dialog.
 			m_mode = (int)eMODE.RELEASE;
@@ -493,7 +493,7 @@ public class CUiGarageGacha
     {
         var context = AGAPI.Gacha.GetList();
         yield return GL.StartCoroutine(context.WaitForAPI());
-        if (context.Error != AGAPI.APIResult.None)
+        if (context.result != AGAPI.APIResult.Success)
         {
             m_mode = (int)eMODE.RELEASE;
         }
@@ -506,7 +506,7 @@ public class CUiGarageGacha
 	            yield return null;
 	        }
 
-            m_gacha_list = context.Result1;
+            m_gacha_list = context.value;
             // release() may have run while this coroutine was waiting; building UI after that
             // would leak it.
             if (this.is_end()) yield break;
@@ -593,7 +593,7 @@ public class CUiGarageGacha
 			{
 				// An error at the Back level reloads the whole gacha list, as at startup; any
 				// other error returns to the type screen for the current gacha.
-				if (m_result_context.ErrorLevel == AGAPI.APIErrorLevel.Back)
+				if (m_result_context.errorLevel == AGAPI.APIErrorLevel.Back)
 				{
 					m_mode = (int)eMODE.API_GET_LIST;
 					GL.StartCoroutine(wait_api_startup());
@@ -760,7 +760,7 @@ public class CUiGarageGacha
 	private IEnumerator wait_api()
 	{
 		yield return GL.StartCoroutine(m_result_context.WaitForAPI());
-		m_error = m_result_context.Error;
+		m_error = m_result_context.result;
 	}
 
 	private void update_select_count_p()

@@ -2485,7 +2485,7 @@ public class Map : GlobalMonoBehaviour
             ctx = AGAPI.Tutorial.MapResult( p );
         }
         yield return GL.StartCoroutine( ctx.WaitForAPI() );
-        if( ctx.gec != AGAPI.GAMEERROR_CODE.NO_ERROR ) {
+        if( ctx.result != AGAPI.APIResult.Success ) {
             UT.ChangeScene( "Title" );
             while ( true ) {
                 yield return 0;
@@ -2892,7 +2892,7 @@ public class Map : GlobalMonoBehaviour
                 // チュートリアルの進行を設定
                 AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.SetProgress(UserWork.TutorialPoint + 1);	// Apiを発行し終わるのを待つ
                 yield return StartCoroutine(ctx.WaitForAPI());
-                if (ctx.gec == AGAPI.GAMEERROR_CODE.NO_ERROR) {	// エラーが無くなるまで繰り返す
+                if (ctx.result == AGAPI.APIResult.Success) {	// エラーが無くなるまで繰り返す
                     break;
                 }
             }

@@ -989,7 +989,7 @@ public class Menu : GlobalMonoBehaviour
 				ctx = AGAPI.Tutorial.SetProgress( point );
 				yield return StartCoroutine( ctx.WaitForAPI() );
 			}
-			while( ctx.gec != ERR_CODE.OK );
+			while( ctx.result != AGAPI.APIResult.Success );
 		}
 	}
 
@@ -1018,7 +1018,7 @@ public class Menu : GlobalMonoBehaviour
 				FadeManager.EndGray();
 				AGAPI.Context<AGLogin> ctx = AGAPI.Support.SetName(  m_tutorial_callname );
 				yield return StartCoroutine( ctx.WaitForAPI() );
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
@@ -1066,7 +1066,7 @@ public class Menu : GlobalMonoBehaviour
 				AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.SetTankName( m_tutorial_callname );
 				yield return StartCoroutine(ctx.WaitForAPI());
 
-                if (ctx.gec == ERR_CODE.OK)
+                if (ctx.result == AGAPI.APIResult.Success)
 				{
 					break;
 				}
@@ -1085,7 +1085,7 @@ public class Menu : GlobalMonoBehaviour
 			{
 				AGAPI.Context<AGLogin> ctx = AGAPI.Tutorial.SetGender( m_tutorial_mode );
 				yield return StartCoroutine( ctx.WaitForAPI() );
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
@@ -1429,7 +1429,7 @@ public class Menu : GlobalMonoBehaviour
 				AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.GetProgress();
 				yield return StartCoroutine( ctx.WaitForAPI() );
 				// リトライ付き
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
