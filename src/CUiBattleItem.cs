@@ -258,7 +258,7 @@ public class CUiBattleItem
     {
         var fn      = AGAPI.UserTicket( item_id, true );
         yield return GL.StartCoroutine( fn.WaitForAPI() );
-        m_apiResult = fn.apiResult;
+        m_apiResult = fn.result;
     }
 
     /// <summary>

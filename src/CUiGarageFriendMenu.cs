@@ -285,7 +285,7 @@ public class CUiGarageFriendMenu : CUiPrefab
         yield return GL.StartCoroutine(ctx.WaitForAPI());
         // On failure the menu goes back to MENU with no message, so the button can be pressed
         // again.
-        if (ctx.result != AGAPI.AGAPIResult.Success)
+        if (ctx.result != AGAPI.APIResult.Success)
         {
             // ゲームオーバーにはならないが一旦処理中断
             m_Mode = (int)eMENU_MODE.MENU;

@@ -214,7 +214,7 @@ public class CUiGarageFriendRentalTank
         var ctx = AGAPI.Friend.Request(friend_id);
         yield return GL.StartCoroutine(ctx.WaitForAPI());
         // On failure the screen closes without a result message.
-        if (ctx.result != AGAPI.AGAPIResult.Success)
+        if (ctx.result != AGAPI.APIResult.Success)
         {
             // ゲームオーバーにはならないが一旦処理中断
             this.m_Mode = (int)eMODE.RELEASE;

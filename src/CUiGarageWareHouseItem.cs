@@ -328,7 +328,7 @@ public class CUiGarageWareHouseItem
 		// The mode stays WAIT_API until this request finishes, so no other input is handled
 		// meanwhile.
 		yield return GL.StartCoroutine(api.WaitForAPI());
-		if (api.Result != Result.OK)
+		if (api.result != AGAPI.APIResult.Success)
 		{
 			Debug.Log(new GDCItemData(item_id).Name() + " " + item_num);
 
@@ -416,10 +416,10 @@ public class CUiGarageWareHouseItem
 	{
 
 		//-----
-		var api = AGAPI.UserTicket(item_id);
+		var api = AGAPI.UserTicket(item_id, false);
 		yield return GL.StartCoroutine(api.WaitForAPI());
 		// On failure no dialog is shown.
-		if (api.Result != Result.OK)
+		if (api.result != AGAPI.APIResult.Success)
 		{
 			m_item_mode = (int)eMODE.NORMAL;
 			yield break;

@@ -99,7 +99,7 @@ public class GlobalManager : Singleton<GlobalManager>
 		{
 			// The indicator also shows while any API request is in flight, even when no caller
 			// asked for it.
-			if(m_loading_going || AGAPI.m_busies > 0)
+			if(m_loading_going || AGAPI.m_request_count > 0)
 			{
 				if(m_loading.GetVisible() == false && m_loading_on == 0)
 				{

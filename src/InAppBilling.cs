@@ -429,22 +429,22 @@ internal class InAppBilling_GooglePlayImpl : IInAppBillingImpl
 		// 課金に必要なアイテム情報をAPIから取得する。
 		AGAPI.Context_ArrayT<AGIABItem>	context_array;
 		{
-			context_array	= AGAPI.IAB.GetItemList();
+			context_array	= AGAPI.InAppBilling.GetList();
 
 			// 待機。
 			yield return context_array.WaitForAPI();
 
-			if(context_array.IsError())
+			if(context_array.result != AGAPI.APIResult.Success)
 			{
 				// エラー時。
-				Debug.LogWarning( "GetItemListに失敗した：" + context_array.GetError() );
+				Debug.LogWarning( "GetItemListに失敗した：" + context_array.GetErrorMessage() );
 				setError( IABError.LogWarningException );
 
 				yield break;
 			}
 
 			// 取得したItemをメモっておく。
-			m_ArrayItem	= context_array.result;
+			m_ArrayItem	= (AGIABItem[])context_array.value;
 		}
 
 
@@ -602,7 +602,7 @@ internal class InAppBilling_GooglePlayImpl : IInAppBillingImpl
 
 
 	// 内部的なエラー。
-	public IABError CurrentError
+	public IABError LastError
 	{
 		get { return m_Error; }
 	}
@@ -755,14 +755,14 @@ internal class InAppBilling_GooglePlayImpl : IInAppBillingImpl
 		var context = AGAPI.InAppBilling.BuyCoin(purchase);
 		yield return GL.StartCoroutine( context.WaitForAPI() );
 
-		if( context.IsError() )
+		if( context.result != AGAPI.APIResult.Success )
 		{
 			m_VerifyPurchaseState = VerifyPurchaseState.Error;
 			yield break;
 		}
 		else
 		{
-			if( context.result.platinum_coin != before_coins )
+			if( context.value.platinum_coin != before_coins )
 				m_VerifyPurchaseState = VerifyPurchaseState.SuccessOK;
 			else
 				// プラチナコインが増加してないので、何かエラーがある。

@@ -1063,7 +1063,7 @@ public class Menu : GlobalMonoBehaviour
 					m_tutorial_callname = "べひーモス";
 					break;
                 }
-				AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.SetTankName( m_tutorial_callname );
+				var ctx = AGAPI.Tutorial.SetTankName( m_tutorial_callname );
 				yield return StartCoroutine(ctx.WaitForAPI());
 
                 if (ctx.result == AGAPI.APIResult.Success)
@@ -1426,7 +1426,7 @@ public class Menu : GlobalMonoBehaviour
 			m_tutorial_garage = 0;
 			while( true )
 			{
-				AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.GetProgress();
+				var ctx = AGAPI.Tutorial.GetProgress();
 				yield return StartCoroutine( ctx.WaitForAPI() );
 				// リトライ付き
 				if( ctx.result == AGAPI.APIResult.Success )
@@ -1838,7 +1838,7 @@ public class Menu : GlobalMonoBehaviour
 						}
 					}
 
-					if( busy == false && AGAPI.ApiCount == 0 )
+					if( busy == false && AGAPI.m_request_count == 0 )
 					{
 						idle_count++;
 					}
