@@ -668,7 +668,7 @@ public class CUiGarageWareHouseChara
         AGAPI.Context<AGShopPartsResult> ctx = AGAPI.Shop.SellParts(m_sell_serial_id);
         yield return GL.StartCoroutine(ctx.WaitForAPI());
         // On failure picks are kept so the player can retry.
-        if (ctx.code != AGAPI.ResultCode.NONE)
+        if (ctx.code != AGError.SUCCESS)
         {
             m_chara_top_l.set_enable_touch(true);
             m_sell_r.set_enable_touch(true);
@@ -711,7 +711,7 @@ public class CUiGarageWareHouseChara
 
         AGAPI.Context_ArrayT<AGParts> ctx = AGAPI.SetPartsLock(select_id, favorite);
         yield return GL.StartCoroutine(ctx.WaitForAPI());
-        if (ctx.code == AGAPI.ResultCode.NONE)
+        if (ctx.code == AGError.SUCCESS)
         {
             SoundManager.RawPlaySE(SPKG_L.jgl_favorite);
             //カーソル位置のスクロールのお気に入りアイコンの表示を切り替え
