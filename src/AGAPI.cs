@@ -866,8 +866,8 @@ public class AGAPI
 			} else {
 				// In map mode the server's item list is not used. Only the first entry matching
 				// item_no is decremented, and a count of 0 stays at 0.
-				for (int i = 0, n = UserWork.ItemList.Count; i < n; i++) {
-					AGItem item = UserWork.ItemList[i];
+				for (int i = 0, n = UserWork.RawItemList.Count; i < n; i++) {
+					AGItem item = UserWork.RawItemList[i];
 					if (item.item_id == item_no) {
 						if (item.count > 0) {
 							item.count--;
@@ -875,7 +875,7 @@ public class AGAPI
 						break;
 					}
 				}
-				UserWork.OnItemList(UserWork.ItemList.ToArray(), false);
+				UserWork.OnItemList(UserWork.RawItemList.ToArray(), false);
 			}
 			UserWork.OnTicket(data.ticket);
 			return;
