@@ -62,14 +62,14 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
 		// エラーだったら終了
-		if (ctx.gec != AGAPI.APIErrorLevel.None) {
+		if (ctx.errorLevel != AGAPI.APIErrorLevel.SuccessOK) {
 			// 終了
 			mode = (int)CUiPrefab.eMODE.RELEASE;
 		}
 		else {
 			// OK
 			first = true;
-			history = ctx.data;
+			history = ctx.value;
 		}
 	}
 
@@ -178,7 +178,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 			}
 
 			// 最終ログイン時間の設定
-			menu_text [(int)eTEXT_ID.TEXT_SAISYUU_LOGIN].SetText(UserWork.GetLastLoginTimeString(history.living_time));
+			menu_text [(int)eTEXT_ID.TEXT_SAISYUU_LOGIN].SetText(UserWork.GetLastLoginTimeString(history.last_login_time));
 		}
 
 		if (CUiGarage.is_press_return ()) {

@@ -989,7 +989,7 @@ public class Menu : GlobalMonoBehaviour
 				ctx = AGAPI.Tutorial.SetProgress( point );
 				yield return StartCoroutine( ctx.WaitForAPI() );
 			}
-			while( ctx.gec != ERR_CODE.OK );
+			while( ctx.result != AGAPI.APIResult.Success );
 		}
 	}
 
@@ -1018,7 +1018,7 @@ public class Menu : GlobalMonoBehaviour
 				FadeManager.EndGray();
 				AGAPI.Context<AGLogin> ctx = AGAPI.Support.SetName(  m_tutorial_callname );
 				yield return StartCoroutine( ctx.WaitForAPI() );
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
@@ -1063,10 +1063,10 @@ public class Menu : GlobalMonoBehaviour
 					m_tutorial_callname = "べひーモス";
 					break;
                 }
-				AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.SetTankName( m_tutorial_callname );
+				var ctx = AGAPI.Tutorial.SetTankName( m_tutorial_callname );
 				yield return StartCoroutine(ctx.WaitForAPI());
 
-                if (ctx.gec == ERR_CODE.OK)
+                if (ctx.result == AGAPI.APIResult.Success)
 				{
 					break;
 				}
@@ -1085,7 +1085,7 @@ public class Menu : GlobalMonoBehaviour
 			{
 				AGAPI.Context<AGLogin> ctx = AGAPI.Tutorial.SetGender( m_tutorial_mode );
 				yield return StartCoroutine( ctx.WaitForAPI() );
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
@@ -1426,10 +1426,10 @@ public class Menu : GlobalMonoBehaviour
 			m_tutorial_garage = 0;
 			while( true )
 			{
-				AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.GetProgress();
+				var ctx = AGAPI.Tutorial.GetProgress();
 				yield return StartCoroutine( ctx.WaitForAPI() );
 				// リトライ付き
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
@@ -1838,7 +1838,7 @@ public class Menu : GlobalMonoBehaviour
 						}
 					}
 
-					if( busy == false && AGAPI.ApiCount == 0 )
+					if( busy == false && AGAPI.m_request_count == 0 )
 					{
 						idle_count++;
 					}
