@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Battle record window. With mIndex -1 it fetches the player's own history from the server.
-/// Otherwise it reads a history already loaded in UserWork.userScrollDetail.
+/// Otherwise it reads a history already loaded in UserWork.Friends.
 /// </summary>
 public class CUiGarageChallengeRecord : CUiPrefab {
 	// オブジェクトＩＤ
@@ -121,7 +121,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 
 		// データがセットされていたら使う
 		if (mIndex >= 0) {
-			history = UserWork.userScrollDetail[mIndex].glory_history;
+			history = UserWork.Friends[mIndex].glory_history;
 			first = true;
 		}
 
@@ -130,7 +130,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 			// The icon UV is set only when history is already present at create time. On the
 			// request path, history may arrive later.
 			GameObject obj = menu_prefab.FindObject ("icon_challenge_senseki_charaicon");
-			new GameObject2 (obj).SetUV (new GDCItemData (history.user_icon).iconOffset, 0f);
+			new GameObject2 (obj).SetUV (new GDCItemData (history.user_icon).RareLevel, 0f);
 		}
 
 

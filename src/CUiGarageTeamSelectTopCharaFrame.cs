@@ -96,7 +96,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 		CUiManager.load_file("teamselect_nakami","textmesh");
 		
 		//	キャラ設定
-		S_TEAM team = UserWork.m_team;
+		S_TEAM team = UserWork.CurrentTeam;
 		
 		// Indices 0 to 2 are the user's team slots; any higher index is the rental member, which
 		// always uses rental character serial and tank 100.
@@ -175,7 +175,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 	public override void create_after(){
 		set_visible_text_all(true);
 		
-		S_TEAM team = UserWork.m_team;
+		S_TEAM team = UserWork.CurrentTeam;
 
 		int chara = 0;
 		int tank = 0;
@@ -207,10 +207,10 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 			}else{
 				menu_object[(int)eOBJECT_ID.CHARA].SetVisible(false);
 			}
-			obj_text[((int)eTEXT_ID.TEXT_CHARA_NAME)].SetText(gdchara.name);
-			menu_object[(int)eOBJECT_ID.JOB].SetUV(0,gdchara.job_icon_pos);
-			menu_object[(int)eOBJECT_ID.ICON_BG].SetUV(gdchara.icon_water_pos,0);
-			obj_num[(int)eNUM_ID.NUM_LV].SetNum(gdchara.lv, null);
+			obj_text[((int)eTEXT_ID.TEXT_CHARA_NAME)].SetText(gdchara.Name);
+			menu_object[(int)eOBJECT_ID.JOB].SetUV(0,gdchara.Job);
+			menu_object[(int)eOBJECT_ID.ICON_BG].SetUV(gdchara.Rarity,0);
+			obj_num[(int)eNUM_ID.NUM_LV].SetNum(gdchara.Level, null);
 		}else{
 			obj_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText("---");
 			menu_object[(int)eOBJECT_ID.JOB].SetVisible(false);
@@ -219,7 +219,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 		// One x per card position; pos_num must be 0 to 3 or this lookup throws.
 		float[] tank_disp_x = new float[4]{-420.0f, -140.0f , 140.0f , 420.0f};
 		if(gdtank != null){
-			obj_text[((int)eTEXT_ID.TEXT_KURUMA)].SetText(gdtank.name);
+			obj_text[((int)eTEXT_ID.TEXT_KURUMA)].SetText(gdtank.Name);
 			obj_text[((int)eTEXT_ID.TEXT_SOUGOU_NUM)].SetText(CalcCharaPower(tank));
 			obj_text[((int)eTEXT_ID.TEXT_SP_NUM)].SetText(gdtank.SpMax());
 			// A tank model is placed only if its first slot holds a part, matching the check in
@@ -294,9 +294,9 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 		CUiManager.release_file("teamselect_nakami");
 		CUiManager.release_file_tex(m_chara_tex_name);
 		if(m_team_idx <3){
-			if(UserWork.m_team.tank[m_team_idx] >= 0)
+			if(UserWork.CurrentTeam.tank[m_team_idx] >= 0)
 			{
-				CUiManager.release_file_tank(UserWork.m_team.tank[m_team_idx]);
+				CUiManager.release_file_tank(UserWork.CurrentTeam.tank[m_team_idx]);
 			}
 		}else{
 			CUiManager.release_file_tank(100);
@@ -338,7 +338,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 	
 	//　使用可能かチェック
 	private bool check_utilize(int num){
-		S_TEAM team = UserWork.m_team;
+		S_TEAM team = UserWork.CurrentTeam;
 		bool enable_flag = true;
 		int chara = 0;
 		valnetor.GDTank gtank = null;

@@ -1,5 +1,5 @@
 using System;
-using XmlUtil = UCSS.XmlUtil;
+using valnetor;
 
 /// <summary>
 /// アイテムデータ
