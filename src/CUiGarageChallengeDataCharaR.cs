@@ -59,7 +59,7 @@ public class CUiGarageChallengeDataCharaR : CUiPrefab
 		} );
 		
 		scroll = new CUiScroll();
-        scroll.initialize( eSCROLL_ID.SCROLL_ZUKAN_CHARA, menu_prefab, 0, 80, -1 );
+        scroll.initialize( eSCROLL_ID.SCROLL_CHARA_MENU01, menu_prefab, 0, 80, -1 );
 		scroll.add_tab( eTAB_ID.TAB_HUN );
 		scroll.add_tab( eTAB_ID.TAB_MEC );
 		scroll.add_tab( eTAB_ID.TAB_SOL );

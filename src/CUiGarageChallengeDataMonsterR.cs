@@ -49,7 +49,7 @@ public class CUiGarageChallengeDataMonsterR : CUiPrefab
 		menu_object[(int)eOBJECT_ID.TAB_TEXT] = new GameObject2(menu_prefab.FindObject("text_charengcenter_zuakn_monstertab"));
 		
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_ZUKAN_MON, menu_prefab, 0, 100 );
+		scroll.initialize(eSCROLL_ID.SCROLL_MON_ZUKAN, menu_prefab, 0, 100 );
 		//スクロールにタブを追加
 		scroll.add_tab(eTAB_ID.TAB_BAIO);
 		scroll.add_tab(eTAB_ID.TAB_SAIBANE);

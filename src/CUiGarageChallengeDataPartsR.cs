@@ -78,7 +78,7 @@ public class CUiGarageChallengeDataPartsR : CUiPrefab
 		});
 		
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_ZUKAN_PARTS, menu_prefab, 0, 100 );
+		scroll.initialize(eSCROLL_ID.SCROLL_PARTS_MENU01, menu_prefab, 0, 100 );
 		
 		scroll.add_tab(eTAB_ID.TAB_CHASSIS);
 		scroll.add_tab(eTAB_ID.TAB_ENGINE);

@@ -56,7 +56,7 @@ public class CUiGarageCustomKurumaSelectR : CUiPrefab
         scroll = new CUiScroll();
 
         // 578, 174, 1122, 581 is the scroll's rest area; change_scroll repeats these same numbers.
-        scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, m_select_kuruma);
+        scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO_MENU02, menu_prefab, 0, 100, m_select_kuruma);
         m_select_parts_id = 0;
         m_scroll_update = true;
 
@@ -122,7 +122,7 @@ public class CUiGarageCustomKurumaSelectR : CUiPrefab
 			scroll.release();
 		}
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, m_select_kuruma);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO_MENU02, menu_prefab, 0, 100, m_select_kuruma);
         scroll.set_list_touch_enable( get_enable_scroll_button() );
 
 		m_select_parts_id = 0;

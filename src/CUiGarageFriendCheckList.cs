@@ -63,7 +63,7 @@ public class CUiGarageFriendCheckList : CUiPrefab
 
         scroll = new CUiScroll();
         // The same scroll setup is repeated in re_create_scroll; keep both in step.
-        scroll.initialize(eSCROLL_ID.SCROLL_FRIEND_KAKU, menu_prefab, 0, 140, -1);
+        scroll.initialize(eSCROLL_ID.SCROLL_FRIEND_KE, menu_prefab, 0, 140, -1);
         scroll.set_scroll_rest(11, 134, 1125, 579);    //スクロールエリアをセット.
 
         // The current count shown is the number of rows the scroll built, not the length of the
@@ -135,7 +135,7 @@ public class CUiGarageFriendCheckList : CUiPrefab
         }
 
         scroll = new CUiScroll();
-        scroll.initialize(eSCROLL_ID.SCROLL_FRIEND_KAKU, menu_prefab, 0, 140, -1);
+        scroll.initialize(eSCROLL_ID.SCROLL_FRIEND_KE, menu_prefab, 0, 140, -1);
         scroll.set_scroll_rest(11, 134, 1125, 579);    //スクロールエリアをセット.
 
         int cur = scroll.get_max_list();

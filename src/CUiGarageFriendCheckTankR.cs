@@ -45,7 +45,7 @@ public class CUiGarageFriendCheckTankR : CUiPrefab
 
         scroll = new CUiScroll();
         // The trailing 110 matches the fixed tank serial used by the tank panels.
-        scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100 , 110);
+        scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100 , 110);
         scroll.set_scroll_rest(578 , 174 , 1124 , 582);    //スクロールエリアをセット.
     }
 
@@ -76,7 +76,7 @@ public class CUiGarageFriendCheckTankR : CUiPrefab
         scroll.release();
 
         scroll = new CUiScroll();
-        scroll.initialize( eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, 110);
+        scroll.initialize( eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, 110);
         scroll.set_scroll_rest(578 , 174 , 1124 , 582);    //スクロールエリアをセット.
     }
 

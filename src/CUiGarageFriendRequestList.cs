@@ -40,7 +40,7 @@ public class CUiGarageFriendRequestList : CUiPrefab
 
         scroll = new CUiScroll();
         // The scroll is built from menu_prefab, so create() must run first.
-        scroll.initialize( eSCROLL_ID.SCROLL_FRIEND_SIN, menu_prefab, 0, 140, -1);
+        scroll.initialize( eSCROLL_ID.SCROLL_FRIEND_SHINSEI, menu_prefab, 0, 140, -1);
         scroll.set_scroll_rest( 11, 134, 1125, 628 );
     }
 
@@ -74,7 +74,7 @@ public class CUiGarageFriendRequestList : CUiPrefab
         }
 
         scroll = new CUiScroll();
-        scroll.initialize( eSCROLL_ID.SCROLL_FRIEND_SIN, menu_prefab, 0, 140, -1);
+        scroll.initialize( eSCROLL_ID.SCROLL_FRIEND_SHINSEI, menu_prefab, 0, 140, -1);
         scroll.set_scroll_rest( 11, 134, 1125, 628 );
     }
 

@@ -54,7 +54,7 @@ public class CUiGarageKurumaCustomSelectRB : CUiPrefab
 		menu_object[(int)eOBJECT_ID.WINDOW] = new GameObject2(menu_prefab.FindObject("list_listarea"));
 
 		scroll = new CUiScroll();
-		eSCROLL_ID scrollid = eSCROLL_ID.SCROLL_CAREQUIP;
+		eSCROLL_ID scrollid = eSCROLL_ID.SCROLL_TANK_INFO;
 		int m_serial1 = m_serial;
 		// The serial is passed as the list's starting selection.
 		scroll.initialize(scrollid, menu_prefab, 0, 100, m_serial1);
@@ -87,7 +87,7 @@ public class CUiGarageKurumaCustomSelectRB : CUiPrefab
 		// Swapping the selection rebuilds the whole scroll with the same settings as create.
 		scroll.release();
 		scroll = new CUiScroll();
-		eSCROLL_ID scrollid = eSCROLL_ID.SCROLL_CAREQUIP;
+		eSCROLL_ID scrollid = eSCROLL_ID.SCROLL_TANK_INFO;
 		scroll.initialize(scrollid, menu_prefab, 0, 100, serial);
 		scroll.set_scroll_rest(579, 174, 1122, 628);
 	}

@@ -43,7 +43,7 @@ public class CUiGarageKurumaEntryR2 : CUiPrefab
 		});
 		this.scroll = new CUiScroll();
 		// m_select becomes the scroll's starting selection; 0 and 100 are passed as given.
-		this.scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, base.menu_prefab, 0, 100, this.m_select);
+		this.scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, base.menu_prefab, 0, 100, this.m_select);
 		this.scroll.set_scroll_rest(578, 174, 1124, 574);
 		base.menu_object[1].SetUV(0f, 3f);
 	}

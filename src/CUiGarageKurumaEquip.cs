@@ -327,7 +327,7 @@ public class CUiGarageKurumaEquip
 			return;
 		}
 		InputManager.FLICK_INPUT flick = InputManager.FLICK_INPUT.NONE;
-		InputManager.TOUCH_KEY_ID touchBtnId = InputManager.GetTouchBtnId(false);
+		InputManager.TOUCH_KEY_ID touchBtnId = (InputManager.TOUCH_KEY_ID)InputManager.GetTouchBtnId(false);
 		switch (touchBtnId)
 		{
 		case InputManager.TOUCH_KEY_ID.STATUS_DECIDE:
@@ -568,7 +568,7 @@ public class CUiGarageKurumaEquip
 			this.m_mode = 12;
 			this.m_select_id = -1;
 		}
-		InputManager.TOUCH_KEY_ID touchBtnId = InputManager.GetTouchBtnId(false);
+		InputManager.TOUCH_KEY_ID touchBtnId = (InputManager.TOUCH_KEY_ID)InputManager.GetTouchBtnId(false);
 		switch (touchBtnId)
 		{
 		case InputManager.TOUCH_KEY_ID.STATUS_DECIDE:
@@ -728,7 +728,7 @@ public class CUiGarageKurumaEquip
 	{
 		if (InputManager.IsRelease(true))
 		{
-			InputManager.TOUCH_KEY_ID touchBtnId = InputManager.GetTouchBtnId(false);
+			InputManager.TOUCH_KEY_ID touchBtnId = (InputManager.TOUCH_KEY_ID)InputManager.GetTouchBtnId(false);
 			switch (touchBtnId)
 			{
 			case InputManager.TOUCH_KEY_ID.TUTORIAL_MAIN_TANK_INFO:

@@ -42,7 +42,7 @@ public class CUiGarageKurumaEquipR1 : CUiPrefab
 		menu_object[1] = new GameObject2(menu_prefab.FindObject("btn_1C_omakase"));
 		scroll = new CUiScroll();
 		int id = m_select_id;
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, id);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, id);
 		scroll.set_scroll_rest(578, 174, 1124, 574);
 		set_button();
 		if (m_select_parts_type >= 0)
@@ -106,7 +106,7 @@ public class CUiGarageKurumaEquipR1 : CUiPrefab
 	{
 		scroll.release();
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, select_id);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, select_id);
 		scroll.set_scroll_rest(578, 174, 1124, 574);
 	}
 

@@ -27,7 +27,7 @@ public class CUiGarageRentalRentalKurumaR : CUiPrefab
 		menu_object = new GameObject2[1];
 		menu_object[0] = new GameObject2(menu_prefab.FindObject("list_listarea"));
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, 110);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, 110);
 		scroll.set_scroll_rest(580, 174, 1123, 581);
 	}
 
@@ -51,7 +51,7 @@ public class CUiGarageRentalRentalKurumaR : CUiPrefab
 		// because a new CUiScroll does not carry it over.
 		scroll.release();
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, 110);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, 110);
 		scroll.set_list_touch_enable(get_enable_scroll_button());
 		scroll.set_scroll_rest(580, 174, 1123, 581);
 	}

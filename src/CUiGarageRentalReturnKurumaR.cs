@@ -33,7 +33,7 @@ public class CUiGarageRentalReturnKurumaR : CUiPrefab
 		menu_object = new GameObject2[1];
 		menu_object[0] = new GameObject2(menu_prefab.FindObject("list_listarea"));
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, 110);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, 110);
 		scroll.set_scroll_rest(580, 174, 1123, 581);
 	}
 

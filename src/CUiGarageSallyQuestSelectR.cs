@@ -110,7 +110,7 @@ public class CUiGarageSallyQuestSelectR : CUiPrefab
 
 		// スクロール
 		scroll = new CUiScroll();
-		scroll.initialize_qest(eSCROLL_ID.SCROLL_STO, menu_prefab, 0, 100, m_TableTopID );
+		scroll.initialize_qest(eSCROLL_ID.SCROLL_QUEST_STORY, menu_prefab, 0, 100, m_TableTopID );
 		scroll.set_scroll_rest(580,149,1123,628);
 		
 		// カーソル位置を現在のエリアの移動にする

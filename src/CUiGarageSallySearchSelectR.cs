@@ -435,7 +435,7 @@ public class CUiGarageSallySearchSelectR : CUiPrefab
 		
 		//スクロールの作成
 		scroll = new CUiScroll();
-		scroll.initialize_qest( CUiScroll.eSCROLL_ID.SCROLL_TAN, menu_prefab, 0, 100, 75 );
+		scroll.initialize_qest( eSCROLL_ID.SCROLL_QUEST_MSTRY, menu_prefab, 0, 100, 75 );
 		// The same scroll bounds are used for all three list types.
 		scroll.set_scroll_rest( 580,149,1123,628 );
 		return;
@@ -458,7 +458,7 @@ public class CUiGarageSallySearchSelectR : CUiPrefab
 
 		//スクロールの作成
 		scroll = new CUiScroll();
-		scroll.initialize_qest( CUiScroll.eSCROLL_ID.SCROLL_GERI, menu_prefab, 0, 100, 75 );
+		scroll.initialize_qest( eSCROLL_ID.SCROLL_QUEST_GEO, menu_prefab, 0, 100, 75 );
 		scroll.set_scroll_rest( 580,149,1123,628 );
 
 		var bgobj = new GameObject2(menu_prefab.FindObject("text_tabtitle"));
@@ -487,7 +487,7 @@ public class CUiGarageSallySearchSelectR : CUiPrefab
 		
 		//スクロールの作成
 		scroll = new CUiScroll();
-		scroll.initialize_qest( CUiScroll.eSCROLL_ID.SCROLL_DEN, menu_prefab, 0, 100, 75 );
+		scroll.initialize_qest( eSCROLL_ID.SCROLL_QUEST_KIKEN, menu_prefab, 0, 100, 75 );
 		scroll.set_scroll_rest( 580,149,1123,628 );
 		return;
 }

@@ -84,7 +84,7 @@ public class CUiGarageTeamSelectKurumaCompareL : CUiPrefab
 
 		//スクロールの作成
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP,menu_prefab,0,100,_kurumaNo);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO,menu_prefab,0,100,_kurumaNo);
 		scroll.set_scroll_rest(17,138,561,482);
 	}
 

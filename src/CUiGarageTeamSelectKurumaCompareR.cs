@@ -84,7 +84,7 @@ public class CUiGarageTeamSelectKurumaCompareR : CUiPrefab
 		moveText_r[(int)(eTEXT_ID.TEXT_COMBAT_POWER)].SetText(get_combat_power(_kurumaNo));
 
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP,menu_prefab,1,100,_kurumaNo);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO,menu_prefab,1,100,_kurumaNo);
 		scroll.set_scroll_rest(579,138,1123,482);
 
 	}

@@ -63,7 +63,7 @@ public class CUiGarageTeamSelectKurumaR : CUiPrefab
 		{
 			scroll_no = 0;
 		}
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP,menu_prefab,0,100,scroll_no);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO,menu_prefab,0,100,scroll_no);
 		scroll.set_scroll_rest(579,174,1122,581);
 
 		// If the slot already holds a vehicle, compare is disabled when showing that vehicle and
@@ -118,7 +118,7 @@ public class CUiGarageTeamSelectKurumaR : CUiPrefab
 		scroll.release();
 
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP,menu_prefab,0,100,pKurumaNo);
+		scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO,menu_prefab,0,100,pKurumaNo);
 		scroll.set_list_touch_enable(get_enable_scroll_button());
 		scroll.set_scroll_rest(579,174,1122,581);
 

@@ -58,7 +58,7 @@ public class CUiGarageWareHouseItemR : CUiPrefab
 
 		//--- スクロール初期化 ---
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_ITEM, menu_prefab, 0, 100 );
+		scroll.initialize(eSCROLL_ID.SCROLL_SOKO_ITEM, menu_prefab, 0, 100 );
 		scroll.set_scroll_rest(578, 174, 1124, 582);					// テンキーが出る前の大きさ
 
 		set_enable_btn_use( m_btn_use );
@@ -104,7 +104,7 @@ public class CUiGarageWareHouseItemR : CUiPrefab
 	{
 		scroll.release();
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_ITEM, menu_prefab, 0, 100 );
+		scroll.initialize(eSCROLL_ID.SCROLL_SOKO_ITEM, menu_prefab, 0, 100 );
 		// The new scroll keeps the touch state of the old one.
 		scroll.set_list_touch_enable( get_enable_scroll_button() );
 		scroll.set_scroll_rest(578, 174, 1124, 582);					// テンキーが出る前の大きさ

@@ -709,7 +709,7 @@ public class CUiScroll
 			{
 				this.ITEM[i].SetColorRGB(new Color(num, num, num));
 			}
-			if (this.m_scrollId == eSCROLL_ID.SCROLL_STO)
+			if (this.m_scrollId == eSCROLL_ID.SCROLL_QUEST_STORY)
 			{
 				GameObject2 gameObject = new GameObject2(this.ITEM[i].FindObject("icon_list01_clear_ui"));
 				// The clear icon on SCROLL_STO lists is drawn at double the row brightness, so it
@@ -2866,7 +2866,7 @@ public class CUiScroll
 				case 6:
 					// Code 6 depends on the current tab. On any other tab that key slot keeps the
 					// SortConfig's default.
-					if (this.m_currentTab == eTAB_ID.TAB_SAIBANE)
+					if (this.m_currentTab == eTAB_ID.TAB_CHASSIS)
 					{
 						sortConfig.SortFunc[i] = UserWork.PartsSorter.SYA_TokuseiLv;
 					}

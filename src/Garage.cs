@@ -54,7 +54,7 @@ public class CUiGarageFriendRequestTankR : CUiPrefab
 		
 		menu_object[(int)eOBJECT_ID.WINDOW] = new GameObject2(menu_prefab.FindObject("list_listarea"));
 		scroll = new CUiScroll();
-        scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, 110);
+        scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, 110);
         scroll.set_scroll_rest(578, 174, 1124, 582);
 	}
 	
@@ -109,7 +109,7 @@ public class CUiGarageFriendRequestTankR : CUiPrefab
 	{
 		scroll.release();
 		scroll = new CUiScroll();
-        scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, 110);
+        scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, 110);
         scroll.set_scroll_rest(578, 174, 1124, 582);
 	}
 }

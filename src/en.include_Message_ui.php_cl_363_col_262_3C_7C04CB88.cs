@@ -99,7 +99,7 @@ public class CUiGarageKurumaEquipR3 : CUiPrefab
 				scroll.release();
 			}
 			scroll = new CUiScroll();
-			scroll.initialize( eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, m_now_tank_id );
+			scroll.initialize( eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, m_now_tank_id );
 			scroll.set_list_touch_enable( get_enable_scroll_button() );
 			scroll.set_scroll_rest( 579, 173, 1122, 581 );
 			scroll.set_cursor( item_no );

@@ -1,0 +1,36 @@
+/// <summary>
+/// List tabs. The numbers are the filter categories CUiScroll matches (MatchCharaCategory,
+/// MatchMonCategory): 0 all, 11 to 18 the character jobs 0 to 7, 19 to 26 the monster groups 0 to 7.
+/// </summary>
+public enum eTAB_ID
+{
+	TAB_NONE	= -1,
+	TAB_ALL		= 0,
+	TAB_CHARA,
+	TAB_PARTS,
+	TAB_CHASSIS,
+	TAB_ENGINE,
+	TAB_CUNIT,
+	TAB_HEIKI,
+	TAB_TAIHOU,
+	TAB_KIJUU,
+	TAB_SE,
+	TAB_FRIEND,
+	TAB_HUN		= 11,
+	TAB_MEC,
+	TAB_SOL,
+	TAB_NUR,
+	TAB_WRE,
+	TAB_ART,
+	TAB_RID,
+	TAB_BUT,
+	TAB_BAIO	= 19,
+	TAB_SAIBANE,
+	TAB_MACHINE,
+	TAB_TANK,
+	TAB_BIKE,
+	TAB_INSECT,
+	TAB_PLANT,
+	TAB_UMA,
+	TAB_DUMMY,
+}
