@@ -308,7 +308,7 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//燃料管理センター
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN381:
+			case (int)BTN_ID.GARAGE10:
 				// Every facility button works in two steps: the first tap on a facility that is
 				// not selected only moves the cursor and changes the description, and a tap on the
 				// one already selected opens its material screen.
@@ -335,7 +335,7 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//愛情製造機
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN382:
+			case (int)BTN_ID.GARAGE11:
 				if(InputManager.IsRelease() && (m_max_fact != 1))
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.CURSOR);
@@ -359,7 +359,7 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//駐車場
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN383:
+			case (int)BTN_ID.GARAGE12:
 				if(InputManager.IsRelease() && (m_max_fact != 2))
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.CURSOR);
@@ -383,7 +383,7 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//素材管理倉庫
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN384:
+			case (int)BTN_ID.GARAGE13:
 				if(InputManager.IsRelease() && (m_max_fact != 3))
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.CURSOR);
@@ -407,7 +407,7 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//工場
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN385:
+			case (int)BTN_ID.GARAGE14:
 				if(InputManager.IsRelease() && (m_max_fact != 4))
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.CURSOR);
@@ -431,7 +431,7 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//ジム
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN386:
+			case (int)BTN_ID.GARAGE15:
 				if(InputManager.IsRelease() && (m_max_fact != 5))
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.CURSOR);
@@ -455,7 +455,7 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//拡張ボタン
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN595:
+			case (int)BTN_ID.GARAGE23:
 				if(InputManager.IsRelease())
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
@@ -505,8 +505,8 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//「強化する」ボタン
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN575:
-			case (int)BTN_ID.KIBAN577:
+			case (int)BTN_ID.GARAGE19:
+			case (int)BTN_ID.GARAGE21:
 				if(InputManager.IsRelease()){
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 					sUiWindow = new CUiMessageWindow();
@@ -519,7 +519,7 @@ public class CUiGarageExtend
 			//-----------------------------------
 			//「プラチナコインで強化する」ボタン
 			//-----------------------------------
-			case (int)BTN_ID.KIBAN576:
+			case (int)BTN_ID.GARAGE20:
 				// Needs at least 10 platinum coins to offer the coin upgrade; below that the shop
 				// dialog opens in place of the confirmation.
 				if (InputManager.IsRelease ()) {

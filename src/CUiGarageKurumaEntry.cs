@@ -920,7 +920,7 @@ public class CUiGarageKurumaEntry
             {
                 if (m_cMessage.is_end())
                 {
-                    if (m_cMessage.get_press_button() == (int)BTN_ID.KEYBOARD_OK)
+                    if (m_cMessage.get_press_button() == (int)BTN_ID.ENTRY_OK)
                     {
                         string str = m_cMessage.get_find_text();
                         m_cMessage.release();

@@ -151,7 +151,7 @@ public class CUiGarageNews
 		
 		switch(InputManager.GetTouchBtnId())
 		{
-		case (int)BTN_ID.BTN598:	//NEWSボタンを押した
+		case (int)BTN_ID.HTML01:	//NEWSボタンを押した
 			if( InputManager.IsRelease() )
 			{
 				// Pressing the tab that is already shown does nothing, so the scroll is not
@@ -164,7 +164,7 @@ public class CUiGarageNews
 				}
 			}
 			break;
-		case (int)BTN_ID.BTN599:	//EVENTボタンを押した
+		case (int)BTN_ID.HTML02:	//EVENTボタンを押した
 			if( InputManager.IsRelease() )
 			{
 				if(m_info_type == (int)eType.NEWS)
@@ -221,7 +221,7 @@ public class CUiGarageNews
 		//--- 汎用ボタン処理 ---
 		switch(InputManager.GetTouchBtnId())
 		{
-		case (int)BTN_ID.BTN598:	//NEWSボタンを押した
+		case (int)BTN_ID.HTML01:	//NEWSボタンを押した
 			if( InputManager.IsRelease() )
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
@@ -233,7 +233,7 @@ public class CUiGarageNews
 				m_mode = (int)eMODE.LIST;
 			}
 			break;
-		case (int)BTN_ID.BTN599:	//EVENTボタンを押した
+		case (int)BTN_ID.HTML02:	//EVENTボタンを押した
 			if( InputManager.IsRelease() )
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);

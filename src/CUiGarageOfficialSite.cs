@@ -56,13 +56,13 @@ public class CUiGarageOfficialSite
 		if (m_dialog.is_end() == true) {
 			// OPTION00 is confirm. The browser opens first, and the dialog is released afterward
 			// either way.
-			if (m_dialog.get_press_button() == BTN_ID.OPTION00) {
+			if (m_dialog.get_press_button() == (int)BTN_ID.GENE03) {
 				Application.OpenURL ("http://officialsite.example/");
 				m_dialog.release();
 				m_dialog = null;
 				m_mode = eMODE.RELEASE;
 				return;
-			} else if (m_dialog.get_press_button() == BTN_ID.CANCEL) {
+			} else if (m_dialog.get_press_button() == (int)BTN_ID.GENE02) {
 				m_dialog.release();
 				m_dialog = null;
 				m_mode = eMODE.RELEASE;

@@ -81,7 +81,7 @@ public class CUiGarageSetItemCode
 		}
 		
 		if (m_dialog.is_end() == true) {
-			if (m_dialog.get_press_button() == BTN_ID.OPTION00) {
+			if (m_dialog.get_press_button() == (int)BTN_ID.GENE03) {
 				string code = m_dialog.get_find_text();
 				// The code is read before the dialog is released, since release drops the text.
 				m_dialog.release();
@@ -91,7 +91,7 @@ public class CUiGarageSetItemCode
 				// the meantime.
 				m_mode = eMODE.WAIT_API;
 				return;
-			} else if (m_dialog.get_press_button() == BTN_ID.CANCEL) {
+			} else if (m_dialog.get_press_button() == (int)BTN_ID.GENE02) {
 				m_dialog.release();
 				m_dialog = null;
 				m_mode = eMODE.RELEASE;

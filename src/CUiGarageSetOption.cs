@@ -62,7 +62,7 @@ public class CUiGarageSetOption
 			break;
 
 		// 決定
-		case BTN_ID.OPTION00:
+		case BTN_ID.GENE03:
 			if (InputManager.IsRelease(true) == true) {
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				GL.StartCoroutine(saveGameConfig());
@@ -71,7 +71,7 @@ public class CUiGarageSetOption
 			break;
 			
 		// キャンセル
-		case BTN_ID.CANCEL:
+		case BTN_ID.GENE02:
 			if (InputManager.IsRelease(true) == true) {
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.NO);
 				// Cancel tells the window to discard its edits; mm4.g_config is never touched on

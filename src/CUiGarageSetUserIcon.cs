@@ -180,7 +180,7 @@ public class CUiGarageSetUserIcon
 		case BTN_ID.NONE:
 			break;
 
-		case BTN_ID.DIALOG_OK:
+		case BTN_ID.GENE03:
 			if ( InputManager.IsRelease(true) )
 			{
 				SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
@@ -193,7 +193,7 @@ public class CUiGarageSetUserIcon
 			}
 			break;
 			
-		case BTN_ID.DIALOG_CANCEL:
+		case BTN_ID.GENE02:
 			if ( InputManager.IsRelease(true) )
 			{
 				SoundManager.PlayMenuSE( SoundManager.MENU_SE.NO );
@@ -228,7 +228,7 @@ public class CUiGarageSetUserIcon
 	{
 		if ( gg_dialog.is_end() )
 		{
-			if ( gg_dialog.get_press_button() == BTN_ID.DIALOG_OK )
+			if ( gg_dialog.get_press_button() == (int)BTN_ID.GENE03 )
 			{
 				gg_dialog.release();
 				gg_dialog = null;
@@ -238,7 +238,7 @@ public class CUiGarageSetUserIcon
 				GL.StartCoroutine( wait_login_api() );
 				gg_mode = (int)eMODE.WAIT_API;
 			}
-			else if ( gg_dialog.get_press_button() == BTN_ID.DIALOG_CANCEL )
+			else if ( gg_dialog.get_press_button() == (int)BTN_ID.GENE02 )
 			{
 				gg_dialog.release();
 				gg_dialog = null;

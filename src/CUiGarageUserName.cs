@@ -81,7 +81,7 @@ public class CUiGarageUserName
 	{
 		if ( gg_dialog.is_end() )
 		{
-			if ( gg_dialog.get_press_button() == BTN_ID.DIALOG_OK )
+			if ( gg_dialog.get_press_button() == (int)BTN_ID.GENE03 )
 			{
 				string str = gg_dialog.get_find_text();//入力テキストの取得
 				gg_dialog.release();//ダイアログの解放
@@ -90,7 +90,7 @@ public class CUiGarageUserName
 				gg_mode = (int)eMODE.WAIT_API;
 				return;
 			}
-			if ( gg_dialog.get_press_button() == BTN_ID.DIALOG_CANCEL )
+			if ( gg_dialog.get_press_button() == (int)BTN_ID.GENE02 )
 			{
 				gg_dialog.release();
 				gg_dialog = null;

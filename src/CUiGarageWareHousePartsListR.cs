@@ -136,7 +136,7 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
         var nButtonID = InputManager.GetTouchBtnId(false);
         switch (nButtonID)
         {
-            case BTN_ID.LIST_MAINTAB_1:				//0
+            case BTN_ID.LIST07:				//0
 
                 if ((InputManager.IsRelease()))
                 {
@@ -151,7 +151,7 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
                     Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_AppearTab));
                 }
                 break;
-            case BTN_ID.LIST_MAINTAB_2:				//1
+            case BTN_ID.LIST08:				//1
                 if ((InputManager.IsRelease()))
                 {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
@@ -164,7 +164,7 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
                     Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_AppearTab));
                 }
                 break;
-            case BTN_ID.LIST_MAINTAB_3:				//2
+            case BTN_ID.LIST09:				//2
                 if ((InputManager.IsRelease()))
                 {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
@@ -178,7 +178,7 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
                     Menu.m_tutorial_break = true;
                 }
                 break;
-            case BTN_ID.LIST_MAINTAB_4:				//3
+            case BTN_ID.LIST10:				//3
                 if ((InputManager.IsRelease()))
                 {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
@@ -191,7 +191,7 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
                 }
                 break;
 
-            case BTN_ID.LIST_SUB_1:				//sub1
+            case BTN_ID.LIST11:				//sub1
                 if ((InputManager.IsRelease()))
                 {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);

@@ -386,27 +386,27 @@ public class CUiMessageWindow : CUiPrefab {
             case BTN_ID.NONE: {
                 return;
             }
-            case BTN_ID.CLOSE:
+            case BTN_ID.GENE01:
             case BTN_ID.CLOSE2: {
                 if (InputManager.IsRelease()) {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.CLOSE);
-                    m_select_btn = (int)BTN_ID.CLOSE;
+                    m_select_btn = (int)BTN_ID.GENE01;
                     end_out();
                 }
                 break;
             }
-            case BTN_ID.NO: {
+            case BTN_ID.GENE02: {
                 if (InputManager.IsRelease()) {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.NO);
-                    m_select_btn = (int)BTN_ID.NO;
+                    m_select_btn = (int)BTN_ID.GENE02;
                     end_out();
                 }
                 break;
             }
-            case BTN_ID.OK: {
+            case BTN_ID.GENE03: {
                 if (InputManager.IsRelease()) {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
-                    m_select_btn = (int)BTN_ID.OK;
+                    m_select_btn = (int)BTN_ID.GENE03;
                     end_out();
                 }
                 break;
