@@ -205,7 +205,7 @@ public class AGAPI
 			case APIErrorLevel.MessageRetry:
 				{
 					string choice_message = GetErrorMessage();
-					BTN btn_type = BTN.YES_NO;
+					BTN btn_type = BTN.OK_CANCEL;
 					// With no retries left the dialog offers only Close. Either way result becomes
 					// Retry, so the choice the player makes does not change what happens next.
 					if (retry2 == 0) {

@@ -190,7 +190,7 @@ public class CUiBattleTextTurnOver : CUiPrefab
 		while (true)
 		{
 			yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("燃料不足です\r\n回復しますか？", BTN.OK_CANCEL));
-			if (CUiMessageWindow.result_btn_id == BTN_ID.GENE03)
+			if (CUiMessageWindow.last_press_button == BTN_ID.GENE03)
 			{
 				this.set_visible(false);
 				CUiGarageShopFuel ui_shop_fuel = new CUiGarageShopFuel();
@@ -220,7 +220,7 @@ public class CUiBattleTextTurnOver : CUiPrefab
 				this.mode = 6;
 				break;
 			}
-			else if (CUiMessageWindow.result_btn_id == BTN_ID.GENE02)
+			else if (CUiMessageWindow.last_press_button == BTN_ID.GENE02)
 			{
 				this.mode = 6;
 				break;

@@ -296,7 +296,7 @@ public class CUiGarage {
 			// warehouse is over capacity and the gacha is refused.
 			if (!check_warehouse_over()) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("何でも倉庫に入る上限を超えているため\r\n異次元ガチャを回すことができません。\r\n何でも倉庫の拡張や、合成等で空きを\r\n確保してください。");
 				// The current mode is kept in m_eModeNext so proc_gacha_full can return to it once
 				// the dialog is closed.
@@ -318,14 +318,14 @@ public class CUiGarage {
 			int team_status = check_team_status();
 			if (team_status == 1) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("チーム内に自走不能なクルマが含まれています。\r\nチーム編成画面かクルマ画面にて、\r\nクルマの状態を確認してください。");
 				m_eMode = (int)eMODE.DIALOG_01;
 				return;
 			}
 			else if (team_status == 2) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("チーム内にリーダーが設定されていません。\r\n出撃するにはチームのリーダーを設定してください。");
 				m_eMode = (int)eMODE.DIALOG_01;
 				return;
@@ -335,7 +335,7 @@ public class CUiGarage {
 				// player go on to team selection.
 				if (!check_warehouse_over()) {
 					m_uiMessageWindow = new CUiMessageWindow();
-					m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.YES_NO, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+					m_uiMessageWindow.initialize((byte)BTN.OK_CANCEL, 1, LAYER.DIALOG);
 					m_uiMessageWindow.set_text("何でも倉庫に入る上限を超えているため\r\n戦闘でのドロップでパーツを取得できません。\r\n<color=red>※出撃は可能です。</color>\r\n\r\n戦闘でのドロップでパーツを取得するには、\r\n何でも倉庫の拡張や、合成等で空きを\r\n確保してください。");
 					m_eMode = (int)eMODE.DIALOG_02;
 					return;
@@ -370,7 +370,7 @@ public class CUiGarage {
 			// present screen.
 			if (!Menu.IsTutorial() && UserWork.m_aPresent.Length == 0) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("現在、受け取れるプレゼントはありません。");
 				m_eMode = (int)eMODE.DIALOG_01;
 			}
@@ -1228,7 +1228,7 @@ public class CUiGarage {
 			// dialog and GACHA_FULL returns to it.
 			if (!check_warehouse_over()) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("何でも倉庫に入る上限を超えているため\r\n異次元ガチャを回すことができません。\r\n何でも倉庫の拡張や、合成等で空きを\r\n確保してください。");
 				m_eModeNext = m_eMode;
 				m_eMode = (int)eMODE.GACHA_FULL;

@@ -205,7 +205,7 @@ public class CUiGarageChallengeHunt {
 		}
 
 		messageWindow = new CUiMessageWindow ();
-		messageWindow.initialize (CUiMessageWindow.WINDOW_TYPE.TYPE_5, 1, LAYER.DIALOG);
+		messageWindow.initialize ((int)BTN.SCROLL, 1, LAYER.DIALOG);
 
 		StringBuilder sb = new StringBuilder ();
 		sb.Append ("\r\n");

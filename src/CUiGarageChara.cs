@@ -149,7 +149,7 @@ public class CUiGarageChara {
 					seq = (int)eMODE.SKILL_LVUP;
 				} else {
 					uiMessageWindow = new CUiMessageWindow ();
-					uiMessageWindow.initialize (CUiMessageWindow.WINDOW_TYPE.TYPE_2, 1, LAYER.DIALOG);
+					uiMessageWindow.initialize ((int)BTN.CLOSE, 1, LAYER.DIALOG);
 					uiMessageWindow.set_text ("このキャラクターの全ての特技は、\r\nレベルが最大に達しているため選択できません。");
 					seq = (int)eMODE.DIALOG_01;
 				}
@@ -174,7 +174,7 @@ public class CUiGarageChara {
 					seq = (int)eMODE.CHARA_LVUP;
 				} else {
 					uiMessageWindow = new CUiMessageWindow ();
-					uiMessageWindow.initialize (CUiMessageWindow.WINDOW_TYPE.TYPE_2, 1, LAYER.DIALOG);
+					uiMessageWindow.initialize ((int)BTN.CLOSE, 1, LAYER.DIALOG);
 					uiMessageWindow.set_text ("このキャラクターのレベルは\r\n最大に達しているため選択できません。");
 					seq = (int)eMODE.DIALOG_01;
 				}

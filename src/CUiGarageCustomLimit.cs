@@ -588,7 +588,7 @@ public class CUiGarageCustomLimit
 		// selection with the selector still alive.
 		if (message_window02_.is_end())
 		{
-			if(message_window02_.get_press_button() == CUiMessageWindow.eBUTTON.YES)
+			if(message_window02_.get_press_button() == (int)BTN_ID.GENE03)
 			{
 				message_window02_.release();
 				message_window02_ = null;
@@ -596,7 +596,7 @@ public class CUiGarageCustomLimit
 				ReleaseSelectKuruma();
 				CreateKurumaParts();
 			}
-			else if(message_window02_.get_press_button() == CUiMessageWindow.eBUTTON.NO)
+			else if(message_window02_.get_press_button() == (int)BTN_ID.GENE02)
 			{
 				message_window02_.release();
 				message_window02_ = null;

@@ -305,7 +305,7 @@ public class CUiGarageCustomRareMetal
 				SoundManager.PlayMenuSE (SoundManager.MENU_SE.NG);
 
 				message_window = new CUiMessageWindow ();
-				message_window.initialize ((int)CUiMessageWindow.eTYPE.OK, 1, LAYER.DIALOG);
+				message_window.initialize ((int)BTN.CLOSE, 1, LAYER.DIALOG);
 				message_window.set_text ("この項目は選択できません。");
 
 				return_mode = mode;
@@ -494,7 +494,7 @@ public class CUiGarageCustomRareMetal
                 SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
 
                 message_window = new CUiMessageWindow();
-                message_window.initialize((int)CUiMessageWindow.eTYPE.OK, 1, LAYER.DIALOG);
+                message_window.initialize((int)BTN.CLOSE, 1, LAYER.DIALOG);
                 message_window.set_text("この項目は選択できません。");
 
                 return_mode = mode;
@@ -750,13 +750,13 @@ public class CUiGarageCustomRareMetal
             if (get_metal_num == 0)
             {
                 message_window = new CUiMessageWindow();
-                message_window.initialize((int)CUiMessageWindow.eTYPE.RAREMETAL, 1, LAYER.DIALOG);
+                message_window.initialize((int)BTN.RARE_METAL, 1, LAYER.DIALOG);
                 message_window.set_rare_metal_num(0);
             }
             if (1 <= get_metal_num)
             {
                 message_window = new CUiMessageWindow();
-                message_window.initialize((int)CUiMessageWindow.eTYPE.RAREMETAL, 1, LAYER.DIALOG);
+                message_window.initialize((int)BTN.RARE_METAL, 1, LAYER.DIALOG);
                 message_window.set_rare_metal_num(get_metal_num);
             }
 
@@ -768,7 +768,7 @@ public class CUiGarageCustomRareMetal
     {
         if (message_window.is_end())
         {
-            if (message_window.get_press_button() == (int)CUiMessageWindow.eBUTTON.YES)
+            if (message_window.get_press_button() == (int)BTN_ID.GENE03)
             {
                 message_window.release();
                 message_window = null;
@@ -778,7 +778,7 @@ public class CUiGarageCustomRareMetal
                 {
                     is_equip_chassis = false;
                     message_window = new CUiMessageWindow();
-                    message_window.initialize((int)CUiMessageWindow.eTYPE.YES_NO, 1, LAYER.DIALOG);
+                    message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
                     message_window.set_text("複数のパーツを含んだシャシーが選択されています。\r\nこのまま実行してよろしいですか？\r\n\r\n<color=red>※パーツは「何でも倉庫」へ送られます。</color>");
                     mode = (int)eMODE.DIALOG_04;
                     return;
@@ -788,7 +788,7 @@ public class CUiGarageCustomRareMetal
                 mode = (int)eMODE.WAIT_API;
                 GL.StartCoroutine(extract_coroutine());
             }
-            else if (message_window.get_press_button() == (int)CUiMessageWindow.eBUTTON.NO)
+            else if (message_window.get_press_button() == (int)BTN_ID.GENE02)
             {
                 message_window.release();
                 message_window = null;
@@ -821,14 +821,14 @@ public class CUiGarageCustomRareMetal
     {
         if (message_window.is_end())
         {
-            if (message_window.get_press_button() == (int)CUiMessageWindow.eBUTTON.YES)
+            if (message_window.get_press_button() == (int)BTN_ID.GENE03)
             {
                 message_window.release();
                 message_window = null;
                 mode = (int)eMODE.WAIT_API;
                 GL.StartCoroutine(extract_coroutine());
             }
-            else if (message_window.get_press_button() == (int)CUiMessageWindow.eBUTTON.NO)
+            else if (message_window.get_press_button() == (int)BTN_ID.GENE02)
             {
                 message_window.release();
                 message_window = null;
@@ -1238,7 +1238,7 @@ public class CUiGarageCustomRareMetal
         if (is_rare)
         {
             message_window = new CUiMessageWindow();
-            message_window.initialize((int)CUiMessageWindow.eTYPE.YES_NO, 1, LAYER.DIALOG);
+            message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
             message_window.set_text("ぷちレア以上のパーツが含まれています。\r\n本当によろしいですか？");
 
             foreach (int list in is_rare_list)
@@ -1278,7 +1278,7 @@ public class CUiGarageCustomRareMetal
             {
                 is_equip_chassis = false;
                 message_window = new CUiMessageWindow();
-                message_window.initialize((int)CUiMessageWindow.eTYPE.YES_NO, 1, LAYER.DIALOG);
+                message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
                 message_window.set_text("複数のパーツを含んだシャシーが選択されています。\r\nこのまま実行してよろしいですか？\r\n\r\n<color=red>※パーツは「何でも倉庫」へ送られます。</color>");
                 mode = (int)eMODE.DIALOG_04;
                 return;

@@ -22,7 +22,7 @@ public class CUiGarageOfficialSite
 	public void initialize()
 	{
 		m_dialog = new CUiMessageWindow();
-		m_dialog.initialize(CUiMessageWindow.eSTYLE.TYPE_0, 1, LAYER.DIALOG);
+		m_dialog.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
 		// Uses \r\n for the line break inside the dialog text.
 		m_dialog.set_text("公式サイトへ遷移します。\r\nよろしいですか？");
 		m_mode = eMODE.DIALOG;

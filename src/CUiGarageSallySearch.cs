@@ -130,10 +130,10 @@ public class CUiGarageSallySearch
 				{
 					//燃料ショップへの 移動確認ダイアログを表示する
 					yield return GL.StartCoroutine(
-						CUiMessageWindow.ShowDialog( context.GetErrorMessage(), CUiMessageWindow.BTN.OK_CANCEL ) );
+						CUiMessageWindow.ShowDialog( context.GetErrorMessage(), BTN.OK_CANCEL ) );
 					
 					//「はい」が押された場合は ガレージのトップメニューへ戻る
-					if(CUiMessageWindow.push_btn == BTN_ID.GENE03)
+					if(CUiMessageWindow.last_press_button == BTN_ID.GENE03)
 					{
 						//ショップへ移行する
 						m_select.set_visible(false);

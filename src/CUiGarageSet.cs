@@ -556,7 +556,7 @@ public class CUiGarageSet
     {
         if (dialog_inquiry.is_end())
         {
-            if (dialog_inquiry.get_press_button() == CUiMessageWindow.YES)
+            if (dialog_inquiry.get_press_button() == (int)BTN_ID.GENE03)
             {
                 dialog_inquiry.release();
                 dialog_inquiry = null;
@@ -564,14 +564,14 @@ public class CUiGarageSet
                 OpenMailer();
                 mode = (int)eMODE.INQUIRY_MAIL;
             }
-            else if (dialog_inquiry.get_press_button() == CUiMessageWindow.NO)
+            else if (dialog_inquiry.get_press_button() == (int)BTN_ID.GENE02)
             {
                 dialog_inquiry.release();
                 dialog_inquiry = null;
                 this.set_top.set_enable_touch(true);
                 mode = (int)eMODE.TOP;
             }
-            else if (dialog_inquiry.get_press_button() == CUiMessageWindow.HOWTO)
+            else if (dialog_inquiry.get_press_button() == (int)BTN_ID.HOWTO)
             {
                 dialog_inquiry.release();
                 dialog_inquiry = null;

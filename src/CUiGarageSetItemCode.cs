@@ -26,7 +26,7 @@ public class CUiGarageSetItemCode
 	public void initialize()
 	{
 		m_dialog = new CUiMessageWindow();
-		m_dialog.initialize(CUiMessageWindow.eSTYLE.TYPE_7, 1, LAYER.DIALOG);
+		m_dialog.initialize((int)BTN.INPUT, 1, LAYER.DIALOG);
 		m_dialog.set_text("プレゼントコードを入力してください");
 		m_mode = eMODE.CODE_INPUT;
 	}
@@ -118,7 +118,7 @@ public class CUiGarageSetItemCode
 				str += "『" + DATA.GetItemText((ushort)item.get_item_list_id, (uint)item.get_item_num) + "』";
 			}
 			m_dialog = new CUiMessageWindow();
-			m_dialog.initialize(CUiMessageWindow.eSTYLE.TYPE_2, 1, LAYER.DIALOG);
+			m_dialog.initialize((int)BTN.CLOSE, 1, LAYER.DIALOG);
 			m_dialog.set_text(str);
 			m_mode = eMODE.ITEM_GET;
 		} else {

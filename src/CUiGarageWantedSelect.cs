@@ -779,7 +779,7 @@ public class CUiGarageWantedSelect
 				{
 					yield return GL.StartCoroutine( CUiMessageWindow.ShowDialog( ctx.GetErrorMessage(), BTN.OK_CANCEL ));
 
-					if(CUiMessageWindow.s_pressed == BTN_ID.GENE03)
+					if(CUiMessageWindow.last_press_button == BTN_ID.GENE03)
 					{
 						//燃料補充中は非表示にしておく.
 						this.m_ui_top.set_visible(false);

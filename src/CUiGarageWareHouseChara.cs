@@ -428,7 +428,7 @@ public class CUiGarageWareHouseChara
             {
                 SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
                 m_message_window = new CUiMessageWindow();
-                m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK, 1, LAYER.DIALOG);
+                m_message_window.initialize((int)BTN.CLOSE, 1, LAYER.DIALOG);
                 m_message_window.set_text("この項目は選択できません。");
                 m_back_menu_mode = m_mode;
                 m_mode = (int)eMODE.DIALOG_04;
@@ -584,7 +584,7 @@ public class CUiGarageWareHouseChara
                 m_message_window.release();
                 m_message_window = null;
                 m_message_window = new CUiMessageWindow();
-                m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK_CANCEL, 1, LAYER.DIALOG);
+                m_message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
                 m_message_window.set_text(string.Format("選択したキャラクターを売却します。\r\n売価は{0}Ｇです。\r\n本当によろしいですか？", m_sell_total));
                 m_mode = (int)eMODE.DIALOG_02;
             }
@@ -827,7 +827,7 @@ public class CUiGarageWareHouseChara
             m_chara_top_l.update_enable_skill();
             m_sell_r.set_enable_touch(true);
             m_message_window = new CUiMessageWindow();
-            m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK, 1, LAYER.DIALOG);
+            m_message_window.initialize((int)BTN.CLOSE, 1, LAYER.DIALOG);
             m_message_window.set_text("キャラクターの最後の一体は\r\n売却することはできません。");
             m_mode = (int)eMODE.DIALOG_05;
             return;
@@ -846,7 +846,7 @@ public class CUiGarageWareHouseChara
         if (tumi_rare == true)
         {
             m_message_window = new CUiMessageWindow();
-            m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK_CANCEL, 1, LAYER.DIALOG);
+            m_message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
             m_message_window.set_text("ぷちレア以上のキャラクターが含まれています。\r\n本当によろしいですか？");
             foreach (var name in name_id)
             {
@@ -863,7 +863,7 @@ public class CUiGarageWareHouseChara
         else
         {
             m_message_window = new CUiMessageWindow();
-            m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK_CANCEL, 1, LAYER.DIALOG);
+            m_message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
             m_message_window.set_text(string.Format("選択したキャラクターを売却します。\r\n売価は{0}Ｇです。\r\n本当によろしいですか？", m_sell_total));
             m_mode = (int)eMODE.DIALOG_02;
         }

@@ -146,7 +146,7 @@ public class CUiGarageWareHouseKirihuda
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				m_dialog = new CUiMessageWindow();
-				m_dialog.initialize((int)CUiMessageWindow.eDIALOG_ID.YES_NO, 1, LAYER.DIALOG);
+				m_dialog.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
 				m_dialog.set_text("選択した切り札を破棄します。\r\n本当によろしいですか？");
 				m_left_prefab.set_enable_touch(false);
 				m_right_prefab.set_enable_touch(false);
@@ -216,13 +216,13 @@ public class CUiGarageWareHouseKirihuda
 	{
 		if(m_dialog.is_end() == true)
 		{
-			if(m_dialog.get_press_button() == (int)CUiMessageWindow.eDIALOG_BUTTON.YES)
+			if(m_dialog.get_press_button() == (int)BTN_ID.GENE03)
 			{
 				// 切り札は破棄しよう
 				GL.StartCoroutine(ch_kirihuda_delete(m_select_kirihuda));
 				m_mode = (int)eMODE.WAIT_API;
 			}
-			if(m_dialog.get_press_button() == (int)CUiMessageWindow.eDIALOG_BUTTON.NO)
+			if(m_dialog.get_press_button() == (int)BTN_ID.GENE02)
 			{
 				// 閉じてNORMALに戻ろう
 				m_dialog.release();

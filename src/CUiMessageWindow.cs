@@ -508,6 +508,14 @@ public class CUiMessageWindow : CUiPrefab {
                 }
                 break;
             }
+            case BTN_ID.HOWTO: {
+                if (InputManager.IsRelease()) {
+                    SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
+                    m_select_btn = (int)BTN_ID.HOWTO;
+                    end_out();
+                }
+                break;
+            }
         }
     }
 

@@ -752,7 +752,7 @@ public class CUiTitle : CUiPrefab
 					yield return GL.StartCoroutine(ctx.WaitForAPI());
 					if (ctx.ec == AGAPI.EC.OK)
 					{
-						yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("招待コードを受け付けました", CUiMessageWindow.BTN.CLOSE));
+						yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("招待コードを受け付けました", BTN.CLOSE));
 						break;
 					}
 				}

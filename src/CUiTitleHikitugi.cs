@@ -171,7 +171,7 @@ public class CUiTitleHikitugi : CUiPrefab
 					yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog(
 						"入力情報に誤りがあります。\r\n" +
 						"ご確認のうえ、再度ご入力をお願いします。",
-						CUiMessageWindow.BTN.CLOSE
+						BTN.CLOSE
 					));
 					continue;
 				}
@@ -210,7 +210,7 @@ public class CUiTitleHikitugi : CUiPrefab
 								"一度使用した引継ぎコードは、再度\r\n" +
 								"お使いいただくことはできません。\r\n" +
 								"ゲーム再開後、新たに引継ぎコードを確認してください。",
-								CUiMessageWindow.BTN.CLOSE
+								BTN.CLOSE
 							));
 
 							this.m_result = btn;

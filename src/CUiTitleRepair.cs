@@ -124,10 +124,10 @@ public class CUiTitleRepair : CUiPrefab
 		// polls through is_end().
 		switch (InputManager.GetTouchBtnId())
 		{
-		case (int)BTN.NONE:
+		case (int)BTN_ID.NONE:
 			break;
 
-		case (int)BTN.CLOSE:
+		case (int)BTN_ID.GENE01:
 			if (InputManager.IsRelease())
 			{
 				this.m_ok = true;
@@ -135,7 +135,7 @@ public class CUiTitleRepair : CUiPrefab
 			}
 			break;
 
-		case (int)BTN.CANCEL:
+		case (int)BTN_ID.GENE02:
 			if (InputManager.IsRelease())
 			{
 				this.m_ok = false;

@@ -1857,7 +1857,7 @@ public class Menu : GlobalMonoBehaviour
 					yield return GL.StartCoroutine( CUiMessageWindow.ShowDialog(
 						"日付が変更されました。\r\n" +
 						"正しくデータを読み込むため、一度タイトル画面へ戻ります。",
-						CUiMessageWindow.BTN.CLOSE ) );
+						BTN.CLOSE ) );
 
 					// The base day is cleared so the next StartDay after the title reads the new
 					// day.
