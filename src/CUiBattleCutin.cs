@@ -412,7 +412,7 @@ public class CUiBattleCutin : CUiPrefab
         }
         if (this.menu_object[(int)eOBJECT_ID.BG].IsAnimEnd(false) == true)
         {
-            this.mode = (int)eMODE.END;
+            this.mode = (int)MODE.END;
         }
     }
 

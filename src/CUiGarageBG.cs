@@ -85,7 +85,7 @@ public class CUiGarageBGGarage : CUiPrefab {
 		set_layer(LAYER.UI_BACKGROUND);
 		menu_object = new GameObject2[(int)eOBJECT_ID.MAX];
 		menu_object[(int)eOBJECT_ID.WINDOW] = new GameObject2(menu_prefab.FindObject("BGgarage"));
-		mode = (int)eMODE.MODE_SETUP;
+		mode = (int)MODE.WAIT;
 	}
 
 	/// <summary>

@@ -113,7 +113,7 @@ public class CUiGarageChallengeMenu : CUiPrefab {
 			if(InputManager.IsRelease ()){
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				tapIndex = 0;
-				mode = (int)CUiPrefab.eMODE.RELEASE;
+				mode = (int)CUiPrefab.MODE.END;
 			}
 			break;
 
@@ -122,7 +122,7 @@ public class CUiGarageChallengeMenu : CUiPrefab {
 			if(InputManager.IsRelease ()){
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				tapIndex = 1;
-				mode = (int)CUiPrefab.eMODE.RELEASE;
+				mode = (int)CUiPrefab.MODE.END;
 			}
 			break;
 
@@ -131,7 +131,7 @@ public class CUiGarageChallengeMenu : CUiPrefab {
 			if(InputManager.IsRelease ()){
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				tapIndex = 2;
-				mode = (int)CUiPrefab.eMODE.RELEASE;
+				mode = (int)CUiPrefab.MODE.END;
 			}
 			break;
 		}

@@ -64,7 +64,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 		// エラーだったら終了
 		if (ctx.gec != AGAPI.APIErrorLevel.None) {
 			// 終了
-			mode = (int)CUiPrefab.eMODE.RELEASE;
+			mode = (int)CUiPrefab.MODE.END;
 		}
 		else {
 			// OK
@@ -183,7 +183,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 
 		if (CUiGarage.is_press_return ()) {
 			SoundManager.PlayMenuSE(SoundManager.MENU_SE.NO);
-			mode = (int)CUiPrefab.eMODE.RELEASE;
+			mode = (int)CUiPrefab.MODE.END;
 		}
 
 	}

@@ -725,7 +725,7 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
 			go.StopAnim(false);
 		}
 		
-        mode = MODE.IDLE;
+        mode = (int)MODE.END;
     }
 
     public override void release_after()

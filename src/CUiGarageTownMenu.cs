@@ -186,7 +186,7 @@ public class CUiGarageTownMenu : CUiPrefab
 						m_cursor = 0;
 						// mode belongs to the base class. Closing it is what lets is_end report
 						// the choice to CUiGarageTown.
-						mode = (int)MODE.CLOSE;
+						mode = (int)MODE.END;
 					}
 			    }
                 break;
@@ -199,7 +199,7 @@ public class CUiGarageTownMenu : CUiPrefab
 					{
 						SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
 						m_cursor = 1;
-						mode = (int)MODE.CLOSE;
+						mode = (int)MODE.END;
 					}
 					else
 					{
@@ -220,7 +220,7 @@ public class CUiGarageTownMenu : CUiPrefab
 					{
 						SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
 						m_cursor = 2;
-						mode = (int)MODE.CLOSE;
+						mode = (int)MODE.END;
 					}
 					else
 					{
@@ -241,7 +241,7 @@ public class CUiGarageTownMenu : CUiPrefab
 					{
 						SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
 						m_cursor = 3;
-						mode = (int)MODE.CLOSE;
+						mode = (int)MODE.END;
 					}
 					else
 					{

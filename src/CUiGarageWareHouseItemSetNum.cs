@@ -288,7 +288,7 @@ public class CUiGarageWareHouseItemSetNum : CUiPrefab
 			if(InputManager.IsRelease() == true)
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
-				mode = (int)eMODE.END;
+				mode = (int)MODE.END;
 			}
 			break;
 
@@ -299,7 +299,7 @@ public class CUiGarageWareHouseItemSetNum : CUiPrefab
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.NO);
 				// Cancel sets the count to 0, so a caller of get_buy_num reads 0 as no purchase.
 				m_buy_pcs = 0;
-				mode = (int)eMODE.END;
+				mode = (int)MODE.END;
 			}
 			break;
 		}

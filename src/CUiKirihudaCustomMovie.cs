@@ -133,7 +133,7 @@ public class CUiKirihudaCustomMovie : CUiPrefab
     }
 
     public override void	create_after (){
-        set_mode((int)eMODE.CUSTOM_MOVIE);
+        set_mode((int)MODE.NORMAL);
     }
     public override void	release_after (){
 
@@ -169,7 +169,7 @@ public class CUiKirihudaCustomMovie : CUiPrefab
         // regardless.
         if( menu_object[(int)eOBJECT_ID.EFFECT].IsAnimEnd() )
         {
-            mode = (int)eMODE.KIRIHUDA_CUSTOM_ANIM;
+            mode = (int)MODE.END;
         }
 
     }

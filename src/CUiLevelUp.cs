@@ -215,7 +215,7 @@ public class CUiLevelUp : CUiPrefab
             case 64:
                 if( InputManager.IsRelease() ){
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK) ;
-                    mode = (int)eMODE.END ;
+                    mode = (int)MODE.END ;
                 }
             break ;
 

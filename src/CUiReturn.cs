@@ -36,7 +36,7 @@ public class CUiReturn : CUiPrefab
 		menu_object = new GameObject2[(int)eOBJECT_ID.MAX];
 		menu_object[(int)eOBJECT_ID.WINDOW] = new GameObject2(menu_prefab.FindObject("btn_1pageback"));
 		menu_prefab.SetAnimClip("002", true);
-		mode = (int)eMODE.END;
+		mode = (int)MODE.END;
 	}
 
 	/// <summary>

@@ -231,7 +231,7 @@ public class CUiTitleHikitugi : CUiPrefab
 		}
 
 		// 戻る
-		this.mode = (int)MODE.IDLE;
+		this.mode = (int)MODE.END;
 	}
 
 	/// <summary>

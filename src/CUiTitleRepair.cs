@@ -131,7 +131,7 @@ public class CUiTitleRepair : CUiPrefab
 			if (InputManager.IsRelease())
 			{
 				this.m_ok = true;
-				set_mode((int)MODE.IDLE);
+				set_mode((int)MODE.END);
 			}
 			break;
 
@@ -139,7 +139,7 @@ public class CUiTitleRepair : CUiPrefab
 			if (InputManager.IsRelease())
 			{
 				this.m_ok = false;
-				set_mode((int)MODE.IDLE);
+				set_mode((int)MODE.END);
 			}
 			break;
 		}

@@ -142,7 +142,7 @@ public class CUiUserStatus : CUiPrefab
 		// The bar starts hidden and untouchable; menu_in makes it visible.
 		set_enable_touch(false);
 		set_visible_text_all(false);
-		mode = (int)eMODE.END;
+		mode = (int)MODE.END;
 	}
 
 	//後始末

@@ -358,7 +358,7 @@ public class CUiBattleKirihudaEffect : CUiPrefab
 		// When the animation ends the mode goes back to CREATE_AFTER, so create_after runs again
 		// and the type's sequence replays.
 		if (this.is_anim_end() == true)
-			mode = (int)eMODE.CREATE_AFTER;
+			mode = (int)MODE.END;
 	}
 
 	/********************************************************
@@ -397,7 +397,7 @@ public class CUiBattleKirihudaEffect : CUiPrefab
 		}
 
 		// After setup the mode is BUSY, so update drives the counter and the sounds.
-		mode = (int)eMODE.BUSY;
+		mode = (int)MODE.NORMAL;
 	}
 
 	void type0()
