@@ -26,7 +26,7 @@ public class CUiGarageSetItemCode
 	public void initialize()
 	{
 		m_dialog = new CUiMessageWindow();
-		m_dialog.initialize(CUiMessageWindow.eSTYLE.TYPE_7, 1, LAYER.DIALOG);
+		m_dialog.initialize((int)BTN.INPUT, 1, LAYER.DIALOG);
 		m_dialog.set_text("プレゼントコードを入力してください");
 		m_mode = eMODE.CODE_INPUT;
 	}
@@ -81,7 +81,7 @@ public class CUiGarageSetItemCode
 		}
 		
 		if (m_dialog.is_end() == true) {
-			if (m_dialog.get_press_button() == BTN_ID.OPTION00) {
+			if (m_dialog.get_press_button() == (int)BTN_ID.GENE03) {
 				string code = m_dialog.get_find_text();
 				// The code is read before the dialog is released, since release drops the text.
 				m_dialog.release();
@@ -91,7 +91,7 @@ public class CUiGarageSetItemCode
 				// the meantime.
 				m_mode = eMODE.WAIT_API;
 				return;
-			} else if (m_dialog.get_press_button() == BTN_ID.CANCEL) {
+			} else if (m_dialog.get_press_button() == (int)BTN_ID.GENE02) {
 				m_dialog.release();
 				m_dialog = null;
 				m_mode = eMODE.RELEASE;
@@ -118,7 +118,7 @@ public class CUiGarageSetItemCode
 				str += "『" + DATA.GetItemText((ushort)item.get_item_list_id, (uint)item.get_item_num) + "』";
 			}
 			m_dialog = new CUiMessageWindow();
-			m_dialog.initialize(CUiMessageWindow.eSTYLE.TYPE_2, 1, LAYER.DIALOG);
+			m_dialog.initialize((int)BTN.CLOSE, 1, LAYER.DIALOG);
 			m_dialog.set_text(str);
 			m_mode = eMODE.ITEM_GET;
 		} else {

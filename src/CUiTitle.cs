@@ -751,7 +751,7 @@ public class CUiTitle : CUiPrefab
 					yield return GL.StartCoroutine(ctx.WaitForAPI());
 					if (ctx.result == AGAPI.APIResult.Success)
 					{
-						yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("招待コードを受け付けました", CUiMessageWindow.BTN.CLOSE));
+						yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("招待コードを受け付けました", BTN.CLOSE));
 						break;
 					}
 				}
@@ -801,7 +801,7 @@ public class CUiTitle : CUiPrefab
 		if (FadeManager.IsPlay() == false)
 		{
 			// The base-class mode moves to RELEASE, not m_mode; this ends the title screen.
-			this.mode = (int)MODE.RELEASE;
+			this.mode = (int)MODE.END;
 		}
 	}
 
