@@ -155,7 +155,7 @@ public class BattleDebug : MonoBehaviour {
 			// The name lookup runs only on a full save or when the monster number has changed.
 			if( !flg || (save_mons[i].no != mons[i].no) ) {
 				//裏読み用データ取得
-				if( GameMain.gdz ) {
+				if( GameMain.IsInitializeGameData ) {
 					GDCMonData monsData = new GDCMonData(mons[i].no);
 					if( monsData != null ) {
 						mons[i].Name = monsData.Name();

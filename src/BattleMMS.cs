@@ -396,10 +396,10 @@ public class BattleMMS : GlobalMonoBehaviour
 
 		switch( GL.m_map.m_bgm_type )
 		{
-		case GL.MAP_BGM_TYPE.WANTED:		SoundManager.ࠁ( SoundManager.BGM_LABEL.BATTLE_WANTED , true , 0 );		break;
-		case GL.MAP_BGM_TYPE.BOSS:			SoundManager.ࠁ( SoundManager.BGM_LABEL.BATTLE_BOSS , true , 0 );		break;
-		case GL.MAP_BGM_TYPE.FENEMY:		SoundManager.ࠁ( SoundManager.BGM_LABEL.BATTLE_STRONG , true , 0 );		break;
-		default:							SoundManager.ࠁ( SoundManager.BGM_LABEL.BATTLE_STRONG , true , 0 );		break;
+		case GL.MAP_BGM_TYPE.WANTED:		SoundManager.PlayBGM( SoundManager.BGM_LABEL.BATTLE_WANTED , true , 0 );		break;
+		case GL.MAP_BGM_TYPE.BOSS:			SoundManager.PlayBGM( SoundManager.BGM_LABEL.BATTLE_BOSS , true , 0 );		break;
+		case GL.MAP_BGM_TYPE.FENEMY:		SoundManager.PlayBGM( SoundManager.BGM_LABEL.BATTLE_STRONG , true , 0 );		break;
+		default:							SoundManager.PlayBGM( SoundManager.BGM_LABEL.BATTLE_STRONG , true , 0 );		break;
 		}
 
 		yield return StartCoroutine(GL.m_server.LoadCacheObjNotIns("ezstatus","ui/FIX/textmesh"));
@@ -572,7 +572,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						uiBattle.start_turn_over(BattleAi.gekiha_flg,GL.m_map.m_continue_fuel , IsBossBattle() );
 						mode = 18;
 						prevBgm = SoundManager.GetPlayBGM();
-						SoundManager.ࠁ( SoundManager.BGM_LABEL.LOSE , true , 0 );
+						SoundManager.PlayBGM( SoundManager.BGM_LABEL.LOSE , true , 0 );
 					}
 				}
 				break;
@@ -813,7 +813,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						// The current BGM is saved before the lose music so that a continue can
 						// restore it in mode 16 or 21.
 						prevBgm = SoundManager.GetPlayBGM();
-						SoundManager.ࠁ( SoundManager.BGM_LABEL.LOSE , true , 0 );
+						SoundManager.PlayBGM( SoundManager.BGM_LABEL.LOSE , true , 0 );
 						break;
 					}
 				}
@@ -919,9 +919,9 @@ public class BattleMMS : GlobalMonoBehaviour
 
 					if(GL.m_map.m_bgm_type == GL.MAP_BGM_TYPE.WANTED)
 					{
-						SoundManager.ࠁ( SoundManager.BGM_LABEL.WANTED_WIN , false , 0 );
+						SoundManager.PlayBGM( SoundManager.BGM_LABEL.WANTED_WIN , false , 0 );
 					}else{
-						SoundManager.ࠁ( SoundManager.BGM_LABEL.WIN , false , 0 );
+						SoundManager.PlayBGM( SoundManager.BGM_LABEL.WIN , false , 0 );
 					}
 
 					Map.AddMapGold(BattleAi.GetGold());
@@ -997,7 +997,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						}
 						else
 						{
-							SoundManager.ࠁ( prevBgm , true , 0 );
+							SoundManager.PlayBGM( prevBgm , true , 0 );
 							BattleAi.btl_flg &= ~(1 << 1);
 							this.mode = 3;
 						}
@@ -1045,7 +1045,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						}
 						else
 						{
-							SoundManager.ࠁ( SoundManager.BGM_LABEL.WIN , false , 0 );
+							SoundManager.PlayBGM( SoundManager.BGM_LABEL.WIN , false , 0 );
 							uiBattle.start_result(true,dropList.Count > 0 );
 							BattleScene.SetEnemyHitEnable(false);
 							mode = 22;
@@ -1089,7 +1089,7 @@ public class BattleMMS : GlobalMonoBehaviour
 				break;
 
 			case 21:	// ターン延長開始の準備
-				SoundManager.ࠁ( prevBgm , true , 0 );
+				SoundManager.PlayBGM( prevBgm , true , 0 );
 				BattleAi.TrunAdd();
 				
 				SoundManager.RawPlaySE(SPKG_L.SE_FUEL);

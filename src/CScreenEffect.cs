@@ -4,6 +4,15 @@ using UnityEngine;
 
 public class CScreenEffect : Singleton<CScreenEffect>
 {
+	// start() の演出の種類
+	public class TYPE
+	{
+		public const int FIRST = 0;		// 通常
+		public const int F_ENEMY = 1;	// 回転
+		public const int WANTED = 2;	// 拡大
+		public const int BOSS = 3;		// 割れ
+	}
+
 	private static int m_effect_type;
 
 	private static Effect m_effect;

@@ -887,7 +887,7 @@ public class CUiGarageCharaLvup
 		{
 			// OK repeats the else branch of gousei(): it releases the normal widgets, records the
 			// pre-fusion level and starts the server call.
-			if(message.get_press_button() == UT.Ok)
+			if(message.get_press_button() == 63)
 			{
 				message.release();
 				message = null;
@@ -907,7 +907,7 @@ public class CUiGarageCharaLvup
 				mode = (int)eMODE.WAIT_API;
 				
 			}
-			else if(message.get_press_button() == UT.Cancel)
+			else if(message.get_press_button() == 62)
 			{
 				message.release();
 				message = null;

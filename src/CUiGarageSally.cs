@@ -95,7 +95,7 @@ public class CUiGarageSally {
 
 		m_is_from_story = false;
 
-		yield return GL.StartCoroutine(Menu.NotStory());
+		yield return GL.StartCoroutine(Menu.NotStory(false));
 
 		m_is_from_story = true;
 	}

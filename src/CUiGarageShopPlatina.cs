@@ -68,7 +68,7 @@ public class CUiGarageShopPlatina
 
 	public void release()
 	{
-		if( InAppBilling.is_initialized )
+		if( InAppBilling.IsInitializeComplete )
 		{
 			InAppBilling.Terminate();
 		}
@@ -145,7 +145,7 @@ public class CUiGarageShopPlatina
 			yield break;
 		}
 		// When billing is blocked by device settings, the flow shows a notice and ends.
-		if (!InAppBilling.bool_IAB_Limit)
+		if (!InAppBilling.IsBillingSupported)
 		{
 			yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("課金処理が禁止されています。\r\n現在の端末の設定では課金処理が行えない可能性があります。", BTN.CLOSE));
 			if (m_mode == (int)eMODE.END)
@@ -493,7 +493,7 @@ public class CUiGarageShopPlatina
 			}
 			else
 			{
-				yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog (string.Format("課金アイテム購入時にエラーが発生しました。\r\n【{0}】\r\n購入処理が正常に行われている場合がありますので、\r\nアプリを再起動し「プラチナコイン購入画面」にて\r\nご確認ください。", InAppBilling.last_error.Message), BTN.CLOSE));
+				yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog (string.Format("課金アイテム購入時にエラーが発生しました。\r\n【{0}】\r\n購入処理が正常に行われている場合がありますので、\r\nアプリを再起動し「プラチナコイン購入画面」にて\r\nご確認ください。", InAppBilling.LastError.Message), BTN.CLOSE));
 
 				if (m_mode == (int)eMODE.END)
 				{

@@ -552,13 +552,13 @@ public static class GL
 			//--
 			m_map	= new MapData();
 
-			GameObject	obj	= m_global.gcm;
+			GameObject	obj	= m_global.gameObject;
 
-			Parent(obj, m_sound.gcm);
-			Parent(obj, m_fade.gcm);
-			Parent(obj, m_input.gcm);
-			Parent(obj, m_screen_effect.gcm);
-			Parent(obj, m_ui_manager.gcm);
+			Parent(obj, m_sound.gameObject);
+			Parent(obj, m_fade.gameObject);
+			Parent(obj, m_input.gameObject);
+			Parent(obj, m_screen_effect.gameObject);
+			Parent(obj, m_ui_manager.gameObject);
 
 			//GameConfigロード
 			mm4.GameConfig.Load();

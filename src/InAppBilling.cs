@@ -438,7 +438,7 @@ internal class InAppBilling_GooglePlayImpl : IInAppBillingImpl
 			{
 				// エラー時。
 				Debug.LogWarning( "GetItemListに失敗した：" + context_array.GetError() );
-				setError( IABError.LogWarningException );
+				setError( IABError.CanNotConnectGameServer );
 
 				yield break;
 			}
@@ -602,7 +602,7 @@ internal class InAppBilling_GooglePlayImpl : IInAppBillingImpl
 
 
 	// 内部的なエラー。
-	public IABError CurrentError
+	public IABError LastError
 	{
 		get { return m_Error; }
 	}

@@ -8,7 +8,11 @@ public enum LAYER
 	/// </summary>
 	ENEMY = 1,
 	ENEMY_S_OFF,
+	MAP,
+	MAP_GIRL,
 	UI = 5,
+	BATTLE,
+	USER_0,
 	/// <summary>
 	/// USER_1 starts at 8; members run to MAX at 23.
 	/// </summary>
@@ -27,5 +31,13 @@ public enum LAYER
 	DIALOG,
 	ERROR,
 	UI_BACKGROUND,
-	MAX
+	MAX,
+	BATTLE_IMG,
+	USER_TUTORIAL,
+	DL,
+	TOP,
+	/// <summary>
+	/// GL.AddCameraEx makes at most one extra camera per layer.
+	/// </summary>
+	MAX_CAMERA = 32
 }

@@ -140,6 +140,21 @@ public class Menu : GlobalMonoBehaviour
 	public static List<Camera> m_tutorial_scroll = null;
 	public static List<float> m_tutorial_scroll_depth = null;
 
+	// チーム編成画面のボタンのID
+	public class TOUCH
+	{
+		public const int BACK				= 378;	// 戻る(比較)
+		public const int TEAM_DECIDE		= 377;	// 決定(比較)
+		public const int TEAM_FOMATION		= 133;	// クルマを外す
+		public const int KURUMA_COMPARE		= 134;	// クルマ比較
+		public const int KURUMA_DECIDE		= 135;	// クルマを決定
+		public const int KURUMA_VIEW		= 240;	// パーツ情報
+		public const int KURUMA_INFO_DETAIL	= 320;	// 解説
+		public const int KURUMA_INFO_BACK	= 321;	// パーツ情報閉じる
+		public const int TEAM_NEXT			= 391;	// 右移動
+		public const int TEAM_PREV			= 392;	// 左移動
+	}
+
 	// ゲームのモード
 	private enum MODE_ID
 	{

@@ -269,7 +269,7 @@ public class Server
 		string[] files = null;
 
 		// webp
-		FL.GetFiles(ref files, UT.m_path_save , 1, "webp");
+		FL.GetFiles(ref files, UserIO.documentPath , 1, "webp");
 		if(files != null){
 			for(int i = 0, max = files.Length; i < max; i++){
 				UserIO.DeleteFile(files[i]);
@@ -277,7 +277,7 @@ public class Server
 		}
 
 		// pack webp
-		FL.GetFiles(ref files, UT.m_path_save , 1, PACK_BASE);
+		FL.GetFiles(ref files, UserIO.documentPath , 1, PACK_BASE);
 		if(files != null){
 			for(int i = 0, max = files.Length; i < max; i++){
 				UserIO.DeleteFile(files[i]);
@@ -544,7 +544,7 @@ public class Server
 			string[] files = null;
 			
 			// webp
-			FL.GetFiles(ref files, UT.m_path_save , 1, "webp");
+			FL.GetFiles(ref files, UserIO.documentPath , 1, "webp");
 			if(files != null){
 				int max2 = server_data2.Length;
 				for(int i = 0, max = files.Length; i < max; i++){
@@ -639,12 +639,12 @@ public class Server
 			if(ab!=null){
 				// The instance is made before Unload(false), so it survives. Its AudioListener is
 				// removed so it cannot add a second listener to the scene.
-				m_obj = GL.Instantiate(ab.mainAsset, Vector3.zero, Quaternion.identity) as GameObject;
+				m_obj = UnityEngine.Object.Instantiate(ab.mainAsset, Vector3.zero, Quaternion.identity) as GameObject;
 				m_obj.SetActive(false);
 				m_obj.transform.localPosition = Vector3.zero;
 				AudioListener al = m_obj.GetComponentInChildren<AudioListener>();
 				if(al != null){
-					GL.Destroy(al);
+					UnityEngine.Object.Destroy(al);
 				}
 				ab.Unload(false); // 解放
 			}
@@ -984,7 +984,7 @@ public class Server
 					if(obj != null){
 						// The result is an instance, so the bundle's own asset is never changed by
 						// callers.
-						obj = GL.Instantiate(obj) as GameObject;
+						obj = UnityEngine.Object.Instantiate(obj) as GameObject;
 					}
 					break;
 				}

@@ -86,6 +86,10 @@ public class SoundManager : Singleton<SoundManager> {
     NG   ,  //!< no
 
   } //MENU_SE
+
+  //! SND_DEF の行番号 (PlaySE)
+  public enum SND {
+  } //SND
   class BGM_LIST {
     public BGM_LABEL	m_label;	//!< ラベル
     public string	m_fname ;	//!< ファイル名

@@ -23,7 +23,7 @@ public class Title : GlobalMonoBehaviour {
 			while (FadeManager.IsPlay()) yield return 0;						// フェードインの終了待ち
 		}
 
-		SoundManager.ChangeBGM(SoundManager.BGM_LABEL.TITLE, true, 0f);
+		SoundManager.PlayBGM(SoundManager.BGM_LABEL.TITLE, true, 0f);
 		yield return StartCoroutine(GL.LoadUI());
 
 		bool clear_cache = false;

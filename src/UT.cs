@@ -8,7 +8,7 @@ using System.Text;
 public static class UT
 {
 	//ライブラリパス
-	public static string LibraryPath { get { return UserIO.LibraryPath; } }
+	public static string LibraryPath { get { return UserIO.documentPath; } }
 	//クリスタルライブラリパス
 	public static string CrystalLibraryPath { get { return LibraryPath + "Assets/"; } }
 
