@@ -241,8 +241,8 @@ public class CUiGarageWantedInfoList : CUiPrefab
 		txt = Text.Find(obj, "meisei_num");
 		txt.SetText(data.get_exp);
 
-		if(data.category == (int)QUEST_TYPE.PEACE_NPC ||
-			data.category == (int)QUEST_TYPE.PEACE_NPC_CHALLENGE)
+		if(data.category == (int)QUEST_CATEGO.WEEKLY ||
+			data.category == (int)QUEST_CATEGO.MONTHLY)
 		{
 			int max_skill = 0;
 			byte[] skill = UserWork.GetQuestSkillTbl(qq.id);

@@ -222,22 +222,22 @@ public class CUiGarageWantedPoster : CUiPrefab
 
 		// Each category selects a UV row for the type icon; any other value leaves the icon as the
 		// prefab set it.
-		if(this.m_wanted_type == (int)QUEST_TYPE.ITEM_CAMP)
+		if(this.m_wanted_type == (int)QUEST_CATEGO.DAILY)
 		{
 			this.menu_object[(int)eOBJECT_ID.TYPE].SetUV(0, 3);
 		}
 
-		if(this.m_wanted_type == (int)QUEST_TYPE.PEACE_NPC)
+		if(this.m_wanted_type == (int)QUEST_CATEGO.WEEKLY)
 		{
 			this.menu_object[(int)eOBJECT_ID.TYPE].SetUV(0, 2);
 		}
 		
-		if(this.m_wanted_type == (int)QUEST_TYPE.PEACE_NPC_CHALLENGE)
+		if(this.m_wanted_type == (int)QUEST_CATEGO.MONTHLY)
 		{
 			this.menu_object[(int)eOBJECT_ID.TYPE].SetUV(0, 1);
 		}
 
-		if(this.m_wanted_type == (int)QUEST_TYPE.PEACE_BATL)
+		if(this.m_wanted_type == (int)QUEST_CATEGO.LEGEND)
 		{
 			this.menu_object[(int)eOBJECT_ID.TYPE].SetUV(0, 0);
 		}

@@ -100,10 +100,10 @@ public class CUiGarageWantedSelect
 		{
 			QUEST_DATA data = DATA.QUEST_DATA[UserWork.gef[ i ].id];
 			
-			if(data.category == (int)(QUEST_TYPE.ITEM_CAMP) ||
-				data.category == (int)(QUEST_TYPE.PEACE_NPC) ||
-				data.category == (int)(QUEST_TYPE.PEACE_NPC_CHALLENGE) ||
-				data.category == (int)(QUEST_TYPE.PEACE_BATL))
+			if(data.category == (int)(QUEST_CATEGO.DAILY) ||
+				data.category == (int)(QUEST_CATEGO.WEEKLY) ||
+				data.category == (int)(QUEST_CATEGO.MONTHLY) ||
+				data.category == (int)(QUEST_CATEGO.LEGEND))
 			{
 				int add_lv = UserWork.gef[ i ].wanted_lv;
 

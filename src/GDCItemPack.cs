@@ -4,7 +4,7 @@ using XmlUtil = UCSS.XmlUtil;
 /// <summary>
 /// アイテムデータ
 /// </summary>
-class GDCItemData : GameMainStatic
+class GDCItemData : mm4
 {
 	/// <summary>
 	/// アイテム構造体データ
@@ -429,7 +429,7 @@ class GDCItemData : GameMainStatic
 /// <summary>
 /// 車体改造データ
 /// </summary>
-class GDCTSyasiKaizouData : GameMainStatic
+class GDCTSyasiKaizouData : mm4
 {
 	//コンストラクタ
 	public GDCTSyasiKaizouData() { m_index = int.MaxValue; }
@@ -451,7 +451,7 @@ class GDCTSyasiKaizouData : GameMainStatic
     private int m_index;
 }
 
-class GDCTSyasiData : GameMainStatic
+class GDCTSyasiData : mm4
 {
     public GDCTSyasiData(ushort ST_SYASI_index) { m_index_st_syasi = ST_SYASI_index; }
 
@@ -569,7 +569,7 @@ class GDCTSyasiAnaKaizoData
 /// <summary>
 /// モンスターデータ
 /// </summary>
-class GDCMonData : GameMainStatic
+class GDCMonData : mm4
 {
 	//コンストラクタ
 	public GDCMonData() { m_mon_id = -2; }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using XmlUtil = UCSS.XmlUtil ;
 
-public class GameMain : GameMainStatic
+public class GameMain : mm4
 {
 	static public bool s_needJsonDownload = false;
 

@@ -31,9 +31,9 @@ public class MonsAnimeSeData
     public static MonsAnimeSeData GetSe(int modelNo, int animeNo)
     {
         // Linear search; when entries repeat, the first match wins.
-        for (int i = 0; i < GameMainStatic.MONS_ANIM_SE_DATA.Length; ++i)
+        for (int i = 0; i < mm4.MONS_ANIM_SE_DATA.Length; ++i)
         {
-            MonsAnimeSeData se = GameMainStatic.MONS_ANIM_SE_DATA[i];
+            MonsAnimeSeData se = mm4.MONS_ANIM_SE_DATA[i];
 
             if (se.modelNo == modelNo && se.animNo == animeNo)
             {
