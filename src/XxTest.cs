@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using static AGAPI;
@@ -25,6 +26,22 @@ public partial class XxTest : GlobalMonoBehaviour
     void Start()
     {
         StartCoroutine(init());
+    }
+
+    // GameMain.Init の手順で API とゲームデータを用意してから試す
+    IEnumerator init()
+    {
+        m_state = State.INIT;
+        AGAPI.StartInitialize();
+        yield return StartCoroutine(AGAPI.WaitForInitialize());
+        UserWork.Initialize();
+
+        m_state = State.DOWNLOAD;
+        yield return StartCoroutine(DATA.StartInitialize());
+
+        TestUserWork();
+        TestUserWork2();
+        m_state = State.IDLE;
     }
 
     void TestUserWork()
