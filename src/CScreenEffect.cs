@@ -157,7 +157,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_normal()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_ef", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_ef", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		texture_change("enc_01");
 		texture_change("enc_02");
@@ -168,7 +168,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_renzoku()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_kaiten", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_kaiten", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		texture_change("enc_01");
 		texture_change("enc_02");
@@ -182,7 +182,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_kakudai()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_kakudai", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_kakudai", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		texture_change("exp_01");
 		texture_change("exp_02");
@@ -193,7 +193,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_break()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_break", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_break", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		string name = "bre_root";
 		GameObject gameObject = m_effect.FindObject(name);
@@ -214,7 +214,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_danger()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_danger", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_danger", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		texture_change("dan_00");
 		texture_change("dan_01");

@@ -802,7 +802,7 @@ public class CUiTitle : CUiPrefab
 		if (FadeManager.IsPlay() == false)
 		{
 			// The base-class mode moves to RELEASE, not m_mode; this ends the title screen.
-			this.mode = (int)MODE.RELEASE;
+			this.mode = (int)MODE.END;
 		}
 	}
 

@@ -439,7 +439,7 @@ public class Effect : GameObject2
 	public override void Delete()
 	{
 		// The control component is destroyed before the base Delete runs.
-		Destroy(m_control);
+		UnityEngine.Object.Destroy(m_control);
 		base.Delete();
 	}
 
@@ -537,7 +537,7 @@ public class ControlEffect : MonoBehaviour
 		if (m_instant_f && m_obj != null) {
 			// After Delete, m_obj is set to null so that later frames skip this check. IsAnimEnd
 			// and SetLayer would then dereference null.
-			if (m_obj.IsAnimEnd(no_inherit:false) == true) {
+			if (m_obj.IsAnimEnd(child_check:true) == true) {
 				m_obj.Delete();
 				m_obj = null;	// アニメーションが続くかもしれないので、m_objは参照終わりにして置く
 			}
@@ -549,7 +549,7 @@ public class ControlEffect : MonoBehaviour
 	/// </summary>
 	public bool		IsAnimEnd()
 	{
-		return m_obj.IsAnimEnd(no_inherit:false);
+		return m_obj.IsAnimEnd(child_check:true);
 	}
 	
 	/// <summary>
@@ -626,8 +626,8 @@ public class Enemy : GameObject2
 	/// </summary>
 	public override void Delete()
 	{
-		Destroy(m_control);
-		Destroy(m_anim);
+		UnityEngine.Object.Destroy(m_control);
+		UnityEngine.Object.Destroy(m_anim);
 		base.Delete();
 	}
 

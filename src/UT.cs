@@ -108,7 +108,7 @@ public static class UT
 	//キャラアイコン用
 	public static string GetCharaBigPath( int character_id )
 	{
-		return "ui_tex/tex_icon_chara/icon_charabig" + string.Format("{0:D3}", new valnetor.GDChara( character_id ).model );
+		return "ui_tex/tex_icon_chara/icon_charabig" + string.Format("{0:D3}", new valnetor.GDChara( character_id ).Picture );
 	}
 	public static string GetCharaBigPath2( int model_id )
 	{
@@ -123,7 +123,7 @@ public static class UT
 	//キャラリスト画像取得用
 	public static string GetCharaListPath( int data_id )
 	{
-		return "ui_tex/tex_icon_chara_alpha_s/icon_charalist" + string.Format("{0:D3}", new valnetor.GDChara( data_id ).model );
+		return "ui_tex/tex_icon_chara_alpha_s/icon_charalist" + string.Format("{0:D3}", new valnetor.GDChara( data_id ).Picture );
 	}
 	//data_idからカードバス取得用（使う方はこっち）
 	public static string GetCharaListPath2( int model_id )
@@ -140,7 +140,7 @@ public static class UT
 	//機甲兵フレンド通知アイコン
 	public static string GetFriendCharaPath( int chara_id )
 	{
-		return "ui_tex/tex_icon_chara_alpha_l/icon_friend_chara" + string.Format("{0:D3}", new valnetor.GDChara(chara_id).model);
+		return "ui_tex/tex_icon_chara_alpha_l/icon_friend_chara" + string.Format("{0:D3}", new valnetor.GDChara(chara_id).Picture);
 	}
 	public static string GetFriendCharaPath2( int model_id )
 	{

@@ -227,7 +227,7 @@ public class UnlockTutorial
 								type = TYPE.WAKU01;
 								if (m_unlock[(int)type] == 0)
 								{
-									List<int> list = UserWork.GetPartsList (new UserWork.SortConfig(), ITEM_CATEGO.CATEGO_T_SYASI);
+									List<int> list = UserWork.GetPartsList (new UserWork.SortConfig(), new ITEM_CATEGO[] { ITEM_CATEGO.CATEGO_T_SYASI });
 									// Needs two or more chassis items and a first tank with
 									// soubi[0] equal to 0; the break leaves the whole GARAGE_IN
 									// case, so nothing after it opens on this entry.
@@ -243,7 +243,7 @@ public class UnlockTutorial
 								if (m_unlock[(int)type] == 0)
 								{
 									List<int> list = UserWork.GetPartsList (new UserWork.SortConfig(),
-										ITEM_CATEGO.CATEGO_T_ENGINE, ITEM_CATEGO.CATEGO_T_CUNIT, ITEM_CATEGO.CATEGO_T_TAIHOU, ITEM_CATEGO.CATEGO_T_KIJUU, ITEM_CATEGO.CATEGO_T_SE);
+										new ITEM_CATEGO[] { ITEM_CATEGO.CATEGO_T_ENGINE, ITEM_CATEGO.CATEGO_T_CUNIT, ITEM_CATEGO.CATEGO_T_TAIHOU, ITEM_CATEGO.CATEGO_T_KIJUU, ITEM_CATEGO.CATEGO_T_SE });
 									// Counts engines, complete units, cannons, machine guns and SE
 									// parts together; ten or more opens the parts tutorial.
 									if (10 <= list.Count)
@@ -257,7 +257,7 @@ public class UnlockTutorial
 								type = TYPE.TEAM01;
 								if (m_unlock[(int)type] == 0)
 								{
-									List<int> list = UserWork.GetPartsList (new UserWork.SortConfig(), ITEM_CATEGO.CATEGO_CHARA);
+									List<int> list = UserWork.GetPartsList (new UserWork.SortConfig(), new ITEM_CATEGO[] { ITEM_CATEGO.CATEGO_CHARA });
 									if (2 <= list.Count)
 									{
 										SetOpen (type);
