@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-public class GameMain : GameMainStatic
+public class GameMain : mm4
 {
 	static public bool s_needJsonDownload = false;
 
