@@ -1,0 +1,375 @@
+// Stand-in for the game's server: the Map, Gacha and CHunt entries. Random outcomes draw from
+// res/server tables with the server's seedable random.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LitJson;
+using static GameServer.Api;
+
+namespace GameServer
+{
+	static class Map
+	{
+		public const int CONTINUE_PRICE = 5, LUCKY_PERCENT = 10;
+		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ";
+
+		/// <summary>Every quest of quest_map.json (the id is the row) with the player's progress.</summary>
+		public static JsonData Quests(JsonData p)
+		{
+			JsonData list = Arr();
+			for (int id = 0; id < Table("quest_map.json").Count; id++) {
+				list.Add(Quest(p, id));
+			}
+			return list;
+		}
+
+		static JsonData Quest(JsonData p, int id)
+		{
+			JsonData q = Obj("AGMapQuest");
+			q["id"] = id;
+			q["progress"] = p["quest_progress"].ContainsKey(id.ToString()) ? p["quest_progress"][id.ToString()] : 0;
+			q["progress_lv"] = 0;
+			q["progress_lv_max"] = 0;
+			q["wanted_lv"] = 0;
+			q["wanted_drop"] = null;
+			q["guerrilla_data"] = Arr();
+			return q;
+		}
+
+		static JsonData GetList(Call c)
+		{
+			return Quests(c.P);
+		}
+
+		static JsonData Start(Call c)
+		{
+			return StartQuest(c, true);
+		}
+
+		/// <summary>[session, quest_id, team_id]: takes the quest's fuel and lays out the map: a seed for the
+		/// map and each square, lucky squares, box and trader contents and the enemy drops.</summary>
+		public static JsonData StartQuest(Call c, bool fuel)
+		{
+			JsonData quests = Table("quest_map.json"), p = c.P;
+			int id = c.I(1);
+			if (id < 0 || id >= quests.Count) {
+				return c.Fail(ERROR_DATA_MISMATCH);
+			}
+			JsonData quest = quests[id];
+			JsonData team = Each(p["team"]).FirstOrDefault(t => Int(t["user_team_id"]) == c.I(2));
+			if (team == null || Int(team["set_character_1"]) + Int(team["set_character_2"]) + Int(team["set_character_3"]) == 0) {
+				return c.Fail(4042);
+			}
+			if (fuel) {
+				if (Player.Fuel(p) < Int(quest["use_fuel"])) {
+					return c.Fail(ERROR_FUEL_SHORTAGE);
+				}
+				Player.SetFuel(p, Player.Fuel(p) - Int(quest["use_fuel"]));
+			}
+			p["user_admin"]["active_team_id"] = c.I(2);
+			JsonData mass = JsonMapper.ToObject(System.IO.File.ReadAllText(System.IO.Path.Combine(Server.ResDir, "json", "map", (string)quest["map_id"] + ".json")));
+			Random r = Server.Rand;
+			JsonData d = Obj("AGMapDetail");
+			d["se"] = r.Next();
+			d["fever"] = 0;
+			d["boss_change_mass"] = Arr();
+			d["lucky_mass"] = Arr();
+			d["find_mass"] = Arr();
+			d["mass_drop_list"] = Arr();
+			d["mass_info"] = Arr();
+			d["drop_event"] = Arr();
+			d["enemy_mass_drop"] = Arr();
+			for (int i = 0; i < mass.Count; i++) {
+				string type = (string)mass[i]["mass_type_id"];
+				JsonData info = Obj("AGMassInfo");
+				info["quest_map_mass_id"] = i;
+				info["se"] = r.Next();
+				d["mass_info"].Add(info);
+				bool lucky = (type == WOOD_BOX || type == KIRAKIRA || type == ENCOUNT) && r.Next(100) < LUCKY_PERCENT;
+				if (lucky) {
+					d["lucky_mass"].Add(i);
+				}
+				if (type == WOOD_BOX || type == TRADER || type == KIRAKIRA) {
+					JsonData drop = Obj("AGMassDrop");
+					JsonData it = Draw(r, Int(quest[lucky ? "item_drop_table_lucky_id" : "item_drop_table_usually_id"]));
+					drop["quest_map_mass_id"] = i;
+					drop["item_id"] = it == null ? 0 : it["item_id"];
+					drop["item_count"] = it == null ? 0 : it["count"];
+					drop["limit_break"] = 0;
+					d["mass_drop_list"].Add(drop);
+				}
+				if (Int(mass[i]["use_metal_detector_id"]) != 0) {
+					JsonData find = Obj("AGFinderMass");
+					JsonData it = Draw(r, Int(quest["item_drop_table_metal_detector_id"]));
+					find["quest_map_mass_id"] = i;
+					find["item_id"] = it == null ? 0 : it["item_id"];
+					find["item_count"] = it == null ? 0 : it["count"];
+					find["limit_break"] = 0;
+					d["find_mass"].Add(find);
+				}
+			}
+			d["enemy_drop"] = EnemyDrop(Int(quest["monster_drop_table_creature_id"]));
+			d["enemy_abiotic_drop"] = EnemyDrop(Int(quest["monster_drop_table_non_creature_id"]));
+			d["boss_drop"] = EnemyDrop(Int(quest["boss_drop_rank_1_table_id"]));
+			JsonData s = Obj("AGMapStart");
+			s["quest_id"] = id;
+			s["fuel"] = Player.FuelData(p);
+			s["map_detail"] = d;
+			s["map_quest"] = Quest(p, id);
+			p["map_start"] = s;
+			return s;
+		}
+
+		/// <summary>One row of a res/server/drop.json table by its weights, or null for none.</summary>
+		static JsonData Draw(Random r, int table)
+		{
+			JsonData rows = Drops(table);
+			int total = Each(rows).Sum(x => Int(x["weight"]));
+			if (total <= 0) {
+				return null;
+			}
+			int n = r.Next(total);
+			foreach (JsonData x in Each(rows)) {
+				if ((n -= Int(x["weight"])) < 0) {
+					return Int(x["item_id"]) == 0 ? null : x;
+				}
+			}
+			return null;
+		}
+
+		static JsonData Drops(int table)
+		{
+			JsonData all = Table("server/drop.json");
+			return all.ContainsKey(table.ToString()) ? all[table.ToString()] : Arr();
+		}
+
+		/// <summary>The drop chances after a battle: the table's items and parts with their weights.</summary>
+		static JsonData EnemyDrop(int table)
+		{
+			JsonData e = Obj("AGEnemyDrop");
+			JsonData rows = Drops(table);
+			e["drop"] = Each(rows).Any() ? 1 : 0;
+			e["proc_id"] = table;
+			e["check_min"] = 0;
+			e["item_list"] = Arr();
+			e["parts_list"] = Arr();
+			foreach (JsonData x in Each(rows)) {
+				if (Player.IsPart(Int(x["item_id"]))) {
+					JsonData pd = Obj("AGPartsData");
+					pd["item_id"] = x["item_id"];
+					pd["expected_val"] = x["weight"];
+					e["parts_list"].Add(pd);
+				} else {
+					JsonData id = Obj("AGItemData");
+					id["item_id"] = x["item_id"];
+					id["num"] = x["count"];
+					id["expected_val"] = x["weight"];
+					id["proc_id"] = table;
+					e["item_list"].Add(id);
+				}
+			}
+			e["all_item_expected_val"] = Each(e["item_list"]).Sum(x => Int(x["expected_val"]));
+			e["all_parts_expected_val"] = Each(e["parts_list"]).Sum(x => Int(x["expected_val"]));
+			return e;
+		}
+
+		static JsonData Result(Call c)
+		{
+			return ApplyResult(c);
+		}
+
+		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, items,
+		/// cards), defeated monsters pay their exp and gold and fill the book, and a cleared quest
+		/// (exit_type 1) pays its rewards and counts one more clear.</summary>
+		public static JsonData ApplyResult(Call c)
+		{
+			JsonData h = c.Arg(1), p = c.P, a = p["user_admin"];
+			if (p["map_start"] == null || Int(p["map_start"]["quest_id"]) != Int(h["quest_id"])) {
+				return c.Fail(ERROR_DATA_MISMATCH);
+			}
+			JsonData quest = Table("quest_map.json")[Int(h["quest_id"])];
+			foreach (JsonData part in Each(h["parts_list"]).Where(x => Int(x["possess_flag"]) == 0)) {
+				Player.NewPart(p, Int(part["item_no"]))["item_super"] = part["item_super"];
+			}
+			foreach (JsonData it in Each(h["item_list"])) {
+				Player.AddItem(p, Int(it["item_id"]), Int(it["count"]) - Player.Count(p, Int(it["item_id"])));
+			}
+			p["user_card"] = Arr(Each(h["user_card"]).Select(x => { x["__class"] = "AGCard"; return x; }));
+			JsonData monsters = Table("monster.json");
+			JsonData log = h["quest_log"];
+			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"])) {
+				int m = Int(e["monster_id"]), n = Int(e["destroy_count"]);
+				if (m < monsters.Count) {
+					Add(a, "exp", Int(monsters[m]["exp"]) * n);
+					Add(a, "gold", Int(monsters[m]["gold"]) * n);
+				}
+				int at = Array.IndexOf(Ints(p["monster_zukan"]), m);
+				if (at < 0) {
+					p["monster_zukan"].Add(m);
+					p["monster_count"].Add(n);
+				} else {
+					p["monster_count"][at] = Int(p["monster_count"][at]) + n;
+				}
+				Add(p["glory"], "destroy", n);
+			}
+			if (Int(h["exit_type"]) == 1) {
+				Add(a, "exp", Int(quest["get_exp"]));
+				Add(a, "gold", Int(quest["get_gold"]));
+				for (int i = 1; i <= 2; i++) {
+					if (Int(quest["special_reward_" + i + "_item_id"]) != 0) {
+						Player.Give(p, Int(quest["special_reward_" + i + "_item_id"]), Int(quest["special_reward_" + i + "_count"]));
+					}
+				}
+				string key = h["quest_id"].ToString();
+				p["quest_progress"][key] = Math.Min(100, (p["quest_progress"].ContainsKey(key) ? Int(p["quest_progress"][key]) : 0) + 1);
+				Add(p["glory"], "quest_clear", 1);
+			}
+			p["map_start"] = null;
+			JsonData r = Obj("AGMapResult");
+			foreach (string k in new[] { "user_admin", "parts_list", "item_list", "user_card" }) {
+				r[k] = p[k];
+			}
+			return r;
+		}
+
+		/// <summary>[session, AGContinueInfo]: another go after a defeat, for platinum coins.</summary>
+		static JsonData QuestContinue(Call c)
+		{
+			if (c.P["map_start"] == null) {
+				return c.Fail(ERROR_DATA_MISMATCH);
+			}
+			if (!Player.Pay(c.P, 0, CONTINUE_PRICE)) {
+				return c.Fail(ERROR_COIN_SHORTAGE);
+			}
+			return c.P["user_admin"];
+		}
+
+		/// <summary>[session, AGContinueInfo]: more turns for the quest's continue_fuel.</summary>
+		static JsonData QuestContinueTurn(Call c)
+		{
+			JsonData info = c.Arg(1);
+			int need = Int(Table("quest_map.json")[Int(info["quest_id"])]["continue_fuel"]);
+			if (Player.Fuel(c.P) < need) {
+				return c.Fail(ERROR_FUEL_SHORTAGE);
+			}
+			Player.SetFuel(c.P, Player.Fuel(c.P) - need);
+			return Player.FuelData(c.P);
+		}
+
+		/// <summary>The map still under way, if any.</summary>
+		static JsonData CheckData(Call c)
+		{
+			return c.P["map_start"];
+		}
+	}
+
+	/// <summary>res/server/gacha.json: pools of {item_id, weight}; charge and sp cost coins (or a gacha
+	/// ticket), free costs gold; the tutorial draw is free.</summary>
+	static class Gacha
+	{
+		static JsonData GetList(Call c)
+		{
+			JsonData g = Table("server/gacha.json"), l = Obj("AGGachaList");
+			l["sp_flag"] = g.ContainsKey("sp") ? 1 : 0;
+			foreach (string k in new[] { "sp", "charge", "free" }) {
+				l["banner_" + k] = g.ContainsKey(k) ? g[k]["banner"] : Arr();
+				l["gacha_id_" + k] = g.ContainsKey(k) ? g[k]["id"] : 0;
+			}
+			return l;
+		}
+
+		// [session, count, pay_kind (0 coins, 1 gacha ticket), gacha_id]
+		static JsonData GachaCharge(Call c)
+		{
+			return Draw(c, "charge", c.I(1), c.I(2) == 1);
+		}
+
+		static JsonData GachaSp(Call c)
+		{
+			return Draw(c, "sp", c.I(1), c.I(2) == 1);
+		}
+
+		static JsonData GachaFree(Call c)
+		{
+			return Draw(c, "free", c.I(1), false);
+		}
+
+		public static JsonData Draw(Call c, string kind, int times, bool ticket)
+		{
+			JsonData g = Table("server/gacha.json").ContainsKey(kind) ? Table("server/gacha.json")[kind] : null;
+			if (g == null || times <= 0 || (c.Args.Count > 3 && kind != "tutorial" && c.I(3) != Int(g["id"]))) {
+				return c.Fail(2054);
+			}
+			if (kind == "tutorial") {
+				if (Int(c.P["tutorial_gacha"]) != 0) {
+					return c.Fail(ERROR_DATA_MISMATCH);
+				}
+				c.P["tutorial_gacha"] = 1;
+			} else if (ticket) {
+				int tid = Int(Table("server/gacha.json")["ticket_item"]);
+				if (Player.Count(c.P, tid) < times) {
+					return c.Fail(ERROR_MATERIAL_SHORTAGE);
+				}
+				Player.AddItem(c.P, tid, -times);
+			} else if (!Player.Pay(c.P, Int(g["gold"]) * times, Int(g["coin"]) * times)) {
+				return c.Fail(Int(g["coin"]) > 0 ? ERROR_COIN_SHORTAGE : ERROR_MATERIAL_SHORTAGE);
+			}
+			JsonData got = Arr();
+			int total = Each(g["pool"]).Sum(x => Int(x["weight"]));
+			for (int i = 0; i < times; i++) {
+				int n = Server.Rand.Next(total);
+				JsonData hit = Each(g["pool"]).First(x => (n -= Int(x["weight"])) < 0);
+				got.Add(Player.NewPart(c.P, Int(hit["item_id"]))["user_item_serial"]);
+			}
+			JsonData r = Obj("AGGachaResult");
+			r["get_parts"] = got;
+			r["user_admin"] = c.P["user_admin"];
+			r["parts_list"] = c.P["parts_list"];
+			r["item_list"] = c.P["item_list"];
+			return r;
+		}
+	}
+
+	/// <summary>Challenge hunts (challenge_hunt.json, id = row): progress counts from the player's glory
+	/// history (type 0 monsters destroyed, 1 quests cleared); a reward once data1 is reached.</summary>
+	static class CHunt
+	{
+		public static JsonData List(JsonData p)
+		{
+			JsonData hunts = Table("challenge_hunt.json"), list = Arr();
+			for (int id = 0; id < hunts.Count; id++) {
+				JsonData h = Obj("AGCHuntData");
+				h["hunt_id"] = id;
+				h["progress"] = Int(p["glory"][Int(hunts[id]["type"]) == 0 ? "destroy" : "quest_clear"]);
+				h["complete_flag"] = Ints(p["hunt_rewarded"]).Contains(id) ? 1 : 0;
+				h["is_new"] = 0;
+				list.Add(h);
+			}
+			return list;
+		}
+
+		// [session, tab_id]
+		static JsonData GetList(Call c)
+		{
+			return List(c.P);
+		}
+
+		// [session, hunt ids]: each reached hunt's reward goes to the present box once.
+		static JsonData GetReward(Call c)
+		{
+			JsonData hunts = Table("challenge_hunt.json");
+			foreach (int id in Ints(c.Arg(1))) {
+				JsonData h = id >= 0 && id < hunts.Count ? Each(List(c.P)).ElementAt(id) : null;
+				if (h == null || Int(h["complete_flag"]) != 0 || Int(h["progress"]) < Int(hunts[id]["data1"])) {
+					return c.Fail(ERROR_DATA_MISMATCH);
+				}
+				c.P["hunt_rewarded"].Add(id);
+				Player.AddPresent(c.P, Int(hunts[id]["reward_id"]), Int(hunts[id]["reward_num"]), (string)hunts[id]["title"]);
+			}
+			JsonData r = Obj("AGCHuntReward");
+			r["hunt_data"] = List(c.P);
+			r["present"] = c.P["present"];
+			return r;
+		}
+	}
+}
