@@ -53,7 +53,7 @@ namespace GameServer
 		static JsonData SetTeam(Call c)
 		{
 			JsonData t = c.Arg(1);
-			int[] members = Enumerable.Range(1, 3).Select(i => Int(t["set_character_" + i])).Where(s => s != 0).ToArray();
+			int[] members = Enumerable.Range(1, 3).Select(i => Int(t["set_character_" + i])).Where(s => s > 0).ToArray();
 			if (members.Distinct().Count() != members.Length) {
 				return c.Fail(ERROR_TEAM_OVERLAP_CHARACTER);
 			}
@@ -133,9 +133,8 @@ namespace GameServer
 			return c.P["parts_list"];
 		}
 
-		public const int TICKET_HOURS = 1;
-
-		/// <summary>[session, item_no]: one is used up; a ticket item starts its time.</summary>
+		/// <summary>[session, item_no]: one is used up; a ticket (item_effect.json kouka 5-7: exp, attack,
+		/// skill up) runs for its data2 minutes.</summary>
 		static JsonData UseTicket(Call c)
 		{
 			int id = c.I(1);
@@ -143,10 +142,11 @@ namespace GameServer
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
 			Player.AddItem(c.P, id, -1);
-			if (Player.Catego(id) == 27) {
+			JsonData effect = Player.Effect(id);
+			if (effect != null && Int(effect["kouka"]) >= 5 && Int(effect["kouka"]) <= 7) {
 				JsonData t = Obj("AGTicket");
 				t["item_id"] = id;
-				t["expire"] = Time(DateTime.Now.AddHours(TICKET_HOURS));
+				t["expire"] = Time(DateTime.Now.AddMinutes(Int(effect["data2"])));
 				c.P["ticket"].Add(t);
 			}
 			JsonData r = Obj("AGUseTicketResult");
@@ -256,7 +256,7 @@ namespace GameServer
 	/// item_para_2_0..2 (customize_gauge.json), its holes item_para_3_0, double engine / C-unit item_para_3_1 / 3_2.</summary>
 	static class Custom
 	{
-		public const int HOLE_PRICE = 5000, SUPER_PRICE = 10000, DOUBLE_PRICE = 20000, PAINT_ITEM = 30, METAL_ITEM = 31, MAX_HOLES = 6;
+		public const int HOLE_PRICE = 5000, SUPER_PRICE = 10000, DOUBLE_PRICE = 20000, PAINT_ITEM = 25, METAL_ITEM = 26, MAX_HOLES = 6;
 
 		static JsonData Chassis(Call c)
 		{

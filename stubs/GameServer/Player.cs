@@ -64,6 +64,16 @@ namespace GameServer
 			return id < items.Count ? items[id] : null;
 		}
 
+		/// <summary>The item_effect.json row of a tool (item_dougu.json kouka), or null.</summary>
+		public static JsonData Effect(int id)
+		{
+			int c = Catego(id);
+			if (!(c == 7 || c == 8 || c == 9 || c == 27 || c == KIRIFUDA)) {
+				return null;
+			}
+			return Table("item_effect.json")[Int(Table("item_dougu.json")[Int(Item(id)["index"])]["kouka"])];
+		}
+
 		public static int Catego(int id)
 		{
 			JsonData item = Item(id);

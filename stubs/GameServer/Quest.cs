@@ -57,7 +57,7 @@ namespace GameServer
 			}
 			JsonData quest = quests[id];
 			JsonData team = Each(p["team"]).FirstOrDefault(t => Int(t["user_team_id"]) == c.I(2));
-			if (team == null || Int(team["set_character_1"]) + Int(team["set_character_2"]) + Int(team["set_character_3"]) == 0) {
+			if (team == null || Enumerable.Range(1, 3).All(i => Int(team["set_character_" + i]) <= 0)) {
 				return c.Fail(4042);
 			}
 			if (fuel) {
