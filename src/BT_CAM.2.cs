@@ -1552,7 +1552,7 @@ public class BT_CAM : mm4
                 case 0:
                     mm4.CurrentCamera.TargetPos = user_pos;
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, user_pos, this.user_rot + mm4.ANG_ROT(0), -user.chara.Hit1Radius * 1.4f - 3);
-                    mm4.cam_hei(user_pos, -user.chara.Hit1Size.y * M4_UCSS_UTY.NEAR_CLIP_DEFAULT, user_pos, -user.chara.Hit1Size.y * M4_UCSS_UTY.NEAR_CLIP_DEFAULT);
+                    mm4.cam_hei(user_pos, -user.chara.Hit1Size.y * NEAR_CLIP_DEFAULT, user_pos, -user.chara.Hit1Size.y * NEAR_CLIP_DEFAULT);
                     lw.proc++;
                     lw.frame = 0;
                     break;
@@ -1630,7 +1630,7 @@ public class BT_CAM : mm4
                 case 0:
                     mm4.CurrentCamera.TargetPos = user_pos;
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, user_pos, this.user_rot + mm4.ANG_ROT(0), -user.chara.Hit1Radius * 1.4f - 3);
-                    mm4.cam_hei(user_pos, -user.chara.Hit1Size.y * M4_UCSS_UTY.NEAR_CLIP_DEFAULT, user_pos, -user.chara.Hit1Size.y * M4_UCSS_UTY.NEAR_CLIP_DEFAULT);
+                    mm4.cam_hei(user_pos, -user.chara.Hit1Size.y * NEAR_CLIP_DEFAULT, user_pos, -user.chara.Hit1Size.y * NEAR_CLIP_DEFAULT);
                     lw.proc++;
                     break;
                 case 1:
@@ -1692,7 +1692,7 @@ public class BT_CAM : mm4
                 case 0:
                     mm4.CurrentCamera.TargetPos = user_pos;
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, user_pos, this.user_rot + mm4.ANG_ROT(0), -user.chara.Hit1Radius * 1.4f - 3);
-                    mm4.cam_hei(user_pos, -user.chara.Hit1Size.y * M4_UCSS_UTY.NEAR_CLIP_DEFAULT, user_pos, -user.chara.Hit1Size.y * M4_UCSS_UTY.NEAR_CLIP_DEFAULT);
+                    mm4.cam_hei(user_pos, -user.chara.Hit1Size.y * NEAR_CLIP_DEFAULT, user_pos, -user.chara.Hit1Size.y * NEAR_CLIP_DEFAULT);
                     lw.proc++;
                     break;
                 case 1:
@@ -1757,7 +1757,7 @@ public class BT_CAM : mm4
                 case 0:
                     mm4.CurrentCamera.TargetPos = user_pos;
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, user_pos, this.user_rot + mm4.ANG_ROT(0), -user.chara.Hit1Radius * 1.4f - 3);
-                    mm4.cam_hei(user_pos, -user.chara.Hit1Size.y * M4_UCSS_UTY.NEAR_CLIP_DEFAULT, user_pos, -user.chara.Hit1Size.y * M4_UCSS_UTY.NEAR_CLIP_DEFAULT);
+                    mm4.cam_hei(user_pos, -user.chara.Hit1Size.y * NEAR_CLIP_DEFAULT, user_pos, -user.chara.Hit1Size.y * NEAR_CLIP_DEFAULT);
                     lw.proc++;
                     break;
                 case 1:

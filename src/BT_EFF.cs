@@ -945,7 +945,7 @@ public class BT_EFF : mm4
 
         if (ts.shot.efg != 0)
         {
-            SBTLANIME sbt = mm4.bt_op_adrs[ts.shot.banm];
+            SBTLANIME sbt = mm4.btlanm[ts.shot.banm];
             TT_PROG tt = (TT_PROG)sbt.tt;
             bool is_comet_or_missile = false;
             switch (ts.shot.efg)
@@ -2035,7 +2035,7 @@ public class BT_EFF : mm4
                 break;
         }
 
-        SBTLANIME anm = mm4.bt_op_adrs[ts.atk.sub_act2];
+        SBTLANIME anm = mm4.btlanm[ts.atk.sub_act2];
         if (ts.frame == 0)
 		{
 			mm4.bset(ref ts.flag, 134217728u);
@@ -3459,7 +3459,7 @@ public class BT_EFF : mm4
                 // The last hit of 132 switches to shot 133's effects.
                 if (ts.attack01_cnt == 1)
                 {
-                    SBTLANIME anm = mm4.bt_op_adrs[133];
+                    SBTLANIME anm = mm4.btlanm[133];
                     ts.shot.banm = 133;
                     ts.shot.prog = 1;
                     ts.shot.efg = anm.tm;

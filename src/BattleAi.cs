@@ -1,14 +1,14 @@
 using UnityEngine;
 
-public partial class BattleAi
+public partial class BattleAi : mm4
 {
 	private static byte reserveFlag;
 	/// <summary>
 	/// Fills ezm with candidate slots for a range code and leaves -1 in unused entries. All 24
 	/// entries are cleared first because later scans stop only on -1, not on a count. A unit is
-	/// skipped when fdx(unit, exclude) is not -1.
+	/// skipped when CheckRange(unit, exclude) is not -1.
 	/// </summary>
-	private static void CollectTargets(int actor, int range, int exclude = 0)
+	internal static void CollectTargets(int actor, int range, int exclude = 0)
 	{
 		int i;
 		int count;
@@ -25,26 +25,26 @@ public partial class BattleAi
 			count = 0;
 			for (i = 0; i < 23; i++)
 			{
-				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.btl_para[i].jyotai & 12582913u) == 0u && BattleAi.btl_para[i].type != 6 && BattleAi.fdx(i, exclude) == -1)
+				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.btl_para[i].jyotai & 12582913u) == 0u && BattleAi.btl_para[i].type != 6 && BattleAi.CheckRange(i, exclude) == -1)
 				{
 					BattleAi.ezm[count] = i;
 					count++;
 				}
 			}
-			BattleAi.ࠚ(count);
+			BattleAi.ShuffleOrder(count);
 			break;
 		case 47:
 		case 48:
 			count = 0;
 			for (i = 0; i < 23; i++)
 			{
-				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.btl_para[i].jyotai & 12582913u) == 0u && actor != i && BattleAi.btl_para[i].type != 6 && BattleAi.fdx(i, exclude) == -1)
+				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.btl_para[i].jyotai & 12582913u) == 0u && actor != i && BattleAi.btl_para[i].type != 6 && BattleAi.CheckRange(i, exclude) == -1)
 				{
 					BattleAi.ezm[count] = i;
 					count++;
 				}
 			}
-			BattleAi.ࠚ(count);
+			BattleAi.ShuffleOrder(count);
 			break;
 		case 0:
 		case 1:
@@ -100,15 +100,15 @@ public partial class BattleAi
 				if (BattleAi.btl_para[actor].next_trg != -1)
 				{
 					int next = (int)BattleAi.btl_para[actor].next_trg;
-					next = BattleAi.ࢥ(next);
+					next = BattleAi.GetCoverIndex(next);
 					if (BattleAi.btl_para[next].seizon == 0 || (BattleAi.btl_para[next].jyotai & 12582913u) != 0u)
 					{
 						BattleAi.btl_para[actor].next_trg = -1;
 					}
 					else
 					{
-						found = BattleAi.ࠆ(next);
-						if (found != -1 && BattleAi.fdx(found, exclude) == -1)
+						found = BattleAi.CheckTarget(next);
+						if (found != -1 && BattleAi.CheckRange(found, exclude) == -1)
 						{
 							BattleAi.ezm[0] = found;
 							return;
@@ -124,8 +124,8 @@ public partial class BattleAi
 					}
 					else
 					{
-						found = BattleAi.ࠆ(BattleAi.ࣉ);
-						if (found != -1 && BattleAi.fdx(found, exclude) == -1)
+						found = BattleAi.CheckTarget(BattleAi.ࣉ);
+						if (found != -1 && BattleAi.CheckRange(found, exclude) == -1)
 						{
 							BattleAi.ezm[0] = found;
 							return;
@@ -138,15 +138,15 @@ public partial class BattleAi
 			{
 				if (actor != i)
 				{
-					int unit = BattleAi.ࢥ(i);
-					// Types 1 and 2 are never listed here. A type 0 unit is listed as ࡘ(unit), not
+					int unit = BattleAi.GetCoverIndex(i);
+					// Types 1 and 2 are never listed here. A type 0 unit is listed as GetActingIndex(unit), not
 					// as itself.
-					if (BattleAi.btl_para[unit].seizon != 0 && (BattleAi.btl_para[unit].jyotai & 12582913u) == 0u && (BattleAi.fbm[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[unit].grp]) != 0 && BattleAi.fdx(unit, exclude) == -1)
+					if (BattleAi.btl_para[unit].seizon != 0 && (BattleAi.btl_para[unit].jyotai & 12582913u) == 0u && (BattleAi.fbm[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[unit].grp]) != 0 && BattleAi.CheckRange(unit, exclude) == -1)
 					{
 						switch (BattleAi.btl_para[unit].type)
 						{
 						case 0:
-							BattleAi.ezm[count] = BattleAi.ࡘ(unit);
+							BattleAi.ezm[count] = BattleAi.GetActingIndex(unit);
 							count++;
 							break;
 						case 3:
@@ -159,7 +159,7 @@ public partial class BattleAi
 					}
 				}
 			}
-			BattleAi.ࠚ(count);
+			BattleAi.ShuffleOrder(count);
 			break;
 		case 43:
 		case 46:
@@ -170,7 +170,7 @@ public partial class BattleAi
 			{
 				if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) != 0)
 				{
-					if (BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.fdx((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
+					if (BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.CheckRange((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
 					{
 						BattleAi.ezm[0] = (int)BattleAi.btl_para[actor].next_trg;
 					}
@@ -181,7 +181,7 @@ public partial class BattleAi
 				{
 					if (BattleAi.btl_para[BattleAi.fan].seizon != 0)
 					{
-						if ((BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.fan].grp]) != 0 && BattleAi.btl_para[BattleAi.fan].type != 6 && BattleAi.fdx(BattleAi.fan, exclude) == -1)
+						if ((BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.fan].grp]) != 0 && BattleAi.btl_para[BattleAi.fan].type != 6 && BattleAi.CheckRange(BattleAi.fan, exclude) == -1)
 						{
 							BattleAi.ezm[0] = BattleAi.fan;
 							return;
@@ -196,12 +196,12 @@ public partial class BattleAi
 			count = 0;
 			for (i = 0; i < 23; i++)
 			{
-				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[i].grp]) != 0 && BattleAi.fdx(i, exclude) == -1)
+				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[i].grp]) != 0 && BattleAi.CheckRange(i, exclude) == -1)
 				{
 					switch (BattleAi.btl_para[i].type)
 					{
 					case 0:
-						BattleAi.ezm[count] = BattleAi.ࡘ(i);
+						BattleAi.ezm[count] = BattleAi.GetActingIndex(i);
 						count++;
 						break;
 					case 3:
@@ -213,7 +213,7 @@ public partial class BattleAi
 					}
 				}
 			}
-			BattleAi.ࠚ(count);
+			BattleAi.ShuffleOrder(count);
 			break;
 		case 40:
 			count = 0;
@@ -221,12 +221,12 @@ public partial class BattleAi
 			{
 				// Unlike the other ranges, this one lists only units that do carry the status
 				// mask, and type 6 is accepted.
-				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.btl_para[i].jyotai & 12582913u) != 0u && (BattleAi.fbl[(int)grp] & BattleAi.fbl[(int)BattleAi.btl_para[i].grp]) != 0 && BattleAi.fdx(i, exclude) == -1)
+				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.btl_para[i].jyotai & 12582913u) != 0u && (BattleAi.fbl[(int)grp] & BattleAi.fbl[(int)BattleAi.btl_para[i].grp]) != 0 && BattleAi.CheckRange(i, exclude) == -1)
 				{
 					switch (BattleAi.btl_para[i].type)
 					{
 					case 0:
-						BattleAi.ezm[count] = BattleAi.ࡘ(i);
+						BattleAi.ezm[count] = BattleAi.GetActingIndex(i);
 						count++;
 						break;
 					case 3:
@@ -239,10 +239,10 @@ public partial class BattleAi
 					}
 				}
 			}
-			BattleAi.ࠚ(count);
+			BattleAi.ShuffleOrder(count);
 			break;
 		case 45:
-			if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && BattleAi.btl_para[actor].next_trg != actor && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) != 0 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.fdx((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
+			if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && BattleAi.btl_para[actor].next_trg != actor && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) != 0 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.CheckRange((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
 			{
 				BattleAi.ezm[0] = (int)BattleAi.btl_para[actor].next_trg;
 				return;
@@ -254,7 +254,7 @@ public partial class BattleAi
 				{
 					BattleAi.fan = -1;
 				}
-				else if (actor != BattleAi.fan && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.fan].grp]) != 0 && BattleAi.btl_para[BattleAi.fan].type != 6 && BattleAi.fdx(BattleAi.fan, exclude) == -1)
+				else if (actor != BattleAi.fan && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.fan].grp]) != 0 && BattleAi.btl_para[BattleAi.fan].type != 6 && BattleAi.CheckRange(BattleAi.fan, exclude) == -1)
 				{
 					BattleAi.ezm[0] = BattleAi.fan;
 					return;
@@ -263,12 +263,12 @@ public partial class BattleAi
 			count = 0;
 			for (i = 0; i < 23; i++)
 			{
-				if (BattleAi.btl_para[i].seizon != 0 && actor != i && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[i].grp]) != 0 && BattleAi.fdx(i, exclude) == -1)
+				if (BattleAi.btl_para[i].seizon != 0 && actor != i && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[i].grp]) != 0 && BattleAi.CheckRange(i, exclude) == -1)
 				{
 					switch (BattleAi.btl_para[i].type)
 					{
 					case 0:
-						BattleAi.ezm[count] = BattleAi.ࡘ(i);
+						BattleAi.ezm[count] = BattleAi.GetActingIndex(i);
 						count++;
 						break;
 					case 3:
@@ -280,7 +280,7 @@ public partial class BattleAi
 					}
 				}
 			}
-			BattleAi.ࠚ(count);
+			BattleAi.ShuffleOrder(count);
 			break;
 		default:
 			// Unknown range codes target the actor alone.
@@ -288,11 +288,11 @@ public partial class BattleAi
 			break;
 		}
 	}
-	private static void CollectTargetsFor(int actor, int range)
+	internal static void CollectTargetsFor(int actor, int range)
 	{
 		BattleAi.CollectTargets(actor, range, 0);
 	}
-	private static void SetTargetId(int actor, int target)
+	internal static void SetTargetId(int actor, int target)
 	{
 		if (target < 0)
 		{
@@ -301,7 +301,7 @@ public partial class BattleAi
 		byte type = BattleAi.btl_para[target].type;
 		if (type == 0)
 		{
-			BattleAi.btl_para[actor].trg_id = BattleAi.btl_para[BattleAi.ࡘ(target)].id;
+			BattleAi.btl_para[actor].trg_id = BattleAi.btl_para[BattleAi.GetActingIndex(target)].id;
 			return;
 		}
 		BattleAi.btl_para[actor].trg_id = BattleAi.btl_para[target].id;
@@ -312,7 +312,7 @@ public partial class BattleAi
 	/// list. Ranges 43, 45 and 46 fall back to the actor itself. Any other range always targets the
 	/// actor.
 	/// </summary>
-	private static int DecideTarget(int actor, int target)
+	internal static int DecideTarget(int actor, int target)
 	{
 		if (target == -2)
 		{
@@ -329,7 +329,7 @@ public partial class BattleAi
 		{
 			kodoNo = (int)BattleAi.btl_para[actor].sibou[0];
 		}
-		int range = (int)BattleAi.gco[kodoNo].hani;
+		int range = (int)BattleAi.BTL_ACT_DATA[kodoNo].hani;
 		switch (range)
 		{
 		case 0:
@@ -473,7 +473,7 @@ public partial class BattleAi
 	/// and a value of 0 or more is a chosen slot. Level 0 defers to a random pick. Level 1 fails
 	/// half the time.
 	/// </summary>
-	private static int SelectByIntelligence(int actor, int low, int middle, int high)
+	internal static int SelectByIntelligence(int actor, int low, int middle, int high)
 	{
 		switch (BattleAi.btl_para[actor].chinou)
 		{
@@ -493,7 +493,7 @@ public partial class BattleAi
 			return -1;
 		}
 	}
-	private static int CheckRetreat(int actor)
+	internal static int CheckRetreat(int actor)
 	{
 		// Chinou 1 compares against slot 0's level. Example: actor level 10 and slot 0 level 20
 		// returns the actor. Chinou 3 passes on either that level test or HP below half.
@@ -528,10 +528,10 @@ public partial class BattleAi
 			return -2;
 		}
 	}
-	private static int CheckSkillMonster(int actor)
+	internal static int CheckSkillMonster(int actor)
 	{
 		_SM_TOKUSEI tokusei = new _SM_TOKUSEI();
-		BattleAi.ࡄ(tokusei, actor);
+		BattleAi.LoadTokusei(tokusei, actor);
 		int monsterNo;
 		// A zero data1 falls back to the actor's own monster number.
 		if ((uint)tokusei.data1 == 0u)
@@ -542,7 +542,7 @@ public partial class BattleAi
 		{
 			monsterNo = (int)tokusei.data1;
 		}
-		if (BattleAi.fgk(monsterNo, 1) == 0)
+		if (BattleAi.SERIES_GENERATE(monsterNo, 1) == 0)
 		{
 			return -2;
 		}
@@ -552,7 +552,7 @@ public partial class BattleAi
 	/// Sorts ezm in place by ascending hp, so callers that read ezm afterwards see the new order.
 	/// Empty entries use 9999999 so they sort to the end.
 	/// </summary>
-	private static int FindLowestHpTarget()
+	internal static int FindLowestHpTarget()
 	{
 		int[] array = new int[24];
 		for (int i = 0; i < 23; i++)
@@ -587,7 +587,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindTargetByType(int actor, int typeMask)
+	internal static int FindTargetByType(int actor, int typeMask)
 	{
 		int found = -2;
 		for (int i = 0; i < 23; i++)
@@ -604,7 +604,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, found, found, found);
 	}
-	private static int FindGroundedTarget(int actor)
+	internal static int FindGroundedTarget(int actor)
 	{
 		int found = -2;
 		for (int i = 0; i < 23; i++)
@@ -621,7 +621,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, found, found, found);
 	}
-	private static int CheckHpNotBelow(int actor, int percent)
+	internal static int CheckHpNotBelow(int actor, int percent)
 	{
 		uint hp_max = BattleAi.btl_para[actor].hp_max;
 		// Integer division truncates. Example: hp_max 300 at 40 gives 120, so hp 119 fails and hp
@@ -633,7 +633,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int CheckHpBelow(int actor, int percent)
+	internal static int CheckHpBelow(int actor, int percent)
 	{
 		uint hp_max = BattleAi.btl_para[actor].hp_max;
 		// Passes only when hp is strictly below the truncated threshold.
@@ -644,7 +644,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int FindWeakTargetByType(int actor, int typeMask)
+	internal static int FindWeakTargetByType(int actor, int typeMask)
 	{
 		int[] array = new int[]
 		{
@@ -678,7 +678,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckOnlySameKindLeft(int actor)
+	internal static int CheckOnlySameKindLeft(int actor)
 	{
 		// Scans slots 13–22 only. A living unit with a different no fails the check.
 		for (int i = 13; i < 23; i++)
@@ -690,7 +690,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int CheckOnlySameKindVisible(int actor)
+	internal static int CheckOnlySameKindVisible(int actor)
 	{
 		for (int i = 13; i < 23; i++)
 		{
@@ -702,7 +702,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int FindSupplyTarget(int actor)
+	internal static int FindSupplyTarget(int actor)
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -717,7 +717,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindTargetWithoutBarrier(int actor)
+	internal static int FindTargetWithoutBarrier(int actor)
 	{
 		int found = -2;
 		for (int i = 0; i < 23; i++)
@@ -734,12 +734,12 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, -1, found, found);
 	}
-	private static int FindTargetWithoutSkillState(int actor)
+	internal static int FindTargetWithoutSkillState(int actor)
 	{
 		int act = (int)BattleAi.btl_para[actor].act;
 		int kodo_no = BattleAi.btl_para[actor].kodo[act].kodo_no;
-		int tokusei = (int)BattleAi.gco[kodo_no].tokusei;
-		uint state_flag = BattleAi.fbe[(int)BattleAi.ࢊ[tokusei].data1];
+		int tokusei = (int)BattleAi.BTL_ACT_DATA[kodo_no].tokusei;
+		uint state_flag = BattleAi.fbe[(int)BattleAi.BTL_ATK_DATA[tokusei].data1];
 		int anyTarget = -2;
 		// anyTarget ends as the last grounded type 0 candidate when none lacks the state. Middle
 		// intelligence takes it, high takes only a state-free one.
@@ -762,10 +762,10 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, -1, anyTarget, freeTarget);
 	}
-	private static int FindTargetWithoutAbilityState(int actor)
+	internal static int FindTargetWithoutAbilityState(int actor)
 	{
 		_SM_TOKUSEI tokusei = new _SM_TOKUSEI();
-		BattleAi.ࡄ(tokusei, actor);
+		BattleAi.LoadTokusei(tokusei, actor);
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
@@ -778,7 +778,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, -1, found, found);
 	}
-	private static int FindTargetWithState(int stateIndex)
+	internal static int FindTargetWithState(int stateIndex)
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -793,7 +793,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindTargetAccuracyNotMax(int actor)
+	internal static int FindTargetAccuracyNotMax(int actor)
 	{
 		int found = -2;
 		for (int i = 0; i < 23; i++)
@@ -810,7 +810,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, -1, found, found);
 	}
-	private static int FindTargetWithAccuracy(int actor)
+	internal static int FindTargetWithAccuracy(int actor)
 	{
 		int found = -2;
 		for (int i = 0; i < 23; i++)
@@ -827,7 +827,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, -1, found, found);
 	}
-	private static int FindTargetEvasionNotMax(int actor)
+	internal static int FindTargetEvasionNotMax(int actor)
 	{
 		int found = -2;
 		for (int i = 0; i < 23; i++)
@@ -844,7 +844,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, -1, found, found);
 	}
-	private static int FindRepairTarget(int actor)
+	internal static int FindRepairTarget(int actor)
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -864,7 +864,7 @@ public partial class BattleAi
 	/// below the actor's, and returns the last candidate. Gives -1 when nothing is listed or chinou
 	/// is outside 1–3. Type 1 and 2 units are compared through ࢷ, falling back to slot 0.
 	/// </summary>
-	private static int CheckAllTargetsWeaker(int actor)
+	internal static int CheckAllTargetsWeaker(int actor)
 	{
 		BattleAi.CollectTargetsFor(actor, 33);
 		int result = -1;
@@ -884,7 +884,7 @@ public partial class BattleAi
 					{
 					case 1:
 					case 2:
-						unit = BattleAi.ࢷ(unit);
+						unit = BattleAi.FindRider(unit);
 						if (unit < 0)
 						{
 							unit = 0;
@@ -904,7 +904,7 @@ public partial class BattleAi
 	/// <summary>
 	/// Mirror of the check above. Fails as soon as any candidate has a lower level than the actor.
 	/// </summary>
-	private static int CheckAllTargetsStronger(int actor)
+	internal static int CheckAllTargetsStronger(int actor)
 	{
 		BattleAi.CollectTargetsFor(actor, 33);
 		int result = -1;
@@ -924,7 +924,7 @@ public partial class BattleAi
 					{
 					case 1:
 					case 2:
-						unit = BattleAi.ࢷ(unit);
+						unit = BattleAi.FindRider(unit);
 						if (unit < 0)
 						{
 							unit = 0;
@@ -941,7 +941,7 @@ public partial class BattleAi
 			return result;
 		}
 	}
-	private static int CheckDefenseType(int actor, int defenseType)
+	internal static int CheckDefenseType(int actor, int defenseType)
 	{
 		if (BattleAi.btl_para[actor].syubi_type == defenseType)
 		{
@@ -949,7 +949,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckNotDefenseType(int actor, int defenseType)
+	internal static int CheckNotDefenseType(int actor, int defenseType)
 	{
 		if (BattleAi.btl_para[actor].syubi_type == defenseType)
 		{
@@ -957,7 +957,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int CheckNotBurrowed(int actor)
+	internal static int CheckNotBurrowed(int actor)
 	{
 		BattleAi.dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!もぐっていないチェック:%d,守備:%d\n", new object[]
 		{
@@ -980,7 +980,7 @@ public partial class BattleAi
 		});
 		return -1;
 	}
-	private static int CheckBurrowed(int actor)
+	internal static int CheckBurrowed(int actor)
 	{
 		BattleAi.dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!もぐっているかチェック:%d,守備:%d\n", new object[]
 		{
@@ -1008,10 +1008,10 @@ public partial class BattleAi
 	/// writes the result to fae. At chinou 3 the first damage is kept, because ࠄ overwrites fae
 	/// before the comparison. Chinou 0 always fails.
 	/// </summary>
-	private static int CheckTackle(int actor)
+	internal static int CheckTackle(int actor)
 	{
 		_SM_TOKUSEI tokusei = new _SM_TOKUSEI();
-		BattleAi.ࡄ(tokusei, actor);
+		BattleAi.LoadTokusei(tokusei, actor);
 		BattleAi.fac = actor;
 		switch (BattleAi.btl_para[actor].chinou)
 		{
@@ -1046,7 +1046,7 @@ public partial class BattleAi
 					if (BattleAi.fae > 0)
 					{
 						int damage = BattleAi.fae;
-						BattleAi.ࠄ(100, -1, 0);
+						BattleAi.AttackDamageCalc(100, -1, 0);
 						if (damage > BattleAi.fae)
 						{
 							return BattleAi.fad;
@@ -1058,7 +1058,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckFlaggedHpLow(int actor)
+	internal static int CheckFlaggedHpLow(int actor)
 	{
 		int[] array = new int[]
 		{
@@ -1081,7 +1081,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckFlaggedHpHigh(int actor)
+	internal static int CheckFlaggedHpHigh(int actor)
 	{
 		int[] array = new int[]
 		{
@@ -1102,7 +1102,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckFlagOff(int actor)
+	internal static int CheckFlagOff(int actor)
 	{
 		if ((BattleAi.btl_para[actor].flg1 & 1) != 0)
 		{
@@ -1110,7 +1110,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int CheckMonsterCountReached(int monsterNo, int needed)
+	internal static int CheckMonsterCountReached(int monsterNo, int needed)
 	{
 		int count = 0;
 		for (int i = 0; i < 23; i++)
@@ -1126,7 +1126,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckMonsterCountBelow(int monsterNo, int limit)
+	internal static int CheckMonsterCountBelow(int monsterNo, int limit)
 	{
 		int count = 0;
 		for (int i = 0; i < 23; i++)
@@ -1142,7 +1142,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindNthMonsterTarget(int monsterNo, int nth)
+	internal static int FindNthMonsterTarget(int monsterNo, int nth)
 	{
 		int count = 0;
 		for (int i = 0; i < 23; i++)
@@ -1163,7 +1163,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindTargetOfType(int actor, int typeMask)
+	internal static int FindTargetOfType(int actor, int typeMask)
 	{
 		int found = -2;
 		for (int i = 0; i < 23; i++)
@@ -1180,7 +1180,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, found, found, found);
 	}
-	private static int CheckRandomFail(int percent)
+	internal static int CheckRandomFail(int percent)
 	{
 		int roll = BattleAi.RANSU_SET(100);
 		if (roll < percent)
@@ -1189,7 +1189,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int FindDownedAlly()
+	internal static int FindDownedAlly()
 	{
 		// Scans only slots 0–8 and returns the first living unit with the status mask set.
 		for (int i = 0; i < 9; i++)
@@ -1201,7 +1201,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindTargetInState(int actor, int stateIndex)
+	internal static int FindTargetInState(int actor, int stateIndex)
 	{
 		int found = -2;
 		for (int i = 0; i < 23; i++)
@@ -1218,7 +1218,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, found, found, found);
 	}
-	private static int CheckNoneBurning()
+	internal static int CheckNoneBurning()
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -1229,7 +1229,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int CheckBurnByIntelligence(int actor)
+	internal static int CheckBurnByIntelligence(int actor)
 	{
 		int[] array = new int[]
 		{
@@ -1258,7 +1258,7 @@ public partial class BattleAi
 			return -1;
 		}
 	}
-	private static int CheckDamaged(int actor)
+	internal static int CheckDamaged(int actor)
 	{
 		// A dmg_f of -1 is treated as a miss, not as damage.
 		if (BattleAi.btl_para[actor].dmg_f == -1)
@@ -1271,7 +1271,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckMissed(int actor)
+	internal static int CheckMissed(int actor)
 	{
 		BattleAi.dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!ダメージを受けたか？[%d][$d]！！！！！！！！！！！\n", new object[]
 		{
@@ -1284,7 +1284,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int GetAttacker(int actor)
+	internal static int GetAttacker(int actor)
 	{
 		// Requires seizon to be exactly 1, not merely nonzero.
 		if (BattleAi.btl_para[actor].dmg_i != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].dmg_i].seizon == 1)
@@ -1293,7 +1293,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int GetAttackerUnlessGuarded(int actor)
+	internal static int GetAttackerUnlessGuarded(int actor)
 	{
 		int attacker = BattleAi.GetAttacker(actor);
 		if (attacker != -2 && BattleAi.btl_para[attacker].type != 0)
@@ -1310,7 +1310,7 @@ public partial class BattleAi
 		}
 		return attacker;
 	}
-	private static int FindWeakToElementTarget()
+	internal static int FindWeakToElementTarget()
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -1321,7 +1321,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindTargetByMonsterNo(int monsterNo)
+	internal static int FindTargetByMonsterNo(int monsterNo)
 	{
 		BattleAi.dprintf("指定モンスターチェックA:%d\n", new object[]
 		{
@@ -1346,7 +1346,7 @@ public partial class BattleAi
 		});
 		return -2;
 	}
-	private static int CheckProcessAlive(int processNo)
+	internal static int CheckProcessAlive(int processNo)
 	{
 		for (int i = 13; i < 23; i++)
 		{
@@ -1357,7 +1357,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckMonsterPresent(int monsterNo)
+	internal static int CheckMonsterPresent(int monsterNo)
 	{
 		int no = monsterNo;
 		for (int i = 13; i < 23; i++)
@@ -1370,7 +1370,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckChildAlive(int actor)
+	internal static int CheckChildAlive(int actor)
 	{
 		if (BattleAi.btl_para[actor].komochi != 0 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].komochi].seizon != 0 && (BattleAi.btl_para[(int)BattleAi.btl_para[actor].komochi].jyotai & 8388608u) == 0u)
 		{
@@ -1378,7 +1378,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindMountTarget(int actor, int defenseType)
+	internal static int FindMountTarget(int actor, int defenseType)
 	{
 		// Re-collects with range 47, which replaces the caller's ezm contents.
 		BattleAi.CollectTargetsFor(actor, 47);
@@ -1410,7 +1410,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckNoMountTarget(int actor, int defenseType)
+	internal static int CheckNoMountTarget(int actor, int defenseType)
 	{
 		if (BattleAi.FindMountTarget(actor, defenseType) == -2)
 		{
@@ -1418,7 +1418,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckCounterAction(int actor)
+	internal static int CheckCounterAction(int actor)
 	{
 		if (BattleAi.btl_para[actor].geigeki_act != 0)
 		{
@@ -1426,7 +1426,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindSpecialStateTarget()
+	internal static int FindSpecialStateTarget()
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -1437,7 +1437,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckSpecialState(int actor)
+	internal static int CheckSpecialState(int actor)
 	{
 		if ((BattleAi.btl_para[actor].jyotai & 8388608u) != 0u)
 		{
@@ -1445,7 +1445,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindOtherEnemy(int actor)
+	internal static int FindOtherEnemy(int actor)
 	{
 		int found = -2;
 		for (int i = 13; i < 23; i++)
@@ -1458,7 +1458,7 @@ public partial class BattleAi
 		}
 		return BattleAi.SelectByIntelligence(actor, found, found, found);
 	}
-	private static int CheckNoOtherEnemy(int actor)
+	internal static int CheckNoOtherEnemy(int actor)
 	{
 		if (BattleAi.FindOtherEnemy(actor) == -2)
 		{
@@ -1466,7 +1466,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckShiny(int actor)
+	internal static int CheckShiny(int actor)
 	{
 		if (BattleAi.btl_para[actor].kira == 0)
 		{
@@ -1474,7 +1474,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int CheckEnemyCount(int needed)
+	internal static int CheckEnemyCount(int needed)
 	{
 		int count = 0;
 		for (int i = 13; i < 23; i++)
@@ -1490,7 +1490,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int FindGuardingTarget(int actor)
+	internal static int FindGuardingTarget(int actor)
 	{
 		// Re-collects with range 47 and returns the first candidate with syubi_type 5.
 		BattleAi.CollectTargetsFor(actor, 47);
@@ -1504,15 +1504,15 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int AlwaysFalse()
+	internal static int AlwaysFalse()
 	{
 		return -2;
 	}
-	private static int AlwaysFalseFor(int unused)
+	internal static int AlwaysFalseFor(int unused)
 	{
 		return -2;
 	}
-	private static int CheckPreemptive()
+	internal static int CheckPreemptive()
 	{
 		if (Encount.sensei_flg == 1)
 		{
@@ -1520,7 +1520,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckNotPreemptive()
+	internal static int CheckNotPreemptive()
 	{
 		if (Encount.sensei_flg != 1)
 		{
@@ -1528,7 +1528,7 @@ public partial class BattleAi
 		}
 		return -2;
 	}
-	private static int CheckFlagSet()
+	internal static int CheckFlagSet()
 	{
 		if (BattleAi.ezq == 0)
 		{
@@ -1536,7 +1536,7 @@ public partial class BattleAi
 		}
 		return -1;
 	}
-	private static int CheckTurnCount(int level)
+	internal static int CheckTurnCount(int level)
 	{
 		// The thresholds are not monotonic: level 1 needs ezv at least 3, level 2 at least 5,
 		// level 3 at least 4. Levels outside 0–3 fail.
@@ -1565,5 +1565,42 @@ public partial class BattleAi
 		default:
 			return -2;
 		}
+	}
+	/// <summary>
+	/// Whether actor can resupply unit: a living unit of the actor's side with an action out of
+	/// ammunition. Returns unit, or -2.
+	/// </summary>
+	internal static int hokyuu_basyo_check(int actor, int unit)
+	{
+		SB_PARA para = BattleAi.btl_para[unit];
+		if (para.seizon == 0 || (BattleAi.fbk[(int)para.grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) == 0 || para.kodo == null)
+		{
+			return -2;
+		}
+		for (int i = 0; i < para.kodo.Length; i++)
+		{
+			if (para.kodo[i] != null && para.kodo[i].kodo_no != 0 && para.kodo[i].tamakazu == 0)
+			{
+				return unit;
+			}
+		}
+		return -2;
+	}
+	/// <summary>
+	/// Whether actor can repair unit: a living car (type 1 or 2) of the actor's side that is
+	/// damaged or has a broken part. Returns unit, or -2.
+	/// </summary>
+	internal static int syuuri_basyo_check(int actor, int unit)
+	{
+		SB_PARA para = BattleAi.btl_para[unit];
+		if (para.seizon == 0 || (para.type != 1 && para.type != 2) || (BattleAi.fbk[(int)para.grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) == 0)
+		{
+			return -2;
+		}
+		if (para.hp < para.hp_max || para.part_hakai != 0)
+		{
+			return unit;
+		}
+		return -2;
 	}
 }

@@ -16,6 +16,7 @@ public class BattleMMS : GlobalMonoBehaviour
 	public static bool		m_menu_open;			//メニューを開いてるか判別するフラグ
 	public static bool		m_command_start;		//コマンド開始
 	public static int		m_cutin_mode;			//カットインを見せないから表示するかどうか
+	public enum eCUTIN_MODE { SKIP, NORMAL }
 
 	//敵から
 	public static bool		m_camera_ok;			//カメラが演出できる状態かどうか
@@ -448,7 +449,7 @@ public class BattleMMS : GlobalMonoBehaviour
 		InputManager.SetTouchCamera(battleCamera, true);
 		
 		// 戦闘開始
-		StartCoroutine( BattleAi.Battle_Main( false ) );
+		StartCoroutine( BattleAi.command_initialize( false ) );
 		
 		m_command_start = false;
 		m_drop_up		= false;

@@ -595,7 +595,7 @@ public partial class mm4
 		sB_ATK.rhani = (byte)bt_rhani_fill(sB_ATK.hani, sB_ATK.rhani);
 		// Shot types 1 and 10..13 are overridden by the user's flg1 bits. Bit 0x80 (type 9) is
 		// tested after bit 2 (type 6), so it wins when both are set.
-		byte b = ࢊ[sB_ATK.atk_no].tama_type;
+		byte b = BTL_ATK_DATA[sB_ATK.atk_no].tama_type;
 		switch (b)
 		{
 			case 10:
@@ -954,6 +954,46 @@ public partial class mm4
 		fbq = new int[16];
 	}
 
+	/// <summary>
+	/// Whether monster gno (size size, or its own size when NULL_Vector3) fits at pos in the enemy
+	/// area of group group. keep_pos, when given, is tried first. With num above 0 up to num more
+	/// random spots in the area are tried, and pos gets the one that fits. max_height_auto lets the
+	/// monster stand on top of one in the way.
+	/// </summary>
+	public static bool IsSpanMonsterAreaA(int gno, int group, ref Vector3 pos, Vector3 keep_pos, int num, Vector3 size, bool max_height_auto)
+	{
+		Vector3 sz = size;
+		if (sz == NULL_Vector3)
+		{
+			IsSpanMonsterSize(gno, ref sz);
+		}
+		if (keep_pos != NULL_Vector3)
+		{
+			pos = keep_pos;
+		}
+		BATTLE_AREA_ENEMY area = bt_area_param.ene_area[ࠁ(group) ? 1 : 0];
+		for (int i = 0; i <= num; i++)
+		{
+			if (i > 0)
+			{
+				pos.x = area.pos_x + unity_randf(area.area_x);
+				pos.z = area.pos_z + unity_randf(area.area_z);
+			}
+			MONS_ENT_RET ret = new MONS_ENT_RET(INIT_VAL);
+			int fit = MonsterEntryPosiCheck(ref ret, pos, sz, (byte)group, gno);
+			if (fit == 1)
+			{
+				return true;
+			}
+			if (fit == 0 && max_height_auto && ret.yp < INIT_VAL)
+			{
+				pos.y += ret.yp;
+				return true;
+			}
+		}
+		return false;
+	}
+
 	public static void IsSpanMonsterSize(int tflg, ref Vector3 af)
 	{
 		for (int i = 0; i < fbo; i++)
@@ -1190,7 +1230,7 @@ public partial class mm4
 
 	public static bool OnpaCheckVib(SB_ATK atk)
 	{
-		if (ࢊ[atk.atk_no].zokusei == 4)
+		if (BTL_ATK_DATA[atk.atk_no].zokusei == 4)
 		{
 			return true;
 		}
@@ -1200,7 +1240,7 @@ public partial class mm4
 			return true;
 		}
 
-		switch (ࢺ[atk.sub_act2].tm)
+		switch (btlanm[atk.sub_act2].tm)
 		{
 			case BanimMmSE.CUTIN_BIKE_HORN:
 			case BanimMmSE.CUTIN_CAR_WIPER_L:

@@ -104,7 +104,7 @@ public partial class mm4
         else
         {
             // Party entries are looked up by id minus 1.
-            gDChara = new valnetor.GDChara(btl_para[ࢷ(para.id - 1)].no);
+            gDChara = new valnetor.GDChara(btl_para[FindRider(para.id - 1)].no);
         }
         if (gDChara == null)
         {
@@ -203,7 +203,7 @@ public partial class mm4
     {
         Debug.Log("武器の連射回数＆連射間隔を取り出し:引数１： " + index);
         Debug.Log("武器の連射回数＆連射間隔を取り出し:引数２： " + weapon);
-        valnetor.GDTank gDTank = new valnetor.GDTank(btl_para[ࡉ(index)].no);
+        valnetor.GDTank gDTank = new valnetor.GDTank(btl_para[GetTankOrSelf(index)].no);
         Debug.Log("武器の連射回数＆連射間隔を取り出し:処理１：" + index);
         int val = gDTank.geu[weapon].CalcRensya();
         // CalcRensya packs the shot count into the hundreds and a percent chance of one extra shot
@@ -228,7 +228,7 @@ public partial class mm4
     {
         Debug.Log("武器の連射回数＆連射間隔を取り出し:引数１： " + index);
         Debug.Log("武器の連射回数＆連射間隔を取り出し:引数２： " + weapon);
-        valnetor.GDTank gDTank = new valnetor.GDTank(btl_para[ࡉ(index)].no);
+        valnetor.GDTank gDTank = new valnetor.GDTank(btl_para[GetTankOrSelf(index)].no);
         Debug.Log("武器の連射回数＆連射間隔を取り出し:処理１：" + index);
         int num = UserWork.SeibiShisetuKouka();
         // The facility bonus is added before the byte cast, so a sum above 255 wraps.

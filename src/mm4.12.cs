@@ -469,9 +469,9 @@ public partial class mm4
                         break;
                 case 12://その他
                 {
-                        Debug.LogWarning(eff.user_id+"#R_ETC atk_type:"+ ATK_TBL[w_atk.atk_no].atk_type);
+                        Debug.LogWarning(eff.user_id+"#R_ETC atk_type:"+ BTL_ATK_DATA[w_atk.atk_no].atk_type);
 
-                        switch( ATK_TBL[w_atk.atk_no].atk_type )
+                        switch( BTL_ATK_DATA[w_atk.atk_no].atk_type )
                         {
                         case 220:       //TBT 十八番別
                         case 223:       //TJ 居合
@@ -914,7 +914,7 @@ public partial class mm4
 
                         // Ranges of type 18 ignore the spread and aim one full hit height above
                         // the character's position.
-                        if(SHOT_RANGE_TABLE[atk_kind].tt == 18)
+                        if(btlanm[atk_kind].tt == 18)
                         {//主人座標で
                                 pos = chara.GetModel().GetPos();
                                 pos.y += chara.Hit1Size.y * 1.0f;
@@ -1008,7 +1008,7 @@ public partial class mm4
 
 
                 //ここまで来たら確定
-                byte proc=SHOT_RANGE_TABLE[atk.sub_act2].proc;
+                byte proc=btlanm[atk.sub_act2].proc;
                 // A range entry with proc 5 also ends the task without firing.
                 if(proc == 5) {
                 para.proc = 2;//いないなら消す

@@ -7,8 +7,8 @@ public partial class mm4
 {
     public static void atk_shotset_set( SHOT_SET shotset, int banm, SB_ATK atk )
     {
-	    if(banm < gcn){
-		    SBTLANIME sbt = sbtl_anime[banm];
+	    if(banm < btlanm_vsize){
+		    SBTLANIME sbt = btlanm[banm];
 		    sbyte prog = tt_tbl[sbt.tt];
 		    switch(sbt.proc){
 		    // Every target-moving process uses shot style 12, whatever the table gives for sbt.tt.
@@ -916,7 +916,7 @@ public partial class mm4
 	    if(btst(src_cp.jyotai, SB_PARA_JYOTAI_ATK_HAZURE) || btst(src_cp.flag, SB_PARA_FLAG_a3))
         {
 		    SBTLANIME sbt;
-		    sbt = sbtl_anime[F_RECKLESS_GIRL_PUPIL];
+		    sbt = btlanm[F_RECKLESS_GIRL_PUPIL];
 		    // This status forces an idle pose; 100 + pcm is the pose number from the anime table.
 		    ca = (CA)(100 + sbt.pcm);
 	    }

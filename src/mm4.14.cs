@@ -793,7 +793,7 @@ public partial class mm4
                         }
                         // Barrier effects are created once per state 1 and removed on state 2; the
                         // null checks stop duplicate effects.
-                        switch (bt_baria_state(para))
+                        switch (bt_baria_check(para))
                         {
                             case 1:
                                 if (chara.baria == null)

@@ -35,6 +35,15 @@ public partial class mm4
     }
 
     /// <summary>
+    /// True for the units of group B, which stand in the second enemy area (bit 64 of their
+    /// flag, SB_PARA_FLAG_AREA_B).
+    /// </summary>
+    public static bool ࠁ(int group)
+    {
+        return group == GRP_B;
+    }
+
+    /// <summary>
     /// Tests whether an enemy whose footprint is centred at pos with the given size fits in its
     /// side's enemy area without overlapping living units on the same layer in slots 13 to 22.
     /// Returns -1 when the footprint leaves the area, 0 when there is no room, and 1 when it fits.

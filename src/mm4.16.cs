@@ -410,6 +410,16 @@ public partial class mm4
 		fcs = true;
 	}
 
+	/// <summary>
+	/// Screen position of pos through the battle camera: x and y from the top left, 0 to 1 on
+	/// screen, z the distance in front of the camera.
+	/// </summary>
+	public static void CalcScreenPos(ref Vector4 screen, Vector3 pos)
+	{
+		Vector3 v = GL.m_camera.GetComponent<Camera>().WorldToViewportPoint(pos);
+		screen = new Vector4(v.x, 1f - v.y, v.z, 0f);
+	}
+
 	public static void ApplyCameraSetting(CameraSetting camSetting, bool store = true)
 	{
 		Camera component = GL.m_camera.GetComponent<Camera>();

@@ -201,7 +201,7 @@ public partial class mm4
 		}
 		else if (cam_sys.menu)
 		{
-			pt = bt_cam_play_update(cam_sys.menu_cam);
+			pt = get_busy_cam(cam_sys.menu_cam);
 		}
 		else if ( btst(cam_sys.sp_cam.flag,1) )
 		{
@@ -209,7 +209,7 @@ public partial class mm4
 		}
 		else
 		{
-			pt = bt_cam_play_update(cam_sys.menu_cam);
+			pt = get_busy_cam(cam_sys.menu_cam);
 		}
 
 		// In ghost mode the chosen program is neither run nor advanced; bt_cam_turn_end clears
@@ -300,7 +300,7 @@ public partial class mm4
 		// An active program whose effect is still running has the effect's end routed to
 		// bt_eff_done_cam before it is ended.
 		if ( btst(cam.flag,1) && !btst(cam.flag,2) && cam.eff != null )
-			cam.eff.ts_done = bt_eff_done_cam;
+			cam.eff.ts_done = BT_EFF_DONE.bt_eff_done_cam;
 		if ( cam.prio >= 2 )
 		{
 			bset(ref cam.flag,16);

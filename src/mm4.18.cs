@@ -1228,7 +1228,7 @@ public partial class mm4
     */
     public static bool bt_cam_savecam_mode()
     {
-        if(g_config.ࠈ == 4 || g_config.btl_camera == 0)
+        if(g_config.Reserved == 4 || g_config.btl_camera == 0)
         {
             return true;
         }

@@ -138,9 +138,9 @@ public partial class mm4
 			return chk;
 		}
 
-		if (mes_no < gcn)
+		if (mes_no < btlanm_vsize)
 		{
-			SBTLANIME bm = ࢺ[ mes_no ] ;
+			SBTLANIME bm = btlanm[ mes_no ] ;
 
 			int temp = bt_work.cam_print;
 			int info = btlcam_lottery(bm.cam, -1);
@@ -200,7 +200,7 @@ public partial class mm4
 			            switch (eval0)
 			            {
 			                case 1:
-			                    chk = ࡱ
+			                    chk = bt_cam_entry_banm
                                 (
 			                        info,
 			                        current_id,
@@ -249,7 +249,7 @@ public partial class mm4
 	 */
 	public static bool banm_cam_check(  int mes_no )
 	{
-		CAM_TYPE camID = BattleScene.CameraType( mes_no );
+		BT_CAM_TYPE camID = BattleScene.CameraType( mes_no );
 
 		return isBanmCamera( camID );
 	}
@@ -742,7 +742,7 @@ float rot = 0;
 			{
 				int mes_no = 108 ;
 
-				ࡱ( mes_no , 0 , null ) ;
+				bt_cam_entry_banm( mes_no , 0 , null ) ;
 				cam_sys._eve_cam = -1 ;
 				cam_sys._eve_trg = -1 ;
 				cam_sys.event_on = true;
@@ -1243,7 +1243,7 @@ float rot = 0;
 		{
 			if( cp.shot.efg2 != 0 )
 			{
-				SBTLANIME	bm = ࢺ[ stp.banm ] ;
+				SBTLANIME	bm = btlanm[ stp.banm ] ;
 				Debug.LogError("アニメリストのエフェクト指定が間違っている？"+
 					           " アニメ： "+ stp.banm + "(グラフィックへ連絡を！) : "+
 					           cp.shot.efg2 + " tt:" + bm.tt);

@@ -41,14 +41,14 @@ public static void btl_speed_set()
 {
     ezx = fbi[(int)mm4.g_config.btl_speed];
     // In battle mode 0 the lowest bit of the wait value is always set.
-    if (mm4.g_config.ࠈ == 0)
+    if (mm4.g_config.Reserved == 0)
     {
         ezx |= 1;
     }
     ezw = fbj[(int)mm4.g_config.btl_speed];
     dprintf("戦闘モード:%d\n", new object[]
     {
-        mm4.g_config.ࠈ
+        mm4.g_config.Reserved
     });
     dprintf("戦闘ＷＡＩＴ:%d\n", new object[]
     {
@@ -231,7 +231,7 @@ private static int GetTankIndex(int index)
     return (int)mm4.btl_para[index].tank_i;
 }
 
-private static int FindRider(int tankIndex)
+internal static int FindRider(int tankIndex)
 {
     for (int i = 0; i < 9; i++)
     {
@@ -255,7 +255,7 @@ private static int GetRiderNoriori(int tankIndex)
     return 0;
 }
 
-private static int GetActingIndex(int index)
+internal static int GetActingIndex(int index)
 {
     if (mm4.btl_para[index].noriori != 0 && mm4.btl_para[index].tank_i >= 0)
     {
@@ -338,7 +338,7 @@ private static void PutBattleMessage(int kind, string message)
         }
         // Message mode ࠈ filters output. Mode 0 shows all kinds, mode 1 only kinds 0, 1 and 3,
         // mode 2 only kind 0, and modes 3 and 4 show none.
-        switch (mm4.g_config.ࠈ)
+        switch (mm4.g_config.Reserved)
         {
         case 0:
             cmsg.btlmsg_puts(wait, mm4.fab, message);
@@ -390,7 +390,7 @@ private static void ShowItemMessage(int index, int kind, int msgNo, int itemId)
 
 private static void ShowActMessage(ushort actNo)
 {
-    mm4.PutBattleMessage(0, mm4.gco[(int)actNo].ActMsg());
+    mm4.PutBattleMessage(0, mm4.BTL_ACT_DATA[(int)actNo].ActMsg());
 }
 
 private static int GetNoIndex(int first, int second)
@@ -753,9 +753,9 @@ public static void hensin_syori(SB_ATK atk, uint monsNo, int mode)
         }
         break;
     case 13:
-        // Mode 13 transforms only when fey(3) returns -1; otherwise the attack is marked as
+        // Mode 13 transforms only when BattleAi.CheckProcessAlive(3) returns -1; otherwise the attack is marked as
         // failed.
-        if (mm4.fey(3) == -1)
+        if (BattleAi.CheckProcessAlive(3) == -1)
         {
             mm4.btl_para[mm4.fac].no = (short)no;
             mm4.Mons_Para_Set_sub(mm4.fac);
@@ -774,7 +774,7 @@ private static void AfterAttack(int index)
     int atk_no = mm4.btl_para[index].atk_no;
     if (atk_no >= 0)
     {
-        mm4.fag = (int)mm4.ࢊ[atk_no].atk_type;
+        mm4.fag = (int)mm4.BTL_ATK_DATA[atk_no].atk_type;
         switch (mm4.fag)
         {
         case 139:
@@ -818,11 +818,11 @@ private static void AfterAttack(int index)
             // This attack sets the follow-up count straight from data2, and may also swap the
             // actor's behavior set to monster data1. fad is pointed at the actor because
             // mons_kodo_chg works on fad.
-            mm4.ezp = (int)mm4.ࢊ[atk_no].data2;
-            if (mm4.ࢊ[atk_no].data1 != 0u)
+            mm4.ezp = (int)mm4.BTL_ATK_DATA[atk_no].data2;
+            if (mm4.BTL_ATK_DATA[atk_no].data1 != 0u)
             {
                 mm4.fad = index;
-                int id = (int)mm4.ࢊ[atk_no].data1;
+                int id = (int)mm4.BTL_ATK_DATA[atk_no].data1;
                 mm4.mons_kodo_chg(id);
             }
             break;
@@ -832,7 +832,7 @@ private static void AfterAttack(int index)
             mm4.ezp = 0;
             break;
         case 114:
-            if ((int)mm4.ࢊ[atk_no].data2 == 8)
+            if ((int)mm4.BTL_ATK_DATA[atk_no].data2 == 8)
             {
                 Debug.Log("全門発射終了！！！！！！！！！!!!!!!!!!!!!!!!!!!!!!!!！！！！！！！！！！！:%d\n" + index);
                 mm4.btl_para[index].act = -2;
@@ -925,16 +925,16 @@ private static void RedirectToTank(SB_ATK atk)
     }
 }
 
-private static void LoadTokusei(_SM_TOKUSEI tokuseiData, int index)
+internal static void LoadTokusei(_SM_TOKUSEI tokuseiData, int index)
 {
     int act = mm4.btl_para[index].act;
     int no = (int)mm4.btl_para[index].kodo[act].kodo_no;
-    int tokusei = (int)mm4.gco[no].tokusei;
-    tokuseiData.tama_type = mm4.ࢊ[tokusei].tama_type;
-    tokuseiData.atk_type = mm4.ࢊ[tokusei].atk_type;
-    tokuseiData.zokusei = mm4.ࢊ[tokusei].zokusei;
-    tokuseiData.data1 = mm4.ࢊ[tokusei].data1;
-    tokuseiData.data2 = mm4.ࢊ[tokusei].data2;
+    int tokusei = (int)mm4.BTL_ACT_DATA[no].tokusei;
+    tokuseiData.tama_type = mm4.BTL_ATK_DATA[tokusei].tama_type;
+    tokuseiData.atk_type = mm4.BTL_ATK_DATA[tokusei].atk_type;
+    tokuseiData.zokusei = mm4.BTL_ATK_DATA[tokusei].zokusei;
+    tokuseiData.data1 = mm4.BTL_ATK_DATA[tokusei].data1;
+    tokuseiData.data2 = mm4.BTL_ATK_DATA[tokusei].data2;
 }
 
 private static void SetAtkResult(SB_ATK atk, byte zokusei, short data1)

@@ -467,7 +467,7 @@ public partial class mm4
 			atk_attck_pos(user, 1, out eff.st, eff.atk);
 			eff.pos = eff.st;
 		}
-		switch (se_dp[eff.atk.sub_act2].proc)
+		switch (btlanm[eff.atk.sub_act2].proc)
 		{
 		case 4:
 		{

@@ -943,7 +943,7 @@ public partial class mm4
 	public static string Expand(ExpandTag tag, string template, object obj)
 	{
 		ExpandContext ctx = new ExpandContext(tag, template, obj);
-		while (!ctx.gcs)
+		while (!ctx.IsEnd)
 		{
 			if (ctx.Peek() == '$')
 			{
@@ -1076,6 +1076,14 @@ public partial class mm4
 		{
 			p.Add(c);
 		}
+	}
+	/// <summary>
+	/// "$n" is a line break.
+	/// </summary>
+	private static bool Expand_n(ExpandContext p)
+	{
+		p.Add('\n');
+		return true;
 	}
 	public static void RegisterStdFunc()
 	{

@@ -885,6 +885,146 @@ public partial class mm4
 	}
 
 	/// <summary>
+	/// Runs for the whole battle: counts the frames (tick_time) while the battle runs by itself
+	/// (btc_btl_mode_flg 1) and stops when the opening state machine ends.
+	/// </summary>
+	public static IEnumerator BattleModeSelect()
+	{
+		while (bt_turn != 12)
+		{
+			if (btc_btl_mode_flg != 0)
+			{
+				tick_time++;
+			}
+			yield return null;
+		}
+	}
+
+	/// <summary>
+	/// Clears what a battle leaves on the units and sets up the opening: the start message waits
+	/// fba frames, the turn count ezv starts at 0.
+	/// </summary>
+	public static void bt_status_clear()
+	{
+		for (int i = 0; i < 23; i++)
+		{
+			btl_para[i].dmg_f = -1;
+			btl_para[i].dmg_i = -1;
+			btl_para[i].task_no = 0;
+			btl_para[i].guard_time = 0;
+		}
+		ezd = 0;
+		eze = 0;
+		ezv = 0;
+		fba = 30;
+		btl_count = 0;
+		event_msg_flg = 0;
+	}
+
+	/// <summary>
+	/// State 5 of the opening: shows the start message (which picks command input, the party's
+	/// first strike or the enemy's in ezd), then allows escaping and goes on to state 6.
+	/// </summary>
+	public static void BattleEscapeStart()
+	{
+		BattleStartMessage();
+		if (fba == -999)
+		{
+			vs_BtlEscape = 32;
+			bt_turn = 6;
+		}
+	}
+
+	/// <summary>
+	/// State 7, once a frame: command input (ezd 6, or 7 for the party's first strike), or a
+	/// frame of the turn (ezd 8).
+	/// </summary>
+	public static IEnumerator BattleCommandStart()
+	{
+		switch (ezd)
+		{
+		case 6:
+		case 7:
+			yield return GL.StartCoroutine(CommandInput());
+			break;
+		case 8:
+			BattleTurnProc();
+			yield return GL.StartCoroutine(bt_update());
+			break;
+		}
+	}
+
+	/// <summary>
+	/// One frame of the turn (ezd 8). eze 0 starts it: the turn count ezv goes up and ࢡ orders
+	/// every unit by a speed roll. eze 1 runs the actions and the phases after them;
+	/// TurnActionProc moves on to 2 after the win check. eze 2 ends the turn and goes back to
+	/// command input, where a finished battle (btl_flg) is shown.
+	/// </summary>
+	public static void BattleTurnProc()
+	{
+		switch (eze)
+		{
+		case 0:
+			ezv++;
+			btl_count++;
+			BattleTurnStart();
+			ࢡ();
+			ezf = 0;
+			ezo = 0;
+			ezy = 0;
+			ezp = 0;
+			ezg = 0;
+			eze = 1;
+			break;
+		case 1:
+			TurnActionProc();
+			break;
+		default:
+			BattleTurnEnd();
+			ezd = 6;
+			eze = 0;
+			break;
+		}
+	}
+
+	/// <summary>
+	/// Start of the battle that runs by itself (state 1 to 8): no command input, the turn starts
+	/// at once.
+	/// </summary>
+	public static void bt_spc_init()
+	{
+		ezd = 8;
+		eze = 0;
+		ezv = 0;
+	}
+
+	/// <summary>
+	/// State 8, when not paused: a frame of the battle that runs by itself. When its turn is over
+	/// the opening goes on through state 2.
+	/// </summary>
+	public static void bt_pause_mode_link()
+	{
+		BattleTurnProc();
+		if (ezd != 8)
+		{
+			btc_btl_mode_flg = 0;
+			bt_turn = 2;
+		}
+	}
+
+	/// <summary>
+	/// The slot paired with l: a person's car, or the person itself when it has none.
+	/// </summary>
+	public static int bt_pair_no(int l)
+	{
+		if (btl_para[l].tank_i >= 0)
+		{
+			return btl_para[l].tank_i;
+		}
+		return l;
+	}
+
+	/// <summary>
 	/// Battle opening state machine, run once per frame until state 12 finishes the fade-out.
 	/// bt_turn selects the step; some states, such as 2, 6, 9 and 8, are expected to be entered by
 	/// code outside this loop.
@@ -1178,8 +1318,8 @@ public partial class mm4
 	/// </summary>
 	public static IEnumerator bt_kodo_ready(int kodo_no)
 	{
-		int num = btl_kodo[kodo_no].tokusei;
-		_SM_TOKUSEI ost = tokusei_tbl[num];
+		int num = BTL_ACT_DATA[kodo_no].tokusei;
+		_SM_TOKUSEI ost = BTL_ATK_DATA[num];
 		switch (ost.atk_type)
 		{
 		case 105:

@@ -198,7 +198,7 @@ public partial class mm4
     else
       btl_para[index1].kira = 0;
     // fdl runs last so it sees the final, possibly upgraded, stats.
-    mm4.fdl(index1);
+    mm4.UpdateDamageFlags(index1);
   }
 
   public static void Mons_Para_Set(int a)
@@ -482,9 +482,9 @@ public partial class mm4
       int num2 = (int) gdChara.ࡘ[index2].id;
       int lv = (int) gdChara.ࡘ[index2].lv;
       int num3 = index;
-      mm4.fds(num3, (ushort) num2, (byte) lv);
+      mm4.ApplyHitSkillBonus(num3, (ushort) num2, (byte) lv);
     }
-    mm4.fdl(index);
+    mm4.UpdateDamageFlags(index);
   }
 
   /// <summary>
@@ -528,7 +528,7 @@ public partial class mm4
         if (btl_para[index].up_ritu[3] != (byte) 0 && (int) btl_para[index].noriori == 1)
           num = (uint) ((long) num * (100L + (long) btl_para[index].up_ritu[3]) / 100L);
         // up_ritu[4] adds a percent to speed only when fda reports a match.
-        if (btl_para[index].up_ritu[4] != (byte) 0 && mm4.fda(index) != -1)
+        if (btl_para[index].up_ritu[4] != (byte) 0 && mm4.FindWeaponSlot(index) != -1)
           num = (uint) ((long) num * (100L + (long) btl_para[index].up_ritu[4]) / 100L);
         if (btl_para[index].up_ritu[0] != (byte) 0)
         {
@@ -814,20 +814,20 @@ public partial class mm4
                   case 0:
                     if ((int) mm4.btl_para[num1].noriori != 0)
                     {
-                      mm4.btl_para[i].trg_id = mm4.btl_para[mm4.ࡉ(num1)].id;
+                      mm4.btl_para[i].trg_id = mm4.btl_para[mm4.GetTankOrSelf(num1)].id;
                       if ((int) mm4.btl_para[i].noriori != 0)
-                        mm4.btl_para[mm4.ࡉ(i)].trg_id = mm4.btl_para[i].trg_id;
+                        mm4.btl_para[mm4.GetTankOrSelf(i)].trg_id = mm4.btl_para[i].trg_id;
                     }
                     break;
                   case 1:
                   case 2:
                     {
-                      int num4 = mm4.ࢷ(num1);
+                      int num4 = mm4.FindRider(num1);
                       if (num4 != -1 && (int) mm4.btl_para[num4].noriori == 0)
                       {
                         mm4.btl_para[i].trg_id = mm4.btl_para[num4].id;
                         if ((int) mm4.btl_para[i].noriori != 0)
-                          mm4.btl_para[mm4.ࡉ(i)].trg_id = mm4.btl_para[i].trg_id;
+                          mm4.btl_para[mm4.GetTankOrSelf(i)].trg_id = mm4.btl_para[i].trg_id;
                       }
                     }
                     break;
@@ -855,7 +855,7 @@ public partial class mm4
     mm4.faa = mm4.RANSU_SET(200) + 1;
   }
 
-  private static void ShuffleOrder(int count)
+  internal static void ShuffleOrder(int count)
   {
     for (int index1 = 0; index1 < count; ++index1)
     {
@@ -867,7 +867,7 @@ public partial class mm4
     }
   }
 
-  private static int CheckTarget(int index)
+  internal static int CheckTarget(int index)
   {
     switch ((int) mm4.btl_para[index].type)
     {
@@ -877,21 +877,21 @@ public partial class mm4
         break;
       case 1:
       case 2:
-        if (mm4.fdb(index) != 0)
+        if (mm4.GetRiderNoriori(index) != 0)
           return index;
         break;
     }
     return -1;
   }
 
-  private static int GetCoverIndex(int index)
+  internal static int GetCoverIndex(int index)
   {
     if ((int) mm4.btl_para[index].seizon != 0 && mm4.btl_para[index].kabau_i != -1)
       return (int) mm4.btl_para[index].kabau_i;
     return index;
   }
 
-  private static int CheckRange(int index, int range)
+  internal static int CheckRange(int index, int range)
   {
     switch (range)
     {

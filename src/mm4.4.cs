@@ -303,61 +303,61 @@ public partial class mm4
 				result = -1;
 				break;
 			case 1:
-				result = feb(index);
+				result = BattleAi.CheckRetreat(index);
 				break;
 			case 2:
-				result = ࣀ(index);
+				result = BattleAi.CheckSkillMonster(index);
 				break;
 			case 3:
-				result = ࡩ(index);
+				result = BattleAi.FindGroundedTarget(index);
 				break;
 			case 4:
-				result = ࡶ(index);
+				result = BattleAi.GetAttacker(index);
 				// Passes the result of ࡶ on to fea as both of the last two arguments.
-				result = fea(index, -1, result, result);
+				result = BattleAi.SelectByIntelligence(index, -1, result, result);
 				break;
 			case 5:
-				result = fed(index, 2);
+				result = BattleAi.FindTargetByType(index, 2);
 				break;
 			case 6:
-				result = fed(index, 1);
+				result = BattleAi.FindTargetByType(index, 1);
 				break;
 			case 7:
-				result = fee(index, feeRate[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckHpNotBelow(index, feeRate[(int)btl_para[index].chinou]);
 				break;
 			case 8:
-				result = ࡵ(index, ratioLow[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckHpBelow(index, ratioLow[(int)btl_para[index].chinou]);
 				break;
 			case 9:
-				result = ࡵ(index, ratioMid[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckHpBelow(index, ratioMid[(int)btl_para[index].chinou]);
 				break;
 			case 10:
-				result = fef(index, 1);
+				result = BattleAi.FindWeakTargetByType(index, 1);
 				break;
 			case 11:
-				result = feg(index);
+				result = BattleAi.CheckOnlySameKindLeft(index);
 				break;
 			case 12:
-				result = ࡁ(index);
+				result = BattleAi.CheckOnlySameKindVisible(index);
 				break;
 			case 13:
 				result = -1;
 				break;
 			case 14:
-				result = fei(index);
+				result = BattleAi.FindSupplyTarget(index);
 				break;
 			case 15:
-				result = ࢣ(index);
+				result = BattleAi.FindTargetWithoutBarrier(index);
 				break;
 			case 16:
 				result = -1;
 				break;
 			case 17:
-				result = ࡺ(index);
+				result = BattleAi.FindTargetWithoutSkillState(index);
 				break;
 			case 18:
 				// Inverted form of case 17.
-				result = ࡺ(index);
+				result = BattleAi.FindTargetWithoutSkillState(index);
 				if (result == -1)
 				{
 					result = -2;
@@ -368,72 +368,72 @@ public partial class mm4
 				}
 				break;
 			case 19:
-				result = ࡀ(index);
+				result = BattleAi.FindTargetWithoutAbilityState(index);
 				break;
 			case 20:
-				result = fek(index);
+				result = BattleAi.FindTargetAccuracyNotMax(index);
 				break;
 			case 21:
-				result = ࢤ(index);
+				result = BattleAi.CheckAllTargetsStronger(index);
 				break;
 			case 22:
 				result = -1;
 				break;
 			case 23:
-				result = ࢇ(index);
+				result = BattleAi.CheckNotBurrowed(index);
 				break;
 			case 24:
-				result = fer(index, 1);
+				result = BattleAi.FindTargetOfType(index, 1);
 				break;
 			case 25:
-				result = fel(index);
+				result = BattleAi.FindTargetWithAccuracy(index);
 				break;
 			case 26:
-				result = fem(index);
+				result = BattleAi.FindTargetEvasionNotMax(index);
 				break;
 			case 27:
-				result = ࡗ(index);
+				result = BattleAi.CheckBurrowed(index);
 				break;
 			case 28:
-				result = fen(index);
+				result = BattleAi.FindRepairTarget(index);
 				break;
 			case 29:
-				result = ࢭ(index);
+				result = BattleAi.CheckTackle(index);
 				break;
 			case 30:
-				result = ࡥ(index);
+				result = BattleAi.CheckFlaggedHpLow(index);
 				break;
 			case 31:
-				result = feo(index);
+				result = BattleAi.CheckAllTargetsWeaker(index);
 				break;
 			case 32:
 				result = -1;
 				break;
 			case 33:
-				result = ࡰ(btl_para[index].no, countByWit[(int)btl_para[index].chinou]);
+				result = BattleAi.FindNthMonsterTarget(btl_para[index].no, countByWit[(int)btl_para[index].chinou]);
 				break;
 			case 34:
-				result = fep(btl_para[index].no, countByWit[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckMonsterCountReached(btl_para[index].no, countByWit[(int)btl_para[index].chinou]);
 				// If fep finds nothing, the -2 stands; otherwise the result is replaced by the
 				// check from ࡶ.
 				if (result != -2)
 				{
-					result = ࡶ(index);
+					result = BattleAi.GetAttacker(index);
 				}
 				break;
 			case 35:
-				result = ࡣ(index);
+				result = BattleAi.CheckChildAlive(index);
 				break;
 			case 36:
-				result = ࣆ(3);
+				result = BattleAi.CheckMonsterPresent(3);
 				break;
 			case 37:
-				result = fes(chanceRise[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckRandomFail(chanceRise[(int)btl_para[index].chinou]);
 				break;
 			case 38:
 				{
 					int inverted;
-					if (ࡣ(index) == -2)
+					if (BattleAi.CheckChildAlive(index) == -2)
 					{
 						inverted = -1;
 					}
@@ -445,134 +445,134 @@ public partial class mm4
 					break;
 				}
 			case 39:
-				result = fex();
+				result = BattleAi.FindWeakToElementTarget();
 				break;
 			case 40:
-				result = fes(chanceFall[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckRandomFail(chanceFall[(int)btl_para[index].chinou]);
 				break;
 			case 41:
-				result = ࡷ();
+				result = BattleAi.CheckNoneBurning();
 				break;
 			case 42:
-				result = ࡵ(index, ratioThird[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckHpBelow(index, ratioThird[(int)btl_para[index].chinou]);
 				break;
 			case 43:
-				result = fer(index, 2);
+				result = BattleAi.FindTargetOfType(index, 2);
 				break;
 			case 44:
-				result = ࡨ(index, 11);
+				result = BattleAi.CheckDefenseType(index, 11);
 				break;
 			case 45:
-				result = ࠤ(index, 11);
+				result = BattleAi.CheckNotDefenseType(index, 11);
 				break;
 			case 46:
-				result = ࡤ(index, 17);
+				result = BattleAi.FindTargetInState(index, 17);
 				if (result == -2)
 				{
-					result = ࡤ(index, 14);
+					result = BattleAi.FindTargetInState(index, 14);
 				}
 				break;
 			case 47:
-				result = fee(index, feeRateHigh[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckHpNotBelow(index, feeRateHigh[(int)btl_para[index].chinou]);
 				break;
 			case 48:
-				result = ࠨ(index, 0);
+				result = BattleAi.FindMountTarget(index, 0);
 				break;
 			case 49:
-				result = ࢆ(index, 0);
+				result = BattleAi.CheckNoMountTarget(index, 0);
 				break;
 			case 50:
-				result = ࣃ(index);
+				result = BattleAi.CheckFlaggedHpHigh(index);
 				break;
 			case 51:
-				result = fef(index, 2);
+				result = BattleAi.FindWeakTargetByType(index, 2);
 				break;
 			case 52:
-				result = feu(index);
+				result = BattleAi.CheckBurnByIntelligence(index);
 				break;
 			case 57:
-				result = fey(4);
+				result = BattleAi.CheckProcessAlive(4);
 				break;
 			case 58:
-				result = fey(5);
+				result = BattleAi.CheckProcessAlive(5);
 				break;
 			case 59:
-				result = fey(3);
+				result = BattleAi.CheckProcessAlive(3);
 				break;
 			case 60:
-				result = ࣆ(12);
+				result = BattleAi.CheckMonsterPresent(12);
 				break;
 			case 61:
-				result = ࣆ(54);
+				result = BattleAi.CheckMonsterPresent(54);
 				// The two results are combined with a bitwise OR. With -1 and -2, -1 | -2 is -1,
 				// so this passes if either check passes.
-				result |= ࣆ(10104);
+				result |= BattleAi.CheckMonsterPresent(10104);
 				break;
 			case 62:
-				result = ࡕ();
+				result = BattleAi.FindSpecialStateTarget();
 				break;
 			case 63:
-				result = fez(10644);
+				result = BattleAi.FindTargetByMonsterNo(10644);
 				break;
 			case 64:
 				// result stays at -2 unless fez passes, and then it takes fed's answer.
-				if (fez(10644) == -1)
+				if (BattleAi.FindTargetByMonsterNo(10644) == -1)
 				{
-					result = fed(index, 2);
+					result = BattleAi.FindTargetByType(index, 2);
 				}
 				break;
 			case 65:
-				result = ࡼ(index);
+				result = BattleAi.CheckFlagOff(index);
 				break;
 			case 66:
-				result = ࣈ(index);
+				result = BattleAi.GetAttackerUnlessGuarded(index);
 				break;
 			case 67:
 				result = -2;
-				if (ࡣ(index) == -2 && ࠃ(2) == -2)
+				if (BattleAi.CheckChildAlive(index) == -2 && BattleAi.CheckEnemyCount(2) == -2)
 				{
 					result = -1;
 				}
 				break;
 			case 69:
-				result = fef(index, 16);
+				result = BattleAi.FindWeakTargetByType(index, 16);
 				break;
 			case 70:
-				result = fff();
+				result = BattleAi.AlwaysFalse();
 				break;
 			case 71:
 				result = ࡡ(index);
 				break;
 			case 72:
-				result = ffb(index);
+				result = BattleAi.CheckSpecialState(index);
 				break;
 			case 73:
-				result = ࠃ(6);
+				result = BattleAi.CheckEnemyCount(6);
 				break;
 			case 74:
-				result = ffc(index);
+				result = BattleAi.FindOtherEnemy(index);
 				break;
 			case 75:
-				result = ffd();
+				result = BattleAi.CheckPreemptive();
 				break;
 			case 76:
-				result = ࡵ(index, ratioMid[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckHpBelow(index, ratioMid[(int)btl_para[index].chinou]);
 				if (result == -1)
 				{
-					result = feq(btl_para[index].no, 2);
+					result = BattleAi.CheckMonsterCountBelow(btl_para[index].no, 2);
 				}
 				break;
 			case 77:
-				result = ࣆ(128);
+				result = BattleAi.CheckMonsterPresent(128);
 				break;
 			case 78:
-				result = ࢶ();
+				result = BattleAi.CheckNotPreemptive();
 				break;
 			case 79:
 				result = ࡽ();
 				break;
 			case 80:
-				result = ࢰ((int)btl_para[index].chinou);
+				result = BattleAi.CheckTurnCount((int)btl_para[index].chinou);
 				break;
 			case 81:
 				break;
@@ -587,13 +587,13 @@ public partial class mm4
 				{
 					return -1;
 				}
-				result = ࡵ(index, ratioMin[(int)btl_para[index].chinou]);
+				result = BattleAi.CheckHpBelow(index, ratioMin[(int)btl_para[index].chinou]);
 				break;
 			case 84:
-				result = fej(2);
+				result = BattleAi.FindTargetWithState(2);
 				break;
 			case 85:
-				result = ࣆ(110);
+				result = BattleAi.CheckMonsterPresent(110);
 				break;
 			case 86:
 				result = ffh(index, 16384);
@@ -619,41 +619,41 @@ public partial class mm4
 				result = ࡑ();
 				break;
 			case 94:
-				result = ffe(index);
+				result = BattleAi.FindGuardingTarget(index);
 				break;
 			case 95:
-				result = ࠨ(index, 4);
+				result = BattleAi.FindMountTarget(index, 4);
 				break;
 			case 96:
 				result = ࢋ();
 				break;
 			case 97:
-				result = ࡢ(index);
+				result = BattleAi.CheckNoOtherEnemy(index);
 				break;
 			case 98:
-				result = ࡸ();
+				result = BattleAi.CheckFlagSet();
 				break;
 			case 99:
 				result = ffk();
 				break;
 			case 100:
-				result = ffa(index);
+				result = BattleAi.CheckCounterAction(index);
 				break;
 			case 101:
 				result = ffl();
 				break;
 			case 102:
-				result = ࡗ(index);
+				result = BattleAi.CheckBurrowed(index);
 				if (result == -1)
 				{
-					result = feh(index);
+					result = BattleAi.CheckShiny(index);
 				}
 				break;
 			case 103:
-				result = fev(index);
+				result = BattleAi.CheckDamaged(index);
 				break;
 			case 104:
-				result = few(index);
+				result = BattleAi.CheckMissed(index);
 				break;
 			case 105:
 				result = ffg(btl_para[index].chinou);
@@ -668,19 +668,19 @@ public partial class mm4
 				result = ffn(1);
 				break;
 			case 109:
-				result = ࣆ(10193);
+				result = BattleAi.CheckMonsterPresent(10193);
 				break;
 			case 110:
-				result = ࣆ(124);
+				result = BattleAi.CheckMonsterPresent(124);
 				break;
 			case 111:
-				result = ࠒ(index);
+				result = BattleAi.AlwaysFalseFor(index);
 				break;
 			case 115:
-				result = fet();
+				result = BattleAi.FindDownedAlly();
 				break;
 			case 116:
-				result = fec();
+				result = BattleAi.FindLowestHpTarget();
 				break;
 			case 117:
 				result = ffo();
@@ -704,8 +704,8 @@ public partial class mm4
 		int actIndex = (int)btl_para[index].act;
 		int kodoNo = (int)btl_para[index].kodo[actIndex].kodo_no;
 		condition = (int)btl_para[index].kodo[actIndex].chino_no;
-		int hani = gco[kodoNo].hani;
-		ࡏ(index, hani);
+		int hani = BTL_ACT_DATA[kodoNo].hani;
+		BattleAi.CollectTargetsFor(index, hani);
 		if (btl_para[index].chinou == 0)
 		{
 			condition = 0;
@@ -722,7 +722,7 @@ public partial class mm4
 			}
 		}
 		int result = ffp(index, condition);
-		return ࡓ(index, result);
+		return BattleAi.DecideTarget(index, result);
 	}
 
 	/// <summary>
@@ -1086,10 +1086,10 @@ public partial class mm4
 								break;
 							}
 							ezk[index] = index;
-							// The roll is evenly spread over half to 2*half of ࢽ(index, 3)
+							// The roll is evenly spread over half to 2*half of CalcUpParam(index, 3)
 							// (assuming RANSU_SET3(n) returns 0 to n-1). For example, a value of
 							// 41 gives half 20 and a roll from 20 to 40. bonus is always 0.
-							int half = (int)ࢽ(index, 3) / 2;
+							int half = (int)CalcUpParam(index, 3) / 2;
 							ezl[index] = RANSU_SET3(half + 1) + bonus + half;
 							break;
 						}
@@ -1098,7 +1098,7 @@ public partial class mm4
 							if (btl_para[8].chinou == 16)
 							{
 								ezk[index] = index;
-								int half = (int)ࢽ(index, 3) / 2;
+								int half = (int)CalcUpParam(index, 3) / 2;
 								ezl[index] = RANSU_SET3(half + 1) + bonus + half;
 							}
 							break;
@@ -1150,7 +1150,7 @@ public partial class mm4
 						{
 							target = (sbyte)cover;
 							btl_para[index].trg_id = btl_para[(int)target].id;
-							fdh((int)target, 1, 96);
+							ShowBattleMessage((int)target, 1, 96);
 						}
 					}
 					break;
@@ -1160,7 +1160,7 @@ public partial class mm4
 		if (target == -1)
 		{
 			dprintf("ターゲットがいないのでさがす\n", new object[0]);
-			fdz(index, btl_para[index].atk_hani, ࢊ[(int)btl_para[index].atk_no].kyori);
+			BattleAi.CollectTargets(index, btl_para[index].atk_hani, BTL_ATK_DATA[(int)btl_para[index].atk_no].kyori);
 			if (ezm[0] != -1)
 			{
 				btl_para[index].trg_id = btl_para[ezm[0]].id;
@@ -1183,7 +1183,7 @@ public partial class mm4
 		// Event 25 skips the no-enemies-left action.
 		if (btl_event_no != 25)
 		{
-			fdh(index, 0, 7);
+			ShowBattleMessage(index, 0, 7);
 			dprintf("すでに敵がいない！\n", new object[0]);
 		}
 	}
@@ -1491,8 +1491,8 @@ public partial class mm4
 			5,
 			4
 		};
-		int vehicle = ࡉ(index);
-		int no = btl_para[ࡉ(index)].no;
+		int vehicle = GetTankOrSelf(index);
+		int no = btl_para[GetTankOrSelf(index)].no;
 		int slot = (int)btl_para[index].sub_act1;
 		int found = -1;
 		valnetor.GDTank tank = new valnetor.GDTank(no);
@@ -1505,8 +1505,8 @@ public partial class mm4
 				{
 					int tokusei = (int)item.GetST_HEIKI().tokusei;
 					int fieldRange = (int)DATA.btlfld[bt_bg].range;
-					int distance = ࢊ[tokusei].kyori;
-					if (fdy(fieldRange, distance) == -1)
+					int distance = BTL_ATK_DATA[tokusei].kyori;
+					if (GetNoTarget(fieldRange, distance) == -1)
 					{
 						found = slot;
 						break;
@@ -1569,7 +1569,7 @@ public partial class mm4
 	/// </summary>
 	private static int ffx(int index)
 	{
-		int no = btl_para[ࡉ(index)].no;
+		int no = btl_para[GetTankOrSelf(index)].no;
 		int slot = (int)(RANSU_SET(6) + 5);
 		valnetor.GDTank tank = new valnetor.GDTank(no);
 		int tries = 0;
@@ -1582,8 +1582,8 @@ public partial class mm4
 				{
 					int tokusei = (int)item.GetST_HEIKI().tokusei;
 					int fieldRange = (int)DATA.btlfld[bt_bg].range;
-					int distance = ࢊ[tokusei].kyori;
-					if (fdy(fieldRange, distance) == -1)
+					int distance = BTL_ATK_DATA[tokusei].kyori;
+					if (GetNoTarget(fieldRange, distance) == -1)
 					{
 						return slot;
 					}
@@ -1615,9 +1615,9 @@ public partial class mm4
 	{
 		if (index >= 9)
 		{
-			index = ࢷ(index);
+			index = FindRider(index);
 		}
-		int vehicle = ࡉ(index);
+		int vehicle = GetTankOrSelf(index);
 		if (btl_para[index].noriori != 0)
 		{
 			if (btl_para[vehicle].seizon != 0)
@@ -1645,7 +1645,7 @@ public partial class mm4
 	{
 		fab.btl_para_idx = (byte)index;
 		fab.type = btl_para[index].type;
-		fdi((ushort)command);
+		ShowActMessage((ushort)command);
 		// While riding, command 59 with attribute 15 is first aimed from the rider itself. After
 		// that, the vehicle entry takes over the command and copies sub_act1.
 		if (btl_para[index].noriori != 0)
@@ -1653,19 +1653,19 @@ public partial class mm4
 			if (command == 59 && attribute == 15)
 			{
 				btl_para[index].trg_id = btl_para[index].id;
-				btl_para[index].atk_no = gco[command].tokusei;
-				btl_para[index].atk_hani = gco[command].hani;
-				btl_para[index].sub_act2 = gco[command].anime;
+				btl_para[index].atk_no = BTL_ACT_DATA[command].tokusei;
+				btl_para[index].atk_hani = BTL_ACT_DATA[command].hani;
+				btl_para[index].sub_act2 = BTL_ACT_DATA[command].anime;
 				btl_para[index].act_zokusei = attribute;
 				PC_anime_set(index);
 			}
-			btl_para[ࡉ(index)].sub_act1 = btl_para[index].sub_act1;
-			index = ࡉ(index);
+			btl_para[GetTankOrSelf(index)].sub_act1 = btl_para[index].sub_act1;
+			index = GetTankOrSelf(index);
 		}
 		btl_para[index].trg_id = btl_para[index].id;
-		btl_para[index].atk_no = gco[command].tokusei;
-		btl_para[index].atk_hani = gco[command].hani;
-		btl_para[index].sub_act2 = gco[command].anime;
+		btl_para[index].atk_no = BTL_ACT_DATA[command].tokusei;
+		btl_para[index].atk_hani = BTL_ACT_DATA[command].hani;
+		btl_para[index].sub_act2 = BTL_ACT_DATA[command].anime;
 		btl_para[index].act_zokusei = attribute;
 		PC_anime_set(index);
 	}

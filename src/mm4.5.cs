@@ -28,7 +28,7 @@ public partial class mm4
 
     /// <summary>
     /// Returns a weapon-knowledge rate in percent, based at 100. Skill 51 always adds its level
-    /// value. Skill 54 adds only when ࡂ(b) is not -1 for weapon b. For example, one skill 51 worth
+    /// value. Skill 54 adds only when CheckWeaponIcon(b) is not -1 for weapon b. For example, one skill 51 worth
     /// 20 gives 120.
     /// </summary>
     private static int buki_chishiki_hosei_get(int a, int b)
@@ -42,7 +42,7 @@ public partial class mm4
             }
             else if (mm4.btl_para[a].skill_id[i] == 54)
             {
-                if (mm4.ࡂ(b) != -1)
+                if (mm4.CheckWeaponIcon(b) != -1)
                 {
                     num += mm4.lvdata_set(mm4.btl_para[a].skill_id[i], (int)mm4.btl_para[a].skill_lv[i], 0);
                 }
@@ -57,7 +57,7 @@ public partial class mm4
 
     /// <summary>
     /// Only trait 58 is randomised. When num is below 25 out of RANSU_SET(100), the attack is
-    /// replaced by a random gco entry taken from the first 14 indices. The method returns 1 so the
+    /// replaced by a random BTL_ACT_DATA entry taken from the first 14 indices. The method returns 1 so the
     /// caller keeps these values and skips its own weapon setup. Any other trait, or a failed roll,
     /// returns 0 and leaves btl_para untouched.
     /// </summary>
@@ -69,9 +69,9 @@ public partial class mm4
             if (num < 25)
             {
                 int num2 = mm4.RANSU_SET(14);
-                mm4.btl_para[idx].atk_no = mm4.gco[num2].tokusei;
-                mm4.btl_para[idx].atk_hani = mm4.gco[num2].hani;
-                mm4.btl_para[idx].sub_act2 = mm4.gco[num2].anime;
+                mm4.btl_para[idx].atk_no = mm4.BTL_ACT_DATA[num2].tokusei;
+                mm4.btl_para[idx].atk_hani = mm4.BTL_ACT_DATA[num2].hani;
+                mm4.btl_para[idx].sub_act2 = mm4.BTL_ACT_DATA[num2].anime;
                 return 1;
             }
         }
@@ -103,14 +103,14 @@ public partial class mm4
         mm4.btl_para[a].part_hakai = 0;
         int sub_act = (int)mm4.btl_para[a].sub_act1;
         int num2 = (int)mm4.btl_para[a].lv_d;
-        // A riding character (type 0 with noriori set) also resets the entry returned by ࡉ(a),
+        // A riding character (type 0 with noriori set) also resets the entry returned by GetTankOrSelf(a),
         // because the tank path later writes its attack into that entry.
         if (mm4.btl_para[a].type == 0 && mm4.btl_para[a].noriori != 0)
         {
-            mm4.btl_para[mm4.ࡉ(a)].flg2 = 0;
-            mm4.btl_para[mm4.ࡉ(a)].kaisin2 = 0;
-            mm4.btl_para[mm4.ࡉ(a)].meicyu2 = 0;
-            mm4.btl_para[mm4.ࡉ(a)].part_hakai = 0;
+            mm4.btl_para[mm4.GetTankOrSelf(a)].flg2 = 0;
+            mm4.btl_para[mm4.GetTankOrSelf(a)].kaisin2 = 0;
+            mm4.btl_para[mm4.GetTankOrSelf(a)].meicyu2 = 0;
+            mm4.btl_para[mm4.GetTankOrSelf(a)].part_hakai = 0;
         }
         Debug.Log("Btl_Act_Set："+ "行動セット "+a);
         switch (mm4.btl_para[a].type)
@@ -139,21 +139,21 @@ public partial class mm4
                                 switch (sub_act)
                                 {
                                     case 81:
-                                        // The critical and accuracy bonuses go to the ࡉ(a) entry,
+                                        // The critical and accuracy bonuses go to the GetTankOrSelf(a) entry,
                                         // not to a, because that entry performs the tank attack.
-                                        mm4.btl_para[mm4.ࡉ(a)].kaisin2 = 80;
+                                        mm4.btl_para[mm4.GetTankOrSelf(a)].kaisin2 = 80;
                                         break;
                                     case 1:
-                                        mm4.btl_para[mm4.ࡉ(a)].kaisin2 = (byte)mm4.lvdata_set(sub_act, num2, 0);
-                                        mm4.btl_para[mm4.ࡉ(a)].meicyu2 = (ushort)mm4.lvdata_set(sub_act, num2, 1);
+                                        mm4.btl_para[mm4.GetTankOrSelf(a)].kaisin2 = (byte)mm4.lvdata_set(sub_act, num2, 0);
+                                        mm4.btl_para[mm4.GetTankOrSelf(a)].meicyu2 = (ushort)mm4.lvdata_set(sub_act, num2, 1);
                                         break;
                                     case 16:
-                                        mm4.btl_para[mm4.ࡉ(a)].kaisin2 = (byte)mm4.lvdata_set(sub_act, num2, 0);
-                                        mm4.btl_para[mm4.ࡉ(a)].part_hakai = (sbyte)mm4.lvdata_set(sub_act, num2, 1);
+                                        mm4.btl_para[mm4.GetTankOrSelf(a)].kaisin2 = (byte)mm4.lvdata_set(sub_act, num2, 0);
+                                        mm4.btl_para[mm4.GetTankOrSelf(a)].part_hakai = (sbyte)mm4.lvdata_set(sub_act, num2, 1);
                                         break;
                                     case 6:
-                                        mm4.btl_para[mm4.ࡉ(a)].kaisin2 = (byte)mm4.lvdata_set(sub_act, num2, 0);
-                                        mm4.btl_para[mm4.ࡉ(a)].meicyu2 = (ushort)mm4.lvdata_set(sub_act, num2, 1);
+                                        mm4.btl_para[mm4.GetTankOrSelf(a)].kaisin2 = (byte)mm4.lvdata_set(sub_act, num2, 0);
+                                        mm4.btl_para[mm4.GetTankOrSelf(a)].meicyu2 = (ushort)mm4.lvdata_set(sub_act, num2, 1);
                                         // Case 6 applies its crit and accuracy bonuses and then
                                         // runs the same simultaneous-fire check as 64-76.
                                         goto case 64;
@@ -266,7 +266,7 @@ public partial class mm4
                                                 {
                                                     i = 0;
                                                 }
-                                                if (mm4.ࡂ(chara.ࡿ[i]) != -1)
+                                                if (mm4.CheckWeaponIcon(chara.ࡿ[i]) != -1)
                                                 {
                                                     num3 = 1;
                                                     break;
@@ -291,7 +291,7 @@ public partial class mm4
                                             int num3 = 0;
                                             // Starts at a random slot and wraps, so any non-empty
                                             // slot can be picked. After that the target is forced
-                                            // through ࡏ(a, 33) and taken from ezm[0].
+                                            // through BattleAi.CollectTargetsFor(a, 33) and taken from ezm[0].
                                             int i = mm4.RANSU_SET(3);
                                             for (int j = 0; j < 3; j++)
                                             {
@@ -310,7 +310,7 @@ public partial class mm4
                                             {
                                                 mm4.btl_para[a].sub_act1 = (short)i;
                                                 mm4.btl_para[a].sub_act2 = 0;
-                                                mm4.ࡏ(a, 33);
+                                                BattleAi.CollectTargetsFor(a, 33);
                                                 mm4.btl_para[a].trg_id = (byte)mm4.ezm[0];
                                                 mm4.fbc = 1;
                                             }
@@ -343,7 +343,7 @@ public partial class mm4
                                     // Attack is the base value from ࢽ plus weapon attack scaled by
                                     // weapon level in percent. For example, level 150 with kougeki
                                     // 40 adds 60. The ushort cast wraps any sum above 65535.
-                                    int num6 = (int)mm4.ࢽ(a, 1);
+                                    int num6 = (int)mm4.CalcUpParam(a, 1);
                                     int num7 = chara.CalcWeaponLv() * (int)itemData.GetSM_BUKI().kougeki / 100;
                                     mm4.buki_chishiki_hosei_get(a, num5);
                                     mm4.btl_para[a].atk_data0 = (ushort)(num6 + num7);
@@ -360,7 +360,7 @@ public partial class mm4
                                     {
                                         mm4.btl_para[a].act_zokusei = 2;
                                     }
-                                    mm4.fdh(a, 0, 1);
+                                    mm4.ShowBattleMessage(a, 0, 1);
                                     mm4.PC_anime_set(a);
                                 }
                                 else
@@ -368,7 +368,7 @@ public partial class mm4
                                     Debug.LogWarning("戦車攻撃！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！:" + sub_act);
                                     int no;
                                     // Type 5 fires its own tank number. Otherwise the tank is the
-                                    // one on the ࡉ(a) entry.
+                                    // one on the GetTankOrSelf(a) entry.
                                     if (mm4.btl_para[a].type == 5)
                                     {
                                         no = mm4.btl_para[a].no;
@@ -376,8 +376,8 @@ public partial class mm4
                                     }
                                     else
                                     {
-                                        no = mm4.btl_para[mm4.ࡉ(a)].no;
-                                        mm4.btl_para[mm4.ࡉ(a)].atk_no = 0;
+                                        no = mm4.btl_para[mm4.GetTankOrSelf(a)].no;
+                                        mm4.btl_para[mm4.GetTankOrSelf(a)].atk_no = 0;
                                     }
                                     int num9 = sub_act;
                                     valnetor.GDTank tnk = new valnetor.GDTank(no);
@@ -386,8 +386,8 @@ public partial class mm4
                                     {
                                         GDCItemData heiki = new GDCItemData(num);
                                         // The weapon fires only while fzy is below 100. At 100 or
-                                        // above, fdh(a, 1, 4) runs instead. An empty slot (no 0)
-                                        // takes fdh(a, 1, 5).
+                                        // above, ShowBattleMessage(a, 1, 4) runs instead. An empty slot (no 0)
+                                        // takes ShowBattleMessage(a, 1, 5).
                                         if (tnk.geu[num9].fzy < 100)
                                         {
                                             int num12 = tnk.geu[num9].CalcWeaponAttack();
@@ -412,21 +412,21 @@ public partial class mm4
                                             mm4.kaisin_data_set(a, num9);
                                             if (mm4.btl_para[a].type != 5)
                                             {
-                                                // The command state is copied to the ࡉ(a) entry and
+                                                // The command state is copied to the GetTankOrSelf(a) entry and
                                                 // a is then switched to it. Everything written after
                                                 // 359 goes to that entry, not to the rider.
-                                                mm4.btl_para[mm4.ࡉ(a)].sub_act1 = mm4.btl_para[a].sub_act1;
-                                                mm4.btl_para[mm4.ࡉ(a)].sub_act2 = mm4.btl_para[a].sub_act2;
-                                                mm4.btl_para[mm4.ࡉ(a)].sub_act3 = mm4.btl_para[a].sub_act3;
-                                                mm4.btl_para[mm4.ࡉ(a)].atk_cnt = mm4.btl_para[a].atk_cnt;
-                                                mm4.btl_para[mm4.ࡉ(a)].atk_speed = mm4.btl_para[a].atk_speed;
-                                                mm4.btl_para[mm4.ࡉ(a)].kaisin0 = mm4.btl_para[a].kaisin0;
-                                                mm4.btl_para[mm4.ࡉ(a)].noriori_f = mm4.btl_para[a].noriori_f;
-                                                mm4.btl_para[mm4.ࡉ(a)].voice = mm4.btl_para[a].voice;
-                                                mm4.btl_para[mm4.ࡉ(a)].pid = mm4.btl_para[a].pid;
-                                                mm4.btl_para[mm4.ࡉ(a)].cutin = mm4.btl_para[a].cutin;
-                                                mm4.btl_para[mm4.ࡉ(a)].trg_id = mm4.btl_para[a].trg_id;
-                                                a = mm4.ࡉ(a);
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].sub_act1 = mm4.btl_para[a].sub_act1;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].sub_act2 = mm4.btl_para[a].sub_act2;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].sub_act3 = mm4.btl_para[a].sub_act3;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].atk_cnt = mm4.btl_para[a].atk_cnt;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].atk_speed = mm4.btl_para[a].atk_speed;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].kaisin0 = mm4.btl_para[a].kaisin0;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].noriori_f = mm4.btl_para[a].noriori_f;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].voice = mm4.btl_para[a].voice;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].pid = mm4.btl_para[a].pid;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].cutin = mm4.btl_para[a].cutin;
+                                                mm4.btl_para[mm4.GetTankOrSelf(a)].trg_id = mm4.btl_para[a].trg_id;
+                                                a = mm4.GetTankOrSelf(a);
                                             }
                                             // num15 is read after the switch of a, so it is the
                                             // sub_act2 just copied in, before the weapon animation
@@ -470,12 +470,12 @@ public partial class mm4
                                         }
                                         else
                                         {
-                                            mm4.fdh(a, 1, 4);
+                                            mm4.ShowBattleMessage(a, 1, 4);
                                         }
                                     }
                                     else
                                     {
-                                        mm4.fdh(a, 1, 5);
+                                        mm4.ShowBattleMessage(a, 1, 5);
                                     }
                                 }
                                 break;
@@ -515,10 +515,10 @@ public partial class mm4
                                             }
                                         }
                                     }
-                                    mm4.btl_para[a].atk_data0 = (ushort)mm4.ࢽ(a, 1);
-                                    mm4.btl_para[a].atk_no = mm4.gco[act_no].tokusei;
-                                    mm4.btl_para[a].atk_hani = mm4.gco[act_no].hani;
-                                    mm4.btl_para[a].sub_act2 = mm4.gco[act_no].anime;
+                                    mm4.btl_para[a].atk_data0 = (ushort)mm4.CalcUpParam(a, 1);
+                                    mm4.btl_para[a].atk_no = mm4.BTL_ACT_DATA[act_no].tokusei;
+                                    mm4.btl_para[a].atk_hani = mm4.BTL_ACT_DATA[act_no].hani;
+                                    mm4.btl_para[a].sub_act2 = mm4.BTL_ACT_DATA[act_no].anime;
                                     mm4.btl_para[a].act_zokusei = 5;
                                     // Act numbers 0 and 1 get no message and no animation; only
                                     // the attack fields are set.
@@ -526,11 +526,11 @@ public partial class mm4
                                     {
                                         // The message is queued only when the act has text. The
                                         // animation is set either way.
-                                        if (mm4.gco[act_no].ActMsg() != null)
+                                        if (mm4.BTL_ACT_DATA[act_no].ActMsg() != null)
                                         {
                                             mm4.fab.btl_para_idx = (byte)a;
                                             mm4.fab.type = mm4.btl_para[a].type;
-                                            mm4.fdi((ushort)act_no);
+                                            mm4.ShowActMessage((ushort)act_no);
                                         }
                                         mm4.PC_anime_set(a);
                                     }
@@ -543,21 +543,21 @@ public partial class mm4
                                 {
                                     a
                                 });
-                                // For the special action, sub_act1 holds the gco act number
+                                // For the special action, sub_act1 holds the BTL_ACT_DATA act number
                                 // directly.
                                 int act_no = (int)mm4.btl_para[a].sub_act1;
-                                mm4.btl_para[a].atk_data0 = (ushort)mm4.ࢽ(a, 1);
-                                mm4.btl_para[a].atk_no = mm4.gco[act_no].tokusei;
-                                mm4.btl_para[a].atk_hani = mm4.gco[act_no].hani;
-                                mm4.btl_para[a].sub_act2 = mm4.gco[act_no].anime;
+                                mm4.btl_para[a].atk_data0 = (ushort)mm4.CalcUpParam(a, 1);
+                                mm4.btl_para[a].atk_no = mm4.BTL_ACT_DATA[act_no].tokusei;
+                                mm4.btl_para[a].atk_hani = mm4.BTL_ACT_DATA[act_no].hani;
+                                mm4.btl_para[a].sub_act2 = mm4.BTL_ACT_DATA[act_no].anime;
                                 mm4.btl_para[a].act_zokusei = 12;
                                 if (act_no > 1)
                                 {
-                                    if (mm4.gco[act_no].ActMsg() != null)
+                                    if (mm4.BTL_ACT_DATA[act_no].ActMsg() != null)
                                     {
                                         mm4.fab.btl_para_idx = (byte)a;
                                         mm4.fab.type = mm4.btl_para[a].type;
-                                        mm4.fdi((ushort)act_no);
+                                        mm4.ShowActMessage((ushort)act_no);
                                     }
                                     mm4.PC_anime_set(a);
                                 }
@@ -566,7 +566,7 @@ public partial class mm4
                         case 4:
                             break;
                         default:
-                            mm4.fdh(a, 0, 25);
+                            mm4.ShowBattleMessage(a, 0, 25);
                             break;
                     }
                     break;
@@ -610,11 +610,11 @@ public partial class mm4
                             {
                                 mm4.btl_para[a].kodo[num7].tamakazu--;
                             }
-                            mm4.btl_para[a].atk_no = mm4.gco[(int)mm4.btl_para[a].kodo[num7].kodo_no].tokusei;
+                            mm4.btl_para[a].atk_no = mm4.BTL_ACT_DATA[(int)mm4.btl_para[a].kodo[num7].kodo_no].tokusei;
                             // A counter-type move replays the stored geigeki_act and its
                             // animation, then clears it so it is used only once. Such moves do not
                             // recompute atk_data0.
-                            if (mm4.ࢊ[(int)mm4.btl_para[a].atk_no].atk_type == LFLAG_19)
+                            if (mm4.BTL_ATK_DATA[(int)mm4.btl_para[a].atk_no].atk_type == LFLAG_19)
                             {
                                 mm4.btl_para[a].atk_no = mm4.btl_para[a].geigeki_act;
                                 mm4.btl_para[a].sub_act2 = mm4.btl_para[a].geigeki_anime;
@@ -622,19 +622,19 @@ public partial class mm4
                             }
                             else
                             {
-                                mm4.btl_para[a].atk_data0 = (ushort)mm4.ࢽ(a, 1);
-                                mm4.btl_para[a].sub_act2 = mm4.gco[(int)mm4.btl_para[a].kodo[num7].kodo_no].anime;
+                                mm4.btl_para[a].atk_data0 = (ushort)mm4.CalcUpParam(a, 1);
+                                mm4.btl_para[a].sub_act2 = mm4.BTL_ACT_DATA[(int)mm4.btl_para[a].kodo[num7].kodo_no].anime;
                             }
-                            mm4.btl_para[a].atk_hani = mm4.gco[(int)mm4.btl_para[a].kodo[num7].kodo_no].hani;
+                            mm4.btl_para[a].atk_hani = mm4.BTL_ACT_DATA[(int)mm4.btl_para[a].kodo[num7].kodo_no].hani;
                             mm4.btl_para[a].sub_act1 = (short)mm4.btl_para[a].kodo[num7].act;
                             mm4.btl_para[a].act_zokusei = 3;
                             if (mm4.btl_para[a].kodo[num7].kodo_no > 1)
                             {
-                                if (mm4.gco[(int)mm4.btl_para[a].kodo[num7].kodo_no].ActMsg() != null)
+                                if (mm4.BTL_ACT_DATA[(int)mm4.btl_para[a].kodo[num7].kodo_no].ActMsg() != null)
                                 {
                                     mm4.fab.btl_para_idx = (byte)a;
                                     mm4.fab.type = mm4.btl_para[a].type;
-                                    mm4.fdi(mm4.btl_para[a].kodo[num7].kodo_no);
+                                    mm4.ShowActMessage(mm4.btl_para[a].kodo[num7].kodo_no);
                                 }
                                 mm4.PC_anime_set(a);
                             }
@@ -644,21 +644,21 @@ public partial class mm4
                 else
                 {
                     int act_no = (int)mm4.btl_para[a].sub_act1;
-                    mm4.btl_para[a].atk_data0 = (ushort)mm4.ࢽ(a, 1);
-                    mm4.btl_para[a].atk_no = mm4.gco[act_no].tokusei;
-                    mm4.btl_para[a].atk_hani = mm4.gco[act_no].hani;
+                    mm4.btl_para[a].atk_data0 = (ushort)mm4.CalcUpParam(a, 1);
+                    mm4.btl_para[a].atk_no = mm4.BTL_ACT_DATA[act_no].tokusei;
+                    mm4.btl_para[a].atk_hani = mm4.BTL_ACT_DATA[act_no].hani;
                     // sub_act1 must take the old sub_act2 before sub_act2 is overwritten with the
                     // animation on the next line.
                     mm4.btl_para[a].sub_act1 = (short)mm4.btl_para[a].sub_act2;
-                    mm4.btl_para[a].sub_act2 = mm4.gco[act_no].anime;
+                    mm4.btl_para[a].sub_act2 = mm4.BTL_ACT_DATA[act_no].anime;
                     mm4.btl_para[a].act_zokusei = 3;
                     if (act_no > 1)
                     {
-                        if (mm4.gco[act_no].ActMsg() != null)
+                        if (mm4.BTL_ACT_DATA[act_no].ActMsg() != null)
                         {
                             mm4.fab.btl_para_idx = (byte)a;
                             mm4.fab.type = mm4.btl_para[a].type;
-                            mm4.fdi((ushort)act_no);
+                            mm4.ShowActMessage((ushort)act_no);
                         }
                         mm4.PC_anime_set(a);
                     }
@@ -713,7 +713,7 @@ public partial class mm4
                         int num4 = -1;
                         if (mm4.btl_para[num3].noriori != 0)
                         {
-                            num4 = mm4.ࡉ(num3);
+                            num4 = mm4.GetTankOrSelf(num3);
                             int tank = DATA.in_player[num3].tank;
                             if (tank >= 0)
                             {
@@ -793,9 +793,9 @@ public partial class mm4
                 }
             case 5:
                 // If the actor is riding and ࡉ gives a valid entry, that entry acts in its place.
-                if (mm4.btl_para[mm4.fad].noriori != 0 && mm4.ࡉ(mm4.fad) != -1)
+                if (mm4.btl_para[mm4.fad].noriori != 0 && mm4.GetTankOrSelf(mm4.fad) != -1)
                 {
-                    mm4.fad = mm4.ࡉ(mm4.fad);
+                    mm4.fad = mm4.GetTankOrSelf(mm4.fad);
                 }
                 mm4.ezk[0] = mm4.fad;
                 mm4.ezl[0] = 0;
@@ -811,7 +811,7 @@ public partial class mm4
 
     /// <summary>
     /// Handles one status per call, with ezg as the step 0-14. When the status bit from fbe is set,
-    /// the matching gco act from array2 is played. After step 14, or when the action is skipped,
+    /// the matching BTL_ACT_DATA act from array2 is played. After step 14, or when the action is skipped,
     /// ezg resets and ezy moves to the next queued combatant.
     /// </summary>
     private static void jyotai_damage_set(int a)
@@ -859,31 +859,31 @@ public partial class mm4
             {
                 int num = (int)array2[mm4.ezg];
                 int num2 = a;
-                byte hani = mm4.gco[num].hani;
+                byte hani = mm4.BTL_ACT_DATA[num].hani;
                 // Range 52 is skipped for ids 10-13 (index 9-12) when ࡔ is false. That also ends
                 // the rest of the status steps for this combatant.
                 if (hani == 52)
                 {
                     int num3 = (int)(mm4.btl_para[num2].id - 1);
-                    if (num3 >= 9 && num3 < 13 && !mm4.ࡔ(num3))
+                    if (num3 >= 9 && num3 < 13 && !mm4.IsTankRidden(num3))
                     {
                         flag = true;
                     }
                 }
                 if (!flag)
                 {
-                    mm4.btl_para[a].atk_no = mm4.gco[num].tokusei;
-                    mm4.btl_para[a].atk_hani = mm4.gco[num].hani;
+                    mm4.btl_para[a].atk_no = mm4.BTL_ACT_DATA[num].tokusei;
+                    mm4.btl_para[a].atk_hani = mm4.BTL_ACT_DATA[num].hani;
                     mm4.btl_para[a].sub_act1 = 0;
-                    mm4.btl_para[a].sub_act2 = mm4.gco[num].anime;
+                    mm4.btl_para[a].sub_act2 = mm4.BTL_ACT_DATA[num].anime;
                     mm4.btl_para[a].trg_id = mm4.btl_para[num2].id;
                     mm4.btl_para[a].act_zokusei = 11;
                     mm4.btl_para[a].voice = 0;
                     mm4.fab.btl_para_idx = (byte)num2;
                     mm4.fab.type = mm4.btl_para[num2].type;
-                    mm4.fdi((ushort)num);
+                    mm4.ShowActMessage((ushort)num);
                     mm4.anime_set(a, 0, 0);
-                    mm4.ࢉ();
+                    mm4.SetBattleSpeed();
                     // The wait ezz is cut to a fifteenth for status effects.
                     mm4.ezz /= 15;
                     mm4.ezn = 1;
@@ -909,17 +909,17 @@ public partial class mm4
     }
 
     /// <summary>
-    /// Makes combatant a perform gco act b on itself as a single, non-rider hit. When msg is
+    /// Makes combatant a perform BTL_ACT_DATA act b on itself as a single, non-rider hit. When msg is
     /// nonzero, it is shown through fdg together with the act's message text.
     /// </summary>
     private static void jyotai_act_set(int a, ushort b, int msg = 0)
     {
         int reg = (int)b;
         mm4.btl_para[a].trg_id = mm4.btl_para[a].id;
-        mm4.btl_para[a].atk_no = mm4.gco[reg].tokusei;
-        mm4.btl_para[a].atk_hani = mm4.gco[reg].hani;
+        mm4.btl_para[a].atk_no = mm4.BTL_ACT_DATA[reg].tokusei;
+        mm4.btl_para[a].atk_hani = mm4.BTL_ACT_DATA[reg].hani;
         mm4.btl_para[a].sub_act1 = 0;
-        mm4.btl_para[a].sub_act2 = mm4.gco[reg].anime;
+        mm4.btl_para[a].sub_act2 = mm4.BTL_ACT_DATA[reg].anime;
         mm4.btl_para[a].act_zokusei = 11;
         mm4.btl_para[a].voice = 0;
         mm4.btl_para[a].atk_cnt = 1;
@@ -928,11 +928,11 @@ public partial class mm4
         {
             mm4.fab.btl_para_idx = (byte)a;
             mm4.fab.type = mm4.btl_para[a].type;
-            mm4.fdg(msg, mm4.gco[reg].ActMsg());
+            mm4.PutBattleMessage(msg, mm4.BTL_ACT_DATA[reg].ActMsg());
         }
         mm4.btl_para[a].noriori_f = 0;
         mm4.anime_set(a, 0, 0);
-        mm4.ࢉ();
+        mm4.SetBattleSpeed();
         mm4.ezz /= 15;
         mm4.ezn = 1;
     }
@@ -1101,7 +1101,7 @@ public partial class mm4
                                 {
                                     if (mm4.btl_para[a].syubi_type == 17)
                                     {
-                                        mm4.fdh(a, 0, F_TWO_BUKIYA);
+                                        mm4.ShowBattleMessage(a, 0, F_TWO_BUKIYA);
                                     }
                                     mm4.btl_para[a].syubi_type = 0;
                                 }
@@ -1223,7 +1223,7 @@ public partial class mm4
             mm4.faa--;
             if (mm4.faa <= 0)
             {
-                mm4.ࢢ();
+                mm4.RollRandom200();
                 for (int num = 0; num < 12; num++)
                 {
                     if (DATA.mons[num].no != 0 && DATA.mons[num].hikisu > 0 && DATA.mons[num].zokusei >= 4)
@@ -1240,7 +1240,7 @@ public partial class mm4
                                 DATA.mons[num].hikisu,
                                 DATA.mons[num].zokusei
                             });
-                            int num3 = mm4.fgk(DATA.mons[num].no, 1);
+                            int num3 = mm4.SERIES_GENERATE(DATA.mons[num].no, 1);
                             if (num3 != 0)
                             {
                                 SB_ATK sb_ATK = new SB_ATK();

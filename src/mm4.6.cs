@@ -13,10 +13,10 @@ public partial class mm4
         switch (DATA.SKIL_DATA[skillId].siyou_jyoken)
         {
             case 6:
-                ࡋ(11, btl_para[ezj].sub_act1, 0, skillId, skillLv, 0);
+                command_set(11, btl_para[ezj].sub_act1, 0, skillId, skillLv, 0);
                 break;
             case 9:
-                ࡋ(11, 4, 0, skillId, skillLv, 0);
+                command_set(11, 4, 0, skillId, skillLv, 0);
                 break;
             case 5:
             case 24:
@@ -25,34 +25,34 @@ public partial class mm4
                 // The last argument follows noriori, giving 0 when it equals 1 and 1 otherwise.
                 if (btl_para[ezj].noriori == 1)
                 {
-                    ࡋ(14, fcz(), 0, skillId, skillLv, 0);
+                    command_set(14, RollWeighted(), 0, skillId, skillLv, 0);
                 }
                 else
                 {
-                    ࡋ(14, fcz(), 0, skillId, skillLv, 1);
+                    command_set(14, RollWeighted(), 0, skillId, skillLv, 1);
                 }
                 break;
             case 18:
-                ࡋ(16, 0, 0, skillId, skillLv, 1);
+                command_set(16, 0, 0, skillId, skillLv, 1);
                 break;
             case 30:
                 if (btl_para[ezj].noriori == 1)
                 {
-                    ࡋ(3, skillId, 0, skillId, skillLv, 0);
+                    command_set(3, skillId, 0, skillId, skillLv, 0);
                 }
                 else
                 {
-                    ࡋ(3, skillId, 0, skillId, skillLv, 1);
+                    command_set(3, skillId, 0, skillId, skillLv, 1);
                 }
                 break;
             case 7:
             case 8:
             case 10:
             case 29:
-                ࡋ(3, skillId, 0, 0, skillLv, 0);
+                command_set(3, skillId, 0, 0, skillLv, 0);
                 break;
             default:
-                ࡋ(3, skillId, 0, 0, skillLv, 1);
+                command_set(3, skillId, 0, 0, skillLv, 1);
                 break;
         }
     }
@@ -86,7 +86,7 @@ public partial class mm4
 
 		case 7:
 
-			int pno = ࡉ( ezj );
+			int pno = GetTankOrSelf( ezj );
 			if( pno != -1 )
 			{
 				// The comparison is against the fixed value 100, not against hp_max.
@@ -109,7 +109,7 @@ public partial class mm4
 
             // ࡏ fills ezm with up to 23 slot indices, where -1 marks an unused entry. The first
             // match in that order becomes the target.
-            ࡏ(ezj, 46);
+            BattleAi.CollectTargetsFor(ezj, 46);
 
             for (int j = 0; j < 23; j++)
             {
@@ -127,7 +127,7 @@ public partial class mm4
 
         case 12:
 
-            ࡏ(ezj, 46);
+            BattleAi.CollectTargetsFor(ezj, 46);
 
             for (int k = 0; k < 23; k++)
             {
@@ -143,7 +143,7 @@ public partial class mm4
                             break;
                         case 1:
                         case 2:
-                            target = ࢷ(ezm[k]);
+                            target = FindRider(ezm[k]);
                             break;
                         default:
                             target = -1;
@@ -160,7 +160,7 @@ public partial class mm4
 
         case 14:
 
-            ࡏ(ezj, 46);
+            BattleAi.CollectTargetsFor(ezj, 46);
 
             for (int k = 0; k < 23; k++)
             {
@@ -218,7 +218,7 @@ public partial class mm4
             {
                 case 0:
                     charaId = (int)btl_para[ezj].id;
-                    partnerId = (int)btl_para[ࡉ(ezj)].id;
+                    partnerId = (int)btl_para[GetTankOrSelf(ezj)].id;
                     break;
                 case 1:
                 case 2:
@@ -235,7 +235,7 @@ public partial class mm4
             }
             else
             {
-                skillOwner = ࡉ(ezj);
+                skillOwner = GetTankOrSelf(ezj);
             }
             ezp = (int)btl_para[ezj].btcnt;
             ezq = (int)btl_para[ezj].kodo_cnt;
@@ -291,7 +291,7 @@ public partial class mm4
             }
             btl_para[ezj].atk_cnt = 1;
             Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理4s=pno:" + ezj);
-            ࠀ(ezj, 0);
+            Btl_Act_Set(ezj, 0);
             Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理4e=pno:" + ezj);
             if (ezp > 0)
             {
@@ -351,7 +351,7 @@ public partial class mm4
             {
                 case 0:
                     {
-                        int owner = ࡘ(ezj);
+                        int owner = GetActingIndex(ezj);
                         charaId = (int)btl_para[owner].id;
                         break;
                     }
@@ -365,7 +365,7 @@ public partial class mm4
             {
                 Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理3=pno:" + ezj);
                 btl_para[ezj].voice = 0;
-                fgv(ezj);
+                DecideConfusedAction(ezj);
                 ezp = (int)btl_para[ezj].btcnt;
                 ezq = (int)btl_para[ezj].kodo_cnt;
                 if (ezp == 0)
@@ -382,10 +382,10 @@ public partial class mm4
                 btl_para[ezj].atk_cnt = (byte)(countTable[renIndex] + renAdd);
                 ࢻ = 0;
                 Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5s=pno:" + ezj);
-                ࠀ(ezj, 0);
+                Btl_Act_Set(ezj, 0);
                 Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5e=pno:" + ezj);
                 Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5=pno:" + ezj);
-                ࣇ(ezj);
+                AfterAttack(ezj);
                 btl_para[ezj].btcnt = (sbyte)ezp;
                 btl_para[ezj].kodo_cnt = (sbyte)ezq;
                 return;
@@ -493,7 +493,7 @@ public partial class mm4
                     if (ezp == 0)
                     {
                         ezo++;
-                        fgb();
+                        nakama_kisu_check();
                     }
                     // Within a phase, a wait runs until ezo reaches ezl[ezy]. Once all animations
                     // are idle the wait is cut short.
@@ -523,7 +523,7 @@ public partial class mm4
                             case 0:
                                 if (cmsg.btlmsg_stat() == 0 || ezx == 0)
                                 {
-                                    if (fgc(ezj) == 0)
+                                    if (extra_act_check(ezj) == 0)
                                     {
                                         if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 272629819U) == 0U && btl_para[ezj].act != -2)
                                         {
@@ -533,7 +533,7 @@ public partial class mm4
                                             {
                                                 case 0:
                                                     {
-                                                        int owner = ࡘ(ezj);
+                                                        int owner = GetActingIndex(ezj);
                                                         charaId = (int)btl_para[owner].id;
                                                         break;
                                                     }
@@ -554,7 +554,7 @@ public partial class mm4
                                                     {
                                                         btl_para[ezj].task_no = 6;
                                                     }
-                                                    ࢉ();
+                                                    SetBattleSpeed();
                                                     ezy++;
                                                 }
                                                 else
@@ -600,7 +600,7 @@ public partial class mm4
                                 }
                                 if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 1U) == 0U)
                                 {
-                                    ffz(ezj);
+                                    jyotai_damage_set(ezj);
                                 }
                                 else
                                 {
@@ -617,7 +617,7 @@ public partial class mm4
                                 }
                                 if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 1U) == 0U)
                                 {
-                                    fga(ezj);
+                                    turn_end_proc(ezj);
                                 }
                                 else
                                 {
@@ -638,7 +638,7 @@ public partial class mm4
                                 {
                                     if (btl_para[ezj].act_zokusei != 15)
                                     {
-                                        ࡎ(ezj);
+                                        ridatu_fukki_start(ezj);
                                     }
                                     else
                                     {
@@ -657,7 +657,7 @@ public partial class mm4
                                 {
                                     if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 1U) == 0U)
                                     {
-                                        ࠐ(ezj);
+                                        nakama_act_set(ezj);
                                         break;
                                     }
                                     ezg = 0;
@@ -684,7 +684,7 @@ public partial class mm4
                             return;
                         }
                         ezf++;
-                        ࡻ();
+                        phase_init();
                     }
                 }
             }
@@ -1103,7 +1103,7 @@ public partial class mm4
     /// scales the defender's evasion as a percentage. The result is left in fae through
     /// CalcHitDamage.
     /// </summary>
-    private static void AttackDamageCalc(int rate, int critical, int evadeRate)
+    internal static void AttackDamageCalc(int rate, int critical, int evadeRate)
     {
         int[] raceGroup = new int[]
         {
@@ -1288,10 +1288,10 @@ public partial class mm4
             // defender's race group from raceGroup, with column 0 for attacking, and applies only
             // to attackers of type 0 to 2. The syuzoku index must be below 17, the length of
             // raceGroup.
-            damage = damage * mm4.JOB_DATA[(int)btl_para[fac].job].gea[(int)raceGroup[(int)btl_para[fad].syuzoku], 0] / 100;
+            damage = damage * mm4.JOB_DATA[(int)btl_para[fac].job].Value[(int)raceGroup[(int)btl_para[fad].syuzoku]][0] / 100;
             dprintf("対種族補正0:d*%d/100)=%d\n", new object[]
             {
-                mm4.JOB_DATA[(int)btl_para[fac].job].gea[(int)raceGroup[(int)btl_para[fad].syuzoku], 0],
+                mm4.JOB_DATA[(int)btl_para[fac].job].Value[(int)raceGroup[(int)btl_para[fad].syuzoku]][0],
                 damage
             });
         }
@@ -1299,10 +1299,10 @@ public partial class mm4
         {
             // Column 1 is the defending side. The defender's job scales damage by the attacker's
             // race group.
-            damage = damage * mm4.JOB_DATA[(int)btl_para[fad].job].gea[(int)raceGroup[(int)btl_para[fac].syuzoku], 1] / 100;
+            damage = damage * mm4.JOB_DATA[(int)btl_para[fad].job].Value[(int)raceGroup[(int)btl_para[fac].syuzoku]][1] / 100;
             dprintf("対種族補正1:d*%d/100)=%d\n", new object[]
             {
-                mm4.JOB_DATA[(int)btl_para[fac].job].gea[(int)raceGroup[(int)btl_para[fad].syuzoku], 1],
+                mm4.JOB_DATA[(int)btl_para[fac].job].Value[(int)raceGroup[(int)btl_para[fad].syuzoku]][1],
                 damage
             });
         }

@@ -23,7 +23,7 @@ public partial class mm4
 		};
 		if (btl_flg != 0)
 		{
-			SB_CTRL(a, (int)12, 0);
+			SetAtkResult(a, (int)12, 0);
 			return;
 		}
 		// b indexes e directly and must be 0..9; column 1 is stored in data4 and column 0 selects
@@ -35,7 +35,7 @@ public partial class mm4
 			// Case 4 fails outright off the field map, setting data1 to 0 without summoning.
 			if (!is_fieldmap())
 			{
-				SB_MSG_SET(fac, (uint)1, 18);
+				ShowBattleMessage(fac, 1, 18);
 				a.zokusei = 6;
 				a.data1 = 0;
 				return;
@@ -83,16 +83,16 @@ public partial class mm4
 				{
 					if ((int)new GDCMonData(f).leader == 1)
 					{
-						SB_MSG_SET((int)fad, (uint)0, (int)(uint)116);
+						ShowBattleMessage((int)fad, 0, (int)(uint)116);
 					}
 					else
 					{
-						SB_MSG_SET((int)fad, (uint)0, (int)(uint)117);
+						ShowBattleMessage((int)fad, 0, (int)(uint)117);
 					}
 				}
 				else
 				{
-					SB_MSG_SET((int)fad, (uint)0, (int)e[b][0]);
+					ShowBattleMessage((int)fad, 0, (int)e[b][0]);
 				}
 			}
 		}
@@ -110,7 +110,7 @@ public partial class mm4
 			if ((int)e[b][0] == 0)
 			{
 				dprintf("失敗メッセージ表示=%d\n", (int)e[b][0]);
-				SB_MSG_SET(fac, (uint)1, (int)(uint)118);
+				ShowBattleMessage(fac, 1, (int)(uint)118);
 			}
 			a.data1 = (int)0;
 		}
@@ -149,10 +149,10 @@ public partial class mm4
 				{
 					mons_in((ushort)c[d], (byte)1);
 				}
-				SB_MSG_SET(fad, (uint)0, (int)(uint)181);
+				ShowBattleMessage(fad, 0, (int)(uint)181);
 			}
 		}
-		SB_CTRL(atk, (int)12, (int)1);
+		SetAtkResult(atk, (int)12, (int)1);
 	}
 	public static void kisyu_tuika(
 		SB_ATK atk,
@@ -205,7 +205,7 @@ public partial class mm4
 				break;
 			}
 		}
-		SB_CTRL(atk, (int)12, (int)1);
+		SetAtkResult(atk, (int)12, (int)1);
 	}
 	public static void neraituke_syori(SB_ATK atk)
 	{
@@ -222,16 +222,16 @@ public partial class mm4
 				}
 			}
 		}
-		SB_CTRL(atk, (int)12, (int)1);
+		SetAtkResult(atk, (int)12, (int)1);
 	}
 	public static void gurd_syori(SB_ATK a)
 	{
 		btl_para[fac].flg2 |= (byte)1;
-		SB_CTRL(a, (int)12, (int)1);
+		SetAtkResult(a, (int)12, (int)1);
 	}
 	public static void act_msg_syori(int a)
 	{
-		SB_MSG_SET(fac, (uint)1, (int)((uint)a));
+		ShowBattleMessage(fac, 1, (int)((uint)a));
 	}
 	public static void jyunban_henkou(
 		SB_ATK a,
@@ -343,14 +343,14 @@ public partial class mm4
 		{
 			act_msg_syori(m[(int)mode]);
 		}
-		SB_CTRL(a, (int)12, (int)1);
+		SetAtkResult(a, (int)12, (int)1);
 	}
 	public static void car_dasi_syori(
 		SB_ATK atk,
 		int arg1,
 		int arg2)
 	{
-		SB_CTRL(atk, (int)12, (int)0);
+		SetAtkResult(atk, (int)12, (int)0);
 	}
 	public static void kyuketu_syori(SB_ATK atk)
 	{
@@ -370,7 +370,7 @@ public partial class mm4
 		SB_ATK a,
 		int item)
 	{
-		SB_CTRL(a, (int)12, (int)0);
+		SetAtkResult(a, (int)12, (int)0);
 	}
 	public static void copy_syori()
 	{
@@ -444,6 +444,101 @@ public partial class mm4
 		int b,
 		int c)
 	{
-		SB_CTRL(a, (int)12, (int)0);
+		SetAtkResult(a, (int)12, (int)0);
+	}
+	/// <summary>
+	/// True when the battle was met on the open map, not set up by an event.
+	/// </summary>
+	public static bool is_fieldmap()
+	{
+		return btl_event_no == 0;
+	}
+	/// <summary>
+	/// How many more monsters of number no (up to count) the enemy side has room for: the free
+	/// enemy slots 13..22. 0 means none can come in.
+	/// </summary>
+	public static int SERIES_GENERATE(int no, int count)
+	{
+		int free = 0;
+		for (int i = 13; i < 23; i++)
+		{
+			if (btl_para[i].seizon == 0 && (btl_para[i].jyotai & J_SAISEI_FLG) == 0U)
+			{
+				free++;
+			}
+		}
+		return free < count ? free : count;
+	}
+	/// <summary>
+	/// Puts slot a into this turn's order right after the one acting now (ezy), with the same
+	/// start delay.
+	/// </summary>
+	public static void jyunban_warikomi(int a)
+	{
+		for (int i = 22; i > ezy + 1; i--)
+		{
+			ezk[i] = ezk[i - 1];
+			ezl[i] = ezl[i - 1];
+		}
+		if (ezy + 1 < 23)
+		{
+			ezk[ezy + 1] = a;
+			ezl[ezy + 1] = ezl[ezy];
+		}
+	}
+	/// <summary>
+	/// Adds count monsters of number no to the ones that may come in later (DATA.mons), in the
+	/// entry of that monster or the first free one.
+	/// </summary>
+	public static void mons_in(ushort no, byte count)
+	{
+		int free = -1;
+		for (int i = 0; i < DATA.mons.Length; i++)
+		{
+			if (DATA.mons[i].no == no)
+			{
+				DATA.mons[i].hikisu = (byte)(DATA.mons[i].hikisu + count);
+				return;
+			}
+			if (free == -1 && DATA.mons[i].no == 0)
+			{
+				free = i;
+			}
+		}
+		if (free != -1)
+		{
+			DATA.mons[free].no = no;
+			DATA.mons[free].hikisu = count;
+		}
+	}
+	/// <summary>
+	/// Moves slot a later in this turn's order: its start delay becomes ratio percent of what it
+	/// was, counted from the end (so 54 puts it about half way back).
+	/// </summary>
+	public static void MOVE_TURN_SET_RATIO(int a, int ratio)
+	{
+		for (int i = 0; i < 23; i++)
+		{
+			if (ezk[i] == a)
+			{
+				ezl[i] = ezl[i] * (100 - ratio) / 100;
+			}
+		}
+	}
+	/// <summary>
+	/// The transformation is shown on the user itself: the target becomes the attacker.
+	/// </summary>
+	public static void SB_CENTER_SET(SB_ATK atk)
+	{
+		fad = fac;
+		atk.trg = btl_para[fac].id;
+	}
+	/// <summary>
+	/// The animation of the attack is the one the user was given for this action.
+	/// </summary>
+	public static void SB_ANIME_SET(SB_ATK atk)
+	{
+		atk.sub_act2 = btl_para[fac].sub_act2;
+		SetAtkResult(atk, 12, 1);
 	}
 }

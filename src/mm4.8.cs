@@ -5,7 +5,7 @@ public partial class mm4 {
     /// the attacker. Ends by setting fat to 1.
     /// </summary>
     public static void Btl_Naibu_Syori(SB_ATK atk) {
-        dprintf("Btl_Naibu_Syori: atk_no %d, type %d, zoku %d, id %d, trg %d\n", new object[] { atk.atk_no, ࢊ[atk.atk_no].atk_type, ࢊ[atk.atk_no].zokusei, atk.id, atk.trg });
+        dprintf("Btl_Naibu_Syori: atk_no %d, type %d, zoku %d, id %d, trg %d\n", new object[] { atk.atk_no, BTL_ATK_DATA[atk.atk_no].atk_type, BTL_ATK_DATA[atk.atk_no].zokusei, atk.id, atk.trg });
         // The result fields are reset first, because several branches only write some of them and
         // later checks such as "atk.data2 != 2" read whatever is left here.
         atk.zokusei = 0;
@@ -17,21 +17,21 @@ public partial class mm4 {
         atk.data6 = 0;
         // fac is the attacker's slot and fad the target's slot. A branch may later overwrite fac,
         // so the original attacker slot is kept in selfIdx for the death-flag check at the end.
-        fac = fde(atk.id);
+        fac = FindParaById(atk.id);
         int selfIdx = fac;
 
-        fad = fde(atk.trg);
+        fad = FindParaById(atk.trg);
         // If either side can't be resolved to a slot (-1), the attack is posted as result type 12
         // with a 0 flag and nothing else runs, not even the final death-flag handling or setting
         // fat.
         if (fac == -1 || fad == -1) {
-            ࢅ(atk, 12, 0);
+            SetAtkResult(atk, 12, 0);
             return;
         }
         // A target of type 0 is redirected to the slot returned by ࡉ before any effect applies.
         // Every branch below therefore sees that slot, never the type-0 slot.
         if (btl_para[fad].type == 0) {
-            fad = ࡉ(fad);
+            fad = GetTankOrSelf(fad);
             Debug.Log((object) ("対象が人間だったのでクルマに変更:%d" + fad));
         }
         // data6 starts at -1 for every resolved attack. Only a few branches (buff grants and the
@@ -80,16 +80,16 @@ public partial class mm4 {
         // The skill row supplies four shared working values: fag (effect type), fah (element), fal
         // (data1, unsigned) and fam (data2, signed). Many branches rescale or replace fal and fam
         // in place before using them.
-        fag = ࢊ[atkNo].atk_type;
-        fah = ࢊ[atkNo].zokusei;
+        fag = BTL_ATK_DATA[atkNo].atk_type;
+        fah = BTL_ATK_DATA[atkNo].zokusei;
         dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!atk_zokuseiセット！！！！！！！！！！！！！！！%d,%d\n", new object[] { fah, fac });
         // faj holds the attack power taken from the queued attack. Several branches replace it
         // with a derived power before calling ࠄ with a rate of 100.
         fai = atk.tama_type;
         faj = atk.atk_data0;
         fak = atk.kaisin;
-        fal = (uint) ࢊ[atkNo].data1;
-        fam = (int) ࢊ[atkNo].data2;
+        fal = (uint) BTL_ATK_DATA[atkNo].data1;
+        fam = (int) BTL_ATK_DATA[atkNo].data2;
         switch (fag) {
         case 0:
             atk.zokusei = 12;
@@ -98,13 +98,13 @@ public partial class mm4 {
         case 1:
         case 56:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 2:
             faj = (ushort) fal;
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 199:
@@ -112,25 +112,25 @@ public partial class mm4 {
             // faj is 3*20+10 = 70. The ushort casts wrap results above 65535.
             faj = (ushort) ((ushort) ((ushort) (btl_para[fac].lv * fal) + fam));
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 165:
             // This type is skipped without any damage when ࡣ finds a match for the attacker.
             // Otherwise the unit in btl_para[fac].komochi is marked dead before the hit is dealt.
-            if (ࡣ(fac) != -1) {
+            if (BattleAi.CheckChildAlive(fac) != -1) {
                 dprintf("kodomo skip %d\n", new object[] { fac });
                 break;
             }
             dprintf("ACT_KODOMO_NAGE %d %d\n", new object[] { fac, btl_para[fac].komochi });
             mons_sini_set(btl_para[fac].komochi);
     
-            ࠄ((int) fal, fam, 0);
+            AttackDamageCalc((int) fal, fam, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 3:
 
-            ࠄ((int) fal, fam, 0);
+            AttackDamageCalc((int) fal, fam, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 179:
@@ -139,17 +139,17 @@ public partial class mm4 {
             lvVal = lvdata_set(atk.sub_act1, atk.lv_d, 0);
             work = lvdata_set(atk.sub_act1, atk.lv_d, 1);
 
-            ࠄ(lvVal, work, 0);
+            AttackDamageCalc(lvVal, work, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 187:
             // The skill-row rate and parameter apply only when the target carries J_KODOFUNO_FLG.
             // Otherwise the hit is a plain 100-rate attack.
             if ((btl_para[fad].jyotai & J_KODOFUNO_FLG) != 0) {
-                ࠄ((int) fal, fam, 0);
+                AttackDamageCalc((int) fal, fam, 0);
             } else {
     
-                ࠄ(100, -1, 0);
+                AttackDamageCalc(100, -1, 0);
             }
             HP_genzan(atk, 1, 0, 0);
             break;
@@ -169,13 +169,13 @@ public partial class mm4 {
                 fam = -1;
             }
 
-            ࠄ((int) fal, fam, 0);
+            AttackDamageCalc((int) fal, fam, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 5:
         case 55:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 6:
@@ -199,7 +199,7 @@ public partial class mm4 {
             fad = PC_taisyo_henkou(fad);
             atk.trg = btl_para[fad].id;
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 0, 0, 0);
             break;
         case 212:
@@ -208,7 +208,7 @@ public partial class mm4 {
             // its own max HP, and type 2 units also get hakai_syori at 100/100.
             if (btl_para[fad].no < (int) (4)) {
 
-                ࠂ((int) fal, fam);
+                FixedDamageCalc((int) fal, fam);
                 HP_genzan(atk, 0, 0, 0);
                 dprintf("ＰＣダメージ:%d,%d\n", new object[] { fad, btl_para[fad].no });
             } else {
@@ -226,7 +226,7 @@ public partial class mm4 {
             break;
         case 9:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             // Follow-up effects in the branches below run only when the hit landed. atk.zokusei 4
             // and atk.data2 2 are the results HP_genzan leaves when it did not, so this guard
@@ -241,7 +241,7 @@ public partial class mm4 {
             break;
         case 10:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 // Targets whose race has bit 2 in MON_TYPE_DATA get a different status index from
@@ -256,7 +256,7 @@ public partial class mm4 {
             break;
         case 11:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (2)) != 0) {
@@ -272,7 +272,7 @@ public partial class mm4 {
             break;
         case 12:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (2)) != 0) {
@@ -286,7 +286,7 @@ public partial class mm4 {
             break;
         case 13:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (2)) != 0) {
@@ -300,7 +300,7 @@ public partial class mm4 {
             break;
         case 19:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 10, fam, 0);
@@ -320,11 +320,11 @@ public partial class mm4 {
             case 4:
             case 5:
     
-                ࠄ(100, 37, 0);
+                AttackDamageCalc(100, 37, 0);
                 break;
             default:
     
-                ࠄ(100, -1, 0);
+                AttackDamageCalc(100, -1, 0);
                 break;
             }
             if (faf == 0) {
@@ -341,11 +341,11 @@ public partial class mm4 {
             case 4:
             case 5:
     
-                ࠄ(100, 62, 0);
+                AttackDamageCalc(100, 62, 0);
                 break;
             default:
     
-                ࠄ(100, -1, 0);
+                AttackDamageCalc(100, -1, 0);
                 break;
             }
             if (faf == 0) {
@@ -364,11 +364,11 @@ public partial class mm4 {
     
                 // fal is passed as ࠄ's third argument here, not as the rate, which stays fixed at
                 // 100.
-                ࠄ(100, fam, (int) fal);
+                AttackDamageCalc(100, fam, (int) fal);
                 break;
             default:
     
-                ࠄ(100, -1, (int) fal);
+                AttackDamageCalc(100, -1, (int) fal);
                 break;
             }
 
@@ -381,7 +381,7 @@ public partial class mm4 {
                 fal = btl_para[fac].hp * 100 / btl_para[fac].hp_max;
             }
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 21, fam, 0);
@@ -390,7 +390,7 @@ public partial class mm4 {
             break;
         case 20:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 17, fam, 0);
@@ -399,7 +399,7 @@ public partial class mm4 {
             break;
         case 21:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 14, fam, 0);
@@ -408,7 +408,7 @@ public partial class mm4 {
             break;
         case 22:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 17, 100, 0);
@@ -417,7 +417,7 @@ public partial class mm4 {
             break;
         case 23:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 14, 100, 0);
@@ -426,7 +426,7 @@ public partial class mm4 {
             break;
         case 24:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 11, 100, 0);
@@ -435,7 +435,7 @@ public partial class mm4 {
             break;
         case 25:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 18, fam, 0);
@@ -444,7 +444,7 @@ public partial class mm4 {
             break;
         case 26:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 15, fam, 0);
@@ -453,7 +453,7 @@ public partial class mm4 {
             break;
         case 27:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 18, 100, 0);
@@ -462,7 +462,7 @@ public partial class mm4 {
             break;
         case 28:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 15, 100, 0);
@@ -471,7 +471,7 @@ public partial class mm4 {
             break;
         case 29:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 12, 100, 0);
@@ -486,7 +486,7 @@ public partial class mm4 {
 
             // Damage range runs from a third of fal up to fal: fal = 90 gives 30..90. fam is used
             // only as the shock parameter.
-            ࠂ((int) fal / 3, (int) fal);
+            FixedDamageCalc((int) fal / 3, (int) fal);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 denki_shock(atk, fam);
@@ -495,7 +495,7 @@ public partial class mm4 {
             break;
         case 30:
 
-            ࠂ((int) fal / 3, (int) fal);
+            FixedDamageCalc((int) fal / 3, (int) fal);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 denki_shock(atk, fam);
@@ -504,7 +504,7 @@ public partial class mm4 {
             break;
         case 32:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 denki_shock(atk, 18);
@@ -513,19 +513,19 @@ public partial class mm4 {
             break;
         case 33:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 // The second hit uses element 3 and the skill's own range, applied with
                 // HP_genzan's third flag.
                 fah = (int) (3);
-                ࠂ((int) fal, fam);
+                FixedDamageCalc((int) fal, fam);
                 HP_genzan(atk, 0, 0, 1);
             }
             break;
         case 34:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 // The extra hit is fal percent of the first hit's damage: fae 200 with fal 30
@@ -540,7 +540,7 @@ public partial class mm4 {
                 new object[] { fac }
             );
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 bunkaiRate = (int) fal;
@@ -571,7 +571,7 @@ public partial class mm4 {
             break;
         case 36:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 hakai_syori(atk, (int) fal, fam);
@@ -583,7 +583,7 @@ public partial class mm4 {
                 new object[] { fad }
             );
 
-            ࠄ((int) fal, fam, 0);
+            AttackDamageCalc((int) fal, fam, 0);
             HP_genzan(atk, 1, 0, 0);
             // The breaking follow-up applies only to targets of type 1 or 2.
             if (btl_para[fad].type == 1 || btl_para[fad].type == 2) {
@@ -594,7 +594,7 @@ public partial class mm4 {
             break;
         case 37:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 4, fam, 0);
@@ -603,7 +603,7 @@ public partial class mm4 {
             break;
         case 38:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 2, fam, 0);
@@ -612,7 +612,7 @@ public partial class mm4 {
             break;
         case 39:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 10, fam, 0);
@@ -621,7 +621,7 @@ public partial class mm4 {
             break;
         case 40:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 3, fam, 0);
@@ -630,7 +630,7 @@ public partial class mm4 {
             break;
         case 41:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 32, fam, 0);
@@ -639,7 +639,7 @@ public partial class mm4 {
             break;
         case 42:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 20, fam, 0);
@@ -648,7 +648,7 @@ public partial class mm4 {
             break;
         case 43:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 // Knockback happens with a fam-percent chance, using the RANSU_SET2 stream.
@@ -666,20 +666,20 @@ public partial class mm4 {
             break;
         case 44:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             // ࢄ runs between the damage roll and its application.
-            ࢄ();
+            RaceDamageBonus();
             HP_genzan(atk, 1, 0, 0);
             break;
         case 45:
 
-            ࠂ((int) fal, fam);
-            ࢄ();
+            FixedDamageCalc((int) fal, fam);
+            RaceDamageBonus();
             HP_genzan(atk, 1, 0, 0);
             break;
         case 46:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 20, 100, 0);
@@ -688,7 +688,7 @@ public partial class mm4 {
             break;
         case 47:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 3, 100, 0);
@@ -697,7 +697,7 @@ public partial class mm4 {
             break;
         case 48:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 16, 100, 0);
@@ -734,7 +734,7 @@ public partial class mm4 {
             break;
         case 53:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (((int) MON_TYPE_DATA[(int) btl_para[fad].syuzoku] & (int) (1)) != 0) {
                 // Drain takes fam percent of the damage done, and only from targets with bit 1 in
@@ -745,7 +745,7 @@ public partial class mm4 {
             break;
         case 206:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 0, 0, 0);
             fae = (int) fae * fam / (int) (100);
             kyuketu_syori(atk);
@@ -756,10 +756,10 @@ public partial class mm4 {
             // uses the fixed range.
             if (rnd < 50) {
 
-                ࠄ(100, -1, 0);
+                AttackDamageCalc(100, -1, 0);
                 fae = (int) fae / (10);
             } else {
-                ࠂ((int) fal, fam);
+                FixedDamageCalc((int) fal, fam);
             }
             HP_genzan(atk, 1, 0, 0);
             break;
@@ -771,7 +771,7 @@ public partial class mm4 {
             faj = (ushort) (((uint) (btl_para[fac].syubi * fal / 100)
             + fam));
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 59:
@@ -781,10 +781,10 @@ public partial class mm4 {
             savedTrg = (int) fad;
             fad = (int) fac;
             status_up_syori(atk, 3, fam, 0);
-            faj = (ushort) ࢽ(fac, 3);
+            faj = (ushort) CalcUpParam(fac, 3);
             fad = (int) savedTrg;
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 60:
@@ -792,12 +792,12 @@ public partial class mm4 {
             break;
         case 189:
             btl_para[fad].flg1 |= (ushort) fal;
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 190:
             // Clears the fal bits in flg1. The byte cast drops any bits above 8.
             btl_para[fad].flg1 = (byte) (btl_para[fad].flg1 & ~fal);
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 188:
             btl_para[fad].flg1 = (byte) (btl_para[fad].flg1 & ~fal);
@@ -810,7 +810,7 @@ public partial class mm4 {
             // message 122.
             switch (btl_para[fad].type) {
             case 1:
-                fdq(atk);
+                RedirectToRider(atk);
                 break;
             case 2:
                 failed = (int) (1);
@@ -819,15 +819,15 @@ public partial class mm4 {
             if (failed == 0) {
                 kougeki_chg_syori(atk, fam, fad);
             } else {
-                fdh(fad, 1, 122);
-                ࢅ(atk, 12, 0);
+                ShowBattleMessage(fad, 1, 122);
+                SetAtkResult(atk, 12, 0);
             }
             break;
         case 62:
             failed2 = (int) (0);
             switch (btl_para[fad].type) {
             case 1:
-                fdq(atk);
+                RedirectToRider(atk);
                 break;
             case 2:
                 failed2 = (int) (1);
@@ -845,24 +845,24 @@ public partial class mm4 {
                     if (!_CHARACTER_T.man_check(btl_para[fad].job)) {
                         status_up_syori_all(atk, fam);
                     } else {
-                        fdh(fad, 1, 122);
-                        ࢅ(atk, 12, 0);
+                        ShowBattleMessage(fad, 1, 122);
+                        SetAtkResult(atk, 12, 0);
                     }
                     break;
                 case 6:
                     if (new valnetor.GDChara(btl_para[fad].no).gex < 0) {
                         status_up_syori_all(atk, fam);
                     } else {
-                        fdh(fad, 1, 122);
-                        ࢅ(atk, 12, 0);
+                        ShowBattleMessage(fad, 1, 122);
+                        SetAtkResult(atk, 12, 0);
                     }
                     break;
                 case 7:
                     if (new valnetor.GDChara(btl_para[fad].no).gex > 0) {
                         status_up_syori_all(atk, fam);
                     } else {
-                        fdh(fad, 1, 122);
-                        ࢅ(atk, 12, 0);
+                        ShowBattleMessage(fad, 1, 122);
+                        SetAtkResult(atk, 12, 0);
                     }
                     break;
                 default:
@@ -871,8 +871,8 @@ public partial class mm4 {
                     break;
                 }
             } else {
-                fdh(fad, 1, 122);
-                ࢅ(atk, 12, 0);
+                ShowBattleMessage(fad, 1, 122);
+                SetAtkResult(atk, 12, 0);
             }
             break;
         case 156:
@@ -888,7 +888,7 @@ public partial class mm4 {
             meicyu_henka(atk, fam);
 
             // Damage range is fal to fal×1.2: fal = 50 gives 50..60.
-            ࠂ((int) fal, (int) (fal * 120 / 100));
+            FixedDamageCalc((int) fal, (int) (fal * 120 / 100));
             HP_genzan(atk, 1, 0, 0);
             break;
         case 64:
@@ -926,7 +926,7 @@ public partial class mm4 {
             break;
         case 73:
 
-            ࠄ((int) fal, -1, 0);
+            AttackDamageCalc((int) fal, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             // After the hit, the attacker becomes the escaping unit.
             fad = fac;
@@ -934,7 +934,7 @@ public partial class mm4 {
             break;
         case 74:
 
-            ࠄ(100, (int) fal, 0);
+            AttackDamageCalc(100, (int) fal, 0);
             HP_genzan(atk, 1, 0, 0);
             jibaku_syori(atk, fam);
             break;
@@ -982,7 +982,7 @@ public partial class mm4 {
                     fae = (int) (1);
                 }
                 HP_kaifuku(atk, (int) fae, 1, 2);
-                ࢅ(atk, 12, 1);
+                SetAtkResult(atk, 12, 1);
             }
             break;
         case 79:
@@ -998,19 +998,19 @@ public partial class mm4 {
             jyotai_cler(atk, 29, 100, 0);
             break;
         case 81:
-            fdq(atk);
-            ࢧ(atk);
+            RedirectToRider(atk);
+            RedirectToTankIfFull(atk);
             fae = (int) btl_para[fad].hp_max;
             HP_kaifuku(atk, (int) fae, 1, 1);
             break;
         case 82:
-            ࣂ(atk);
+            RedirectToTank(atk);
             fae = (int) btl_para[fad].hp_max;
             HP_kaifuku(atk, (int) fae, 2, 1);
             break;
         case 83:
-            fdq(atk);
-            ࢧ(atk);
+            RedirectToRider(atk);
+            RedirectToTankIfFull(atk);
             fae = (int) btl_para[fad].hp_max;
 
             HP_kaifuku(atk, (int) fae, 1, 1);
@@ -1064,11 +1064,11 @@ public partial class mm4 {
             break;
         case 91:
             yuubaku_henka(fal, (ushort) fam);
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 92:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             fad = fac;
             yuubaku_henka(fal, (ushort) fam);
@@ -1086,7 +1086,7 @@ public partial class mm4 {
             sizen_kaifuku_henka(atk, (byte) fal, (byte) fam);
             kaigomori_syori();
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 96:
@@ -1101,7 +1101,7 @@ public partial class mm4 {
             break;
         case 103:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             fad = fac;
             syubi_type_chg(atk, (int) fal, fam);
@@ -1123,7 +1123,7 @@ public partial class mm4 {
 
         case 50:
             btl_para[fac].act = (int) (-2);
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 169:
             dprintf(
@@ -1152,7 +1152,7 @@ public partial class mm4 {
         case 101:
             syubi_type_chg(atk, (int) fal, -1);
             btl_para[fad].baria += (ushort) fam;
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 181:
             // The barrier value is random in fal..fam-1. RANSU_SET is given fam minus fal, so fam
@@ -1208,7 +1208,7 @@ public partial class mm4 {
             break;
         case 123:
 
-            ࠂ(fam, (int) (fam * 120 / 100));
+            FixedDamageCalc(fam, (int) (fam * 120 / 100));
             HP_genzan(atk, 1, 0, 0);
             break;
         case 118:
@@ -1265,13 +1265,13 @@ public partial class mm4 {
         case 166:
             btl_para[fad].act_zokusei = 0;
             sibou_syori(atk, 0);
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 195:
             if (btl_para[fac].flg3 != 0) {
                 ࡠ(btl_para[fac].flg3);
             }
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 113:
             done = (int) (0);
@@ -1285,20 +1285,20 @@ public partial class mm4 {
                         && btl_para[fad].syori_no != (int) (35)
                         && btl_para[fad].syori_no != (int) (39)) {
                         fgl(fad);
-                        ࢅ(atk, 12, 1);
+                        SetAtkResult(atk, 12, 1);
                         done = (int) (1);
                         break;
                     }
                 }
             }
             if (done == 0) {
-                fdh(fad, 1, 100);
-                ࢅ(atk, 12, 0);
+                ShowBattleMessage(fad, 1, 100);
+                SetAtkResult(atk, 12, 0);
             }
             break;
         case 124:
             copy_syori();
-            ࢅ(atk, 9, 1);
+            SetAtkResult(atk, 9, 1);
             break;
         case 125:
             kisyu_tuika(atk, fal, (byte) fam);
@@ -1318,7 +1318,7 @@ public partial class mm4 {
         case 130:
             carRates = new byte[] {100, 100, 60, 80, 95};
 
-            ࠂ(fam * 80 / 100, fam);
+            FixedDamageCalc(fam * 80 / 100, fam);
             HP_genzan(atk, 1, 1, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 // fal indexes the five-entry carRates table, so it must be 0..4.
@@ -1332,24 +1332,24 @@ public partial class mm4 {
             syubi_type_chg(atk, 20, -1);
             break;
         case 153:
-            ࢅ(atk, 12, 0);
+            SetAtkResult(atk, 12, 0);
             break;
         case 133:
             break;
         case 135:
             btl_para[fad].baria += (ushort) fam;
-            fdh(fad, 1, 197);
-            ࢅ(atk, 12, 1);
+            ShowBattleMessage(fad, 1, 197);
+            SetAtkResult(atk, 12, 1);
             break;
         case 134:
-            fdh(fac, 0, 95);
+            ShowBattleMessage(fac, 0, 95);
             if (is_fieldmap()) {
                 ࢼࡁ[btl_para[fac].grp] |= (byte) fal;
-                ࢅ(atk, 12, 1);
+                SetAtkResult(atk, 12, 1);
             } else
             {
-                fdh(fac, 0, 17);
-                ࢅ(atk, 12, 0);
+                ShowBattleMessage(fac, 0, 17);
+                SetAtkResult(atk, 12, 0);
             }
             break;
         case 136:
@@ -1364,7 +1364,7 @@ public partial class mm4 {
 
             faj = (ushort) power;
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 137:
@@ -1381,13 +1381,13 @@ public partial class mm4 {
 
             faj = (ushort) power2;
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 138:
             btl_para[fad].next_trg = (sbyte) fac;
-            fdh(fad, 1, 77);
-            ࢅ(atk, 12, 1);
+            ShowBattleMessage(fad, 1, 77);
+            SetAtkResult(atk, 12, 1);
             break;
         case 140:
             if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & 2) != (int) (0)) {
@@ -1398,12 +1398,12 @@ public partial class mm4 {
                 }
                 syubi_chg_syori(atk, defChange, fad);
             } else {
-                fdh(fad, 1, 122);
+                ShowBattleMessage(fad, 1, 122);
             }
             break;
         case 197:
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 syubi_chg_syori(atk, fam, fad);
@@ -1411,11 +1411,11 @@ public partial class mm4 {
             }
             break;
         case 141:
-            weaponAtk = (int) ࢽ(fac, 1);
+            weaponAtk = (int) CalcUpParam(fac, 1);
             faj = (ushort) (weaponAtk *
                     lvdata_set(atk.sub_act1, atk.lv_d, 0) / 100);
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & (int) (2)) != 0) {
                 fae = (int) fae * fam / 100;
             }
@@ -1447,7 +1447,7 @@ public partial class mm4 {
                 fae = (int) (1);
             } else {
 
-                ࠄ(100, -1, 0);
+                AttackDamageCalc(100, -1, 0);
                 dprintf(
                     "！！！！！！！！！！！！禁断の注射器の処理＝武器処理１= %d\n",
                     new object[] { fac }
@@ -1514,9 +1514,9 @@ public partial class mm4 {
             }
             break;
         case 180:
-            fdq(atk);
-            ࢧ(atk);
-            fdh(fad, 0, F_DOZO_STEAL);
+            RedirectToRider(atk);
+            RedirectToTankIfFull(atk);
+            ShowBattleMessage(fad, 0, F_DOZO_STEAL);
             if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & (int) (1)) != 0) {
                 if (fal == 0) {
                     fal = DATA.SKIL_DATA[atk.sub_act1].data;
@@ -1527,10 +1527,10 @@ public partial class mm4 {
                 if (btl_para[fad].kaifuku >= 6) {
                     btl_para[fad].kaifuku = (byte) (5);
                 }
-                ࢅ(atk, 12, 1);
+                SetAtkResult(atk, 12, 1);
             } else {
-                fdh(fad, 1, 92);
-                ࢅ(atk, 12, 0);
+                ShowBattleMessage(fad, 1, 92);
+                SetAtkResult(atk, 12, 0);
             }
             break;
         case 139:
@@ -1544,9 +1544,9 @@ public partial class mm4 {
             btl_para[fad].up_ritu[1] = (ushort) fal;
             btl_para[fad].up_turn[1] = (sbyte) fam;
 
-            fdh(fad, 1, 125);
+            ShowBattleMessage(fad, 1, 125);
 
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             atk.data6 = 33;
             break;
         case 145:
@@ -1556,20 +1556,20 @@ public partial class mm4 {
             btl_para[fad].up_turn[2] = (sbyte) fam;
             btl_para[fad].hatudo_off = (int) (100);
 
-            fdh(fad, 1, 125);
+            ShowBattleMessage(fad, 1, 125);
 
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             atk.data6 = 39;
             break;
         case 146:
-            weaponAtk2 = (int) ࢽ(fac, 1);
+            weaponAtk2 = (int) CalcUpParam(fac, 1);
             rate = (int) fal;
             if (rate == 0) {
                 rate = (int) DATA.SKIL_DATA[atk.sub_act1].data;
             }
             faj = (ushort) (weaponAtk2 * rate / 100);
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.data2 != 2 && (btl_para[fad].jyotai & 1) == (int) (0)) {
                 rate = (int) fam;
@@ -1578,7 +1578,7 @@ public partial class mm4 {
                 if (faf == (int) (0)) {
                     faj = (ushort) (weaponAtk2 * rate / 100);
 
-                    ࠄ(100, 0, 0);
+                    AttackDamageCalc(100, 0, 0);
                 } else {
                     fae = (int) fae * rate / 100;
                 }
@@ -1586,7 +1586,7 @@ public partial class mm4 {
             }
             break;
         case 147:
-            weaponAtk3 = (int) ࢽ(fac, 1);
+            weaponAtk3 = (int) CalcUpParam(fac, 1);
             rate2 = (int) fal;
             hitParam = (int) fam;
             if (rate2 == (int) (0)) {
@@ -1598,19 +1598,19 @@ public partial class mm4 {
 
             faj = (ushort) (weaponAtk3 * rate2 / 100);
 
-            ࠄ(100, hitParam, 0);
+            AttackDamageCalc(100, hitParam, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 203:
             dprintf(
             "!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!破甲脚[%d]\n",
             new object[] { fac });
-            weaponAtk4 = (int) ࢽ(fac, 1);
+            weaponAtk4 = (int) CalcUpParam(fac, 1);
             rate4 = (int) fal;
 
             faj = (ushort) (weaponAtk4 * rate4 / 100);
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             if (atk.data2 != 2) {
                 bunkai_syori(atk, fam, 0);
@@ -1651,11 +1651,11 @@ public partial class mm4 {
             btl_para[fad].up_turn[0] = (sbyte) fam;
             btl_para[fad].hatudo_off = (int) (100);
 
-            fdh(fad, 1, 125);
-            fdh(fad, 1, LFLAG_12);
-            fdh(fad, 1, LFLAG_13);
+            ShowBattleMessage(fad, 1, 125);
+            ShowBattleMessage(fad, 1, LFLAG_12);
+            ShowBattleMessage(fad, 1, LFLAG_13);
 
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             atk.data6 = 39;
             break;
         case 149:
@@ -1664,27 +1664,27 @@ public partial class mm4 {
             switch (btl_para[fad].type) {
             case 0:
                 btl_para[fad].jyotai |= (uint) (4194304);
-                fad = ࡉ(fad);
+                fad = GetTankOrSelf(fad);
                 btl_para[fad].jyotai |= (uint) (4194304);
-                ࢅ(atk, 12, 1);
+                SetAtkResult(atk, 12, 1);
                 break;
             case 1:
             case 2:
                 btl_para[fad].jyotai |= (uint) (4194304);
-                fad = ࢷ(fad);
+                fad = FindRider(fad);
                 btl_para[fad].jyotai |= (uint) (4194304);
-                ࢅ(atk, 12, 1);
+                SetAtkResult(atk, 12, 1);
                 break;
             default:
     
                 btl_para[fad].jyotai |= (uint) (4194304);
-                ࢅ(atk, 12, 1);
+                SetAtkResult(atk, 12, 1);
                 break;
             }
             break;
         case 150:
             if (fam != 0) {
-                ࠂ((int) fal, fam);
+                FixedDamageCalc((int) fal, fam);
             } else {
                 // With fam 0, damage is the attacker's current HP times dmg_ritu.
                 fae = (int) btl_para[fac].hp * btl_para[fac].dmg_ritu;
@@ -1702,7 +1702,7 @@ public partial class mm4 {
                 new object[] { fac }
             );
             // Damage scales with level: lv 40 with fal 150 and fam 200 gives 60..80.
-            ࠂ((int) (btl_para[fac].lv * fal / 100),
+            FixedDamageCalc((int) (btl_para[fac].lv * fal / 100),
                 btl_para[fac].lv * (int) (fam) / (int) (100)
             );
 
@@ -1719,7 +1719,7 @@ public partial class mm4 {
 
             maxRate = value * 105 / 100;
 
-            ࠂ((int) (btl_para[fac].lv * minRate /
+            FixedDamageCalc((int) (btl_para[fac].lv * minRate /
                     (int) (100)), (int) (btl_para[fac].lv * maxRate / (int) (100))
             );
 
@@ -1741,36 +1741,36 @@ public partial class mm4 {
                     // lv ratio ×100 / fal. A fal or target level of 0 would divide by zero.
                     value = (int) (btl_para[fac].lv * 100 / (long) ((ulong) fal) / btl_para[fad].lv);
                     kodo_cancel(atk, (int) value, (int) (0));
-                    ࢅ(atk, 12, 0);
+                    SetAtkResult(atk, 12, 0);
                 }
             } else {
-                fdh(fad, 1, 100);
-                ࢅ(atk, 12, 0);
+                ShowBattleMessage(fad, 1, 100);
+                SetAtkResult(atk, 12, 0);
             }
             break;
         case 155:
             nugu_syori(atk, (int) fal, fam);
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 158:
             if (fal == 0) {
                 far = (ushort) fam;
 
-                fdh(fac, 1, 22);
+                ShowBattleMessage(fac, 1, 22);
             } else {
                 ࡃ = (ushort) fam;
 
-                fdh(fac, 1, 23);
+                ShowBattleMessage(fac, 1, 23);
             }
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 164:
-            fdh(fad, 1, (int) fal);
+            ShowBattleMessage(fad, 1, (int) fal);
 
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 160:
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             switch (fal) {
             case 0:
                 btl_flg |= 1;
@@ -1779,7 +1779,7 @@ public partial class mm4 {
                 if (btl_para[fac].no != (int) (10652)) {
                     hensin_syori(atk, (uint) (10652), 0);
 
-                    fdh(fac, 0, 195);
+                    ShowBattleMessage(fac, 0, 195);
                 }
                 btl_flg |= 1;
                 break;
@@ -1809,13 +1809,13 @@ public partial class mm4 {
                 pc_sini_set(fad);
                 atk.data6 = (int) (0);
                 atk.data3 = (int) (1);
-                ࢅ(atk, 12, 1);
+                SetAtkResult(atk, 12, 1);
             }
 
             break;
         case 163:
 
-            ࠂ((int) fal, fam);
+            FixedDamageCalc((int) fal, fam);
             HP_genzan(atk, 1, 0, 0);
             if (atk.data2 != 2) {
                 jyoutai_henka(atk, 14, 50, 0);
@@ -1825,9 +1825,9 @@ public partial class mm4 {
             }
             break;
         case 167:
-            fdh(fad, 1, LFLAG_25);
+            ShowBattleMessage(fad, 1, LFLAG_25);
             fas = (int) (1);
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 171:
             mons_sini_set(fad);
@@ -1840,7 +1840,7 @@ public partial class mm4 {
                 );
             }
 
-            ࠄ(100, fam, 0);
+            AttackDamageCalc(100, fam, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 194:
@@ -1849,7 +1849,7 @@ public partial class mm4 {
                 );
             }
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 177:
@@ -1859,8 +1859,8 @@ public partial class mm4 {
 
             // fal indexes both three-entry tables, so it must be 0..2.
             btl_para[fad].flg1 |= flagBits[fal];
-            fdh(fad, 0, messages[fal]);
-            ࢅ(atk, 12, 1);
+            ShowBattleMessage(fad, 0, messages[fal]);
+            SetAtkResult(atk, 12, 1);
             break;
         case 209:
             dprintf("巨大化処理=%d\n", new object[] { fad });
@@ -1870,18 +1870,18 @@ public partial class mm4 {
                 // Only a KyodaikaVal of 100 allows enlargement. Type 0 gets attack and defence at
                 // 200; type 3 must also be race 0, 10 or 11.
                 if (giantVal == (int) (100)) {
-                    fdh(fad, 1, F_TOWN_GUARD);
+                    ShowBattleMessage(fad, 1, F_TOWN_GUARD);
 
                     kougeki_chg_syori(atk, 200, fad);
                     syubi_chg_syori(atk, 200, fad);
 
                     atk.data2 = (int) (200);
 
-                    ࢅ(atk, 13, 1);
+                    SetAtkResult(atk, 13, 1);
                     dprintf("巨大化！\n", new object[] { fad });
                 } else {
-                    fdh(fad, 1, 100);
-                    ࢅ(atk, 13, 0);
+                    ShowBattleMessage(fad, 1, 100);
+                    SetAtkResult(atk, 13, 0);
                 }
                 break;
             case 3:
@@ -1890,34 +1890,34 @@ public partial class mm4 {
                     if (btl_para[fad].syuzoku == (int) (0)
                         || (int) btl_para[fad].syuzoku == 10
                         || btl_para[fad].syuzoku == 11) {
-                        fdh(fad, 1, F_TOWN_GUARD);
+                        ShowBattleMessage(fad, 1, F_TOWN_GUARD);
                         mons_kira_syori(atk);
 
                         atk.data2 = (int) (200);
-                        ࢅ(atk, 13, 1);
+                        SetAtkResult(atk, 13, 1);
                         dprintf("巨大化！\n", new object[] { fad });
                         break;
                     }
                 }
-                fdh(fad, 1, 100);
-                ࢅ(atk, 13, 0);
+                ShowBattleMessage(fad, 1, 100);
+                SetAtkResult(atk, 13, 0);
                 break;
             default:
     
-                fdh(fad, 1, 100);
-                ࢅ(atk, 13, 0);
+                ShowBattleMessage(fad, 1, 100);
+                SetAtkResult(atk, 13, 0);
                 break;
             }
             break;
         case 178:
             mons_kira_syori(atk);
 
-            fdh(fad, 0, 158);
-            ࢅ(atk, 12, 1);
+            ShowBattleMessage(fad, 0, 158);
+            SetAtkResult(atk, 12, 1);
             break;
         case 173:
             btl_para[fad].kabau_i = (sbyte) fac;
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 174:
             kodoIdx = new int[] {0, 1};
@@ -1929,7 +1929,7 @@ public partial class mm4 {
             tamaCount = (int) (btl_para[fac].kodo[kodoNo].tamakazu + 1);
             value = (int) ((uint) tamaCount * fal);
 
-            ࠂ(value, value * 120 / (int) (100));
+            FixedDamageCalc(value, value * 120 / (int) (100));
             HP_genzan(atk, 1, 0, 0);
             if (fam == 1 && atk.zokusei != 4 && atk.data2 != 2) {
                 denki_shock(atk, 18);
@@ -1940,13 +1940,13 @@ public partial class mm4 {
             rnd = (int) RANSU_SET((int) (100));
             if (rnd < fal) {
 
-                ࠄ(DATA.SKIL_DATA[atk.sub_act1].data, (int) (100), (int) (100));
+                AttackDamageCalc(DATA.SKIL_DATA[atk.sub_act1].data, (int) (100), (int) (100));
                 HP_genzan(atk, 0, 0, 0);
             } else {
                 atk.zokusei = (int) (0);
                 atk.data1 = (int) (0);
                 atk.data2 = (int) (2);
-                fdh(fad, 1, F_ESCORT_TO_U_ANEMONE);
+                ShowBattleMessage(fad, 1, F_ESCORT_TO_U_ANEMONE);
             }
             break;
         case 204:
@@ -1957,62 +1957,62 @@ public partial class mm4 {
             skillRate = (int) DATA.SKIL_DATA[atk.sub_act1].data;
             value = (int) (btl_para[fac].lv * skillRate);
     
-            ࠂ(value * 9 / 10, value * 11 / 10);
+            FixedDamageCalc(value * 9 / 10, value * 11 / 10);
             if (((int) MON_TYPE_DATA[btl_para[fad].syuzoku] & 2) != 0) {
                 fae = (int) ((long) fae * fal) / 100;
             }
             HP_genzan(atk, 1, 0, 0);
             break;
         case 210:
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 196:
             btl_para[fad].geigeki_down = (byte) fal;
-            fdh(fad, 1, 185);
-            ࢅ(atk, 12, 1);
+            ShowBattleMessage(fad, 1, 185);
+            SetAtkResult(atk, 12, 1);
             break;
         case 214:
             // These bonuses apply only when the target slot is exactly 9 above the attacker slot.
             if (fac == fad - (int) (9)) {
-                kaisin_hosei1 += fdn(atk, 0);
+                kaisin_hosei1 += GetItemKouka(atk, 0);
                 // Only the part of the second value above 25 is added.
-                work = fdn(atk, 1) - (int) (25);
+                work = GetItemKouka(atk, 1) - (int) (25);
                 if (work > 0) {
                     kaisin_hosei2 += work;
                 }
             }
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 215:
             if (fac == fad - (int) (9)) {
-                kougeki_hosei += fdn(atk, 0);
+                kougeki_hosei += GetItemKouka(atk, 0);
             }
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 216:
             if (((int) btl_para[fad].jyotai & 1) == (int) (0)
             && btl_para[fad].hp != (uint) (0)) {
-                fae = (int) fdn(atk, 0);
+                fae = (int) GetItemKouka(atk, 0);
                 SP_kaifuku(atk, (int) fae, 2);
             } else {
-                ࢅ(atk, 12, 0);
+                SetAtkResult(atk, 12, 0);
             }
             break;
         case 217:
-            btl_para[fad].enmaku_hosei1 += (byte) fdn(atk, 0);
-            btl_para[fad].enmaku_hosei2 += (byte) fdn(atk, 1);
-            ࢅ(atk, 12, 1);
+            btl_para[fad].enmaku_hosei1 += (byte) GetItemKouka(atk, 0);
+            btl_para[fad].enmaku_hosei2 += (byte) GetItemKouka(atk, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 218:
             if (fac == fad - (int) (9)) {
-                skill_inv_hosei += fdn(atk, 0);
+                skill_inv_hosei += GetItemKouka(atk, 0);
             }
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 219:
-            faj = (ushort) fdn(atk, 0);
+            faj = (ushort) GetItemKouka(atk, 0);
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 220:
@@ -2021,11 +2021,11 @@ public partial class mm4 {
             // partner first and then the original slot.
             switch (btl_para[fad].type) {
             case 0:
-                carIdx = (int) ࡉ(fad);
+                carIdx = (int) GetTankOrSelf(fad);
                 break;
             case 1:
             case 2:
-                fad = (int) ࢷ(fad);
+                fad = (int) FindRider(fad);
                 break;
             }
             if (fad != -1) {
@@ -2048,7 +2048,7 @@ public partial class mm4 {
                 );
                 jyotai_cler(atk, 0, 100, 1);
                 if (atk.data1 == (int) (1)) {
-                    fae = (int) fdn(atk, 0);
+                    fae = (int) GetItemKouka(atk, 0);
 
                     Debug.Log(
                         (object) (
@@ -2057,16 +2057,16 @@ public partial class mm4 {
                         )
                     );
                     HP_kaifuku(atk, (int) fae, 2, 1);
-                    ࢅ(atk, 12, 1);
+                    SetAtkResult(atk, 12, 1);
                 }
             }
 
             break;
         case 221:
-            exp_get_hosei += fdn(atk, 0);
-            gold_get_hosei += fdn(atk, 0);
+            exp_get_hosei += GetItemKouka(atk, 0);
+            gold_get_hosei += GetItemKouka(atk, 0);
 
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
             break;
         case 222:
             if (((int) btl_para[fad].jyotai & 1) == (int) (0)
@@ -2077,18 +2077,18 @@ public partial class mm4 {
                     );
                 SP_kaifuku(atk, (int) fae, 2);
             } else {
-                ࢅ(atk, 12, 0);
+                SetAtkResult(atk, 12, 0);
             }
             break;
         case 223:
             carIdx2 = (int) fad;
             switch (btl_para[fad].type) {
             case 0:
-                carIdx2 = (int) ࡉ(fad);
+                carIdx2 = (int) GetTankOrSelf(fad);
                 break;
             case 1:
             case 2:
-                fad = (int) ࢷ(fad);
+                fad = (int) FindRider(fad);
                 break;
             }
             if (fad != -1) {
@@ -2113,7 +2113,7 @@ public partial class mm4 {
                         )
                     );
                     HP_kaifuku(atk, (int) fae, 2, 1);
-                    ࢅ(atk, 12, 1);
+                    SetAtkResult(atk, 12, 1);
                 }
             }
             break;
@@ -2121,7 +2121,7 @@ public partial class mm4 {
 
             fae = (int) lvdata_set(atk.sub_act1, atk.lv_d, 0);
 
-            ࠂ(fae * 2 / 3, (int) (fae));
+            FixedDamageCalc(fae * 2 / 3, (int) (fae));
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 jyoutai_henka(atk, 14, 100, 0);
@@ -2136,7 +2136,7 @@ public partial class mm4 {
 
             fae = (int) lvdata_set(atk.sub_act1, atk.lv_d, 0);
 
-            ࠂ(fae / 3, (int) (fae));
+            FixedDamageCalc(fae / 3, (int) (fae));
             HP_genzan(atk, 1, 0, 0);
             if (atk.zokusei != 4 && atk.data2 != 2) {
                 denki_shock(atk, fam);
@@ -2147,7 +2147,7 @@ public partial class mm4 {
             faj = (ushort) ((uint) (btl_para[fac].lv) * lvdata_set(atk.sub_act1, atk.lv_d, 0)
             );
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         case 228:
@@ -2163,7 +2163,7 @@ public partial class mm4 {
             }
             btl_para[fad].hatudo_off = (byte) value;
 
-            ࢅ(atk, 12, 1);
+            SetAtkResult(atk, 12, 1);
 
             atk.data6 = (int) (40);
             break;
@@ -2173,7 +2173,7 @@ public partial class mm4 {
             faj = (ushort) (chara.CalcWeaponLv() * lvdata_set(atk.sub_act1, atk.lv_d,
                         0) / 100);
 
-            ࠄ(100, -1, 0);
+            AttackDamageCalc(100, -1, 0);
             HP_genzan(atk, 1, 0, 0);
             break;
         default:
@@ -2192,5 +2192,716 @@ public partial class mm4 {
             btl_lose_check();
         }
         fat = (int) (1);
+    }
+
+    /// <summary>
+    /// Applies the damage in fae to the target fad and posts it in atk: data1 the damage, data2
+    /// the hit kind (faf: 0 normal, 1 critical, 3 quadruple; 2 a miss), data3 the DMG_KEKKA,
+    /// data4 left for a drain. hit 1 or 2 rolls the attacker's miss_ritu first, and hit 1 also
+    /// misses a burrowed target (syubi_type 8 or 9). teisu 1 is the fixed-damage path, which
+    /// reports no critical. add 1 adds this hit to the damage already posted.
+    /// </summary>
+    public static void HP_genzan(SB_ATK atk, int hit, int teisu, int add) {
+        SB_PARA t = btl_para[fad];
+        if (add == 0) {
+            atk.zokusei = 0;
+            atk.data1 = 0;
+            atk.data3 = (short) DMG_KEKKA.DMG_KEKKA_NASI;
+        }
+        if (hit != 0 && (RANSU_SET(100) < (int) btl_para[fac].miss_ritu
+            || (hit == 1 && (t.syubi_type == 8 || t.syubi_type == 9)))) {
+            atk.data2 = 2;
+            t.dmg_f = -1;
+            t.dmg_i = (sbyte) fac;
+            return;
+        }
+        int damage = fae < 0 ? 0 : fae;
+        // A wall takes the damage first, as far as it holds.
+        if (teisu == 0 && t.baria != 0) {
+            int wall = damage < (int) t.baria ? damage : (int) t.baria;
+            t.baria = (ushort) (t.baria - wall);
+            damage -= wall;
+        }
+        if ((uint) damage > t.hp) {
+            damage = (int) t.hp;
+        }
+        t.hp -= (uint) damage;
+        fae = damage;
+        atk.data1 += damage;
+        atk.data2 = (short) (teisu == 0 ? faf : 0);
+        t.dmg_f = 1;
+        t.dmg_i = (sbyte) fac;
+        UpdateDamageFlags(fad);
+        if (t.hp == 0u && (t.jyotai & J_SINI_FLG) == 0u) {
+            atk.data3 = (short) sibou_syori(atk, 1);
+        }
+    }
+
+    /// <summary>
+    /// Takes the target fad down. People (type 0) fall with the death status; cars (1, 2) are
+    /// destroyed and their riders get off; monsters die and their exp and gold are counted for
+    /// the attacker's side. Returns the DMG_KEKKA for the result. mode 0 posts it in atk too.
+    /// </summary>
+    public static int sibou_syori(SB_ATK atk, int mode) {
+        SB_PARA t = btl_para[fad];
+        int kekka;
+        t.hp = 0u;
+        switch (t.type) {
+        case 0:
+            pc_sini_set(fad);
+            kekka = (int) DMG_KEKKA.DMG_KEKKA_SIBOU;
+            break;
+        case 1:
+        case 2:
+            t.jyotai |= J_SINI_FLG;
+            DismountRiders(fad, 130);
+            kekka = (int) DMG_KEKKA.DMG_KEKKA_SYA_TAIHA;
+            break;
+        default:
+            taosita_count(atk, fad);
+            mons_sini_set(fad);
+            kekka = (int) DMG_KEKKA.DMG_KEKKA_SIBOU;
+            break;
+        }
+        if (mode == 0) {
+            atk.zokusei = 3;
+            atk.data3 = (short) kekka;
+        }
+        return kekka;
+    }
+
+    /// <summary>
+    /// Counts a defeated enemy for the winners: its exp goes to ࢁࣁ and its gold to fao.
+    /// </summary>
+    public static void taosita_count(SB_ATK atk, int index) {
+        if (btl_para[index].grp != 0 && btl_para[index].type >= 3) {
+            ࢁࣁ += btl_para[index].exp;
+            fao += btl_para[index].gold;
+        }
+    }
+
+    /// <summary>
+    /// Heals the target fad by amount, up to hp_max. kind gives what the heal works on
+    /// (SEIBUTU_F living, KIKAI_F machines): a target of another kind is not healed. post 0
+    /// leaves the result of the attack as it is; otherwise the heal is posted as a drain in data4.
+    /// </summary>
+    public static void HP_kaifuku(SB_ATK atk, int amount, int kind, int post) {
+        SB_PARA t = btl_para[fad];
+        int tkind;
+        switch (t.type) {
+        case 0: tkind = SEIBUTU_F; break;
+        case 1: case 2: tkind = KIKAI_F; break;
+        default: tkind = MON_TYPE_DATA[t.syuzoku]; break;
+        }
+        int healed = 0;
+        if ((tkind & kind) != 0 && (t.jyotai & J_SINI_FLG) == 0u && amount > 0) {
+            healed = amount;
+            if ((uint) healed > t.hp_max - t.hp) {
+                healed = (int) (t.hp_max - t.hp);
+            }
+            t.hp += (uint) healed;
+            UpdateDamageFlags(fad);
+        }
+        fae = healed;
+        if (post != 0) {
+            SetAtkResult(atk, 3, (short) (healed > 0 ? 1 : 0));
+            atk.data4 = healed;
+        }
+    }
+
+    /// <summary>
+    /// Refills the target's special points: amount goes to hp2, up to hp_max2.
+    /// </summary>
+    public static void SP_kaifuku(SB_ATK atk, int amount, int post) {
+        SB_PARA t = btl_para[fad];
+        if (amount > 0) {
+            if ((uint) amount > t.hp_max2 - t.hp2) {
+                amount = (int) (t.hp_max2 - t.hp2);
+            }
+            t.hp2 += (uint) amount;
+        }
+        SetAtkResult(atk, 12, (short) (amount > 0 ? 1 : 0));
+    }
+
+    /// <summary>
+    /// Puts status no (an fbe index) on the target fad. The chance is rate percent, scaled by the
+    /// target's resistance to the element fah; self 1 always succeeds. A dead target, or one that
+    /// already has the status, is not changed. data1 is 1 on success.
+    /// </summary>
+    public static void jyoutai_henka(SB_ATK atk, int no, int rate, int self) {
+        SB_PARA t = btl_para[fad];
+        uint flag = fbe[no];
+        int chance = rate * (int) t.zokusei[fah] / 100;
+        bool ok = (t.jyotai & J_SINI_FLG) == 0u && (t.jyotai & flag) == 0u
+            && (self != 0 || RANSU_SET(100) < chance);
+        if (ok) {
+            t.jyotai |= flag;
+            // A status that stops the unit also cancels the action it still had this turn.
+            if ((flag & J_KODOFUNO_FLG) != 0u) {
+                t.act = -2;
+            }
+        }
+        SetAtkResult(atk, 12, (short) (ok ? 1 : 0));
+        if (ok) {
+            atk.data6 = (short) no;
+        }
+    }
+
+    /// <summary>
+    /// Clears a status from the target fad: no 0 clears every status but death, any other no the
+    /// whole family of fbf[no]. The chance is rate percent; data1 is 1 when something was cleared.
+    /// self 1 also revives a fallen person (clears death) when no is 0.
+    /// </summary>
+    public static void jyotai_cler(SB_ATK atk, int no, int rate, int self) {
+        SB_PARA t = btl_para[fad];
+        uint mask = no == 0 ? ~J_SINI_FLG & ~J_HINSI_FLG : fbf[no];
+        if (no == 0 && self != 0 && t.type == 0) {
+            mask |= J_SINI_FLG;
+        }
+        bool ok = (t.jyotai & mask) != 0u && RANSU_SET(100) < rate;
+        if (ok) {
+            t.jyotai &= ~mask;
+        }
+        SetAtkResult(atk, 12, (short) (ok ? 1 : 0));
+    }
+
+    /// <summary>
+    /// Puts the hit back as the attack's result after a follow-up (a status roll posts result 12
+    /// over it): damage kind 0 with the damage HP_genzan left in fae.
+    /// </summary>
+    public static void to_R_ATK_set(SB_ATK atk) {
+        atk.zokusei = 0;
+        atk.data1 = fae;
+    }
+
+    /// <summary>
+    /// Ends the battle when one side is gone: BTL_WIN when no enemy in slots 13-22 is alive, then
+    /// the loss check.
+    /// </summary>
+    public static void btl_win_check() {
+        bool enemy = false;
+        for (int i = 13; i < 23; i++) {
+            if (btl_para[i].seizon != 0 && (btl_para[i].jyotai & J_SINI_FLG) == 0u && btl_para[i].grp != 0) {
+                enemy = true;
+            }
+        }
+        if (!enemy) {
+            btl_flg |= BTL_WIN;
+        }
+        btl_lose_check();
+    }
+
+    /// <summary>
+    /// BTL_LOSE when no party member (slots 0-8, group 0) can still fight, on foot or in a car.
+    /// </summary>
+    public static void btl_lose_check() {
+        for (int i = 0; i < 13; i++) {
+            SB_PARA p = btl_para[i];
+            if (p.seizon != 0 && p.grp == 0 && (p.jyotai & J_SINI_FLG) == 0u && p.type <= 2) {
+                return;
+            }
+        }
+        btl_flg |= BTL_LOSE;
+    }
+
+    /// <summary>
+    /// Brings the target fad back into the fight with half its HP.
+    /// </summary>
+    public static void btl_fukki_syori(SB_ATK atk) {
+        SB_PARA t = btl_para[fad];
+        bool ok = (t.jyotai & J_SINI_FLG) != 0u || t.seizon == 0;
+        if (ok) {
+            t.seizon = 1;
+            t.jyotai &= ~J_SINI_FLG;
+            t.hp = t.hp_max / 2u;
+            t.act = -2;
+            UpdateDamageFlags(fad);
+        }
+        SetAtkResult(atk, 12, (short) (ok ? 1 : 0));
+    }
+
+    /// <summary>
+    /// A finished escape or knock-out takes the target out of the battle (seizon 0) without
+    /// killing it; the result is DMG_KAKKA_RIDATU. A party member leaving sets BTL_NIGETA when
+    /// no one of the party is left.
+    /// </summary>
+    private static void ridatu_set(SB_ATK atk) {
+        SB_PARA t = btl_para[fad];
+        t.seizon = 0;
+        t.act = -2;
+        atk.zokusei = 0;
+        atk.data1 = 0;
+        atk.data3 = (short) DMG_KEKKA.DMG_KAKKA_RIDATU;
+        if (t.grp == 0) {
+            t.flg1 |= (ushort) RIDATU_FLG;
+        }
+    }
+
+    /// <summary>
+    /// Escape of the whole party: succeeds at the rate from the levels of both sides (at least
+    /// 20 percent, the party's average level against the enemies'), and ends the battle with
+    /// BTL_NIGETA. data1 is 1 on success.
+    /// </summary>
+    public static void nigeru_check1(SB_ATK atk) {
+        int pl = 0, pn = 0, el = 0, en = 0;
+        for (int i = 0; i < 23; i++) {
+            if (btl_para[i].seizon == 0) continue;
+            if (i < 13) { pl += btl_para[i].lv; pn++; } else { el += btl_para[i].lv; en++; }
+        }
+        int rate = 50;
+        if (pn != 0 && en != 0) {
+            rate = 50 + (pl / pn - el / en) * 5;
+        }
+        if (rate < 20) rate = 20;
+        bool ok = RANSU_SET(100) < rate;
+        if (ok) {
+            btl_flg |= BTL_NIGETA;
+            bt_work.nigeru = 1;
+        }
+        SetAtkResult(atk, 12, (short) (ok ? 1 : 0));
+    }
+
+    /// <summary>
+    /// The target fad runs away at rate percent (200 always). The boss of the battle and a
+    /// target that cannot move never run. data1 is 1 when it ran; mode picks the message.
+    /// </summary>
+    public static void nigeru_check2(SB_ATK atk, int rate, int mode) {
+        SB_PARA t = btl_para[fad];
+        bool ok = (t.flg1 & 1) == 0 && (t.jyotai & J_KODOFUNO_FLG) == 0u && RANSU_SET(100) < rate;
+        if (ok) {
+            ridatu_set(atk);
+            atk.data1 = 1;
+            ShowBattleMessage(fad, 0, 20 + mode);
+        } else {
+            SetAtkResult(atk, 12, 0);
+        }
+    }
+
+    /// <summary>
+    /// The attacker itself runs away.
+    /// </summary>
+    public static void nigeru_check3(SB_ATK atk) {
+        fad = fac;
+        atk.trg = btl_para[fad].id;
+        nigeru_check2(atk, 200, 0);
+    }
+
+    /// <summary>
+    /// Every enemy of monster number no runs away.
+    /// </summary>
+    public static void nigeru_check4(SB_ATK atk, ushort no) {
+        int keep = fad;
+        int n = 0;
+        for (int i = 13; i < 23; i++) {
+            if (btl_para[i].seizon != 0 && btl_para[i].no == no) {
+                fad = i;
+                ridatu_set(atk);
+                n++;
+            }
+        }
+        fad = keep;
+        SetAtkResult(atk, 12, (short) (n != 0 ? 1 : 0));
+    }
+
+    /// <summary>
+    /// Blows the target out of the battle (DMG_KAKKA_FUKITOBASI); the game flag flag is set so
+    /// the event knows it happened.
+    /// </summary>
+    public static void fukitobasi_syori(SB_ATK atk, int flag) {
+        SB_PARA t = btl_para[fad];
+        t.seizon = 0;
+        t.act = -2;
+        atk.data3 = (short) DMG_KEKKA.DMG_KAKKA_FUKITOBASI;
+        SetGameFlagForceU32(1u, flag, 0);
+    }
+
+    /// <summary>
+    /// Cancels the target's action this turn at rate percent (0 takes the skill's own rate).
+    /// </summary>
+    public static void kodo_cancel(SB_ATK atk, int rate, int mode) {
+        if (rate == 0) {
+            rate = DATA.SKIL_DATA[atk.sub_act1].data;
+        }
+        bool ok = btl_para[fad].act != -2 && RANSU_SET(100) < rate;
+        if (ok) {
+            btl_para[fad].act = -2;
+        }
+        SetAtkResult(atk, 12, (short) (ok ? 1 : 0));
+    }
+
+    /// <summary>
+    /// Sets the attack of target no to rate percent of its own (up_ritu[1], the attack rate that
+    /// CalcUpParam applies).
+    /// </summary>
+    public static void kougeki_chg_syori(SB_ATK atk, int rate, int no) {
+        btl_para[no].up_ritu[1] = (ushort) rate;
+        SetAtkResult(atk, 12, 1);
+        atk.data6 = (short) (rate >= 100 ? 33 : 34);
+    }
+
+    /// <summary>
+    /// Sets the defence of target no to rate percent (up_ritu[0]).
+    /// </summary>
+    public static void syubi_chg_syori(SB_ATK atk, int rate, int no) {
+        btl_para[no].up_ritu[0] = (ushort) rate;
+        SetAtkResult(atk, 12, 1);
+        atk.data6 = (short) (rate >= 100 ? 35 : 36);
+    }
+
+    /// <summary>
+    /// Sets the speed of target no to rate percent (up_ritu[2]) for turns turns.
+    /// </summary>
+    public static void speed_chg_syori(SB_ATK atk, int rate, int no, int turns) {
+        btl_para[no].up_ritu[2] = (ushort) rate;
+        btl_para[no].up_turn[2] = (sbyte) turns;
+        SetAtkResult(atk, 12, 1);
+        atk.data6 = (short) (rate >= 100 ? 37 : 38);
+    }
+
+    /// <summary>
+    /// Raises stat kind (CalcUpParam's 0 HP, 1 attack, 2 defence, 3 speed) of the target by
+    /// step up_hosei steps, at most 10.
+    /// </summary>
+    public static void status_up_syori(SB_ATK atk, int kind, int step, int mode) {
+        int v = btl_para[fad].up_hosei[kind] + step;
+        if (v > 10) v = 10;
+        if (v < 0) v = 0;
+        btl_para[fad].up_hosei[kind] = (byte) v;
+        SetAtkResult(atk, 12, 1);
+        atk.data6 = (short) (33 + kind * 2);
+    }
+
+    /// <summary>
+    /// status_up_syori for attack, defence and speed together.
+    /// </summary>
+    public static void status_up_syori_all(SB_ATK atk, int step) {
+        for (int kind = 1; kind <= 3; kind++) {
+            status_up_syori(atk, kind, step, 0);
+        }
+        atk.data6 = 39;
+    }
+
+    /// <summary>
+    /// Accuracy of the target moves by value (meicyu, 0 to 100).
+    /// </summary>
+    public static void meicyu_henka(SB_ATK atk, int value) {
+        int v = btl_para[fad].meicyu + value;
+        btl_para[fad].meicyu = (ushort) (v < 0 ? 0 : v > 100 ? 100 : v);
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// Evasion of the target moves by value (kaihi, 0 to 100).
+    /// </summary>
+    public static void kaihi_henka(SB_ATK atk, int value) {
+        int v = btl_para[fad].kaihi + value;
+        btl_para[fad].kaihi = (ushort) (v < 0 ? 0 : v > 100 ? 100 : v);
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// The target's defence type becomes type; turns -1 keeps it for the battle, otherwise
+    /// syubi_turn counts it down.
+    /// </summary>
+    public static void syubi_type_chg(SB_ATK atk, int type, int turns) {
+        btl_para[fad].syubi_type = (byte) type;
+        btl_para[fad].syubi_turn = (byte) (turns < 0 ? 0 : turns);
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// Element resistance no of the target becomes value.
+    /// </summary>
+    public static void zokusei_henka(SB_ATK atk, int no, short value) {
+        btl_para[fad].zokusei[no] = value;
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// Every element resistance of the target goes back to 100.
+    /// </summary>
+    public static void zokusei_henka2() {
+        for (int i = 0; i < btl_para[fad].zokusei.Length; i++) {
+            btl_para[fad].zokusei[i] = 100;
+        }
+    }
+
+    /// <summary>
+    /// The element of the target's attack becomes no (act_zokusei stays), for turns turns.
+    /// </summary>
+    public static void zokusei_chg_syori(SB_ATK atk, int no, int turns) {
+        btl_para[fad].ent_zokusei = (byte) no;
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// Resistance no of the target becomes value percent.
+    /// </summary>
+    public static void zokusei_chg_syoriB(SB_ATK atk, int no, int value) {
+        btl_para[fad].zokusei[no] = (short) value;
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// The target's race becomes race (syuzoku) and its intelligence chinou.
+    /// </summary>
+    public static void syuzoku_henka(SB_ATK atk, byte race, byte chinou) {
+        btl_para[fad].syuzoku = race;
+        if (chinou != 0) {
+            btl_para[fad].chinou = (sbyte) chinou;
+        }
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// Natural regeneration of the target: kaifuku (the regeneration table index) and syuuri
+    /// (the repair one).
+    /// </summary>
+    public static void sizen_kaifuku_henka(SB_ATK atk, byte heal, byte repair) {
+        btl_para[fad].kaifuku = heal;
+        btl_para[fad].syuuri = repair;
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// Heals of this battle count double: the heal in fae is doubled for a target whose
+    /// regeneration is up (kyodaika set).
+    /// </summary>
+    public static void kaifuku_baika_syori() {
+        if (btl_para[fad].kyodaika != 0) {
+            fae *= 2;
+        }
+    }
+
+    /// <summary>
+    /// The target shuts itself in: it stops acting and guards for the turn.
+    /// </summary>
+    public static void kaigomori_syori() {
+        btl_para[fad].act = -2;
+        btl_para[fad].guard_time = 70;
+    }
+
+    /// <summary>
+    /// The luring rates of the battle: far for the group's and ࡃ for the single call.
+    /// </summary>
+    public static void yuubaku_henka(uint group, ushort rate) {
+        if (group != 0u) {
+            far = rate;
+        } else {
+            ࡃ = rate;
+        }
+    }
+
+    /// <summary>
+    /// Repairs the car fad by amount (HP of a type 1 or 2 unit); mode 1 also clears its damage
+    /// flags and part break.
+    /// </summary>
+    public static void syuuri_syori(SB_ATK atk, int amount, int mode) {
+        HP_kaifuku(atk, amount, KIKAI_F, 1);
+        if (mode == 1) {
+            btl_para[fad].part_hakai = 0;
+        }
+    }
+
+    /// <summary>
+    /// Refills ammunition: count shots to every action of the target, or all of them when
+    /// mode is 1.
+    /// </summary>
+    public static void tamakazu_up_syori(SB_ATK atk, int count, int mode) {
+        SB_PARA t = btl_para[fad];
+        for (int i = 0; i < t.kodo.Length; i++) {
+            if (t.kodo[i] == null) continue;
+            int v = t.kodo[i].tamakazu + count;
+            t.kodo[i].tamakazu = (byte) (v > TAMA_MUGEN_NO - 1 ? TAMA_MUGEN_NO - 1 : v);
+        }
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// The attacker blows itself up: mode 0 deals its own HP times dmg_ritu percent to the
+    /// target, the others only take the attacker down (2 without exp for the enemy side, 3 as
+    /// a plain leave).
+    /// </summary>
+    public static void jibaku_syori(SB_ATK atk, int mode) {
+        if (mode == 0) {
+            fae = (int) (btl_para[fac].hp * btl_para[fac].dmg_ritu / 100u);
+            HP_genzan(atk, 0, 1, 0);
+        }
+        int keep = fad;
+        fad = fac;
+        if (mode == 3) {
+            ridatu_set(atk);
+        } else {
+            btl_para[fac].hp = 0u;
+            sibou_syori(atk, 1);
+        }
+        fad = keep;
+        atk.zokusei = 14;
+    }
+
+    /// <summary>
+    /// Shock of a heavy hit: the target loses its action at rate percent.
+    /// </summary>
+    public static void syogeki_atk(SB_ATK atk, int rate) {
+        if (RANSU_SET(100) < rate) {
+            btl_para[fad].act = -2;
+        }
+    }
+
+    /// <summary>
+    /// Electric shock: a machine target (MON_TYPE_DATA bit KIKAI_F, or a car) is stunned at
+    /// rate percent.
+    /// </summary>
+    public static void denki_shock(SB_ATK atk, int rate) {
+        SB_PARA t = btl_para[fad];
+        bool machine = t.type == 1 || t.type == 2 || (MON_TYPE_DATA[t.syuzoku] & KIKAI_F) != 0;
+        if (machine && RANSU_SET(100) < rate) {
+            t.jyotai |= J_MAHI_FLG;
+            t.act = -2;
+        }
+    }
+
+    /// <summary>
+    /// Armour-piercing shell: the damage fal..fam ignores the target's wall and defence; status
+    /// kind no (31 for fire) is added when given.
+    /// </summary>
+    public static void tekkou_dan(SB_ATK atk, int min, int max, int no, int mode) {
+        fae = teisu_keisan(min, max) + btl_para[fac].teisu_dmg_hosei;
+        HP_genzan(atk, 1, 1, 0);
+        if (no != 0 && atk.data2 != 2 && no < fbe.Length) {
+            jyoutai_henka(atk, no, 100, 0);
+            to_R_ATK_set(atk);
+        }
+    }
+
+    /// <summary>
+    /// Breaks the target car: at rate percent its defence falls to value percent and it takes
+    /// the DMG_KEKKA_SYA_HASON result.
+    /// </summary>
+    public static void hakai_syori(SB_ATK atk, int rate, int value) {
+        if (RANSU_SET(100) < rate) {
+            btl_para[fad].up_ritu[0] = (ushort) value;
+            if (atk.data3 == (short) DMG_KEKKA.DMG_KEKKA_NASI) {
+                atk.data3 = (short) DMG_KEKKA.DMG_KEKKA_SYA_HASON;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Breaks part part of the target at rate percent (part_hakai), DMG_KEKKA_PTS_HASON.
+    /// </summary>
+    public static void part_hakai_syori(SB_ATK atk, int part, int rate) {
+        if (RANSU_SET(100) < rate) {
+            btl_para[fad].part_hakai = (sbyte) (part + 1);
+            if (atk.data3 == (short) DMG_KEKKA.DMG_KEKKA_NASI) {
+                atk.data3 = (short) DMG_KEKKA.DMG_KEKKA_PTS_HASON;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Takes a weapon of the target apart at rate percent: the action in slot mode stops (no
+    /// ammunition left).
+    /// </summary>
+    public static void bunkai_syori(SB_ATK atk, int rate, int mode) {
+        SB_PARA t = btl_para[fad];
+        bool ok = RANSU_SET(100) < rate;
+        if (ok) {
+            for (int i = 0; i < t.kodo.Length; i++) {
+                if (t.kodo[i] != null && t.kodo[i].tamakazu != 0 && t.kodo[i].tamakazu < TAMA_MUGEN_NO) {
+                    t.kodo[i].tamakazu = 0;
+                    break;
+                }
+            }
+        }
+        SetAtkResult(atk, 12, (short) (ok ? 1 : 0));
+    }
+
+    /// <summary>
+    /// The target's machines stop for turns turns (stunned like a paralysis).
+    /// </summary>
+    public static void kino_teishi_syori(SB_ATK atk, int turns) {
+        btl_para[fad].jyotai |= J_MAHI_FLG;
+        btl_para[fad].up_turn[0] = (sbyte) turns;
+        btl_para[fad].act = -2;
+        SetAtkResult(atk, 12, 1);
+    }
+
+    /// <summary>
+    /// Body blow: damage from the attacker's defence and speed at rate percent (taitari_dmg_keisan),
+    /// then applied as a weapon hit.
+    /// </summary>
+    public static void taiatari_dmg(SB_ATK atk, uint rate) {
+        taitari_dmg_keisan(rate);
+        HP_genzan(atk, 1, 0, 0);
+    }
+
+    /// <summary>
+    /// Body blow damage of fac against fad into fae: rate percent of the attacker's defence plus
+    /// its speed, less half the target's defence; 0 or less is no damage.
+    /// </summary>
+    public static void taitari_dmg_keisan(uint rate) {
+        int power = (int) ((CalcUpParam(fac, 2) + CalcUpParam(fac, 3)) * rate / 100u);
+        int damage = power - (int) (CalcUpParam(fad, 2) / 2u);
+        fae = damage > 0 ? damage : 0;
+        faf = 0;
+    }
+
+    /// <summary>
+    /// Another living unit of the same side as index, picked at random; index itself when it is
+    /// alone.
+    /// </summary>
+    public static int fdp(int index) {
+        int n = 0;
+        for (int i = 0; i < 23; i++) {
+            if (i != index && btl_para[i].seizon != 0 && btl_para[i].grp == btl_para[index].grp
+                && (btl_para[i].jyotai & J_SINI_FLG) == 0u) {
+                ezm[n++] = i;
+            }
+        }
+        return n == 0 ? index : ezm[RANSU_SET2(n)];
+    }
+
+    /// <summary>
+    /// The monster index is driven off: it leaves the battle without being defeated.
+    /// </summary>
+    public static void fgl(int index) {
+        btl_para[index].seizon = 0;
+        btl_para[index].act = -2;
+        btl_para[index].flg1 |= (ushort) RIDATU_FLG;
+    }
+
+    /// <summary>
+    /// Ends a unit for good, for one waiting to come back when the battle is won or one bound to
+    /// a unit that fell.
+    /// </summary>
+    public static void ࡠ(int index) {
+        SB_PARA t = btl_para[index];
+        if (t.seizon == 0) {
+            return;
+        }
+        t.hp = 0u;
+        t.jyotai &= ~J_SAISEI_FLG;
+        if (t.type >= 3) {
+            mons_sini_set(index);
+        } else {
+            pc_sini_set(index);
+        }
+    }
+
+    /// <summary>
+    /// Death effect kind of unit index (sibou[0]); 18 is the silent death of a child that goes
+    /// with its parent. param is the effect's own value (sibou[2]).
+    /// </summary>
+    public static void sibou_kouka_syori(int index, int kind, int param) {
+        SB_PARA t = btl_para[index];
+        t.hp = 0u;
+        t.seizon = 0;
+        t.jyotai |= J_SINI_FLG;
+        t.act = -2;
+        if (kind != 18) {
+            fad = index;
+            taosita_count(new SB_ATK(), index);
+        }
     }
 }

@@ -345,8 +345,8 @@ public partial class mm4
                 dprintf("迎撃判定！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！[%d]\n", fad);
 
                 fai = atk.tama_type;
-                fdz(fad, 40, 0);
-                ࢅ(atk, 5, 0);
+                BattleAi.CollectTargets(fad, 40, 0);
+                SetAtkResult(atk, 5, 0);
 
                 // Every candidate in ezm is scanned, but the scan skips empty entries (-1) rather
                 // than stopping at them.
@@ -376,7 +376,7 @@ public partial class mm4
                                             if (IsIdleBTLM(btl_para[fac].id, false))
                                             {
                                                 bf = 2;
-                                                fdh(fac, 0, F_RARO_SECRET_MEETING);
+                                                ShowBattleMessage(fac, 0, F_RARO_SECRET_MEETING);
                                                 dprintf("通常迎撃ＯＫ[%d],%d\n", fac, geigekiId);
                                             }
                                             break;
@@ -388,7 +388,7 @@ public partial class mm4
                                                 {
                                                     btl_para[fac].guard_time = 70;
                                                     bf = 2;
-                                                    fdh(fac, 0, 188);
+                                                    ShowBattleMessage(fac, 0, 188);
                                                     dprintf("ガード迎撃ＯＫ[%d],%d\n", fac, geigekiId);
                                                 }
                                             }
@@ -399,7 +399,7 @@ public partial class mm4
                                                 // animation swap is done (bf = 1).
                                                 btl_para[fac].guard_time = 70;
                                                 bf = 1;
-                                                fdh(fac, 0, 188);
+                                                ShowBattleMessage(fac, 0, 188);
                                                 dprintf("すでにガード中[%d],%d\n", fac, geigekiId);
                                             }
                                             break;
@@ -411,16 +411,16 @@ public partial class mm4
                                                 btl_para[fac].geigeki_act = atk.atk_no;
                                                 btl_para[fac].geigeki_anime = atk.sub_act2;
                                                 btl_para[fac].atk_data0 = atk.atk_data0;
-                                                fdh(fac, 0, F_GOODMAN);
+                                                ShowBattleMessage(fac, 0, F_GOODMAN);
                                                 dprintf("吸い込み迎撃ＯＫ[%d],%d\n", fac, geigekiId);
                                             }
                                             break;
                                         case 3://特別なやつ用
                                             dprintf("特別なやつ用迎撃[%d],%d\n", fac, geigekiId);
-                                            if (fgc(fac) == 0)
+                                            if (extra_act_check(fac) == 0)
                                             {
                                                 bf = 2;
-                                                fdh(fac, 0, F_RARO_SECRET_MEETING);
+                                                ShowBattleMessage(fac, 0, F_RARO_SECRET_MEETING);
                                                 dprintf("特別なやつ用迎撃ＯＫ[%d],%d\n", fac, geigekiId);
                                             }
                                             break;
@@ -506,7 +506,7 @@ public partial class mm4
                                     // most one unit counters each attack.
                                     if (bf != 0)
                                     {
-                                        ࢅ(atk, 5, (int)btl_para[fac].id);
+                                        SetAtkResult(atk, 5, (int)btl_para[fac].id);
                                         dprintf("！！！！！！！！！！！！！！！！迎撃行動発注[%d],%d\n", fac, btl_para[fac].id);
                                         // This break only leaves the scan over ezm; it does not
                                         // leave the outer switch.
@@ -591,7 +591,7 @@ public partial class mm4
     
     static void EstimateDamage() 
     {
-        ࠄ(100, 0, 0);
+        AttackDamageCalc(100, 0, 0);
         // A hit that would be lethal is tripled and flagged in fbb, so AI target selection favours
         // kills.
         if (btl_para[fad].hp < fae)
@@ -830,8 +830,8 @@ public partial class mm4
     
     static int TrySkillOnAffectedAlly(int no, int skill, int start)
     {
-        int tokusei = gco[skill].tokusei;
-        uint state = fbf[ࢊ[tokusei].data1];
+        int tokusei = BTL_ACT_DATA[skill].tokusei;
+        uint state = fbf[BTL_ATK_DATA[tokusei].data1];
         // The state bit looked up for the skill's trait decides which afflicted ally is picked as
         // the target.
         int target = FindAllyWithState(start, state);
@@ -866,7 +866,7 @@ public partial class mm4
 
         // Mode 33 for ࡏ is called before reading ezm, because this function relies on the list it
         // fills.
-        ࡏ(fac, 33);
+        BattleAi.CollectTargetsFor(fac, 33);
 
         for (int i = 0; i < 23; i++)
         {
@@ -892,7 +892,7 @@ public partial class mm4
     
     static int FindNearTarget()
     {
-        ࡏ(fac, 33);
+        BattleAi.CollectTargetsFor(fac, 33);
 
         for (int i = 0; i < 23; i++)
         {
@@ -941,7 +941,7 @@ public partial class mm4
 
         btl_para[no].sub_act2 = 0;
 
-        fdz(no, 0, 0);
+        BattleAi.CollectTargets(no, 0, 0);
 
         // The attack goes at the first entry in the list fdz just built; with no entry, the target
         // ID is 0.
@@ -1079,19 +1079,19 @@ public partial class mm4
             btl_para[temp].trg_id = 0;
         }
 
-        btl_para[temp].atk_data0 = (ushort)ࢽ(temp, 1);
-        btl_para[temp].atk_no = gco[sentakuAnime].tokusei;
-        btl_para[temp].atk_hani = (byte)gco[sentakuAnime].hani;
-        btl_para[temp].sub_act2 = (ushort)gco[sentakuAnime].anime;
+        btl_para[temp].atk_data0 = (ushort)CalcUpParam(temp, 1);
+        btl_para[temp].atk_no = BTL_ACT_DATA[sentakuAnime].tokusei;
+        btl_para[temp].atk_hani = (byte)BTL_ACT_DATA[sentakuAnime].hani;
+        btl_para[temp].sub_act2 = (ushort)BTL_ACT_DATA[sentakuAnime].anime;
         btl_para[temp].act_zokusei = (byte)ZOKUSEI.DOUGU;
 
-        if (gco[sentakuAnime].ActMsg() != null)
+        if (BTL_ACT_DATA[sentakuAnime].ActMsg() != null)
         {
             /* メッセージ */
             fab.btl_para_idx = (byte)temp;
             fab.type = btl_para[temp].type;
             fab.itemId = (ushort)itemNo;
-            fdi((ushort)sentakuAnime);
+            ShowActMessage((ushort)sentakuAnime);
         }
 
         PC_anime_set(temp);
@@ -1164,7 +1164,7 @@ public partial class mm4
     
     public static byte para_kyori(SB_PARA para)
     {
-        return ࢊ[para.atk_no].kyori;
+        return BTL_ATK_DATA[para.atk_no].kyori;
     }
     public static byte IsSpanMonster(ushort monsterNo, byte a, byte b)
     {

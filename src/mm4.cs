@@ -2623,21 +2623,21 @@ public partial class mm4
     private static byte s_byteWork9;
     private static byte s_byteWork10;
     private static byte s_byteWork11;
-    private static int s_intWork25;
-    private static int s_intWork26;
+    private static int fbo;
+    private static int fbp;
     /// <summary>
     /// Scratch arrays shared by every caller; their contents are not cleared between uses.
     /// </summary>
-    private static Vector3[] s_vectorWork;
-    private static int[] s_intTable;
-    private static CUiBattleCutin s_battleCutin;
+    private static Vector3[] ࢯ;
+    private static int[] fbq;
+    private static CUiBattleCutin fbr;
     /// <summary>
     /// Saved camera state. In Unity a destroyed Camera compares equal to null, so test it before
     /// restoring.
     /// </summary>
-    private static Camera s_savedCamera;
-    private static float s_savedCameraValue;
-    private static CameraClearFlags s_savedClearFlags;
+    private static Camera fbs;
+    private static float fbt;
+    private static CameraClearFlags fbu;
     /// <summary>
     /// A single shared battle work block.
     /// </summary>
@@ -2664,4 +2664,223 @@ public partial class mm4
     public static bool Logattack5check;
     public static bool Logbt_cam_lookat_update;
     public static bool LogEFH59;
+    /// <summary>
+    /// Turn state: ezd is the battle step (6 command input, 7 first strike of the party, 8 the
+    /// turn's actions), eze the sub-step inside it, ezf the phase of the turn (0 actions, 1 to 5
+    /// the after-action phases), ezv the turn count.
+    /// </summary>
+    public static int ezd;
+    public static int eze;
+    public static int ezf;
+    public static int ezg;
+    public static int ezh;
+    public static int ezj;
+    public static int[] ezk = new int[24];
+    public static int[] ezl = new int[24];
+    public static int[] ezm = new int[24];
+    public static int ezn;
+    public static int ezo;
+    public static int ezp;
+    public static int ezq;
+    public static int ezr;
+    public static int ezt;
+    public static int ezu;
+    public static int ezv;
+    public static int ezw;
+    public static int ezx;
+    public static int ezy;
+    public static int ezz;
+    public static int faa;
+    public static btlmsg_para fab = new btlmsg_para();
+    /// <summary>
+    /// Attacker slot (fac), target slot (fad) and the damage worked out for them (fae).
+    /// </summary>
+    public static int fac;
+    public static int fad;
+    public static int fae;
+    public static int faf;
+    public static int fag;
+    public static int fah;
+    public static int fai;
+    public static ushort faj;
+    public static byte fak;
+    public static uint fal;
+    public static int fam;
+    public static int fan;
+    public static uint fao;
+    public static int fap;
+    public static sbyte faq;
+    public static ushort far;
+    public static int fas;
+    public static int fat;
+    public static int fau;
+    public static int[] fav = new int[12];
+    public static int[] faw = new int[12];
+    public static int fax;
+    public static int fay;
+    public static int faz;
+    public static int fba;
+    public static int fbb;
+    public static int fbc;
+    public static int fbd;
+    public static int ࢻ;
+    public static int ࣉ;
+    public static ushort ࡃ;
+    public static uint ࢁࣁ;
+    public static byte ࢰࣜ;
+    public static byte[] ࢼࡁ = new byte[2];
+    public static int ࢼ࣪;
+    public static int ࢬ;
+    public static uint[] ࠍ = new uint[23];
+    public static sbyte[] tank3 = new sbyte[4];
+    public static int[] gcq = new int[4];
+    public static int tank_hosei;
+    public static int kougeki_hosei;
+    public static int skill_inv_hosei;
+    public static int exp_get_hosei;
+    public static int gold_get_hosei;
+    public static int kaisin_hosei1;
+    public static int kaisin_hosei2;
+    public static int bt_turn;
+    public static int btc_btl_mode_flg;
+    public static int btc_turn;
+    public static int btl_count;
+    public static int pc_btl_count;
+    public static int tick_time;
+    public static int vs_BtlEscape;
+    public static int cheat_cancel;
+    public static int event_msg_flg;
+    public static uint bt_bg;
+    public static uint bt_bg2;
+    public static int ScreenInForceC;
+    /// <summary>
+    /// Camera kept between frames: fcu/fcv the menu view, fcw/fcx the player's view while the
+    /// battle runs; fcr marks them kept, fcs reuses the player's view, fct skips that many stores.
+    /// </summary>
+    public static bool fcr;
+    public static bool fcs;
+    public static int fct;
+    public static Vector3 fcu;
+    public static Quaternion fcv;
+    public static Vector3 fcw;
+    public static Quaternion fcx;
+    public static GameConfig g_config = new GameConfig();
+    private static FlagData fcy = new FlagData();
+    private static List<SFunc> ࢴࡁ = new List<SFunc>();
+    public static string[] buf = new string[14];
+    public static string[] btTempValue = new string[14];
+    public static SBTL_MSG_DATA[] BTL_MSG_DATA;
+    public static MonsAnimeSeData[] MONS_ANIM_SE_DATA;
+    public static SM_JOB_WRAPPER JOB_DATA = new SM_JOB_WRAPPER();
+    public static readonly Vector3 NULL_Vector3 = new Vector3(INIT_VAL, INIT_VAL, INIT_VAL);
+    public static readonly Vector4 NULL_Vector4 = new Vector4(INIT_VAL, INIT_VAL, INIT_VAL, INIT_VAL);
+    public static BT_CAM_SYS cam_sys = new BT_CAM_SYS();
+    public static BT_CAM_SYS cam_sys_push = new BT_CAM_SYS();
+    public static BT_CAM_ACTOR cam_actor = new BT_CAM_ACTOR();
+    public static BT_CAM_ACTOR cam_actor_push = new BT_CAM_ACTOR();
+    public static CameraSetting CurrentCamera = new CameraSetting();
+    public static CameraSetting CurrentCameraPush = new CameraSetting();
+    public static CameraSetting[] bt_banm_camera_work = new CameraSetting[] { new CameraSetting(), new CameraSetting() };
+    public static CameraSettingData _CameraSettingData = new CameraSettingData();
+    public static CamOptionParam _CamOptionParam = new CamOptionParam();
+    public static BATTLE_AREA_PARAM bt_area_param;
+    /// <summary>
+    /// Camera camera-work table searched by animation number; no entry is fixed by the code.
+    /// </summary>
+    public static BANM_CAM_DATA[] banm_camera_tbl = new BANM_CAM_DATA[0];
+    /// <summary>
+    /// SBTLANIME.proc values of the animations that move the target.
+    /// </summary>
+    public enum BPROC
+    {
+        BPROC_TGT_MOVE = 8,
+        BPROC_TGT_HEAD_MOVE,
+        BPROC_TGT_SIDE_MOVE,
+        BPROC_TGT_MOVE_NIGE
+    }
+    /// <summary>
+    /// Status mask by status number (J_*_NO gives the index, J_*_FLG the bit).
+    /// </summary>
+    public static readonly uint[] fbe = new uint[]
+    {
+        J_SINI_FLG, J_HARITUKE_FLG, J_MAHI_FLG, J_NERU_FLG, J_KIZETU_FLG, J_HASAMI_FLG, J_YUWAKU_FLG,
+        J_BASAKU_FLG, J_BLADE_FLG, J_PANDA_FLG, J_RAN_FLG, J_MOE3_FLG, J_HIE3_FLG, J_DOKU3_FLG,
+        J_MOE2_FLG, J_HIE2_FLG, J_DOKU2_FLG, J_MOE1_FLG, J_HIE1_FLG, J_DOKU1_FLG, J_SAN_FLG,
+        J_SEME_FLG, J_METUBUSI_FLG, J_KEMU1_FLG, J_KEMU2_FLG, J_KEMU3_FLG, J_KEMU4_FLG, J_KEMU5_FLG,
+        J_GASO_FLG, J_EFS_FLG, J_MOE_FLG | J_HIE_FLG
+    };
+    /// <summary>
+    /// Like fbe, but every level of burn, freeze, poison and smoke gives the mask of all its
+    /// levels, so a cure or a wearing-off clears the whole status.
+    /// </summary>
+    public static readonly uint[] fbf = new uint[]
+    {
+        J_SINI_FLG, J_HARITUKE_FLG, J_MAHI_FLG, J_NERU_FLG, J_KIZETU_FLG, J_HASAMI_FLG, J_YUWAKU_FLG,
+        J_BASAKU_FLG, J_BLADE_FLG, J_PANDA_FLG, J_RAN_FLG, J_MOE_FLG, J_HIE_FLG, J_DOKU_ALL, J_MOE_FLG,
+        J_HIE_FLG, J_DOKU_ALL, J_MOE_FLG, J_HIE_FLG, J_DOKU_ALL, J_SAN_FLG, J_SEME_FLG, J_METUBUSI_FLG,
+        J_KEMU_ALL, J_KEMU_ALL, J_KEMU_ALL, J_KEMU_ALL, J_KEMU_ALL, J_GASO_FLG, J_EFS_FLG,
+        J_MOE_FLG | J_HIE_FLG
+    };
+    private const uint J_DOKU_ALL = J_DOKU1_FLG | J_DOKU2_FLG | J_DOKU3_FLG;
+    private const uint J_KEMU_ALL = J_KEMU1_FLG | J_KEMU2_FLG | J_KEMU3_FLG | J_KEMU4_FLG | J_KEMU5_FLG;
+    /// <summary>
+    /// Per battle speed (g_config.btl_speed 0 slowest to 4 fastest): message wait (fbg) and its
+    /// floor (fbh), the battle wait ezx (fbi), the queue spacing ezw (fbj) and the wait after each
+    /// action ezz (ࡖࠊ).
+    /// </summary>
+    public static readonly int[] fbg = new int[] { 60, 45, 30, 20, 10 };
+    public static readonly int[] fbh = new int[] { 20, 15, 10, 8, 4 };
+    public static readonly int[] fbi = new int[] { 8, 6, 4, 2, 0 };
+    public static readonly int[] fbj = new int[] { 20000, 15000, 10000, 7500, 5000 };
+    public static readonly int[] ࡖࠊ = new int[] { 30, 24, 18, 12, 6 };
+    /// <summary>
+    /// Side bits by group (fbk, fbl) and the sides a group attacks (fbm). Groups 3 and 4 fight
+    /// with the party.
+    /// </summary>
+    public static readonly byte[] fbk = new byte[] { 1, 2, 4, 1, 1 };
+    public static readonly byte[] fbl = new byte[] { 1, 2, 4, 1, 1 };
+    public static readonly byte[] fbm = new byte[] { 2, 1, 0, 2, 2 };
+    /// <summary>
+    /// Race bits by syuzoku: 2 marks machines (the machine and tank races).
+    /// </summary>
+    public static readonly ushort[] MON_TYPE_DATA = new ushort[] { 0, 0, 0, 0, 2, 2, 2, 2, 2, 2, 0, 0, 0, 0, 0, 2, 2 };
+    /// <summary>
+    /// Shot style by SBTLANIME.tt, and the flight time, spread and camera of each style.
+    /// </summary>
+    public static readonly sbyte[] tt_tbl = new sbyte[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 1, 2, 3, 4, 5, 6, 7, 13, 1 };
+    private static readonly SHOT_DEF[] fbw = new SHOT_DEF[]
+    {
+        new SHOT_DEF(0, 0f, BT_CAM_PROG.BT_CAM_PROG_WIDE),
+        new SHOT_DEF(12, 0.5f, BT_CAM_PROG.BT_CAM_PROG_SHOTLOOK), new SHOT_DEF(14, 0.5f, BT_CAM_PROG.BT_CAM_PROG_SHOTLOOK),
+        new SHOT_DEF(16, 0.5f, BT_CAM_PROG.BT_CAM_PROG_SHOTLOOK), new SHOT_DEF(18, 0.5f, BT_CAM_PROG.BT_CAM_PROG_SHOTLOOK),
+        new SHOT_DEF(20, 0.5f, BT_CAM_PROG.BT_CAM_PROG_SHOTLOOK), new SHOT_DEF(22, 0.5f, BT_CAM_PROG.BT_CAM_PROG_SHOTLOOK),
+        new SHOT_DEF(24, 0.5f, BT_CAM_PROG.BT_CAM_PROG_VS), new SHOT_DEF(26, 0.5f, BT_CAM_PROG.BT_CAM_PROG_VS),
+        new SHOT_DEF(28, 0.5f, BT_CAM_PROG.BT_CAM_PROG_VS), new SHOT_DEF(30, 0.5f, BT_CAM_PROG.BT_CAM_PROG_VS),
+        new SHOT_DEF(32, 0.5f, BT_CAM_PROG.BT_CAM_PROG_VS), new SHOT_DEF(20, 0f, BT_CAM_PROG.BT_CAM_PROG_VS),
+        new SHOT_DEF(0, 0f, BT_CAM_PROG.BT_CAM_PROG_WIDE)
+    };
+    /// <summary>
+    /// Status effect by status, one block of 29 for people and monsters and one for cars; the
+    /// code fixes no effect for any status, so every entry is -1.
+    /// </summary>
+    public static readonly short[] efs_tbl = CreateNoEffect(58);
+    private static short[] CreateNoEffect(int n)
+    {
+        short[] t = new short[n];
+        for (int i = 0; i < n; i++) t[i] = -1;
+        return t;
+    }
+    public static readonly BT_EFH_TBL[] bt_efh_tbl = new BT_EFH_TBL[] { new BT_EFH_TBL(0, 0, 0, 10), new BT_EFH_TBL(0, 0, 0, 10) };
+    public static CamOptionParam[] cam_option = UT.CreateArray<CamOptionParam>(108);
+    /// <summary>
+    /// Party and enemy areas by battle field type (DATA.btlfld[].syori): the party stands on the
+    /// +x side and the enemies spread over the -x side.
+    /// </summary>
+    public static BATTLE_AREA_PARAM[] bt_area_param_tbl = new BATTLE_AREA_PARAM[]
+    {
+        new BATTLE_AREA_PARAM(new Vector3(4f, 0f, -6f), new Vector3(8f, 0f, 6f), new Vector4(-8f, 0f, 6f, 12f), new Vector4(8f, 0f, 6f, 12f), new Vector3(0f, 0f, 0f)),
+        new BATTLE_AREA_PARAM(new Vector3(4f, 0f, -6f), new Vector3(8f, 0f, 6f), new Vector4(-8f, 0f, 6f, 12f), new Vector4(8f, 0f, 6f, 12f), new Vector3(0f, 0f, 0f)),
+        new BATTLE_AREA_PARAM(new Vector3(4f, 0f, -6f), new Vector3(8f, 0f, 6f), new Vector4(-10f, 0f, 8f, 16f), new Vector4(10f, 0f, 8f, 16f), new Vector3(0f, 0f, 0f)),
+        new BATTLE_AREA_PARAM(new Vector3(4f, 0f, -6f), new Vector3(8f, 0f, 6f), new Vector4(-12f, 0f, 10f, 20f), new Vector4(12f, 0f, 10f, 20f), new Vector3(0f, 0f, 0f))
+    };
 }

@@ -1,0 +1,10 @@
+public class BattleVerConstants
+{
+	/// <summary>
+	/// Motion numbers of battle characters.
+	/// </summary>
+	public enum AnimId
+	{
+		SHOT_FLOATING = 104
+	}
+}
