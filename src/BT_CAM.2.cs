@@ -792,7 +792,7 @@ public class BT_CAM : mm4
                         BattleTank user = (BattleTank)this.user.chara;
                         Debug.LogWarning("bt_cam_type_13() 未確認");
                         int idx = cm.eff.atk.sub_act1;		// 追加行動必殺開始TBLの
-                        TransformInfo shoot_mat = user.shot_ctl.GetShotMatrix(idx - 5, 0, false);
+                        TransformInfo shoot_mat = user.tankControl.GetShotMatrix(idx - 5, 0, false);
                         view_pos = shoot_mat.position;
 
                         mm4.rot_pos(out mm4.CurrentCamera.Rotate, view_pos, this.user_rot + rot, 3 + this.user.chara.Hit1RadiusXZ);
@@ -915,7 +915,7 @@ public class BT_CAM : mm4
                     // nothing here checks either.
                     BattleTank user = (BattleTank)this.user.chara;
                     int idx = cm.eff.atk.sub_act1;		// 追加行動必殺開始TBLの
-                    TransformInfo shoot_mat = user.shot_ctl.GetShotMatrix(idx - 5, 0, false);
+                    TransformInfo shoot_mat = user.tankControl.GetShotMatrix(idx - 5, 0, false);
                     view_pos = shoot_mat.position;
 
                     mm4.rot_pos(out mm4.CurrentCamera.Rotate, view_pos, this.user_rot + rot, 5 + this.user.chara.Hit1RadiusXZ);

@@ -556,7 +556,7 @@ public class BT_EFF : mm4
     /// </summary>
     public static bool Attack1_WeaponWait(BT_EFF rec, 
                                           BattleChara chara,
-                                          bool item)
+                                          bool player_body)
 	{
 		bool	ret	= false;
 
@@ -567,7 +567,7 @@ public class BT_EFF : mm4
             UnityEngine.Debug.LogWarning("Attack1Trig OK  mot:"+ chara.mot);
             ret	= true;
         }
-        else if (item && rec.attack01_cnt2 == 0)
+        else if (player_body && rec.attack01_cnt2 == 0)
         {
             if (mm4.btst(rec.flag, 32768u) && rec.mot_wait > 10)
             {

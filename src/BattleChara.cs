@@ -89,6 +89,7 @@ public class BattleChara : mm4
     	TYPE_BIKE = 2,
     	TYPE_ENEMY = 3,
     	TYPE_EFFECT = 4,
+    	TYPE_NONE = 5,
 	}
 
 	public BattleChara(string model_name, bool is_type_race, bool is_type_effect, bool unknown_flag) {
@@ -394,8 +395,8 @@ public class BattleChara : mm4
 
 			// The rider's scale is the tank model's scale percentage plus one, times the hunter
 			// model's scale percentage, both taken from the model definitions.
-			float fScl = 1 + CharaModelDefine.FromId(tank.tankModelId + BtEffectID_EFH).m_scale * 0.01f;
-			fScl *= CharaModelDefine.FromId(idx + FID_HUNTER_MULE).m_scale * 0.01f;
+			float fScl = 1 + CharaModelDefine.FromId(tank.tankModelId + BtEffectID_EFH).BattleScale * 0.01f;
+			fScl *= CharaModelDefine.FromId(idx + FID_HUNTER_MULE).BattleScale * 0.01f;
 
 			model.SetScale (fScl, fScl, fScl);
 
@@ -422,7 +423,7 @@ public class BattleChara : mm4
 		
 			// On detach, the rider's scale comes again from the model definition with an offset of
 			// 1000, and its rotation is set to the bike's rotation.
-			float fScl = CharaModelDefine.FromId(id + 1000).m_scale * 0.01f;
+			float fScl = CharaModelDefine.FromId(id + 1000).BattleScale * 0.01f;
 
 			model.GetModel().SetScl(fScl, fScl, fScl);
 			model.SetRot(Rot.x, Rot.y, Rot.z);
@@ -463,7 +464,7 @@ public class BattleChara : mm4
 	    LinkGraRemove(mode);
 
 		NodeCallBackSignalSlot.SLOT slt = LinkGra.slot[mode];				
-		slt.eff  = BattleScene.CreateEffect(0, UnityEngine.Vector3.zero, AnimMode.ANIM_MODE_LOOP, effectName : effect_name);
+		slt.eff  = BattleScene.CreateEffect(0, UnityEngine.Vector3.zero, AnimMode.ANIM_MODE_LOOP, name : effect_name);
 		slt.node_id = bone;
 		slt.PosMode = posMode;
 	    slt.visi = true; 

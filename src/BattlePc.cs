@@ -34,7 +34,7 @@ class BattlePc : BattleChara {
         nodeObj[2] = GetModel().m_obj;
         nodeObj[3] = GetModel().m_obj;
         int sa_fileId = GetPcFileID(m_SaPcID);
-        float scale = CharaModelDefine.FromId(sa_fileId + 1000).scaleRate / 100.0f;
+        float scale = CharaModelDefine.FromId(sa_fileId + 1000).BattleScale / 100.0f;
         SetScale(scale, scale, scale);
     }
 

@@ -41,7 +41,7 @@ internal class BattleTank : BattleChara
 		// Assignment runs right to left, so z is set first and x takes the same 2.
 		base.AssignSize.x = (base.AssignSize.z = 2f);
 		base.Hit1Pos = new Vector3(0f, 0f, 0f);
-		base.Hit1Size = new Vector3(3f, 1f, base.DOLL_HEIGHT);
+		base.Hit1Size = new Vector3(3f, 1f, DOLL_HEIGHT);
 		// Radius is the length of the full hit box, e.g. (3, 1, h) gives sqrt(10 + h*h); the
 		// squared copy avoids square roots in distance checks.
 		base.Hit1Radius = base.Hit1Size.magnitude;

@@ -640,7 +640,7 @@ public class CUiBattleMain : CUiPrefab
 	{
 		int item_num = 0;
 
-		int[] item_array = UserWork.GetBattleItemList();
+		var item_array = UserWork.GetBattleItemList();
 
 		foreach( int id in item_array )
 		{
@@ -666,7 +666,7 @@ public class CUiBattleMain : CUiPrefab
 		
 		int count = 0;
 		
-		int[] item_array = UserWork.GetBattleItemList();
+		var item_array = UserWork.GetBattleItemList();
 		
 		// Items whose data lookup yields null are skipped and take no slot. The loop stops once
 		// four slots are filled, and unused slots stay at 0.

@@ -212,6 +212,10 @@ public enum ECAM
 	ECAM_SITAI			= 10003,
 	ECAM_CAR			= 10004,
 	ECAM_SATUJIN_SIBO	= 10005,
+	/// <summary>
+	/// The battle's entry camera, shown again when the command menu comes back.
+	/// </summary>
+	BEntry				= 1,
 }
 
 

@@ -496,7 +496,7 @@ public partial class mm4
 			// id is 1-based, so the act index is id - 1. The released unit plays motion 104 once
 			// and moves from its current model spot back to keep_pos.
 			BT_ACT bT_ACT = mm4.bt_work.act[sB_PARA.id - 1];
-			bt_chara_visible(sB_PARA, visible: true);
+			bt_chara_visible(sB_PARA, true);
 			sB_PARA.flg3 = 0;
 			Vector3 pos = bT_ACT.chara.GetModel().GetPos();
 			bT_ACT.chara.SetAnim(104, AnimMode.ANIM_MODE_ONETIME);
@@ -531,7 +531,7 @@ public partial class mm4
 			Debug.LogWarning("##Btl_Menu_Set");
 			bt_cam_pop(null);
 			CameraBindLockSet();
-			BattleScene.CameraChange(ECAM.BEntry);
+			BattleScene.CameraChange((int)ECAM.BEntry);
 		}
 		else
 		{
@@ -706,15 +706,15 @@ public partial class mm4
 				}
 
 				sB_PARA2.noriori = noriori;
-				bt_chara_visible(sB_PARA, visible: false);
+				bt_chara_visible(sB_PARA, false);
 				bclr(ref sB_PARA.flag, 128u);
 				bclr(ref btl_para[tank_i].flag, 128u);
-				bt_chara_visible(btl_para[tank_i], visible: true);
+				bt_chara_visible(btl_para[tank_i], true);
 				bt_work.act[i].chara.mot = -1;
 				bt_hensin_eff(bt_work.act[tank_i].chara);
 			}
 
-			bt_paty_stay_set(sB_PARA, hensin: true, skip: false);
+			bt_paty_stay_set(sB_PARA, true, false);
 		}
 
 		// The unmanned-vehicle check below runs only when btl_flg is 0.

@@ -909,11 +909,11 @@ public partial class mm4
 	    CA	ca = CA.CA_BTAIKI;
 
 	    if(para_sibou(src_cp))							ca = CA.CA_BDEAD;	/* 倒れ */
-	    else if(btst(src_cp.flag2, SB_PARA_FLAG2_PLAYER_GUARD))		ca = CA.CA_GARD;	/* 防御 */
-	    else if(btst(src_cp.jyotai, SB_PARA_JYOTAI_HP_PP_DOWN))		ca = CA.CA_DYING;	/* 瀕死 */
+	    else if(btst(src_cp.flag2, SB_PARA_FLAG2_GUARD_MOT))		ca = CA.CA_GARD;	/* 防御 */
+	    else if(btst(src_cp.jyotai, J_HINSI_FLG))		ca = CA.CA_DYING;	/* 瀕死 */
 
 	    BattlePc pc = (BattlePc)bt_BattleChara(src_cp);
-	    if(btst(src_cp.jyotai, SB_PARA_JYOTAI_ATK_HAZURE) || btst(src_cp.flag, SB_PARA_FLAG_a3))
+	    if(btst(src_cp.jyotai, J_METUBUSI_FLG) || btst(src_cp.flag, SB_PARA_FLAG_a3))
         {
 		    SBTLANIME sbt;
 		    sbt = btlanm[F_RECKLESS_GIRL_PUPIL];

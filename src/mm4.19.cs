@@ -440,7 +440,7 @@ float rot = 0;
 								// so the muzzle direction is measured in a known frame. The body
 								// is then turned so that this muzzle faces the target.
 								btk.GetModel().SetRotY( ANG_ROT(270) ) ;
-								btk.TankSpecialParam.GetShotMatrix( ref mtx , pos - 5 , 0 , false );
+								btk.tankControl.GetShotMatrix( ref mtx , pos - 5 , 0 , false );
 
 								Vector3	fp = mtx.MultiplyVector( offset );
 
@@ -1361,7 +1361,7 @@ float rot = 0;
 				{
 					BT_ACT	ta = bt_work.act[ para.id -1 ] ;
 					bt_chara_visible( para , true ) ;
-					bc.SetAnim( BattleVerConstants.AnimId.SHOT_FLOATING, AnimMode.ANIM_MODE_ONETIME ) ;
+					bc.SetAnim( (int)BattleVerConstants.AnimId.SHOT_FLOATING, AnimMode.ANIM_MODE_ONETIME ) ;
 					para.move_frame = 0 ;
 					para.move_frame_end = (byte)bc.GetModel().GetEndFrame() ;
 

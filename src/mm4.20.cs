@@ -113,7 +113,7 @@ public partial class mm4
 									tank.GetModel().SetRotY(ANG_ROT(270f));
 									// sub_act1 numbers vehicle weapon slots from 5, so slot 5 maps
 									// to shot matrix 0.
-									tank.ࠨ.GetShotMatrix(ref shotMtx, ana - 5);
+									tank.tankControl.GetShotMatrix(ref shotMtx, ana - 5);
 									Vector3 worldDir = shotMtx.MultiplyVector(shotDir);
 									rot = rot - math.Atan2Rad(worldDir.x, worldDir.z) + ANG_ROT(90f);
 									bt_work.act[user.id - 1].shot_mv = dir;
@@ -396,11 +396,11 @@ public partial class mm4
 					}
 					if (btst(user.flag, 16777216u))
 					{
-						bt_paty_stay_set(user, quick: true);
+						bt_paty_stay_set(user, true, true);
 					}
 					else if (eff.attack.anim_id == 0)
 					{
-						bt_paty_stay_set(user, quick: true);
+						bt_paty_stay_set(user, true, true);
 					}
 					else
 					{
@@ -663,11 +663,11 @@ public partial class mm4
 						if (ana < 5)
 						{
 							Debug.LogWarning("#クルマの武器位置が「TANK_ANA_I+N」で無くなった？  sub_act1 : " + ana);
-							transformInfo = battleTank.ࠨ.GetShotMatrix(ana);
+							transformInfo = battleTank.tankControl.GetShotMatrix(ana);
 						}
 						else
 						{
-							transformInfo = battleTank.ࠨ.GetShotMatrix(ana - 5);
+							transformInfo = battleTank.tankControl.GetShotMatrix(ana - 5);
 						}
 						if (transformInfo == null)
 						{

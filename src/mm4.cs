@@ -462,6 +462,10 @@ public partial class mm4
     public const uint SB_PARA_FLAG_FLASH = 536870912u;
     public const uint SB_PARA_FLAG_CHILD = 1073741824u;
     /// <summary>
+    /// Bit 18, left free by the flags above: holds the party's idle pose.
+    /// </summary>
+    public const uint SB_PARA_FLAG_a3 = 262144u;
+    /// <summary>
     /// SB_PARA_FLAG2_* overlaps SB_PARA_FLAG_* bit values, so it needs its own field.
     /// </summary>
     public const uint SB_PARA_FLAG2_FIDLE = 1u;
