@@ -887,7 +887,7 @@ public class CUiGarageCharaLvup
 		{
 			// OK repeats the else branch of gousei(): it releases the normal widgets, records the
 			// pre-fusion level and starts the server call.
-			if(message.get_press_button() == UT.Ok)
+			if(message.get_press_button() == 63)
 			{
 				message.release();
 				message = null;
@@ -907,7 +907,7 @@ public class CUiGarageCharaLvup
 				mode = (int)eMODE.WAIT_API;
 				
 			}
-			else if(message.get_press_button() == UT.Cancel)
+			else if(message.get_press_button() == 62)
 			{
 				message.release();
 				message = null;
@@ -1064,7 +1064,7 @@ public class CUiGarageCharaLvup
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
 
 			// コネクションエラー
-			if((int)ctx.error_code != 0)
+			if((int)ctx.result != 0)
 			{
 				yield break;
 			}
@@ -1072,7 +1072,7 @@ public class CUiGarageCharaLvup
 			// 画面遷移
 			CUiGarage.reset_system_message();
 			gousei_a = new CUiCharaGouseiTypeA();
-			gousei_a.initialize((int)ctx.result.effect_type);
+			gousei_a.initialize((int)ctx.value.effect_type);
 			gousei_a.set_main_texture(tex_main, main_rare);
 			gousei_a.set_material_texture(tex_material, material_rare);
 

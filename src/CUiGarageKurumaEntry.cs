@@ -920,7 +920,7 @@ public class CUiGarageKurumaEntry
             {
                 if (m_cMessage.is_end())
                 {
-                    if (m_cMessage.get_press_button() == (int)BTN_ID.KEYBOARD_OK)
+                    if (m_cMessage.get_press_button() == (int)BTN_ID.ENTRY_OK)
                     {
                         string str = m_cMessage.get_find_text();
                         m_cMessage.release();
@@ -1460,7 +1460,7 @@ public class CUiGarageKurumaEntry
         yield return GL.StartCoroutine(_success.WaitForAPI());
         // On error, the mode returns to the one that opened the name dialog, so the player can
         // retry.
-        if (_success.gec != AGAPI.GEC.OK)
+        if (_success.result != AGAPI.APIResult.Success)
         {
             old_update_no = modeNo;
         }

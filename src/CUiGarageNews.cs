@@ -151,7 +151,7 @@ public class CUiGarageNews
 		
 		switch(InputManager.GetTouchBtnId())
 		{
-		case (int)BTN_ID.BTN598:	//NEWSボタンを押した
+		case (int)BTN_ID.HTML01:	//NEWSボタンを押した
 			if( InputManager.IsRelease() )
 			{
 				// Pressing the tab that is already shown does nothing, so the scroll is not
@@ -164,7 +164,7 @@ public class CUiGarageNews
 				}
 			}
 			break;
-		case (int)BTN_ID.BTN599:	//EVENTボタンを押した
+		case (int)BTN_ID.HTML02:	//EVENTボタンを押した
 			if( InputManager.IsRelease() )
 			{
 				if(m_info_type == (int)eType.NEWS)
@@ -221,7 +221,7 @@ public class CUiGarageNews
 		//--- 汎用ボタン処理 ---
 		switch(InputManager.GetTouchBtnId())
 		{
-		case (int)BTN_ID.BTN598:	//NEWSボタンを押した
+		case (int)BTN_ID.HTML01:	//NEWSボタンを押した
 			if( InputManager.IsRelease() )
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
@@ -233,7 +233,7 @@ public class CUiGarageNews
 				m_mode = (int)eMODE.LIST;
 			}
 			break;
-		case (int)BTN_ID.BTN599:	//EVENTボタンを押した
+		case (int)BTN_ID.HTML02:	//EVENTボタンを押した
 			if( InputManager.IsRelease() )
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
@@ -262,9 +262,9 @@ public class CUiGarageNews
 
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-		if(ctx.gec == AGAPI.GECode.OK)
+		if(ctx.result == AGAPI.APIResult.Success)
 		{
-			m_api_data = ctx.response;
+			m_api_data = ctx.value;
 			m_list_prefab = new CUiGarageNewsList();
 			m_list_prefab.initialize();
 			// set_type_news or set_type_event called between initialize and the response chooses

@@ -230,14 +230,14 @@ public class CUiGarageSallyStory
 			if( (int)context.result != 0 )
 			{
 				//燃料不足,
-				if(context.errorCode == 6017)
+				if(context.code == 6017)
 				{
 					//燃料ショップへの 移動確認ダイアログを表示する
 					yield return GL.StartCoroutine(
-						CUiMessageWindow.ShowDialog( context.GetErrorMessage(), CUiMessageWindow.BTN.OK_CANCEL ) );
+						CUiMessageWindow.ShowDialog( context.GetErrorMessage(), BTN.OK_CANCEL ) );
 
 					//「OK」が押された場合は ガレージのトップメニューへ戻る
-					if(CUiMessageWindow.push_btn == BTN_ID.GENE03)
+					if(CUiMessageWindow.last_press_button == BTN_ID.GENE03)
 					{
 						//ショップへ移行する
 						m_select.set_visible(false);

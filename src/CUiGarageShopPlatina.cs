@@ -68,7 +68,7 @@ public class CUiGarageShopPlatina
 
 	public void release()
 	{
-		if( InAppBilling.is_initialized )
+		if( InAppBilling.IsInitializeComplete )
 		{
 			InAppBilling.Terminate();
 		}
@@ -116,13 +116,13 @@ public class CUiGarageShopPlatina
 			yield break;
 		}
 
-		if (ctx.resultCode != AGAPI.APIError.Success)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			m_mode = (int)eMODE.RELEASE;
 			yield break;
 		}
 
-		m_limit = ctx.responseData;
+		m_limit = ctx.value;
 		// Birth year 0 means no birth date is stored yet, so it must be entered before buying.
 		if (m_limit.birthday_year == 0)
 		{
@@ -145,7 +145,7 @@ public class CUiGarageShopPlatina
 			yield break;
 		}
 		// When billing is blocked by device settings, the flow shows a notice and ends.
-		if (!InAppBilling.bool_IAB_Limit)
+		if (!InAppBilling.IsBillingSupported)
 		{
 			yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("課金処理が禁止されています。\r\n現在の端末の設定では課金処理が行えない可能性があります。", BTN.CLOSE));
 			if (m_mode == (int)eMODE.END)
@@ -320,10 +320,10 @@ public class CUiGarageShopPlatina
 		{
 			yield break;
 		}
-		if(ctx.resultCode != AGAPI.APIError.Success)
+		if(ctx.result != AGAPI.APIResult.Success)
 		{
 			// Back-level errors end the flow; others let the user enter the date again.
-			if(ctx.resultLevel == AGAPI.APIErrorLevel.Back)
+			if(ctx.errorLevel == AGAPI.APIErrorLevel.Back)
 			{
 				// ネットワーク的に、対処できないレベルのエラー
 				m_mode = (int)eMODE.RELEASE;
@@ -337,7 +337,7 @@ public class CUiGarageShopPlatina
 			m_mode = (int)eMODE.AGE_SET;
 			yield break;
 		}
-		m_limit = ctx.responseData;
+		m_limit = ctx.value;
 		GL.StartCoroutine(InAppBillingInit());
 		m_mode = (int)eMODE.RUN_IAB;
 	}
@@ -493,7 +493,7 @@ public class CUiGarageShopPlatina
 			}
 			else
 			{
-				yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog (string.Format("課金アイテム購入時にエラーが発生しました。\r\n【{0}】\r\n購入処理が正常に行われている場合がありますので、\r\nアプリを再起動し「プラチナコイン購入画面」にて\r\nご確認ください。", InAppBilling.last_error.Message), BTN.CLOSE));
+				yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog (string.Format("課金アイテム購入時にエラーが発生しました。\r\n【{0}】\r\n購入処理が正常に行われている場合がありますので、\r\nアプリを再起動し「プラチナコイン購入画面」にて\r\nご確認ください。", InAppBilling.LastError.Message), BTN.CLOSE));
 
 				if (m_mode == (int)eMODE.END)
 				{

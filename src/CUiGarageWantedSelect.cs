@@ -100,10 +100,10 @@ public class CUiGarageWantedSelect
 		{
 			QUEST_DATA data = DATA.QUEST_DATA[UserWork.MapQuests[ i ].id];
 			
-			if(data.category == (int)(QUEST_TYPE.ITEM_CAMP) ||
-				data.category == (int)(QUEST_TYPE.PEACE_NPC) ||
-				data.category == (int)(QUEST_TYPE.PEACE_NPC_CHALLENGE) ||
-				data.category == (int)(QUEST_TYPE.PEACE_BATL))
+			if(data.category == (int)(QUEST_CATEGO.DAILY) ||
+				data.category == (int)(QUEST_CATEGO.WEEKLY) ||
+				data.category == (int)(QUEST_CATEGO.MONTHLY) ||
+				data.category == (int)(QUEST_CATEGO.LEGEND))
 			{
 				int add_lv = UserWork.MapQuests[ i ].wanted_lv;
 
@@ -772,14 +772,14 @@ public class CUiGarageWantedSelect
 				yield break;
 			}
 
-			if( ctx.status != 0 )
+			if( ctx.result != 0 )
 			{
 				//６０１７：燃料不足につき回復から移動.
-				if(ctx.error_code == 6017)
+				if(ctx.code == 6017)
 				{
 					yield return GL.StartCoroutine( CUiMessageWindow.ShowDialog( ctx.GetErrorMessage(), BTN.OK_CANCEL ));
 
-					if(CUiMessageWindow.s_pressed == BTN_ID.GENE03)
+					if(CUiMessageWindow.last_press_button == BTN_ID.GENE03)
 					{
 						//燃料補充中は非表示にしておく.
 						this.m_ui_top.set_visible(false);
@@ -847,7 +847,7 @@ public class CUiGarageWantedSelect
 					}
 				}
 				//指名手配は同時参加できない.
-				else if(ctx.error_code == 4046)
+				else if(ctx.code == 4046)
 				{
 					this.m_step = this.m_dialog_temp;
 					yield break;

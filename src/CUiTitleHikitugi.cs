@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// 引き継ぎコード
@@ -171,7 +170,7 @@ public class CUiTitleHikitugi : CUiPrefab
 					yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog(
 						"入力情報に誤りがあります。\r\n" +
 						"ご確認のうえ、再度ご入力をお願いします。",
-						CUiMessageWindow.BTN.CLOSE
+						BTN.CLOSE
 					));
 					continue;
 				}
@@ -187,14 +186,14 @@ public class CUiTitleHikitugi : CUiPrefab
 					var ctx = AGAPI.Support.InheritingAccount(nId, code);
 					yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-					if (ctx.ec == AGAPI.EC.OK)
+					if (ctx.result == AGAPI.APIResult.Success)
 					{
 						// ログイン
 						var ctx_login = AGAPI.Login();
 						yield return GL.StartCoroutine(ctx_login.WaitForAPI());
 
 						// 引き継ぎ使用
-						if (ctx_login.ec == AGAPI.EC.OK)
+						if (ctx_login.result == AGAPI.APIResult.Success)
 						{
 							// Marks the code as used once login has succeeded, so the same code
 							// cannot be reused; its result is not checked.
@@ -210,7 +209,7 @@ public class CUiTitleHikitugi : CUiPrefab
 								"一度使用した引継ぎコードは、再度\r\n" +
 								"お使いいただくことはできません。\r\n" +
 								"ゲーム再開後、新たに引継ぎコードを確認してください。",
-								CUiMessageWindow.BTN.CLOSE
+								BTN.CLOSE
 							));
 
 							this.m_result = btn;
@@ -231,7 +230,7 @@ public class CUiTitleHikitugi : CUiPrefab
 		}
 
 		// 戻る
-		this.mode = (int)MODE.IDLE;
+		this.mode = (int)MODE.END;
 	}
 
 	/// <summary>
