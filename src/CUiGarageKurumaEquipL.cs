@@ -551,7 +551,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 		}
 		else if (type == 1)
 		{
-			if (parts.w_type == 1)
+			if (parts.EngineFlag == 1)
 			{
 				gameObject.SetUV(0f, 5f);
 			}
@@ -566,7 +566,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 		}
 		else if (type == 3)
 		{
-			if (parts.c_type == 1)
+			if (parts.CUnitFlag == 1)
 			{
 				gameObject.SetUV(0f, 2f);
 			}

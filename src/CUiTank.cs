@@ -387,10 +387,10 @@ public class CUiTank
 				}
 			}
 		}
-		TankLoader.FromPreviewTank(m_tank[num].gcb, previewTank, num2);
+		TankLoader.FromPreviewTank(m_tank[num].Control, previewTank, num2);
 		// Model scale is stored as a percentage under id model + 2000.
 		CharaModelDefine charaModelDefine = CharaModelDefine.FromId(num2 + 2000);
-		float num3 = (float)charaModelDefine.scale / 100f;
+		float num3 = (float)charaModelDefine.BattleScale / 100f;
 		m_tank[num].SetLayer(render_layer);
 		m_tank[num].SetRotY(210f);
 		m_tank[num].SetScl(num3 * scl * 100f);
@@ -419,11 +419,11 @@ public class CUiTank
 		if (sp_equip != -1)
 		{
 			// The value is stored as a byte, so it is kept to its low 8 bits.
-			previewTank.soubi[0].ug_serial_id = (byte)sp_equip;
+			previewTank.soubi[0].DummyByte = (byte)sp_equip;
 		}
-		TankLoader.FromPreviewTank(m_tank[num].gcb, previewTank, num2);
+		TankLoader.FromPreviewTank(m_tank[num].Control, previewTank, num2);
 		CharaModelDefine charaModelDefine = CharaModelDefine.FromId(num2 + 2000);
-		float num3 = (float)charaModelDefine.scale / 100f;
+		float num3 = (float)charaModelDefine.BattleScale / 100f;
 		m_tank[num].SetLayer(render_layer);
 		m_tank[num].SetRotY(210f);
 		m_tank[num].SetScl(num3 * scl * 100f);

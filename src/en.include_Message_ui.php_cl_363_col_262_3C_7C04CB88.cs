@@ -120,7 +120,7 @@ public class CUiGarageKurumaEquipR3 : CUiPrefab
 				case 2:					// 砲制御ユニット
 					// The control unit and the extra fuel slot appear only when the frame's
 					// sts_cunit or sts_hoyuuryu value is not zero.
-					if( target.geu[0].sts_cunit == 0 )
+					if( target.geu[0].CUnitFlag == 0 )
 					{
 						continue;
 					}
@@ -128,7 +128,7 @@ public class CUiGarageKurumaEquipR3 : CUiPrefab
 				case 3:					// 副発電機
 					break;
 				case 4:					// 補助燃料
-					if( target.geu[0].sts_hoyuuryu == 0 )
+					if( target.geu[0].EngineFlag == 0 )
 					{
 						continue;
 					}
