@@ -3,10 +3,9 @@
 /// </summary>
 public enum _ITEM_JYOKEN
 {
-	NONE = 0,		//使用不可
-	MAP = 1,		//マップ
-	BATTLE = 2,		//戦闘
+	ALL = 0,		//どこでも
+	BATTLE = 1,		//戦闘
+	MAP = 2,		//マップ
 	MAP_BATTLE = 3,	//マップ・戦闘
 	GARAGE_MAP = 4,	//ガレージ・マップ
-	ALL = 5,		//どこでも
 }
