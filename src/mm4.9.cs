@@ -36,7 +36,7 @@ public partial class mm4
         if (s.geu[slot].no != 0)
         {//装備してたら
             // Durability of 100 or more is treated as broken, so broken parts give no bonus.
-            if (s.geu[slot].DummyInt < 100)
+            if (s.geu[slot].DummyByte < 100)
             {//壊れてない
                 GDCItemData st = new GDCItemData((int)s.geu[slot].no);
                 switch (st.ItemType)
@@ -211,7 +211,7 @@ public partial class mm4
 
         if (s.geu[slot].no != 0)
         {//装備してたら
-            if (s.geu[slot].DummyInt < 100)
+            if (s.geu[slot].DummyByte < 100)
             {//壊れてない
                 GDCItemData st = new GDCItemData((int)s.geu[slot].no);
                 switch (st.ItemType)
