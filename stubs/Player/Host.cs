@@ -86,7 +86,7 @@ namespace Player
 			}
 			Collider c = go.GetComponent<Collider>();
 			Vector3 p = cam.WorldToScreenPoint(c != null ? c.bounds.center : go.transform.position);
-			Tap(p.x, p.y);
+			Input.QueueTap(new Vector2(p.x, p.y), go);
 			return true;
 		}
 

@@ -25,8 +25,18 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		// Per frame: the phase of the one finger, or null when nothing touches the screen.
-		static readonly Queue<KeyValuePair<Vector2, TouchPhase>> s_queue = new Queue<KeyValuePair<Vector2, TouchPhase>>();
+		struct Step
+		{
+			public Vector2 position;
+			public TouchPhase phase;
+			public GameObject target;
+		}
+
+		// One entry a frame for the one finger; no entry, nothing touches the screen.
+		static readonly Queue<Step> s_queue = new Queue<Step>();
+
+		/// <summary>The object a tap was aimed at by name: with art missing, parts may overlap, so ray casts prefer it.</summary>
+		internal static GameObject s_target;
 		static Touch[] s_touches = new Touch[0];
 		static Vector2 s_last;
 
@@ -43,10 +53,13 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Ended; }
 
 		/// <summary>Queues a tap at a screen point (origin bottom left): down one frame, up the next.</summary>
-		public static void QueueTap(Vector2 position)
+		public static void QueueTap(Vector2 position) { QueueTap(position, null); }
+
+		/// <summary>Queues a tap aimed at an object.</summary>
+		public static void QueueTap(Vector2 position, GameObject target)
 		{
-			s_queue.Enqueue(new KeyValuePair<Vector2, TouchPhase>(position, TouchPhase.Began));
-			s_queue.Enqueue(new KeyValuePair<Vector2, TouchPhase>(position, TouchPhase.Ended));
+			s_queue.Enqueue(new Step { position = position, phase = TouchPhase.Began, target = target });
+			s_queue.Enqueue(new Step { position = position, phase = TouchPhase.Ended, target = target });
 		}
 
 		internal static void NextFrame()
@@ -54,16 +67,18 @@ namespace UnityEngine
 			if (s_queue.Count == 0)
 			{
 				s_touches = new Touch[0];
+				s_target = null;
 				return;
 			}
-			KeyValuePair<Vector2, TouchPhase> e = s_queue.Dequeue();
+			Step e = s_queue.Dequeue();
 			Touch t = new Touch();
-			t.position = e.Key;
-			t.deltaPosition = e.Key - s_last;
+			t.position = e.position;
+			t.deltaPosition = e.position - s_last;
 			t.deltaTime = Time.deltaTime;
 			t.tapCount = 1;
-			t.phase = e.Value;
-			s_last = e.Key;
+			t.phase = e.phase;
+			s_last = e.position;
+			s_target = e.target;
 			s_touches = new Touch[] { t };
 		}
 	}
@@ -184,20 +199,23 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 
-		/// <summary>The nearest hit of an enabled collider on an active object in layerMask.</summary>
+		/// <summary>The nearest hit of an enabled collider on an active object in layerMask (a hit on the
+		/// object a tap is aimed at comes first).</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
 			hitInfo = new RaycastHit();
 			foreach (RaycastHit h in hits)
 			{
-				if (hitInfo.collider == null || h.distance < hitInfo.distance)
+				if (hitInfo.collider == null || Aimed(h) && !Aimed(hitInfo) || Aimed(h) == Aimed(hitInfo) && h.distance < hitInfo.distance)
 				{
 					hitInfo = h;
 				}
 			}
 			return hitInfo.collider != null;
 		}
+
+		static bool Aimed(RaycastHit h) { return Input.s_target != null && h.collider.transform.IsChildOf(Input.s_target.transform); }
 
 		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }

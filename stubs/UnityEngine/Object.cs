@@ -83,7 +83,10 @@ namespace UnityEngine
 					}
 				}
 			}
-			return list.ToArray();
+			// An array of the asked type, as callers cast it to that.
+			Array found = Array.CreateInstance(type, list.Count);
+			Array.Copy(list.ToArray(), found, list.Count);
+			return (Object[])found;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

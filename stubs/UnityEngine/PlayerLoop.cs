@@ -90,9 +90,10 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour b) { return !b.m_destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
-		/// <summary>Makes the first scene.</summary>
+		/// <summary>Starts afresh with the given scene: no object from before is kept.</summary>
 		public static void StartScene(string level)
 		{
+			UnloadScene(true);
 			Application.loadedLevelName = level;
 			LoadScene(level);
 		}
@@ -178,12 +179,12 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Destroys every object but those kept by DontDestroyOnLoad.</summary>
-		public static void UnloadScene()
+		/// <summary>Destroys every object but those kept by DontDestroyOnLoad or HideFlags.DontSave (all: every object).</summary>
+		public static void UnloadScene(bool all = false)
 		{
 			foreach (GameObject go in GameObject.s_all.ToArray())
 			{
-				if (!go.m_destroyed && go.transform.parent == null && !go.m_keepOnLoad)
+				if (!go.m_destroyed && go.transform.parent == null && (all || !go.m_keepOnLoad && (go.hideFlags & HideFlags.DontSave) == 0))
 				{
 					go.DestroyNow();
 				}
