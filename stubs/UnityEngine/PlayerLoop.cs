@@ -66,26 +66,48 @@ namespace UnityEngine
 			s_destroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+
 		/// <summary>Calls a message method (any visibility, declared here or in a base class) if the behaviour has one.</summary>
 		internal static object Call(MonoBehaviour b, string method, object value)
 		{
-			for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			MethodInfo m = Find(b.GetType(), method);
+			if (m == null)
 			{
-				MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (m != null)
+				return null;
+			}
+			try
+			{
+				return m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { value });
+			}
+			catch (TargetInvocationException ex)
+			{
+				Debug.LogException(ex.InnerException);
+				return null;
+			}
+		}
+
+		static MethodInfo Find(Type type, string method)
+		{
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, method);
+			MethodInfo m;
+			if (!s_methods.TryGetValue(key, out m))
+			{
+				// The most derived declaration, without parameters if there is one, else with one.
+				for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				{
-					try
+					foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						return m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { value });
-					}
-					catch (TargetInvocationException ex)
-					{
-						Debug.LogException(ex.InnerException);
-						return null;
+						int n = c.GetParameters().Length;
+						if (c.Name == method && n <= 1 && (m == null || n == 0))
+						{
+							m = c;
+						}
 					}
 				}
+				s_methods[key] = m;
 			}
-			return null;
+			return m;
 		}
 
 		static bool Live(MonoBehaviour b) { return !b.m_destroyed && b.enabled && b.gameObject.activeInHierarchy; }
