@@ -35,7 +35,7 @@ namespace Player
 			host.Start("Title");
 			Stopwatch clock = Stopwatch.StartNew();
 			int waitFrames = 0;
-			while (!PlayerLoop.QuitRequested)
+			while (true)
 			{
 				string line;
 				while (waitFrames == 0 && commands.TryTake(out line))

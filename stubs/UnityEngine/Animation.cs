@@ -68,8 +68,6 @@ namespace UnityEngine
 		public bool Play(string animation) { return this[animation] != null; }
 		public AnimationState PlayQueued(string animation) { return this[animation]; }
 		public void Stop() { }
-		public void Stop(string name) { }
-		public void Sample() { }
 
 		internal override Component CloneFor(GameObject go)
 		{

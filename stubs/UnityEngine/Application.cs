@@ -15,17 +15,6 @@ namespace UnityEngine
 		High = 4
 	}
 
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
-	}
-
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute
 	{
@@ -70,18 +59,14 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return Dir("files"); } }
 		public static string temporaryCachePath { get { return Dir("cache"); } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int targetFrameRate { get; set; } = -1;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
-		public static bool isPlaying { get { return true; } }
 
 		/// <summary>The level is loaded at the end of the current frame.</summary>
 		public static void LoadLevel(string name) { PlayerLoop.s_pendingLevel = name; }
 
 		public static void OpenURL(string url) { openedURLs.Add(url); }
-
-		public static void Quit() { PlayerLoop.s_quit = true; }
 	}
 
 	public static class Time
@@ -91,7 +76,6 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int captureFramerate { get; set; }
 		public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
@@ -99,8 +83,7 @@ namespace UnityEngine
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = captureFramerate > 0 ? 1f / captureFramerate : dt;
-			deltaTime = unscaledDeltaTime * timeScale;
+			deltaTime = (captureFramerate > 0 ? 1f / captureFramerate : dt) * timeScale;
 			time += deltaTime;
 		}
 	}
@@ -122,7 +105,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "Player"; } }
-		public static string deviceUniqueIdentifier { get { return "player-" + Environment.MachineName; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 

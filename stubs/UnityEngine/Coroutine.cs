@@ -25,7 +25,6 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour m_owner;
 		internal readonly IEnumerator m_routine;
-		internal string m_methodName;
 		internal bool m_done;
 		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		object m_wait;

@@ -70,18 +70,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in transform.Walk())
-			{
-				t.gameObject.m_activeSelf = state;
-			}
-			if (state && activeInHierarchy)
-			{
-				PlayerLoop.Awaken(this);
-			}
-		}
-
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -89,7 +77,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -196,19 +183,6 @@ namespace UnityEngine
 				}
 			}
 			return list.ToArray();
-		}
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-		public void SendMessage(string methodName, object value)
-		{
-			foreach (Component c in m_components.ToArray())
-			{
-				if (c is MonoBehaviour)
-				{
-					PlayerLoop.Call((MonoBehaviour)c, methodName, value);
-				}
-			}
 		}
 
 		/// <summary>Finds an active object by name, or by path "a/b" from a root object.</summary>

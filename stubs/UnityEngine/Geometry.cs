@@ -36,15 +36,8 @@ namespace UnityEngine
 			this.extents = size * 0.5f;
 		}
 
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-
-		public bool Contains(Vector3 p)
-		{
-			Vector3 lo = min, hi = max;
-			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-		}
 
 		/// <summary>Slab test; distance is along the ray to the entry point.</summary>
 		public bool IntersectRay(Ray ray, out float distance)
@@ -73,12 +66,6 @@ namespace UnityEngine
 			}
 			distance = near < 0f ? 0f : near;
 			return near <= far && far >= 0f;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float d;
-			return IntersectRay(ray, out d);
 		}
 	}
 }

@@ -199,15 +199,13 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 
-		/// <summary>The nearest hit of an enabled collider on an active object in layerMask (a hit on the
-		/// object a tap is aimed at comes first).</summary>
+		/// <summary>The nearest hit of an enabled collider on an active object in layerMask.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
-			RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
 			hitInfo = new RaycastHit();
-			foreach (RaycastHit h in hits)
+			foreach (RaycastHit h in RaycastAll(ray, distance, layerMask))
 			{
-				if (hitInfo.collider == null || Aimed(h) && !Aimed(hitInfo) || Aimed(h) == Aimed(hitInfo) && h.distance < hitInfo.distance)
+				if (hitInfo.collider == null || h.distance < hitInfo.distance)
 				{
 					hitInfo = h;
 				}
@@ -215,11 +213,11 @@ namespace UnityEngine
 			return hitInfo.collider != null;
 		}
 
-		static bool Aimed(RaycastHit h) { return Input.s_target != null && h.collider.transform.IsChildOf(Input.s_target.transform); }
-
 		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
 
+		/// <summary>Every hit; when a tap is aimed at an object (art is missing, so parts may overlap) and the ray
+		/// hits it, only the hits on it.</summary>
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
@@ -232,7 +230,8 @@ namespace UnityEngine
 					hits.Add(h);
 				}
 			}
-			return hits.ToArray();
+			List<RaycastHit> aimed = hits.FindAll(h => Input.s_target != null && h.collider.transform.IsChildOf(Input.s_target.transform));
+			return (aimed.Count > 0 ? aimed : hits).ToArray();
 		}
 	}
 }

@@ -23,16 +23,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			IEnumerator routine = (IEnumerator)PlayerLoop.Call(this, methodName, value);
-			Coroutine co = StartCoroutine(routine);
-			co.m_methodName = methodName;
-			return co;
-		}
-
 		public void StopCoroutine(IEnumerator routine)
 		{
 			foreach (Coroutine co in m_coroutines.ToArray())
@@ -52,17 +42,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine co in m_coroutines.ToArray())
-			{
-				if (co.m_methodName == methodName)
-				{
-					co.Stop();
-				}
-			}
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in m_coroutines.ToArray())
@@ -70,21 +49,6 @@ namespace UnityEngine
 				co.Stop();
 			}
 		}
-
-		public void Invoke(string methodName, float time)
-		{
-			StartCoroutine(InvokeLater(methodName, time)).m_methodName = "Invoke:" + methodName;
-		}
-
-		IEnumerator InvokeLater(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			PlayerLoop.Call(this, methodName, null);
-		}
-
-		public void CancelInvoke(string methodName) { StopCoroutine("Invoke:" + methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 
 		internal override Component CloneFor(GameObject go)
 		{

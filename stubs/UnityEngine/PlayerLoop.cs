@@ -19,10 +19,6 @@ namespace UnityEngine
 
 		internal static string s_pendingLevel;
 		internal static bool s_endOfFrame;
-		internal static bool s_quit;
-
-		/// <summary>Application.Quit was called.</summary>
-		public static bool QuitRequested { get { return s_quit; } }
 
 		internal static void Added(MonoBehaviour b)
 		{

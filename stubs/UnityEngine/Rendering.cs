@@ -49,9 +49,7 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 		public Material material { get { return m_materials[0]; } set { m_materials[0] = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
-		public Material[] sharedMaterials { get { return m_materials; } set { m_materials = value; } }
 
 		internal override Component CloneFor(GameObject go)
 		{
@@ -102,17 +100,14 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 
 		public bool HasProperty(string name) { return m_props.ContainsKey(name); }
 		public Color GetColor(string name) { return m_props.ContainsKey(name) ? (Color)m_props[name] : Color.white; }
 		public void SetColor(string name, Color c) { m_props[name] = c; }
 		public Texture GetTexture(string name) { return m_props.ContainsKey(name) ? (Texture)m_props[name] : null; }
 		public void SetTexture(string name, Texture t) { m_props[name] = t; }
-		public Vector2 GetTextureOffset(string name) { return m_props.ContainsKey(name + "_ST") ? (Vector2)m_props[name + "_ST"] : Vector2.zero; }
 		public void SetTextureOffset(string name, Vector2 offset) { m_props[name + "_ST"] = offset; }
 		public void SetVector(string name, Vector4 v) { m_props[name] = v; }
-		public void SetFloat(string name, float f) { m_props[name] = f; }
 	}
 
 	public class Texture : Object
@@ -145,7 +140,6 @@ namespace UnityEngine
 		public void SetPixels(Color[] colors) { Array.Copy(colors, m_pixels, Math.Min(colors.Length, m_pixels.Length)); }
 		public void SetPixels(Color[] colors, int miplevel) { SetPixels(colors); }
 		public Color GetPixel(int x, int y) { return m_pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-		public void SetPixel(int x, int y, Color c) { m_pixels[y * width + x] = c; }
 
 		public Color GetPixelBilinear(float u, float v)
 		{
@@ -247,24 +241,6 @@ namespace UnityEngine
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public int[] triangles { get; set; } = new int[0];
-		public Color[] colors { get; set; } = new Color[0];
-
-		public Bounds bounds
-		{
-			get
-			{
-				if (vertices.Length == 0) return new Bounds(Vector3.zero, Vector3.zero);
-				Vector3 lo = vertices[0], hi = vertices[0];
-				foreach (Vector3 v in vertices)
-				{
-					lo = Vector3.Min(lo, v);
-					hi = Vector3.Max(hi, v);
-				}
-				return new Bounds((lo + hi) * 0.5f, hi - lo);
-			}
-		}
-
-		public void RecalculateBounds() { }
 	}
 
 	public class MeshFilter : Component

@@ -26,20 +26,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetParent(Transform p) { parent = p; }
-
-		public void SetParent(Transform p, bool worldPositionStays)
-		{
-			if (worldPositionStays)
-			{
-				parent = p;
-			}
-			else
-			{
-				SetParentRaw(p);
-			}
-		}
-
 		internal void SetParentRaw(Transform p)
 		{
 			if (m_parent != null)
@@ -71,8 +57,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return Children().GetEnumerator(); }
 
 		public bool IsChildOf(Transform p)
@@ -82,14 +66,6 @@ namespace UnityEngine
 				if (t == p) return true;
 			}
 			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in Children())
-			{
-				c.parent = null;
-			}
 		}
 
 		/// <summary>Finds a child by name or by path "a/b"; a placeholder makes a blank child on first look-up.</summary>
@@ -158,17 +134,12 @@ namespace UnityEngine
 			get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
 		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -177,11 +148,6 @@ namespace UnityEngine
 		{
 			rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
 		}
-
-		public void Translate(Vector3 translation) { position += rotation * translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		internal override Component CloneFor(GameObject go) { return go.transform; }
 	}
