@@ -35,7 +35,7 @@ namespace UnityEngine
 			s_behaviours.Remove(b);
 			if (b.m_awoken)
 			{
-				Call(b, "OnDestroy", null);
+				Call(b, "OnDestroy");
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace UnityEngine
 			if (!b.m_awoken)
 			{
 				b.m_awoken = true;
-				Call(b, "Awake", null);
+				Call(b, "Awake");
 			}
 		}
 
@@ -65,7 +65,7 @@ namespace UnityEngine
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
 		/// <summary>Calls a message method (any visibility, declared here or in a base class) if the behaviour has one.</summary>
-		internal static object Call(MonoBehaviour b, string method, object value)
+		static object Call(MonoBehaviour b, string method)
 		{
 			MethodInfo m = Find(b.GetType(), method);
 			if (m == null)
@@ -74,7 +74,7 @@ namespace UnityEngine
 			}
 			try
 			{
-				return m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { value });
+				return m.Invoke(b, null);
 			}
 			catch (TargetInvocationException ex)
 			{
@@ -89,17 +89,9 @@ namespace UnityEngine
 			MethodInfo m;
 			if (!s_methods.TryGetValue(key, out m))
 			{
-				// The most derived declaration, without parameters if there is one, else with one.
 				for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				{
-					foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					{
-						int n = c.GetParameters().Length;
-						if (c.Name == method && n <= 1 && (m == null || n == 0))
-						{
-							m = c;
-						}
-					}
+					m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				}
 				s_methods[key] = m;
 			}
@@ -127,7 +119,7 @@ namespace UnityEngine
 				if (Live(b) && !b.m_started)
 				{
 					b.m_started = true;
-					IEnumerator start = Call(b, "Start", null) as IEnumerator;
+					IEnumerator start = Call(b, "Start") as IEnumerator;
 					if (start != null)
 					{
 						b.StartCoroutine(start);
@@ -138,7 +130,7 @@ namespace UnityEngine
 			{
 				if (Live(b) && b.m_started)
 				{
-					Call(b, "Update", null);
+					Call(b, "Update");
 				}
 			}
 			ResumeCoroutines(false);
@@ -146,7 +138,7 @@ namespace UnityEngine
 			{
 				if (Live(b) && b.m_started)
 				{
-					Call(b, "LateUpdate", null);
+					Call(b, "LateUpdate");
 				}
 			}
 			s_endOfFrame = true;

@@ -23,7 +23,7 @@ namespace UnityEngine
 			m_task = Run(postData);
 		}
 
-		public static string Redirect(string url)
+		static string Redirect(string url)
 		{
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER");
 			if (string.IsNullOrEmpty(server))
