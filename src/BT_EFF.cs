@@ -556,7 +556,7 @@ public class BT_EFF : mm4
     /// </summary>
     public static bool Attack1_WeaponWait(BT_EFF rec, 
                                           BattleChara chara,
-                                          bool item)
+                                          bool player_body)
 	{
 		bool	ret	= false;
 
@@ -567,7 +567,7 @@ public class BT_EFF : mm4
             UnityEngine.Debug.LogWarning("Attack1Trig OK  mot:"+ chara.mot);
             ret	= true;
         }
-        else if (item && rec.attack01_cnt2 == 0)
+        else if (player_body && rec.attack01_cnt2 == 0)
         {
             if (mm4.btst(rec.flag, 32768u) && rec.mot_wait > 10)
             {
@@ -945,7 +945,7 @@ public class BT_EFF : mm4
 
         if (ts.shot.efg != 0)
         {
-            SBTLANIME sbt = mm4.bt_op_adrs[ts.shot.banm];
+            SBTLANIME sbt = mm4.btlanm[ts.shot.banm];
             TT_PROG tt = (TT_PROG)sbt.tt;
             bool is_comet_or_missile = false;
             switch (ts.shot.efg)
@@ -2035,7 +2035,7 @@ public class BT_EFF : mm4
                 break;
         }
 
-        SBTLANIME anm = mm4.bt_op_adrs[ts.atk.sub_act2];
+        SBTLANIME anm = mm4.btlanm[ts.atk.sub_act2];
         if (ts.frame == 0)
 		{
 			mm4.bset(ref ts.flag, 134217728u);
@@ -3459,7 +3459,7 @@ public class BT_EFF : mm4
                 // The last hit of 132 switches to shot 133's effects.
                 if (ts.attack01_cnt == 1)
                 {
-                    SBTLANIME anm = mm4.bt_op_adrs[133];
+                    SBTLANIME anm = mm4.btlanm[133];
                     ts.shot.banm = 133;
                     ts.shot.prog = 1;
                     ts.shot.efg = anm.tm;

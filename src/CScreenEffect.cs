@@ -4,6 +4,15 @@ using UnityEngine;
 
 public class CScreenEffect : Singleton<CScreenEffect>
 {
+	// start() の演出の種類
+	public class TYPE
+	{
+		public const int FIRST = 0;		// 通常
+		public const int F_ENEMY = 1;	// 回転
+		public const int WANTED = 2;	// 拡大
+		public const int BOSS = 3;		// 割れ
+	}
+
 	private static int m_effect_type;
 
 	private static Effect m_effect;
@@ -148,7 +157,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_normal()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_ef", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_ef", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		texture_change("enc_01");
 		texture_change("enc_02");
@@ -159,7 +168,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_renzoku()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_kaiten", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_kaiten", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		texture_change("enc_01");
 		texture_change("enc_02");
@@ -173,7 +182,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_kakudai()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_kakudai", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_kakudai", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		texture_change("exp_01");
 		texture_change("exp_02");
@@ -184,7 +193,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_break()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_break", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_break", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		string name = "bre_root";
 		GameObject gameObject = m_effect.FindObject(name);
@@ -205,7 +214,7 @@ public class CScreenEffect : Singleton<CScreenEffect>
 
 	private void create_danger()
 	{
-		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_danger", "eff_map"), immortal: false);
+		m_effect = new Effect(GL.m_server.LoadCacheMemoryObj("ui_encount_danger", "eff_map"), instant_f: false);
 		m_effect.SetLayer(LAYER.USER_5);
 		texture_change("dan_00");
 		texture_change("dan_01");
