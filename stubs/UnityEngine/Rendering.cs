@@ -112,8 +112,8 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
+		public int width { get; internal set; }
+		public int height { get; internal set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 	}
 
