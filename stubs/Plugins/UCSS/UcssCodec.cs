@@ -1,6 +1,7 @@
 // Stand-in for the UCSS plug-in's AMF encoding: the body the UCSS stand-in and the server stand-in
 // (stubs/GameServer) exchange. JSON; an object is tagged with its class's simple name in "__class"
-// and carries its public fields and settable properties; enums are numbers, dictionaries plain objects.
+// and carries its public fields and settable properties; enums are numbers, dictionaries plain objects,
+// DateTime a "yyyy-MM-dd HH:mm:ss" string (local time; Unix seconds are read too).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,8 +85,9 @@ public static class UcssCodec
 		if (type.IsEnum) {
 			return raw is string ? Enum.Parse (type, (string)raw) : Enum.ToObject (type, Convert.ToInt64 (raw, CultureInfo.InvariantCulture));
 		}
-		if (type == typeof(DateTime)) {
-			return DateTime.Parse (raw.ToString (), CultureInfo.InvariantCulture);
+		if (type == typeof(DateTime)) {	// "yyyy-MM-dd HH:mm:ss" local time, or Unix seconds
+			return raw is string ? DateTime.Parse ((string)raw, CultureInfo.InvariantCulture)
+				: DateTimeOffset.FromUnixTimeSeconds (Convert.ToInt64 (raw, CultureInfo.InvariantCulture)).LocalDateTime;
 		}
 		return Convert.ChangeType (raw, type, CultureInfo.InvariantCulture);
 	}
