@@ -88,7 +88,7 @@ public class CUiGarageSetFriendInvite
 		
 		if (ctx.result == AGAPI.APIResult.Success) {
 			// The count is cast to int because set() treats a negative count as "show nothing".
-			m_window.set (ctx.result.invite_code, (int)ctx.result.invite_count);
+			m_window.set (ctx.value.invite_code, (int)ctx.value.invite_count);
 			m_mode = eMODE.LOOP;
 		} else {
 			// 招待コード取得失敗

@@ -108,7 +108,7 @@ public class CUiGarageSetItemCode
 		
 		if (ctx.result == AGAPI.APIResult.Success) {
 			string str = "以下のアイテムがプレゼントボックスへ送られました。";
-			var list = ctx.result.get_item_list;
+			var list = ctx.value.get_item_list;
 			for (int i = 0; i < list.Length; i++)
 			{
 				var item = list[i];

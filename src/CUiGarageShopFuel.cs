@@ -272,7 +272,7 @@ public class CUiGarageShopFuel
 	{
 		// The quest, tile, encounter and party values are taken from the current map state so the
 		// server can resume the same fight.
-		Context<AGFuel> continue_context = Map.QuestContinueTurn(new AGContinueInfo(){
+		Context<AGFuel> continue_context = AGAPI.Map.QuestContinueTurn(new AGContinueInfo(){
 			quest_id = GL.m_map.m_quest_id ,
 			quest_map_mass_id = GL.m_map.m_select ,
 			encount_id=GL.m_map.m_encount_id ,

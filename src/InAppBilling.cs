@@ -438,7 +438,7 @@ internal class InAppBilling_GooglePlayImpl : IInAppBillingImpl
 			{
 				// エラー時。
 				Debug.LogWarning( "GetItemListに失敗した：" + context_array.GetErrorMessage() );
-				setError( IABError.LogWarningException );
+				setError( IABError.CanNotConnectGameServer );
 
 				yield break;
 			}

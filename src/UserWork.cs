@@ -3149,7 +3149,7 @@ public static class UserWork
 		public static int FRI_Login(int x, int y)
 		{
 			// The time difference is cut down to whole seconds.
-			return (int)(UserWork.Friends[x].glory_history.ࠇ - UserWork.Friends[y].glory_history.ࠇ).TotalSeconds;
+			return (int)(UserWork.Friends[x].glory_history.last_login_time - UserWork.Friends[y].glory_history.last_login_time).TotalSeconds;
 		}
 		public static int FRI_Regist(int x, int y)
 		{
