@@ -80,7 +80,7 @@ public class CUiGarageChallengeHunt {
 		// データ準備
 		AGAPI.Context_ArrayT<AGCHuntData> ctx = AGAPI.CHunt.GetList (1);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		huntData = UserWork.gem;
+		huntData = UserWork.ChallengeHunts;
 		if (huntData == null) {
 			huntData = new AGCHuntData[0];
 		}
@@ -205,7 +205,7 @@ public class CUiGarageChallengeHunt {
 		}
 
 		messageWindow = new CUiMessageWindow ();
-		messageWindow.initialize (CUiMessageWindow.WINDOW_TYPE.TYPE_5, 1, LAYER.DIALOG);
+		messageWindow.initialize ((int)BTN.SCROLL, 1, LAYER.DIALOG);
 
 		StringBuilder sb = new StringBuilder ();
 		sb.Append ("\r\n");

@@ -253,11 +253,11 @@ public class CUiGarageRentalEntryTopR : CUiPrefab
 		// own number plus one, e.g. 3 shows as 4.
 		if(kuruma > 100)
 		{
-			icons[ (int)eNUM_ID.NUM_KURUMA_NUM ].SetNum(UserWork.tank_deck.set_frame.user_set_id + 1, null);
+			icons[ (int)eNUM_ID.NUM_KURUMA_NUM ].SetNum(UserWork.RegisterInfo.set_frame.user_set_id + 1, null);
 		}else{
 			icons[ (int)eNUM_ID.NUM_KURUMA_NUM ].SetNum(kuruma+1, null);
 		}
-		text[ (int)eTEXT_ID.TEXT_KURUMA_NAME ].SetText(tankdata.name);
+		text[ (int)eTEXT_ID.TEXT_KURUMA_NAME ].SetText(tankdata.Name);
 	}
 
 	public void init_chara()
@@ -285,16 +285,16 @@ public class CUiGarageRentalEntryTopR : CUiPrefab
 			menu_object[ (int)eOBJECT_ID.BTN_CHARA_AF ].SetTouchEnabled(true);
 
 			GDChara				charadata	= new GDChara(chara);
-			text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText(charadata.name);
+			text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText(charadata.Name);
 			text[ (int)eTEXT_ID.TEXT_CHARA_JOB ].SetText(charadata.JobName());
-			text[ (int)eTEXT_ID.TEXT_CHARA_LV ].SetText(charadata.level.ToString());
+			text[ (int)eTEXT_ID.TEXT_CHARA_LV ].SetText(charadata.Level.ToString());
 
 			//キャラ絵
 			GameObject		chara_img = menu_object[ (int)eOBJECT_ID.BTN_CHARA_AF ].FindObject("icon_list03_chara00");
 			UT.SetTexture(chara_img, CUiManager.create_texture(UT.GetCharaListPath(chara)));
 
 			GameObject		object_bg = menu_object[ (int)eOBJECT_ID.BTN_CHARA_AF ].FindObject("btn_list_main");
-			new GameObject2(object_bg).SetUV( 0, charadata.rarity);
+			new GameObject2(object_bg).SetUV( 0, charadata.Rarity);
 		}
 	}
 

@@ -617,10 +617,10 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
 				menu_object[(int)eOBJECT_ID.CHARA].SetVisible(false, false);
 			}
             
-            m_Text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText( gdChara.name );
-            m_TextureNum[(int)eNUM_ID.NUM_LV].SetNum( gdChara.lv );
-			menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( gdChara.attri, 0 );
-			menu_object[(int)eOBJECT_ID.JOB].SetUV( 0, gdChara.job );
+            m_Text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText( gdChara.Name );
+            m_TextureNum[(int)eNUM_ID.NUM_LV].SetNum( gdChara.Level );
+			menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( gdChara.Rarity, 0 );
+			menu_object[(int)eOBJECT_ID.JOB].SetUV( 0, gdChara.Job );
         }
         else
         {
@@ -633,7 +633,7 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
         if (m_SP != -1)
         {
             valnetor.GDTank gdTank = new valnetor.GDTank(m_SP);
-            m_Text[(int)eTEXT_ID.TEXT_KURUMA].SetText(gdTank.name);
+            m_Text[(int)eTEXT_ID.TEXT_KURUMA].SetText(gdTank.Name);
             m_Text[(int)eTEXT_ID.TEXT_SOUGOU_NUM].SetText(calc_weapon(m_SP));
 			m_Text[(int)eTEXT_ID.TEXT_SP_NUM].SetText(gdTank.SpMax());
 
@@ -725,7 +725,7 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
 			go.StopAnim(false);
 		}
 		
-        mode = MODE.IDLE;
+        mode = (int)MODE.END;
     }
 
     public override void release_after()

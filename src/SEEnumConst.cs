@@ -212,6 +212,10 @@ public enum ECAM
 	ECAM_SITAI			= 10003,
 	ECAM_CAR			= 10004,
 	ECAM_SATUJIN_SIBO	= 10005,
+	/// <summary>
+	/// The battle's entry camera, shown again when the command menu comes back.
+	/// </summary>
+	BEntry				= 1,
 }
 
 
@@ -858,6 +862,45 @@ public enum BTN_ID
 
 	OPENING008,
 	GENE05,
+
+	// ダイアログ
+	CLOSE2,
+	SEARCH,
+	FRIEND_SEARCH,
+	ADD_NPC_PARTY,
+	RARE_METAL,
+	CUNIT_CUSTOM_OK,
+	CUNIT_CUSTOM_CANCEL,
+	ENTRY_OK,
+	ENTRY_CANCEL,
+	INPUT,
+	INPUT_OK,
+	INPUT_CLOSE,
+	RETRY_RETRY,
+	HOWTO,
+
+	GENE06,
+	GENE07,
+	GENE08,
+
+	USER_ICON_DEF,
+	USER_ICON_CGE,
+
+	// オプション
+	OPT_SPD_01,
+	OPT_SPD_02,
+	OPT_SPD_03,
+	OPT_SPD_04,
+	OPT_SPD_05,
+	OPT_CMR_01,
+	OPT_CMR_02,
+	OPT_CMR_03,
+	OPT_CMR_04,
+	OPT_CMR_05,
+	OPT_PUSH_ON,
+	OPT_PUSH_OFF,
+	OPT_EFF_SMP,
+	OPT_EFF_ALL,
 };
 
 // エフェクト用番号

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using static AGAPI;
@@ -27,6 +28,22 @@ public partial class XxTest : GlobalMonoBehaviour
         StartCoroutine(init());
     }
 
+    // GameMain.Init の手順で API とゲームデータを用意してから試す
+    IEnumerator init()
+    {
+        m_state = State.INIT;
+        AGAPI.StartInitialize();
+        yield return StartCoroutine(AGAPI.WaitForInitialize());
+        UserWork.Initialize();
+
+        m_state = State.DOWNLOAD;
+        yield return StartCoroutine(DATA.StartInitialize());
+
+        TestUserWork();
+        TestUserWork2();
+        m_state = State.IDLE;
+    }
+
     void TestUserWork()
     {
         UserWork.SortConfig config = new UserWork.SortConfig();
@@ -49,14 +66,14 @@ public partial class XxTest : GlobalMonoBehaviour
         {
             _ST_ITEM res = UserWork.GetParts(serial);
             GDCItemData item = new GDCItemData((int)res.no);
-            Debug.Log(string.Format("{0} rare:{1} serial:{2}", item.Name(), item.m_rare, serial));
+            Debug.Log(string.Format("{0} rare:{1} serial:{2}", item.Name(), item.RareLevel, serial));
         }
 
         List<int> il = UserWork.GetItemList();
         foreach (int no in il)
         {
             GDCItemData item = new GDCItemData(no);
-            Debug.Log(string.Format("{0} rare:{1} num:{2}", item.Name(), item.m_rare, UserWork.GetItemNum(no)));
+            Debug.Log(string.Format("{0} rare:{1} num:{2}", item.Name(), item.RareLevel, UserWork.GetItemNum(no)));
         }
 
         // Checks the first five card slots; a slot whose itemId is 0 is treated as empty and
@@ -67,7 +84,7 @@ public partial class XxTest : GlobalMonoBehaviour
             if (krfd.itemId == 0)
                 continue;
             Debug.Log(string.Format("{0} kouka:{1} data1:{2} data2:{3}",
-                krfd.gab, krfd.gac, krfd.CalcData1(), krfd.CalcData2()));
+                krfd.Name, krfd.Commentary, krfd.CalcData1(), krfd.CalcData2()));
         }
 
         // Each tank is logged with the names of its chassis, C-unit and engine parts, looked up
@@ -77,7 +94,7 @@ public partial class XxTest : GlobalMonoBehaviour
         {
             GDTank tank = new GDTank(no);
             Debug.Log(string.Format("{0} sya:{1} cunit:{2} engine:{3}",
-                tank.m_name, 
+                tank.Name, 
                 new GDCItemData((int)tank.GetSoubi((int)eSOUBI.SYASI).no).Name(), 
                 new GDCItemData((int)tank.GetSoubi((int)eSOUBI.CUNIT).no).Name(), 
                 new GDCItemData((int)tank.GetSoubi((int)eSOUBI.ENGINE).no).Name()));
@@ -90,24 +107,24 @@ public partial class XxTest : GlobalMonoBehaviour
         // member without a tank, so both are checked before building their data.
         for (int chara = 0; chara < (int)ePARTY_CHARA.PARTY_MAX; ++chara)
         {
-            if (UserWork.SaveData.member[chara] >= 0)
+            if (UserWork.CurrentTeam.member[chara] >= 0)
             {
-                GDChara ch = new GDChara(UserWork.SaveData.member[chara]);
-                Debug.Log(ch.m_name);
-                Debug.Log(ch.m_charaName);
-                foreach (ushort no in ch.m_soubi)
+                GDChara ch = new GDChara(UserWork.CurrentTeam.member[chara]);
+                Debug.Log(ch.Name);
+                Debug.Log(ch.Title);
+                foreach (ushort no in ch.Weapon)
                 {
                     Debug.Log("  " + new GDCItemData(no));
                 }
             }
 
-            if (UserWork.SaveData.tank[chara] != -1)
+            if (UserWork.CurrentTeam.tank[chara] != -1)
             {
-                GDTank ta = new GDTank(UserWork.SaveData.tank[chara]);
-                Debug.Log(ta.m_name);
+                GDTank ta = new GDTank(UserWork.CurrentTeam.tank[chara]);
+                Debug.Log(ta.Name);
                 Debug.Log(ta.Model());
-                Debug.Log(string.Format("sp:{0}/{1}", ta.m_sub_skil_point, ta.SpMax()));
-                foreach (_ST_ITEM item in ta.m_soubi)
+                Debug.Log(string.Format("sp:{0}/{1}", ta.gd_tank.sp, ta.SpMax()));
+                foreach (_ST_ITEM item in ta.geu)
                 {
                     Debug.Log("  " + new GDCItemData((int)item.no));
                 }

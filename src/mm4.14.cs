@@ -793,7 +793,7 @@ public partial class mm4
                         }
                         // Barrier effects are created once per state 1 and removed on state 2; the
                         // null checks stop duplicate effects.
-                        switch (bt_baria_state(para))
+                        switch (bt_baria_check(para))
                         {
                             case 1:
                                 if (chara.baria == null)
@@ -1144,7 +1144,7 @@ public partial class mm4
             actpara.die_frame = 0;
             actpara.over_kill_time = 0;
         }
-        BTL_TOUJOUANIM toujou_anim = bt_toujouanim((int)mon_data.gdo);
+        BTL_TOUJOUANIM toujou_anim = bt_toujouanim((int)mon_data.Toujyou_type);
         actpara.stay_no = toujou_anim.mot2;
         byte kyodaika = actpara.kyodaika;
         if (kyodaika != 0)
