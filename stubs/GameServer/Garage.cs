@@ -280,7 +280,7 @@ namespace GameServer
 			if (ch == null) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			if (Int(ch["item_para_3_0"]) >= MAX_HOLES) {
+			if (Int(ch["item_para_3_0"]) >= MaxHoles(Int(ch["item_no"]))) {
 				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
 			}
 			if (!Player.Pay(c.P, HOLE_PRICE)) {
@@ -311,6 +311,18 @@ namespace GameServer
 			JsonData ana = Table("item_chassis.json")[Int(Player.Item(itemNo)["index"])]["ana"];
 			int n = 0;
 			while (n < ana.Count && Int(ana[n]) != 0) {
+				n++;
+			}
+			return n;
+		}
+
+		/// <summary>As many holes as chassis_anakaizou.json lets the chassis' base type add after its own.</summary>
+		static int MaxHoles(int itemNo)
+		{
+			JsonData chassis = Table("item_chassis.json")[Int(Player.Item(itemNo)["index"])];
+			int group = Int(Table("chassis_base_type.json")[Int(chassis["kihon"])]["ana_kaizo"]);
+			int n = InitHoles(itemNo);
+			while (n < 5 && Ints(Table("chassis_anakaizou.json")[group * 6 + n]["kaizo"]).Take(3).Any(k => k != 0)) {
 				n++;
 			}
 			return n;

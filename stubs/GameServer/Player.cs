@@ -10,7 +10,7 @@ namespace GameServer
 	static class Player
 	{
 		// ITEM_CATEGO values of itemlist.json's _catego.
-		const int T_SYASI = 11, T_K_SE = 19, SCRAP = 24, TETUKUZU = 25, LUMBER = 26, KIRIFUDA = 37, CHARA = 38;
+		const int T_SYASI = 11, T_TAIHOU = 14, T_K_TAIHOU = 17, T_K_SE = 19, SCRAP = 24, TETUKUZU = 25, LUMBER = 26, KIRIFUDA = 37, CHARA = 38;
 		public const int GOLD = 1, FUEL_REGENE_INTERVAL_SEC = 300, CARD_SLOTS = 5;
 
 		/// <summary>A new player from res/server/new_player.json: the starting kit.</summary>
@@ -101,6 +101,19 @@ namespace GameServer
 			foreach (string k in new[] { "1_0", "1_1", "1_2", "1_3", "1_4", "2_0", "2_1", "2_2", "3_0", "3_1", "3_2" }) {
 				part["item_para_" + k] = 0;
 			}
+			// As _ST_ITEM.FromItemId sets up a new part: a chassis' colour, holes and double engine /
+			// C-unit, a weapon's colour.
+			int c = Catego(itemNo);
+			if (c == T_SYASI) {
+				JsonData ch = Table("item_chassis.json")[Int(Item(itemNo)["index"])];
+				part["item_para_1_3"] = ch["color"];
+				part["item_para_3_0"] = Custom.InitHoles(itemNo);
+				part["item_para_3_1"] = Int(ch["d_engine_f"]) == 2 ? 1 : 0;
+				part["item_para_3_2"] = Int(ch["d_cunit_f"]) == 2 ? 1 : 0;
+			} else if (c >= T_TAIHOU && c <= T_K_SE) {
+				int color = Int(Table(HEIKI[(c - T_TAIHOU) % 3 + (c >= T_K_TAIHOU ? 3 : 0)])[Int(Item(itemNo)["index"])]["color"]);
+				part["item_para_1_3"] = color > 7 ? 1 : color;
+			}
 			p["parts_list"].Add(part);
 			Zukan(p, itemNo);
 			return part;
@@ -112,6 +125,9 @@ namespace GameServer
 				p["item_zukan"].Add(itemNo);
 			}
 		}
+
+		// The weapon tables by category: cannon, machine gun, special equipment, then the fixed ones.
+		static readonly string[] HEIKI = { "item_cannon.json", "item_mg.json", "item_se.json", "item_kotei.json", "item_kotei.json", "item_kotei.json" };
 
 		public static JsonData Part(JsonData p, int serial)
 		{
