@@ -102,7 +102,7 @@ namespace GameServer
 			return Upgraded(c.P);
 		}
 
-		public const int PCOIN_EXTEND_PRICE = 10, PCOIN_EXTEND_STEP = 5;
+		public const int PCOIN_EXTEND_PRICE = 10, PCOIN_EXTEND_STEP = 1;
 
 		/// <summary>[session, facilities_id]: garage (2) or warehouse (3) room bought with platinum coins.</summary>
 		static JsonData FacilityUpgradePCoin(Call c)
@@ -233,7 +233,7 @@ namespace GameServer
 			return ItemResult(c.P);
 		}
 
-		public const int REFUEL_PRICE = 5;
+		public const int REFUEL_PRICE = 10;
 
 		/// <summary>A full tank for platinum coins.</summary>
 		static JsonData Refuel(Call c)
@@ -252,16 +252,30 @@ namespace GameServer
 		}
 	}
 
-	/// <summary>Customising: a part's three customise levels are item_para_1_0..2 with their gauges in
-	/// item_para_2_0..2 (customize_gauge.json), its holes item_para_3_0, double engine / C-unit item_para_3_1 / 3_2.</summary>
+	/// <summary>Customising, at the costs the client's screens show. A part's three customise levels are
+	/// item_para_1_0..2 with their gauges item_para_2_0..2 (customize_gauge.json), a chassis' holes
+	/// item_para_3_0, its double engine / C-unit item_para_3_1 / 3_2, a C-unit's trait levels
+	/// item_para_3_0..2; a character's skills are item_para_2_n (id) and item_para_3_n (level).</summary>
 	static class Custom
 	{
-		public const int HOLE_PRICE = 5000, SUPER_PRICE = 10000, DOUBLE_PRICE = 20000, PAINT_ITEM = 25, METAL_ITEM = 26, MAX_HOLES = 6;
+		public const int METAL_RARE = 13, METAMITE = 14, HOLE_GOLD = 10000, CLOSE_GOLD = 3000, SUPER_GOLD = 3000, SUPER_STEP = 5,
+			DOUBLE_GOLD = 50000, DOUBLE_METAMITE = 5, PAINT_CHASSIS = 50, PAINT_WEAPON = 20, KAIZO_CAP = 99, TRAIT_MAX = 10, MAX_HOLES = 6;
+		const int T_SYASI = 11, T_CUNIT = 13;
 
-		static JsonData Chassis(Call c)
+		// The tables of parts by category from T_SYASI on.
+		static readonly string[] tables = { "item_chassis.json", "item_engine.json", "item_cunit.json", "item_cannon.json", "item_mg.json", "item_se.json", "item_kotei.json", "item_kotei.json", "item_kotei.json" };
+
+		static JsonData Row(int itemNo)
 		{
-			JsonData frame = Each(c.P["set_frame"]).FirstOrDefault(f => Int(f["user_set_id"]) == c.I(1));
-			return frame == null ? null : Player.Part(c.P, Int(frame["set_user_chassis"]));
+			int cat = Player.Catego(itemNo) - T_SYASI;
+			return cat < 0 || cat >= tables.Length ? null : Table(tables[cat])[Int(Player.Item(itemNo)["index"])];
+		}
+
+		/// <summary>The part of the first argument if it is the player's and of the given category (0: any part).</summary>
+		static JsonData Target(Call c, int catego = 0)
+		{
+			JsonData part = Player.Part(c.P, c.I(1));
+			return part == null || Row(Int(part["item_no"])) == null || (catego != 0 && Player.Catego(Int(part["item_no"])) != catego) ? null : part;
 		}
 
 		static JsonData Result(JsonData p, string cls = "AGCustomizeResult")
@@ -273,36 +287,31 @@ namespace GameServer
 			return r;
 		}
 
-		// [session, user_set_id, hole_kind]
-		static JsonData AddHole(Call c)
+		static bool PayItems(JsonData p, int gold, int item, int count)
 		{
-			JsonData ch = Chassis(c);
-			if (ch == null) {
-				return c.Fail(ERROR_DATA_MISMATCH);
+			if (Player.Count(p, item) < count || !Player.Pay(p, gold)) {
+				return false;
 			}
-			if (Int(ch["item_para_3_0"]) >= MaxHoles(Int(ch["item_no"]))) {
-				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
-			}
-			if (!Player.Pay(c.P, HOLE_PRICE)) {
-				return c.Fail(ERROR_MATERIAL_SHORTAGE);
-			}
-			Add(ch, "item_para_3_0", 1);
-			return Result(c.P);
+			Player.AddItem(p, item, -count);
+			return true;
 		}
 
-		/// <summary>Back to the chassis' own holes (item_chassis.json ana); what sat in the added ones comes off.</summary>
-		static JsonData InitialHole(Call c)
+		/// <summary>[session, chassis serial, holes to add]: new hole n (from 0) costs n + 1 metamite and 10000 gold each.</summary>
+		static JsonData AddHole(Call c)
 		{
-			JsonData ch = Chassis(c);
-			if (ch == null) {
+			JsonData ch = Target(c, T_SYASI);
+			int before = ch == null ? 0 : Int(ch["item_para_3_0"]), after = before + c.I(2);
+			if (ch == null || c.I(2) <= 0) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			int holes = InitHoles(Int(ch["item_no"]));
-			ch["item_para_3_0"] = holes;
-			JsonData frame = Each(c.P["set_frame"]).First(f => Int(f["user_set_id"]) == c.I(1));
-			for (int i = holes + 1; i <= MAX_HOLES; i++) {
-				frame["set_chassis_hole_id_" + i] = 0;
+			if (after > MaxHoles(Int(ch["item_no"]))) {
+				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
 			}
+			int metamite = Enumerable.Range(before, after - before).Sum(i => i + 1);
+			if (!PayItems(c.P, metamite * HOLE_GOLD, METAMITE, metamite)) {
+				return c.Fail(ERROR_MATERIAL_SHORTAGE);
+			}
+			ch["item_para_3_0"] = after;
 			return Result(c.P);
 		}
 
@@ -328,20 +337,52 @@ namespace GameServer
 			return n;
 		}
 
-		/// <summary>The limit break of a chassis at its full customise level.</summary>
-		static JsonData Super(Call c)
+		/// <summary>[session, chassis serial]: back to its own holes for 3000 gold; what sat in the added ones comes off.</summary>
+		static JsonData InitialHole(Call c)
 		{
-			JsonData ch = Chassis(c);
+			JsonData ch = Target(c, T_SYASI);
 			if (ch == null) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			if (Int(ch["item_super"]) != 0) {
-				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
-			}
-			if (!Player.Pay(c.P, SUPER_PRICE)) {
+			if (!Player.Pay(c.P, CLOSE_GOLD)) {
 				return c.Fail(ERROR_MATERIAL_SHORTAGE);
 			}
-			ch["item_super"] = 1;
+			int holes = InitHoles(Int(ch["item_no"]));
+			ch["item_para_3_0"] = holes;
+			foreach (JsonData frame in Each(c.P["set_frame"]).Where(f => Int(f["set_user_chassis"]) == c.I(1))) {
+				for (int i = holes + 1; i <= MAX_HOLES; i++) {
+					frame["set_chassis_hole_id_" + i] = 0;
+				}
+			}
+			return Result(c.P);
+		}
+
+		static int Level(JsonData part)
+		{
+			return Int(part["item_para_1_0"]) + Int(part["item_para_1_1"]) + Int(part["item_para_1_2"]);
+		}
+
+		/// <summary>_ST_ITEM.CalcKaizoMax: the table's kaizo_max plus the limit breaks, at most 99.</summary>
+		static int KaizoMax(JsonData part)
+		{
+			return Math.Min(KAIZO_CAP, Int(Row(Int(part["item_no"]))["kaizo_max"]) + Int(part["item_super"]));
+		}
+
+		/// <summary>[session, part serial]: a part customised to its limit breaks it by 5 more levels, for
+		/// a tenth of its limit in rare metal and 3000 gold.</summary>
+		static JsonData Super(Call c)
+		{
+			JsonData part = Target(c);
+			if (part == null || Level(part) < KaizoMax(part)) {
+				return c.Fail(ERROR_DATA_MISMATCH);
+			}
+			if (Level(part) >= KAIZO_CAP) {
+				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
+			}
+			if (!PayItems(c.P, SUPER_GOLD, METAL_RARE, KaizoMax(part) / 10)) {
+				return c.Fail(ERROR_MATERIAL_SHORTAGE);
+			}
+			part["item_super"] = Math.Min(KAIZO_CAP - Int(Row(Int(part["item_no"]))["kaizo_max"]), Int(part["item_super"]) + SUPER_STEP);
 			return Result(c.P);
 		}
 
@@ -355,37 +396,37 @@ namespace GameServer
 			return Double(c, "item_para_3_2");
 		}
 
+		/// <summary>[session, chassis serial]: room for a second engine or C-unit, for 50000 gold and 5 metamite.</summary>
 		static JsonData Double(Call c, string flag)
 		{
-			JsonData ch = Chassis(c);
+			JsonData ch = Target(c, T_SYASI);
 			if (ch == null) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
 			if (Int(ch[flag]) != 0) {
 				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
 			}
-			if (!Player.Pay(c.P, DOUBLE_PRICE)) {
+			if (!PayItems(c.P, DOUBLE_GOLD, METAMITE, DOUBLE_METAMITE)) {
 				return c.Fail(ERROR_MATERIAL_SHORTAGE);
 			}
 			ch[flag] = 1;
 			return Result(c.P);
 		}
 
-		/// <summary>[session, parts serials]: each part melts into rare metal (one per customise level, at least one).</summary>
+		/// <summary>[session, parts serials]: each part melts into as much rare metal as its rarity (none for a common one).</summary>
 		static JsonData Metallurgy(Call c)
 		{
 			int[] serials = Ints(c.Arg(1));
+			if (serials.Any(s => Player.Part(c.P, s) == null || (Int(Player.Part(c.P, s)["possess_flag"]) & 2) != 0 || Player.InUse(c.P, s))) {
+				return c.Fail(ERROR_ITEM_THROW_AWAY);
+			}
 			JsonData got = Arr();
 			foreach (int s in serials) {
-				JsonData part = Player.Part(c.P, s);
-				if (part == null || (Int(part["possess_flag"]) & 2) != 0 || Player.InUse(c.P, s)) {
-					return c.Fail(ERROR_ITEM_THROW_AWAY);
-				}
-			}
-			foreach (int s in serials) {
-				int n = Math.Max(1, Level(Player.Part(c.P, s)));
+				int n = Int(Player.Item(Int(Player.Part(c.P, s)["item_no"]))["rare"]);
 				Player.RemovePart(c.P, s);
-				Player.AddItem(c.P, METAL_ITEM, n);
+				if (n > 0) {
+					Player.AddItem(c.P, METAL_RARE, n);
+				}
 				got.Add(n);
 			}
 			JsonData r = Result(c.P, "AGMetallurgyResult");
@@ -393,51 +434,48 @@ namespace GameServer
 			return r;
 		}
 
-		static int Level(JsonData part)
-		{
-			return Int(part["item_para_1_0"]) + Int(part["item_para_1_1"]) + Int(part["item_para_1_2"]);
-		}
-
-		/// <summary>[session, target, sources[], buy_flag]: each source of the same kind fills the target's
-		/// gauges by its item's kaizo_gauge and costs customize_gauge.json's gold at the target's level.</summary>
+		/// <summary>[session, target, sources[], trait]: each source of the same category fills the target's gauges by its
+		/// kaizo_gauge and costs customize_gauge.json's gold at the target's level; levels stop at the limit. A C-unit's
+		/// chosen trait rises with each level gained.</summary>
 		static JsonData PartsSynthesis(Call c)
 		{
-			JsonData tar = Player.Part(c.P, c.I(1));
+			JsonData tar = Target(c);
 			int[] src = Ints(c.Arg(2));
-			if (tar == null || src.Contains(c.I(1)) || src.Any(s => Player.Part(c.P, s) == null || Player.InUse(c.P, s) || Player.Catego(Int(Player.Part(c.P, s)["item_no"])) != Player.Catego(Int(tar["item_no"])))) {
+			if (tar == null || src.Length == 0 || src.Contains(c.I(1)) || src.Any(s => Player.Part(c.P, s) == null || Player.InUse(c.P, s) || (Int(Player.Part(c.P, s)["possess_flag"]) & 2) != 0
+				|| Player.Catego(Int(Player.Part(c.P, s)["item_no"])) != Player.Catego(Int(tar["item_no"])))) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
 			JsonData gauge = Table("customize_gauge.json");
-			if (Level(tar) >= gauge.Count - 1) {
+			int max = KaizoMax(tar), before = Level(tar);
+			if (before >= max) {
 				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
 			}
-			if (!Player.Pay(c.P, Int(gauge[Level(tar)]["gold"]) * src.Length)) {
+			if (!Player.Pay(c.P, Int(gauge[before]["gold"]) * src.Length)) {
 				return c.Fail(ERROR_MATERIAL_SHORTAGE);
 			}
 			foreach (int s in src) {
 				int[] gain = Gauge(Int(Player.Part(c.P, s)["item_no"]));
 				for (int i = 0; i < 3; i++) {
 					Add(tar, "item_para_2_" + i, gain[i]);
-					while (Level(tar) < gauge.Count - 1 && Int(tar["item_para_2_" + i]) >= Int(gauge[Int(tar["item_para_1_" + i])]["exp"])) {
+					while (Level(tar) < max && Int(tar["item_para_2_" + i]) >= Int(gauge[Int(tar["item_para_1_" + i])]["exp"])) {
 						Add(tar, "item_para_2_" + i, -Int(gauge[Int(tar["item_para_1_" + i])]["exp"]));
 						Add(tar, "item_para_1_" + i, 1);
 					}
 				}
 				Player.RemovePart(c.P, s);
 			}
+			int trait = c.I(3);
+			if (Player.Catego(Int(tar["item_no"])) == T_CUNIT && trait >= 0 && trait < 3 && Int(tar["item_para_3_" + trait]) != 0) {
+				tar["item_para_3_" + trait] = Math.Min(TRAIT_MAX, Int(tar["item_para_3_" + trait]) + Level(tar) - before);
+			}
 			tar["item_kaizo_lv"] = Level(tar);
-			return Synthesis(c.P, 0);
+			return Synthesis(c.P, Level(tar) > before ? 1 : 0);
 		}
 
-		/// <summary>The kaizo_gauge of an item's row in its category's table, per customise stat.</summary>
+		/// <summary>The kaizo_gauge of an item's row, per customise stat.</summary>
 		static int[] Gauge(int itemNo)
 		{
-			string[] tables = { "item_chassis.json", "item_engine.json", "item_cunit.json", "item_cannon.json", "item_mg.json", "item_se.json", "item_kotei.json", "item_kotei.json", "item_kotei.json" };
-			int cat = Player.Catego(itemNo) - 11;
-			if (cat < 0 || cat >= tables.Length) {
-				return new int[3];
-			}
-			JsonData g = Table(tables[cat])[Int(Player.Item(itemNo)["index"])]["kaizo_gauge"];
+			JsonData g = Row(itemNo)["kaizo_gauge"];
 			return g.IsArray ? Enumerable.Range(0, 3).Select(i => i < g.Count ? Int(g[i]) : 0).ToArray() : new[] { Int(g), 0, 0 };
 		}
 
@@ -450,26 +488,33 @@ namespace GameServer
 			return r;
 		}
 
-		/// <summary>[session, target character, sources[]]: exp by character_gousei_exp.json at each source's
-		/// level, levels by character_exp.json; gold as much as the exp gained.</summary>
+		static bool Characters(Call c, int tar, int[] src)
+		{
+			return Player.Part(c.P, tar) != null && !src.Contains(tar) && new[] { tar }.Concat(src).All(s => Player.Part(c.P, s) != null && Player.Catego(Int(Player.Part(c.P, s)["item_no"])) == 38)
+				&& src.All(s => !Player.InUse(c.P, s) && (Int(Player.Part(c.P, s)["possess_flag"]) & 2) == 0);
+		}
+
+		/// <summary>[session, character, materials[]]: each material gives character_gousei_exp.json's exp for its rarity plus
+		/// a fifth of its own exp; item_exp is the exp within the level and character_exp.json each level's need.</summary>
 		static JsonData CharaSynthesis(Call c)
 		{
-			JsonData tar = Player.Part(c.P, c.I(1));
 			int[] src = Ints(c.Arg(2));
-			if (tar == null || src.Contains(c.I(1)) || src.Any(s => Player.Part(c.P, s) == null || Player.InUse(c.P, s))) {
+			if (src.Length == 0 || !Characters(c, c.I(1), src)) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			JsonData gousei = Table("character_gousei_exp.json"), exp = Table("character_exp.json");
-			int gain = src.Sum(s => Int(gousei[Math.Min(gousei.Count - 1, Int(Player.Part(c.P, s)["item_lv"]))]["exp"]));
-			if (!Player.Pay(c.P, gain)) {
-				return c.Fail(ERROR_MATERIAL_SHORTAGE);
+			JsonData tar = Player.Part(c.P, c.I(1)), gousei = Table("character_gousei_exp.json"), exp = Table("character_exp.json");
+			foreach (int s in src) {
+				JsonData m = Player.Part(c.P, s);
+				int cumulative = Enumerable.Range(0, Int(m["item_lv"])).Sum(i => Int(exp[i]["exp"])) + Int(m["item_exp"]);
+				Add(tar, "item_exp", Int(gousei[Int(Player.Item(Int(m["item_no"]))["rare"])]["exp"]) + cumulative / 5);
+				Player.RemovePart(c.P, s);
 			}
-			Add(tar, "item_exp", gain);
-			while (Int(tar["item_lv"]) < exp.Count - 1 && Int(tar["item_exp"]) >= Int(exp[Int(tar["item_lv"]) + 1]["exp"])) {
+			while (Int(tar["item_lv"]) < exp.Count - 1 && Int(tar["item_exp"]) >= Int(exp[Int(tar["item_lv"])]["exp"])) {
+				Add(tar, "item_exp", -Int(exp[Int(tar["item_lv"])]["exp"]));
 				Add(tar, "item_lv", 1);
 			}
-			foreach (int s in src) {
-				Player.RemovePart(c.P, s);
+			if (Int(tar["item_lv"]) == exp.Count - 1) {
+				tar["item_exp"] = 0;
 			}
 			return Synthesis(c.P, 0);
 		}
@@ -477,63 +522,66 @@ namespace GameServer
 		/// <summary>[session, target, source]: the source character's level passes to the target.</summary>
 		static JsonData CharaTransmigration(Call c)
 		{
-			JsonData tar = Player.Part(c.P, c.I(1)), src = Player.Part(c.P, c.I(2));
-			if (tar == null || src == null || c.I(1) == c.I(2) || Player.InUse(c.P, c.I(2))) {
+			if (!Characters(c, c.I(1), new[] { c.I(2) })) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			tar["item_lv"] = Math.Max(Int(tar["item_lv"]), Int(src["item_lv"]));
-			tar["item_exp"] = Math.Max(Int(tar["item_exp"]), Int(src["item_exp"]));
+			JsonData tar = Player.Part(c.P, c.I(1)), src = Player.Part(c.P, c.I(2));
+			if (Int(src["item_lv"]) > Int(tar["item_lv"])) {
+				tar["item_lv"] = src["item_lv"];
+				tar["item_exp"] = src["item_exp"];
+			}
 			Player.RemovePart(c.P, c.I(2));
 			return Synthesis(c.P, 0);
 		}
 
-		/// <summary>[session, character, tension_count, sources[], gold, pCoin]: a new skill (item_para_2_0 counts
-		/// the skills learnt), paid with the sources, the gold and the coins the client shows.</summary>
+		/// <summary>[session, character, donor, materials[], slot, 0]: the donor's first skill goes into the slot (0-2), for
+		/// the gold the screen asks by the character's rarity; donor and materials are used up.</summary>
 		static JsonData CharaSkillLearn(Call c)
 		{
-			JsonData tar = Player.Part(c.P, c.I(1));
-			int[] src = Ints(c.Arg(3));
-			if (tar == null || src.Any(s => Player.Part(c.P, s) == null || Player.InUse(c.P, s))) {
+			int[] src = Ints(c.Arg(3)).Concat(new[] { c.I(2) }).ToArray();
+			int slot = c.I(4);
+			if (slot < 0 || slot > 2 || !Characters(c, c.I(1), src)) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			if (!Player.Pay(c.P, c.I(4), c.I(5))) {
-				return c.Fail(c.I(5) > 0 ? ERROR_COIN_SHORTAGE : ERROR_MATERIAL_SHORTAGE);
+			JsonData tar = Player.Part(c.P, c.I(1)), donor = Player.Part(c.P, c.I(2));
+			int[] cost = { 10000, 10000, 20000, 30000, 50000 };
+			if (!Player.Pay(c.P, cost[Math.Min(4, Int(Player.Item(Int(tar["item_no"]))["rare"]))], c.I(5))) {
+				return c.Fail(ERROR_MATERIAL_SHORTAGE);
 			}
+			tar["item_para_2_" + slot] = donor["item_para_2_0"];
+			tar["item_para_3_" + slot] = Math.Max(1, Int(donor["item_para_3_0"]));
 			foreach (int s in src) {
 				Player.RemovePart(c.P, s);
 			}
-			Add(tar, "item_para_2_0", 1);
-			return Synthesis(c.P, 1);
+			return Synthesis(c.P, 0);
 		}
 
-		/// <summary>[session, character, skill kind (0..4), isSysop]: one skill level up (item_para_1_n) for
-		/// customize_gauge.json's gold at that level.</summary>
+		/// <summary>[session, character, material, skill slot]: the slot's skill one level up (as far as
+		/// character_skill_lvdata.json goes); the material is used up.</summary>
 		static JsonData CharaSkillUp(Call c)
 		{
-			JsonData tar = Player.Part(c.P, c.I(1));
-			int kind = c.I(2);
-			JsonData gauge = Table("customize_gauge.json");
-			if (tar == null || kind < 0 || kind > 4) {
+			int slot = c.I(3);
+			if (slot < 0 || slot > 2 || !Characters(c, c.I(1), new[] { c.I(2) })) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			int lv = Int(tar["item_para_1_" + kind]);
-			if (lv >= gauge.Count - 1) {
+			JsonData tar = Player.Part(c.P, c.I(1));
+			int skill = Int(tar["item_para_2_" + slot]), lv = Int(tar["item_para_3_" + slot]);
+			if (skill == 0) {
+				return c.Fail(ERROR_DATA_MISMATCH);
+			}
+			if (lv >= Table("character_skill_lvdata.json")[skill]["data"].Count) {
 				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
 			}
-			if (!Player.Pay(c.P, Int(gauge[lv]["gold"]))) {
-				return c.Fail(ERROR_MATERIAL_SHORTAGE);
-			}
-			tar["item_para_1_" + kind] = lv + 1;
-			return Synthesis(c.P, 2);
+			tar["item_para_3_" + slot] = lv + 1;
+			Player.RemovePart(c.P, c.I(2));
+			return Synthesis(c.P, 0);
 		}
 
-		/// <summary>[session, AGPaintShopParam[]]: each recolour takes one paint.</summary>
+		/// <summary>[session, AGPaintShopParam[]]: 50 gold for a chassis, 20 for a weapon.</summary>
 		static JsonData PaintShop(Call c)
 		{
 			JsonData list = c.Arg(1);
-			if (Player.Count(c.P, PAINT_ITEM) < list.Count) {
-				return c.Fail(ERROR_PAINT_SHORTAGE);
-			}
+			int gold = 0;
 			foreach (JsonData pp in Each(list)) {
 				JsonData part = Player.Part(c.P, Int(pp["item_serial"]));
 				if (part == null) {
@@ -542,10 +590,13 @@ namespace GameServer
 				if (Int(part["item_para_1_3"]) == Int(pp["color"])) {
 					return c.Fail(4051);
 				}
+				gold += Player.Catego(Int(part["item_no"])) == T_SYASI ? PAINT_CHASSIS : PAINT_WEAPON;
+			}
+			if (!Player.Pay(c.P, gold)) {
+				return c.Fail(ERROR_PAINT_SHORTAGE);
 			}
 			foreach (JsonData pp in Each(list)) {
 				Player.Part(c.P, Int(pp["item_serial"]))["item_para_1_3"] = pp["color"];
-				Player.AddItem(c.P, PAINT_ITEM, -1);
 			}
 			JsonData r = Obj("AGPaintShopResult");
 			r["parts_list"] = c.P["parts_list"];

@@ -10,7 +10,7 @@ namespace GameServer
 	static class Player
 	{
 		// ITEM_CATEGO values of itemlist.json's _catego.
-		const int T_SYASI = 11, T_TAIHOU = 14, T_K_TAIHOU = 17, T_K_SE = 19, SCRAP = 24, TETUKUZU = 25, LUMBER = 26, KIRIFUDA = 37, CHARA = 38;
+		const int T_SYASI = 11, T_CUNIT = 13, T_TAIHOU = 14, T_K_TAIHOU = 17, T_K_SE = 19, SCRAP = 24, TETUKUZU = 25, LUMBER = 26, KIRIFUDA = 37, CHARA = 38;
 		public const int GOLD = 1, FUEL_REGENE_INTERVAL_SEC = 300, CARD_SLOTS = 5;
 
 		/// <summary>A new player from res/server/new_player.json: the starting kit.</summary>
@@ -102,7 +102,7 @@ namespace GameServer
 				part["item_para_" + k] = 0;
 			}
 			// As _ST_ITEM.FromItemId sets up a new part: a chassis' colour, holes and double engine /
-			// C-unit, a weapon's colour.
+			// C-unit, a C-unit's traits, a character's number and skills, a weapon's colour.
 			int c = Catego(itemNo);
 			if (c == T_SYASI) {
 				JsonData ch = Table("item_chassis.json")[Int(Item(itemNo)["index"])];
@@ -110,6 +110,18 @@ namespace GameServer
 				part["item_para_3_0"] = Custom.InitHoles(itemNo);
 				part["item_para_3_1"] = Int(ch["d_engine_f"]) == 2 ? 1 : 0;
 				part["item_para_3_2"] = Int(ch["d_cunit_f"]) == 2 ? 1 : 0;
+			} else if (c == T_CUNIT) {
+				JsonData cu = Table("item_cunit.json")[Int(Item(itemNo)["index"])];
+				for (int i = 0; i < 3; i++) {
+					part["item_para_3_" + i] = cu["tokui_initial_lv"][i];
+				}
+			} else if (c == CHARA) {
+				JsonData ch = Table("character.json")[Int(Item(itemNo)["index"])];
+				part["item_para_1_0"] = itemNo;
+				for (int i = 0; i < 3; i++) {
+					part["item_para_2_" + i] = ch["skill"][i]["id"];
+					part["item_para_3_" + i] = ch["skill"][i]["lv"];
+				}
 			} else if (c >= T_TAIHOU && c <= T_K_SE) {
 				int color = Int(Table(HEIKI[(c - T_TAIHOU) % 3 + (c >= T_K_TAIHOU ? 3 : 0)])[Int(Item(itemNo)["index"])]["color"]);
 				part["item_para_1_3"] = color > 7 ? 1 : color;

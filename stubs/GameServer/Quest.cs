@@ -10,7 +10,7 @@ namespace GameServer
 {
 	static class Map
 	{
-		public const int CONTINUE_PRICE = 5, LUCKY_PERCENT = 10;
+		public const int CONTINUE_PRICE = 10, LUCKY_PERCENT = 10;
 		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ";
 
 		/// <summary>Every quest of quest_map.json (the id is the row) with the player's progress.</summary>
@@ -178,8 +178,8 @@ namespace GameServer
 			return ApplyResult(c);
 		}
 
-		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, items,
-		/// cards), defeated monsters pay their exp and gold and fill the book, and a cleared quest
+		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, the levels
+		/// and exp the characters fought to, items, cards), defeated monsters pay their exp and gold and fill the book, and a cleared quest
 		/// (exit_type 1) pays its rewards and counts one more clear.</summary>
 		public static JsonData ApplyResult(Call c)
 		{
@@ -188,8 +188,14 @@ namespace GameServer
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
 			JsonData quest = Table("quest_map.json")[Int(h["quest_id"])];
-			foreach (JsonData part in Each(h["parts_list"]).Where(x => Int(x["possess_flag"]) == 0)) {
-				Player.NewPart(p, Int(part["item_no"]))["item_super"] = part["item_super"];
+			foreach (JsonData part in Each(h["parts_list"])) {
+				JsonData own = Int(part["possess_flag"]) == 0 ? null : Player.Part(p, Int(part["user_item_serial"]));
+				if (Int(part["possess_flag"]) == 0) {
+					Player.NewPart(p, Int(part["item_no"]))["item_super"] = part["item_super"];
+				} else if (own != null && Int(own["item_no"]) == Int(part["item_no"]) && Int(part["item_lv"]) >= Int(own["item_lv"])) {
+					own["item_lv"] = part["item_lv"];
+					own["item_exp"] = part["item_exp"];
+				}
 			}
 			foreach (JsonData it in Each(h["item_list"])) {
 				Player.AddItem(p, Int(it["item_id"]), Int(it["count"]) - Player.Count(p, Int(it["item_id"])));
@@ -263,8 +269,8 @@ namespace GameServer
 		}
 	}
 
-	/// <summary>res/server/gacha.json: pools of {item_id, weight}; charge and sp cost coins (or a gacha
-	/// ticket), free costs gold; the tutorial draw is free.</summary>
+	/// <summary>res/server/gacha.json: pools of {item_id, weight}; charge and sp cost coins or their
+	/// ticket item, free costs gold; the tutorial draw is free.</summary>
 	static class Gacha
 	{
 		static JsonData GetList(Call c)
@@ -306,7 +312,7 @@ namespace GameServer
 				}
 				c.P["tutorial_gacha"] = 1;
 			} else if (ticket) {
-				int tid = Int(Table("server/gacha.json")["ticket_item"]);
+				int tid = Int(g["ticket"]);
 				if (Player.Count(c.P, tid) < times) {
 					return c.Fail(ERROR_MATERIAL_SHORTAGE);
 				}
