@@ -16,6 +16,7 @@ public class BattleMMS : GlobalMonoBehaviour
 	public static bool		m_menu_open;			//メニューを開いてるか判別するフラグ
 	public static bool		m_command_start;		//コマンド開始
 	public static int		m_cutin_mode;			//カットインを見せないから表示するかどうか
+	public enum eCUTIN_MODE { SKIP, NORMAL }
 
 	//敵から
 	public static bool		m_camera_ok;			//カメラが演出できる状態かどうか
@@ -320,7 +321,7 @@ public class BattleMMS : GlobalMonoBehaviour
 
 		ctx = AGAPI.Map.QuestContinue(info);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		continueResult		= ctx.gec;
+		continueResult		= ctx.result;
 	}
 
 	private IEnumerator RequestTurnContinue()
@@ -334,7 +335,7 @@ public class BattleMMS : GlobalMonoBehaviour
 
 		ctx = AGAPI.Map.QuestContinueTurn(info);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		turnContinueResult		= ctx.gec;
+		turnContinueResult		= ctx.result;
 	}
 	
 	/// <summary>
@@ -396,10 +397,10 @@ public class BattleMMS : GlobalMonoBehaviour
 
 		switch( GL.m_map.m_bgm_type )
 		{
-		case GL.MAP_BGM_TYPE.WANTED:		SoundManager.ࠁ( SoundManager.BGM_LABEL.BATTLE_WANTED , true , 0 );		break;
-		case GL.MAP_BGM_TYPE.BOSS:			SoundManager.ࠁ( SoundManager.BGM_LABEL.BATTLE_BOSS , true , 0 );		break;
-		case GL.MAP_BGM_TYPE.FENEMY:		SoundManager.ࠁ( SoundManager.BGM_LABEL.BATTLE_STRONG , true , 0 );		break;
-		default:							SoundManager.ࠁ( SoundManager.BGM_LABEL.BATTLE_STRONG , true , 0 );		break;
+		case GL.MAP_BGM_TYPE.WANTED:		SoundManager.PlayBGM( SoundManager.BGM_LABEL.BATTLE_WANTED , true , 0 );		break;
+		case GL.MAP_BGM_TYPE.BOSS:			SoundManager.PlayBGM( SoundManager.BGM_LABEL.BATTLE_BOSS , true , 0 );		break;
+		case GL.MAP_BGM_TYPE.FENEMY:		SoundManager.PlayBGM( SoundManager.BGM_LABEL.BATTLE_STRONG , true , 0 );		break;
+		default:							SoundManager.PlayBGM( SoundManager.BGM_LABEL.BATTLE_STRONG , true , 0 );		break;
 		}
 
 		yield return StartCoroutine(GL.m_server.LoadCacheObjNotIns("ezstatus","ui/FIX/textmesh"));
@@ -448,7 +449,7 @@ public class BattleMMS : GlobalMonoBehaviour
 		InputManager.SetTouchCamera(battleCamera, true);
 		
 		// 戦闘開始
-		StartCoroutine( BattleAi.Battle_Main( false ) );
+		StartCoroutine( BattleAi.command_initialize( false ) );
 		
 		m_command_start = false;
 		m_drop_up		= false;
@@ -572,7 +573,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						uiBattle.start_turn_over(BattleAi.gekiha_flg,GL.m_map.m_continue_fuel , IsBossBattle() );
 						mode = 18;
 						prevBgm = SoundManager.GetPlayBGM();
-						SoundManager.ࠁ( SoundManager.BGM_LABEL.LOSE , true , 0 );
+						SoundManager.PlayBGM( SoundManager.BGM_LABEL.LOSE , true , 0 );
 					}
 				}
 				break;
@@ -716,14 +717,14 @@ public class BattleMMS : GlobalMonoBehaviour
 						{
 							KIRIFUDA_T	kirifuda = UserWork.GetKirifuda(select_id);
 							
-							if(kirifuda.gaa.GetSM_DOUGU().kouka == (int)_ITEM_KOUKA.TICKET)
+							if(kirifuda.ItemData.GetSM_DOUGU().kouka == (int)_ITEM_KOUKA.TICKET)
 							{
 								// A TICKET card's level is added to the bonus list stored with the
 								// result.
 								battleResult.bonus.Add(kirifuda.lv);
 							}
 							
-							uiBattle.start_kirihuda_effect_card( kirifuda.gaa.GetSM_DOUGU().icon , kirifuda.lv );
+							uiBattle.start_kirihuda_effect_card( kirifuda.ItemData.GetSM_DOUGU().icon , kirifuda.lv );
 							kirifudaId	= select_id;
 							uiBattle.reset_use_kirihuda_id();
 							uiBattle.BattleCommandOut();
@@ -813,7 +814,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						// The current BGM is saved before the lose music so that a continue can
 						// restore it in mode 16 or 21.
 						prevBgm = SoundManager.GetPlayBGM();
-						SoundManager.ࠁ( SoundManager.BGM_LABEL.LOSE , true , 0 );
+						SoundManager.PlayBGM( SoundManager.BGM_LABEL.LOSE , true , 0 );
 						break;
 					}
 				}
@@ -840,11 +841,11 @@ public class BattleMMS : GlobalMonoBehaviour
 				{
 					// 物神呼び出しと同じ演出
 					KIRIFUDA_T kirifuda=UserWork.GetKirifuda(kirifudaId);
-					BattleAi.kirifuda_anime_set( kirifuda.gaa.GetSM_DOUGU().kouka , kirifuda.lv , 0 );
+					BattleAi.kirifuda_anime_set( kirifuda.ItemData.GetSM_DOUGU().kouka , kirifuda.lv , 0 );
 					m_btl_kiri	= true;
 
 					// 切り札カードをつける演出
-					if(kirifuda.gaa.GetSM_DOUGU().kouka == (int)_ITEM_KOUKA.TICKET)
+					if(kirifuda.ItemData.GetSM_DOUGU().kouka == (int)_ITEM_KOUKA.TICKET)
 					{
 						uiBattle.start_kirihuda_effect(1);
 					}
@@ -860,7 +861,7 @@ public class BattleMMS : GlobalMonoBehaviour
 					// 切り札エフェクト開始
 					KIRIFUDA_T	kirifuda=UserWork.GetKirifuda(kirifudaId);
 					
-					switch((_ITEM_KOUKA)kirifuda.gaa.GetSM_DOUGU().kouka)
+					switch((_ITEM_KOUKA)kirifuda.ItemData.GetSM_DOUGU().kouka)
 					{
 					case _ITEM_KOUKA.KAISIN_UP:			uiBattle.start_kirihuda_effect(2);	break;
 					case _ITEM_KOUKA.KOUGEKI_UP:		uiBattle.start_kirihuda_effect(3);	break;
@@ -899,7 +900,7 @@ public class BattleMMS : GlobalMonoBehaviour
 					// next_lv stays 0 for members without a level-up, and both arrays hold -1 for
 					// empty or rental slots. So prev_lv < next_lv holds only for members that
 					// levelled.
-					int		member_num	= UserWork.ࡑ.member.Length;
+					int		member_num	= UserWork.CurrentTeam.member.Length;
 					int[]	prev_lv	= new int[member_num];
 					int[]	next_lv	= new int[member_num];
 					bool	lvup	= AddMemberExp(ref prev_lv,ref next_lv);
@@ -919,9 +920,9 @@ public class BattleMMS : GlobalMonoBehaviour
 
 					if(GL.m_map.m_bgm_type == GL.MAP_BGM_TYPE.WANTED)
 					{
-						SoundManager.ࠁ( SoundManager.BGM_LABEL.WANTED_WIN , false , 0 );
+						SoundManager.PlayBGM( SoundManager.BGM_LABEL.WANTED_WIN , false , 0 );
 					}else{
-						SoundManager.ࠁ( SoundManager.BGM_LABEL.WIN , false , 0 );
+						SoundManager.PlayBGM( SoundManager.BGM_LABEL.WIN , false , 0 );
 					}
 
 					Map.AddMapGold(BattleAi.GetGold());
@@ -997,7 +998,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						}
 						else
 						{
-							SoundManager.ࠁ( prevBgm , true , 0 );
+							SoundManager.PlayBGM( prevBgm , true , 0 );
 							BattleAi.btl_flg &= ~(1 << 1);
 							this.mode = 3;
 						}
@@ -1045,7 +1046,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						}
 						else
 						{
-							SoundManager.ࠁ( SoundManager.BGM_LABEL.WIN , false , 0 );
+							SoundManager.PlayBGM( SoundManager.BGM_LABEL.WIN , false , 0 );
 							uiBattle.start_result(true,dropList.Count > 0 );
 							BattleScene.SetEnemyHitEnable(false);
 							mode = 22;
@@ -1089,7 +1090,7 @@ public class BattleMMS : GlobalMonoBehaviour
 				break;
 
 			case 21:	// ターン延長開始の準備
-				SoundManager.ࠁ( prevBgm , true , 0 );
+				SoundManager.PlayBGM( prevBgm , true , 0 );
 				BattleAi.TrunAdd();
 				
 				SoundManager.RawPlaySE(SPKG_L.SE_FUEL);
@@ -1353,7 +1354,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						// other value). Other items show their own name.
 						if(item_data.IsParts() || item_data.IsCHARA())
 						{
-							switch(item_data.ࠀ)
+							switch(item_data.RareLevel)
 							{
 							default:
 								item_name	= "鉄の金庫";
@@ -1427,7 +1428,7 @@ public class BattleMMS : GlobalMonoBehaviour
 						// The UV column follows the same grouping as the result names: 1 for the
 						// default, 2 for value 2, 3 for values 3 and 4. Only that last group keeps
 						// the kira object visible.
-						switch(item_data.ࠀ)
+						switch(item_data.RareLevel)
 						{
 						default:
 							u				= 1;
@@ -1464,9 +1465,9 @@ public class BattleMMS : GlobalMonoBehaviour
 		bool	lvup	= false;
 		int		exp		= BattleAi.GetExp();
 		
-		for(int  i = 0,max = UserWork.ࡑ.member.Length;i < max;i++)
+		for(int  i = 0,max = UserWork.CurrentTeam.member.Length;i < max;i++)
 		{
-			int serial = UserWork.ࡑ.member[i];
+			int serial = UserWork.CurrentTeam.member[i];
 
 			// Negative serials are empty slots, and the rental character gets no experience. Both
 			// report -1 levels.

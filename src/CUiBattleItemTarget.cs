@@ -72,7 +72,7 @@ public class CUiBattleItemTarget : CUiPrefab
 
 		for (int i = 0; i < m_tank_num; ++i)
 		{
-			valnetor.GDTank pcTank = new valnetor.GDTank((int)UserWork.m_pcWorkSet.tank[i]);
+			valnetor.GDTank pcTank = new valnetor.GDTank((int)UserWork.CurrentTeam.tank[i]);
 			// The icon file is chosen by tank model, padded to two digits, so model 7 gives
 			// "icon_tank07".
 			m_icon_path[i] = "ui_tex/tex_icon_tank/icon_tank" + string.Format("{0:D2}", pcTank.Model());
@@ -200,7 +200,7 @@ public class CUiBattleItemTarget : CUiPrefab
 
 		_text[(int)eTEXT_ID.TEXT_MSG].SetVisible(true);
 		// The leading newline pushes the target text down one line in the message box.
-		_text[(int)eTEXT_ID.TEXT_MSG].SetText("\n" + pcItem.target);
+		_text[(int)eTEXT_ID.TEXT_MSG].SetText("\n" + pcItem.Commentary);
 	}
 
 	public void update_tank_info()
@@ -217,7 +217,7 @@ public class CUiBattleItemTarget : CUiPrefab
 		if (this.menu_prefab == null)
 			return;
 
-		valnetor.GDTank pcTank = new valnetor.GDTank((int)UserWork.m_pcWorkSet.tank[index]);
+		valnetor.GDTank pcTank = new valnetor.GDTank((int)UserWork.CurrentTeam.tank[index]);
 		if (null == pcTank)
 			return;
 
@@ -233,7 +233,7 @@ public class CUiBattleItemTarget : CUiPrefab
 		string sp = path + "_num01";
 		string spmax = path + "_num02";
 
-		string text_name = pcTank.tankName;
+		string text_name = pcTank.Name;
 		// m_tank_sp is indexed by party slot, the same index used for UserWork tank.
 		int text_sp = GL.m_map.m_tank_sp[index];
 		int text_spmax = pcTank.SpMax();

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Battle record window. With mIndex -1 it fetches the player's own history from the server.
-/// Otherwise it reads a history already loaded in UserWork.userScrollDetail.
+/// Otherwise it reads a history already loaded in UserWork.Friends.
 /// </summary>
 public class CUiGarageChallengeRecord : CUiPrefab {
 	// オブジェクトＩＤ
@@ -62,14 +62,14 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
 		// エラーだったら終了
-		if (ctx.gec != AGAPI.APIErrorLevel.None) {
+		if (ctx.errorLevel != AGAPI.APIErrorLevel.SuccessOK) {
 			// 終了
-			mode = (int)CUiPrefab.eMODE.RELEASE;
+			mode = (int)CUiPrefab.MODE.END;
 		}
 		else {
 			// OK
 			first = true;
-			history = ctx.data;
+			history = ctx.value;
 		}
 	}
 
@@ -121,7 +121,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 
 		// データがセットされていたら使う
 		if (mIndex >= 0) {
-			history = UserWork.userScrollDetail[mIndex].glory_history;
+			history = UserWork.Friends[mIndex].glory_history;
 			first = true;
 		}
 
@@ -130,7 +130,7 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 			// The icon UV is set only when history is already present at create time. On the
 			// request path, history may arrive later.
 			GameObject obj = menu_prefab.FindObject ("icon_challenge_senseki_charaicon");
-			new GameObject2 (obj).SetUV (new GDCItemData (history.user_icon).iconOffset, 0f);
+			new GameObject2 (obj).SetUV (new GDCItemData (history.user_icon).RareLevel, 0f);
 		}
 
 
@@ -178,12 +178,12 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 			}
 
 			// 最終ログイン時間の設定
-			menu_text [(int)eTEXT_ID.TEXT_SAISYUU_LOGIN].SetText(UserWork.GetLastLoginTimeString(history.living_time));
+			menu_text [(int)eTEXT_ID.TEXT_SAISYUU_LOGIN].SetText(UserWork.GetLastLoginTimeString(history.last_login_time));
 		}
 
 		if (CUiGarage.is_press_return ()) {
 			SoundManager.PlayMenuSE(SoundManager.MENU_SE.NO);
-			mode = (int)CUiPrefab.eMODE.RELEASE;
+			mode = (int)CUiPrefab.MODE.END;
 		}
 
 	}

@@ -245,7 +245,7 @@ public class CUiGarageCustomDoubleEn
                 _ST_ITEM st_item = UserWork.GetParts( m_select_syasi );
 
                 // Only the value 1 triggers the conversion question.
-                if (st_item.double_cunit == 1)     //ダブルCユニットに改造済みのとき
+                if (st_item.CUnitFlag == 1)     //ダブルCユニットに改造済みのとき
                 {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
                     m_gui_dialog = new CUiMessageWindow();
@@ -325,7 +325,7 @@ public class CUiGarageCustomDoubleEn
                 valnetor.GDTank tank = new valnetor.GDTank(m_tank_number);
                 // Slot 2 holds the second engine. If it is fitted, it is unequipped through the
                 // server before the conversion.
-                if (tank.soubi[2].no == 0)                  //装備していない場合
+                if (tank.geu[2].no == 0)                  //装備していない場合
                 {
                     GL.StartCoroutine(CustomizeDoubleEngine());
                     m_mode = (int)eMODE.WAIT_API;
@@ -479,7 +479,7 @@ public class CUiGarageCustomDoubleEn
         yield return GL.StartCoroutine(con.WaitForAPI());
 
         // On failure the mode stays WAIT_API and no input is handled.
-        if( con.gec != AGAPI.EC.SUCCEEDED )
+        if( con.result != AGAPI.APIResult.Success )
         {
         }
         else
@@ -496,13 +496,13 @@ public class CUiGarageCustomDoubleEn
         // the server changes anything.
         int syasi_serial   = UserWork.GetTank(m_tank_number).soubi[0];
         string tex = UT.GetSyasiPath(UserWork.GetParts(syasi_serial).no);
-        int    rare   = UserWork.GetParts(syasi_serial).rare_no;
+        int    rare   = UserWork.GetParts(syasi_serial).Rare;
 
 
         AGAPI.Context<AGCustomizeResult> con = AGAPI.Custom.DoubleEngine(m_select_syasi);
         yield return GL.StartCoroutine(con.WaitForAPI());
 
-        if (con.gec != AGAPI.EC.SUCCEEDED)
+        if (con.result != AGAPI.APIResult.Success)
         {
         }
         else

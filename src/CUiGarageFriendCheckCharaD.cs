@@ -57,8 +57,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		MAX,
 	}
 	/// <summary>
-	/// FRIEND reads CUiScroll's list, SINSEI reads UserWork.friend_list with status 3, HENKYAKU
-	/// reads henkyaku_data, and any other value reads UserWork.gen.
+	/// FRIEND reads CUiScroll's list, SINSEI reads UserWork.Friends with status 3, HENKYAKU
+	/// reads henkyaku_data, and any other value reads UserWork.RentalSearchFriends.
 	/// </summary>
 	enum eCHARA_TYPE : int
 	{
@@ -237,13 +237,13 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
 		m_text[ (int)eTEXT_ID.TEXT_USER_NAME ].SetText( friend.glory_history.user_name );		// ユーザー名
 		
-		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.RareId + chara.EpithetName );		// 称号？
+		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.Title + chara.Name );		// 称号？
 		
 		m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText( "" ); m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetVisible( false );	// キャラクター名(表示しない)
 		m_text[ (int)eTEXT_ID.TEXT_JOB_NAME ].SetText( chara.JobName() );		// 職業名
 		m_text[ (int)eTEXT_ID.TEXT_RARTY ].SetText( chara.RareName() );		// レアリティ
 		
-		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Lv.ToString() );		// キャラクターレベル
+		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Level.ToString() );		// キャラクターレベル
 	
 		m_text[ (int)eTEXT_ID.TEXT_EXP_NUM ].SetText( chara.CalcCumulativeExp().ToString() );	// 累計経験値
 		m_text[ (int)eTEXT_ID.TEXT_NEXT_EXP ].SetText( chara.CalcNextExp().ToString() );		// 次の経験地
@@ -251,15 +251,15 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		// The gauge stays empty at level 99 and above and is not looked up in the table; e.g. Exp
 		// 150 against a table value of 600 gives a scale of 0.25.
 		float exp_scale = 0;
-		if( chara.Lv < 99 ){
-			exp_scale = (float)(chara.Exp)/(float)(DATA.CHARACTER_EXP[(int)chara.Lv].exp);
+		if( chara.Level < 99 ){
+			exp_scale = (float)(chara.Experience)/(float)(DATA.CHARACTER_EXP[(int)chara.Level].exp);
 		}
 		menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( exp_scale );
 	
 		// ステータス数字
 		m_text[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)chara.CalcAttack() );				// 頑丈	白
 		m_text[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)chara.CalcAgility() );				// 走行
-		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.GentlemanLv );		// 男気
+		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.Manliness );		// 男気
 		m_text[ (int)eTEXT_ID.TEXT_SENN_NUM ].SetText( (int)chara.CalcBattleLv() );			// 戦闘
 		m_text[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)chara.CalcDriveLv() );				// 運転
 		m_text[ (int)eTEXT_ID.TEXT_BUKI_NUM ].SetText( (int)chara.CalcWeaponLv() );			// 武器
@@ -267,13 +267,13 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_G_NUM ].SetText( friend.another_rental.gold );		// ゴールド
 	
 		// Picture id is padded to three digits, e.g. 12 gives "icon_charabig012".
-		String charaName = String.Format("{0:D3}", chara.PictureId);
+		String charaName = String.Format("{0:D3}", chara.Picture);
 		GameObject fram = menu_prefab.FindObject ("waku_chara01");
 		UT.SetTexture( fram, CUiManager.create_texture("ui_tex/tex_icon_chara/icon_charabig" + charaName) );
 		
 		// キャラクター背景
-		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.FrameType,0);
-		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.FrameType,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.Rarity,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.Rarity,0);
 		
 		// スキル
 		chara_skill();
@@ -285,8 +285,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		int cur_index = 0;
 		// The counter is 1-based among status-3 entries only; e.g. if index 5 is the second
 		// status-3 entry, the counter shows 2.
-		for(int i=0;i<UserWork.friend_list.Length;i++){
-			if( UserWork.friend_list[i].status == 3 ){
+		for(int i=0;i<UserWork.Friends.Length;i++){
+			if( UserWork.Friends[i].status == 3 ){
 				cur_index++;
 				if( i == index )
 					break;
@@ -306,33 +306,33 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		valnetor.GDChara chara= new valnetor.GDChara(UserWork.CurrentPreviewrCharaSerial);
 		valnetor.GDTank tank = new valnetor.GDTank(110);
 		
-		AGFriend friend = UserWork.friend_list[index];
+		AGFriend friend = UserWork.Friends[index];
 
 		// テキスト設定
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
 		m_text[ (int)eTEXT_ID.TEXT_USER_NAME ].SetText( friend.glory_history.user_name );		// ユーザー名
 		
-		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.RareId + chara.EpithetName );		// 称号？
+		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.Title + chara.Name );		// 称号？
 		
 		m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText( "" ); m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetVisible( false );	// キャラクター名(表示しない)
 		m_text[ (int)eTEXT_ID.TEXT_JOB_NAME ].SetText( chara.JobName() );		// 職業名
 		m_text[ (int)eTEXT_ID.TEXT_RARTY ].SetText( chara.RareName() );		// レアリティ
 		
-		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Lv.ToString() );		// キャラクターレベル
+		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Level.ToString() );		// キャラクターレベル
 	
 		m_text[ (int)eTEXT_ID.TEXT_EXP_NUM ].SetText( chara.CalcCumulativeExp().ToString() );	// 累計経験値
 		m_text[ (int)eTEXT_ID.TEXT_NEXT_EXP ].SetText( chara.CalcNextExp().ToString() );		// 次の経験地
 	
 		float exp_scale = 0;
-		if( chara.Lv < 99 ){
-			exp_scale = (float)(chara.Exp)/(float)(DATA.CHARACTER_EXP[(int)chara.Lv].exp);
+		if( chara.Level < 99 ){
+			exp_scale = (float)(chara.Experience)/(float)(DATA.CHARACTER_EXP[(int)chara.Level].exp);
 		}
 		menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( exp_scale );
 	
 		// ステータス数字
 		m_text[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)chara.CalcAttack() );				// 頑丈	白
 		m_text[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)chara.CalcAgility() );				// 走行
-		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.GentlemanLv );		// 男気
+		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.Manliness );		// 男気
 		m_text[ (int)eTEXT_ID.TEXT_SENN_NUM ].SetText( (int)chara.CalcBattleLv() );			// 戦闘
 		m_text[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)chara.CalcDriveLv() );				// 運転
 		m_text[ (int)eTEXT_ID.TEXT_BUKI_NUM ].SetText( (int)chara.CalcWeaponLv() );			// 武器
@@ -343,8 +343,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		UT.SetTexture( fram, CUiManager.create_texture( UT.GetCharaBigPath( UserWork.CurrentPreviewrCharaSerial )) );
 		
 		// キャラクター背景
-		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.FrameType,0);
-		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.FrameType,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.Rarity,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.Rarity,0);
 		
 		// スキル
 		chara_skill();
@@ -352,12 +352,12 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 	
 	private void rental( int index )
 	{
-		// index selects into UserWork.gen, and the total shown is gen.Length, not m_max_index.
-		AGFriend friend = UserWork.gen[index];
+		// index selects into UserWork.RentalSearchFriends, and the total shown is gen.Length, not m_max_index.
+		AGFriend friend = UserWork.RentalSearchFriends[index];
 		
 		// numの数字を変更
 		m_num[ (int)eNUM_ID.NUM_CURRENT_TOP ].SetNum( index + 1,null);
-		m_num[ (int)eNUM_ID.NUM_MAX_TOP ].SetNum( UserWork.gen.Length, null);
+		m_num[ (int)eNUM_ID.NUM_MAX_TOP ].SetNum( UserWork.RentalSearchFriends.Length, null);
 		
 		// アイコン変更
 		if(friend.status == 1){
@@ -382,27 +382,27 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
 		m_text[ (int)eTEXT_ID.TEXT_USER_NAME ].SetText(friend.glory_history.user_name );		// ユーザー名
 		
-		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.RareId + chara.EpithetName );		// 称号？
+		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.Title + chara.Name );		// 称号？
 		
 		m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText( "" ); m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetVisible( false );	// キャラクター名(表示しない)
 		m_text[ (int)eTEXT_ID.TEXT_JOB_NAME ].SetText( chara.JobName() );		// 職業名
 		m_text[ (int)eTEXT_ID.TEXT_RARTY ].SetText( chara.RareName() );		// レアリティ
 		
-		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Lv.ToString() );		// キャラクターレベル
+		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Level.ToString() );		// キャラクターレベル
 	
 		m_text[ (int)eTEXT_ID.TEXT_EXP_NUM ].SetText( chara.CalcCumulativeExp().ToString() );	// 累計経験値
 		m_text[ (int)eTEXT_ID.TEXT_NEXT_EXP ].SetText( chara.CalcNextExp().ToString() );		// 次の経験地
 	
 		float exp_scale = 0;
-		if( chara.Lv < 99 ){
-			exp_scale = (float)(chara.Exp)/(float)(DATA.CHARACTER_EXP[(int)chara.Lv].exp);
+		if( chara.Level < 99 ){
+			exp_scale = (float)(chara.Experience)/(float)(DATA.CHARACTER_EXP[(int)chara.Level].exp);
 		}
 		menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( exp_scale );
 
 		// ステータス数字
 		m_text[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)chara.CalcAttack() );				// 頑丈	白
 		m_text[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)chara.CalcAgility() );				// 走行
-		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.GentlemanLv );		// 男気
+		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.Manliness );		// 男気
 		m_text[ (int)eTEXT_ID.TEXT_SENN_NUM ].SetText( (int)chara.CalcBattleLv() );			// 戦闘
 		m_text[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)chara.CalcDriveLv() );				// 運転
 		m_text[ (int)eTEXT_ID.TEXT_BUKI_NUM ].SetText( (int)chara.CalcWeaponLv() );			// 武器
@@ -414,8 +414,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		UT.SetTexture( fram, CUiManager.create_texture( UT.GetCharaBigPath( UserWork.CurrentPreviewrCharaSerial )) );
 		
 		// キャラクター背景
-		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.FrameType,0);
-		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.FrameType,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.Rarity,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.Rarity,0);
 		
 		// スキル
 		chara_skill();
@@ -423,7 +423,7 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 	
 	public void set_henykaku_chara()
 	{
-		AGFriend friend = UserWork.henkyaku_data.friend;
+		AGFriend friend = UserWork.RentalInfo.friend;
 		
 		// With no returned-friend data the panel is left unchanged.
 		if( friend == null ){
@@ -451,27 +451,27 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_text[ (int)eTEXT_ID.TEXT_KURUMA ].SetText( tank.Name );		// 車名
 		m_text[ (int)eTEXT_ID.TEXT_USER_NAME ].SetText( friend.glory_history.user_name );		// ユーザー名
 		
-		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.RareId + chara.EpithetName );		// 称号？
+		m_text[ (int)eTEXT_ID.TEXT_KATAGAKI ].SetText( chara.Title + chara.Name );		// 称号？
 		
 		m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetText( "" ); m_text[ (int)eTEXT_ID.TEXT_CHARA_NAME ].SetVisible( false );	// キャラクター名(表示しない)
 		m_text[ (int)eTEXT_ID.TEXT_JOB_NAME ].SetText( chara.JobName() );		// 職業名
 		m_text[ (int)eTEXT_ID.TEXT_RARTY ].SetText( chara.RareName() );		// レアリティ
 		
-		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Lv.ToString() );		// キャラクターレベル
+		m_text[ (int)eTEXT_ID.TEXT_LV_NUM ].SetText( chara.Level.ToString() );		// キャラクターレベル
 		
 		m_text[ (int)eTEXT_ID.TEXT_EXP_NUM ].SetText( chara.CalcCumulativeExp().ToString() );	// 累計経験値
 		m_text[ (int)eTEXT_ID.TEXT_NEXT_EXP ].SetText( chara.CalcNextExp().ToString() );		// 次の経験地
 		
 		float exp_scale = 0;
-		if( chara.Lv < 99 ){
-			exp_scale = (float)(chara.Exp)/(float)(DATA.CHARACTER_EXP[(int)chara.Lv].exp);
+		if( chara.Level < 99 ){
+			exp_scale = (float)(chara.Experience)/(float)(DATA.CHARACTER_EXP[(int)chara.Level].exp);
 		}
 		menu_object[ (int)eOBJECT_ID.EXP_GAUGE ].SetSclX( exp_scale );
 		
 		// ステータス数字
 		m_text[ (int)eTEXT_ID.TEXT_WAN_NUM ].SetText( (int)chara.CalcAttack() );				// 頑丈	白
 		m_text[ (int)eTEXT_ID.TEXT_SOU_NUM ].SetText( (int)chara.CalcAgility() );				// 走行
-		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.GentlemanLv );		// 男気
+		m_text[ (int)eTEXT_ID.TEXT_OTOKO_NUM ].SetText( (int)chara.Manliness );		// 男気
 		m_text[ (int)eTEXT_ID.TEXT_SENN_NUM ].SetText( (int)chara.CalcBattleLv() );			// 戦闘
 		m_text[ (int)eTEXT_ID.TEXT_UNN_NUM ].SetText( (int)chara.CalcDriveLv() );				// 運転
 		m_text[ (int)eTEXT_ID.TEXT_BUKI_NUM ].SetText( (int)chara.CalcWeaponLv() );			// 武器
@@ -482,8 +482,8 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		UT.SetTexture( fram, CUiManager.create_texture( UT.GetCharaBigPath( UserWork.CurrentPreviewrCharaSerial )) );
 
 		// キャラクター背景
-		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.FrameType,0);
-		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.FrameType,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_BG ].SetUV(chara.Rarity,0);
+		menu_object[ (int)eOBJECT_ID.CHARA_FL ].SetUV(chara.Rarity,0);
 		
 		// スキル
 		chara_skill();

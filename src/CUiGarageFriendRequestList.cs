@@ -40,7 +40,7 @@ public class CUiGarageFriendRequestList : CUiPrefab
 
         scroll = new CUiScroll();
         // The scroll is built from menu_prefab, so create() must run first.
-        scroll.initialize( eSCROLL_ID.SCROLL_FRIEND_SIN, menu_prefab, 0, 140, -1);
+        scroll.initialize( eSCROLL_ID.SCROLL_FRIEND_SHINSEI, menu_prefab, 0, 140, -1);
         scroll.set_scroll_rest( 11, 134, 1125, 628 );
     }
 
@@ -74,7 +74,7 @@ public class CUiGarageFriendRequestList : CUiPrefab
         }
 
         scroll = new CUiScroll();
-        scroll.initialize( eSCROLL_ID.SCROLL_FRIEND_SIN, menu_prefab, 0, 140, -1);
+        scroll.initialize( eSCROLL_ID.SCROLL_FRIEND_SHINSEI, menu_prefab, 0, 140, -1);
         scroll.set_scroll_rest( 11, 134, 1125, 628 );
     }
 
@@ -82,7 +82,7 @@ public class CUiGarageFriendRequestList : CUiPrefab
     private void    _request_texture()
     {
         // Matches _release_texture so each icon load has a matching release.
-        foreach( AGFriend friend in UserWork.FriendList ){
+        foreach( AGFriend friend in UserWork.Friends ){
             if(friend.status == AGFriend.AG_FRIEND_STATUS.REQUEST){
                 GDCItemData item = new GDCItemData(friend.glory_history.user_icon);
                 int charano = item.GetCHARACTER().pic;
@@ -95,7 +95,7 @@ public class CUiGarageFriendRequestList : CUiPrefab
 
     private void    _release_texture()
     {
-        foreach( AGFriend friend in UserWork.FriendList ){
+        foreach( AGFriend friend in UserWork.Friends ){
             if(friend.status == AGFriend.AG_FRIEND_STATUS.REQUEST){
                 GDCItemData item = new GDCItemData(friend.glory_history.user_icon);
                 int charano = item.GetCHARACTER().pic;

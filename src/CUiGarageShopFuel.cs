@@ -93,7 +93,7 @@ public class CUiGarageShopFuel
                     m_shop_fuel_menu.SetCost(REFUEL_COST);
                     // The cost is shown in red when the player cannot afford it. The screen goes
                     // back to LOAD after dialogs, so this colour is re-evaluated.
-                    m_shop_fuel_menu.SetCostColor((UserWork.Platina >= REFUEL_COST) ? UnityEngine.Color.white : UnityEngine.Color.red);
+                    m_shop_fuel_menu.SetCostColor((UserWork.PCoinTotal >= REFUEL_COST) ? UnityEngine.Color.white : UnityEngine.Color.red);
                     m_shop_fuel_menu.SetFuelMax(UserWork.GetFuelMax());
                     m_mode = eMODE.IN;
                     update_in();
@@ -163,7 +163,7 @@ public class CUiGarageShopFuel
                         m_mw.set_text("燃料は満タンです。\r\n燃料回復の必要はありません。");
                         m_mode = eMODE.ALREADY_FULL_DIAG;
                     }
-					else if(UserWork.Platina < REFUEL_COST) //コイン不足
+					else if(UserWork.PCoinTotal < REFUEL_COST) //コイン不足
 					{
 						//ウィンドウ出す
 						ShortCoinWindow = new CUiGarageShopPlatina();
@@ -184,8 +184,8 @@ public class CUiGarageShopFuel
 								"燃料を最大値まで回復します。\r\n\r\n" + 
 								"プラチナコイン\u3000\u3000{0}\u3000→\u3000{1}\r\n" +
 								"燃料\u3000\u3000\u3000\u3000\u3000\u3000\u3000{2}\u3000→\u3000{3}",
-								UT.itos_zen(UserWork.Platina,7),					//合字対応全角化
-								UT.itos_zen(UserWork.Platina - REFUEL_COST,-7),
+								UT.itos_zen(UserWork.PCoinTotal,7),					//合字対応全角化
+								UT.itos_zen(UserWork.PCoinTotal - REFUEL_COST,-7),
 								UT.itos_zen(get_fuel(),7),					//合字対応全角化
 								UT.itos_zen(get_fuel() + UserWork.GetFuelMax(),-7)));
                         m_mode = eMODE.RECONFIRM_DIAG;
@@ -235,7 +235,7 @@ public class CUiGarageShopFuel
 	{
         Context<AGRefuelResult> refuel_context = Shop.Refuel();
         yield return GL.StartCoroutine(refuel_context.WaitForAPI());
-		if(refuel_context.ErrorCode == 0)
+		if(refuel_context.code == 0)
 		{
 			// In battle, the refuel must be followed by the continue-turn call before anything is
 			// shown.
@@ -258,11 +258,11 @@ public class CUiGarageShopFuel
 		{
 			// On an Etc error the mode stays WAIT_API. The screen only leaves that state if the
 			// API layer handles it. A Back error closes the screen.
-			if (refuel_context.ErrorLv == APIErrorLevel.Etc)
+			if (refuel_context.errorLevel == APIErrorLevel.Etc)
 			{
 				yield break;
 			}
-			if(refuel_context.ErrorLv == APIErrorLevel.Back)
+			if(refuel_context.errorLevel == APIErrorLevel.Back)
 			{
 				m_mode = eMODE.RELEASE;
 			}
@@ -272,13 +272,13 @@ public class CUiGarageShopFuel
 	{
 		// The quest, tile, encounter and party values are taken from the current map state so the
 		// server can resume the same fight.
-		Context<AGFuel> continue_context = Map.QuestContinueTurn(new AGContinueInfo(){
+		Context<AGFuel> continue_context = AGAPI.Map.QuestContinueTurn(new AGContinueInfo(){
 			quest_id = GL.m_map.m_quest_id ,
 			quest_map_mass_id = GL.m_map.m_select ,
 			encount_id=GL.m_map.m_encount_id ,
 			sp_party=GL.m_map.m_sp_party_id});
 		yield return GL.StartCoroutine(continue_context.WaitForAPI());
-		if(continue_context.ErrorCode == 0)
+		if(continue_context.code == 0)
 		{
 			SoundManager.PlayMenuSE(SoundManager.MENU_SE.NENRYOU_REPAIR);
 			m_mw = new CUiMessageWindow();
@@ -289,11 +289,11 @@ public class CUiGarageShopFuel
 		}
 		else
 		{
-			if(continue_context.ErrorLv == APIErrorLevel.Etc)
+			if(continue_context.errorLevel == APIErrorLevel.Etc)
 			{
 				yield break;
 			}
-			if(continue_context.ErrorLv == APIErrorLevel.Back)
+			if(continue_context.errorLevel == APIErrorLevel.Back)
 			{
 				m_mode = eMODE.RELEASE;
 			}

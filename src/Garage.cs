@@ -54,7 +54,7 @@ public class CUiGarageFriendRequestTankR : CUiPrefab
 		
 		menu_object[(int)eOBJECT_ID.WINDOW] = new GameObject2(menu_prefab.FindObject("list_listarea"));
 		scroll = new CUiScroll();
-        scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, 110);
+        scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, 110);
         scroll.set_scroll_rest(578, 174, 1124, 582);
 	}
 	
@@ -109,7 +109,7 @@ public class CUiGarageFriendRequestTankR : CUiPrefab
 	{
 		scroll.release();
 		scroll = new CUiScroll();
-        scroll.initialize(eSCROLL_ID.SCROLL_CAREQUIP, menu_prefab, 0, 100, 110);
+        scroll.initialize(eSCROLL_ID.SCROLL_TANK_INFO, menu_prefab, 0, 100, 110);
         scroll.set_scroll_rest(578, 174, 1124, 582);
 	}
 }
@@ -148,7 +148,7 @@ public class CUiGarageFriendSearch
 		// 空のメッセージウインドウ
         m_messagewindow = new CUiMessageWindow();
         m_messagewindow.initialize(6, 1, LAYER.DIALOG);
-        m_messagewindow.set_text(string.Format("あなたのＩＤ：{0}\r\nお友達のＩＤを入力してフレンド申請しましょう！", UserWork.ged));
+        m_messagewindow.set_text(string.Format("あなたのＩＤ：{0}\r\nお友達のＩＤを入力してフレンド申請しましょう！", UserWork.UserIdText));
 		m_messagewindow.set_find_text(m_keyboard_text);
 		
 		m_mode = (int)eMODE.SEARCH;
@@ -289,7 +289,7 @@ public class CUiGarageFriendSearch
 		var ctx = AGAPI.Friend.Search(id);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-		if (ctx.Error != AGAPI.APIResult.None)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			// On a search error a new search window is built; the previous one was already
 			// released in update_search.
@@ -297,7 +297,7 @@ public class CUiGarageFriendSearch
 		}
 		else
 		{
-			m_result = ctx.Result1;
+			m_result = ctx.value;
 			UserWork.SetPreview(m_result.another_rental);
 			CUiManager.load_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial));
 			
@@ -353,7 +353,7 @@ public class CUiGarageFriendSearch
 		// Web申請、失敗したら操作を受け付ける
 		var ctx = AGAPI.Friend.Request(id);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.Error != AGAPI.APIResult.None)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			// A failed request ends the whole sequence rather than returning to the dialog.
 			m_mode = (int)eMODE.RELEASE;
@@ -493,7 +493,7 @@ public class CUiGarageGacha
     {
         var context = AGAPI.Gacha.GetList();
         yield return GL.StartCoroutine(context.WaitForAPI());
-        if (context.Error != AGAPI.APIResult.None)
+        if (context.result != AGAPI.APIResult.Success)
         {
             m_mode = (int)eMODE.RELEASE;
         }
@@ -506,7 +506,7 @@ public class CUiGarageGacha
 	            yield return null;
 	        }
 
-            m_gacha_list = context.Result1;
+            m_gacha_list = context.value;
             // release() may have run while this coroutine was waiting; building UI after that
             // would leak it.
             if (this.is_end()) yield break;
@@ -593,7 +593,7 @@ public class CUiGarageGacha
 			{
 				// An error at the Back level reloads the whole gacha list, as at startup; any
 				// other error returns to the type screen for the current gacha.
-				if (m_result_context.ErrorLevel == AGAPI.APIErrorLevel.Back)
+				if (m_result_context.errorLevel == AGAPI.APIErrorLevel.Back)
 				{
 					m_mode = (int)eMODE.API_GET_LIST;
 					GL.StartCoroutine(wait_api_startup());
@@ -606,12 +606,12 @@ public class CUiGarageGacha
 			break;
 		case (int)eMODE.RESULT_READY:
 			m_gacha_result = new CUiGarageGachaResult();
-			// Outside the tutorial, the server result in UserWork.m_gacha_result is shown. Before
+			// Outside the tutorial, the server result in UserWork.GachaGetParts is shown. Before
 			// tutorial point 15, a fixed one-item result of 530 is shown instead and no API call
 			// is made, matching the RESULT_READY shortcut in update_select_count_p.
 			if (!Menu.IsTutorial() == true)
 			{
-				m_gacha_result.initialize(m_type, UserWork.m_gacha_result);
+				m_gacha_result.initialize(m_type, UserWork.GachaGetParts);
 			}
 			else
 			{
@@ -621,7 +621,7 @@ public class CUiGarageGacha
 				}
 				else
 				{
-					m_gacha_result.initialize(m_type, UserWork.m_gacha_result);
+					m_gacha_result.initialize(m_type, UserWork.GachaGetParts);
 				}
 			}
 			m_mode			= (int)eMODE.RESULT;
@@ -760,7 +760,7 @@ public class CUiGarageGacha
 	private IEnumerator wait_api()
 	{
 		yield return GL.StartCoroutine(m_result_context.WaitForAPI());
-		m_error = m_result_context.Error;
+		m_error = m_result_context.result;
 	}
 
 	private void update_select_count_p()
@@ -782,7 +782,7 @@ public class CUiGarageGacha
 				// A count of 0 from the count dialog is treated as a platinum shortage as well.
 				// The cost checked is 30 platinum for PLATINUM and 80 for HIGH_CLASS; a ticket
 				// draw (m_select_type 1) skips this check.
-				if (g_count == 0 || UserWork.Platina < cost)
+				if (g_count == 0 || UserWork.PCoinTotal < cost)
 				{
 					// The coroutine drives the shop itself; COIN_SHORT has no case in update(), so
 					// the state machine stays idle until show_coin_short sets SELECT_COUNT_P
@@ -916,7 +916,7 @@ public class CUiGarageGacha
 		if (m_gacha_result.is_end_sell())
 		{
 			m_gacha_sell = new CUiGarageGachaSell();
-			m_gacha_sell.initialize(UserWork.m_gacha_result);
+			m_gacha_sell.initialize(UserWork.GachaGetParts);
 			m_mode = (int)eMODE.SELL;
 		}
 		if (m_gacha_result.is_end_get())

@@ -140,6 +140,21 @@ public class Menu : GlobalMonoBehaviour
 	public static List<Camera> m_tutorial_scroll = null;
 	public static List<float> m_tutorial_scroll_depth = null;
 
+	// チーム編成画面のボタンのID
+	public class TOUCH
+	{
+		public const int BACK				= 378;	// 戻る(比較)
+		public const int TEAM_DECIDE		= 377;	// 決定(比較)
+		public const int TEAM_FOMATION		= 133;	// クルマを外す
+		public const int KURUMA_COMPARE		= 134;	// クルマ比較
+		public const int KURUMA_DECIDE		= 135;	// クルマを決定
+		public const int KURUMA_VIEW		= 240;	// パーツ情報
+		public const int KURUMA_INFO_DETAIL	= 320;	// 解説
+		public const int KURUMA_INFO_BACK	= 321;	// パーツ情報閉じる
+		public const int TEAM_NEXT			= 391;	// 右移動
+		public const int TEAM_PREV			= 392;	// 左移動
+	}
+
 	// ゲームのモード
 	private enum MODE_ID
 	{
@@ -989,7 +1004,7 @@ public class Menu : GlobalMonoBehaviour
 				ctx = AGAPI.Tutorial.SetProgress( point );
 				yield return StartCoroutine( ctx.WaitForAPI() );
 			}
-			while( ctx.gec != ERR_CODE.OK );
+			while( ctx.result != AGAPI.APIResult.Success );
 		}
 	}
 
@@ -1018,7 +1033,7 @@ public class Menu : GlobalMonoBehaviour
 				FadeManager.EndGray();
 				AGAPI.Context<AGLogin> ctx = AGAPI.Support.SetName(  m_tutorial_callname );
 				yield return StartCoroutine( ctx.WaitForAPI() );
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
@@ -1063,10 +1078,10 @@ public class Menu : GlobalMonoBehaviour
 					m_tutorial_callname = "べひーモス";
 					break;
                 }
-				AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.SetTankName( m_tutorial_callname );
+				var ctx = AGAPI.Tutorial.SetTankName( m_tutorial_callname );
 				yield return StartCoroutine(ctx.WaitForAPI());
 
-                if (ctx.gec == ERR_CODE.OK)
+                if (ctx.result == AGAPI.APIResult.Success)
 				{
 					break;
 				}
@@ -1085,7 +1100,7 @@ public class Menu : GlobalMonoBehaviour
 			{
 				AGAPI.Context<AGLogin> ctx = AGAPI.Tutorial.SetGender( m_tutorial_mode );
 				yield return StartCoroutine( ctx.WaitForAPI() );
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
@@ -1426,10 +1441,10 @@ public class Menu : GlobalMonoBehaviour
 			m_tutorial_garage = 0;
 			while( true )
 			{
-				AGAPI.Context<AGDummyAPI> ctx = AGAPI.Tutorial.GetProgress();
+				var ctx = AGAPI.Tutorial.GetProgress();
 				yield return StartCoroutine( ctx.WaitForAPI() );
 				// リトライ付き
-				if( ctx.gec == ERR_CODE.OK )
+				if( ctx.result == AGAPI.APIResult.Success )
 				{
 					break;
 				}
@@ -1590,11 +1605,11 @@ public class Menu : GlobalMonoBehaviour
 					UnlockTutorial.SCENE us = UnlockTutorial.SCENE.GARAGE_IN;
 					bool err = false;
 					// エラー出てたら無しで
-					if( UserWork.m_mission != null && UserWork.m_mission.expire < UserWork.GetGameTime() )
+					if( UserWork.RentalInfo != null && UserWork.RentalInfo.expire < UserWork.GetGameTime() )
 					{
 						err = true;
 					}
-					if( UserWork.fit_enhancement.Count > 0 )
+					if( UserWork.LoginBonusQueue.Count > 0 )
 					{
 						err = true;
 					}
@@ -1643,11 +1658,11 @@ public class Menu : GlobalMonoBehaviour
 	/// <param name="b">サブID</param>
 	public static bool IsClearQuest( int a, int b )
 	{
-		if( UserWork.m_quest_prog != null )
+		if( UserWork.MapQuests != null )
 		{
-			for( int i = 0, imax = UserWork.m_quest_prog.Length; i < imax; i++ )
+			for( int i = 0, imax = UserWork.MapQuests.Length; i < imax; i++ )
 			{
-				AGMapQuest quest = UserWork.m_quest_prog[i];
+				AGMapQuest quest = UserWork.MapQuests[i];
 				// Any progress above 0 counts as cleared. A null progress list means nothing is
 				// cleared.
 				if( quest.progress > 0 )
@@ -1732,11 +1747,11 @@ public class Menu : GlobalMonoBehaviour
 	/// </summary>
 	public static bool IsNextStory( int id = -1 )
 	{
-		if( UserWork.m_quest_prog != null )
+		if( UserWork.MapQuests != null )
 		{
-			for( int i = 0, imax = UserWork.m_quest_prog.Length; i < imax; i++ )
+			for( int i = 0, imax = UserWork.MapQuests.Length; i < imax; i++ )
 			{
-				AGMapQuest quest = UserWork.m_quest_prog[i];
+				AGMapQuest quest = UserWork.MapQuests[i];
 				// Only quests with progress 0 and category 1 count as an open story.
 				if( quest.progress == 0 )
 				{
@@ -1838,7 +1853,7 @@ public class Menu : GlobalMonoBehaviour
 						}
 					}
 
-					if( busy == false && AGAPI.ApiCount == 0 )
+					if( busy == false && AGAPI.m_request_count == 0 )
 					{
 						idle_count++;
 					}
@@ -1857,7 +1872,7 @@ public class Menu : GlobalMonoBehaviour
 					yield return GL.StartCoroutine( CUiMessageWindow.ShowDialog(
 						"日付が変更されました。\r\n" +
 						"正しくデータを読み込むため、一度タイトル画面へ戻ります。",
-						CUiMessageWindow.BTN.CLOSE ) );
+						BTN.CLOSE ) );
 
 					// The base day is cleared so the next StartDay after the title reads the new
 					// day.

@@ -7,8 +7,8 @@ public partial class mm4
 {
     public static void atk_shotset_set( SHOT_SET shotset, int banm, SB_ATK atk )
     {
-	    if(banm < gcn){
-		    SBTLANIME sbt = sbtl_anime[banm];
+	    if(banm < btlanm_vsize){
+		    SBTLANIME sbt = btlanm[banm];
 		    sbyte prog = tt_tbl[sbt.tt];
 		    switch(sbt.proc){
 		    // Every target-moving process uses shot style 12, whatever the table gives for sbt.tt.
@@ -778,10 +778,10 @@ public partial class mm4
 	    GDCMonData dat2 = new GDCMonData(bt_work.act[cp.id-1].no);	/* 現在のモンス番号 */
 
 	    // Same model: the swap only replays the entry motion, without building a new model.
-	    if(dat.model_no == dat2.model_no){
+	    if(dat.Pic1 == dat2.Pic1){
             {
 			    BattleChara bc = bt_BattleChara(cp);
-			    BTL_TOUJOUANIM mot = bt_toujouanim(dat.gdo);
+			    BTL_TOUJOUANIM mot = bt_toujouanim(dat.Toujyou_type);
     			
                 if( mot.mot1 == mot.mot2 ){
 			    }
@@ -909,14 +909,14 @@ public partial class mm4
 	    CA	ca = CA.CA_BTAIKI;
 
 	    if(para_sibou(src_cp))							ca = CA.CA_BDEAD;	/* 倒れ */
-	    else if(btst(src_cp.flag2, SB_PARA_FLAG2_PLAYER_GUARD))		ca = CA.CA_GARD;	/* 防御 */
-	    else if(btst(src_cp.jyotai, SB_PARA_JYOTAI_HP_PP_DOWN))		ca = CA.CA_DYING;	/* 瀕死 */
+	    else if(btst(src_cp.flag2, SB_PARA_FLAG2_GUARD_MOT))		ca = CA.CA_GARD;	/* 防御 */
+	    else if(btst(src_cp.jyotai, J_HINSI_FLG))		ca = CA.CA_DYING;	/* 瀕死 */
 
 	    BattlePc pc = (BattlePc)bt_BattleChara(src_cp);
-	    if(btst(src_cp.jyotai, SB_PARA_JYOTAI_ATK_HAZURE) || btst(src_cp.flag, SB_PARA_FLAG_a3))
+	    if(btst(src_cp.jyotai, J_METUBUSI_FLG) || btst(src_cp.flag, SB_PARA_FLAG_a3))
         {
 		    SBTLANIME sbt;
-		    sbt = sbtl_anime[F_RECKLESS_GIRL_PUPIL];
+		    sbt = btlanm[F_RECKLESS_GIRL_PUPIL];
 		    // This status forces an idle pose; 100 + pcm is the pose number from the anime table.
 		    ca = (CA)(100 + sbt.pcm);
 	    }

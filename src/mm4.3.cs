@@ -122,62 +122,62 @@ public partial class mm4
     }
     btl_para[index1].up_ritu[3] = 0;
     btl_para[index1].up_ritu[4] = 0;
-    btl_para[index1].pic1 = gdcMonData.ࡐ;
-    btl_para[index1].pic2 = gdcMonData.gdn;
+    btl_para[index1].pic1 = gdcMonData.Pic1;
+    btl_para[index1].pic2 = gdcMonData.Pic2;
     btl_para[index1].syubi_type = gdcMonData.ࡆ;
-    btl_para[index1].lv = gdcMonData.gdp;
+    btl_para[index1].lv = gdcMonData.Lv;
     btl_para[index1].syuzoku = gdcMonData.ࢩ;
-    btl_para[index1].hp = gdcMonData.ࢆ;
-    btl_para[index1].hp_max = gdcMonData.ࢆ;
-    btl_para[index1].hp2 = gdcMonData.ࢱ;
-    btl_para[index1].hp_max2 = gdcMonData.ࢱ;
-    btl_para[index1].kougeki = gdcMonData.gdl;
-    btl_para[index1].syubi = gdcMonData.ࡉ;
-    btl_para[index1].meicyu = gdcMonData.gdq;
+    btl_para[index1].hp = gdcMonData.HP;
+    btl_para[index1].hp_max = gdcMonData.HP;
+    btl_para[index1].hp2 = gdcMonData.MP;
+    btl_para[index1].hp_max2 = gdcMonData.MP;
+    btl_para[index1].kougeki = gdcMonData.Kougeki;
+    btl_para[index1].syubi = gdcMonData.Def;
+    btl_para[index1].meicyu = gdcMonData.Meicyu;
     btl_para[index1].meicyu2 = (ushort) 0;
-    btl_para[index1].kaihi = gdcMonData.ࡒ;
+    btl_para[index1].kaihi = gdcMonData.Kaihi;
     btl_para[index1].part_hakai = (byte) 0;
-    btl_para[index1].subayasa = gdcMonData.ࢧ;
-    btl_para[index1].ido = gdcMonData.gdr;
-    btl_para[index1].exp = gdcMonData.gdm;
-    btl_para[index1].gold = gdcMonData.ࠎ;
-    btl_para[index1].kira = (int) gdcMonData.ࡴ;
+    btl_para[index1].subayasa = gdcMonData.Subayasa;
+    btl_para[index1].ido = gdcMonData.Ido;
+    btl_para[index1].exp = gdcMonData.Exp;
+    btl_para[index1].gold = gdcMonData.Gold;
+    btl_para[index1].kira = (int) gdcMonData.Kira;
     btl_para[index1].teisu_dmg_hosei = 0;
     // Eight attribute slots come from the data; slot 8 is always forced to 100.
     for (int index2 = 0; index2 < 8; ++index2)
-      btl_para[index1].zokusei[index2] = gdcMonData.gdw[index2];
+      btl_para[index1].zokusei[index2] = gdcMonData.Zokusei[index2];
     btl_para[index1].zokusei[8] = (short) 100;
-    btl_para[index1].chinou = gdcMonData.ࡄ;
-    btl_para[index1].kodo_ptn = gdcMonData.ࠒ;
+    btl_para[index1].chinou = gdcMonData.Chinou;
+    btl_para[index1].kodo_ptn = gdcMonData.Kodo_ptn;
     // Monster types whose MON_TYPE_DATA has bit 2 set take a damage rate of 20 instead of 100, the
     // same 20 used for vehicles.
     btl_para[index1].dmg_ritu = (0 >= ((int) mm4.MON_TYPE_DATA[(int) btl_para[index1].syuzoku] & 2) ? (byte) 100 : (byte) 20);
     for (int index2 = 0; index2 < 6; ++index2)
     {
-      btl_para[index1].kodo[index2].kodo_no = gdcMonData.gdx[index2].kodo_no;
-      btl_para[index1].kodo[index2].tamakazu = gdcMonData.gdx[index2].tamakazu;
-      btl_para[index1].kodo[index2].chino_no = gdcMonData.gdx[index2].chino_no;
-      btl_para[index1].kodo[index2].act = gdcMonData.gdx[index2].act;
+      btl_para[index1].kodo[index2].kodo_no = gdcMonData.Kodo[index2].kodo_no;
+      btl_para[index1].kodo[index2].tamakazu = gdcMonData.Kodo[index2].tamakazu;
+      btl_para[index1].kodo[index2].chino_no = gdcMonData.Kodo[index2].chino_no;
+      btl_para[index1].kodo[index2].act = gdcMonData.Kodo[index2].act;
       btl_para[index1].kodo_jyotai[index2] = 0;
     }
-    btl_para[index1].renzoku = gdcMonData.gds;
-    btl_para[index1].fukusuu = gdcMonData.gdt;
-    btl_para[index1].kyodaika = gdcMonData.ࠨ;
+    btl_para[index1].renzoku = gdcMonData.Renzoku;
+    btl_para[index1].fukusuu = gdcMonData.Fukusuu;
+    btl_para[index1].kyodaika = gdcMonData.Kyodaika;
     btl_para[index1].size = (float) gdcMonData.ࣅ * 0.01f;
-    btl_para[index1].syucyu = gdcMonData.ࢍ;
-    btl_para[index1].kaifuku = gdcMonData.gdu;
-    btl_para[index1].syuuri = gdcMonData.ࠍ;
+    btl_para[index1].syucyu = gdcMonData.Syucyu;
+    btl_para[index1].kaifuku = gdcMonData.Kaifuku;
+    btl_para[index1].syuuri = gdcMonData.Syuuri;
     // For the same bit-2 types the repair value is raised to the current game level when it is
     // lower.
     if (0 < ((int) mm4.MON_TYPE_DATA[(int) btl_para[index1].syuzoku] & 2) && (int) mm4.game_lv > (int) btl_para[index1].syuuri)
       btl_para[index1].syuuri = mm4.game_lv;
-    btl_para[index1].bunretu = gdcMonData.ࡢ;
-    btl_para[index1].sibou[0] = gdcMonData.ࢳ[0];
+    btl_para[index1].bunretu = gdcMonData.Bunretu;
+    btl_para[index1].sibou[0] = gdcMonData.Sibou[0];
     Debug.Log((object) ("モンスター№:" + (object) monIndex));
     Debug.Log((object) ("モンスター死亡データ0:" + (object) btl_para[index1].sibou[0]));
-    btl_para[index1].sibou[1] = gdcMonData.ࢳ[1];
-    btl_para[index1].sibou[2] = gdcMonData.ࢳ[2];
-    btl_para[index1].geigeki = gdcMonData.ࡱ;
+    btl_para[index1].sibou[1] = gdcMonData.Sibou[1];
+    btl_para[index1].sibou[2] = gdcMonData.Sibou[2];
+    btl_para[index1].geigeki = gdcMonData.Geigeki;
     // The counter uses start at the ammo count of the slot's counter-attack entry.
     btl_para[index1].geigeki_cnt = DATA.GEIGEKI_DATA[(int) btl_para[index1].geigeki].tamakazu;
     btl_para[index1].next_trg = -1;
@@ -185,7 +185,7 @@ public partial class mm4
     btl_para[index1].drop_hosei = (sbyte) 0;
     btl_para[index1].drop_cnt = 0;
     btl_para[index1].kabau_i = -1;
-    btl_para[index1].syori_no = gdcMonData.gdv;
+    btl_para[index1].syori_no = gdcMonData.SyoriNo;
     btl_para[index1].hatudo_off = 0;
     btl_para[index1].act_zokusei = 3;
     // Rolls 0 to 999 against the rare chance of the monster's own kira entry. On a hit the variant
@@ -198,7 +198,7 @@ public partial class mm4
     else
       btl_para[index1].kira = 0;
     // fdl runs last so it sees the final, possibly upgraded, stats.
-    mm4.fdl(index1);
+    mm4.UpdateDamageFlags(index1);
   }
 
   public static void Mons_Para_Set(int a)
@@ -350,7 +350,7 @@ public partial class mm4
     if ((int) tank.geu[partNo].no != 0)
     {
       GDCItemData gdcItemData = new GDCItemData((int) tank.geu[partNo].no);
-      if (gdcItemData.ࡴ == ITEM_CATEGO.CATEGO_T_CUNIT)
+      if (gdcItemData.ItemType == ITEM_CATEGO.CATEGO_T_CUNIT)
       {
         int num1 = (int) gdcItemData.GetST_CUNIT().shoki_tokuseisu;
         for (int tokui1 = 0; tokui1 < num1; ++tokui1)
@@ -400,8 +400,8 @@ public partial class mm4
       btl_para[index].type = 2;
     btl_para[index].noriori = (byte) 0;
     btl_para[index].tank_i = -1;
-    btl_para[index].jyotai = gdTank.ges;
-    btl_para[index].job = (byte) gdChara.ࡩ;
+    btl_para[index].jyotai = gdTank.gd_tank.jyotai;
+    btl_para[index].job = (byte) gdChara.Job;
     btl_para[index].turn = (byte) 0;
     btl_para[index].syubi_turn = 0;
     btl_para[index].guard_time = 0;
@@ -419,14 +419,14 @@ public partial class mm4
     btl_para[index].syuzoku = (byte) 6;
     // When the map holds live SP values they override the stored SP. The table is indexed from 0
     // at battle slot 9, so vehicle slots must begin at 9.
-    btl_para[index].hp = GL.m_map.m_tank_sp != null ? (uint) GL.m_map.m_tank_sp[index - 9] : gdTank.ࢶ;
+    btl_para[index].hp = GL.m_map.m_tank_sp != null ? (uint) GL.m_map.m_tank_sp[index - 9] : (uint) gdTank.SpMax();
     btl_para[index].hp_max = (uint) gdTank.SpMax();
     btl_para[index].hp2 = btl_para[index].hp;
     btl_para[index].hp_max2 = btl_para[index].hp_max;
     btl_para[index].kougeki = (ushort) 0;
     // Defense is chassis defense raised by the facility percent. Example: 200 with a bonus of 10
     // gives 220.
-    btl_para[index].syubi = (ushort) ((int) gdTank.geu[0].ࡀ * (100 + mm4.tank_hosei) / 100);
+    btl_para[index].syubi = (ushort) ((int) gdTank.geu[0].Syubi * (100 + mm4.tank_hosei) / 100);
     btl_para[index].meicyu = gdChara.CalcDriveLv();
     btl_para[index].meicyu2 = (ushort) 0;
     btl_para[index].kaihi = gdChara.CalcDriveLv();
@@ -472,19 +472,19 @@ public partial class mm4
     int num1 = 0;
     // The order is chassis trait, then unit parts 1 and 2, so skills fill slots in that order and
     // traits that overwrite values are applied last-wins.
-    mm4.ApplyTokui((int) gdcItemData.GetST_SYASI().gdb, index);
-    num1 = mm4.AddTokuiSkill((int) gdcItemData.GetST_SYASI().gdb, (int) gdTank.geu[0].fzv, index, num1);
+    mm4.ApplyTokui((int) gdcItemData.GetST_SYASI().TokuiID, index);
+    num1 = mm4.AddTokuiSkill((int) gdcItemData.GetST_SYASI().TokuiID, (int) gdTank.geu[0].TokuiLv, index, num1);
     num1 = mm4.ApplyCUnit(gdTank, index, 1, num1);
     num1 = mm4.ApplyCUnit(gdTank, index, 2, num1);
     // fds is called for the three crew skill entries, after the trait skills.
     for (int index2 = 0; index2 < 3; ++index2)
     {
-      int num2 = (int) gdChara.ࡘ[index2].id;
-      int lv = (int) gdChara.ࡘ[index2].lv;
+      int num2 = (int) gdChara.Skills[index2].id;
+      int lv = (int) gdChara.Skills[index2].lv;
       int num3 = index;
-      mm4.fds(num3, (ushort) num2, (byte) lv);
+      mm4.ApplyHitSkillBonus(num3, (ushort) num2, (byte) lv);
     }
-    mm4.fdl(index);
+    mm4.UpdateDamageFlags(index);
   }
 
   /// <summary>
@@ -528,7 +528,7 @@ public partial class mm4
         if (btl_para[index].up_ritu[3] != (byte) 0 && (int) btl_para[index].noriori == 1)
           num = (uint) ((long) num * (100L + (long) btl_para[index].up_ritu[3]) / 100L);
         // up_ritu[4] adds a percent to speed only when fda reports a match.
-        if (btl_para[index].up_ritu[4] != (byte) 0 && mm4.fda(index) != -1)
+        if (btl_para[index].up_ritu[4] != (byte) 0 && mm4.FindWeaponSlot(index) != -1)
           num = (uint) ((long) num * (100L + (long) btl_para[index].up_ritu[4]) / 100L);
         if (btl_para[index].up_ritu[0] != (byte) 0)
         {
@@ -814,20 +814,20 @@ public partial class mm4
                   case 0:
                     if ((int) mm4.btl_para[num1].noriori != 0)
                     {
-                      mm4.btl_para[i].trg_id = mm4.btl_para[mm4.ࡉ(num1)].id;
+                      mm4.btl_para[i].trg_id = mm4.btl_para[mm4.GetTankOrSelf(num1)].id;
                       if ((int) mm4.btl_para[i].noriori != 0)
-                        mm4.btl_para[mm4.ࡉ(i)].trg_id = mm4.btl_para[i].trg_id;
+                        mm4.btl_para[mm4.GetTankOrSelf(i)].trg_id = mm4.btl_para[i].trg_id;
                     }
                     break;
                   case 1:
                   case 2:
                     {
-                      int num4 = mm4.ࢷ(num1);
+                      int num4 = mm4.FindRider(num1);
                       if (num4 != -1 && (int) mm4.btl_para[num4].noriori == 0)
                       {
                         mm4.btl_para[i].trg_id = mm4.btl_para[num4].id;
                         if ((int) mm4.btl_para[i].noriori != 0)
-                          mm4.btl_para[mm4.ࡉ(i)].trg_id = mm4.btl_para[i].trg_id;
+                          mm4.btl_para[mm4.GetTankOrSelf(i)].trg_id = mm4.btl_para[i].trg_id;
                       }
                     }
                     break;
@@ -855,7 +855,7 @@ public partial class mm4
     mm4.faa = mm4.RANSU_SET(200) + 1;
   }
 
-  private static void ShuffleOrder(int count)
+  internal static void ShuffleOrder(int count)
   {
     for (int index1 = 0; index1 < count; ++index1)
     {
@@ -867,7 +867,7 @@ public partial class mm4
     }
   }
 
-  private static int CheckTarget(int index)
+  internal static int CheckTarget(int index)
   {
     switch ((int) mm4.btl_para[index].type)
     {
@@ -877,21 +877,21 @@ public partial class mm4
         break;
       case 1:
       case 2:
-        if (mm4.fdb(index) != 0)
+        if (mm4.GetRiderNoriori(index) != 0)
           return index;
         break;
     }
     return -1;
   }
 
-  private static int GetCoverIndex(int index)
+  internal static int GetCoverIndex(int index)
   {
     if ((int) mm4.btl_para[index].seizon != 0 && mm4.btl_para[index].kabau_i != -1)
       return (int) mm4.btl_para[index].kabau_i;
     return index;
   }
 
-  private static int CheckRange(int index, int range)
+  internal static int CheckRange(int index, int range)
   {
     switch (range)
     {
