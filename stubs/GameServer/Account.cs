@@ -256,7 +256,7 @@ namespace GameServer
 
 		static JsonData GetMapList(Call c)
 		{
-			return Map.Quests(c.P);
+			return Map.Quests(c.P, true);
 		}
 
 		// [session, quest_id, team_id]: no fuel is taken in the tutorial.

@@ -13,12 +13,22 @@ namespace GameServer
 		public const int CONTINUE_PRICE = 10, LUCKY_PERCENT = 10;
 		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ";
 
-		/// <summary>Every quest of quest_map.json (the id is the row) with the player's progress.</summary>
-		public static JsonData Quests(JsonData p)
+		public const int TUTORIAL = 0, STORY = 1;
+
+		/// <summary>The quests of quest_map.json (the id is the row) with the player's progress: the tutorial's,
+		/// or else the story quests cleared and the next one, and every quest of the other categories.</summary>
+		public static JsonData Quests(JsonData p, bool tutorial)
 		{
-			JsonData list = Arr();
-			for (int id = 0; id < Table("quest_map.json").Count; id++) {
-				list.Add(Quest(p, id));
+			JsonData list = Arr(), quests = Table("quest_map.json");
+			bool next = true;
+			for (int id = 0; id < quests.Count; id++) {
+				int cat = Int(quests[id]["category"]);
+				if ((cat == TUTORIAL) != tutorial || (cat == STORY && !next)) {
+					continue;
+				}
+				JsonData q = Quest(p, id);
+				next &= cat != STORY || Int(q["progress"]) == 1;
+				list.Add(q);
 			}
 			return list;
 		}
@@ -38,7 +48,7 @@ namespace GameServer
 
 		static JsonData GetList(Call c)
 		{
-			return Quests(c.P);
+			return Quests(c.P, false);
 		}
 
 		static JsonData Start(Call c)
@@ -180,7 +190,7 @@ namespace GameServer
 
 		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, the levels
 		/// and exp the characters fought to, items, cards), defeated monsters pay their exp and gold and fill the book, and a cleared quest
-		/// (exit_type 1) pays its rewards and counts one more clear.</summary>
+		/// (exit_type 1) pays its rewards and counts as cleared.</summary>
 		public static JsonData ApplyResult(Call c)
 		{
 			JsonData h = c.Arg(1), p = c.P, a = p["user_admin"];
@@ -226,8 +236,10 @@ namespace GameServer
 						Player.Give(p, Int(quest["special_reward_" + i + "_item_id"]), Int(quest["special_reward_" + i + "_count"]));
 					}
 				}
+				// A story (or the tutorial's) quest counts cleared (1); the others count up their clears to 100.
 				string key = h["quest_id"].ToString();
-				p["quest_progress"][key] = Math.Min(100, (p["quest_progress"].ContainsKey(key) ? Int(p["quest_progress"][key]) : 0) + 1);
+				int progress = p["quest_progress"].ContainsKey(key) ? Int(p["quest_progress"][key]) : 0;
+				p["quest_progress"][key] = Int(quest["category"]) <= STORY ? 1 : Math.Min(100, progress + 1);
 				Add(p["glory"], "quest_clear", 1);
 			}
 			p["map_start"] = null;
