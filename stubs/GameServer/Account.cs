@@ -70,7 +70,13 @@ namespace GameServer
 
 	static class Support
 	{
-		internal static JsonData GetInformation(Call c)
+		static JsonData GetInformation(Call c)
+		{
+			return Information();
+		}
+
+		/// <summary>The notices of res/server/information.json that have started.</summary>
+		public static JsonData Information()
 		{
 			JsonData info = Obj("AGInformation");
 			foreach (string list in new[] { "event_list", "info_list" }) {

@@ -1,7 +1,7 @@
 // Stand-in for the game's server API: the UCSS stand-in posts {"entry":"Group.Name","args":[...]} to
 // AGAPI.SERVER_URL's path and gets an AGResult {code, error_message, sequence, time, value} back as
 // JSON, each object tagged in "__class" with the game's class name. Entry "Group.Name" is answered by
-// the static method Name(Call) of class Group in this namespace. The player state is one JSON file a
+// the private static method Name(Call) of class Group in this namespace. The player state is one JSON file a
 // player under the state folder, kept in the shape of the game's own AG* objects.
 using System;
 using System.Collections.Generic;
@@ -57,9 +57,9 @@ namespace GameServer
 			string[] parts = entry.Split('.');
 			Type group = Type.GetType("GameServer." + parts[0]);
 			if (group != null && parts.Length == 2) {
-				m = group.GetMethod(parts[1], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+				m = group.GetMethod(parts[1], BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(Call) }, null);
 			}
-			if (m == null) {
+			if (m == null || !m.IsPrivate) {
 				call.Code = ERROR_SERVER;
 			} else if (!open.Contains(entry) && (call.P = Session(call.Arg(0))) == null) {
 				call.Code = ERROR_SESSION;

@@ -17,7 +17,7 @@ namespace GameServer
 			p["ticket"] = Arr(Each(p["ticket"]).Where(t => Time(t["expire"]) > DateTime.Now));
 			g["ticket"] = p["ticket"];
 			g["present"] = p["present"];
-			g["information"] = Support.GetInformation(c);
+			g["information"] = Support.Information();
 			g["login_bonus"] = p["login_bonus"];
 			p["login_bonus"] = Arr();
 			g["guerrilla_bonus"] = Arr();

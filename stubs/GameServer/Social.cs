@@ -53,6 +53,11 @@ namespace GameServer
 			return Int(Table("user_level.json")[Player.Level(p)]["max_friend"]);
 		}
 
+		static JsonData GetList(Call c)
+		{
+			return List(c.P);
+		}
+
 		// [session, tar_user_id]: a request, or friends at once when they asked first.
 		static JsonData Request(Call c)
 		{
