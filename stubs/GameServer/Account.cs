@@ -225,10 +225,7 @@ namespace GameServer
 		static JsonData InputInviteCode(Call c)
 		{
 			string code = c.S(1);
-			if (string.IsNullOrEmpty(code)) {
-				return Arr();
-			}
-			JsonData inviter = Players().Select(Load).FirstOrDefault(q => (string)q["invite_code"] == code);
+			JsonData inviter = string.IsNullOrEmpty(code) ? null : Players().Select(Load).FirstOrDefault(q => (string)q["invite_code"] == code);
 			if (inviter == null || Int(inviter["user_id"]) == Int(c.P["user_id"]) || c.P["invited_by"] != null) {
 				return c.Fail(ERROR_INVITE_UNAVAILABLE);
 			}
