@@ -1366,4 +1366,48 @@ public class CUiGarageCustomRareMetal
         WAIT_API,
         RELEASE,
     };
+
+    /// <summary>
+    /// Touch ids of the screen's buttons; the ones shared with the other garage screens keep their
+    /// BTN_ID numbers.
+    /// </summary>
+    private enum eButton
+    {
+        SORT        = (int)BTN_ID.LIST12,
+        SETUMEI     = (int)BTN_ID.KURUMA03,     // 詳細開く
+        ON_KAISETU  = (int)BTN_ID.KURUMA28,     // 解説切り替え
+        STATUS_ON   = (int)BTN_ID.KURUMA29,     // 詳細閉じる
+        ICON_LEFT   = (int)BTN_ID.KURUMA01,
+        ICON_RIGHT  = (int)BTN_ID.KURUMA02,
+        SETUBI      = 700,
+        ALL_HIGHLIGHT,
+        ALL_OFF,
+        RAREMETAL_ALL_OFF,
+        EXECUTABLE,
+        ITEM_COVER_1,
+        ITEM_COVER_2,
+        ITEM_COVER_3,
+        ITEM_COVER_4,
+        ITEM_COVER_5,
+        ITEM_COVER_6,
+        ITEM_COVER_7,
+        ITEM_COVER_8,
+        ITEM_COVER_9,
+        ITEM_COVER_10,
+        ITEM_COVER_1_HIGHLIGHT,
+        ITEM_COVER_2_HIGHLIGHT,
+        ITEM_COVER_3_HIGHLIGHT,
+        ITEM_COVER_4_HIGHLIGHT,
+        ITEM_COVER_5_HIGHLIGHT,
+        ITEM_COVER_6_HIGHLIGHT,
+        ITEM_COVER_7_HIGHLIGHT,
+        ITEM_COVER_8_HIGHLIGHT,
+        ITEM_COVER_9_HIGHLIGHT,
+        ITEM_COVER_10_HIGHLIGHT,
+        PARTS_COVER_1,
+        PARTS_COVER_2,
+        PARTS_COVER_3,
+        PARTS_COVER_4,
+        PARTS_COVER_5,
+    }
 }

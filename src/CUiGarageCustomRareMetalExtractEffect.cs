@@ -8,6 +8,12 @@ public class CUiGarageCustomRareMetalExtractEffect : CUiPrefab {
 		NG,
 		MAX,
 	}
+	private enum eICON_SELECT_TILE_ID {
+		ICON,
+		FRAME_BACK,
+		FRAME,
+		MAX,
+	}
 	
 	bool start_flag;
 	

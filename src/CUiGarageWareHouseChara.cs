@@ -579,7 +579,7 @@ public class CUiGarageWareHouseChara
         // After the rare warning OK the price confirmation follows; both must be accepted to sell.
         if (m_message_window.is_end() == true)
         {
-            if (m_message_window.get_press_button() == eButton.OK)
+            if (m_message_window.get_press_button() == (int)BTN_ID.GENE03)
             {
                 m_message_window.release();
                 m_message_window = null;
@@ -589,7 +589,7 @@ public class CUiGarageWareHouseChara
                 m_mode = (int)eMODE.DIALOG_02;
             }
             // Cancel restores the touch disabled when sell was pressed.
-            if (m_message_window.get_press_button() == eButton.CANCEL)
+            if (m_message_window.get_press_button() == (int)BTN_ID.GENE02)
             {
                 m_message_window.release();
                 m_message_window = null;
@@ -607,7 +607,7 @@ public class CUiGarageWareHouseChara
     {
         if (m_message_window.is_end() == true)
         {
-            if (m_message_window.get_press_button() == eButton.OK)
+            if (m_message_window.get_press_button() == (int)BTN_ID.GENE03)
             {
                 m_message_window.release();
                 m_message_window = null;
@@ -615,7 +615,7 @@ public class CUiGarageWareHouseChara
                 m_mode = (int)eMODE.WAIT_API;
                 return;
             }
-            if (m_message_window.get_press_button() == eButton.CANCEL)
+            if (m_message_window.get_press_button() == (int)BTN_ID.GENE02)
             {
                 m_message_window.release();
                 m_message_window = null;

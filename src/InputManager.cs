@@ -31,23 +31,23 @@ public class InputManager : Singleton<InputManager>
 	/// </summary>
 	public enum TOUCH_KEY_ID
 	{
-		GENE00					= 52,		// ソート
-		GARAGE_SORT_BTN			= 52,
-		TUTORIAL_EQUIP_LEFT		= 238,		// 左フリック
-		TUTORIAL_EQUIP_RIGHT	= 239,		// 右フリック
-		STATUS_DECIDE			= 240,		// 詳細開く
-		STATUS_EXECUTE			= 320,		// 解説切り替え
-		STATUS_CANCEL			= 321,		// 詳細閉じる
-		TUTORIAL_EQUIPED_LEFT_1	= 322,
-		TUTORIAL_MAIN_TANK_INFO	= 323,
-		GENE11					= 324,
-		GENE12					= 325,
+		GENE00					= (int)BTN_ID.LIST12,		// ソート
+		GARAGE_SORT_BTN			= (int)BTN_ID.LIST12,
+		TUTORIAL_EQUIP_LEFT		= (int)BTN_ID.KURUMA01,		// 左フリック
+		TUTORIAL_EQUIP_RIGHT	= (int)BTN_ID.KURUMA02,		// 右フリック
+		STATUS_DECIDE			= (int)BTN_ID.KURUMA03,		// 詳細開く
+		STATUS_EXECUTE			= (int)BTN_ID.KURUMA28,		// 解説切り替え
+		STATUS_CANCEL			= (int)BTN_ID.KURUMA29,		// 詳細閉じる
+		TUTORIAL_EQUIPED_LEFT_1	= 700,
+		TUTORIAL_MAIN_TANK_INFO,
+		GENE11,
+		GENE12,
 	}
 
 	public const int TOUCH_BTN_NONE	= 0;
 	// 矢印はフリックの逆向き
-	public const int LEFT_ARROW		= 239;
-	public const int RIGHT_ARROW	= 238;
+	public const int LEFT_ARROW		= (int)BTN_ID.KURUMA02;
+	public const int RIGHT_ARROW	= (int)BTN_ID.KURUMA01;
 
 	const float SLIDE_DIST		= 10.0f;		// これ以上動いたらスライド
 	const float FLICK_DIST		= 40.0f;
