@@ -41,6 +41,12 @@ public class CUiGarageCharaSkillLvupR1 : CUiPrefab
 		MAX,
 	};
 
+	// スキルボタンの UV 行（0～2 はスキル種別）
+	private enum eCOLOR_BTN : int
+	{
+		COLOR_BTN_GRAY = 4,
+	};
+
 	private int			   m_chara_serial_id   = -1;
 	private int            m_select_skill_no   = -1;
 	private int            m_select_chara_sid  = -1;

@@ -23,6 +23,13 @@ public class CUiGarageWareHouseItem
 		RELEASE,			//!< 終了待ち
 	}
 
+	// 使用確認ダイアログのボタン
+	enum eCUI_MENU_SMALL_BTN_ID
+	{
+		LEFT_BUTTON		= (int)BTN_ID.GENE02,	//!< いいえ
+		RIGHT_BUTTON	= (int)BTN_ID.GENE03,	//!< はい
+	}
+
 	private CUiGarageWareHouseItemL		m_l;
 	private CUiGarageWareHouseItemR		m_r;
 	private CUiGarageWareHouseItemSetNum m_set_num;

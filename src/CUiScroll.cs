@@ -6,6 +6,18 @@ using UnityEngine;
 
 public class CUiScroll 
 {
+	/// <summary>
+	/// Touch ids of the list tabs and the tab page button.
+	/// </summary>
+	public enum eBTN_ID
+	{
+		TAB01 = 47,
+		TAB02,
+		TAB03,
+		TAB04,
+		BTN_UD01,
+	}
+
 	private int ScrollID;
 
 	private SCROLL_TYPE m_type;
