@@ -6,6 +6,17 @@
 public class CUiCharaGouseiTypeB : CUiPrefab
 {
     /// <summary>
+    /// The outcome branches initialize takes (m_ID): 0 skill get, 1 vehicle, 2 the special skill
+    /// banner.
+    /// </summary>
+    public enum eTYPE
+    {
+        NORMAL = 0,
+        KURUMA = 1,
+        PUCHI = 2,
+    }
+
+    /// <summary>
     /// These values mirror the integer m_SubMode codes used in update. The field is an int, so the
     /// enum is never used directly, and the numbers must stay in step with the switch cases.
     /// </summary>

@@ -522,10 +522,10 @@ public class CUiGarageCharaSkillLvup
 		} else {
 			CUiGarage.reset_system_message();
 			chara_serial_id_list = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
-			int type				= (int)eGOUSEI_RESULT_TYPE.NORMAL;
+			int type				= (int)CUiCharaGouseiTypeB.eTYPE.NORMAL;
 			// An effect_type of 1 picks the PUCHI variant of the result animation.
 			if(result.Data.effect_type == 1){
-				type				= (int)eGOUSEI_RESULT_TYPE.PUCHI;
+				type				= (int)CUiCharaGouseiTypeB.eTYPE.PUCHI;
 			}
 			cui_gc_gousei = new CUiCharaGouseiTypeB();
 			cui_gc_gousei.initialize(type);

@@ -1383,7 +1383,7 @@ public class CUiGarageKurumaEntry
 	 */
     bool is_press_decide()
     {
-        if (InputManager.GetTouchBtnId(false) == (int)SelectButtonType.ID.SELECT_BTN_ID2)
+        if (InputManager.GetTouchBtnId(false) == (int)BTN_ID.GENE03)
         {
             if (InputManager.IsRelease(true) == true)
             {

@@ -208,7 +208,7 @@ public class CUiGarageRentalEntryChara
 
                     // ソート
                     m_sort                              = new CUiGarageSort();
-                    m_sort.initialize( UI_SORT_TYPE.CHARA_GALLERY_VIEW, LAYER.USER_2 );
+                    m_sort.initialize( 5, LAYER.USER_2 );
                     m_mode                              = eMODE.SORT;
                 }
                 break;

@@ -195,7 +195,7 @@ public class CUiGarageShopButton : CUiPrefab
         // menu_prefab was still null.
         set_enable_btn_touch(m_is_btn_touch);
         set_enable_btn_color(m_is_color);
-        mode = eOBJ_MODE.COMP;
+        mode = (int)MODE.NORMAL;
     }
     public override void end_out_before()
     {

@@ -882,6 +882,10 @@ public enum BTN_ID
 	USER_ICON_DEF,
 	USER_ICON_CGE,
 
+	// スクリプト
+	FASTBTN01,
+	FLSELECT01,
+
 	// オプション
 	OPT_SPD_01,
 	OPT_SPD_02,

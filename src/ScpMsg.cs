@@ -471,7 +471,7 @@ public class ScpMsg
 		{
 			// A tap or the fast-forward button either finishes typing at once or, if already
 			// finished, dismisses the message.
-			if ( InputManager.IsTouch() || InputManager.GetTouchBtnId(false) == (int)BtnID.FASTBTN01 )
+			if ( InputManager.IsTouch() || InputManager.GetTouchBtnId(false) == (int)BTN_ID.FASTBTN01 )
 			{
 				// The sound plays only on the first frame of a held touch.
 				if ( !m_touch_lock ){

@@ -203,7 +203,7 @@ public class ScpMsgSel
 		case 2:
 			// Only a release on a select button counts, and the button's sub id gives the choice
 			// index.
-			if ( InputManager.IsRelease( true ) && InputManager.GetTouchBtnId( false ) == (int)BtnID.FLSELECT01 ){
+			if ( InputManager.IsRelease( true ) && InputManager.GetTouchBtnId( false ) == (int)BTN_ID.FLSELECT01 ){
 				int index = InputManager.GetTouchBtnSubId( true );
 				sel_result = m_text[ index ].m_str;
 				sel_index = index;
