@@ -6,6 +6,16 @@ using UnityEngine;
 //*****************************************************************************
 public class CUiGarageWantedSelect
 {
+	// トップのポスター画面のボタン
+	enum eTOP_PICKUP_BUTTON
+	{
+		RETURN		= (int)BTN_ID.ALL01,			// 戻る
+		LEFT		= (int)BTN_ID.KURUMA01,
+		RIGHT		= (int)BTN_ID.KURUMA02,
+		SELECT		= (int)BTN_ID.WANTED01,
+		INFO_POSTER	= (int)BTN_ID.WANTED02,
+	}
+
 	enum eMODE
 	{
 		TOP,
