@@ -324,14 +324,14 @@ public class CUiGarageCustomLimit
 		string main_tex = get_parts_path(select_kuruma_id_last_);
 		// The texture path and rarity are read before the server call, so the animation is set up
 		// from the part as it was before the raise.
-		int rare = UserWork.GetParts(select_kuruma_id_last_).rare;
+		int rare = UserWork.GetParts(select_kuruma_id_last_).Rare;
 
 		// 通信中
 		AGAPI.Context<AGCustomizeResult> ctx = AGAPI.Custom.Super(select_kuruma_id_last_);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
 		//通信エラー
-		if(ctx.eState != AGAPI.CONTEXTSTATE.CONTEXT_STATE_COMPLETED)
+		if(ctx.result != AGAPI.APIResult.Success)
 		{
 			// On failure the parts view panels are still in place, so returning to PARTS_DATA lets
 			// the player try again.

@@ -524,7 +524,7 @@ public class CUiGarageExtend
 				// dialog opens in place of the confirmation.
 				if (InputManager.IsRelease ()) {
 					//プラチナコインが足りないとき
-					if (UserWork.coin < 10) {
+					if (UserWork.PCoinTotal < 10) {
 						SoundManager.PlayMenuSE (SoundManager.MENU_SE.NG);
 						coin_short = new CUiGarageShopPlatina ();
 						coin_short.initialize_coin_short (LAYER.UI);
@@ -754,7 +754,7 @@ public class CUiGarageExtend
 		yield return GL.StartCoroutine( ctx.WaitForAPI() );
 		// If the server call fails, the screen goes back to the material view with no message
 		// beyond the log, and the dialog has already been released.
-		if( ctx.gec != API.OK )
+		if( ctx.result != AGAPI.APIResult.Success )
 		{
 			Debug.Log("施設のレベルアップ失敗");
 			mMode = (int)eMODE.MATERIAL;
@@ -790,7 +790,7 @@ public class CUiGarageExtend
 
 		var ctx = AGAPI.FacilityUpgradePCoin( (int)fact_id );
 		yield return GL.StartCoroutine( ctx.WaitForAPI() );
-		if( ctx.gec != API.OK )
+		if( ctx.result != AGAPI.APIResult.Success )
 		{
 			Debug.Log("施設のレベルアップ失敗");
 			mMode = (int)eMODE.MATERIAL;

@@ -143,7 +143,7 @@ public class CUiGarageWareHouseItem
 				GDCItemData item_data = new GDCItemData(item_id);
 				// Use is offered only for tickets with a positive effect value; the dialog below
 				// tests non-zero instead.
-				if (item_data.category == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka > 0)
+				if (item_data.ItemType == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka > 0)
 				{
 					su = true;
 				}
@@ -204,7 +204,7 @@ public class CUiGarageWareHouseItem
 					m_message.initialize(0, 1);
 
 					//--- メッセージ ---
-					if (item_data.category == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka != 0)
+					if (item_data.ItemType == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka != 0)
 					{
 						// The ticket text is left empty here and filled every frame in
 						// update_mode_dialog_02 with the live remaining time.
@@ -335,7 +335,7 @@ public class CUiGarageWareHouseItem
 		// The mode stays WAIT_API until this request finishes, so no other input is handled
 		// meanwhile.
 		yield return GL.StartCoroutine(api.WaitForAPI());
-		if (api.Result != Result.OK)
+		if (api.result != AGAPI.APIResult.Success)
 		{
 			Debug.Log(new GDCItemData(item_id).Name() + " " + item_num);
 
@@ -368,9 +368,9 @@ public class CUiGarageWareHouseItem
 		var item_array = UserWork.GetItemList().ToArray();
 		GDCItemData item_data = new GDCItemData(item_array[m_current_select]);
 		// Refreshed every frame so the countdown keeps moving while the dialog is open.
-		if (item_data.category == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka != 0)
+		if (item_data.ItemType == ITEM_CATEGO.CATEGO_TICKET && item_data.GetSM_DOUGU().kouka != 0)
 		{
-			this.m_message.set_text(string.Format("『{0}』\r\n\r\n{1}\r\n\r\n効果時間\r\n残り　{2}", item_data.Name(), item_data.description, get_item_expire_text(item_data)));
+			this.m_message.set_text(string.Format("『{0}』\r\n\r\n{1}\r\n\r\n効果時間\r\n残り　{2}", item_data.Name(), item_data.Commentary, get_item_expire_text(item_data)));
 		}
 
 		if( m_message.is_end() )
@@ -423,10 +423,10 @@ public class CUiGarageWareHouseItem
 	{
 
 		//-----
-		var api = AGAPI.UserTicket(item_id);
+		var api = AGAPI.UserTicket(item_id, false);
 		yield return GL.StartCoroutine(api.WaitForAPI());
 		// On failure no dialog is shown.
-		if (api.Result != Result.OK)
+		if (api.result != AGAPI.APIResult.Success)
 		{
 			m_item_mode = (int)eMODE.NORMAL;
 			yield break;

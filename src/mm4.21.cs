@@ -943,7 +943,7 @@ public partial class mm4
 	public static string Expand(ExpandTag tag, string template, object obj)
 	{
 		ExpandContext ctx = new ExpandContext(tag, template, obj);
-		while (!ctx.gcs)
+		while (!ctx.IsEnd)
 		{
 			if (ctx.Peek() == '$')
 			{
@@ -1077,6 +1077,14 @@ public partial class mm4
 			p.Add(c);
 		}
 	}
+	/// <summary>
+	/// "$n" is a line break.
+	/// </summary>
+	private static bool Expand_n(ExpandContext p)
+	{
+		p.Add('\n');
+		return true;
+	}
 	public static void RegisterStdFunc()
 	{
 		AddExpandFunc(ShowDirectChar, '@');
@@ -1086,7 +1094,7 @@ public partial class mm4
 	}
 	public static byte SYORI_CHK(int cMonNumber)
 	{
-		return new GDCMonData(cMonNumber).gdv;
+		return new GDCMonData(cMonNumber).SyoriNo;
 	}
 	public static SBTLANIME[] btlanm
 	{
@@ -1136,7 +1144,7 @@ public partial class mm4
 		// array.
 		string text = UT.Load<TextAsset>("xls/data/" + a, null).text;
 		JsonDataBindingImpl<T> binding = new JsonDataBindingImpl<T>(text);
-		v = binding.gat;
+		v = binding.Data;
 	}
 	internal static void LoadLocalJsonData()
 	{
