@@ -7,6 +7,13 @@ using valnetor;
 /// ガレージ画面
 /// </summary>
 public class CUiGarage {
+	// 共通ボタンID
+	public const int eSORT_BUTTON_ID = 52;					// ソート
+	public const int TOUCH_DEK_SLOT_5 = 120;				// 素材リストの決定
+	public enum eFOOT_BTN {
+		BACK = (int)BTN_ID.ALL01,								// 戻る
+	}
+
 	#region variable
 	// メニュー用変数
 	private CUiGarageTop m_uiTop;							// トップ画面

@@ -6,6 +6,37 @@ using valnetor;
 /// before a sub screen is made, and rebuilt at the saved character when the sub screen ends.
 /// </summary>
 public class CUiGarageChara {
+	/// <summary>
+	/// Touch ids of the character fusion screens: skill status 128-130, the support slot pairs
+	/// 177-181 / 425-429, the select list frames 172-176.
+	/// </summary>
+	public enum eTEXT {
+		SKILL_1 = 128,
+		SKILL_2,
+		SKILL_3,
+		ALL_UNSET_BTN = 162,		// まとめて追加
+		BTN_ALL_DESELECT = 164,		// すべてはずす
+		BTN_KYOUKA = 165,			// 強化
+		BTN_SELECT_RESET = 117,		// リセット
+		FRAME_1 = 172,
+		FRAME_2,
+		FRAME_3,
+		FRAME_4,
+		FRAME_5,
+		MATPART_1 = 177,
+		MATPART_2,
+		MATPART_3,
+		MATPART_4,
+		MATPART_5,
+		MATERIAL_1 = 425,
+		MATERIAL_2,
+		MATERIAL_3,
+		MATERIAL_4,
+		MATERIAL_5,
+	}
+	// リストの行（1000 + 行）
+	public const int BTN_ITEM_ICON = 1000;
+
 	/* モード */
 	private enum eMODE {
 		TOP,			// プルダウントップメニュー

@@ -849,14 +849,14 @@ public class CUiGarageCharaLvup
 		
 		if ( sort.is_end() == true )
 		{
-			if(sort.is_change == true)
+			if(sort.is_decided == true)
 			{
 				// Only one of lvup_r2 and lvup_r3 exists at a time, so a null lvup_r2 means the
 				// sort came from the multi list.
 				if(lvup_r2 !=null) 
-					lvup_r2.sort_scroll_list(sort.get_filter_order(), sort.get_sort_order());
+					lvup_r2.sort_scroll_list(sort.get_sort_kind(), sort.get_sort_order());
 				else
-					lvup_r3.sort_scroll_list(sort.get_filter_order(), sort.get_sort_order());
+					lvup_r3.sort_scroll_list(sort.get_sort_kind(), sort.get_sort_order());
 			}
 			
 			// 終了処理

@@ -990,19 +990,19 @@ public class CUiGarageCharaSkillAdd
 			// The sort panel is shared by three lists, and only the one that is currently created
 			// is non-null. The final else assumes the multi-pick list when neither of the others
 			// exists.
-			if (this.m_garageSort.is_change)
+			if (this.m_garageSort.is_decided)
 			{
 				if (this.m_charaTopR != null)
 				{
-					this.m_charaTopR.sort_scroll_list(this.m_garageSort.get_sort_type(), this.m_garageSort.get_sort_order());
+					this.m_charaTopR.sort_scroll_list(this.m_garageSort.get_sort_kind(), this.m_garageSort.get_sort_order());
 				}
 				else if (this.m_charaLvupR2 != null)
 				{
-					this.m_charaLvupR2.sort_scroll_list(this.m_garageSort.get_sort_type(), this.m_garageSort.get_sort_order());
+					this.m_charaLvupR2.sort_scroll_list(this.m_garageSort.get_sort_kind(), this.m_garageSort.get_sort_order());
 				}
 				else
 				{
-					this.m_charaLvupR3.sort_scroll_list(this.m_garageSort.get_sort_type(), this.m_garageSort.get_sort_order());
+					this.m_charaLvupR3.sort_scroll_list(this.m_garageSort.get_sort_kind(), this.m_garageSort.get_sort_order());
 				}
 			}
 			this.m_garageSort.release();

@@ -432,7 +432,7 @@ public class CUiGarageCharaSkillLvup
 	{
 		cui_sort.update();
 		if(cui_sort.is_end()){
-			if(cui_sort.is_execute){
+			if(cui_sort.is_decided){
 				cui_gc_skill_lvup_R2.sort_scroll_list(cui_sort.get_sort_kind(), cui_sort.get_sort_order());
 				chara_serial_id_list = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
 			}

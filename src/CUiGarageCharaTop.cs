@@ -205,9 +205,9 @@ public class CUiGarageCharaTop
 		this.sortWindow.update();
 		if (this.sortWindow.is_end())
 		{
-			if (this.sortWindow.is_sorted)
+			if (this.sortWindow.is_decided)
 			{
-				this.rightWindow.sort_scroll_list(this.sortWindow.get_sort_type(), this.sortWindow.get_sort_order());
+				this.rightWindow.sort_scroll_list(this.sortWindow.get_sort_kind(), this.sortWindow.get_sort_order());
 			}
 			this.sortWindow.release();
 			this.sortWindow = null;

@@ -705,9 +705,9 @@ public class CUiGarageCustomRareMetal
             // apart by which right panel currently exists.
             if (select_m_right != null)
             {
-                if (sort.is_decide)
+                if (sort.is_decided)
                 {
-                    select_m_right.sort_scroll_list(sort.get_sort_type(), sort.get_sort_order());
+                    select_m_right.sort_scroll_list(sort.get_sort_kind(), sort.get_sort_order());
                 }
                 sort.release();
                 sort = null;
@@ -716,9 +716,9 @@ public class CUiGarageCustomRareMetal
             }
             else
             {
-                if (sort.is_decide)
+                if (sort.is_decided)
                 {
-                    select_s_right.sort_scroll_list(sort.get_sort_type(), sort.get_sort_order());
+                    select_s_right.sort_scroll_list(sort.get_sort_kind(), sort.get_sort_order());
                 }
                 sort.release();
                 sort = null;

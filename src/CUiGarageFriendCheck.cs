@@ -245,8 +245,8 @@ public class CUiGarageFriendCheck
 			
 			// A cancelled sort still closes the view and restores touch, leaving the list order
 			// unchanged.
-			if( m_sort.get_decide() ){
-				m_list.sort_scroll_list(m_sort.get_sort_mode(),m_sort.get_sort_order());
+			if( m_sort.is_decided ){
+				m_list.sort_scroll_list(m_sort.get_sort_kind(),m_sort.get_sort_order());
 			}
 
 			m_sort.release();

@@ -1131,19 +1131,19 @@ public class CUiGarageKurumaCustom
 		m_CUiGarageSort.update();
 		if ( m_CUiGarageSort.is_end() ) 
 		{
-			if ( m_CUiGarageSort.isUpdate ) 
+			if ( m_CUiGarageSort.is_decided ) 
 			{
 				if ( m_CUiGarageWareHousePartsListR != null )
 				{
-					m_CUiGarageWareHousePartsListR.sort_scroll_list( m_CUiGarageSort.get_data() , m_CUiGarageSort.get_sort_order() );
+					m_CUiGarageWareHousePartsListR.sort_scroll_list( m_CUiGarageSort.get_sort_kind() , m_CUiGarageSort.get_sort_order() );
 				}
 				else if ( m_CUiGarageKurumaEquipR2_g != null )
 				{
-					m_CUiGarageKurumaEquipR2_g.sort_scroll_list( m_CUiGarageSort.get_data() , m_CUiGarageSort.get_sort_order() );
+					m_CUiGarageKurumaEquipR2_g.sort_scroll_list( m_CUiGarageSort.get_sort_kind() , m_CUiGarageSort.get_sort_order() );
 				}
 				else
 				{
-					m_CUiGarageKurumaCustomSelectRM_g.sort_scroll_list( m_CUiGarageSort.get_data() , m_CUiGarageSort.get_sort_order() );
+					m_CUiGarageKurumaCustomSelectRM_g.sort_scroll_list( m_CUiGarageSort.get_sort_kind() , m_CUiGarageSort.get_sort_order() );
 				}
 			}
 			m_CUiGarageSort.release();

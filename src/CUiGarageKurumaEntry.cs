@@ -1089,9 +1089,9 @@ public class CUiGarageKurumaEntry
         {
             // m_selected is false when the sort screen was closed without a choice; the list is
             // then left in its current order.
-            if (m_cSort.m_selected)
+            if (m_cSort.is_decided)
             {
-                m_cKurumaEquipR2.sort_scroll_list(m_cSort.getSortFunc(), m_cSort.get_sort_order());
+                m_cKurumaEquipR2.sort_scroll_list(m_cSort.get_sort_kind(), m_cSort.get_sort_order());
             }
             m_cSort.release();
             m_cSort = null;

@@ -713,9 +713,9 @@ public class CUiGarageKurumaEquip
 		{
 			// The sort is applied only when this flag is set; either way the list becomes
 			// touchable again.
-			if (this.m_sort.ࠓ)
+			if (this.m_sort.is_decided)
 			{
-				this.m_right2.sort_scroll_list(this.m_sort.dzq(), this.m_sort.get_sort_order());
+				this.m_right2.sort_scroll_list(this.m_sort.get_sort_kind(), this.m_sort.get_sort_order());
 			}
 			this.m_sort.release();
 			this.m_sort = null;

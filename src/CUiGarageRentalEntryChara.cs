@@ -248,10 +248,10 @@ public class CUiGarageRentalEntryChara
         // 終了
         if( m_sort.is_end() )
         {
-            if( m_sort.m_do_sort_flag == true )
+            if( m_sort.is_decided == true )
             {
                 // The list is re-sorted only when the sort window flags a change.
-                m_righthand.sort_scroll_list( m_sort.get_sort_ids(), m_sort.get_sort_order() );
+                m_righthand.sort_scroll_list( m_sort.get_sort_kind(), m_sort.get_sort_order() );
             }
 
             m_sort.release();

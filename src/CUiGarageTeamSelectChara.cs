@@ -464,9 +464,9 @@ public class CUiGarageTeamSelectChara{
 
 			// The list is only re-sorted when the sort screen reports a change; closing without
 			// one keeps the current order.
-			if( m_sort.m_is_update_sort == true )
+			if( m_sort.is_decided == true )
 			{
-				m_r.sort_scroll_list( m_sort.get_sort() , m_sort.get_sort_order());
+				m_r.sort_scroll_list( m_sort.get_sort_kind() , m_sort.get_sort_order());
 			}
 			m_sort.release();
 			m_sort = null;

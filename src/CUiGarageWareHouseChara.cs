@@ -375,16 +375,16 @@ public class CUiGarageWareHouseChara
         if (m_sort.is_end() == true)
         {
             // m_sort is true only when a sort was chosen; closing without one just restores touch.
-            if (m_sort.m_sort == true)
+            if (m_sort.is_decided == true)
             {
                 // In sell mode the right list is null, so the sell list takes the sort.
                 if (m_chara_top_r != null)
                 {
-                    m_chara_top_r.sort_scroll_list(m_sort.get_sort_status(), m_sort.get_sort_order());
+                    m_chara_top_r.sort_scroll_list(m_sort.get_sort_kind(), m_sort.get_sort_order());
                 }
                 else
                 {
-                    m_sell_r.sort_scroll_list(m_sort.get_sort_status(), m_sort.get_sort_order());
+                    m_sell_r.sort_scroll_list(m_sort.get_sort_kind(), m_sort.get_sort_order());
                 }
             }
             m_sort.release();

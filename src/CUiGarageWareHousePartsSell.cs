@@ -241,15 +241,15 @@ public class CUiGarageWareHousePartsSell
 		m_sort.update();
 		if (m_sort.is_end())
 		{
-			if (m_sort.m_sort)
+			if (m_sort.is_decided)
 			{
 				if (m_list_r != null)
 				{
-					m_list_r.sort_scroll_list(m_sort.get_sort_status(), m_sort.get_sort_order());
+					m_list_r.sort_scroll_list(m_sort.get_sort_kind(), m_sort.get_sort_order());
 				}
 				else
 				{
-					m_sell_r.sort_scroll_list(m_sort.get_sort_status(), m_sort.get_sort_order());
+					m_sell_r.sort_scroll_list(m_sort.get_sort_kind(), m_sort.get_sort_order());
 				}
 			}
 			m_sort.release();
