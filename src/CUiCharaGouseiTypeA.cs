@@ -98,7 +98,7 @@ public class CUiCharaGouseiTypeA : CUiPrefab
     public override void create()
     {
         menu_prefab = CUiManager.create_object("gousei_ensyutu_A");
-        menu_prefab.SetVisible(visible: false);
+        menu_prefab.SetVisible(false);
         menu_object = new GameObject2[15];
         FindList.Set(menu_prefab, ref menu_object, new FindList[15]
         {
@@ -193,20 +193,20 @@ public class CUiCharaGouseiTypeA : CUiPrefab
         if (eMODE.IN <= m_SubMode &&
             m_SubMode <= eMODE.MOVE &&
             InputManager.IsRelease()) {
-            menu_object[6].SetVisible();
+            menu_object[6].SetVisible(true);
             menu_object[6].SetAnimClip("Take 001");
             m_SubMode = eMODE.WHITE_OUT;
         }
     }
 
     private void update___INITIALIZE() {
-        menu_object[0].SetVisible();
+        menu_object[0].SetVisible(true);
         menu_object[0].SetAnimClip("Take 001");
-        menu_object[1].SetVisible();
-        menu_object[2].SetVisible();
+        menu_object[1].SetVisible(true);
+        menu_object[2].SetVisible(true);
         menu_object[1].SetAnimClip("Take 001");
         menu_object[2].SetAnimClip("Take 001");
-        menu_object[4].SetVisible();
+        menu_object[4].SetVisible(true);
         menu_object[4].SetAnimClip("Take 001");
         SoundManager.RawPlaySE(SPKG_L.GAROP_067);
         m_SubMode = eMODE.IN;
@@ -228,7 +228,7 @@ public class CUiCharaGouseiTypeA : CUiPrefab
     private void update___MOVE() {
         for (int i = 0; i < m_Count; i++) {
             if (m_Material[i].is_move_end() && !m_PartcileFlg[i]) {
-                menu_object[5].SetVisible();
+                menu_object[5].SetVisible(true);
                 menu_object[5].GetParticleSystem().Clear();
                 menu_object[5].GetParticleSystem().Play();
                 m_PartcileFlg[i] = true;
@@ -236,7 +236,7 @@ public class CUiCharaGouseiTypeA : CUiPrefab
         }
 
         if (is_move_end()) {
-            menu_object[6].SetVisible();
+            menu_object[6].SetVisible(true);
             menu_object[6].SetAnimClip("Take 001");
             m_SubMode = eMODE.WHITE_OUT;
         }
@@ -255,7 +255,7 @@ public class CUiCharaGouseiTypeA : CUiPrefab
         if (menu_object[6].IsAnimEnd()) {
             m_SECounter = 0;
             for (int i = 0; i < m_Count; i++) {
-                m_Material[i].set_visible(visible: false);
+                m_Material[i].set_visible(false);
             }
 
             menu_object[6].SetAnimClip("001");
@@ -265,33 +265,33 @@ public class CUiCharaGouseiTypeA : CUiPrefab
             // These are separate ifs, not else-if, but they can't chain because m_ID does not
             // change. Only one branch ever runs.
             if (m_ID == 0) {
-                menu_object[7].SetVisible();
+                menu_object[7].SetVisible(true);
                 menu_object[7].SetAnimClip("Take 001");
                 m_SubMode = eMODE.RESULT_01;
             }
 
             if (m_ID == 1) {
-                menu_object[8].SetVisible();
+                menu_object[8].SetVisible(true);
                 menu_object[8].SetAnimClip("Take 001");
-                menu_object[10].SetVisible();
+                menu_object[10].SetVisible(true);
                 menu_object[10].SetAnimClip("Take 001");
-                menu_object[12].SetVisible();
+                menu_object[12].SetVisible(true);
                 menu_object[12].GetParticleSystem().Clear();
                 menu_object[12].GetParticleSystem().Play();
                 m_SubMode = eMODE.RESULT_02;
             }
 
             if (m_ID == 2) {
-                menu_object[9].SetVisible();
+                menu_object[9].SetVisible(true);
                 menu_object[9].SetAnimClip("Take 001");
-                menu_object[10].SetVisible();
+                menu_object[10].SetVisible(true);
                 menu_object[10].SetAnimClip("Take 001");
-                menu_object[11].SetVisible();
+                menu_object[11].SetVisible(true);
                 menu_object[11].SetAnimClip("Take 001");
-                menu_object[13].SetVisible();
+                menu_object[13].SetVisible(true);
                 menu_object[13].GetParticleSystem().Clear();
                 menu_object[13].GetParticleSystem().Play();
-                menu_object[14].SetVisible();
+                menu_object[14].SetVisible(true);
                 menu_object[14].GetParticleSystem().Clear();
                 menu_object[14].GetParticleSystem().Play();
                 m_SubMode = eMODE.RESULT_03;

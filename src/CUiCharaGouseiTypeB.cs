@@ -169,7 +169,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
     public override void create()
     {
         menu_prefab = CUiManager.create_object("gousei_ensyutu_B");
-        menu_prefab.SetVisible(visible: false);
+        menu_prefab.SetVisible(false);
         // Size 27 matches eOBJECT_ID.MAX and the FindList table below.
         menu_object = new GameObject2[27];
         FindList.Set(menu_prefab, ref menu_object, new FindList[27]
@@ -307,7 +307,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
         // transition the handler just made.
         if (1 <= m_SubMode && m_SubMode <= 2 &&
             InputManager.IsRelease()) {
-            menu_object[9].SetVisible();
+            menu_object[9].SetVisible(true);
             menu_object[9].SetAnimClip("Take 001");
             m_SubMode = 4;
         }
@@ -317,17 +317,17 @@ public class CUiCharaGouseiTypeB : CUiPrefab
     /// plays the intro sound, and then moves to IN.
     /// </summary>
     private void update___INITIALIZE() {
-        menu_object[0].SetVisible(visible: true);
+        menu_object[0].SetVisible(true);
         menu_object[0].SetAnimClip("Take 001");
-        menu_object[1].SetVisible(visible: true);
-        menu_object[2].SetVisible(visible: true);
+        menu_object[1].SetVisible(true);
+        menu_object[2].SetVisible(true);
         menu_object[1].SetAnimClip("Take 001");
         menu_object[2].SetAnimClip("Take 001");
-        menu_object[3].SetVisible(visible: true);
-        menu_object[4].SetVisible(visible: true);
+        menu_object[3].SetVisible(true);
+        menu_object[4].SetVisible(true);
         menu_object[3].SetAnimClip("Take 001");
         menu_object[4].SetAnimClip("Take 001");
-        menu_object[7].SetVisible(visible: true);
+        menu_object[7].SetVisible(true);
         menu_object[7].SetAnimClip("Take 001");
         SoundManager.RawPlaySE(SPKG_L.GAROP_067);
         m_SubMode = 1;
@@ -355,7 +355,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
     private void update___MOVE_01() {
         for (int i = 0; i < m_Count; i++) {
             if (m_Material[i].is_move_end() && !m_PartcileFlg[i]) {
-                menu_object[8].SetVisible();
+                menu_object[8].SetVisible(true);
                 menu_object[8].GetParticleSystem().Clear();
                 menu_object[8].GetParticleSystem().Play();
                 m_PartcileFlg[i] = true;
@@ -370,7 +370,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
             menu_object[3].SetAnimClip("001");
             menu_object[4].SetAnimClip("001");
             menu_object[7].SetAnimClip("001");
-            menu_object[9].SetVisible();
+            menu_object[9].SetVisible(true);
             menu_object[9].SetAnimClip("Take 001");
             m_SubMode = 4;
             m_WallCounter = 0f;
@@ -383,7 +383,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
     private void update___MOVE_02() {
         m_WallCounter += 1f;
         if (m_WallCounter >= 20) {
-            menu_object[9].SetVisible();
+            menu_object[9].SetVisible(true);
             menu_object[9].SetAnimClip("Take 001");
             m_SubMode = 4;
             m_WallCounter = 0f;
@@ -403,7 +403,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
         if (menu_object[9].IsAnimEnd()) {
             m_SECounter = 0;
             for (int i = 0; i < m_Count; i++) {
-                m_Material[i].set_visible(visible: false);
+                m_Material[i].set_visible(false);
             }
 
             menu_object[9].SetAnimClip("001");
@@ -417,72 +417,72 @@ public class CUiCharaGouseiTypeB : CUiPrefab
                     menu_object[2].SetAnimClip("003");
                     menu_object[3].SetAnimClip("003");
                     menu_object[4].SetAnimClip("003");
-                    menu_object[7].SetVisible(visible: false);
-                    menu_object[14].SetVisible();
+                    menu_object[7].SetVisible(false);
+                    menu_object[14].SetVisible(true);
                     menu_object[14].SetAnimClip("Take 001");
-                    menu_object[15].SetVisible();
+                    menu_object[15].SetVisible(true);
                     menu_object[15].SetAnimClip("Take 001");
-                    menu_object[16].SetVisible();
+                    menu_object[16].SetVisible(true);
                     menu_object[16].SetAnimClip("Take 001");
-                    menu_object[22].SetVisible();
+                    menu_object[22].SetVisible(true);
                     menu_object[22].PlayParticle();
-                    menu_object[23].SetVisible();
+                    menu_object[23].SetVisible(true);
                     menu_object[23].PlayParticle();
-                    menu_object[24].SetVisible();
+                    menu_object[24].SetVisible(true);
                     menu_object[24].PlayParticle();
-                    menu_object[25].SetVisible();
+                    menu_object[25].SetVisible(true);
                     menu_object[25].PlayParticle();
                     m_SubMode = 5;
                     break;
                 case 1:
                     menu_object[1].SetAnimClip("002");
                     menu_object[2].SetAnimClip("002");
-                    menu_object[3].SetVisible(visible: false);
-                    menu_object[4].SetVisible(visible: false);
+                    menu_object[3].SetVisible(false);
+                    menu_object[4].SetVisible(false);
                     menu_object[7].SetAnimClip("002");
-                    menu_object[13].SetVisible();
+                    menu_object[13].SetVisible(true);
                     menu_object[13].SetAnimClip("Take 001");
-                    menu_object[17].SetVisible();
+                    menu_object[17].SetVisible(true);
                     menu_object[17].PlayParticle();
-                    menu_object[18].SetVisible();
+                    menu_object[18].SetVisible(true);
                     menu_object[18].PlayParticle();
-                    menu_object[19].SetVisible();
+                    menu_object[19].SetVisible(true);
                     menu_object[19].PlayParticle();
-                    menu_object[26].SetVisible();
+                    menu_object[26].SetVisible(true);
                     menu_object[26].SetAnimClip("Take 001");
-                    menu_object[10].SetVisible();
+                    menu_object[10].SetVisible(true);
                     menu_object[10].SetAnimClip("Take 001");
                     m_SubMode = 6;
                     break;
                 case 2:
                     menu_object[1].SetAnimClip("002");
                     menu_object[2].SetAnimClip("002");
-                    menu_object[3].SetVisible(visible: false);
-                    menu_object[4].SetVisible(visible: false);
+                    menu_object[3].SetVisible(false);
+                    menu_object[4].SetVisible(false);
                     menu_object[7].SetAnimClip("002");
-                    menu_object[13].SetVisible();
+                    menu_object[13].SetVisible(true);
                     menu_object[13].SetAnimClip("Take 001");
-                    menu_object[20].SetVisible();
+                    menu_object[20].SetVisible(true);
                     menu_object[20].PlayParticle();
-                    menu_object[26].SetVisible();
+                    menu_object[26].SetVisible(true);
                     menu_object[26].SetAnimClip("Take 001");
-                    menu_object[11].SetVisible();
+                    menu_object[11].SetVisible(true);
                     menu_object[11].SetAnimClip("Take 001");
                     m_SubMode = 7;
                     break;
                 case 3:
                     menu_object[1].SetAnimClip("002");
                     menu_object[2].SetAnimClip("002");
-                    menu_object[3].SetVisible(visible: false);
-                    menu_object[4].SetVisible(visible: false);
+                    menu_object[3].SetVisible(false);
+                    menu_object[4].SetVisible(false);
                     menu_object[7].SetAnimClip("002");
-                    menu_object[13].SetVisible();
+                    menu_object[13].SetVisible(true);
                     menu_object[13].SetAnimClip("Take 001");
-                    menu_object[21].SetVisible();
+                    menu_object[21].SetVisible(true);
                     menu_object[21].PlayParticle();
-                    menu_object[26].SetVisible();
+                    menu_object[26].SetVisible(true);
                     menu_object[26].SetAnimClip("Take 001");
-                    menu_object[12].SetVisible();
+                    menu_object[12].SetVisible(true);
                     menu_object[12].SetAnimClip("Take 001");
                     m_SubMode = 8;
                     break;
@@ -516,7 +516,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
 
         if (menu_object[26].IsAnimEnd()) {
             menu_object[26].SetAnimClip("001");
-            m_Text[0].SetVisible(visible: true);
+            m_Text[0].SetVisible(true);
         }
 
         if (menu_object[10].IsAnimEnd()) {
@@ -528,7 +528,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
     private void update___RESULT_03() {
         if (menu_object[26].IsAnimEnd()) {
             menu_object[26].SetAnimClip("001");
-            m_Text[0].SetVisible(visible: true);
+            m_Text[0].SetVisible(true);
         }
 
         if (menu_object[11].IsAnimEnd()) {
@@ -540,7 +540,7 @@ public class CUiCharaGouseiTypeB : CUiPrefab
     private void update___RESULT_04() {
         if (menu_object[26].IsAnimEnd()) {
             menu_object[26].SetAnimClip("001");
-            m_Text[0].SetVisible(visible: true);
+            m_Text[0].SetVisible(true);
         }
 
         if (menu_object[12].IsAnimEnd()) {

@@ -74,14 +74,14 @@ public class CUiGarageCharaGouseiMaterialTypeB : CUiPrefab
     public override void create()
     {
         menu_prefab = CUiManager.create_object("gousei_ensyutu_B_chara_around");
-        menu_prefab.SetVisible(visible: false);
+        menu_prefab.SetVisible(false);
         menu_object = new GameObject2[4];
         menu_object[0] = new GameObject2(menu_prefab.FindObject("gouseiB_chara_around"));
         menu_object[1] = new GameObject2(menu_prefab.FindObject("icon_selectchara_around_B_obj"));
         menu_object[2] = new GameObject2(menu_prefab.FindObject("icon_selectchara_around"));
         menu_object[3] = new GameObject2(menu_prefab.FindObject("gouseiB_chara_around_ui"));
-        menu_object[0].SetVisible(visible: false);
-        menu_object[1].SetVisible(visible: false);
+        menu_object[0].SetVisible(false);
+        menu_object[1].SetVisible(false);
         if (m_MainTexName.Length > 0) {
             menu_object[2].SetTexture(CUiManager.create_texture(m_MainTexName));
             menu_object[3].SetUV(m_MainUV, 0f);
@@ -142,8 +142,8 @@ public class CUiGarageCharaGouseiMaterialTypeB : CUiPrefab
         // the 7th update.
         if (m_StartFrame < 0f) {
             SoundManager.RawPlaySE(SPKG_L.RESULT_005);
-            menu_object[0].SetVisible();
-            menu_object[1].SetVisible();
+            menu_object[0].SetVisible(true);
+            menu_object[1].SetVisible(true);
             menu_object[0].SetAnimClip("Take 001");
             menu_object[1].SetAnimClip("Take 001");
             m_SubMode = 1;

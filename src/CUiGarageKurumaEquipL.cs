@@ -619,12 +619,12 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 	{
 		if (enable)
 		{
-			menu_object[1].SetTouchEnabled(isEnable: true);
+			menu_object[1].SetTouchEnabled(true);
 			menu_object[1].SetColorRGB(new UnityEngine.Color(1f, 1f, 1f, 1f));
 		}
 		else
 		{
-			menu_object[1].SetTouchEnabled(isEnable: false);
+			menu_object[1].SetTouchEnabled(false);
 			menu_object[1].SetColorRGB(new UnityEngine.Color(0.5f, 0.5f, 0.5f, 1f));
 		}
 	}

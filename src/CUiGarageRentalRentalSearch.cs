@@ -79,8 +79,8 @@ public class CUiGarageRentalRentalSearch : CUiPrefab
 		m_search_texture_num[1].SetNum(m_max_money);
 		// Starts hidden and untouchable; start_in_before and start_in_after then pick one of the
 		// two buttons.
-		menu_object[2].SetVisible(a_visible: false);
-		menu_object[2].SetTouchEnabled(a_enable: false);
+		menu_object[2].SetVisible(false);
+		menu_object[2].SetTouchEnabled(false);
 	}
 
 	public override void start_in_before()
@@ -158,14 +158,14 @@ public class CUiGarageRentalRentalSearch : CUiPrefab
 				new FindList(2, "btn_rtank_frekarasagasu"),
 				new FindList(3, "text_announce")
 			});
-			m_search_object[0].SetAnimClip("001", loop: false);
+			m_search_object[0].SetAnimClip("001", false);
 			// Buttons and text stay hidden while the opening clip plays so nothing can be pressed
 			// mid-animation.
-			m_search_object[1].SetVisible(a_visible: false);
-			m_search_object[1].SetTouchEnabled(a_enable: false);
-			m_search_object[2].SetVisible(a_visible: false);
-			m_search_object[2].SetTouchEnabled(a_enable: false);
-			m_search_object[3].SetVisible(a_visible: false);
+			m_search_object[1].SetVisible(false);
+			m_search_object[1].SetTouchEnabled(false);
+			m_search_object[2].SetVisible(false);
+			m_search_object[2].SetTouchEnabled(false);
+			m_search_object[3].SetVisible(false);
 			m_search_seq = 2;
 			FadeManager.PlayGray(1f, LAYER.DIALOG);
 			break;
@@ -173,12 +173,12 @@ public class CUiGarageRentalRentalSearch : CUiPrefab
 		case 2:
 			if (m_search_object[0].IsAnimEnd("001"))
 			{
-				m_search_object[1].SetVisible(a_visible: true);
-				m_search_object[1].SetTouchEnabled(a_enable: true);
-				m_search_object[2].SetVisible(a_visible: true);
-				m_search_object[2].SetTouchEnabled(a_enable: true);
-				m_search_object[3].SetVisible(a_visible: true);
-				m_search_object[0].SetAnimClip("002", loop: false);
+				m_search_object[1].SetVisible(true);
+				m_search_object[1].SetTouchEnabled(true);
+				m_search_object[2].SetVisible(true);
+				m_search_object[2].SetTouchEnabled(true);
+				m_search_object[3].SetVisible(true);
+				m_search_object[0].SetAnimClip("002", false);
 				m_search_seq = 3;
 			}
 			break;
@@ -186,12 +186,12 @@ public class CUiGarageRentalRentalSearch : CUiPrefab
 			// Idle until close_seroch_dialog moves to step 4.
 			break;
 		case 4:
-			m_search_object[0].SetAnimClip("003", loop: false);
-			m_search_object[1].SetVisible(a_visible: false);
-			m_search_object[1].SetTouchEnabled(a_enable: false);
-			m_search_object[2].SetVisible(a_visible: false);
-			m_search_object[2].SetTouchEnabled(a_enable: false);
-			m_search_object[3].SetVisible(a_visible: false);
+			m_search_object[0].SetAnimClip("003", false);
+			m_search_object[1].SetVisible(false);
+			m_search_object[1].SetTouchEnabled(false);
+			m_search_object[2].SetVisible(false);
+			m_search_object[2].SetTouchEnabled(false);
+			m_search_object[3].SetVisible(false);
 			m_search_seq = 5;
 			// Ends the gray backdrop started in step 1 as the closing clip begins.
 			FadeManager.EndGray();

@@ -155,7 +155,7 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		m_tank.add_tank(110, 0f, -170f, 0f, 2.2f);
 		m_tank.set_camera_rect(new Rect(549f, 334f, 329f, 171f));
 		// Kept hidden until start_in_after so it doesn't show before the dialog has slid in.
-		m_tank.set_visible(a_visible: false);
+		m_tank.set_visible(false);
 		upate_text();
 	}
 
@@ -183,7 +183,7 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 
 	public override void start_in_after()
 	{
-		m_tank.set_visible(a_visible: true);
+		m_tank.set_visible(true);
 		menu_object[3].SetLayer(m_layer + 2);
 	}
 

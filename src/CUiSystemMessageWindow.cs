@@ -122,7 +122,7 @@ public class CUiSystemMessageWindow : CUiPrefab
 			{
 				m_timer_flag = false;
 				m_timer = 0f;
-				set_visible(visible: false);
+				set_visible(false);
 			}
 		}
 		float num = messageLength();
@@ -159,7 +159,7 @@ public class CUiSystemMessageWindow : CUiPrefab
 
 	public void set_in()
 	{
-		m_text_box[0].SetVisible(visible: false);
+		m_text_box[0].SetVisible(false);
 		menu_object[1].SetVisible(false);
 		float num = m_text_pos;
 		float num2 = m_text_pos_y;

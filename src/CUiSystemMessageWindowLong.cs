@@ -116,7 +116,7 @@ public class CUiSystemMessageWindowLong : CUiPrefab
 			{
 				m_timer_flag = false;
 				m_timer = 0f;
-				set_visible(visible: false);
+				set_visible(false);
 			}
 		}
 		float num = messageLength();
@@ -148,7 +148,7 @@ public class CUiSystemMessageWindowLong : CUiPrefab
 
 	public void set_in()
 	{
-		m_text_box[0].SetVisible(visible: false);
+		m_text_box[0].SetVisible(false);
 		float num = m_text_pos;
 		float num2 = m_text_pos_y;
 		// Icon offset of 32 units stays, though this prefab has no icon object.
