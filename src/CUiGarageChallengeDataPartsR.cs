@@ -238,7 +238,7 @@ public class CUiGarageChallengeDataPartsR : CUiPrefab
 	
 	public eTAB_ID getTab()
 	{
-		return scroll.current_tab;
+		return scroll.GetCurrentTab;
 	}
 	
 	/// <summary>

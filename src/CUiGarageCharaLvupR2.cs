@@ -378,7 +378,7 @@ public class CUiGarageCharaLvupR2 : CUiPrefab
 	{
 		scroll.sort_character( id, num_flg );
 		chara_list = CUiScroll.get_chara_list( eTAB_ID.TAB_CHARA );
-		sort_text.SetText( UserWork.SortConfig.get_current_sort_text( scroll.current_tab_id ) );
+		sort_text.SetText( UserWork.SortConfig.get_current_sort_text( scroll.GetCurrentTab ) );
 	}
 
 	public int get_select_scroll_id()

@@ -164,7 +164,7 @@ public class CUiGarageCharaSkillLvupR2 : CUiPrefab
 	public void sort_scroll_list(int[] sort_types, bool[] sort_orders)
 	{
 		this.scroll.sort_character(sort_types, sort_orders);
-		this.sortText.SetText(UserWork.SortConfig.get_current_sort_text(this.scroll.tab_id));
+		this.sortText.SetText(UserWork.SortConfig.get_current_sort_text(this.scroll.GetCurrentTab));
 	}
 
 	public void set_visible_job(int job)

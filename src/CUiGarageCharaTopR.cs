@@ -292,7 +292,7 @@ public class CUiGarageCharaTopR : CUiPrefab {
 	public void sort_scroll_list( int[] aTypeFlag, bool[] bReverse ) {
 		scroll.sort_character( aTypeFlag, bReverse );
 		aScollIndex  = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
-		m_textSort.SetText(UserWork.SortConfig.get_current_sort_text( scroll.cur_tab ));
+		m_textSort.SetText(UserWork.SortConfig.get_current_sort_text( scroll.GetCurrentTab ));
 	}
 
 	public int get_select_scroll_id() {

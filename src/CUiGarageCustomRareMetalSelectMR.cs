@@ -151,9 +151,9 @@ public class CUiGarageCustomRareMetalSelectMR : CUiPrefab {
 				keep_select_id = -1;
 				
 				// データリストを取り直す
-				list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+				list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 				// タブのテキストを取り直す
-				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 			}
 			break;
 		case 48:
@@ -169,9 +169,9 @@ public class CUiGarageCustomRareMetalSelectMR : CUiPrefab {
 				keep_select_id = -1;
 				
 				// データリストを取り直す
-				list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+				list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 				// タブのテキストを取り直す
-				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 			}
 			break;
 		case 49:
@@ -187,9 +187,9 @@ public class CUiGarageCustomRareMetalSelectMR : CUiPrefab {
 				keep_select_id = -1;
 				
 				// データリストを取り直す
-				list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+				list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 				// タブのテキストを取り直す
-				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 			}
 			break;
 		case 50:
@@ -205,9 +205,9 @@ public class CUiGarageCustomRareMetalSelectMR : CUiPrefab {
 				keep_select_id = -1;
 				
 				// データリストを取り直す
-				list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+				list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 				// タブのテキストを取り直す
-				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 			}
 			break;
 		case 51:
@@ -245,7 +245,7 @@ public class CUiGarageCustomRareMetalSelectMR : CUiPrefab {
 	/// TABを取得する.
 	/// </summary>
 	public eTAB_ID getTab() {
-		return scroll.TAB_ID;
+		return scroll.GetCurrentTab;
 	}
 
 	/// <summary>
@@ -253,13 +253,13 @@ public class CUiGarageCustomRareMetalSelectMR : CUiPrefab {
 	/// </summary>
 	public void sort_scroll_list(int[] sorter, bool[] is_desc) {
 		scroll.sort_parts (sorter, is_desc);
-		list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+		list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 		
 		// 選択状態を初期化.
 		keep_select_id = -1;
 		
 		// ソートタブのテキストを取り直す
-		tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+		tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 	}
 	
 	/// <summary>

@@ -132,9 +132,9 @@ public class CUiGarageCustomRareMetalSelectSR : CUiPrefab {
 				keep_select_id = -1;
 				
 				// データリストを取り直す
-				list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+				list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 				// タブのテキストを取り直す
-				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 			}
 			break;
 		case 48:
@@ -150,9 +150,9 @@ public class CUiGarageCustomRareMetalSelectSR : CUiPrefab {
 				keep_select_id = -1;
 				
 				// データリストを取り直す
-				list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+				list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 				// タブのテキストを取り直す
-				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 			}
 			break;
 		case 49:
@@ -168,9 +168,9 @@ public class CUiGarageCustomRareMetalSelectSR : CUiPrefab {
 				keep_select_id = -1;
 				
 				// データリストを取り直す
-				list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+				list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 				// タブのテキストを取り直す
-				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 			}
 			break;
 		case 50:
@@ -186,9 +186,9 @@ public class CUiGarageCustomRareMetalSelectSR : CUiPrefab {
 				keep_select_id = -1;
 				
 				// データリストを取り直す
-				list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+				list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 				// タブのテキストを取り直す
-				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+				tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 			}
 			break;
 		case 51:
@@ -224,7 +224,7 @@ public class CUiGarageCustomRareMetalSelectSR : CUiPrefab {
 	/// TABを取得する.
 	/// </summary>
 	public eTAB_ID getTab() {
-		return scroll.TAB_ID;
+		return scroll.GetCurrentTab;
 	}
 
 	/// <summary>
@@ -232,13 +232,13 @@ public class CUiGarageCustomRareMetalSelectSR : CUiPrefab {
 	/// </summary>
 	public void sort_scroll_list(int[] sorter, bool[] is_desc) {
 		scroll.sort_parts (sorter, is_desc);
-		list_items = CUiScroll.get_parts_list (scroll.TAB_ID);
+		list_items = CUiScroll.get_parts_list (scroll.GetCurrentTab);
 		
 		// 選択状態を初期化.
 		keep_select_id = -1;
 		
 		// ソートタブのテキストを取り直す
-		tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.TAB_ID));
+		tab_text.SetText (UserWork.SortConfig.get_current_sort_text (scroll.GetCurrentTab));
 	}
 	
 	/// <summary>

@@ -75,7 +75,7 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 			new FindList(6, "btn_2L_hazusu")
 		});
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_PARTS, menu_prefab);
+		scroll.initialize(eSCROLL_ID.SCROLL_PARTS, menu_prefab, 0, 100);
 		switch (m_type) {
 		case 0:
 			m_my_serial = CUiScroll.get_parts_list(eTAB_ID.TAB_HEIKI);
@@ -206,7 +206,7 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 				// get_select_id reports the next pick even if it has the same index as the old
 				// one.
 				m_prev_select_id = -1;
-				m_my_serial = CUiScroll.get_parts_list(scroll.m_tab_id);
+				m_my_serial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
 			}
 
 			break;
@@ -219,7 +219,7 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 				}
 
 				m_prev_select_id = -1;
-				m_my_serial = CUiScroll.get_parts_list(scroll.m_tab_id);
+				m_my_serial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
 			}
 
 			break;
@@ -232,7 +232,7 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 				}
 
 				m_prev_select_id = -1;
-				m_my_serial = CUiScroll.get_parts_list(scroll.m_tab_id);
+				m_my_serial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
 			}
 
 			break;
@@ -245,7 +245,7 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 				}
 
 				m_prev_select_id = -1;
-				m_my_serial = CUiScroll.get_parts_list(scroll.m_tab_id);
+				m_my_serial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
 			}
 
 			break;
@@ -311,9 +311,9 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 	/// </summary>
 	public void sort_scroll_list(int[] a_type, bool[] a_order) {
 		scroll.sort_parts(a_type, a_order);
-		m_my_serial = CUiScroll.get_parts_list(scroll.m_tab_id);
+		m_my_serial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
 		m_prev_select_id = -1;
-		m_tab_txt.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_tab_id));
+		m_tab_txt.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
 	}
 
 	/// <summary>
@@ -458,7 +458,7 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 	}
 
 	public void re_get_parts_list() {
-		m_my_serial = CUiScroll.get_parts_list(scroll.m_tab_id);
+		m_my_serial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
 	}
 
 	public int get_select_serial_id() {

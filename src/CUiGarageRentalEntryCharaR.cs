@@ -200,7 +200,7 @@ public class CUiGarageRentalEntryCharaR : CUiPrefab
         m_dispKind_01               = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
 
         // ソート種別を変更する
-        m_menu_sort.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_current_tab));
+        m_menu_sort.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
     }
 
     // 選択中のスクロールリストのIDを取得

@@ -301,7 +301,7 @@ public class CUiGarageTeamSelectCharaR : CUiPrefab
 		// The serial list is read again after sorting so that scroll positions keep pointing at
 		// the sorted order shown on screen.
 		m_SerialIDList = CUiScroll.get_chara_list( eTAB_ID.TAB_CHARA );
-		m_sortMoji.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_Tab));
+		m_sortMoji.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
 	}
 
     /// <summary>

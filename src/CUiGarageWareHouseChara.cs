@@ -310,7 +310,7 @@ public class CUiGarageWareHouseChara
                     }
                     // Tab and selection are read before the right list is released, so the sell
                     // list opens at the same place.
-                    m_sell_tab_id = m_chara_top_r.get_scroll().m_tab_id;
+                    m_sell_tab_id = m_chara_top_r.get_scroll().GetCurrentTab;
                     m_sell_list_id = m_chara_top_r.get_scroll().get_select_item();
                     m_list_title.release();
                     m_list_title = null; 

@@ -352,7 +352,7 @@ public class CUiGarageWareHouseCharaSellR : CUiPrefab
 		m_list_chara = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
 
 		// The sort label follows the scroll's own current tab, not the tab passed to initialize.
-		m_tab_str.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_einit_tab));
+		m_tab_str.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
 	}
 
 	//--------------------------------------------------------------------------

@@ -48,7 +48,7 @@ public class CUiGarageWareHouseKirihudaR : CUiPrefab
 		menu_object[(int)eOBJECT_ID.BTN_HAKI] = new GameObject2(menu_prefab.FindObject("btn_2L_haki"));
 		
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_SOKO_KIRIFUDA, menu_prefab );
+		scroll.initialize(eSCROLL_ID.SCROLL_SOKO_KIRIFUDA, menu_prefab, 0, 100);
 		// 切り札の個数分のスクロールリストがいる
 		scroll.set_scroll_rest(579, 174, 1122, 582);
 
@@ -112,7 +112,7 @@ public class CUiGarageWareHouseKirihudaR : CUiPrefab
 			scroll = null;
 		}
 		scroll = new CUiScroll();
-		scroll.initialize(eSCROLL_ID.SCROLL_SOKO_KIRIFUDA, menu_prefab);
+		scroll.initialize(eSCROLL_ID.SCROLL_SOKO_KIRIFUDA, menu_prefab, 0, 100);
 		scroll.set_list_touch_enable(get_enable_scroll_button());
 		scroll.set_scroll_rest(579, 174, 1122, 582);
 

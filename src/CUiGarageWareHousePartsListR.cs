@@ -147,8 +147,8 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
                     m_ListPageBefore = 0;
                     // Reset so the next get_select_id reports the selection again in the new list.
                     m_ListPrevSerial = -1;
-                    m_listSerial = CUiScroll.get_parts_list(scroll.m_AppearTab);
-                    Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_AppearTab));
+                    m_listSerial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+                    Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
                 }
                 break;
             case BTN_ID.LIST08:				//1
@@ -160,8 +160,8 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
                     // Flat index: on page 1 this button gives 1 + 4 = 5.
                     m_ListPageBefore = 1 + m_ListPage * 4;
                     m_ListPrevSerial = -1;
-                    m_listSerial = CUiScroll.get_parts_list(scroll.m_AppearTab);
-                    Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_AppearTab));
+                    m_listSerial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+                    Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
                 }
                 break;
             case BTN_ID.LIST09:				//2
@@ -172,8 +172,8 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
                     scroll.push_tab_03(false);
                     m_ListPageBefore = 2 + m_ListPage * 4;
                     m_ListPrevSerial = -1;
-                    m_listSerial = CUiScroll.get_parts_list(scroll.m_AppearTab);
-                    Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_AppearTab));
+                    m_listSerial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+                    Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
                     //メニュー説明ループ専用処理
                     Menu.m_tutorial_break = true;
                 }
@@ -186,8 +186,8 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
                     scroll.push_tab_04(false);
                     m_ListPageBefore = 3 + m_ListPage * 4;
                     m_ListPrevSerial = -1;
-                    m_listSerial = CUiScroll.get_parts_list(scroll.m_AppearTab);
-                    Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_AppearTab));
+                    m_listSerial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+                    Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
                 }
                 break;
 
@@ -235,8 +235,8 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
     public void sort_scroll_list(int[] tab, bool[] is_invert)
     {
         scroll.sort_parts(tab, is_invert);
-        m_listSerial = CUiScroll.get_parts_list(scroll.m_AppearTab);
-        Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_AppearTab));
+        m_listSerial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+        Text.Find(menu_prefab, "text_list_soto").SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
         // Sorting reorders the list, so the old index no longer points at the same part.
         m_ListPrevSerial = -1;
     }
@@ -246,7 +246,7 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
     /// </summary>
     public eTAB_ID getTab()
     {
-        return scroll.m_AppearTab;
+        return scroll.GetCurrentTab;
     }
     /// <summary>
     /// 選択中のIDを返す
@@ -279,7 +279,7 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
     /// </summary>
     public void re_get_parts_list()
     {
-        m_listSerial = CUiScroll.get_parts_list(scroll.m_AppearTab);
+        m_listSerial = CUiScroll.get_parts_list(scroll.GetCurrentTab);
     }
     /// <summary>
     /// リスト一覧から選択中のパーツのシリアルを返す

@@ -121,8 +121,8 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 					// The list changes under the cursor, so the last handed-out index is cleared
 					// to let the same row be reported again.
 					m_prev_item_id = -1;
-					m_list_parts = CUiScroll.get_parts_list(scroll.m_id);
-					m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_id));
+					m_list_parts = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+					m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
 				}
 				break;
 			case 48:
@@ -134,8 +134,8 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 					// Example: slot 1 on page 1 gives m_tab_page = 1 + 4 * 1 = 5.
 					m_tab_page = 1 + (4 * m_page);
 					m_prev_item_id = -1;
-					m_list_parts = CUiScroll.get_parts_list(scroll.m_id);
-					m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_id));
+					m_list_parts = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+					m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
 				}
 				break;
 			case 49:
@@ -146,8 +146,8 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 					bScrollUpdate = true;
 					m_tab_page = 2 + (4 * m_page);
 					m_prev_item_id = -1;
-					m_list_parts = CUiScroll.get_parts_list(scroll.m_id);
-					m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_id));
+					m_list_parts = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+					m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
 				}
 				break;
 			case 50:
@@ -158,8 +158,8 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 					bScrollUpdate = true;
 					m_tab_page = 3 + (4 * m_page);
 					m_prev_item_id = -1;
-					m_list_parts = CUiScroll.get_parts_list(scroll.m_id);
-					m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_id));
+					m_list_parts = CUiScroll.get_parts_list(scroll.GetCurrentTab);
+					m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
 				}
 				break;
 			case 51:
@@ -225,9 +225,9 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 	}
 	public void sort_scroll_list(int[] sortIds, bool[] sortDirects) {
 		scroll.sort_parts(sortIds, sortDirects);
-		m_list_parts = CUiScroll.get_parts_list(scroll.m_id);
+		m_list_parts = CUiScroll.get_parts_list(scroll.GetCurrentTab);
 		m_prev_item_id = -1;
-		m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_id));
+		m_text_tab_area.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
 	}
 
 	/// <summary>
@@ -278,7 +278,7 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 	//--------------------------------------------------------------------
 
 	public eTAB_ID getTab() {
-		return scroll.m_id;
+		return scroll.GetCurrentTab;
 	}
 
 	//====================================================================
@@ -387,7 +387,7 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 	}
 
 	public void re_get_parts_list() {
-		m_list_parts = CUiScroll.get_parts_list(scroll.m_id);
+		m_list_parts = CUiScroll.get_parts_list(scroll.GetCurrentTab);
 	}
 
 	public int get_select_serial_id() {

@@ -468,7 +468,7 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
 	// 戦車装備-ランチャーを開けた時のタブ
 	public void set_tab_weapon()
 	{
-		if( scroll.m_tab_count == 0 )
+		if( scroll.GetTabNum == 0 )
 		{
 			scroll.add_tab( eTAB_ID.TAB_HEIKI );
             if (m_serial_tank >= 0)
@@ -628,7 +628,7 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
 		// Sorting reorders m_list, so an earlier index would point at a different part.
 		m_prev_id = -1;
 
-        m_list_soto_text.SetText(UserWork.SortConfig.get_current_sort_text(scroll.m_current_tab));
+        m_list_soto_text.SetText(UserWork.SortConfig.get_current_sort_text(scroll.GetCurrentTab));
     }
 
     /// <summary>
@@ -803,13 +803,13 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
     {
         // Must mirror the branch in set_tab_weapon so that the tank-filtered weapon list is used
         // again.
-        if (m_serial_tank >= 0 && scroll.m_current_tab == eTAB_ID.TAB_HEIKI)
+        if (m_serial_tank >= 0 && scroll.GetCurrentTab == eTAB_ID.TAB_HEIKI)
         {
             m_list = CUiScroll.get_parts_list(eTAB_ID.TAB_HEIKI, scroll);
         }
         else
         {
-            m_list = CUiScroll.get_parts_list(scroll.m_current_tab);
+            m_list = CUiScroll.get_parts_list(scroll.GetCurrentTab);
         }
     }
 
