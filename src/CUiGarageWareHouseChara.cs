@@ -310,7 +310,7 @@ public class CUiGarageWareHouseChara
                     }
                     // Tab and selection are read before the right list is released, so the sell
                     // list opens at the same place.
-                    m_sell_tab_id = m_chara_top_r.get_scroll().m_tab_id;
+                    m_sell_tab_id = m_chara_top_r.get_scroll().GetCurrentTab;
                     m_sell_list_id = m_chara_top_r.get_scroll().get_select_item();
                     m_list_title.release();
                     m_list_title = null; 
@@ -375,16 +375,16 @@ public class CUiGarageWareHouseChara
         if (m_sort.is_end() == true)
         {
             // m_sort is true only when a sort was chosen; closing without one just restores touch.
-            if (m_sort.m_sort == true)
+            if (m_sort.is_decided == true)
             {
                 // In sell mode the right list is null, so the sell list takes the sort.
                 if (m_chara_top_r != null)
                 {
-                    m_chara_top_r.sort_scroll_list(m_sort.get_sort_status(), m_sort.get_sort_order());
+                    m_chara_top_r.sort_scroll_list(m_sort.get_sort_kind(), m_sort.get_sort_order());
                 }
                 else
                 {
-                    m_sell_r.sort_scroll_list(m_sort.get_sort_status(), m_sort.get_sort_order());
+                    m_sell_r.sort_scroll_list(m_sort.get_sort_kind(), m_sort.get_sort_order());
                 }
             }
             m_sort.release();
@@ -579,7 +579,7 @@ public class CUiGarageWareHouseChara
         // After the rare warning OK the price confirmation follows; both must be accepted to sell.
         if (m_message_window.is_end() == true)
         {
-            if (m_message_window.get_press_button() == eButton.OK)
+            if (m_message_window.get_press_button() == (int)BTN_ID.GENE03)
             {
                 m_message_window.release();
                 m_message_window = null;
@@ -589,7 +589,7 @@ public class CUiGarageWareHouseChara
                 m_mode = (int)eMODE.DIALOG_02;
             }
             // Cancel restores the touch disabled when sell was pressed.
-            if (m_message_window.get_press_button() == eButton.CANCEL)
+            if (m_message_window.get_press_button() == (int)BTN_ID.GENE02)
             {
                 m_message_window.release();
                 m_message_window = null;
@@ -607,7 +607,7 @@ public class CUiGarageWareHouseChara
     {
         if (m_message_window.is_end() == true)
         {
-            if (m_message_window.get_press_button() == eButton.OK)
+            if (m_message_window.get_press_button() == (int)BTN_ID.GENE03)
             {
                 m_message_window.release();
                 m_message_window = null;
@@ -615,7 +615,7 @@ public class CUiGarageWareHouseChara
                 m_mode = (int)eMODE.WAIT_API;
                 return;
             }
-            if (m_message_window.get_press_button() == eButton.CANCEL)
+            if (m_message_window.get_press_button() == (int)BTN_ID.GENE02)
             {
                 m_message_window.release();
                 m_message_window = null;
