@@ -193,7 +193,7 @@ public class CUiBattleItem
 
                 m_selectCard = m_select.get_item_id( m_selectItem );
 
-                if( new GDCItemData( m_selectCard ).m_category == ITEM_CATEGO.CATEGO_TICKET )
+                if( new GDCItemData( m_selectCard ).ItemType == ITEM_CATEGO.CATEGO_TICKET )
                 {
                     // Tickets skip the tank picker. use_tickets starts the API call, and state 2
                     // then waits for m_apiResult.
@@ -258,7 +258,7 @@ public class CUiBattleItem
     {
         var fn      = AGAPI.UserTicket( item_id, true );
         yield return GL.StartCoroutine( fn.WaitForAPI() );
-        m_apiResult = fn.apiResult;
+        m_apiResult = fn.result;
     }
 
     /// <summary>
@@ -289,7 +289,7 @@ public class CUiBattleItem
                 // check with m_tank_sp.Length.
                 if( i != target ) continue;
 
-                int tankId = UserWork.m_party.tank[ i ];
+                int tankId = UserWork.CurrentTeam.tank[ i ];
                 if( tankId == -1 ) continue;
 
                 int sp = GL.m_map.m_tank_sp[ i ];

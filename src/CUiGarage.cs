@@ -90,7 +90,7 @@ public class CUiGarage {
 				m_uiBG.create();
 				// Queues the lead tank of the default team so proc_tutorial_bg can place it once
 				// the tutorial step advances to 2.
-				CUiManager.load_file_tank(UserWork.m_teamDefault.tank[0]);
+				CUiManager.load_file_tank(UserWork.CurrentTeam.tank[0]);
 				m_eMode = (int)eMODE.TUTORIAL_BG;
 			}
 			else {
@@ -118,7 +118,7 @@ public class CUiGarage {
 			m_uiTutorial_tank.initialize(LAYER.USER_1, true, true, 0.0f);
 			// The tank starts at y -100 and is slid in from the right by move_right_to_center, so
 			// this mode only ends when the automatic move reports done.
-			m_uiTutorial_tank.add_tank((int)UserWork.m_teamDefault.tank[0], 0.0f, -100.0f, 0.0f, 1.0f);
+			m_uiTutorial_tank.add_tank((int)UserWork.CurrentTeam.tank[0], 0.0f, -100.0f, 0.0f, 1.0f);
 			m_uiTutorial_tank.move_right_to_center();
 			m_eMode = (int)eMODE.TUTORIAL_TANK_IN;
 		}
@@ -221,7 +221,7 @@ public class CUiGarage {
 
 		// On failure the screen fades out and the title scene is loaded; the endless loop keeps
 		// m_bWait true so nothing in this screen runs again.
-		if(ctx.gec != AGAPI.APIResult.AG_SUCCESS) {
+		if(ctx.result != AGAPI.APIResult.Success) {
 			FadeManager.FadeOut(7.5f);
 			while(!FadeManager.IsPlayEnd()) {
 				yield return null;
@@ -296,7 +296,7 @@ public class CUiGarage {
 			// warehouse is over capacity and the gacha is refused.
 			if (!check_warehouse_over()) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("何でも倉庫に入る上限を超えているため\r\n異次元ガチャを回すことができません。\r\n何でも倉庫の拡張や、合成等で空きを\r\n確保してください。");
 				// The current mode is kept in m_eModeNext so proc_gacha_full can return to it once
 				// the dialog is closed.
@@ -318,14 +318,14 @@ public class CUiGarage {
 			int team_status = check_team_status();
 			if (team_status == 1) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("チーム内に自走不能なクルマが含まれています。\r\nチーム編成画面かクルマ画面にて、\r\nクルマの状態を確認してください。");
 				m_eMode = (int)eMODE.DIALOG_01;
 				return;
 			}
 			else if (team_status == 2) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("チーム内にリーダーが設定されていません。\r\n出撃するにはチームのリーダーを設定してください。");
 				m_eMode = (int)eMODE.DIALOG_01;
 				return;
@@ -335,7 +335,7 @@ public class CUiGarage {
 				// player go on to team selection.
 				if (!check_warehouse_over()) {
 					m_uiMessageWindow = new CUiMessageWindow();
-					m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.YES_NO, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+					m_uiMessageWindow.initialize((byte)BTN.OK_CANCEL, 1, LAYER.DIALOG);
 					m_uiMessageWindow.set_text("何でも倉庫に入る上限を超えているため\r\n戦闘でのドロップでパーツを取得できません。\r\n<color=red>※出撃は可能です。</color>\r\n\r\n戦闘でのドロップでパーツを取得するには、\r\n何でも倉庫の拡張や、合成等で空きを\r\n確保してください。");
 					m_eMode = (int)eMODE.DIALOG_02;
 					return;
@@ -368,9 +368,9 @@ public class CUiGarage {
 		else if (m_uiTop.get_press_button() == 10) {
 			// Outside the tutorial, an empty present list shows a notice instead of opening the
 			// present screen.
-			if (!Menu.IsTutorial() && UserWork.m_aPresent.Length == 0) {
+			if (!Menu.IsTutorial() && UserWork.Presents.Length == 0) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("現在、受け取れるプレゼントはありません。");
 				m_eMode = (int)eMODE.DIALOG_01;
 			}
@@ -381,21 +381,21 @@ public class CUiGarage {
 		}
 		else {
 			// ログインボーナスチェック
-			if (!Menu.IsTutorial() && UserWork.m_aLoginBonus.Count > 0) {
+			if (!Menu.IsTutorial() && UserWork.LoginBonusQueue.Count > 0) {
 				m_uiLoginBonus = new CUiGarageLoginBonus();
 				m_uiLoginBonus.initialize();
 				m_eMode = (int)eMODE.LOGIN_BONUS;
 				return;
 			}
 			// ローン完済
-			if (UserWork.m_refRental != null && !Menu.IsTutorial()) {
+			if (UserWork.RentalReward != null && !Menu.IsTutorial()) {
 				m_uiRentalReward = new CUiGarageRentalReward();
 				m_uiRentalReward.initialize();
 				m_eMode = (int)eMODE.RENTAL_REWARD;
 				return;
 			}
 			// レンタル終了
-			if (UserWork.m_status != null && UserWork.m_status.expire < UserWork.GetGameTime() && !Menu.IsTutorial()) {
+			if (UserWork.RentalInfo != null && UserWork.RentalInfo.expire < UserWork.GetGameTime() && !Menu.IsTutorial()) {
 				m_uiTopRentalEnd = new CUiGarageTopRentalEnd();
 				m_uiTopRentalEnd.initialize();
 				m_eMode = (int)eMODE.RENTAL_END;
@@ -880,12 +880,12 @@ public class CUiGarage {
 		if(!tutorial) {
 			AGAPI.Context_ArrayT<AGMapQuest> ctx = AGAPI.Map.GetList();
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
-			m_apiResult = ctx.gec;
+			m_apiResult = ctx.result;
 		}
 		else {
 			AGAPI.Context_ArrayT<AGMapQuest> ctx = AGAPI.Tutorial.GetMapList();
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
-			m_apiResult = ctx.gec;
+			m_apiResult = ctx.result;
 			Menu.m_tutorial_break = true;
 		}
 	}
@@ -919,14 +919,14 @@ public class CUiGarage {
 	/// </summary>
 	/// <returns>The team status.</returns>
 	private int check_team_status() {
-		S_TEAM team = UserWork.m_teamDefault;
+		S_TEAM team = UserWork.CurrentTeam;
 
 		// 何も編成されていない
 		if(team.tank[0] < 0 && team.member[0] < 0) {
 			return 2;
 		}
 
-		for(int team_num = 0; team_num < UserWork.TEAM_MAX_COUNT; ++team_num) {
+		for(int team_num = 0; team_num < team.tank.Length; ++team_num) {
 			if(0 <= team.tank[team_num]) {
 				GDTank DeckTank = new GDTank((int)team.tank[team_num]);
 
@@ -1135,7 +1135,7 @@ public class CUiGarage {
 		case (int)eMODE.TEAM_SELECT: proc_team_select(); break;
 		// The sortie screen waits here until the map list call started in proc_sally_in has
 		// succeeded.
-		case (int)eMODE.SALLY: if(m_apiResult == AGAPI.APIResult.AG_SUCCESS) { proc_sally(); } break;
+		case (int)eMODE.SALLY: if(m_apiResult == AGAPI.APIResult.Success) { proc_sally(); } break;
 		case (int)eMODE.DIALOG_01: proc_dialog_01(); break;
 		case (int)eMODE.DIALOG_02: proc_dialog_02(); break;
 		}
@@ -1228,7 +1228,7 @@ public class CUiGarage {
 			// dialog and GACHA_FULL returns to it.
 			if (!check_warehouse_over()) {
 				m_uiMessageWindow = new CUiMessageWindow();
-				m_uiMessageWindow.initialize((byte)CUiMessageWindow.WIN_TYPE.OK, (byte)CUiMessageWindow.SE_TYPE.NOT, LAYER.DIALOG);
+				m_uiMessageWindow.initialize((byte)BTN.CLOSE, 1, LAYER.DIALOG);
 				m_uiMessageWindow.set_text("何でも倉庫に入る上限を超えているため\r\n異次元ガチャを回すことができません。\r\n何でも倉庫の拡張や、合成等で空きを\r\n確保してください。");
 				m_eModeNext = m_eMode;
 				m_eMode = (int)eMODE.GACHA_FULL;

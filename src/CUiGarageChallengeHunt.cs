@@ -80,7 +80,7 @@ public class CUiGarageChallengeHunt {
 		// データ準備
 		AGAPI.Context_ArrayT<AGCHuntData> ctx = AGAPI.CHunt.GetList (1);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		huntData = UserWork.gem;
+		huntData = UserWork.ChallengeHunts;
 		if (huntData == null) {
 			huntData = new AGCHuntData[0];
 		}
@@ -187,11 +187,11 @@ public class CUiGarageChallengeHunt {
 		// 報酬を取得
 		AGAPI.Context<AGCHuntReward> ctx = AGAPI.CHunt.GetReward (huntIdlist);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.ec == AGAPI.APIErrorLevel.Back) {
+		if (ctx.errorLevel == AGAPI.APIErrorLevel.Back) {
 			// 外部通信
 			msModeSeq = eMODE.RELEASE;
 			yield break;
-		} else if (ctx.ec != AGAPI.APIErrorLevel.None) {
+		} else if (ctx.errorLevel != AGAPI.APIErrorLevel.SuccessOK) {
 			// エラーなら戻る
 			msModeSeq = eMODE.NORMAL;
 			yield break;
@@ -199,13 +199,13 @@ public class CUiGarageChallengeHunt {
 
 
 		// リスト更新
-		huntData = ctx.data.hunt_data;
+		huntData = ctx.value.hunt_data;
 		if (huntData == null) {
 			huntData = new AGCHuntData[0];
 		}
 
 		messageWindow = new CUiMessageWindow ();
-		messageWindow.initialize (CUiMessageWindow.WINDOW_TYPE.TYPE_5, 1, LAYER.DIALOG);
+		messageWindow.initialize ((int)BTN.SCROLL, 1, LAYER.DIALOG);
 
 		StringBuilder sb = new StringBuilder ();
 		sb.Append ("\r\n");

@@ -295,7 +295,7 @@ public class CUiGarageCustomDoubleCu
 
                 // Only the value 1 triggers the question; a chassis whose double engine flag holds
                 // any other value goes straight to the cost screen.
-                if (st_item.double_engine==1)   //ダブルエンジンに改造済みのとき
+                if (st_item.EngineFlag==1)   //ダブルエンジンに改造済みのとき
                 {
                     SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
                     m_gui_dialog = new CUiMessageWindow();
@@ -380,7 +380,7 @@ public class CUiGarageCustomDoubleCu
                 // ReleaseCUnitAndCustomize. A non-zero item number there means a C unit is still
                 // fitted.
                 valnetor.GDTank tank = new valnetor.GDTank(m_tank_number);
-                if (tank.soubi[4].no == 0)              //装備していない場合
+                if (tank.geu[4].no == 0)              //装備していない場合
                 {
                     GL.StartCoroutine(CustomizeDoubleCUnit());
                     // WAIT_API blocks all input until the coroutine moves the mode to GOUSEI.
@@ -541,7 +541,7 @@ public class CUiGarageCustomDoubleCu
         yield return GL.StartCoroutine(con.WaitForAPI());
 
         // On failure nothing happens, and the mode stays WAIT_API.
-        if( con.gec != AGAPI.EC.SUCCEEDED )
+        if( con.result != AGAPI.APIResult.Success )
         {
         }
         else
@@ -560,14 +560,14 @@ public class CUiGarageCustomDoubleCu
         // before the call, so the picture reflects the chassis before conversion.
         int syasi_serial   = UserWork.GetTank(m_tank_number).soubi[0];
         string tex = UT.GetSyasiPath(UserWork.GetParts(syasi_serial).no);
-        int    rare   = UserWork.GetParts(syasi_serial).rare_no;
+        int    rare   = UserWork.GetParts(syasi_serial).Rare;
 
         // The server converts the chassis picked in the picker, which may differ from the one
         // mounted in slot 0 above.
         AGAPI.Context<AGCustomizeResult> con = AGAPI.Custom.DoubleCUnit(m_select_syasi);
         yield return GL.StartCoroutine(con.WaitForAPI());
 
-        if (con.gec != AGAPI.EC.SUCCEEDED)
+        if (con.result != AGAPI.APIResult.Success)
         {
         }
         else

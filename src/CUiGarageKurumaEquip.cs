@@ -327,7 +327,7 @@ public class CUiGarageKurumaEquip
 			return;
 		}
 		InputManager.FLICK_INPUT flick = InputManager.FLICK_INPUT.NONE;
-		InputManager.TOUCH_KEY_ID touchBtnId = InputManager.GetTouchBtnId(false);
+		InputManager.TOUCH_KEY_ID touchBtnId = (InputManager.TOUCH_KEY_ID)InputManager.GetTouchBtnId(false);
 		switch (touchBtnId)
 		{
 		case InputManager.TOUCH_KEY_ID.STATUS_DECIDE:
@@ -568,7 +568,7 @@ public class CUiGarageKurumaEquip
 			this.m_mode = 12;
 			this.m_select_id = -1;
 		}
-		InputManager.TOUCH_KEY_ID touchBtnId = InputManager.GetTouchBtnId(false);
+		InputManager.TOUCH_KEY_ID touchBtnId = (InputManager.TOUCH_KEY_ID)InputManager.GetTouchBtnId(false);
 		switch (touchBtnId)
 		{
 		case InputManager.TOUCH_KEY_ID.STATUS_DECIDE:
@@ -728,7 +728,7 @@ public class CUiGarageKurumaEquip
 	{
 		if (InputManager.IsRelease(true))
 		{
-			InputManager.TOUCH_KEY_ID touchBtnId = InputManager.GetTouchBtnId(false);
+			InputManager.TOUCH_KEY_ID touchBtnId = (InputManager.TOUCH_KEY_ID)InputManager.GetTouchBtnId(false);
 			switch (touchBtnId)
 			{
 			case InputManager.TOUCH_KEY_ID.TUTORIAL_MAIN_TANK_INFO:
@@ -839,7 +839,7 @@ public class CUiGarageKurumaEquip
 		// The preview's equipment is sent under the live vehicle's index.
 		AGAPI.Context_ArrayT<AGSetFrame> ctx = AGAPI.SetTank(this.gcd, newTank);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
-		if (ctx.gec == AGAPI.Error.NO_ERROR)
+		if (ctx.result == AGAPI.APIResult.Success)
 		{
 			SoundManager.RawPlaySE(SPKG_L.SPKG000_0199);
 			this.m_left.SetKuruma(this.gcd, 0);

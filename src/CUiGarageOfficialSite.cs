@@ -22,7 +22,7 @@ public class CUiGarageOfficialSite
 	public void initialize()
 	{
 		m_dialog = new CUiMessageWindow();
-		m_dialog.initialize(CUiMessageWindow.eSTYLE.TYPE_0, 1, LAYER.DIALOG);
+		m_dialog.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
 		// Uses \r\n for the line break inside the dialog text.
 		m_dialog.set_text("公式サイトへ遷移します。\r\nよろしいですか？");
 		m_mode = eMODE.DIALOG;
@@ -56,13 +56,13 @@ public class CUiGarageOfficialSite
 		if (m_dialog.is_end() == true) {
 			// OPTION00 is confirm. The browser opens first, and the dialog is released afterward
 			// either way.
-			if (m_dialog.get_press_button() == BTN_ID.OPTION00) {
+			if (m_dialog.get_press_button() == (int)BTN_ID.GENE03) {
 				Application.OpenURL ("http://officialsite.example/");
 				m_dialog.release();
 				m_dialog = null;
 				m_mode = eMODE.RELEASE;
 				return;
-			} else if (m_dialog.get_press_button() == BTN_ID.CANCEL) {
+			} else if (m_dialog.get_press_button() == (int)BTN_ID.GENE02) {
 				m_dialog.release();
 				m_dialog = null;
 				m_mode = eMODE.RELEASE;

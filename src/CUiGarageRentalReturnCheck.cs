@@ -101,7 +101,7 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		m_tukai_text[9] = Text.Find(menu_prefab, "rental_nokori_num_s");
 		m_tukai_text[10] = Text.Find(menu_prefab, "rental_nokori_num_m");
 		m_tukai_text[11] = Text.Find(menu_prefab, "rental_nokori_num_h");
-		AGRentalInfo rental_info = UserWork.rental_info;
+		AGRentalInfo rental_info = UserWork.RentalInfo;
 		AGFriend friend = rental_info.friend;
 		UserWork.SetPreview(friend.another_rental);
 		valnetor.GDTank tank = new valnetor.GDTank(110);
@@ -114,10 +114,10 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		}
 		if (chara != null)
 		{
-			m_tukai_text[4].SetText(chara.name);
-			m_tukai_num[0].SetNum(chara.level);
-			menu_object[1].SetUV(chara.name_uv, 0f);
-			menu_object[2].SetUV(0f, chara.job_uv);
+			m_tukai_text[4].SetText(chara.Name);
+			m_tukai_num[0].SetNum(chara.Level);
+			menu_object[1].SetUV(chara.Rarity, 0f);
+			menu_object[2].SetUV(0f, chara.Job);
 			GameObject chara_icon = menu_prefab.FindObject("icon_rtank_henkyaku01_chara");
 			if (chara_icon != null)
 			{
@@ -127,7 +127,7 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		m_tukai_text[0].SetText(friend.glory_history.user_name);
 		m_tukai_text[1].SetText(friend.glory_history.user_level);
 		m_tukai_text[3].SetText(friend.glory_history.gold);
-		m_tukai_text[5].SetText(tank.name);
+		m_tukai_text[5].SetText(tank.Name);
 		m_tukai_text[6].SetText(calc_weapon_power(110));
 		m_tukai_text[7].SetText(tank.SpMax());
 		m_tukai_text[8].SetText(friend.another_rental.gold);
@@ -142,12 +142,12 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		GameObject icon_bg = menu_prefab.FindObject("icon_henkyaku_chara_bg");
 		if (icon_bg != null)
 		{
-			new GameObject2(icon_bg).SetUV(item_data.icon_uv, 0f);
+			new GameObject2(icon_bg).SetUV(item_data.RareLevel, 0f);
 		}
 		GameObject icon_frame = menu_prefab.FindObject("icon_henkyaku_chara_huti");
 		if (icon_frame != null)
 		{
-			new GameObject2(icon_frame).SetUV(item_data.icon_uv, 0f);
+			new GameObject2(icon_frame).SetUV(item_data.RareLevel, 0f);
 		}
 		m_tank = new CUiTank();
 		// Preview renders one layer up and just behind the tank camera's depth.
@@ -212,11 +212,11 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 
 	private void upate_text()
 	{
-		if (!(menu_prefab == null) && UserWork.rental_info != null)
+		if (!(menu_prefab == null) && UserWork.RentalInfo != null)
 		{
 			// Only the seconds, minutes and hours fields are shown, so days are dropped: 1 day 2 h
 			// 3 m shows as 02:03:00. Once expired each part is clamped to 00.
-			System.TimeSpan ret = UserWork.rental_info.expire - UserWork.GetGameTime();
+			System.TimeSpan ret = UserWork.RentalInfo.expire - UserWork.GetGameTime();
 			m_tukai_text[9].SetText(((ret.Seconds > 0) ? ret.Seconds : 0).ToString("D2"));
 			m_tukai_text[10].SetText(((ret.Minutes > 0) ? ret.Minutes : 0).ToString("D2"));
 			m_tukai_text[11].SetText(((ret.Hours > 0) ? ret.Hours : 0).ToString("D2"));

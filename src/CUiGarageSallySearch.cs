@@ -126,14 +126,14 @@ public class CUiGarageSallySearch
 			if( (int)context.result != 0 )
 			{
 				//燃料不足,
-				if(context.errorCode == 6017)
+				if(context.code == 6017)
 				{
 					//燃料ショップへの 移動確認ダイアログを表示する
 					yield return GL.StartCoroutine(
-						CUiMessageWindow.ShowDialog( context.GetErrorMessage(), CUiMessageWindow.BTN.OK_CANCEL ) );
+						CUiMessageWindow.ShowDialog( context.GetErrorMessage(), BTN.OK_CANCEL ) );
 					
 					//「はい」が押された場合は ガレージのトップメニューへ戻る
-					if(CUiMessageWindow.push_btn == BTN_ID.GENE03)
+					if(CUiMessageWindow.last_press_button == BTN_ID.GENE03)
 					{
 						//ショップへ移行する
 						m_select.set_visible(false);
@@ -177,7 +177,7 @@ public class CUiGarageSallySearch
 					yield break;
 				}
 				//一日の探索回数オーバー
-				if(context.errorCode == 4046)
+				if(context.code == 4046)
 				{
 					m_mode = (int)eMODE.SELECT;
 					yield break;

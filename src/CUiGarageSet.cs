@@ -556,7 +556,7 @@ public class CUiGarageSet
     {
         if (dialog_inquiry.is_end())
         {
-            if (dialog_inquiry.get_press_button() == CUiMessageWindow.YES)
+            if (dialog_inquiry.get_press_button() == (int)BTN_ID.GENE03)
             {
                 dialog_inquiry.release();
                 dialog_inquiry = null;
@@ -564,14 +564,14 @@ public class CUiGarageSet
                 OpenMailer();
                 mode = (int)eMODE.INQUIRY_MAIL;
             }
-            else if (dialog_inquiry.get_press_button() == CUiMessageWindow.NO)
+            else if (dialog_inquiry.get_press_button() == (int)BTN_ID.GENE02)
             {
                 dialog_inquiry.release();
                 dialog_inquiry = null;
                 this.set_top.set_enable_touch(true);
                 mode = (int)eMODE.TOP;
             }
-            else if (dialog_inquiry.get_press_button() == CUiMessageWindow.HOWTO)
+            else if (dialog_inquiry.get_press_button() == (int)BTN_ID.HOWTO)
             {
                 dialog_inquiry.release();
                 dialog_inquiry = null;
@@ -877,13 +877,13 @@ public class CUiGarageDataConvert
         window1.release();
         window1 = null;
 
-        if (ctx.result == AGAPI.Result.OK)
+        if (ctx.result == AGAPI.APIResult.Success)
         {
             window2 = new CUiGarageDataConvertWindow02();
-            window2.SetData(ctx.response);
+            window2.SetData(ctx.value);
             window2.initialize();
 
-            inheriting_code = ctx.response.inheriting_code;
+            inheriting_code = ctx.value.inheriting_code;
 
             mode = (int)eMODE.DATA_CONVERT_02;
         }

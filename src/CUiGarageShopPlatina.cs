@@ -116,13 +116,13 @@ public class CUiGarageShopPlatina
 			yield break;
 		}
 
-		if (ctx.resultCode != AGAPI.APIError.Success)
+		if (ctx.result != AGAPI.APIResult.Success)
 		{
 			m_mode = (int)eMODE.RELEASE;
 			yield break;
 		}
 
-		m_limit = ctx.responseData;
+		m_limit = ctx.value;
 		// Birth year 0 means no birth date is stored yet, so it must be entered before buying.
 		if (m_limit.birthday_year == 0)
 		{
@@ -320,10 +320,10 @@ public class CUiGarageShopPlatina
 		{
 			yield break;
 		}
-		if(ctx.resultCode != AGAPI.APIError.Success)
+		if(ctx.result != AGAPI.APIResult.Success)
 		{
 			// Back-level errors end the flow; others let the user enter the date again.
-			if(ctx.resultLevel == AGAPI.APIErrorLevel.Back)
+			if(ctx.errorLevel == AGAPI.APIErrorLevel.Back)
 			{
 				// ネットワーク的に、対処できないレベルのエラー
 				m_mode = (int)eMODE.RELEASE;
@@ -337,7 +337,7 @@ public class CUiGarageShopPlatina
 			m_mode = (int)eMODE.AGE_SET;
 			yield break;
 		}
-		m_limit = ctx.responseData;
+		m_limit = ctx.value;
 		GL.StartCoroutine(InAppBillingInit());
 		m_mode = (int)eMODE.RUN_IAB;
 	}
@@ -365,7 +365,7 @@ public class CUiGarageShopPlatina
 					this.m_mode = (int)eMODE.CANT_BUY;
 					return;
 				}
-				else if( UserWork.Platina + m_item[itemNo].Value > 9999999 )
+				else if( UserWork.PCoinTotal + m_item[itemNo].Value > 9999999 )
 				{
 					this.m_win_coin_short = new CUiMessageWindow();
 					this.m_win_coin_short.initialize(2, 1, LAYER.DIALOG);
@@ -400,7 +400,7 @@ public class CUiGarageShopPlatina
 		{
 			this.m_win_coin_short = new CUiMessageWindow();
 			this.m_win_coin_short.initialize(2,1,LAYER.DIALOG);
-			this.m_win_coin_short.set_text( "プラチナコインの購入が完了しました。\r\n現在の所持枚数　：" + UserWork.Platina );
+			this.m_win_coin_short.set_text( "プラチナコインの購入が完了しました。\r\n現在の所持枚数　：" + UserWork.PCoinTotal );
 			// Waits for the dialog but leaves at once if the flow was released meanwhile.
 			while( m_mode != (int)eMODE.END && !m_win_coin_short.is_end() )
  			{

@@ -111,7 +111,7 @@ public class CUiMapKirihudaGousei05
 			int		lv  = UserWork.GetKirifuda( i ).lv;
 			m_card[i] = new CUiBattleKirihudaCard();
 			m_card[i].initialize( i, id, lv, true );
-			m_card[i].set_kirihuda_name( "\n" + UserWork.GetKirifuda( i ).gab );
+			m_card[i].set_kirihuda_name( "\n" + UserWork.GetKirifuda( i ).Name );
 			m_card[i].set_pos( pos, 0f );
 			m_card[i].set_layer( LAYER.USER_2 );
 		}
@@ -445,7 +445,7 @@ public class CUiMapKirihudaGousei05
 		
 		// On failure the screen goes back to NORMAL with the selection kept, so the user can
 		// retry.
-		if ((AGAPI.APIResultCode)ctx.result_code != AGAPI.APIResultCode.SUCCESS) {
+		if (ctx.result != AGAPI.APIResult.Success) {
 			m_mode = (int)eMODE.NORMAL;
 			yield break;
 		}

@@ -103,7 +103,7 @@ public partial class mm4
 					// A monster that brings a child needs two free enemy slots (13..22), one for
 					// itself and one for the child. With fewer than two it is refused so that no
 					// parent is left without its child.
-					if (gDCMonData.ࢷ != 0)
+					if (gDCMonData.komochi != 0)
 					{
 						int num7 = 0;
 						for (int j = 13; j < 23; j++)
@@ -212,7 +212,7 @@ public partial class mm4
 					case 1:
 						{
 							GDCMonData gDCMonData4 = new GDCMonData(gno);
-							BTL_TOUJOUANIM bTL_TOUJOUANIM = bt_toujouanim(gDCMonData4.gdo);
+							BTL_TOUJOUANIM bTL_TOUJOUANIM = bt_toujouanim(gDCMonData4.Toujyou_type);
 							if (bTL_TOUJOUANIM.mot1 != bTL_TOUJOUANIM.mot2)
 							{
 								break;
@@ -430,7 +430,7 @@ public partial class mm4
 
 		if (num != 0 && fix != byte.MaxValue)
 		{
-			int komochi = new GDCMonData(gno).ࢷ;
+			int komochi = new GDCMonData(gno).komochi;
 			if (komochi != 0)
 			{
 				dprintf("[CHILD CHK] MONSTER: %d CHILD: %d HIKISU: %d\n", gno, komochi, num4);
@@ -478,7 +478,7 @@ public partial class mm4
 
 	public static void MONS_ANIME_SE_CALL(ushort gno, int mot)
 	{
-		int gdo = new GDCMonData(gno).ࡐ;
+		int gdo = new GDCMonData(gno).Pic1;
 		MonsAnimeSeData se = MonsAnimeSeData.GetSe(gdo, mot);
 		if (se.IsNull())
 		{
@@ -496,7 +496,7 @@ public partial class mm4
 			// id is 1-based, so the act index is id - 1. The released unit plays motion 104 once
 			// and moves from its current model spot back to keep_pos.
 			BT_ACT bT_ACT = mm4.bt_work.act[sB_PARA.id - 1];
-			bt_chara_visible(sB_PARA, visible: true);
+			bt_chara_visible(sB_PARA, true);
 			sB_PARA.flg3 = 0;
 			Vector3 pos = bT_ACT.chara.GetModel().GetPos();
 			bT_ACT.chara.SetAnim(104, AnimMode.ANIM_MODE_ONETIME);
@@ -531,7 +531,7 @@ public partial class mm4
 			Debug.LogWarning("##Btl_Menu_Set");
 			bt_cam_pop(null);
 			CameraBindLockSet();
-			BattleScene.CameraChange(ECAM.BEntry);
+			BattleScene.CameraChange((int)ECAM.BEntry);
 		}
 		else
 		{
@@ -595,7 +595,7 @@ public partial class mm4
 		sB_ATK.rhani = (byte)bt_rhani_fill(sB_ATK.hani, sB_ATK.rhani);
 		// Shot types 1 and 10..13 are overridden by the user's flg1 bits. Bit 0x80 (type 9) is
 		// tested after bit 2 (type 6), so it wins when both are set.
-		byte b = ࢊ[sB_ATK.atk_no].tama_type;
+		byte b = BTL_ATK_DATA[sB_ATK.atk_no].tama_type;
 		switch (b)
 		{
 			case 10:
@@ -632,8 +632,8 @@ public partial class mm4
 		GDChara gDChara = new GDChara(no);
 		// Sets temp value 13 through SetTempValue and also directly in btTempValue so both stay
 		// the same.
-		SetTempValue(13, gDChara.ࡐ);
-		btTempValue[13] = gDChara.ࡐ;
+		SetTempValue(13, gDChara.Name);
+		btTempValue[13] = gDChara.Name;
 	}
 
 	public static void BattleTurnStart()
@@ -706,15 +706,15 @@ public partial class mm4
 				}
 
 				sB_PARA2.noriori = noriori;
-				bt_chara_visible(sB_PARA, visible: false);
+				bt_chara_visible(sB_PARA, false);
 				bclr(ref sB_PARA.flag, 128u);
 				bclr(ref btl_para[tank_i].flag, 128u);
-				bt_chara_visible(btl_para[tank_i], visible: true);
+				bt_chara_visible(btl_para[tank_i], true);
 				bt_work.act[i].chara.mot = -1;
 				bt_hensin_eff(bt_work.act[tank_i].chara);
 			}
 
-			bt_paty_stay_set(sB_PARA, hensin: true, skip: false);
+			bt_paty_stay_set(sB_PARA, true, false);
 		}
 
 		// The unmanned-vehicle check below runs only when btl_flg is 0.
@@ -954,6 +954,46 @@ public partial class mm4
 		fbq = new int[16];
 	}
 
+	/// <summary>
+	/// Whether monster gno (size size, or its own size when NULL_Vector3) fits at pos in the enemy
+	/// area of group group. keep_pos, when given, is tried first. With num above 0 up to num more
+	/// random spots in the area are tried, and pos gets the one that fits. max_height_auto lets the
+	/// monster stand on top of one in the way.
+	/// </summary>
+	public static bool IsSpanMonsterAreaA(int gno, int group, ref Vector3 pos, Vector3 keep_pos, int num, Vector3 size, bool max_height_auto)
+	{
+		Vector3 sz = size;
+		if (sz == NULL_Vector3)
+		{
+			IsSpanMonsterSize(gno, ref sz);
+		}
+		if (keep_pos != NULL_Vector3)
+		{
+			pos = keep_pos;
+		}
+		BATTLE_AREA_ENEMY area = bt_area_param.ene_area[ࠁ(group) ? 1 : 0];
+		for (int i = 0; i <= num; i++)
+		{
+			if (i > 0)
+			{
+				pos.x = area.pos_x + unity_randf(area.area_x);
+				pos.z = area.pos_z + unity_randf(area.area_z);
+			}
+			MONS_ENT_RET ret = new MONS_ENT_RET(INIT_VAL);
+			int fit = MonsterEntryPosiCheck(ref ret, pos, sz, (byte)group, gno);
+			if (fit == 1)
+			{
+				return true;
+			}
+			if (fit == 0 && max_height_auto && ret.yp < INIT_VAL)
+			{
+				pos.y += ret.yp;
+				return true;
+			}
+		}
+		return false;
+	}
+
 	public static void IsSpanMonsterSize(int tflg, ref Vector3 af)
 	{
 		for (int i = 0; i < fbo; i++)
@@ -1190,7 +1230,7 @@ public partial class mm4
 
 	public static bool OnpaCheckVib(SB_ATK atk)
 	{
-		if (ࢊ[atk.atk_no].zokusei == 4)
+		if (BTL_ATK_DATA[atk.atk_no].zokusei == 4)
 		{
 			return true;
 		}
@@ -1200,7 +1240,7 @@ public partial class mm4
 			return true;
 		}
 
-		switch (ࢺ[atk.sub_act2].tm)
+		switch (btlanm[atk.sub_act2].tm)
 		{
 			case BanimMmSE.CUTIN_BIKE_HORN:
 			case BanimMmSE.CUTIN_CAR_WIPER_L:
