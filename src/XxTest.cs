@@ -69,7 +69,7 @@ public partial class XxTest : GlobalMonoBehaviour
             Debug.Log(string.Format("{0} rare:{1} serial:{2}", item.Name(), item.RareLevel, serial));
         }
 
-        List<int> il = UserWork.GetItemList();
+        IEnumerable<int> il = UserWork.GetItemList();
         foreach (int no in il)
         {
             GDCItemData item = new GDCItemData(no);
@@ -89,7 +89,7 @@ public partial class XxTest : GlobalMonoBehaviour
 
         // Each tank is logged with the names of its chassis, C-unit and engine parts, looked up
         // from the item number in each equipment slot.
-        List<int> tl = UserWork.GetTankList();
+        IEnumerable<int> tl = UserWork.GetTankList();
         foreach (int no in tl)
         {
             GDTank tank = new GDTank(no);
