@@ -1,3 +1,9 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Xunit;
 
 // The map rules the exploration job rests on: the encounter drawn for a square and the drop roll.
@@ -74,5 +80,35 @@ public class MapRuleTests
 		Assert.Equal(new[] { 2, 1, 1, 1, 0 }, new[] {
 			GL.m_mt_rand.Range(0, 3), GL.m_mt_rand.Range(0, 3), GL.m_mt_rand.Range(0, 3),
 			GL.m_mt_rand.Range(0, 3), GL.m_mt_rand.Range(0, 3) });
+	}
+
+	[Fact]
+	public void MapFileIsReadFromItsDownloadedForm()
+	{
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		GameServer.Server.Start(port, Path.Combine(Path.GetTempPath(), "maprule-" + port), GameServer.Server.FindRes());
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+		try
+		{
+			DATA.MapDownlodContext ctx = new DATA.MapDownlodContext();
+			ctx.StartDownload(GL.URL_RES() + "json/map/1001.json");
+			IEnumerator wait = ctx.WaitForDownload();
+			wait.MoveNext();
+			UnityEngine.WWW www = (UnityEngine.WWW)wait.Current;
+			while (!www.isDone) Thread.Sleep(10);
+
+			Assert.Null(ctx.GetError());
+			QUEST_MAP_DATA[] map = ctx.GetResult();
+			Assert.Equal("エンカウント", map[1].mass_type_id);
+			Assert.Equal(200f, map[1].x_coordinate);
+			Assert.Equal(1, map[1].line_id_2);
+		}
+		finally
+		{
+			GameServer.Server.Stop();
+		}
 	}
 }
