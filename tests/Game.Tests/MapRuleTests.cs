@@ -85,12 +85,17 @@ public class MapRuleTests
 	[Fact]
 	public void MapFileIsReadFromItsDownloadedForm()
 	{
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		GameServer.Server.Start(port, Path.Combine(Path.GetTempPath(), "maprule-" + port), GameServer.Server.FindRes());
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+		// One server stand-in serves the whole test run.
+		if (GameServer.Server.Port == 0)
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			GameServer.Server.Start(port, Path.Combine(Path.GetTempPath(), "maprule-" + port), GameServer.Server.FindRes());
+		}
+		string before = Environment.GetEnvironmentVariable("GAME_SERVER");
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + GameServer.Server.Port);
 		try
 		{
 			DATA.MapDownlodContext ctx = new DATA.MapDownlodContext();
@@ -108,7 +113,7 @@ public class MapRuleTests
 		}
 		finally
 		{
-			GameServer.Server.Stop();
+			Environment.SetEnvironmentVariable("GAME_SERVER", before);
 		}
 	}
 }
