@@ -2874,6 +2874,15 @@ public partial class mm4
         for (int i = 0; i < n; i++) t[i] = -1;
         return t;
     }
+    /// <summary>
+    /// Counter pairs (weapon trait, GEIGEKI_DATA id) tried for a tank of trait 22. The pairs are
+    /// game data this source does not fix, so no weapon trait (0xFFFF) matches any row.
+    /// </summary>
+    public static readonly ushort[][] fbn = new ushort[][]
+    {
+        new ushort[] { 0xFFFF, 0 }, new ushort[] { 0xFFFF, 0 }, new ushort[] { 0xFFFF, 0 }, new ushort[] { 0xFFFF, 0 },
+        new ushort[] { 0xFFFF, 0 }, new ushort[] { 0xFFFF, 0 }, new ushort[] { 0xFFFF, 0 }, new ushort[] { 0xFFFF, 0 }
+    };
     public static readonly BT_EFH_TBL[] bt_efh_tbl = new BT_EFH_TBL[] { new BT_EFH_TBL(0, 0, 0, 10), new BT_EFH_TBL(0, 0, 0, 10) };
     public static CamOptionParam[] cam_option = UT.CreateArray<CamOptionParam>(108);
     /// <summary>
