@@ -149,7 +149,7 @@ public class CUiGarageChara {
 					seq = (int)eMODE.SKILL_LVUP;
 				} else {
 					uiMessageWindow = new CUiMessageWindow ();
-					uiMessageWindow.initialize (CUiMessageWindow.WINDOW_TYPE.TYPE_2, 1, LAYER.DIALOG);
+					uiMessageWindow.initialize ((int)BTN.CLOSE, 1, LAYER.DIALOG);
 					uiMessageWindow.set_text ("このキャラクターの全ての特技は、\r\nレベルが最大に達しているため選択できません。");
 					seq = (int)eMODE.DIALOG_01;
 				}
@@ -174,7 +174,7 @@ public class CUiGarageChara {
 					seq = (int)eMODE.CHARA_LVUP;
 				} else {
 					uiMessageWindow = new CUiMessageWindow ();
-					uiMessageWindow.initialize (CUiMessageWindow.WINDOW_TYPE.TYPE_2, 1, LAYER.DIALOG);
+					uiMessageWindow.initialize ((int)BTN.CLOSE, 1, LAYER.DIALOG);
 					uiMessageWindow.set_text ("このキャラクターのレベルは\r\n最大に達しているため選択できません。");
 					seq = (int)eMODE.DIALOG_01;
 				}
@@ -247,7 +247,7 @@ public class CUiGarageChara {
 	private bool is_skill_lvup_OK(int index) {
 		GDChara cd=new GDChara(index);
 		/* 各技の処理 */
-		_CHARACTER_T.Skill [] skill = cd.SkillArray;
+		_CHARACTER_T.Skill [] skill = cd.Skills;
 		bool add_OK = false;
 		for (int i = 0; i < skill.Length; i++) {
 			/* 技が有る事と技がMAXレベルでない事を確認する */

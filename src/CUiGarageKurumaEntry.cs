@@ -337,16 +337,16 @@ public class CUiGarageKurumaEntry
                 int child_count = 1;
                 int[] child_parts = UserWork.GetPartsWithChildSerial(serial);
                 GDCTSyasiData fData = new GDCItemData((int)(UserWork.GetParts(serial)).no).GetST_SYASI();
-                for (int i = 0; i < fData.arrAna.Length; i++)
+                for (int i = 0; i < fData.Ana.Length; i++)
                 {
-                    GDCTSyasiAnaData aData = new GDCTSyasiAnaData(fData.arrAna[i]);
-                    if (aData.cunit == 0)
+                    GDCTSyasiAnaData aData = new GDCTSyasiAnaData(fData.Ana[i]);
+                    if (aData.Kotei == 0)
                     {
                         continue;
                     }
                     for (; child_count < child_parts.Length; child_count++)
                     {
-                        if((UserWork.GetParts(child_parts[child_count])).no == aData.cunit)
+                        if((UserWork.GetParts(child_parts[child_count])).no == aData.Kotei)
                         {
                             m_st_tank.soubi[(5 + i)] = child_parts[child_count];
                             ++child_count;
@@ -920,7 +920,7 @@ public class CUiGarageKurumaEntry
             {
                 if (m_cMessage.is_end())
                 {
-                    if (m_cMessage.get_press_button() == (int)BTN_ID.KEYBOARD_OK)
+                    if (m_cMessage.get_press_button() == (int)BTN_ID.ENTRY_OK)
                     {
                         string str = m_cMessage.get_find_text();
                         m_cMessage.release();
@@ -1039,7 +1039,7 @@ public class CUiGarageKurumaEntry
                     m_cMessage = new CUiMessageWindow();
                     m_cMessage.initialize(8, 1, LAYER.DIALOG);
                     m_cMessage.set_text(string.Format("クルマ{0}\r\n名前を登録してください。\r\n<color=red>（１～８文字入力できます。）</color>", (m_garage_no % 200) + 1));
-                    m_cMessage.set_find_text((new valnetor.GDTank(m_garage_no)).ModName);
+                    m_cMessage.set_find_text((new valnetor.GDTank(m_garage_no)).Name);
                     modeNo = (int)eMODE.AUTO_EQUIP;
                     old_update_no = (int)eMODE.DIALOG_01;
                     break;
@@ -1284,7 +1284,7 @@ public class CUiGarageKurumaEntry
         if (serial < item.para3[0])
         {
             GDCItemData data = new GDCItemData((int)item.no);
-            if (data.GetST_SYASI().arrAna[serial] == 1)
+            if (data.GetST_SYASI().Ana[serial] == 1)
             {
                 return 1;
             }
@@ -1460,7 +1460,7 @@ public class CUiGarageKurumaEntry
         yield return GL.StartCoroutine(_success.WaitForAPI());
         // On error, the mode returns to the one that opened the name dialog, so the player can
         // retry.
-        if (_success.gec != AGAPI.GEC.OK)
+        if (_success.result != AGAPI.APIResult.Success)
         {
             old_update_no = modeNo;
         }

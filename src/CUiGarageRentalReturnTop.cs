@@ -128,26 +128,26 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 
 		// Only a non-null rental_info means a tank is lent out; every field read below depends on
 		// it, and the else branch leaves the buttons greyed and untouchable.
-		if(UserWork.rental_info != null)
+		if(UserWork.RentalInfo != null)
 		{
 			menu_object[(int)eOBJECT_ID.RENTAL_OFF].SetVisible(false);
 
-			AGFriend friend = UserWork.rental_info.friend;
+			AGFriend friend = UserWork.RentalInfo.friend;
 			GDChara chara	= new GDChara(UserWork.RentalCharaSerial);
 			// The tank shown is fixed by serial, while tank_status and add_tank below use 110, so
 			// the name, SP and power come from different serials.
 			GDTank tank		= new GDTank(100);
 
-			m_texture_num[(int)eNUM_ID.NUM_LV].SetNum(chara.lv);
-			m_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText(chara.name);
-			m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText(tank.name);
+			m_texture_num[(int)eNUM_ID.NUM_LV].SetNum(chara.Level);
+			m_text[(int)eTEXT_ID.TEXT_CHARA_NAME].SetText(chara.Name);
+			m_text[(int)eTEXT_ID.TEXT_KURUMA].SetText(tank.Name);
 
 			m_text[(int)eTEXT_ID.TEXT_USER_NAME].SetText(friend.glory_history.user_name);
 			m_text[(int)eTEXT_ID.TEXT_SOUGOU_NUM].SetText(tank_status(110));
 			m_text[(int)eTEXT_ID.TEXT_SP_NUM].SetText(tank.SpMax());
 			m_text[(int)eTEXT_ID.TEXT_RENTARU_NUM].SetText(friend.another_rental.gold);
 			// Visible
-			menu_object[(int)eOBJECT_ID.JOB].SetUV(0.0f, chara.job_type);
+			menu_object[(int)eOBJECT_ID.JOB].SetUV(0.0f, chara.Job);
 
 			GameObject bg_obj = menu_prefab.FindObject("icon_chara_henkyaku");
 			if (bg_obj != null)
@@ -158,7 +158,7 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 			}
 			GameObject obj = menu_prefab.FindObject("BG_icon_chara_henkyaku");
 			GameObject2 obj2 = new GameObject2(obj);
-			obj2.SetUV((float)chara.class_type, 0.0f);
+			obj2.SetUV((float)chara.Rarity, 0.0f);
 			//残り時間
 			PlayRemaning();
 
@@ -236,7 +236,7 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 	// --------------------------------------------------
 	public override void start_in_after()
 	{
-		AGRentalInfo obj = UserWork.rental_info;
+		AGRentalInfo obj = UserWork.RentalInfo;
 
 		if (obj != null)
 		{
@@ -271,11 +271,11 @@ public class CUiGarageRentalReturnTop : CUiPrefab
 			return;
 		}
 
-		if (UserWork.rental_info != null)
+		if (UserWork.RentalInfo != null)
 		{
 			// Once expire has passed each component clamps to 0, giving "00" instead of a negative
 			// value. Days are dropped: 1 day 2 h 5 min shows as 02:05:ss.
-			TimeSpan zanzan = UserWork.rental_info.expire - UserWork.GetGameTime();
+			TimeSpan zanzan = UserWork.RentalInfo.expire - UserWork.GetGameTime();
 
 			m_text[(int)eTEXT_ID.TEXT_NOKORI_S].SetText(string.Format("{0:D2}",
 				zanzan.Seconds <= 0 ? 0 : zanzan.Seconds));

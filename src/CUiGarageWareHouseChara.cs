@@ -428,7 +428,7 @@ public class CUiGarageWareHouseChara
             {
                 SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
                 m_message_window = new CUiMessageWindow();
-                m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK, 1, LAYER.DIALOG);
+                m_message_window.initialize((int)BTN.CLOSE, 1, LAYER.DIALOG);
                 m_message_window.set_text("この項目は選択できません。");
                 m_back_menu_mode = m_mode;
                 m_mode = (int)eMODE.DIALOG_04;
@@ -584,7 +584,7 @@ public class CUiGarageWareHouseChara
                 m_message_window.release();
                 m_message_window = null;
                 m_message_window = new CUiMessageWindow();
-                m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK_CANCEL, 1, LAYER.DIALOG);
+                m_message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
                 m_message_window.set_text(string.Format("選択したキャラクターを売却します。\r\n売価は{0}Ｇです。\r\n本当によろしいですか？", m_sell_total));
                 m_mode = (int)eMODE.DIALOG_02;
             }
@@ -668,7 +668,7 @@ public class CUiGarageWareHouseChara
         AGAPI.Context<AGShopPartsResult> ctx = AGAPI.Shop.SellParts(m_sell_serial_id);
         yield return GL.StartCoroutine(ctx.WaitForAPI());
         // On failure picks are kept so the player can retry.
-        if (ctx.code != AGAPI.ResultCode.NONE)
+        if (ctx.code != AGError.SUCCESS)
         {
             m_chara_top_l.set_enable_touch(true);
             m_sell_r.set_enable_touch(true);
@@ -707,11 +707,11 @@ public class CUiGarageWareHouseChara
     {
         _ST_ITEM parts = UserWork.GetParts(select_id);
         // The request sets the opposite of the current lock.
-        bool favorite = !parts.m_bLock;
+        bool favorite = !parts.HasPossessFlag2;
 
         AGAPI.Context_ArrayT<AGParts> ctx = AGAPI.SetPartsLock(select_id, favorite);
         yield return GL.StartCoroutine(ctx.WaitForAPI());
-        if (ctx.code == AGAPI.ResultCode.NONE)
+        if (ctx.code == AGError.SUCCESS)
         {
             SoundManager.RawPlaySE(SPKG_L.jgl_favorite);
             //カーソル位置のスクロールのお気に入りアイコンの表示を切り替え
@@ -734,7 +734,7 @@ public class CUiGarageWareHouseChara
         // True means sellable; locked or team characters return false.
         bool ban = true;
         _ST_ITEM[] chara_info = UserWork.GetPartsWithChild(item_id);
-        if (chara_info[0].m_bLock == true)
+        if (chara_info[0].HasPossessFlag2 == true)
         {   // 鍵付き
             ban = false;
         }
@@ -799,7 +799,7 @@ public class CUiGarageWareHouseChara
                 _ST_ITEM parts = UserWork.GetParts(item);
                 GDCItemData gdci = new GDCItemData((int)parts.no);
                 m_sell_total += gdci.GetUrine();
-                if (gdci.m_rare >= 1)
+                if (gdci.RareLevel >= 1)
                 {
                     // Rare ids are stored at the pick count index, so they pack in order.
                     name_id[sell_count] = item;
@@ -827,7 +827,7 @@ public class CUiGarageWareHouseChara
             m_chara_top_l.update_enable_skill();
             m_sell_r.set_enable_touch(true);
             m_message_window = new CUiMessageWindow();
-            m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK, 1, LAYER.DIALOG);
+            m_message_window.initialize((int)BTN.CLOSE, 1, LAYER.DIALOG);
             m_message_window.set_text("キャラクターの最後の一体は\r\n売却することはできません。");
             m_mode = (int)eMODE.DIALOG_05;
             return;
@@ -846,7 +846,7 @@ public class CUiGarageWareHouseChara
         if (tumi_rare == true)
         {
             m_message_window = new CUiMessageWindow();
-            m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK_CANCEL, 1, LAYER.DIALOG);
+            m_message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
             m_message_window.set_text("ぷちレア以上のキャラクターが含まれています。\r\n本当によろしいですか？");
             foreach (var name in name_id)
             {
@@ -855,7 +855,7 @@ public class CUiGarageWareHouseChara
                 {
                     _ST_ITEM parts = UserWork.GetParts(name);
                     GDCItemData gdci = new GDCItemData((int)parts.no);
-                    m_message_window.add_icon(UT.GetCharaBigPath(name), gdci.m_rare, true);
+                    m_message_window.add_icon(UT.GetCharaBigPath(name), gdci.RareLevel, true);
                 }
             }
             m_mode = (int)eMODE.DIALOG_01;
@@ -863,7 +863,7 @@ public class CUiGarageWareHouseChara
         else
         {
             m_message_window = new CUiMessageWindow();
-            m_message_window.initialize(CUiMessageWindow.eMESSAGE_KIND.OK_CANCEL, 1, LAYER.DIALOG);
+            m_message_window.initialize((int)BTN.OK_CANCEL, 1, LAYER.DIALOG);
             m_message_window.set_text(string.Format("選択したキャラクターを売却します。\r\n売価は{0}Ｇです。\r\n本当によろしいですか？", m_sell_total));
             m_mode = (int)eMODE.DIALOG_02;
         }

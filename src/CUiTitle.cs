@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Title screen controller. update() runs one step of a state machine keyed by m_mode; the
@@ -325,9 +324,9 @@ public class CUiTitle : CUiPrefab
 				}
 				// Text is only rewritten when it differs, so this per-frame check does not reset
 				// the text each update.
-				if (this.m_text[(int)eTEXT_ID.TEXT_ID_NUM].GetText() != UserWork.UserInherit)
+				if (this.m_text[(int)eTEXT_ID.TEXT_ID_NUM].GetText() != UserWork.UserIdText)
 				{
-					this.m_text[(int)eTEXT_ID.TEXT_ID_NUM].SetText(UserWork.UserInherit);
+					this.m_text[(int)eTEXT_ID.TEXT_ID_NUM].SetText(UserWork.UserIdText);
 				}
 			}
 			if (this.m_text[(int)eTEXT_ID.TEXT_VER].GetVisible() == false)
@@ -687,7 +686,7 @@ public class CUiTitle : CUiPrefab
 		{
 			var ctx = AGAPI.CreateAccount("利用規約に同意");
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
-			if (ctx.ec != AGAPI.EC.OK)
+			if (ctx.result != AGAPI.APIResult.Success)
 			{
 				this.m_mode = TITLE_MODE.TITLE_WAIT;
 				yield break;
@@ -750,9 +749,9 @@ public class CUiTitle : CUiPrefab
 				{
 					var ctx = AGAPI.Tutorial.InputInviteCode(code);
 					yield return GL.StartCoroutine(ctx.WaitForAPI());
-					if (ctx.ec == AGAPI.EC.OK)
+					if (ctx.result == AGAPI.APIResult.Success)
 					{
-						yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("招待コードを受け付けました", CUiMessageWindow.BTN.CLOSE));
+						yield return GL.StartCoroutine(CUiMessageWindow.ShowDialog("招待コードを受け付けました", BTN.CLOSE));
 						break;
 					}
 				}
@@ -782,7 +781,7 @@ public class CUiTitle : CUiPrefab
 		var ctx = AGAPI.Login();
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 
-		if (ctx.ec == AGAPI.EC.OK)
+		if (ctx.result == AGAPI.APIResult.Success)
 		{
 			FadeManager.FadeOut(4f * (60f / 32f));
 			this.m_mode = TITLE_MODE.FADE_OUT;
@@ -802,7 +801,7 @@ public class CUiTitle : CUiPrefab
 		if (FadeManager.IsPlay() == false)
 		{
 			// The base-class mode moves to RELEASE, not m_mode; this ends the title screen.
-			this.mode = (int)MODE.RELEASE;
+			this.mode = (int)MODE.END;
 		}
 	}
 
