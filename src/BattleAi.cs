@@ -540,7 +540,7 @@ public partial class BattleAi : mm4
 		}
 		else
 		{
-			monsterNo = (int)tokusei.data1;
+			monsterNo = (int)(uint)tokusei.data1;
 		}
 		if (BattleAi.SERIES_GENERATE(monsterNo, 1) == 0)
 		{
@@ -739,7 +739,7 @@ public partial class BattleAi : mm4
 		int act = (int)BattleAi.btl_para[actor].act;
 		int kodo_no = BattleAi.btl_para[actor].kodo[act].kodo_no;
 		int tokusei = (int)BattleAi.BTL_ACT_DATA[kodo_no].tokusei;
-		uint state_flag = BattleAi.fbe[(int)BattleAi.BTL_ATK_DATA[tokusei].data1];
+		uint state_flag = BattleAi.fbe[(int)(uint)BattleAi.BTL_ATK_DATA[tokusei].data1];
 		int anyTarget = -2;
 		// anyTarget ends as the last grounded type 0 candidate when none lacks the state. Middle
 		// intelligence takes it, high takes only a state-free one.
@@ -770,7 +770,7 @@ public partial class BattleAi : mm4
 		for (int i = 0; i < 23; i++)
 		{
 			int unit = BattleAi.ezm[i];
-			if (unit != -1 && (BattleAi.btl_para[unit].jyotai & BattleAi.fbe[(int)tokusei.data1]) == 0u)
+			if (unit != -1 && (BattleAi.btl_para[unit].jyotai & BattleAi.fbe[(int)(uint)tokusei.data1]) == 0u)
 			{
 				found = unit;
 				break;

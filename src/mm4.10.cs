@@ -723,7 +723,7 @@ public partial class mm4
 			return;
 		}
 
-		// Slots 9..12 hold vehicles. A vehicle with geu[0].fzy under 100 and no living player
+		// Slots 9..12 hold vehicles. A vehicle with geu[0].DummyByte under 100 and no living player
 		// aboard is marked 128 and given a short move from keep_pos+5 x back to keep_pos.
 		for (int j = 9; j < 13; j++)
 		{
@@ -734,7 +734,7 @@ public partial class mm4
 			}
 
 			GDTank gDTank = new GDTank(sB_PARA3.no);
-			if (gDTank.geu[0].fzy < 100)
+			if (gDTank.geu[0].DummyByte < 100)
 			{
 				int num = 0;
 				for (int k = 0; k < 4; k++)
@@ -1084,7 +1084,7 @@ public partial class mm4
 			else if (isKuruma(sB_PARA))
 			{
 				GDTank gDTank = new GDTank(sB_PARA.no);
-				if (gDTank.geu[0].fzy < 100 && sB_PARA.proc != 2)
+				if (gDTank.geu[0].DummyByte < 100 && sB_PARA.proc != 2)
 				{
 					if (bt_work.idelCheckCnt > 600)
 					{
@@ -1096,7 +1096,7 @@ public partial class mm4
 					result = true;
 				}
 
-				if (gDTank.geu[0].fzy >= 100 && sB_PARA.proc != 2 && !para_sibou(sB_PARA))
+				if (gDTank.geu[0].DummyByte >= 100 && sB_PARA.proc != 2 && !para_sibou(sB_PARA))
 				{
 					Debug.Log("@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@");
 					Debug.Log("@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@");

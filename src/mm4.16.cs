@@ -169,7 +169,7 @@ public partial class mm4
 				{
 					if (para.die_frame == 0)
 					{
-						bt_chara_visible(para, v: false);
+						bt_chara_visible(para, false);
 						bclr(ref para.flag2, 256u);
 						battleChara.GetModel().SetFrame(battleChara.GetModel().GetEndFrame());
 						battleChara.GetModel().SetAnimSpeed(1f);
@@ -177,15 +177,15 @@ public partial class mm4
 				}
 				else if (para.die_frame == 0)
 				{
-					bt_chara_visible(para, v: false);
+					bt_chara_visible(para, false);
 				}
 				else if ((para.die_frame & 3) == 0)
 				{
-					bt_chara_visible(para, v: false);
+					bt_chara_visible(para, false);
 				}
 				else if ((para.die_frame & 3) == 2)
 				{
-					bt_chara_visible(para, v: true);
+					bt_chara_visible(para, true);
 				}
 				para.act_zokusei = 0;
 			}
@@ -198,7 +198,7 @@ public partial class mm4
 				para.move_start_wait--;
 				if (para.move_start_wait == 0 && btst(para.flag, 4194304u))
 				{
-					bt_chara_visible(para, v: true);
+					bt_chara_visible(para, true);
 				}
 				continue;
 			}
@@ -278,11 +278,11 @@ public partial class mm4
 			battleChara.SetPos(bT_ACT.draw_pos);
 			if (btst(para.flag, 131072u))
 			{
-				bt_chara_visible(para, v: false);
+				bt_chara_visible(para, false);
 			}
 			else if (!btst(para.flag, 8192u) && !btst(para.flag, 4096u) && para.noriori != 0)
 			{
-				bt_chara_visible(para, v: false);
+				bt_chara_visible(para, false);
 			}
 			if (btst(para.flag2, 16u))
 			{

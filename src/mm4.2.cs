@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using valnetor;
-using static UCSS;
 using UnityEngine;
 using Random = System.Random;
 
@@ -600,7 +599,7 @@ public static void mons_kodo_chg(int monsId)
     });
     int index = mm4.fad;
     GDCMonData monData = new GDCMonData(monsId);
-    mm4.btl_para[index].chinou = (int)monData.Chinou;
+    mm4.btl_para[index].chinou = (sbyte)monData.Chinou;
     mm4.btl_para[index].kodo_ptn = monData.Kodo_ptn;
     mm4.btl_para[index].renzoku = monData.Renzoku;
     mm4.btl_para[index].fukusuu = monData.Fukusuu;
@@ -822,7 +821,7 @@ private static void AfterAttack(int index)
             if (mm4.BTL_ATK_DATA[atk_no].data1 != 0u)
             {
                 mm4.fad = index;
-                int id = (int)mm4.BTL_ATK_DATA[atk_no].data1;
+                int id = (int)(uint)mm4.BTL_ATK_DATA[atk_no].data1;
                 mm4.mons_kodo_chg(id);
             }
             break;
@@ -1006,7 +1005,7 @@ public static void PC_Para_Set(int index)
         mm4.btl_para[index].jyotai |= 8u;
     }
     mm4.ࠍ[index] = 0u;
-    mm4.btl_para[index].job = (int)chara.Job;
+    mm4.btl_para[index].job = (byte)chara.Job;
     mm4.btl_para[index].turn = 0;
     mm4.btl_para[index].syubi_turn = 0;
     mm4.btl_para[index].guard_time = 0;
@@ -1030,19 +1029,19 @@ public static void PC_Para_Set(int index)
     }
     mm4.btl_para[index].up_ritu[3] = 0;
     mm4.btl_para[index].up_ritu[4] = 0;
-    mm4.btl_para[index].lv = (int)chara.Level;
+    mm4.btl_para[index].lv = (ushort)chara.Level;
     mm4.btl_para[index].syuzoku = 0;
     mm4.btl_para[index].hp = 100u;
     mm4.btl_para[index].hp_max = 100u;
     mm4.btl_para[index].hp2 = 100u;
     mm4.btl_para[index].hp_max2 = 100u;
-    mm4.btl_para[index].kougeki = (int)chara.CalcAttack();
+    mm4.btl_para[index].kougeki = (ushort)chara.CalcAttack();
     mm4.btl_para[index].syubi = 100;
-    mm4.btl_para[index].meicyu = (int)chara.CalcBattleLv();
+    mm4.btl_para[index].meicyu = (ushort)chara.CalcBattleLv();
     mm4.btl_para[index].meicyu2 = 0;
-    mm4.btl_para[index].kaihi = (int)chara.CalcBattleLv();
+    mm4.btl_para[index].kaihi = (ushort)chara.CalcBattleLv();
     mm4.btl_para[index].part_hakai = 0;
-    mm4.btl_para[index].subayasa = (int)chara.CalcAgility();
+    mm4.btl_para[index].subayasa = (ushort)chara.CalcAgility();
     mm4.btl_para[index].ido = 80;
     mm4.btl_para[index].exp = 0u;
     mm4.btl_para[index].kira = 0;
@@ -1103,8 +1102,8 @@ public static void PC_Para_Set(int index)
     }
     for (int i = 0; i < 3; i++)
     {
-        mm4.btl_para[index].skill_id[i] = (int)chara.Skills[i].id;
-        mm4.btl_para[index].skill_lv[i] = (int)chara.Skills[i].lv;
+        mm4.btl_para[index].skill_id[i] = (ushort)chara.Skills[i].id;
+        mm4.btl_para[index].skill_lv[i] = (byte)chara.Skills[i].lv;
     }
     // Skill bonuses are added after base stats are set, since several of them add onto kougeki,
     // meicyu, kaihi and subayasa.

@@ -58,7 +58,7 @@ public partial class mm4
     dprintf("ＤＭ定数後 %d\n", new object[] { btl_para[index].teisu_dmg_hosei });
     // The drop bonus is added as sbyte and only the upper bound of 100 is clamped; a negative
     // table value can take it below zero.
-    btl_para[index].drop_hosei = (sbyte) (btl_para[index].drop_hosei + DATA.KIRA_DATA[kiraNo].drop);
+    btl_para[index].drop_hosei = (byte) (btl_para[index].drop_hosei + DATA.KIRA_DATA[kiraNo].drop);
     if ((int) btl_para[index].drop_hosei > 100)
       btl_para[index].drop_hosei = 100;
     dprintf("ドロップ率 %d\n", new object[] { btl_para[index].drop_hosei });
@@ -124,9 +124,9 @@ public partial class mm4
     btl_para[index1].up_ritu[4] = 0;
     btl_para[index1].pic1 = gdcMonData.Pic1;
     btl_para[index1].pic2 = gdcMonData.Pic2;
-    btl_para[index1].syubi_type = gdcMonData.ࡆ;
+    btl_para[index1].syubi_type = gdcMonData.Syubi_type;
     btl_para[index1].lv = gdcMonData.Lv;
-    btl_para[index1].syuzoku = gdcMonData.ࢩ;
+    btl_para[index1].syuzoku = gdcMonData.Syuzoku;
     btl_para[index1].hp = gdcMonData.HP;
     btl_para[index1].hp_max = gdcMonData.HP;
     btl_para[index1].hp2 = gdcMonData.MP;
@@ -136,12 +136,12 @@ public partial class mm4
     btl_para[index1].meicyu = gdcMonData.Meicyu;
     btl_para[index1].meicyu2 = (ushort) 0;
     btl_para[index1].kaihi = gdcMonData.Kaihi;
-    btl_para[index1].part_hakai = (byte) 0;
+    btl_para[index1].part_hakai = (sbyte) 0;
     btl_para[index1].subayasa = gdcMonData.Subayasa;
     btl_para[index1].ido = gdcMonData.Ido;
     btl_para[index1].exp = gdcMonData.Exp;
     btl_para[index1].gold = gdcMonData.Gold;
-    btl_para[index1].kira = (int) gdcMonData.Kira;
+    btl_para[index1].kira = (byte) gdcMonData.Kira;
     btl_para[index1].teisu_dmg_hosei = 0;
     // Eight attribute slots come from the data; slot 8 is always forced to 100.
     for (int index2 = 0; index2 < 8; ++index2)
@@ -163,7 +163,7 @@ public partial class mm4
     btl_para[index1].renzoku = gdcMonData.Renzoku;
     btl_para[index1].fukusuu = gdcMonData.Fukusuu;
     btl_para[index1].kyodaika = gdcMonData.Kyodaika;
-    btl_para[index1].size = (float) gdcMonData.ࣅ * 0.01f;
+    btl_para[index1].size = (float) gdcMonData.Size * 0.01f;
     btl_para[index1].syucyu = gdcMonData.Syucyu;
     btl_para[index1].kaifuku = gdcMonData.Kaifuku;
     btl_para[index1].syuuri = gdcMonData.Syuuri;
@@ -182,7 +182,7 @@ public partial class mm4
     btl_para[index1].geigeki_cnt = DATA.GEIGEKI_DATA[(int) btl_para[index1].geigeki].tamakazu;
     btl_para[index1].next_trg = -1;
     btl_para[index1].sini_cnt = 0;
-    btl_para[index1].drop_hosei = (sbyte) 0;
+    btl_para[index1].drop_hosei = (byte) 0;
     btl_para[index1].drop_cnt = 0;
     btl_para[index1].kabau_i = -1;
     btl_para[index1].syori_no = gdcMonData.SyoriNo;
@@ -430,7 +430,7 @@ public partial class mm4
     btl_para[index].meicyu = gdChara.CalcDriveLv();
     btl_para[index].meicyu2 = (ushort) 0;
     btl_para[index].kaihi = gdChara.CalcDriveLv();
-    btl_para[index].part_hakai = (byte) 0;
+    btl_para[index].part_hakai = (sbyte) 0;
     btl_para[index].subayasa = (ushort) 0;
     btl_para[index].ido = (byte) 80;
     btl_para[index].exp = 0U;
@@ -454,7 +454,7 @@ public partial class mm4
     btl_para[index].fukusuu = (byte) 0;
     btl_para[index].syucyu = (byte) 0;
     btl_para[index].kaifuku = (byte) 0;
-    btl_para[index].syuuri = (ushort) 0;
+    btl_para[index].syuuri = (byte) 0;
     btl_para[index].bunretu = (byte) 0;
     btl_para[index].sibou[0] = (byte) 0;
     btl_para[index].sibou[1] = (byte) 0;
@@ -462,7 +462,7 @@ public partial class mm4
     btl_para[index].geigeki = (byte) 0;
     btl_para[index].next_trg = -1;
     btl_para[index].kabau_i = -1;
-    btl_para[index].syori_no = (ushort) 0;
+    btl_para[index].syori_no = (byte) 0;
     // All eight skill slots are cleared before traits fill them from slot 0.
     for (int index2 = 0; index2 < 8; ++index2)
     {

@@ -1501,7 +1501,7 @@ public partial class mm4
 			if (tank.geu[slot].no != 0)
 			{
 				GDCItemData item = new GDCItemData((int)tank.geu[slot].no);
-				if (item.IsST_HEIKI() && ((int)directionBits[(int)item.GetST_HEIKI().housin] & directionMask) != 0 && tank.geu[slot].fzy < 100)
+				if (item.IsST_HEIKI() && ((int)directionBits[(int)item.GetST_HEIKI().housin] & directionMask) != 0 && tank.geu[slot].DummyByte < 100)
 				{
 					int tokusei = (int)item.GetST_HEIKI().tokusei;
 					int fieldRange = (int)DATA.btlfld[bt_bg].range;
@@ -1578,7 +1578,7 @@ public partial class mm4
 			if (tank.geu[slot].no != 0)
 			{
 				GDCItemData item = new GDCItemData((int)tank.geu[slot].no);
-				if (item.IsST_HEIKI() && item.GetST_HEIKI().housin != 0 && tank.geu[slot].fzy < 100)
+				if (item.IsST_HEIKI() && item.GetST_HEIKI().housin != 0 && tank.geu[slot].DummyByte < 100)
 				{
 					int tokusei = (int)item.GetST_HEIKI().tokusei;
 					int fieldRange = (int)DATA.btlfld[bt_bg].range;

@@ -388,7 +388,7 @@ public partial class mm4
                                         // The weapon fires only while fzy is below 100. At 100 or
                                         // above, ShowBattleMessage(a, 1, 4) runs instead. An empty slot (no 0)
                                         // takes ShowBattleMessage(a, 1, 5).
-                                        if (tnk.geu[num9].fzy < 100)
+                                        if (tnk.geu[num9].DummyByte < 100)
                                         {
                                             int num12 = tnk.geu[num9].CalcWeaponAttack();
                                             int num13 = 0;
@@ -1116,7 +1116,7 @@ public partial class mm4
                                 break;
                             case 3:
                             case 4:
-                                mm4.btl_para[a].syubi_type = new GDCMonData(mm4.btl_para[a].no).ࡆ;
+                                mm4.btl_para[a].syubi_type = new GDCMonData(mm4.btl_para[a].no).Syubi_type;
                                 break;
                         }
                     }

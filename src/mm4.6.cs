@@ -303,7 +303,7 @@ public partial class mm4
                 if (ezp == 0)
                 {
                     int skillIndex = (int)btl_para[ezj].sk_cnt;
-                    btl_para[ezj].sk_cnt = (byte)(skillIndex + 1);
+                    btl_para[ezj].sk_cnt = (sbyte)(skillIndex + 1);
                     Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理5=pno:" + ezj);
                 }
             }
@@ -1355,7 +1355,7 @@ public partial class mm4
 			tank = new GDTank( tankNo );
 			
 			// When slot 0 has reached 100 or more, slot 0 is returned and no other part is rolled.
-			if( tank.geu[ 0 ].fzy >= 100 )
+			if( tank.geu[ 0 ].DummyByte >= 100 )
 			{
 				return(0);
 			}
@@ -1368,7 +1368,7 @@ public partial class mm4
 			// and SE 3 give bounds 1, 3 and 6.
 			for( idx = 0; idx < 11; idx++ )
 			{
-				if( tank.geu[ idx ].no != 0 && tank.geu[ idx ].fzy < 100 )
+				if( tank.geu[ idx ].no != 0 && tank.geu[ idx ].DummyByte < 100 )
 				{
 					item = new GDCItemData( (int) tank.geu[ idx ].no );
 					

@@ -384,7 +384,7 @@ public partial class mm4
 			btl_para[fac].pic1 = (ushort)btl_para[fac].no;
 			btl_para[fac].no = a.no;
 			btl_para[fac].job = a.job;
-			btl_para[fac].turn = (sbyte)0;
+			btl_para[fac].turn = (byte)0;
 			btl_para[fac].syubi_type = (byte)0;
 			btl_para[fac].lv = a.lv;
 			// HP is raised only when below a fifth of the target's HP plus one, and hp_max is
@@ -401,12 +401,12 @@ public partial class mm4
 			btl_para[fac].meicyu = a.meicyu;
 			btl_para[fac].kaihi = a.kaihi;
 			btl_para[fac].subayasa = a.subayasa;
-			btl_para[fac].dmg_ritu = (ushort)100;
-			btl_para[fac].chinou = (byte)1;
-			btl_para[fac].kodo_ptn = (sbyte)0;
+			btl_para[fac].dmg_ritu = (byte)100;
+			btl_para[fac].chinou = (sbyte)1;
+			btl_para[fac].kodo_ptn = (byte)0;
 			btl_para[fac].syuuri = (byte)0;
-			btl_para[fac].geigeki = (sbyte)0;
-			btl_para[fac].syori_no = (sbyte)((int)a.syori_no);
+			btl_para[fac].geigeki = (byte)0;
+			btl_para[fac].syori_no = (byte)((int)a.syori_no);
 			btl_para[fac].next_trg = (sbyte)-1;
 		}
 	}
@@ -428,11 +428,11 @@ public partial class mm4
 		btl_para[fad].up_turn[0] = (sbyte)((int)b);
 		if (a == 8)
 		{
-			btl_para[fad].geigeki = (sbyte)27;
+			btl_para[fad].geigeki = (byte)27;
 		}
 		else
 		{
-			btl_para[fad].geigeki = (sbyte)33;
+			btl_para[fad].geigeki = (byte)33;
 		}
 		// A count of 255 is stored in geigeki_cnt.
 		btl_para[fad].geigeki_cnt = (byte)255;

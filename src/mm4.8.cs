@@ -850,7 +850,7 @@ public partial class mm4 {
                     }
                     break;
                 case 6:
-                    if (new valnetor.GDChara(btl_para[fad].no).gex < 0) {
+                    if (new valnetor.GDChara(btl_para[fad].no).Manliness < 0) {
                         status_up_syori_all(atk, fam);
                     } else {
                         ShowBattleMessage(fad, 1, 122);
@@ -858,7 +858,7 @@ public partial class mm4 {
                     }
                     break;
                 case 7:
-                    if (new valnetor.GDChara(btl_para[fad].no).gex > 0) {
+                    if (new valnetor.GDChara(btl_para[fad].no).Manliness > 0) {
                         status_up_syori_all(atk, fam);
                     } else {
                         ShowBattleMessage(fad, 1, 122);

@@ -36,7 +36,7 @@ public partial class mm4
         if (s.geu[slot].no != 0)
         {//装備してたら
             // Durability of 100 or more is treated as broken, so broken parts give no bonus.
-            if (s.geu[slot].fzy < 100)
+            if (s.geu[slot].DummyByte < 100)
             {//壊れてない
                 GDCItemData st = new GDCItemData((int)s.geu[slot].no);
                 switch (st.ItemType)
@@ -211,7 +211,7 @@ public partial class mm4
 
         if (s.geu[slot].no != 0)
         {//装備してたら
-            if (s.geu[slot].fzy < 100)
+            if (s.geu[slot].DummyByte < 100)
             {//壊れてない
                 GDCItemData st = new GDCItemData((int)s.geu[slot].no);
                 switch (st.ItemType)
@@ -506,7 +506,7 @@ public partial class mm4
                                     // most one unit counters each attack.
                                     if (bf != 0)
                                     {
-                                        SetAtkResult(atk, 5, (int)btl_para[fac].id);
+                                        SetAtkResult(atk, 5, (short)btl_para[fac].id);
                                         dprintf("！！！！！！！！！！！！！！！！迎撃行動発注[%d],%d\n", fac, btl_para[fac].id);
                                         // This break only leaves the scan over ezm; it does not
                                         // leave the outer switch.
