@@ -1353,7 +1353,7 @@ public partial class mm4 {
             }
             break;
         case 136:
-            gexVal = new valnetor.GDChara(btl_para[fac].no).gex;
+            gexVal = new valnetor.GDChara(btl_para[fac].no).Manliness;
             lvRate = lvdata_set(atk.sub_act1, atk.lv_d, 0);
             // gex times the level rate: a positive gex scales power and a negative gex is clamped
             // to 0.
@@ -1368,7 +1368,7 @@ public partial class mm4 {
             HP_genzan(atk, 1, 0, 0);
             break;
         case 137:
-            gexVal2 = new valnetor.GDChara(btl_para[fac].no).gex;
+            gexVal2 = new valnetor.GDChara(btl_para[fac].no).Manliness;
             lvRate2 = lvdata_set(atk.sub_act1, atk.lv_d, 0);
             // The mirror of type 136: only a negative gex yields power, its absolute value. gex −3
             // with rate 40 gives 120.
