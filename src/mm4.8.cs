@@ -2254,7 +2254,13 @@ public partial class mm4 {
         case 1:
         case 2:
             t.jyotai |= J_SINI_FLG;
-            DismountRiders(fad, 130);
+            // The riders of a destroyed car are left on foot and lose this turn's action.
+            for (int i = 0; i < 9; i++) {
+                if (btl_para[i].tank_i == fad && btl_para[i].noriori != 0) {
+                    btl_para[i].noriori = 0;
+                    btl_para[i].act = -2;
+                }
+            }
             kekka = (int) DMG_KEKKA.DMG_KEKKA_SYA_TAIHA;
             break;
         default:
@@ -2375,13 +2381,13 @@ public partial class mm4 {
     }
 
     /// <summary>
-    /// Ends the battle when one side is gone: BTL_WIN when no enemy in slots 13-22 is alive, then
-    /// the loss check.
+    /// Ends the battle when one side is gone: BTL_WIN when no enemy in slots 13-22 is up (dead,
+    /// feigning death or waiting to regenerate counts as down, J_SINI_FLG2), then the loss check.
     /// </summary>
     public static void btl_win_check() {
         bool enemy = false;
         for (int i = 13; i < 23; i++) {
-            if (btl_para[i].seizon != 0 && (btl_para[i].jyotai & J_SINI_FLG) == 0u && btl_para[i].grp != 0) {
+            if (btl_para[i].seizon != 0 && (btl_para[i].jyotai & J_SINI_FLG2) == 0u && btl_para[i].grp != 0) {
                 enemy = true;
             }
         }
@@ -2392,12 +2398,12 @@ public partial class mm4 {
     }
 
     /// <summary>
-    /// BTL_LOSE when no party member (slots 0-8, group 0) can still fight, on foot or in a car.
+    /// BTL_LOSE when no member of the party (slots 0-8, group 0) is still up, on foot or in a car.
     /// </summary>
     public static void btl_lose_check() {
-        for (int i = 0; i < 13; i++) {
+        for (int i = 0; i < 9; i++) {
             SB_PARA p = btl_para[i];
-            if (p.seizon != 0 && p.grp == 0 && (p.jyotai & J_SINI_FLG) == 0u && p.type <= 2) {
+            if (p.seizon != 0 && p.grp == 0 && (p.jyotai & J_SINI_FLG2) == 0u) {
                 return;
             }
         }
@@ -2463,7 +2469,7 @@ public partial class mm4 {
 
     /// <summary>
     /// The target fad runs away at rate percent (200 always). The boss of the battle and a
-    /// target that cannot move never run. data1 is 1 when it ran; mode picks the message.
+    /// target that cannot move never run. data1 is 1 when it ran.
     /// </summary>
     public static void nigeru_check2(SB_ATK atk, int rate, int mode) {
         SB_PARA t = btl_para[fad];
@@ -2471,7 +2477,6 @@ public partial class mm4 {
         if (ok) {
             ridatu_set(atk);
             atk.data1 = 1;
-            ShowBattleMessage(fad, 0, 20 + mode);
         } else {
             SetAtkResult(atk, 12, 0);
         }
