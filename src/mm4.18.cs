@@ -144,11 +144,11 @@ public partial class mm4
                 {
                     // Slot 0 is always made a camera subject and the F_TARGET focus. Other slots
                     // only become subjects.
-                    bset(ref bt_work.act[i].para.flag, SB_PARA_FLAG.ACTOR | SB_PARA_FLAG.F_TARGET);
+                    bset(ref bt_work.act[i].para.flag, SB_PARA_FLAG_ACTOR | SB_PARA_FLAG_TARGET);
                 }
                 else
                 {
-                    bset(ref bt_work.act[i].para.flag, SB_PARA_FLAG.ACTOR);
+                    bset(ref bt_work.act[i].para.flag, SB_PARA_FLAG_ACTOR);
                 }
 
 
@@ -160,7 +160,7 @@ public partial class mm4
                 // Actors outside the current target group are dropped, unless they carry F_TARGET.
                 bool act_enemy  = (cam_sys.TargetGroup == 0) ? false : true;
 
-                if(!btst(para.flag, SB_PARA_FLAG.F_TARGET))
+                if(!btst(para.flag, SB_PARA_FLAG_TARGET))
                 {
                     if(is_enemy != act_enemy)
                     {
@@ -208,7 +208,7 @@ public partial class mm4
                     pc_n++;
                 }
 
-                if(btst(para.flag, SB_PARA_FLAG.ACTOR))
+                if(btst(para.flag, SB_PARA_FLAG_ACTOR))
                 {
                     if(btst(para.flag, SB_PARA_FLAG.DOWN))
                     {
@@ -251,7 +251,7 @@ public partial class mm4
 
 
                     //自分カメラなら記録用
-                    if (btst(para.flag, SB_PARA_FLAG.F_TARGET))
+                    if (btst(para.flag, SB_PARA_FLAG_TARGET))
                     {
                         pc_para = para;
 
@@ -968,7 +968,7 @@ public partial class mm4
         
         for(int i = 0 ; i < bt_work.act.Length ; i++)
         {
-            if(bt_work.act[i].para.id != 0  &&  btst(bt_work.act[i].para.flag, SB_PARA_FLAG.ENEMY))
+            if(bt_work.act[i].para.id != 0  &&  btst(bt_work.act[i].para.flag, SB_PARA_FLAG.PCMONS))
             {
                 ac_n++;
             }
@@ -991,11 +991,11 @@ public partial class mm4
                     {
                         if(enable && bt_work.act[i].para.seizon != 0)
                         {
-                            bset(ref bt_work.act[i].para.flag, SB_PARA_FLAG.ACTOR);
+                            bset(ref bt_work.act[i].para.flag, SB_PARA_FLAG_ACTOR);
                         }
                         else if(!enable)
                         {
-                            bclr(ref bt_work.act[i].para.flag, SB_PARA_FLAG.ACTOR);
+                            bclr(ref bt_work.act[i].para.flag, SB_PARA_FLAG_ACTOR);
                         }
                     }
                 }
@@ -1007,11 +1007,11 @@ public partial class mm4
                     {
                         if(enable && bt_work.act[i].para.seizon != 0)
                         {
-                            bset(ref bt_work.act[i].para.flag, SB_PARA_FLAG.ACTOR);
+                            bset(ref bt_work.act[i].para.flag, SB_PARA_FLAG_ACTOR);
                         }
                         else if(!enable)
                         {
-                            bclr(ref bt_work.act[i].para.flag, SB_PARA_FLAG.ACTOR);
+                            bclr(ref bt_work.act[i].para.flag, SB_PARA_FLAG_ACTOR);
                         }
                     }
                 }
@@ -1024,7 +1024,7 @@ public partial class mm4
                         // para is taken from the slot and bclr works on its flag through ref. If
                         // SB_PARA is a class, the slot's own flag is cleared.
                         SB_PARA para = bt_work.act[i].para;
-                        bclr(ref para.flag, SB_PARA_FLAG.ACTOR);
+                        bclr(ref para.flag, SB_PARA_FLAG_ACTOR);
                     }
                 }
                 break;
