@@ -2845,9 +2845,14 @@ public partial class mm4
     public static readonly byte[] fbl = new byte[] { 1, 2, 4, 1, 1 };
     public static readonly byte[] fbm = new byte[] { 2, 1, 0, 2, 2 };
     /// <summary>
-    /// Race bits by syuzoku: 2 marks machines (the machine and tank races).
+    /// Race bits by syuzoku, after the five race groups of the damage table (bio, cybernetic,
+    /// machine, tank, boss): SEIBUTU_F living, KIKAI_F machine, NAKIGOTO_FLG the boss race.
     /// </summary>
-    public static readonly ushort[] MON_TYPE_DATA = new ushort[] { 0, 0, 0, 0, 2, 2, 2, 2, 2, 2, 0, 0, 0, 0, 0, 2, 2 };
+    public static readonly ushort[] MON_TYPE_DATA = new ushort[]
+    {
+        SEIBUTU_F, SEIBUTU_F, SEIBUTU_F | KIKAI_F, SEIBUTU_F | KIKAI_F, KIKAI_F, KIKAI_F, KIKAI_F, KIKAI_F, KIKAI_F,
+        KIKAI_F, SEIBUTU_F, SEIBUTU_F, NAKIGOTO_FLG, SEIBUTU_F, SEIBUTU_F, KIKAI_F, KIKAI_F
+    };
     /// <summary>
     /// Shot style by SBTLANIME.tt, and the flight time, spread and camera of each style.
     /// </summary>
