@@ -70,7 +70,13 @@ namespace GameServer
 
 	static class Support
 	{
-		internal static JsonData GetInformation(Call c)
+		static JsonData GetInformation(Call c)
+		{
+			return Information();
+		}
+
+		/// <summary>The notices of res/server/information.json that have started.</summary>
+		public static JsonData Information()
 		{
 			JsonData info = Obj("AGInformation");
 			foreach (string list in new[] { "event_list", "info_list" }) {
@@ -219,10 +225,7 @@ namespace GameServer
 		static JsonData InputInviteCode(Call c)
 		{
 			string code = c.S(1);
-			if (string.IsNullOrEmpty(code)) {
-				return Arr();
-			}
-			JsonData inviter = Players().Select(Load).FirstOrDefault(q => (string)q["invite_code"] == code);
+			JsonData inviter = string.IsNullOrEmpty(code) ? null : Players().Select(Load).FirstOrDefault(q => (string)q["invite_code"] == code);
 			if (inviter == null || Int(inviter["user_id"]) == Int(c.P["user_id"]) || c.P["invited_by"] != null) {
 				return c.Fail(ERROR_INVITE_UNAVAILABLE);
 			}
@@ -256,7 +259,7 @@ namespace GameServer
 
 		static JsonData GetMapList(Call c)
 		{
-			return Map.Quests(c.P);
+			return Map.Quests(c.P, true);
 		}
 
 		// [session, quest_id, team_id]: no fuel is taken in the tutorial.
