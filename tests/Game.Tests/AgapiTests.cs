@@ -75,14 +75,18 @@ public class AgapiTests
 	public void EtcCodeIsLeftToTheCaller()
 	{
 		Setup();
-		int coins = UserWork.PCoinFree + UserWork.PCoinRM;
+		JsonData p = State();
+		p["user_admin"]["platinum_coin_free"] = 0;
+		p["user_admin"]["platinum_coin"] = 0;
+		File.WriteAllText(s_state, p.ToJson());
+		int garage = UserWork.GaragePcoin;
 		var ctx = AGAPI.FacilityUpgradePCoin(2);
 		Run(ctx.WaitForAPI());
 		Assert.Equal(AGError.ERROR_COIN_SHORTAGE, ctx.code);
 		Assert.Equal(AGAPI.APIErrorLevel.Etc, ctx.errorLevel);
 		Assert.Equal(AGAPI.APIResult.ErrorCode, ctx.result);
 		Assert.Null(ctx.value);
-		Assert.Equal(coins, UserWork.PCoinFree + UserWork.PCoinRM);
+		Assert.Equal(garage, UserWork.GaragePcoin);
 	}
 
 	[Fact]
