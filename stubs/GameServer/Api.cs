@@ -71,6 +71,10 @@ namespace GameServer
 			res["error_message"] = call.Code == 0 ? "" : Message(call.Code);
 			res["sequence"] = 0;
 			if (call.P != null) {
+				// A refused call changes nothing but the sequence.
+				if (call.Code != 0 && Load(Int(call.P["user_id"])) != null) {
+					call.P = Load(Int(call.P["user_id"]));
+				}
 				call.P["sequence"] = Int(call.P["sequence"]) + 1;
 				res["sequence"] = call.P["sequence"];
 				Save(call.P);
@@ -86,7 +90,7 @@ namespace GameServer
 		static JsonData Session(JsonData session)
 		{
 			JsonData p = Load(Int(session["user_game_id"]));
-			if (p == null || (string)p["session_id"] != (string)session["session_id"]) {
+			if (p == null || session["session_id"] == null || (string)p["session_id"] != (string)session["session_id"]) {
 				return null;
 			}
 			return p;
