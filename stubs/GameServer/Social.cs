@@ -145,11 +145,12 @@ namespace GameServer
 			return r;
 		}
 
-		// [session, type, min_money, max_money]: other players' registered tanks within the price range.
+		// [session, type (1 friends, 2 all), min_money, max_money]: other players' registered tanks within the price range.
 		static JsonData Search(Call c)
 		{
 			int min = c.I(2), max = c.I(3);
-			return Arr(Players().Where(id => id != Int(c.P["user_id"])).Select(Load)
+			int[] friends = Each(c.P["friends"]).Where(f => Int(f["status"]) == 1).Select(f => Int(f["user_id"])).ToArray();
+			return Arr(Players().Where(id => id != Int(c.P["user_id"]) && (c.I(1) != 1 || friends.Contains(id))).Select(Load)
 				.Where(o => o["register_info"] != null && Int(o["register_info"]["gold"]) >= min && (max <= 0 || Int(o["register_info"]["gold"]) <= max))
 				.Select(o => Friend_Of(c.P, o)));
 		}
