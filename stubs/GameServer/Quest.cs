@@ -153,33 +153,39 @@ namespace GameServer
 			return all.ContainsKey(table.ToString()) ? all[table.ToString()] : Arr();
 		}
 
-		/// <summary>The drop chances after a battle: the table's items and parts with their weights.</summary>
+		/// <summary>The drops after a battle as mm4.GetEnemyDrop rolls them: the chance (drop, percent) that a roll
+		/// finds something, one roll (check_min), the items by weight, where item 0 stands for the parts by weight.</summary>
 		static JsonData EnemyDrop(int table)
 		{
-			JsonData e = Obj("AGEnemyDrop");
-			JsonData rows = Drops(table);
-			e["drop"] = Each(rows).Any() ? 1 : 0;
-			e["proc_id"] = table;
-			e["check_min"] = 0;
+			JsonData e = Obj("AGEnemyDrop"), rows = Drops(table);
+			int total = Each(rows).Sum(x => Int(x["weight"])), none = Each(rows).Where(x => Int(x["item_id"]) == 0).Sum(x => Int(x["weight"]));
+			e["drop"] = total == 0 ? 0 : 100 - none * 100 / total;
+			e["proc_id"] = 0;
+			e["check_min"] = 1;
 			e["item_list"] = Arr();
 			e["parts_list"] = Arr();
-			foreach (JsonData x in Each(rows)) {
+			foreach (JsonData x in Each(rows).Where(x => Int(x["item_id"]) != 0)) {
+				JsonData d = Obj(Player.IsPart(Int(x["item_id"])) ? "AGPartsData" : "AGItemData");
+				d["item_id"] = x["item_id"];
+				d["expected_val"] = x["weight"];
 				if (Player.IsPart(Int(x["item_id"]))) {
-					JsonData pd = Obj("AGPartsData");
-					pd["item_id"] = x["item_id"];
-					pd["expected_val"] = x["weight"];
-					e["parts_list"].Add(pd);
+					e["parts_list"].Add(d);
 				} else {
-					JsonData id = Obj("AGItemData");
-					id["item_id"] = x["item_id"];
-					id["num"] = x["count"];
-					id["expected_val"] = x["weight"];
-					id["proc_id"] = table;
-					e["item_list"].Add(id);
+					d["num"] = x["count"];
+					d["proc_id"] = 0;
+					e["item_list"].Add(d);
 				}
 			}
-			e["all_item_expected_val"] = Each(e["item_list"]).Sum(x => Int(x["expected_val"]));
 			e["all_parts_expected_val"] = Each(e["parts_list"]).Sum(x => Int(x["expected_val"]));
+			if (e["parts_list"].Count > 0) {
+				JsonData parts = Obj("AGItemData");
+				parts["item_id"] = 0;
+				parts["num"] = 1;
+				parts["expected_val"] = e["all_parts_expected_val"];
+				parts["proc_id"] = 0;
+				e["item_list"].Add(parts);
+			}
+			e["all_item_expected_val"] = Each(e["item_list"]).Sum(x => Int(x["expected_val"]));
 			return e;
 		}
 
