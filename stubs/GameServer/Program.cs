@@ -30,6 +30,7 @@ namespace GameServer
 	public static class Server
 	{
 		static HttpListener listener;
+		static readonly object gate = new object();
 		static Thread thread;
 		public static int Port { get; private set; }
 		public static string StateDir { get; private set; }
@@ -43,10 +44,11 @@ namespace GameServer
 			ResDir = resDir;
 			Rand = new Random(seed);
 			Directory.CreateDirectory(stateDir);
-			listener = new HttpListener();
-			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-			listener.Start();
-			thread = new Thread(Loop) { IsBackground = true };
+			var l = new HttpListener();
+			l.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			l.Start();
+			listener = l;
+			thread = new Thread(() => Loop(l)) { IsBackground = true };
 			thread.Start();
 		}
 
@@ -68,36 +70,39 @@ namespace GameServer
 			return "res";
 		}
 
-		// Requests are answered one at a time, so the player files need no locking.
-		static void Loop()
+		// Requests are answered one at a time (one lock for every listener started), so the player
+		// files need no other locking.
+		static void Loop(HttpListener l)
 		{
-			while (listener.IsListening) {
+			while (l.IsListening) {
 				HttpListenerContext ctx;
 				try {
-					ctx = listener.GetContext();
+					ctx = l.GetContext();
 				} catch (Exception) {
 					return;
 				}
 				byte[] body;
 				int status = 200;
-				try {
-					if (ctx.Request.HttpMethod == "POST") {
-						string text;
-						using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) {
-							text = r.ReadToEnd();
+				lock (gate) {
+					try {
+						if (ctx.Request.HttpMethod == "POST") {
+							string text;
+							using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) {
+								text = r.ReadToEnd();
+							}
+							body = Encoding.UTF8.GetBytes(Api.Handle(text));
+						} else {
+							body = Resources.Get(ctx.Request.Url.AbsolutePath.TrimStart('/'));
+							if (body == null) {
+								status = 404;
+								body = new byte[0];
+							}
 						}
-						body = Encoding.UTF8.GetBytes(Api.Handle(text));
-					} else {
-						body = Resources.Get(ctx.Request.Url.AbsolutePath.TrimStart('/'));
-						if (body == null) {
-							status = 404;
-							body = new byte[0];
-						}
+					} catch (Exception e) {
+						Console.Error.WriteLine(e);
+						status = 500;
+						body = Encoding.UTF8.GetBytes(e.Message);
 					}
-				} catch (Exception e) {
-					Console.Error.WriteLine(e);
-					status = 500;
-					body = Encoding.UTF8.GetBytes(e.Message);
 				}
 				try {
 					ctx.Response.StatusCode = status;
