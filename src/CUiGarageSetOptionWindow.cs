@@ -231,7 +231,7 @@ public class CUiGarageSetOptionWindow : CUiPrefab
 
 		// Option buttons act on release, not on press, so a finger that slides off does not
 		// select.
-		switch ( InputManager.GetTouchBtnId() )
+		switch ( (BTN_ID)InputManager.GetTouchBtnId() )
 		{
 		case BTN_ID.NONE:
 			break;

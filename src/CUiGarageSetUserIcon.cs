@@ -97,7 +97,7 @@ public class CUiGarageSetUserIcon
 	// TOP画面更新.
 	private void update_top()
 	{
-		switch ( InputManager.GetTouchBtnId() )
+		switch ( (BTN_ID)InputManager.GetTouchBtnId() )
 		{
 		case BTN_ID.NONE:
 			break;
@@ -175,7 +175,7 @@ public class CUiGarageSetUserIcon
 	private void update_check()
 	{
 		gg_set_chck.update();
-		switch ( InputManager.GetTouchBtnId() )
+		switch ( (BTN_ID)InputManager.GetTouchBtnId() )
 		{
 		case BTN_ID.NONE:
 			break;

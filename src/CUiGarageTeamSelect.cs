@@ -25,6 +25,12 @@ public class CUiGarageTeamSelect
 	private int m_step;
 	private int m_team_index;
 	
+	// 重ねる画面のカメラ深度
+	public enum ePREFABS
+	{
+		TOP_D = 7,
+	}
+
 	private enum eMODE
 	{
 		TOP,

@@ -22,6 +22,20 @@ public class CUiGarageTeamSelectCharaR : CUiPrefab
 		MAX,                                 // 最大
     }
 
+    /// <summary>
+    /// タッチID（スキル 128～130、ソート 52、決定 63）
+    /// </summary>
+    public enum ePREFABS
+    {
+		SKILL_01 = 128,
+		SKILL_02,
+		SKILL_03,
+		BTN_KIGENTS = (int)BTN_ID.LIST12,         // ソート
+		BTN_SOUBI = (int)BTN_ID.GENE03,           // 決定
+		BTN_DELETE = 700,                    // 外す
+		BTN_HIKAKU,                          // 比較
+    }
+
     //=========================================================================
 	// 変数
 	//=========================================================================

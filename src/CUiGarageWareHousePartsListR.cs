@@ -133,7 +133,7 @@ public class CUiGarageWareHousePartsListR : CUiPrefab
             Menu.SetTutorialObj(menu_prefab.FindObject("list_4tabname02"));
         }
 
-        var nButtonID = InputManager.GetTouchBtnId(false);
+        var nButtonID = (BTN_ID)InputManager.GetTouchBtnId(false);
         switch (nButtonID)
         {
             case BTN_ID.LIST07:				//0

@@ -76,6 +76,19 @@ public class CUiMapSearchMenu : CUiPrefab
 
 	private Text m_map_name;
 
+	/// <summary>
+	/// Touch ids of the menu buttons (the MAP ids of BTN_ID in button order).
+	/// </summary>
+	public enum OBJECT_ID
+	{
+		BACK			= (int)BTN_ID.ALL01,
+		CMD_STATUS		= (int)BTN_ID.MAP04,
+		CMD_ITEM		= (int)BTN_ID.MAP05,
+		CMD_OPTION		= (int)BTN_ID.MAP06,
+		CMD_DROPITEM	= (int)BTN_ID.MAP07,
+		CMD_ESCAPE		= (int)BTN_ID.MAP08,
+	}
+
 	private enum eOBJECT_ID
 	{
 		BTN_STATUS,

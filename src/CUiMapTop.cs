@@ -14,6 +14,15 @@ public class CUiMapTop : CUiPrefab
     TextureNum[] m_num = new TextureNum[(int)eNUM_ID.MAX];
 
     /// <summary>オブジェクトの番号を格納</summary>
+    /// <summary>
+    /// Touch ids of the map buttons (MAP01 = 16 is the detector).
+    /// </summary>
+    public enum OBJECT_ID
+    {
+        CMD_SEARCH = (int)BTN_ID.MAP02,
+        CMD_KIRIFUDA = (int)BTN_ID.MAP03,
+    }
+
     enum eOBJECT_ID
     {
         /// <summary>メニューボタン</summary>
