@@ -109,7 +109,7 @@ public class CUiGarageChallengeDataParts
 		
 		switch(InputManager.GetTouchBtnId())
 		{
-			case (int)CUiGaragePartsL.eBUTTON.LEFT03:
+			case (int)BTN_ID.KURUMA03:
 			{
 				if(InputManager.IsRelease())
 				{
@@ -124,7 +124,7 @@ public class CUiGarageChallengeDataParts
 				break;
 			}
 			
-			case (int)CUiGarageKurumaEquipInfo.eBUTTON.CLOSE:
+			case (int)BTN_ID.KURUMA29:
 			{
 				if(InputManager.IsRelease())
 				{
@@ -135,7 +135,7 @@ public class CUiGarageChallengeDataParts
 				break;
 			}
 			
-			case (int)CUiGarageKurumaEquipInfo.eBUTTON.KAISETU:
+			case (int)BTN_ID.KURUMA28:
 			{
 				if(InputManager.IsRelease())
 				{

@@ -57,7 +57,7 @@ public class CUiGarageChallengeMenu : CUiPrefab {
 
 		/* ナビ用のキャラクター作成 */
 		uiGarageNavi = new CUiGarageNavi ();
-		uiGarageNavi.initialize (CUiGarageNavi.ePROCESS._CHALLENGE);
+		uiGarageNavi.initialize (700);
 
 		// システムメッセージを非表示
 		CUiGarage.reset_system_message ();

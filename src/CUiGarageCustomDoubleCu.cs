@@ -283,7 +283,7 @@ public class CUiGarageCustomDoubleCu
             break;
 
         //決定
-        case (int)CUiGarageKurumaSelect.eKURUMA_BTN.SET_KURUMA:
+        case (int)CUiGarageCustomKurumaSelect.eKURUMA_BTN.SET_KURUMA:
             if (InputManager.IsRelease())
             {
                 // Both values are read from the picker while it still exists; it is released only

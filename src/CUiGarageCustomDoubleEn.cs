@@ -236,7 +236,7 @@ public class CUiGarageCustomDoubleEn
             break;
 
         //決定
-        case (int)CUiGarageKurumaSelect.eKURUMA_BTN.SET_KURUMA:
+        case (int)CUiGarageCustomKurumaSelect.eKURUMA_BTN.SET_KURUMA:
             if (InputManager.IsRelease())
             {
                 m_select_syasi = m_gui_kurumaSel.get_select_syasi_serial();

@@ -6,6 +6,12 @@ using UnityEngine;
 /// </summary>
 public class CUiGarageCustomDoubleEnD : CUiPrefab
 {
+	// タッチID
+	public enum eBTN_ID
+	{
+		BTN_RUN = 501,	// 実行
+	}
+
 	// 実行ボタンの押下許可
 	private bool	m_btn_run_enable;
 	//	改造後のステータス

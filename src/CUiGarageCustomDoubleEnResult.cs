@@ -6,6 +6,12 @@ using UnityEngine;
 /// </summary>
 public class CUiGarageCustomDoubleEnResult : CUiPrefab
 {
+	// タッチID
+	public enum eBTN
+	{
+		BTN_OK = 449,	// OK
+	}
+
 	int		m_parts_serial;	//	パーツのシリアル番号
 	//	改造後のステータス
 	private Text[]	ms_text = new Text[(int)eTEXT_ID.MAX];

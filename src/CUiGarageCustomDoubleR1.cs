@@ -6,6 +6,12 @@ using UnityEngine;
 /// </summary>
 public class CUiGarageCustomDoubleR1 : CUiPrefab
 {
+    // タッチID
+    public enum eBTN_ID
+    {
+        TOUCH_CHOICE = 474,    // シャシーの選択
+    }
+
     private enum eOBJECT_ID
     {
         WINDOW = 0,

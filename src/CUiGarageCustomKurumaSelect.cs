@@ -7,6 +7,12 @@ using valnetor;
 /// </summary>
 public class CUiGarageCustomKurumaSelect
 {
+    // タッチID
+    public enum eKURUMA_BTN
+    {
+        SET_KURUMA = 68,    // 決定
+    }
+
     enum eMODE
     {
         INIT = 0,

@@ -101,7 +101,7 @@ public class CUiGarageTeamSelectChara{
 		// tab stands in for the preview.
 		if( m_old_id < 0)
 		{
-			m_old_id = CUiScroll.get_chara_list( CUiScroll.eTAB_ID.TAB_CHARA)[ 0];
+			m_old_id = CUiScroll.get_chara_list( eTAB_ID.TAB_CHARA)[ 0];
 		}
 		
 		m_l = new CUiGarageCharaTopL();

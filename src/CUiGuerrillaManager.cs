@@ -120,7 +120,7 @@ public class CUiGuerrillaManager
 	}
 	
 	// テクスチャの更新
-	public static void set_texture(int index, GameObject2 object2, GUERRILLA_TYPE[] array, int db_car_id) {
+	public static void set_texture(int index, GameObject2 object2, GUERRILLA_TYPE[] array, int db_car_id = -1) {
 		bool guerrilla_visible = object2.GetVisible();
 
 		// 表示制御

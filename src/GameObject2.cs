@@ -189,6 +189,20 @@ public class GameObject2
 		return null;
 	}
 	
+	// 子供のメッシュの箱（中心と大きさ）。無ければそのまま
+	public void GetMeshBox( string name, ref Vector3 center, ref Vector3 size )
+	{
+		GameObject obj = TryFindObject<MeshFilter>( name );
+		if( obj == null ){
+			return;
+		}
+		Mesh mesh = obj.GetComponent<MeshFilter>().sharedMesh;
+		if( mesh != null ){
+			center	= mesh.bounds.center;
+			size	= mesh.bounds.size;
+		}
+	}
+
 	// 子供のオブジェクト持ってくる
 	public GameObject FindObject( string name )
 	{

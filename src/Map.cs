@@ -3952,7 +3952,7 @@ public class Map : GlobalMonoBehaviour
         Vector3 end_pos = new_pos;
 
         // Heading is saved globally so it survives the battle scene.
-        float new_ry = Direction( m_tank_obj.m_tr.position, end_pos );
+        float new_ry = Direction( m_tank_obj.m_trans.position, end_pos );
         GL.m_map.m_player_rot = new float[]{ 0.0f, new_ry, 0.0f };
 
         if ( trans == false ) {
@@ -4209,7 +4209,7 @@ public class Map : GlobalMonoBehaviour
         for ( int i = 0, max = m_piece_list.Count; i < max; i++ ) {
             MapPieceData piece = m_piece_list[i];
             if ( piece.m_enemy != null ) {
-                float ry = Direction( piece.m_enemy.GetPos(), m_tank_obj.m_tr.position );
+                float ry = Direction( piece.m_enemy.GetPos(), m_tank_obj.m_trans.position );
                 Quaternion rot = Quaternion.Euler( -30.0f, 0.0f, 0.0f );
                 rot *= Quaternion.Euler( 0.0f, 90.0f, 0.0f );
                 rot *= Quaternion.Euler( 0.0f, -ry, 0.0f );

@@ -80,7 +80,7 @@ public class TextureM : MonoBehaviour {
             m_tex = _tex;
         }
         
-        SetPos( m_obj.m_child.position );
+        SetPos( m_obj.m_trans.position );
 
 
         { // レイヤー設定

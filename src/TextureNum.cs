@@ -257,7 +257,7 @@ public class TextureNum : MonoBehaviour {
             }
         }
 
-        SetPos( m_obj.m_child.position );
+        SetPos( m_obj.m_trans.position );
         SetPitch( m_pitch );
 	}
 
@@ -357,7 +357,7 @@ public class TextureNum : MonoBehaviour {
 
             // 今の桁数と変わっていたら作り直し
             if ( _padding != null || m_keta != keta ) {
-                Vector3 pos = m_obj.m_child.position;
+                Vector3 pos = m_obj.m_trans.position;
                 LAYER layer = m_obj.GetLayer();
                 bool flag = m_visible;
 
