@@ -73,8 +73,8 @@ public class CUiGarageCustomName
 				message_window = new CUiMessageWindow();
 				message_window.initialize(7, 1, LAYER.DIALOG);
 				// Vehicles are numbered per group of 200, so slot 205 shows as "クルマ6".
-				message_window.set_text(string.Format("クルマ{0}\r\n名前を登録してください。", kuruma_select.select_tank % 200 + 1));
-				message_window.set_find_text(UserWork.GetTank(kuruma_select.select_tank).name);
+				message_window.set_text(string.Format("クルマ{0}\r\n名前を登録してください。", kuruma_select.get_select_tank_number() % 200 + 1));
+				message_window.set_find_text(UserWork.GetTank(kuruma_select.get_select_tank_number()).name);
 				mode = eMODE.DIALOG_01;
 			}
 			break;
@@ -120,7 +120,7 @@ public class CUiGarageCustomName
 				string name = message_window.get_find_text();
 				message_window.release();
 				message_window = null;
-				GL.StartCoroutine(set_name(kuruma_select.select_tank, name));
+				GL.StartCoroutine(set_name(kuruma_select.get_select_tank_number(), name));
 				mode = eMODE.WAIT_API;
 				return;
 			}
@@ -148,7 +148,7 @@ public class CUiGarageCustomName
 		}
 		else
 		{
-			kuruma_select.set_kuruma(kuruma_select.select_tank);
+			kuruma_select.set_kuruma(kuruma_select.get_select_tank_number());
 			mode = eMODE.NORMAL;
 		}
 	}

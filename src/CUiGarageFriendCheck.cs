@@ -294,7 +294,7 @@ public class CUiGarageFriendCheck
 
 				// The tank view may have been dragged to another friend, so the index is taken
 				// from it rather than from the original press.
-				m_press_friend_id = m_tank.cur_index;
+				m_press_friend_id = m_tank.now_kuruma_index;
 
 				// リストのスクロールを止める
 				m_tank.set_enable_touch(false);

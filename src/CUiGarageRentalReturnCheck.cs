@@ -151,7 +151,7 @@ public class CUiGarageRentalReturnCheck : CUiPrefab
 		}
 		m_tank = new CUiTank();
 		// Preview renders one layer up and just behind the tank camera's depth.
-		m_tank.initialize(m_layer + 1, a_tank: true, a_parts: true, m_tank_camera.depth - 1f);
+		m_tank.initialize(m_layer + 1, true, true, m_tank_camera.depth - 1f);
 		m_tank.add_tank(110, 0f, -170f, 0f, 2.2f);
 		m_tank.set_camera_rect(new Rect(549f, 334f, 329f, 171f));
 		// Kept hidden until start_in_after so it doesn't show before the dialog has slid in.

@@ -34,7 +34,7 @@ public class CUiGarageRentalReturnKuruma
 		m_kuruma_r = new CUiGarageRentalReturnKurumaR();
 		m_kuruma_r.initialize();
 		m_kuruma_r.set_layer(a);
-		m_kuruma_r.set_enable_scroll_button(a_enable: false);
+		m_kuruma_r.set_enable_scroll_button(false);
 		m_kuruma_info = new CUiGarageKurumaEquipInfo();
 		// Info panel is always on USER_2, whatever layer the page uses.
 		m_kuruma_info.initialize(LAYER.USER_2);
@@ -93,7 +93,7 @@ public class CUiGarageRentalReturnKuruma
 			if (InputManager.IsRelease())
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
-				m_kuruma_info.info_visible(a_flag: true);
+				m_kuruma_info.info_visible(true);
 				m_kuruma_l.set_enable_btn_on(false);
 				if (m_select >= 0)
 				{
@@ -103,7 +103,7 @@ public class CUiGarageRentalReturnKuruma
 					// Empty slot (serial 0) leaves the arrows touchable.
 					if (select_serial != 0)
 					{
-						m_kuruma_l.set_arrow_touch_enabled(a_flag: false);
+						m_kuruma_l.set_arrow_touch_enabled(false);
 					}
 				}
 			}
@@ -112,7 +112,7 @@ public class CUiGarageRentalReturnKuruma
 			if (InputManager.IsRelease())
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
-				m_kuruma_info.info_visible(a_flag: false);
+				m_kuruma_info.info_visible(false);
 				m_kuruma_l.set_enable_btn_on(true);
 			}
 			break;

@@ -672,7 +672,7 @@ public class CUiGarageDataConvertWindow01 : CUiPrefab
 
     internal void begin_out()
     {
-        mode = (int)eMODE.RELEASE;
+        mode = (int)MODE.OUT1;
     }
 
     private enum eOBJECT_ID
@@ -754,7 +754,7 @@ public class CUiGarageDataConvertWindow02 : CUiPrefab
 
     internal void begin_out()
     {
-        mode = (int)eMODE.RELEASE;
+        mode = (int)MODE.OUT1;
     }
 
     private enum eOBJECT_ID

@@ -88,7 +88,7 @@ public class CUiGarageSetOption
 		// Keeps the previous config object so it can be restored if the server rejects the new
 		// settings.
 		var backup = mm4.g_config;
-		mm4.g_config = m_window.gch;
+		mm4.g_config = m_window.config;
 		// The new settings take effect before the server confirms them; a failure rolls them back
 		// below.
 		mm4.g_config.Apply ();
@@ -96,7 +96,7 @@ public class CUiGarageSetOption
 		// rollback.
 		yield return GL.StartCoroutine (PushNotification.WaitForIdle ());
 
-		var ctx = AGAPI.Support.SetOption (m_window.gch);
+		var ctx = AGAPI.Support.SetOption (m_window.config);
 		yield return GL.StartCoroutine (ctx.WaitForAPI ());
 
 		if (ctx.result == AGAPI.APIResult.Success) {

@@ -182,7 +182,7 @@ public class CUiGarageTeamSelectTop : CUiPrefab
 		for ( int i = 0 ; i < kTEAM_COUNT ; i ++ )
 		{	if ( m_teamFrame[i] == null)
 			{	ready_team ++;}
-			else if ( m_teamFrame[i].flag == true)
+			else if ( m_teamFrame[i].end == true)
 			{	ready_team ++;}
 		}
 		if ( kTEAM_COUNT != ready_team ) return;

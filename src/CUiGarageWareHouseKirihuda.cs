@@ -177,7 +177,7 @@ public class CUiGarageWareHouseKirihuda
 	void eup_custom_end()
 	{
 		// Waits until the layer's exit animation is finished before touch and the list come back.
-		if(CUiManager.is_end_out() == true) return;
+		if(CUiManager.is_end_out(null) == true) return;
 
 		m_left_prefab.set_enable_touch(true);
 		m_right_prefab.set_enable_touch(true);

@@ -456,7 +456,7 @@ public class CUiMapDropItemBoxList {
         case 0:
             //納品結果画面で結果を表示するので、自分の上にある納品結果画面を閉じるのを待つ
             if( m_is_garage ) {
-                if( m_garage_next_btn.draw_end == false ) {
+                if( m_garage_next_btn.start_end == false ) {
                     return;
                 }
 
@@ -475,7 +475,7 @@ public class CUiMapDropItemBoxList {
             }
             else {
                 if( m_next_btn != null ) {
-                    if( m_next_btn.draw_end == false ) {
+                    if( m_next_btn.IsEnd == false ) {
                         return;
                     }
                 }

@@ -51,7 +51,7 @@ public class CUiMapStatusKuruma
         m_left.initialize(serial, false);
         m_left.set_map_mode();
         m_left.set_layer(lay);
-        m_left.m_touchEnable = false;
+        m_left.set_is_touch(false);
 
         //RBメニュー
         m_RB = new CUiGarageKurumaCustomSelectRB();

@@ -241,6 +241,25 @@ namespace UnityEngine
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public int[] triangles { get; set; } = new int[0];
+
+		/// <summary>The box around the vertices.</summary>
+		public Bounds bounds
+		{
+			get
+			{
+				if (vertices.Length == 0)
+				{
+					return new Bounds(Vector3.zero, Vector3.zero);
+				}
+				Vector3 lo = vertices[0], hi = vertices[0];
+				foreach (Vector3 v in vertices)
+				{
+					lo = Vector3.Min(lo, v);
+					hi = Vector3.Max(hi, v);
+				}
+				return new Bounds((lo + hi) * 0.5f, hi - lo);
+			}
+		}
 	}
 
 	public class MeshFilter : Component
