@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -8,21 +9,29 @@ public class SceneChangeTests
 	[Fact]
 	public void ChangeSceneHandsOverToTheNextScene()
 	{
-		Player.Host host = new Player.Host();
-		// The title's root: its Awake sets GL up as every scene root does.
-		new GameObject("Title").AddComponent<GlobalMonoBehaviour>();
-		UserIO.SaveJsonCache("catalog", new CatalogData[0]);
+		Action<string> host = PlayerLoop.LoadScene;
+		string loaded = null;
+		PlayerLoop.LoadScene = name => loaded = name;
+		try
+		{
+			// The title's root: its Awake sets GL up as every scene root does.
+			new GameObject("Title").AddComponent<GlobalMonoBehaviour>();
+			UserIO.SaveJsonCache("catalog", new CatalogData[0]);
 
-		// The title's repair answer asks for the cache to go with the scene change.
-		UT.ChangeScene("Game", true);
-		host.Step(1);
+			// The title's repair answer asks for the cache to go with the scene change.
+			UT.ChangeScene("Game", true);
+			Assert.Null(loaded);
+			PlayerLoop.Frame(1f / 30);
 
-		GameObject game = GameObject.Find("Game");
-		Assert.Equal("Game", host.Scene);
-		Assert.NotNull(game.GetComponent<Game>());
-		Assert.Null(GameObject.Find("Title"));
-		Assert.NotNull(GameObject.Find("GlobalManager"));
-		Assert.False(File.Exists(UserIO.cachePath + "catalog"));
-		Object.DestroyImmediate(game);
+			Assert.Equal("Game", loaded);
+			Assert.Equal("Game", Application.loadedLevelName);
+			Assert.Null(GameObject.Find("Title"));
+			Assert.NotNull(GameObject.Find("GlobalManager"));
+			Assert.False(File.Exists(UserIO.cachePath + "catalog"));
+		}
+		finally
+		{
+			PlayerLoop.LoadScene = host;
+		}
 	}
 }
