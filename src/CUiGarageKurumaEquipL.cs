@@ -551,7 +551,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 		}
 		else if (type == 1)
 		{
-			if (parts.w_type == 1)
+			if (parts.EngineFlag == 1)
 			{
 				gameObject.SetUV(0f, 5f);
 			}
@@ -566,7 +566,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 		}
 		else if (type == 3)
 		{
-			if (parts.c_type == 1)
+			if (parts.CUnitFlag == 1)
 			{
 				gameObject.SetUV(0f, 2f);
 			}
@@ -619,12 +619,12 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 	{
 		if (enable)
 		{
-			menu_object[1].SetTouchEnabled(isEnable: true);
+			menu_object[1].SetTouchEnabled(true);
 			menu_object[1].SetColorRGB(new UnityEngine.Color(1f, 1f, 1f, 1f));
 		}
 		else
 		{
-			menu_object[1].SetTouchEnabled(isEnable: false);
+			menu_object[1].SetTouchEnabled(false);
 			menu_object[1].SetColorRGB(new UnityEngine.Color(0.5f, 0.5f, 0.5f, 1f));
 		}
 	}

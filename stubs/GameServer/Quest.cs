@@ -10,15 +10,25 @@ namespace GameServer
 {
 	static class Map
 	{
-		public const int CONTINUE_PRICE = 5, LUCKY_PERCENT = 10;
+		public const int CONTINUE_PRICE = 10, LUCKY_PERCENT = 10;
 		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ";
 
-		/// <summary>Every quest of quest_map.json (the id is the row) with the player's progress.</summary>
-		public static JsonData Quests(JsonData p)
+		public const int TUTORIAL = 0, STORY = 1;
+
+		/// <summary>The quests of quest_map.json (the id is the row) with the player's progress: the tutorial's,
+		/// or else the story quests cleared and the next one, and every quest of the other categories.</summary>
+		public static JsonData Quests(JsonData p, bool tutorial)
 		{
-			JsonData list = Arr();
-			for (int id = 0; id < Table("quest_map.json").Count; id++) {
-				list.Add(Quest(p, id));
+			JsonData list = Arr(), quests = Table("quest_map.json");
+			bool next = true;
+			for (int id = 0; id < quests.Count; id++) {
+				int cat = Int(quests[id]["category"]);
+				if ((cat == TUTORIAL) != tutorial || (cat == STORY && !next)) {
+					continue;
+				}
+				JsonData q = Quest(p, id);
+				next &= cat != STORY || Int(q["progress"]) == 1;
+				list.Add(q);
 			}
 			return list;
 		}
@@ -38,7 +48,7 @@ namespace GameServer
 
 		static JsonData GetList(Call c)
 		{
-			return Quests(c.P);
+			return Quests(c.P, false);
 		}
 
 		static JsonData Start(Call c)
@@ -178,9 +188,9 @@ namespace GameServer
 			return ApplyResult(c);
 		}
 
-		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, items,
-		/// cards), defeated monsters pay their exp and gold and fill the book, and a cleared quest
-		/// (exit_type 1) pays its rewards and counts one more clear.</summary>
+		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, the levels
+		/// and exp the characters fought to, items, cards), defeated monsters pay their exp and gold and fill the book, and a cleared quest
+		/// (exit_type 1) pays its rewards and counts as cleared.</summary>
 		public static JsonData ApplyResult(Call c)
 		{
 			JsonData h = c.Arg(1), p = c.P, a = p["user_admin"];
@@ -188,8 +198,14 @@ namespace GameServer
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
 			JsonData quest = Table("quest_map.json")[Int(h["quest_id"])];
-			foreach (JsonData part in Each(h["parts_list"]).Where(x => Int(x["possess_flag"]) == 0)) {
-				Player.NewPart(p, Int(part["item_no"]))["item_super"] = part["item_super"];
+			foreach (JsonData part in Each(h["parts_list"])) {
+				JsonData own = Int(part["possess_flag"]) == 0 ? null : Player.Part(p, Int(part["user_item_serial"]));
+				if (Int(part["possess_flag"]) == 0) {
+					Player.NewPart(p, Int(part["item_no"]))["item_super"] = part["item_super"];
+				} else if (own != null && Int(own["item_no"]) == Int(part["item_no"]) && Int(part["item_lv"]) >= Int(own["item_lv"])) {
+					own["item_lv"] = part["item_lv"];
+					own["item_exp"] = part["item_exp"];
+				}
 			}
 			foreach (JsonData it in Each(h["item_list"])) {
 				Player.AddItem(p, Int(it["item_id"]), Int(it["count"]) - Player.Count(p, Int(it["item_id"])));
@@ -220,8 +236,10 @@ namespace GameServer
 						Player.Give(p, Int(quest["special_reward_" + i + "_item_id"]), Int(quest["special_reward_" + i + "_count"]));
 					}
 				}
+				// A story (or the tutorial's) quest counts cleared (1); the others count up their clears to 100.
 				string key = h["quest_id"].ToString();
-				p["quest_progress"][key] = Math.Min(100, (p["quest_progress"].ContainsKey(key) ? Int(p["quest_progress"][key]) : 0) + 1);
+				int progress = p["quest_progress"].ContainsKey(key) ? Int(p["quest_progress"][key]) : 0;
+				p["quest_progress"][key] = Int(quest["category"]) <= STORY ? 1 : Math.Min(100, progress + 1);
 				Add(p["glory"], "quest_clear", 1);
 			}
 			p["map_start"] = null;
@@ -263,8 +281,8 @@ namespace GameServer
 		}
 	}
 
-	/// <summary>res/server/gacha.json: pools of {item_id, weight}; charge and sp cost coins (or a gacha
-	/// ticket), free costs gold; the tutorial draw is free.</summary>
+	/// <summary>res/server/gacha.json: pools of {item_id, weight}; charge and sp cost coins or their
+	/// ticket item, free costs gold; the tutorial draw is free.</summary>
 	static class Gacha
 	{
 		static JsonData GetList(Call c)
@@ -306,7 +324,7 @@ namespace GameServer
 				}
 				c.P["tutorial_gacha"] = 1;
 			} else if (ticket) {
-				int tid = Int(Table("server/gacha.json")["ticket_item"]);
+				int tid = Int(g["ticket"]);
 				if (Player.Count(c.P, tid) < times) {
 					return c.Fail(ERROR_MATERIAL_SHORTAGE);
 				}
