@@ -18,7 +18,7 @@ class FindList {
 	/// slot that is already set is skipped, so on duplicate names the first match wins. tbl must be
 	/// long enough for every m_idx in list.
 	/// </summary>
-	static public void Set(GameObject2 parent, ref GameObject2 [] tbl, FindList [] list) {
+	static public void Set(GameObject2 parent, ref GameObject2 [] tbl, params FindList [] list) {
 		int max = list.Length;
 		UnityEngine.Transform [] list_tra = parent.m_obj.GetComponentsInChildren<UnityEngine.Transform>();
 		foreach (UnityEngine.Transform tra in list_tra) {
@@ -37,7 +37,7 @@ class FindList {
 	/// Here a flag per list entry, not per table slot, marks it as done, so two entries may write
 	/// the same index and the later match overwrites the earlier one.
 	/// </summary>
-	static public void Set(GameObject2 parent, ref UnityEngine.GameObject [] tbl, FindList [] list) {
+	static public void Set(GameObject2 parent, ref UnityEngine.GameObject [] tbl, params FindList [] list) {
 		int max = list.Length;
 		bool [] f = new bool [max];
 		UnityEngine.Transform [] list_tra = parent.m_obj.GetComponentsInChildren<UnityEngine.Transform>();
@@ -58,7 +58,7 @@ class FindList {
 	/// Sets the same texture on every child whose name matches any entry; each node is textured at
 	/// most once.
 	/// </summary>
-	static public void SetTexture(GameObject2 parent, UnityEngine.Texture2D tex, FindList [] list) {
+	static public void SetTexture(GameObject2 parent, UnityEngine.Texture2D tex, params FindList [] list) {
 		int max = list.Length;
 		UnityEngine.Transform [] list_tra = parent.m_obj.GetComponentsInChildren<UnityEngine.Transform>();
 		foreach (UnityEngine.Transform tra in list_tra) {
@@ -75,7 +75,7 @@ class FindList {
 	/// <summary>
 	/// Same first-match rule as Set, but stores the node's TextureNum component.
 	/// </summary>
-	static public void TextureNum(GameObject2 parent, ref TextureNum [] tbl, FindList [] list) {
+	static public void TextureNum(GameObject2 parent, ref TextureNum [] tbl, params FindList [] list) {
 		int max = list.Length;
 		UnityEngine.Transform [] list_tra = parent.m_obj.GetComponentsInChildren<UnityEngine.Transform>();
 		foreach (UnityEngine.Transform tra in list_tra) {
@@ -93,7 +93,7 @@ class FindList {
 	/// <summary>
 	/// Same first-match rule as Set, but stores the node's Text component.
 	/// </summary>
-	static public void Text(GameObject2 parent, ref Text [] tbl, FindList [] list) {
+	static public void Text(GameObject2 parent, ref Text [] tbl, params FindList [] list) {
 		int max = list.Length;
 		UnityEngine.Transform [] list_tra = parent.m_obj.GetComponentsInChildren<UnityEngine.Transform>();
 		foreach (UnityEngine.Transform tra in list_tra) {
