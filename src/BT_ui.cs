@@ -686,7 +686,7 @@ public class ParamState
 				// the texture.
 				new GameObjectUI(gameObject).SetUV(0f, (int)type);
 			}
-			this.mNUM.transform.localScale = Vector3.one * 1f;
+			this.mNUM.trans.localScale = Vector3.one * 1f;
 			this.mNUM.SetVisible(false, false);
 			this.m_pos3d = pos3d;
 			this.mOfs = ofs;
