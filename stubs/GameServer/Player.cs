@@ -51,11 +51,20 @@ namespace GameServer
 		{
 			JsonData l = Obj("AGLogin");
 			foreach (string k in new[] { "session_id", "user_name", "user_icon", "tutorial_point", "invite_code", "user_admin", "parts_list", "set_frame", "team",
-				"item_list", "user_card", "rental_info", "register_info", "item_zukan", "monster_zukan", "monster_count", "gender_item_id", "unlock_flag" }) {
+				"item_list", "user_card", "rental_info", "register_info", "item_zukan", "monster_zukan", "monster_count", "gender_item_id" }) {
 				l[k] = p[k];
 			}
 			l["app_version"] = Account.APP_VERSION;
+			l["unlock_flag"] = Int(p["unlock_flag"]) | Unlocks(p);
 			return l;
+		}
+
+		/// <summary>The customising the player's level opens (UserWork.IsUnlock*): holes at 20, a double
+		/// engine at 21, a double C-unit at 22.</summary>
+		static int Unlocks(JsonData p)
+		{
+			int lv = Level(p);
+			return (lv >= 20 ? 2 : 0) | (lv >= 21 ? 4 : 0) | (lv >= 22 ? 8 : 0);
 		}
 
 		public static JsonData Item(int id)
