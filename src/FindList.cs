@@ -58,7 +58,7 @@ class FindList {
 	/// Sets the same texture on every child whose name matches any entry; each node is textured at
 	/// most once.
 	/// </summary>
-	static public void SetTexture(GameObject2 parent, UnityEngine.Texture2D tex, FindList [] list) {
+	static public void SetTexture(GameObject2 parent, UnityEngine.Texture2D tex, params FindList [] list) {
 		int max = list.Length;
 		UnityEngine.Transform [] list_tra = parent.m_obj.GetComponentsInChildren<UnityEngine.Transform>();
 		foreach (UnityEngine.Transform tra in list_tra) {
