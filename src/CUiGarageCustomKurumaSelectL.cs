@@ -238,7 +238,7 @@ public class CUiGarageCustomKurumaSelectL : CUiPrefab
                             // the 550 wide view, a 55 px swipe moves the camera 113.6.
                             r = r * 1136 / TANK_VIEW_RECT.width;
 
-                            m_tank.set_camera_pos(-r, 0, 0);
+                            m_tank.set_camera_pos(-r, 0, 0, 1f);
                             sliding = true;
                         }
                     }

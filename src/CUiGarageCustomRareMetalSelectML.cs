@@ -157,20 +157,20 @@ public class CUiGarageCustomRareMetalSelectML : CUiPrefab {
 			parts.initialize (LAYER.USER_1, true, true, 2);
 			if (item.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU) {
 				// 両肩武器
-				parts.add_parts((int)item.GetST_HEIKI().model, -6, 5, 0f, 0f, 215f, 0f);
+				parts.add_parts((int)item.GetST_HEIKI().model, -6, 5, 0f, 0f, 215f, 0f, 1f);
 			} else {
-				parts.add_parts((int)item.GetST_HEIKI().model, -12, 3, 0f);
+				parts.add_parts((int)item.GetST_HEIKI().model, -12, 3, 0f, 1f);
 			}
 			parts.set_color (st_item.HeikiColor);
 			
 		} else if (item.IsST_CUNIT()) {
 			parts = new CUiParts();
 			parts.initialize (LAYER.USER_1, true, true, 2);
-			parts.add_cunit (item.GetST_CUNIT().model, -12, 3, 0f);
+			parts.add_cunit (item.GetST_CUNIT().model, -12, 3, 0f, 1f);
 		} else if (item.IsST_ENGINE()) {
 			parts = new CUiParts();
 			parts.initialize (LAYER.USER_1, true, true, 2);
-			parts.add_engine (item.GetST_ENGINE().model, -12, 3, 0f);
+			parts.add_engine (item.GetST_ENGINE().model, -12, 3, 0f, 1f);
 		}
 
 

@@ -234,34 +234,34 @@ public class CUiGarageExtendList : CUiPrefab
     switch (Menu.m_tutorial_btn)
     {
       case Menu.TUTORIAL_BTN.FACILITY_N:
-        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar01"), (GameObject) null);
+        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar01"), null);
         break;
       case Menu.TUTORIAL_BTN.FACILITY_L:
-        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar02"), (GameObject) null);
+        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar02"), null);
         Menu.SetTutorialObj(this.menu_prefab.FindObject("LoveMachine_shisetsumei"));
         Menu.SetTutorialObj(this.m_texts[2].m_obj.m_obj);
         Menu.SetTutorialObj(this.m_texts[3].m_obj.m_obj);
         break;
       case Menu.TUTORIAL_BTN.FACILITY_P:
-        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar03"), (GameObject) null);
+        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar03"), null);
         Menu.SetTutorialObj(this.menu_prefab.FindObject("Chushajou_shisetsumei"));
         Menu.SetTutorialObj(this.m_texts[4].m_obj.m_obj);
         Menu.SetTutorialObj(this.m_texts[5].m_obj.m_obj);
         break;
       case Menu.TUTORIAL_BTN.FACILITY_W:
-        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar04"), (GameObject) null);
+        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar04"), null);
         Menu.SetTutorialObj(this.menu_prefab.FindObject("NanndemoSouko_shisetsumei"));
         Menu.SetTutorialObj(this.m_texts[6].m_obj.m_obj);
         Menu.SetTutorialObj(this.m_texts[7].m_obj.m_obj);
         break;
       case Menu.TUTORIAL_BTN.FACILITY_A:
-        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar05"), (GameObject) null);
+        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar05"), null);
         Menu.SetTutorialObj(this.menu_prefab.FindObject("SeibiShisetsu_shisetsumei"));
         Menu.SetTutorialObj(this.m_texts[8].m_obj.m_obj);
         Menu.SetTutorialObj(this.m_texts[9].m_obj.m_obj);
         break;
       case Menu.TUTORIAL_BTN.FACILITY_S:
-        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar06"), (GameObject) null);
+        Menu.SetTutorialButton(this.menu_prefab.FindObject("btn_gkakucyou_top_listbar06"), null);
         Menu.SetTutorialObj(this.menu_prefab.FindObject("SkillDoujou_shisetsumei"));
         Menu.SetTutorialObj(this.m_texts[10].m_obj.m_obj);
         Menu.SetTutorialObj(this.m_texts[11].m_obj.m_obj);

@@ -206,7 +206,7 @@ public class CUiGarageKurumaCustomSelectL : CUiPrefab
 			m_cunit = new CUiParts();
 			m_cunit.initialize(LAYER.USER_1, true, true, 2);
 			
-			m_cunit.add_cunit(parts.GetST_CUNIT().model, -12.0f, 3.0f);
+			m_cunit.add_cunit(parts.GetST_CUNIT().model, -12.0f, 3.0f, 0f, 1f);
 		}
 		
 		// --------------------------------------
@@ -216,7 +216,7 @@ public class CUiGarageKurumaCustomSelectL : CUiPrefab
 			m_cunit = new CUiParts();
 			m_cunit.initialize(LAYER.USER_1, true, true, 2);
 			
-			m_cunit.add_engine(parts.GetST_ENGINE().model, -12.0f, 3.0f);
+			m_cunit.add_engine(parts.GetST_ENGINE().model, -12.0f, 3.0f, 0f, 1f);
 		}
 		
 		// --------------------------------------

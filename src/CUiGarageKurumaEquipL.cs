@@ -236,7 +236,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 					// Converts the swipe to a 1136-wide reference: with a width of 550, a
 					// 275-pixel swipe gives 275*1136/550 = 568.
 					offsetX = offsetX * 1136f / TANK_VIEW_RECT.width;
-					m_tank.set_camera_pos(0f - offsetX, 0f, 0f);
+					m_tank.set_camera_pos(0f - offsetX, 0f, 0f, 1f);
 				}
 				else
 				{
@@ -267,7 +267,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 				{
 					startY = -800;
 				}
-				tank.set_pos(x, startY, -160f);
+				tank.set_pos(x, startY, -160f, 0f);
 				m_tank.set_auto_pos(0, 0f, -160f, 4f);
 			}
 			m_animation_kuruma_num = -1;
@@ -304,7 +304,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 					m_tank.initialize(LAYER.USER_5, true, true, 8f);
 				}
 				m_tank.set_camera_rect(TANK_VIEW_RECT);
-				m_tank.add_tank(setTankId, 0f, -160f);
+				m_tank.add_tank(setTankId, 0f, -160f, 0f, 1.8f);
 			}
 			else
 			{
@@ -354,7 +354,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 			{
 				if (m_tank != null)
 				{
-					m_tank.set_pos(0, 0f, -160f);
+					m_tank.set_pos(0, 0f, -160f, 0f);
 					CUiTank tank = m_tank;
 					int x = 0;
 					int endY;
@@ -423,27 +423,27 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 		{
 			m_tank = new CUiTank();
 			m_tank.initialize(LAYER.USER_1);
-			m_tank.add_tank_serial(type, 0f, -160f);
+			m_tank.add_tank_serial(type, 0f, -160f, 0f, 1.8f);
 			m_tank.set_camera_rect(TANK_VIEW_RECT);
 		}
 		else if (itemData.IsST_HEIKI())
 		{
 			m_parts = new CUiParts();
-			m_parts.initialize(LAYER.USER_1, is_rotate: true, is_pause: true);
+			m_parts.initialize(LAYER.USER_1, true, true);
 			m_parts.add_parts_souko(parts.no);
 			m_parts.set_color(parts.HeikiColor);
 		}
 		else if (itemData.IsST_CUNIT())
 		{
 			m_parts = new CUiParts();
-			m_parts.initialize(LAYER.USER_1, is_rotate: true, is_pause: true);
-			m_parts.add_cunit(itemData.GetST_CUNIT().model, -12f, 3f, 0f);
+			m_parts.initialize(LAYER.USER_1, true, true);
+			m_parts.add_cunit(itemData.GetST_CUNIT().model, -12f, 3f, 0f, 1f);
 		}
 		else if (itemData.IsST_ENGINE())
 		{
 			m_parts = new CUiParts();
-			m_parts.initialize(LAYER.USER_1, is_rotate: true, is_pause: true);
-			m_parts.add_engine(itemData.GetST_ENGINE().model, -12f, 3f, 0f);
+			m_parts.initialize(LAYER.USER_1, true, true);
+			m_parts.add_engine(itemData.GetST_ENGINE().model, -12f, 3f, 0f, 1f);
 		}
 	}
 

@@ -83,7 +83,7 @@ public class CUiGarageLoingBonusTop : CUiPrefab
 		base.scroll.initialize(0, SCROLL_TYPE.NORMAL, list_num, 80, base.menu_prefab, "loginbonus_list");
 		UT.SetVisible(menu_prefab.FindObject("list_scrollbar"), true);
 		UT.SetVisible(menu_prefab.FindObject("list_bar_naka"), true);
-		base.scroll.set_scroll_rest(320f, 217f, 1119f, 562f);
+		base.scroll.set_scroll_rest(320, 217, 1119, 562);
 		for (int i = 0; i < base.scroll.get_max_list(); i++)
 		{
 			base.scroll.get_list_object(i).SetVisible(is_visible, false);

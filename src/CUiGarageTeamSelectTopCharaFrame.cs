@@ -227,7 +227,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 			if(gdtank.geu[0].no != 0){
 				CUiTank new_ui_tank = new CUiTank();
 				new_ui_tank.initialize(LAYER.USER_1,false);
-				m_tank = new_ui_tank.add_tank(tank,tank_disp_x[pos_num],-170.0f);
+				m_tank = new_ui_tank.add_tank(tank,tank_disp_x[pos_num],-170.0f, 0f, 2.2f);
 				m_tank.SetRotY(210.0f);
 
 				if(m_badge_visible == true){

@@ -199,7 +199,7 @@ public class GameObject2
 		Mesh mesh = obj.GetComponent<MeshFilter>().sharedMesh;
 		if( mesh != null ){
 			center	= mesh.bounds.center;
-			size	= mesh.bounds.size;
+			size	= mesh.bounds.extents * 2f;
 		}
 	}
 
