@@ -147,7 +147,7 @@ public class CUiGarageFriendCheckList : CUiPrefab
     /// </summary>
     private void load_friend_icon()
     {
-        foreach (AGFriend agf in UserWork.friends )
+        foreach (AGFriend agf in UserWork.Friends )
         {
             // Only friends with status 1 get an icon; the release loop uses the same filter.
             if (agf.status == 1)
@@ -167,7 +167,7 @@ public class CUiGarageFriendCheckList : CUiPrefab
     /// </summary>
     private void release_friend_icon()
     {
-        foreach (AGFriend agf in UserWork.friends)
+        foreach (AGFriend agf in UserWork.Friends)
         {
             if (agf.status == 1)
             {

@@ -299,7 +299,7 @@ public class CUiGarageFriendCheckTankL : CUiPrefab
     /// </summary>
     private void create_tank_sinsei( int index, int camera_step_ ){
 
-        AGFriend friend_chara = UserWork.friends[index];
+        AGFriend friend_chara = UserWork.Friends[index];
 
         if( friend_chara.another_rental == null ){
             return;
@@ -313,9 +313,9 @@ public class CUiGarageFriendCheckTankL : CUiPrefab
         // The page number counts only friends with status 3, up to and including the current
         // index.
         int number = 0;
-        for (int i = 0, ie = UserWork.friends.Length; i < ie; ++i )
+        for (int i = 0, ie = UserWork.Friends.Length; i < ie; ++i )
         {
-            if ( UserWork.friends[i].status == 3 )
+            if ( UserWork.Friends[i].status == 3 )
             {
                 number++;
 

@@ -122,7 +122,7 @@ public class CUiGarageShopMenu : CUiPrefab
 			if( InputManager.IsRelease() )
 			{
 				var parts = UserWork.GetPartsNum
-				(
+				(new ITEM_CATEGO[] {
 					ITEM_CATEGO.CATEGO_T_SYASI,
 					ITEM_CATEGO.CATEGO_T_ENGINE,
 					ITEM_CATEGO.CATEGO_T_CUNIT,
@@ -130,7 +130,7 @@ public class CUiGarageShopMenu : CUiPrefab
 					ITEM_CATEGO.CATEGO_T_SE,
 					ITEM_CATEGO.CATEGO_T_TAIHOU,
 					ITEM_CATEGO.CATEGO_CHARA
-				);
+				});
 				// Strictly greater than the cap blocks; being exactly at the cap still lets the
 				// gacha open.
 				if (UserWork.GetWarehouseMax() < parts)

@@ -96,7 +96,7 @@ public class CUiGuerrillaManager
 			}
 		}
 		
-		return GL.m_server.LoadCacheMemoryTexWebp(data.detail_url, "ui_tex/tex_text_statusevent");
+		return GL.m_server.LoadCacheMemoryTexWebp(data.icon_string, "ui_tex/tex_text_statusevent");
 	}
 
 
