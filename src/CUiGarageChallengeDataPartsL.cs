@@ -241,7 +241,7 @@ public class CUiGarageChallengeDataPartsL : CUiPrefab
 			
 			Tank tank_m = ui_car.add_tank_direct(id, 0, -160, 0, 1.8f, -1);
 			
-			TankLoader.FromPreviewTank(tank_m.tank_object, preview_tank, tank.Model(), false);
+			TankLoader.FromPreviewTank(tank_m.Control, preview_tank, tank.Model(), false);
 			
 			ui_car.set_camera_rect(12, 174, 550, 263);
 			

@@ -422,7 +422,7 @@ public class CUiGarageCustomPaint
 				paint_r.SetButtonColor(button, 0, colors[button]);
 			}
 			paint_r.SetButtonColor(7, 0, get_all_weapon_color());
-			TankLoader.FromPreviewTank(tank.root, preview, preview.Model(), false);
+			TankLoader.FromPreviewTank(tank.Control, preview, preview.Model(), false);
 			if (target == 7)
 			{
 				paint_l.SetCursor(-1);
@@ -532,7 +532,7 @@ public class CUiGarageCustomPaint
 		{
 			colors[target] = color;
 			preview.soubi[0].BodyColor = to_item_color(color, preview.soubi[0].no);
-			TankLoader.FromPreviewTank(tank.root, preview, preview.Model(), false);
+			TankLoader.FromPreviewTank(tank.Control, preview, preview.Model(), false);
 			paint_r.SetButtonColor(target, preview.Model(), color);
 		}
 		else if (target == 7)
@@ -553,7 +553,7 @@ public class CUiGarageCustomPaint
 				preview.soubi[5 + i].HeikiColor = to_item_color(color, preview.soubi[5 + i].no);
 				paint_r.SetButtonColor(i + 1, 0, color);
 			}
-			TankLoader.FromPreviewTank(tank.root, preview, preview.Model(), false);
+			TankLoader.FromPreviewTank(tank.Control, preview, preview.Model(), false);
 			paint_r.SetButtonColor(7, 0, get_all_weapon_color());
 		}
 		else
@@ -561,7 +561,7 @@ public class CUiGarageCustomPaint
 			colors[target] = color;
 			int slot = target - 1;
 			preview.soubi[5 + slot].HeikiColor = to_item_color(color, preview.GetSoubi(5 + slot).no);
-			TankLoader.FromPreviewTank(tank.root, preview, preview.Model(), false);
+			TankLoader.FromPreviewTank(tank.Control, preview, preview.Model(), false);
 			paint_r.SetButtonColor(target, 0, color);
 			paint_r.SetButtonColor(7, 0, get_all_weapon_color());
 		}
