@@ -85,7 +85,7 @@ public class CUiBattleKirihudaCard : CUiPrefab
 		_text[(int)eTEXT_ID.TEXT_NAME] = Text.Find(menu_prefab, "itemname");
 
 		string path = UT.GetCardBigPath4(m_card);
-		UnityEngine.Texture texture = CUiManager.create_texture_pack(path, "ui_tex/tex_card");
+		UnityEngine.Texture2D texture = CUiManager.create_texture_pack(path, "ui_tex/tex_card");
 		UT.SetTexture(this.menu_prefab.FindObject("kirihuda_obj"), texture);
 		UT.SetTexture(this.menu_prefab.FindObject("kirihuda_obj_g"), texture);
 
