@@ -432,7 +432,7 @@ public class CUiGarageCharaSkillLvup
 	{
 		cui_sort.update();
 		if(cui_sort.is_end()){
-			if(cui_sort.is_execute){
+			if(cui_sort.is_decided){
 				cui_gc_skill_lvup_R2.sort_scroll_list(cui_sort.get_sort_kind(), cui_sort.get_sort_order());
 				chara_serial_id_list = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
 			}
@@ -522,10 +522,10 @@ public class CUiGarageCharaSkillLvup
 		} else {
 			CUiGarage.reset_system_message();
 			chara_serial_id_list = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
-			int type				= (int)eGOUSEI_RESULT_TYPE.NORMAL;
+			int type				= (int)CUiCharaGouseiTypeB.eTYPE.NORMAL;
 			// An effect_type of 1 picks the PUCHI variant of the result animation.
 			if(result.value.effect_type == 1){
-				type				= (int)eGOUSEI_RESULT_TYPE.PUCHI;
+				type				= (int)CUiCharaGouseiTypeB.eTYPE.PUCHI;
 			}
 			cui_gc_gousei = new CUiCharaGouseiTypeB();
 			cui_gc_gousei.initialize(type);

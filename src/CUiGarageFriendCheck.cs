@@ -245,8 +245,8 @@ public class CUiGarageFriendCheck
 			
 			// A cancelled sort still closes the view and restores touch, leaving the list order
 			// unchanged.
-			if( m_sort.get_decide() ){
-				m_list.sort_scroll_list(m_sort.get_sort_mode(),m_sort.get_sort_order());
+			if( m_sort.is_decided ){
+				m_list.sort_scroll_list(m_sort.get_sort_kind(),m_sort.get_sort_order());
 			}
 
 			m_sort.release();
@@ -294,7 +294,7 @@ public class CUiGarageFriendCheck
 
 				// The tank view may have been dragged to another friend, so the index is taken
 				// from it rather than from the original press.
-				m_press_friend_id = m_tank.cur_index;
+				m_press_friend_id = m_tank.now_kuruma_index;
 
 				// リストのスクロールを止める
 				m_tank.set_enable_touch(false);

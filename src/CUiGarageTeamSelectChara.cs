@@ -101,7 +101,7 @@ public class CUiGarageTeamSelectChara{
 		// tab stands in for the preview.
 		if( m_old_id < 0)
 		{
-			m_old_id = CUiScroll.get_chara_list( CUiScroll.eTAB_ID.TAB_CHARA)[ 0];
+			m_old_id = CUiScroll.get_chara_list( eTAB_ID.TAB_CHARA)[ 0];
 		}
 		
 		m_l = new CUiGarageCharaTopL();
@@ -464,9 +464,9 @@ public class CUiGarageTeamSelectChara{
 
 			// The list is only re-sorted when the sort screen reports a change; closing without
 			// one keeps the current order.
-			if( m_sort.m_is_update_sort == true )
+			if( m_sort.is_decided == true )
 			{
-				m_r.sort_scroll_list( m_sort.get_sort() , m_sort.get_sort_order());
+				m_r.sort_scroll_list( m_sort.get_sort_kind() , m_sort.get_sort_order());
 			}
 			m_sort.release();
 			m_sort = null;

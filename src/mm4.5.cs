@@ -1116,7 +1116,7 @@ public partial class mm4
                                 break;
                             case 3:
                             case 4:
-                                mm4.btl_para[a].syubi_type = new GDCMonData(mm4.btl_para[a].no).ࡆ;
+                                mm4.btl_para[a].syubi_type = new GDCMonData(mm4.btl_para[a].no).Syubi_type;
                                 break;
                         }
                     }

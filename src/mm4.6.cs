@@ -303,7 +303,7 @@ public partial class mm4
                 if (ezp == 0)
                 {
                     int skillIndex = (int)btl_para[ezj].sk_cnt;
-                    btl_para[ezj].sk_cnt = (byte)(skillIndex + 1);
+                    btl_para[ezj].sk_cnt = (sbyte)(skillIndex + 1);
                     Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理5=pno:" + ezj);
                 }
             }

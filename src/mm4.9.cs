@@ -506,7 +506,7 @@ public partial class mm4
                                     // most one unit counters each attack.
                                     if (bf != 0)
                                     {
-                                        SetAtkResult(atk, 5, (int)btl_para[fac].id);
+                                        SetAtkResult(atk, 5, (short)btl_para[fac].id);
                                         dprintf("！！！！！！！！！！！！！！！！迎撃行動発注[%d],%d\n", fac, btl_para[fac].id);
                                         // This break only leaves the scan over ezm; it does not
                                         // leave the outer switch.

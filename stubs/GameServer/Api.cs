@@ -1,7 +1,7 @@
 // Stand-in for the game's server API: the UCSS stand-in posts {"entry":"Group.Name","args":[...]} to
 // AGAPI.SERVER_URL's path and gets an AGResult {code, error_message, sequence, time, value} back as
 // JSON, each object tagged in "__class" with the game's class name. Entry "Group.Name" is answered by
-// the static method Name(Call) of class Group in this namespace. The player state is one JSON file a
+// the private static method Name(Call) of class Group in this namespace. The player state is one JSON file a
 // player under the state folder, kept in the shape of the game's own AG* objects.
 using System;
 using System.Collections.Generic;
@@ -57,9 +57,9 @@ namespace GameServer
 			string[] parts = entry.Split('.');
 			Type group = Type.GetType("GameServer." + parts[0]);
 			if (group != null && parts.Length == 2) {
-				m = group.GetMethod(parts[1], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+				m = group.GetMethod(parts[1], BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(Call) }, null);
 			}
-			if (m == null) {
+			if (m == null || !m.IsPrivate) {
 				call.Code = ERROR_SERVER;
 			} else if (!open.Contains(entry) && (call.P = Session(call.Arg(0))) == null) {
 				call.Code = ERROR_SESSION;
@@ -71,6 +71,10 @@ namespace GameServer
 			res["error_message"] = call.Code == 0 ? "" : Message(call.Code);
 			res["sequence"] = 0;
 			if (call.P != null) {
+				// A refused call changes nothing but the sequence.
+				if (call.Code != 0 && Load(Int(call.P["user_id"])) != null) {
+					call.P = Load(Int(call.P["user_id"]));
+				}
 				call.P["sequence"] = Int(call.P["sequence"]) + 1;
 				res["sequence"] = call.P["sequence"];
 				Save(call.P);
@@ -86,7 +90,7 @@ namespace GameServer
 		static JsonData Session(JsonData session)
 		{
 			JsonData p = Load(Int(session["user_game_id"]));
-			if (p == null || (string)p["session_id"] != (string)session["session_id"]) {
+			if (p == null || session["session_id"] == null || (string)p["session_id"] != (string)session["session_id"]) {
 				return null;
 			}
 			return p;

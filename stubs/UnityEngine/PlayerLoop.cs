@@ -19,10 +19,6 @@ namespace UnityEngine
 
 		internal static string s_pendingLevel;
 		internal static bool s_endOfFrame;
-		internal static bool s_quit;
-
-		/// <summary>Application.Quit was called.</summary>
-		public static bool QuitRequested { get { return s_quit; } }
 
 		internal static void Added(MonoBehaviour b)
 		{
@@ -39,7 +35,7 @@ namespace UnityEngine
 			s_behaviours.Remove(b);
 			if (b.m_awoken)
 			{
-				Call(b, "OnDestroy", null);
+				Call(b, "OnDestroy");
 			}
 		}
 
@@ -57,7 +53,7 @@ namespace UnityEngine
 			if (!b.m_awoken)
 			{
 				b.m_awoken = true;
-				Call(b, "Awake", null);
+				Call(b, "Awake");
 			}
 		}
 
@@ -66,33 +62,48 @@ namespace UnityEngine
 			s_destroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
 
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+
 		/// <summary>Calls a message method (any visibility, declared here or in a base class) if the behaviour has one.</summary>
-		internal static object Call(MonoBehaviour b, string method, object value)
+		static object Call(MonoBehaviour b, string method)
 		{
-			for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			MethodInfo m = Find(b.GetType(), method);
+			if (m == null)
 			{
-				MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (m != null)
-				{
-					try
-					{
-						return m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { value });
-					}
-					catch (TargetInvocationException ex)
-					{
-						Debug.LogException(ex.InnerException);
-						return null;
-					}
-				}
+				return null;
 			}
-			return null;
+			try
+			{
+				return m.Invoke(b, null);
+			}
+			catch (TargetInvocationException ex)
+			{
+				Debug.LogException(ex.InnerException);
+				return null;
+			}
+		}
+
+		static MethodInfo Find(Type type, string method)
+		{
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, method);
+			MethodInfo m;
+			if (!s_methods.TryGetValue(key, out m))
+			{
+				for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				{
+					m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				}
+				s_methods[key] = m;
+			}
+			return m;
 		}
 
 		static bool Live(MonoBehaviour b) { return !b.m_destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
-		/// <summary>Makes the first scene.</summary>
+		/// <summary>Starts afresh with the given scene: no object from before is kept.</summary>
 		public static void StartScene(string level)
 		{
+			UnloadScene(true);
 			Application.loadedLevelName = level;
 			LoadScene(level);
 		}
@@ -108,7 +119,7 @@ namespace UnityEngine
 				if (Live(b) && !b.m_started)
 				{
 					b.m_started = true;
-					IEnumerator start = Call(b, "Start", null) as IEnumerator;
+					IEnumerator start = Call(b, "Start") as IEnumerator;
 					if (start != null)
 					{
 						b.StartCoroutine(start);
@@ -119,7 +130,7 @@ namespace UnityEngine
 			{
 				if (Live(b) && b.m_started)
 				{
-					Call(b, "Update", null);
+					Call(b, "Update");
 				}
 			}
 			ResumeCoroutines(false);
@@ -127,7 +138,7 @@ namespace UnityEngine
 			{
 				if (Live(b) && b.m_started)
 				{
-					Call(b, "LateUpdate", null);
+					Call(b, "LateUpdate");
 				}
 			}
 			s_endOfFrame = true;
@@ -178,12 +189,12 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Destroys every object but those kept by DontDestroyOnLoad.</summary>
-		public static void UnloadScene()
+		/// <summary>Destroys every object but those kept by DontDestroyOnLoad or HideFlags.DontSave (all: every object).</summary>
+		public static void UnloadScene(bool all = false)
 		{
 			foreach (GameObject go in GameObject.s_all.ToArray())
 			{
-				if (!go.m_destroyed && go.transform.parent == null && !go.m_keepOnLoad)
+				if (!go.m_destroyed && go.transform.parent == null && (all || !go.m_keepOnLoad && (go.hideFlags & HideFlags.DontSave) == 0))
 				{
 					go.DestroyNow();
 				}
