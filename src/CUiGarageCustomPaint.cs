@@ -120,7 +120,7 @@ public class CUiGarageCustomPaint
 			int rate = 100;
 			if (bonus.Length != 0)
 			{
-				id = bonus[0].id;
+				id = bonus[0].icon_string;
 				rate = bonus[0].data1;
 			}
 			if (id != guerrilla_id)
