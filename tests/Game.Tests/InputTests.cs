@@ -26,25 +26,38 @@ public class InputTests
 		return root;
 	}
 
+	// The Player's frames: touches come one step a frame.
+	static void Step(int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			PlayerLoop.Frame(1f / 30f);
+		}
+	}
+
+	static void Tap(float x, float y)
+	{
+		Input.QueueTap(new Vector2(x, y));
+	}
+
 	[Fact]
 	public void TapOnAButtonGivesItsIdOnRelease()
 	{
-		Player.Host host = new Player.Host();
 		GameObject screen = MakeButton(LAYER.UI);
 
-		host.Tap(Screen.width / 2f, Screen.height / 2f);
-		host.Step(1);
+		Tap(Screen.width / 2f, Screen.height / 2f);
+		Step(1);
 		Assert.True(InputManager.IsTouch());
 		Assert.False(InputManager.IsRelease());
-		host.Step(1);
+		Step(1);
 		Assert.True(InputManager.IsRelease(true));
 		Assert.Equal(63, InputManager.GetTouchBtnId());
-		host.Step(1);
+		Step(1);
 		Assert.Equal(0, InputManager.GetTouchBtnId());
 
 		// A tap on empty space releases on nothing: id 0, the title's "tap to start".
-		host.Tap(10f, 10f);
-		host.Step(2);
+		Tap(10f, 10f);
+		Step(2);
 		Assert.True(InputManager.IsRelease());
 		Assert.False(InputManager.IsRelease(true));
 		Assert.Equal(0, InputManager.GetTouchBtnId());
@@ -54,11 +67,10 @@ public class InputTests
 	[Fact]
 	public void QuickSlideIsAFlickInItsDirection()
 	{
-		Player.Host host = new Player.Host();
 		GameObject screen = MakeButton(LAYER.UI);
 
 		Input.QueueSlide(new Vector2(800f, 320f), new Vector2(500f, 330f));
-		host.Step(3);
+		Step(3);
 		Assert.Equal(InputManager.FLICK_INPUT.LEFT, InputManager.GetFlick());
 		// The slide started off the button, so it is no button's flick, and the slide is no tap.
 		Assert.Equal(0, InputManager.GetFlickBtnId());
@@ -66,7 +78,7 @@ public class InputTests
 
 		InputManager.FlickEnable(false);
 		Input.QueueSlide(new Vector2(500f, 320f), new Vector2(800f, 320f));
-		host.Step(3);
+		Step(3);
 		Assert.Equal(InputManager.FLICK_INPUT.NONE, InputManager.GetFlick());
 		Object.DestroyImmediate(screen);
 	}
@@ -74,18 +86,17 @@ public class InputTests
 	[Fact]
 	public void DisabledLayerTakesNoTouch()
 	{
-		Player.Host host = new Player.Host();
 		GameObject screen = MakeButton(LAYER.USER_9);
 
 		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, true);
-		host.Tap(Screen.width / 2f, Screen.height / 2f);
-		host.Step(2);
+		Tap(Screen.width / 2f, Screen.height / 2f);
+		Step(2);
 		Assert.False(InputManager.IsRelease(true));
 		Assert.Equal(0, InputManager.GetTouchBtnId());
 
 		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, false);
-		host.Tap(Screen.width / 2f, Screen.height / 2f);
-		host.Step(2);
+		Tap(Screen.width / 2f, Screen.height / 2f);
+		Step(2);
 		Assert.Equal(63, InputManager.GetTouchBtnId());
 		Object.DestroyImmediate(screen);
 	}
