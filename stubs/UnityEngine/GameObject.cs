@@ -265,6 +265,7 @@ namespace UnityEngine
 			}
 			if (parent == null)
 			{
+				Remap(original, go);
 				foreach (Transform t in dst.Walk())
 				{
 					foreach (Component c in t.gameObject.m_components)
@@ -277,6 +278,35 @@ namespace UnityEngine
 				}
 			}
 			return go;
+		}
+
+		/// <summary>As Unity does, the copies' public fields that pointed into the original tree point into the copy.</summary>
+		static void Remap(GameObject original, GameObject copy)
+		{
+			Dictionary<object, object> map = new Dictionary<object, object>();
+			List<Transform> src = new List<Transform>(original.transform.Walk()), dst = new List<Transform>(copy.transform.Walk());
+			for (int i = 0; i < src.Count; i++)
+			{
+				map[src[i].gameObject] = dst[i].gameObject;
+				for (int j = 0; j < src[i].gameObject.m_components.Count; j++)
+				{
+					map[src[i].gameObject.m_components[j]] = dst[i].gameObject.m_components[j];
+				}
+			}
+			foreach (Transform t in dst)
+			{
+				foreach (Component c in t.gameObject.m_components)
+				{
+					foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+					{
+						object v = f.FieldType.IsValueType ? null : f.GetValue(c);
+						if (v != null && map.ContainsKey(v))
+						{
+							f.SetValue(c, map[v]);
+						}
+					}
+				}
+			}
 		}
 	}
 }

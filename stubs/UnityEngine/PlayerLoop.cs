@@ -105,6 +105,7 @@ namespace UnityEngine
 		{
 			UnloadScene(true);
 			Application.loadedLevelName = level;
+			Resources.SceneObjects(level);
 			LoadScene(level);
 		}
 
@@ -158,6 +159,7 @@ namespace UnityEngine
 				s_pendingLevel = null;
 				UnloadScene();
 				Application.loadedLevelName = level;
+				Resources.SceneObjects(level);
 				if (LoadScene != null)
 				{
 					LoadScene(level);

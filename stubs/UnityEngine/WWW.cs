@@ -127,7 +127,69 @@ namespace UnityEngine
 				t.bytes = File.ReadAllBytes(file);
 				return t;
 			}
-			return Blank(Path.GetFileName(path), type);
+			Object blank = Blank(Path.GetFileName(path), type);
+			string parts = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
+			if (blank is GameObject && File.Exists(parts))
+			{
+				Parts((GameObject)blank, File.ReadAllLines(parts));
+			}
+			return blank;
+		}
+
+		/// <summary>
+		/// The art is missing, but a screen needs its prefab's parts and what they carry: a `.prefab` file beside
+		/// the data files lists them, a part a line: its path under the root, then component names, each followed
+		/// by its fields or properties as name=value (a number, a text, an x,y,z vector, or the name of a component
+		/// on the same part). A component the part has already is set, not added again.
+		/// </summary>
+		static void Parts(GameObject root, string[] lines)
+		{
+			foreach (string line in lines)
+			{
+				string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+				if (w.Length == 0 || w[0].StartsWith("#"))
+				{
+					continue;
+				}
+				GameObject part = root != null ? root.transform.Find(w[0]).gameObject : new GameObject(w[0]);
+				Component c = null;
+				for (int i = 1; i < w.Length; i++)
+				{
+					int eq = w[i].IndexOf('=');
+					if (eq < 0)
+					{
+						Type t = GameObject.FindType(w[i]);
+						c = part.GetComponent(t) ?? part.AddComponent(t);
+						continue;
+					}
+					string name = w[i].Substring(0, eq), v = w[i].Substring(eq + 1);
+					System.Reflection.FieldInfo f = c.GetType().GetField(name);
+					System.Reflection.PropertyInfo p = f == null ? c.GetType().GetProperty(name) : null;
+					Type type = f != null ? f.FieldType : p.PropertyType;
+					string[] xyz = v.Split(',');
+					object value = typeof(Component).IsAssignableFrom(type) ? part.GetComponent(type)
+						: type == typeof(Vector3) ? new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]))
+						: type.IsEnum ? Enum.Parse(type, v) : Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
+					if (f != null)
+					{
+						f.SetValue(c, value);
+					}
+					else
+					{
+						p.SetValue(c, value);
+					}
+				}
+			}
+		}
+
+		/// <summary>The scene's objects besides its root (the scene file is missing): from `<scene>.unity`, as a prefab's parts.</summary>
+		internal static void SceneObjects(string scene)
+		{
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", scene + ".unity");
+			if (File.Exists(file))
+			{
+				Parts(null, File.ReadAllLines(file));
+			}
 		}
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
