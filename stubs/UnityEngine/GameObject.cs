@@ -266,9 +266,9 @@ namespace UnityEngine
 			if (parent == null)
 			{
 				Remap(original, go);
-				foreach (Transform t in dst.Walk())
+				foreach (Transform t in new List<Transform>(dst.Walk()))
 				{
-					foreach (Component c in t.gameObject.m_components)
+					foreach (Component c in t.gameObject.m_components.ToArray())
 					{
 						if (c is MonoBehaviour)
 						{
