@@ -56,6 +56,11 @@ public class Server
 
 	private Queue<LoadQueueItem> m_load_queue = new Queue<LoadQueueItem>();
 
+	public Server()
+	{
+		AssetBundleInit(false);
+	}
+
 	private string URL_RES()
 	{
 		return GL.URL_RES();
@@ -181,8 +186,7 @@ public class Server
 	/// </summary>
 	public void Clear()
 	{
-		GL.m_server.ClearAssetBundle(false);
-		GL.m_server.ClearPackWebp();
+		AssetBundleInit(false);
 		for(int i = 0, max = m_obj_multi.Length; i < max; i++){
 			m_obj_multi[i] = null;
 			m_obj_multi_name[i] = null;
@@ -618,8 +622,13 @@ public class Server
 		}
 	}
 
+	// Empties the bundle and webp pack lists and makes them anew, ready for ReadyCacheMemory(Webp).
 	private void AssetBundleInit(bool unload_all_objects)
 	{
+		ClearAssetBundle(unload_all_objects);
+		ClearPackWebp();
+		m_ab_list = new List <AssetBundleData>();
+		m_pw_list = new List <PackWebpData>();
 	}
 
 	// Android bundle専用
@@ -706,7 +715,7 @@ public class Server
 			}
 
 			// ダウンロード
-			using(WWW www = UnityEngine.WWW.LoadFromCacheOrDownload(URL_BUNDLE_ANDROID() + pack + EXT_BUNDLE(), 0)){
+			using(WWW www = UnityEngine.WWW.LoadFromCacheOrDownload(URL_BUNDLE_ANDROID() + (pack ?? name) + EXT_BUNDLE(), 0)){
 
 			
 				// 待ち

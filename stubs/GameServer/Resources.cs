@@ -1,7 +1,7 @@
 // Stand-in for the game's resource host: serves res/ at the paths the game asks for (GL.URL_RES()).
 // json/game_data is res/json/game_data/ packed as the ustar tar DATA.StartInitialize reads, and
-// json/map/<id>.json the file; both with the XOR that DATA.ObfuscatedTarBall undoes. Anything not in
-// res/ (art) answers 404.
+// json/map/<id>.json the file; both with the XOR that DATA.ObfuscatedTarBall undoes. Asset bundles are
+// served empty (their art is missing); anything else not in res/ (art) answers 404.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -16,6 +16,11 @@ namespace GameServer
 			// The maintenance host serves the same files under res/.
 			if (path.StartsWith("res/")) {
 				path = path.Substring(4);
+			}
+			// A bundle holds art only, which is missing: each is served empty (the engine stand-in gives its
+			// placeholder), as the game's UI loaders wait until every bundle they ask for has come.
+			if (path.StartsWith("asset_bundle/") && path.EndsWith(".aab")) {
+				return new byte[0];
 			}
 			if (path == "json/game_data") {
 				return Crypt(GameData(), "game_data");

@@ -83,9 +83,9 @@ namespace UnityEngine
 	{
 		internal AssetBundle(string name) { this.name = name; }
 
-		public Object mainAsset { get { return GameObject.Placeholder(name); } }
+		public Object mainAsset { get { return Resources.Blank(name, null); } }
 
-		public Object Load(string name) { return GameObject.Placeholder(name); }
+		public Object Load(string name) { return Resources.Blank(name, null); }
 		public Object Load(string name, Type type) { return Resources.Blank(name, type); }
 
 		public void Unload(bool unloadAllLoadedObjects) { }
@@ -127,18 +127,12 @@ namespace UnityEngine
 				t.bytes = File.ReadAllBytes(file);
 				return t;
 			}
-			Object blank = Blank(Path.GetFileName(path), type);
-			string parts = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
-			if (blank is GameObject && File.Exists(parts))
-			{
-				Parts((GameObject)blank, File.ReadAllLines(parts));
-			}
-			return blank;
+			return Blank(Path.GetFileName(path), type);
 		}
 
 		/// <summary>
-		/// The art is missing, but a screen needs its prefab's parts and what they carry: a `.prefab` file beside
-		/// the data files lists them, a part a line: its path under the root, then component names, each followed
+		/// The art is missing, but a screen needs its prefab's parts and what they carry: `prefab/<name>.prefab`
+		/// beside the data files lists them, a part a line: its path under the root, then component names, each followed
 		/// by its fields or properties as name=value (a number, a text, an x,y,z vector, or the name of a component
 		/// on the same part). A component the part has already is set, not added again.
 		/// </summary>
@@ -198,7 +192,13 @@ namespace UnityEngine
 		{
 			if (type == null || type == typeof(Object) || type == typeof(GameObject))
 			{
-				return GameObject.Placeholder(name);
+				GameObject go = GameObject.Placeholder(name);
+				string parts = Path.Combine(AppContext.BaseDirectory, "Resources", "prefab", name + ".prefab");
+				if (File.Exists(parts))
+				{
+					Parts(go, File.ReadAllLines(parts));
+				}
+				return go;
 			}
 			if (typeof(Component).IsAssignableFrom(type))
 			{
