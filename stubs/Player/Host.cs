@@ -136,7 +136,7 @@ namespace PlayerHost
 			return sb.ToString();
 		}
 
-		/// <summary>The text of a TextMesh, or of the game's own Text component (its m_str).</summary>
+		/// <summary>The text of a TextMesh, of the game's own Text component (its m_str) or its number in digit textures (TextureNum's m_num).</summary>
 		static string TextOf(GameObject go)
 		{
 			TextMesh tm = go.GetComponent<TextMesh>();
@@ -146,10 +146,10 @@ namespace PlayerHost
 			}
 			foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
 			{
-				FieldInfo f = b.GetType().Name == "Text" ? b.GetType().GetField("m_str") : null;
+				FieldInfo f = b.GetType().Name == "Text" ? b.GetType().GetField("m_str") : b.GetType().Name == "TextureNum" ? b.GetType().GetField("m_num") : null;
 				if (f != null)
 				{
-					return (string)f.GetValue(b);
+					return Convert.ToString(f.GetValue(b));
 				}
 			}
 			return null;

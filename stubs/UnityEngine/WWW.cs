@@ -133,8 +133,8 @@ namespace UnityEngine
 		/// <summary>
 		/// The art is missing, but a screen needs its prefab's parts and what they carry: `prefab/<name>.prefab`
 		/// beside the data files lists them, a part a line: its path under the root, then component names, each followed
-		/// by its fields or properties as name=value (a number, a text, an x,y,z vector, or the name of a component
-		/// on the same part). A component the part has already is set, not added again.
+		/// by its fields or properties as name=value (a number, a text, an x,y,z vector, an array's length, or the
+		/// name of a component on the same part). A component the part has already is set, not added again.
 		/// </summary>
 		static void Parts(GameObject root, string[] lines)
 		{
@@ -162,6 +162,7 @@ namespace UnityEngine
 					Type type = f != null ? f.FieldType : p.PropertyType;
 					string[] xyz = v.Split(',');
 					object value = typeof(Component).IsAssignableFrom(type) ? part.GetComponent(type)
+						: type.IsArray ? Array.CreateInstance(type.GetElementType(), int.Parse(v))
 						: type == typeof(Vector3) ? new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]))
 						: type.IsEnum ? Enum.Parse(type, v) : Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
 					if (f != null)
