@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The game as a player starts it: the Player's loop from the title, against the server stand-in started here on a
+// free port, with an empty data folder. Every wait is bounded by a frame count, so a broken job fails fast.
+public class StartFixture
+{
+	public readonly PlayerHost.Host Host;
+	public readonly string StateDir = Path.Combine(Path.GetTempPath(), "GameStart-" + Guid.NewGuid().ToString("N"));
+	public string AccountFile { get { return Path.Combine(Application.persistentDataPath, "account"); } }
+
+	public StartFixture()
+	{
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", StateDir + "-data");
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+		GameServer.Server.Start(port, StateDir, GameServer.Server.FindRes(), 1);
+		Host = new PlayerHost.Host();
+		Host.Start("Title");
+	}
+
+	/// <summary>Runs frames (a little apart, for the server's answers) until cond holds; false after max frames.</summary>
+	public bool Until(Func<bool> cond, int max = 1500)
+	{
+		for (int i = 0; i < max; i++)
+		{
+			if (cond())
+			{
+				return true;
+			}
+			Host.Step(1);
+			Thread.Sleep(2);
+		}
+		return cond();
+	}
+
+	/// <summary>Taps the object (or empty space: the title's "tap to start") every 30 frames until cond holds.</summary>
+	public bool TapUntil(Func<bool> cond, string obj = null)
+	{
+		int n = 0;
+		return Until(() =>
+		{
+			if (++n % 30 == 0 && !(obj != null && Host.TapObject(obj)))
+			{
+				Host.Tap(10, 10);
+			}
+			return cond();
+		});
+	}
+
+	public bool Shows(string text) { return Host.Show().Contains(text); }
+
+	/// <summary>The title waiting for a tap, its version shown (GetAppVersion answered).</summary>
+	public bool TitleWaits() { return Host.Scene == "Title" && Shows("version_num (568, 320) \"" + GL.SHORT_BUNDLE_VERSION + "\""); }
+
+	/// <summary>Back at the title as after quitting: the game's memory of the account is gone, its file stays.</summary>
+	public void Restart()
+	{
+		UserWork.UserId = 0;
+		UserWork.UserPassword = null;
+		UT.ChangeScene("Title", false);
+		Assert.True(TapUntil(TitleWaits));
+	}
+
+	/// <summary>J02 once: tap to start, accept the terms, skip the invite code.</summary>
+	public void NewAccount()
+	{
+		if (File.Exists(AccountFile))
+		{
+			return;
+		}
+		if (Host.Scene != "Title")
+		{
+			Restart();
+		}
+		Assert.True(TapUntil(TitleWaits));
+		Host.Tap(10, 10);
+		Until(() => false, 10);
+		Assert.True(TapUntil(() => Shows("T_btn_dialog_notinput"), "T_btn_op_06_doui"));
+		Assert.True(TapUntil(() => Host.Scene == "Game", "T_btn_dialog_notinput"));
+	}
+}
+
+public class StartTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public StartTests(StartFixture fixture) { f = fixture; }
+
+	[Fact]
+	public void J01TitleShowsItsPartsAndVersion()
+	{
+		if (f.Host.Scene != "Title")
+		{
+			f.Restart();
+		}
+		Assert.True(f.TapUntil(f.TitleWaits));
+		Assert.True(f.Shows("btn_op_06_doui") && f.Shows("btn_data02") && f.Shows("id_num"));
+	}
+
+	[Fact]
+	public void J02NewAccountIsSavedAndKnownToTheServer()
+	{
+		f.NewAccount();
+		Assert.True(File.ReadAllBytes(f.AccountFile).Length > 0);
+		Assert.Single(Directory.GetFiles(f.StateDir, UserWork.UserId + ".json"));
+	}
+
+	[Fact]
+	public void J06DownloadLoadsTheDataAndGoesToTheGarage()
+	{
+		f.NewAccount();
+		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
+		Assert.NotEmpty(DATA.TIPS_DATA);
+		Assert.NotEmpty(DATA._CHARA_SCALE);
+		Assert.Null(GL.m_map.m_api);
+	}
+
+	[Fact]
+	public void J03LoginWithTheSavedAccount()
+	{
+		f.NewAccount();
+		int id = UserWork.UserId;
+		f.Restart();
+		f.Host.Tap(10, 10);
+		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
+		Assert.Equal(id, UserWork.UserId);
+		Assert.Single(Directory.GetFiles(f.StateDir, "*.json"));
+	}
+
+	[Fact]
+	public void J08GarageTopShowsGoldAndFuel()
+	{
+		f.NewAccount();
+		// A player past the tutorial, as the server keeps him.
+		string state = Path.Combine(f.StateDir, UserWork.UserId + ".json");
+		File.WriteAllText(state, Regex.Replace(File.ReadAllText(state), "\"tutorial_point\": *\\d+", "\"tutorial_point\":999"));
+		f.Restart();
+		f.Host.Tap(10, 10);
+		Assert.True(f.Until(() => f.Shows("mainst_coin_g (") && f.Shows("mainst_nenryo_bunbo (")));
+		Assert.True(f.Until(() => f.Shows("mainst_coin_g (568, 320) \"" + UserWork.Gold + "\"")));
+		Assert.True(f.Shows("mainst_nenryo_bunshi (568, 320) \"" + UserWork.GetFuel() + "\""));
+	}
+}
