@@ -59,8 +59,15 @@ public class StartFixture
 
 	public bool Shows(string text) { return Host.Show().Contains(text); }
 
+	/// <summary>The text or number `show` gives for the named part, or null when it is not on screen.</summary>
+	public string TextOf(string part)
+	{
+		Match m = Regex.Match(Host.Show(), "^  " + part + " \\([^)]*\\) \"(.*)\"$", RegexOptions.Multiline);
+		return m.Success ? m.Groups[1].Value : null;
+	}
+
 	/// <summary>The title waiting for a tap, its version shown (GetAppVersion answered).</summary>
-	public bool TitleWaits() { return Host.Scene == "Title" && Shows("version_num (568, 320) \"" + GL.SHORT_BUNDLE_VERSION + "\""); }
+	public bool TitleWaits() { return Host.Scene == "Title" && TextOf("version_num") == GL.SHORT_BUNDLE_VERSION; }
 
 	/// <summary>Back at the title as after quitting: the game's memory of the account is gone, its file stays.</summary>
 	public void Restart()
@@ -146,8 +153,9 @@ public class StartTests : IClassFixture<StartFixture>
 		File.WriteAllText(state, Regex.Replace(File.ReadAllText(state), "\"tutorial_point\": *\\d+", "\"tutorial_point\":999"));
 		f.Restart();
 		f.Host.Tap(10, 10);
-		Assert.True(f.Until(() => f.Shows("mainst_coin_g (") && f.Shows("mainst_nenryo_bunbo (")));
-		Assert.True(f.Until(() => f.Shows("mainst_coin_g (568, 320) \"" + UserWork.Gold + "\"")));
-		Assert.True(f.Shows("mainst_nenryo_bunshi (568, 320) \"" + UserWork.GetFuel() + "\""));
+		Assert.True(f.Until(() => f.TextOf("coin_g") != null));
+		Assert.Equal(UserWork.Gold.ToString(), f.TextOf("coin_g"));
+		Assert.Equal(UserWork.GetFuel().ToString(), f.TextOf("nenryo_bunshi"));
+		Assert.Equal(UserWork.CurrentTeam.name, f.TextOf("text_garage_teanname"));
 	}
 }
