@@ -127,8 +127,10 @@ public class StartTests : IClassFixture<StartFixture>
 	{
 		f.NewAccount();
 		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
-		Assert.NotEmpty(DATA.TIPS_DATA);
-		Assert.NotEmpty(DATA._CHARA_SCALE);
+		foreach (System.Reflection.FieldInfo table in typeof(DATA).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+		{
+			Assert.True(!table.FieldType.IsArray || table.GetValue(null) != null, table.Name);
+		}
 		Assert.Null(GL.m_map.m_api);
 	}
 
