@@ -89,7 +89,7 @@ namespace GameServer
 			string field = Player.FacilityField[c.I(1)];
 			JsonData next = Player.Facility(c.I(1), Int(a[field]) + 1);
 			if (next == null) {
-				return c.Fail(ERROR_FACILITY_MAX_LEVEL_PARKING + (c.I(1) == 3 ? 1 : 0));
+				return c.Fail(c.I(1) == 3 ? ERROR_FACILITY_MAX_LEVEL_WAREHOUSE : ERROR_FACILITY_MAX_LEVEL_PARKING);
 			}
 			if (Int(a["gold"]) < Int(next["gold"]) || Int(a["old_iron"]) < Int(next["tetukuzu"]) || Int(a["high_tech_scrap"]) < Int(next["scrap"]) || Int(a["lumber"]) < Int(next["mokuzai"])) {
 				return c.Fail(ERROR_MATERIAL_SHORTAGE);
@@ -588,7 +588,7 @@ namespace GameServer
 					return c.Fail(ERROR_DATA_MISMATCH);
 				}
 				if (Int(part["item_para_1_3"]) == Int(pp["color"])) {
-					return c.Fail(4051);
+					return c.Fail(ERROR_PAINT_NOT_CHANGE);
 				}
 				gold += Player.Catego(Int(part["item_no"])) == T_SYASI ? PAINT_CHASSIS : PAINT_WEAPON;
 			}

@@ -68,7 +68,7 @@ namespace GameServer
 			JsonData quest = quests[id];
 			JsonData team = Each(p["team"]).FirstOrDefault(t => Int(t["user_team_id"]) == c.I(2));
 			if (team == null || Enumerable.Range(1, 3).All(i => Int(team["set_character_" + i]) <= 0)) {
-				return c.Fail(4042);
+				return c.Fail(ERROR_NOTRUN_EMPTY_CHARACTER);
 			}
 			if (fuel) {
 				if (Player.Fuel(p) < Int(quest["use_fuel"])) {
@@ -322,7 +322,7 @@ namespace GameServer
 		{
 			JsonData g = Table("server/gacha.json").ContainsKey(kind) ? Table("server/gacha.json")[kind] : null;
 			if (g == null || times <= 0 || (c.Args.Count > 3 && kind != "tutorial" && c.I(3) != Int(g["id"]))) {
-				return c.Fail(2054);
+				return c.Fail(ERROR_GACHA_UPDATED);
 			}
 			if (kind == "tutorial") {
 				if (Int(c.P["tutorial_gacha"]) != 0) {
