@@ -78,10 +78,10 @@ public partial class mm4
 				{
 					jyunban_warikomi((int)fad);
 				}
-				// Zero in column 0 picks message 116 or 117 by whether the species is a leader.
+				// Zero in column 0 picks message 116 or 117 by the species' appearance type.
 				if ((int)e[b][0] == 0)
 				{
-					if ((int)new GDCMonData(f).leader == 1)
+					if ((int)new GDCMonData(f).Toujyou_type == 1)
 					{
 						ShowBattleMessage((int)fad, 0, (int)(uint)116);
 					}
