@@ -21,7 +21,7 @@ public class AgapiTests
 	static Driver s_driver;
 
 	/// <summary>Runs a coroutine on GL's behaviour, a frame at a time, until it ends.</summary>
-	static void Run(IEnumerator routine)
+	internal static void Run(IEnumerator routine)
 	{
 		Environment.SetEnvironmentVariable("GAME_SERVER", s_server);
 		GL.m_instance = s_driver;
@@ -41,7 +41,7 @@ public class AgapiTests
 	}
 
 	/// <summary>Starts the server, loads the master data and makes an account, once.</summary>
-	static void Setup()
+	internal static void Setup()
 	{
 		if (s_state != null) {
 			return;
