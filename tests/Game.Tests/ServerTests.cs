@@ -66,6 +66,16 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
+	public void Resources_MasterDataLoadsFromTheServersTarBall()
+	{
+		DATA.QUEST_DATA = null;
+		Run(DATA.StartInitialize());
+		Assert.Equal(1, UserWork.DataVersion);
+		Assert.Equal("1001", DATA.QUEST_DATA[1].map_id);
+		Assert.Equal(38, (int)DATA.ITEM_DATA[26]._catego);
+	}
+
+	[Fact]
 	public void Account_CreatedAccountLogsInAndSeesItsGarage()
 	{
 		int created = NewPlayer();
