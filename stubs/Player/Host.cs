@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 
-namespace Player
+namespace PlayerHost
 {
 	public class Host
 	{

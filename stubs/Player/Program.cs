@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
 
-namespace Player
+namespace PlayerHost
 {
 	public static class Program
 	{

@@ -29,7 +29,7 @@ public class InputTests
 	[Fact]
 	public void TapOnAButtonGivesItsIdOnRelease()
 	{
-		Player.Host host = new Player.Host();
+		PlayerHost.Host host = new PlayerHost.Host();
 		GameObject screen = MakeButton(LAYER.UI);
 
 		host.Tap(Screen.width / 2f, Screen.height / 2f);
@@ -54,7 +54,7 @@ public class InputTests
 	[Fact]
 	public void QuickSlideIsAFlickInItsDirection()
 	{
-		Player.Host host = new Player.Host();
+		PlayerHost.Host host = new PlayerHost.Host();
 		GameObject screen = MakeButton(LAYER.UI);
 
 		Input.QueueSlide(new Vector2(800f, 320f), new Vector2(500f, 330f));
@@ -74,7 +74,7 @@ public class InputTests
 	[Fact]
 	public void DisabledLayerTakesNoTouch()
 	{
-		Player.Host host = new Player.Host();
+		PlayerHost.Host host = new PlayerHost.Host();
 		GameObject screen = MakeButton(LAYER.USER_9);
 
 		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, true);
