@@ -12,6 +12,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient s_http = new HttpClient();
 		readonly Task m_task;
+		readonly int m_frame = Time.frameCount;
 		byte[] m_bytes;
 		string m_error;
 
@@ -63,7 +64,8 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 
 		public string url { get; private set; }
-		public bool isDone { get { return m_task.IsCompleted; } }
+		/// <summary>As in the engine, a download is seen done from the next frame on, never in the frame that started it.</summary>
+		public bool isDone { get { return m_task.IsCompleted && Time.frameCount != m_frame; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public ThreadPriority threadPriority { get; set; }
 		public string error { get { return isDone ? m_error : null; } }

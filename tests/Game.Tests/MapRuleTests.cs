@@ -103,7 +103,7 @@ public class MapRuleTests
 			IEnumerator wait = ctx.WaitForDownload();
 			wait.MoveNext();
 			UnityEngine.WWW www = (UnityEngine.WWW)wait.Current;
-			while (!www.isDone) Thread.Sleep(10);
+			while (!www.isDone) { Thread.Sleep(10); UnityEngine.PlayerLoop.Frame(0.033f); }
 
 			Assert.Null(ctx.GetError());
 			QUEST_MAP_DATA[] map = ctx.GetResult();
