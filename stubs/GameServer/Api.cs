@@ -2,7 +2,10 @@
 // AGAPI.SERVER_URL's path and gets an AGResult {code, error_message, sequence, time, value} back as
 // JSON, each object tagged in "__class" with the game's class name. Entry "Group.Name" is answered by
 // the private static method Name(Call) of class Group in this namespace. The player state is one JSON file a
-// player under the state folder, kept in the shape of the game's own AG* objects.
+// player under the state folder, kept in the shape of the game's own AG* objects. Bodies are read and
+// written as LitJson JsonData in UcssCodec's format (DateTime as "yyyy-MM-dd HH:mm:ss"), not through
+// UcssCodec itself: it makes the game's classes of tagged objects wherever the game's assembly is loaded
+// (the in-process tests), and the server works on plain data.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
