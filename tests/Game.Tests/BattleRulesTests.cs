@@ -1,0 +1,89 @@
+using Xunit;
+
+/// <summary>
+/// The battle's rules as BattleMMS drives them through mm4: damage and kill, a miss, a status
+/// change, turn order and the win/lose checks.
+/// </summary>
+public class BattleRulesTests
+{
+	private static SB_ATK Setup()
+	{
+		mm4.btl_para = new SB_PARA[23];
+		for (int i = 0; i < 23; i++) mm4.btl_para[i] = new SB_PARA();
+		SB_PARA pc = mm4.btl_para[0];
+		pc.id = 1; pc.seizon = 1; pc.type = 0; pc.grp = 0; pc.chinou = -1; pc.hp = pc.hp_max = 50; pc.subayasa = 200;
+		SB_PARA mon = mm4.btl_para[13];
+		mon.id = 14; mon.seizon = 1; mon.type = 3; mon.grp = 1; mon.chinou = -1; mon.hp = mon.hp_max = 100;
+		mon.exp = 7; mon.gold = 9; mon.subayasa = 10;
+		for (int i = 0; i < mon.zokusei.Length; i++) mon.zokusei[i] = 100;
+		mm4.btl_flg = 0; mm4.ࢁࣁ = 0; mm4.fao = 0;
+		mm4.fac = 0; mm4.fad = 13; mm4.fah = 0;
+		return new SB_ATK();
+	}
+
+	[Fact]
+	public void DamageThenKillEndsTheBattleWon()
+	{
+		SB_ATK atk = Setup();
+		mm4.fae = 30;
+		mm4.HP_genzan(atk, 0, 1, 0);
+		Assert.Equal(70u, mm4.btl_para[13].hp);
+		Assert.Equal(30, atk.data1);
+		mm4.btl_win_check();
+		Assert.Equal(0, mm4.btl_flg);
+		mm4.fae = 80;                      // more than is left: 70 is dealt and the enemy falls
+		mm4.HP_genzan(atk, 0, 1, 0);
+		Assert.Equal(70, atk.data1);
+		Assert.Equal((short)DMG_KEKKA.DMG_KEKKA_SIBOU, atk.data3);
+		Assert.Equal(0, mm4.btl_para[13].seizon);
+		Assert.Equal(7u, mm4.ࢁࣁ);
+		Assert.Equal(9u, mm4.fao);
+		mm4.btl_win_check();
+		Assert.Equal(mm4.BTL_WIN, mm4.btl_flg);
+	}
+
+	[Fact]
+	public void MissLeavesHpAndMarksTheMiss()
+	{
+		SB_ATK atk = Setup();
+		mm4.btl_para[0].miss_ritu = 100;
+		mm4.fae = 30;
+		mm4.HP_genzan(atk, 1, 0, 0);
+		Assert.Equal(2, atk.data2);
+		Assert.Equal(100u, mm4.btl_para[13].hp);
+		Assert.Equal(-1, mm4.btl_para[13].dmg_f);
+	}
+
+	[Fact]
+	public void SleepStopsTheTargetAndIsCured()
+	{
+		SB_ATK atk = Setup();
+		mm4.btl_para[13].act = 1;
+		mm4.jyoutai_henka(atk, mm4.J_NERU_NO, 100, 1);
+		Assert.Equal(mm4.J_NERU_FLG, mm4.btl_para[13].jyotai & mm4.J_NERU_FLG);
+		Assert.Equal(-2, mm4.btl_para[13].act);
+		mm4.jyotai_cler(atk, mm4.J_NERU_NO, 100, 0);
+		Assert.Equal(0u, mm4.btl_para[13].jyotai);
+		Assert.Equal(1, atk.data1);
+	}
+
+	[Fact]
+	public void FasterUnitActsFirst()
+	{
+		Setup();
+		// speed 200 rolls 100..200, speed 10 rolls 5..10, so the party member leads the order
+		typeof(mm4).GetMethod("ࢡ", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+		Assert.Equal(0, mm4.ezk[0]);
+		Assert.Equal(13, mm4.ezk[1]);
+		Assert.Equal(-1, mm4.ezk[2]);
+	}
+
+	[Fact]
+	public void PartyDownLosesTheBattle()
+	{
+		Setup();
+		mm4.btl_para[0].jyotai |= mm4.J_SINI_FLG;
+		mm4.btl_lose_check();
+		Assert.Equal(mm4.BTL_LOSE, mm4.btl_flg);
+	}
+}
