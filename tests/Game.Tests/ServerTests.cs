@@ -76,6 +76,29 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
+	public void Resources_EveryChassisHasItsWeaponHoles()
+	{
+		// The equip list's rule (CUiScroll): a weapon goes in hole i when GetAnaType gives its kind.
+		var kinds = new[] { ITEM_CATEGO.CATEGO_T_TAIHOU, ITEM_CATEGO.CATEGO_T_KIJUU, ITEM_CATEGO.CATEGO_T_SE };
+		var found = new System.Collections.Generic.HashSet<valnetor.ST_ANA_TYPE>();
+		for (int no = 0; no < DATA.ITEM_DATA.Length; no++) {
+			if ((ITEM_CATEGO)DATA.ITEM_DATA[no]._catego != ITEM_CATEGO.CATEGO_T_SYASI) {
+				continue;
+			}
+			var tank = new valnetor.GDTank(new _STANK());
+			tank.geu[0] = new _ST_ITEM { no = (ushort)no };
+			for (int i = 0; i < 5; i++) {
+				foreach (ITEM_CATEGO kind in kinds) {
+					found.Add(tank.GetAnaType(i, kind));
+					Assert.InRange(tank.GetAnaData(i, kind).Type, 0, DATA.ST_KAIZOU_DATA.Length - 1);
+				}
+			}
+		}
+		Assert.Superset(found, new System.Collections.Generic.HashSet<valnetor.ST_ANA_TYPE> {
+			valnetor.ST_ANA_TYPE.ST_ANA_TAIHO, valnetor.ST_ANA_TYPE.ST_ANA_KIJYU, valnetor.ST_ANA_TYPE.ST_ANA_SE });
+	}
+
+	[Fact]
 	public void Account_CreatedAccountLogsInAndSeesItsGarage()
 	{
 		int created = NewPlayer();
