@@ -2,7 +2,7 @@ using Xunit;
 
 /// <summary>
 /// The battle's rules as BattleMMS drives them through mm4: damage and kill, a miss, a status
-/// change, turn order and the win/lose checks.
+/// change, turn order, the win/lose checks and the turn-over index.
 /// </summary>
 public class BattleRulesTests
 {
@@ -76,6 +76,19 @@ public class BattleRulesTests
 		Assert.Equal(0, mm4.ezk[0]);
 		Assert.Equal(13, mm4.ezk[1]);
 		Assert.Equal(-1, mm4.ezk[2]);
+	}
+
+	[Fact]
+	public void TurnOverIndexIsTheShareOfLiveEnemyHpTaken()
+	{
+		Setup();
+		// At the turn limit BattleMMS hands this index to start_turn_over: 50 of 100 HP left is 50,
+		// and a fallen enemy's HP does not count.
+		mm4.btl_para[13].hp = 50;
+		SB_PARA dead = mm4.btl_para[14];
+		dead.id = 15; dead.seizon = 0; dead.grp = 1; dead.hp_max = 100;
+		mm4.gekihasisu_check();
+		Assert.Equal(50, mm4.gekiha_flg);
 	}
 
 	[Fact]
