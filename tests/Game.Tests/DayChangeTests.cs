@@ -17,6 +17,7 @@ public class DayChangeTests
 	{
 		const BindingFlags priv = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 		FieldInfo update = typeof(Menu).GetField("s_day_update", priv);
+		MethodInfo startDay = typeof(Menu).GetMethod("StartDay", priv);
 		UserWork.TutorialPoint = 999;
 		Menu.ResetStartDay();
 		GameObject go = new GameObject("Menu");
@@ -28,7 +29,7 @@ public class DayChangeTests
 		try
 		{
 			UserWork.SetServerTime(new DateTime(2026, 1, 1, 23, 0, 0));
-			menu.StartCoroutine((IEnumerator)typeof(Menu).GetMethod("StartDay", priv).Invoke(menu, null));
+			menu.StartCoroutine((IEnumerator)startDay.Invoke(menu, null));
 			Frames(2);
 			UserWork.SetServerTime(new DateTime(2026, 1, 2, 4, 59, 0));
 			Frames(15);
@@ -39,7 +40,7 @@ public class DayChangeTests
 
 			// Back at the title the watch starts again from the new day.
 			Menu.ResetStartDay();
-			menu.StartCoroutine((IEnumerator)typeof(Menu).GetMethod("StartDay", priv).Invoke(menu, null));
+			menu.StartCoroutine((IEnumerator)startDay.Invoke(menu, null));
 			Frames(15);
 			Assert.False((bool)update.GetValue(null));
 		}
