@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using valnetor;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
-
 /// <summary>
 /// Client-side copy of the player's state. Server replies are applied through the On* methods, and
 /// the rest of the game reads it back through these getters.
