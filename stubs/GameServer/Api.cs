@@ -2,7 +2,10 @@
 // AGAPI.SERVER_URL's path and gets an AGResult {code, error_message, sequence, time, value} back as
 // JSON, each object tagged in "__class" with the game's class name. Entry "Group.Name" is answered by
 // the private static method Name(Call) of class Group in this namespace. The player state is one JSON file a
-// player under the state folder, kept in the shape of the game's own AG* objects.
+// player under the state folder, kept in the shape of the game's own AG* objects. Bodies are read and
+// written as LitJson JsonData in UcssCodec's format (DateTime as "yyyy-MM-dd HH:mm:ss"), not through
+// UcssCodec itself: it makes the game's classes of tagged objects wherever the game's assembly is loaded
+// (the in-process tests), and the server works on plain data.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -35,13 +38,14 @@ namespace GameServer
 	static class Api
 	{
 		// AGError.cs
-		public const int SUCCESS_DATA_EMPTY = 1, ERROR_SESSION = 1011, ERROR_UNKNOWN = 2008, ERROR_DATA_TAKEOVER = 3010,
+		public const int ERROR_SESSION = 1011, ERROR_UNKNOWN = 2008, ERROR_SERVER = 2009, ERROR_DATA_TAKEOVER = 3010,
 			ERROR_DATA_MISMATCH = 3012, ERROR_COIN_SHORTAGE = 7013, ERROR_COIN_BUY_OVER = 4014, ERROR_FUEL_FULLCHARGE = 4016,
 			ERROR_FUEL_SHORTAGE = 6017, ERROR_FRIEND_MAX_OPPONENT = 4018, ERROR_FRIEND_MAX_MY = 4019, ERROR_FRIEND_FRENDLY = 4020,
 			ERROR_FRIEND_REQUESTED = 4022, ERROR_WORD_OVER = 4026, ERROR_WORD_EMPTY = 4027, ERROR_TARGET_NOT_FOUND = 4028,
 			ERROR_TARGET_MYSELF = 4029, ERROR_SERIALCODE_INVALID = 4030, ERROR_SERIALCODE_USED = 4031, ERROR_MATERIAL_SHORTAGE = 4033,
 			ERROR_FACILITY_MAX_LEVEL_PARKING = 4036, ERROR_DATA_TAKEOVER_AUTHENTICATION = 4038, ERROR_DATA_TAKEOVER_OUT_PERIOD = 4039,
-			ERROR_INVITE_UNAVAILABLE = 4040, ERROR_TEAM_OVERLAP_CHARACTER = 4045, ERROR_FUEL_MAX_SHORTAGE = 4046, ERROR_LAST_PARTS = 4047,
+			ERROR_INVITE_UNAVAILABLE = 4040, ERROR_NOTRUN_EMPTY_CHARACTER = 4042, ERROR_TEAM_OVERLAP_CHARACTER = 4045,
+			ERROR_PAINT_NOT_CHANGE = 4051, ERROR_GACHA_UPDATED = 2054, ERROR_FACILITY_MAX_LEVEL_WAREHOUSE = 4037,
 			ERROR_ITEM_THROW_AWAY = 4050, ERROR_INVALID_BIRTHDAY = 4053, ERROR_MAX_CUSTOM_LEVEL = 4062, ERROR_PAINT_SHORTAGE = 4063;
 
 		/// <summary>Entries a client may send before it has a session.</summary>
@@ -83,8 +87,6 @@ namespace GameServer
 			res["value"] = value;
 			return res.ToJson();
 		}
-
-		public const int ERROR_SERVER = 2009;
 
 		/// <summary>The player whose session id the request's AGSession carries, else null.</summary>
 		static JsonData Session(JsonData session)
