@@ -9,9 +9,10 @@ using Xunit;
 
 // The game as a player starts it: the Player's loop from the title, against the server stand-in started here on a
 // free port, with an empty data folder. Every wait is bounded by a frame count, so a broken job fails fast.
-public class StartFixture
+public class StartFixture : IDisposable
 {
 	public readonly PlayerHost.Host Host;
+	readonly UnityEngine.Object[] before;
 	public readonly string StateDir = Path.Combine(Path.GetTempPath(), "GameStart-" + Guid.NewGuid().ToString("N"));
 	public string AccountFile { get { return Path.Combine(Application.persistentDataPath, "account"); } }
 
@@ -24,8 +25,24 @@ public class StartFixture
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", StateDir + "-data");
 		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 		GameServer.Server.Start(port, StateDir, GameServer.Server.FindRes(), 1);
+		before = UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
 		Host = new PlayerHost.Host();
-		Host.Start("Title");
+		// As the player loads the first scene; what other tests left kept on load stays, as the game's own would.
+		Application.LoadLevel("Title");
+		Host.Step(1);
+	}
+
+	/// <summary>The game quits: the objects it made go and its managers are made anew at the next start, as in a new process.</summary>
+	public void Dispose()
+	{
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+		{
+			if (Array.IndexOf(before, o) < 0 && ((GameObject)o).transform.parent == null)
+			{
+				UnityEngine.Object.DestroyImmediate(o);
+			}
+		}
+		typeof(GL).GetField("m_init", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 	}
 
 	/// <summary>Runs frames (a little apart, for the server's answers) until cond holds; false after max frames.</summary>
