@@ -9,9 +9,7 @@ namespace UnityEngine
 {
 	public enum ThreadPriority
 	{
-		Low = 0,
 		BelowNormal = 1,
-		Normal = 2,
 		High = 4
 	}
 
@@ -23,7 +21,6 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error = 0,
-		Assert = 1,
 		Warning = 2,
 		Log = 3,
 		Exception = 4

@@ -9,9 +9,7 @@ namespace UnityEngine
 	{
 		Skybox = 1,
 		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
+		Depth = 3
 	}
 
 	public class Camera : Behaviour
@@ -97,8 +95,6 @@ namespace UnityEngine
 			Vector3 l = new Vector3((v.x * 2f - 1f) * half.x, (v.y * 2f - 1f) * half.y, v.z);
 			return transform.position + transform.rotation * l;
 		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(ScreenToViewportPoint(s)); }
 
 		public Ray ScreenPointToRay(Vector3 s)
 		{

@@ -44,7 +44,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool activeSelf { get { return m_activeSelf; } }
 
 		public bool activeInHierarchy
 		{

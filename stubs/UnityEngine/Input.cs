@@ -8,14 +8,12 @@ namespace UnityEngine
 	{
 		Began = 0,
 		Moved = 1,
-		Stationary = 2,
 		Ended = 3,
 		Canceled = 4
 	}
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public float deltaTime { get; set; }
@@ -40,17 +38,11 @@ namespace UnityEngine
 		static Touch[] s_touches = new Touch[0];
 		static Vector2 s_last;
 
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static int touchCount { get { return s_touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
-		public static Vector3 mousePosition { get { return s_last; } }
-		public static bool anyKey { get { return s_touches.Length > 0; } }
-		public static bool anyKeyDown { get { return GetMouseButtonDown(0); } }
 
-		public static bool GetMouseButton(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase != TouchPhase.Ended; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Began; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Ended; }
 
 		/// <summary>Queues a tap at a screen point (origin bottom left): down one frame, up the next.</summary>
 		public static void QueueTap(Vector2 position) { QueueTap(position, null); }
@@ -95,12 +87,7 @@ namespace UnityEngine
 	{
 		Default = 0,
 		ASCIICapable = 1,
-		NumbersAndPunctuation = 2,
-		URL = 3,
-		NumberPad = 4,
-		PhonePad = 5,
-		NamePhonePad = 6,
-		EmailAddress = 7
+		NumberPad = 4
 	}
 
 	public class TouchScreenKeyboard
@@ -108,8 +95,6 @@ namespace UnityEngine
 		/// <summary>The keyboard that is open now, if any; the host's text command answers it.</summary>
 		public static TouchScreenKeyboard current { get; private set; }
 
-		public static bool hideInput { get; set; }
-		public static bool isSupported { get { return true; } }
 		public static bool visible { get { return current != null && current.active; } }
 
 		public string text { get; set; }
@@ -118,13 +103,7 @@ namespace UnityEngine
 		public bool wasCanceled { get; private set; }
 		public TouchScreenKeyboardType type { get; private set; }
 
-		public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default); }
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return Open(text, keyboardType, true, false, false, false, ""); }
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection) { return Open(text, keyboardType, autocorrection, false, false, false, ""); }
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline) { return Open(text, keyboardType, autocorrection, multiline, false, false, ""); }
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure) { return Open(text, keyboardType, autocorrection, multiline, secure, false, ""); }
-
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
 		{
 			TouchScreenKeyboard k = new TouchScreenKeyboard();
 			k.text = text ?? "";
@@ -158,7 +137,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)

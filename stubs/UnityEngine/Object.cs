@@ -8,11 +8,7 @@ namespace UnityEngine
 	public enum HideFlags
 	{
 		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSave = 4,
-		NotEditable = 8,
-		HideAndDontSave = 13
+		DontSave = 4
 	}
 
 	public class Object
@@ -24,8 +20,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
 		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID() { return m_id; }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 

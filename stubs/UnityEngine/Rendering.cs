@@ -10,37 +10,24 @@ namespace UnityEngine
 	public enum FilterMode
 	{
 		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2
+		Bilinear = 1
 	}
 
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5
+		RGB24 = 3
 	}
 
 	public enum TextAlignment
 	{
 		Left = 0,
-		Center = 1,
-		Right = 2
+		Center = 1
 	}
 
 	public enum TextAnchor
 	{
 		UpperLeft = 0,
-		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
-		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8
+		MiddleCenter = 4
 	}
 
 	public class Renderer : Component

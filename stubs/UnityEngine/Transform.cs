@@ -104,8 +104,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild(string name) { return Find(name); }
-
 		public Matrix4x4 localToWorldMatrix
 		{
 			get

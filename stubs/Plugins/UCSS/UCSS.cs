@@ -6,11 +6,6 @@ using System.Collections.Generic;
 
 public static class UCSS
 {
-	/// <summary>The plug-in's XML helpers; the game names them but calls none.</summary>
-	public static class XmlUtil
-	{
-	}
-
 	static readonly Dictionary<string, AMFProtocol> services = new Dictionary<string, AMFProtocol> ();
 	static readonly Dictionary<string, AMFRequest> pending = new Dictionary<string, AMFRequest> ();
 	static readonly Queue<Action> callbacks = new Queue<Action> ();
