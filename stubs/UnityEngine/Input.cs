@@ -15,9 +15,6 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -36,13 +33,9 @@ namespace UnityEngine
 		/// <summary>The object a tap was aimed at by name: with art missing, parts may overlap, so ray casts prefer it.</summary>
 		internal static GameObject s_target;
 		static Touch[] s_touches = new Touch[0];
-		static Vector2 s_last;
 
 		public static int touchCount { get { return s_touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
-
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_touches.Length > 0 && s_touches[0].phase == TouchPhase.Began; }
 
 		/// <summary>Queues a tap at a screen point (origin bottom left): down one frame, up the next.</summary>
 		public static void QueueTap(Vector2 position) { QueueTap(position, null); }
@@ -73,11 +66,7 @@ namespace UnityEngine
 			Step e = s_queue.Dequeue();
 			Touch t = new Touch();
 			t.position = e.position;
-			t.deltaPosition = e.position - s_last;
-			t.deltaTime = Time.deltaTime;
-			t.tapCount = 1;
 			t.phase = e.phase;
-			s_last = e.position;
 			s_target = e.target;
 			s_touches = new Touch[] { t };
 		}
