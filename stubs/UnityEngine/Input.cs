@@ -84,19 +84,15 @@ namespace UnityEngine
 		/// <summary>The keyboard that is open now, if any; the host's text command answers it.</summary>
 		public static TouchScreenKeyboard current { get; private set; }
 
-		public static bool visible { get { return current != null && current.active; } }
-
 		public string text { get; set; }
 		public bool active { get; set; }
 		public bool done { get; private set; }
 		public bool wasCanceled { get; private set; }
-		public TouchScreenKeyboardType type { get; private set; }
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
 		{
 			TouchScreenKeyboard k = new TouchScreenKeyboard();
 			k.text = text ?? "";
-			k.type = keyboardType;
 			k.active = true;
 			current = k;
 			return k;
@@ -169,28 +165,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-
-		/// <summary>The nearest hit of an enabled collider on an active object in layerMask.</summary>
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			hitInfo = new RaycastHit();
-			foreach (RaycastHit h in RaycastAll(ray, distance, layerMask))
-			{
-				if (hitInfo.collider == null || h.distance < hitInfo.distance)
-				{
-					hitInfo = h;
-				}
-			}
-			return hitInfo.collider != null;
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
-
 		/// <summary>Every hit; when a tap is aimed at an object (art is missing, so parts may overlap) and the ray
 		/// hits it, only the hits on it.</summary>
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)

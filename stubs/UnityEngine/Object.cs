@@ -83,8 +83,6 @@ namespace UnityEngine
 			return (Object[])found;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
 		public static Object Instantiate(Object original)
 		{
 			return Instantiate(original, null);
