@@ -59,7 +59,6 @@ namespace UnityEngine
 		}
 
 		public bool IsPlaying(string name) { return false; }
-		public bool Play() { return clip != null; }
 		public bool Play(string animation) { return this[animation] != null; }
 		public AnimationState PlayQueued(string animation) { return this[animation]; }
 		public void Stop() { }

@@ -96,8 +96,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Component AddComponent(string className) { return AddComponent(FindType(className)); }
-
 		internal static Type FindType(string className)
 		{
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
@@ -123,12 +121,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public Component GetComponent(string type)
-		{
-			Type t = FindType(type);
-			return t == null ? null : GetComponent(t);
 		}
 
 		public T[] GetComponents<T>()
@@ -161,8 +153,6 @@ namespace UnityEngine
 			}
 			return list.ToArray();
 		}
-
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{

@@ -77,13 +77,6 @@ namespace UnityEngine
 			color = Color.white;
 		}
 
-		public Material(Material source)
-		{
-			shader = source.shader;
-			name = source.name;
-			m_props = new Dictionary<string, object>(source.m_props);
-		}
-
 		public Shader shader { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }

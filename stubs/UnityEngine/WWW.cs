@@ -87,7 +87,6 @@ namespace UnityEngine
 
 		public Object mainAsset { get { return Resources.Blank(name, null); } }
 
-		public Object Load(string name) { return Resources.Blank(name, null); }
 		public Object Load(string name, Type type) { return Resources.Blank(name, type); }
 
 		public void Unload(bool unloadAllLoadedObjects) { }
@@ -107,11 +106,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static Object Load(string path)
-		{
-			return DataFile(path) != null ? Load(path, typeof(TextAsset)) : Load(path, typeof(GameObject));
 		}
 
 		/// <summary>A text asset from its file (null when there is none); art is missing, so anything else is blank.</summary>
