@@ -34,18 +34,6 @@ namespace UnityEngine
 
 		public float aspect { get { return pixelRect.width / pixelRect.height; } }
 
-		public static Camera main
-		{
-			get
-			{
-				foreach (Camera c in allCameras)
-				{
-					if (c.CompareTag("MainCamera")) return c;
-				}
-				return null;
-			}
-		}
-
 		/// <summary>The enabled cameras of active objects, by depth.</summary>
 		public static Camera[] allCameras
 		{

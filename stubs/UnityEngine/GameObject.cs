@@ -41,9 +41,7 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)m_components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 
 		public bool activeInHierarchy
 		{
@@ -68,8 +66,6 @@ namespace UnityEngine
 				PlayerLoop.Awaken(this);
 			}
 		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -229,7 +225,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(parent == null ? original.name + "(Clone)" : original.name);
 			go.m_placeholder = original.m_placeholder;
 			go.layer = original.layer;
-			go.tag = original.tag;
 			go.m_activeSelf = original.m_activeSelf;
 			Transform src = original.transform, dst = go.transform;
 			if (parent != null)

@@ -66,7 +66,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 		/// <summary>As in the engine, a download is seen done from the next frame on, never in the frame that started it.</summary>
 		public bool isDone { get { return m_task.IsCompleted && Time.frameCount != m_frame; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public ThreadPriority threadPriority { get; set; }
 		public string error { get { return isDone ? m_error : null; } }
 		public byte[] bytes { get { m_task.Wait(); return m_bytes; } }
@@ -182,8 +181,6 @@ namespace UnityEngine
 				Parts(null, File.ReadAllLines(file));
 			}
 		}
-
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
 		internal static Object Blank(string name, Type type)
 		{
