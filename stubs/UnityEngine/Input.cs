@@ -132,7 +132,6 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			hitInfo.point = ray.GetPoint(d);
 			hitInfo.distance = d;
 			hitInfo.collider = this;
 			return true;
