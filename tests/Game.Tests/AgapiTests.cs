@@ -17,7 +17,9 @@ public class AgapiTests
 	{
 	}
 
-	static string s_state, s_server;
+	static string s_state, s_server, s_dir;
+	static long s_user;
+	static string s_password;
 	static Driver s_driver;
 
 	/// <summary>Runs a coroutine on GL's behaviour, a frame at a time, until it ends.</summary>
@@ -40,13 +42,27 @@ public class AgapiTests
 		end();
 	}
 
-	/// <summary>Starts the server, loads the master data and makes an account, once.</summary>
-	internal static void Setup()
+	/// <summary>Starts the server and loads the master data once; makes an account again when asked or when another test has logged in as someone else.</summary>
+	internal static void Setup(bool fresh = false)
 	{
-		if (s_state != null) {
+		if (s_state != null && UserWork.UserId == s_user && UserWork.UserPassword == s_password && !fresh) {
 			return;
 		}
-		string dir = Path.Combine(Path.GetTempPath(), "agapi-tests-" + Guid.NewGuid().ToString("N"));
+		if (s_state == null) {
+			Start();
+		}
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(s_dir, "data"));
+		var ctx = AGAPI.CreateAccount("利用規約に同意");
+		Run(ctx.WaitForAPI());
+		Assert.Equal(AGAPI.APIResult.Success, ctx.result);
+		s_user = UserWork.UserId;
+		s_password = UserWork.UserPassword;
+		s_state = Path.Combine(s_dir, "state", UserWork.UserId + ".json");
+	}
+
+	static void Start()
+	{
+		string dir = s_dir = Path.Combine(Path.GetTempPath(), "agapi-tests-" + Guid.NewGuid().ToString("N"));
 		var probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -60,10 +76,6 @@ public class AgapiTests
 		AGAPI.StartInitialize();
 		Run(AGAPI.WaitForInitialize());
 		Run(DATA.StartInitialize());
-		var ctx = AGAPI.CreateAccount("利用規約に同意");
-		Run(ctx.WaitForAPI());
-		Assert.Equal(AGAPI.APIResult.Success, ctx.result);
-		s_state = Path.Combine(dir, "state", UserWork.UserId + ".json");
 	}
 
 	static JsonData State()
@@ -92,7 +104,7 @@ public class AgapiTests
 	[Fact]
 	public void LostSessionLogsInAgainAndResends()
 	{
-		Setup();
+		Setup(true);
 		JsonData p = State();
 		p["session_id"] = "lost";
 		File.WriteAllText(s_state, p.ToJson());
@@ -105,7 +117,7 @@ public class AgapiTests
 	[Fact]
 	public void NextRequestCarriesTheServersSequence()
 	{
-		Setup();
+		Setup(true);
 		var ctx = AGAPI.Friend.GetList();
 		Run(ctx.WaitForAPI());
 		int sequence = (int)State()["sequence"];

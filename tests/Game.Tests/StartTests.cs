@@ -35,6 +35,8 @@ public class StartFixture : IDisposable
 	/// <summary>The game quits: the objects it made go and its managers are made anew at the next start, as in a new process.</summary>
 	public void Dispose()
 	{
+		// The scene's requests still on their way would land in the next test's session.
+		Until(() => AGAPI.m_request_count == 0, 600);
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
 		{
 			if (Array.IndexOf(before, o) < 0 && ((GameObject)o).transform.parent == null)
