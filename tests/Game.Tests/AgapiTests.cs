@@ -17,9 +17,7 @@ public class AgapiTests
 	{
 	}
 
-	static string s_state, s_server, s_dir;
-	static long s_user;
-	static string s_password;
+	static string s_state, s_server;
 	static Driver s_driver;
 
 	/// <summary>Runs a coroutine on GL's behaviour, a frame at a time, until it ends.</summary>
@@ -42,27 +40,13 @@ public class AgapiTests
 		end();
 	}
 
-	/// <summary>Starts the server and loads the master data once; makes an account again when asked or when another test has logged in as someone else.</summary>
-	internal static void Setup(bool fresh = false)
+	/// <summary>Starts the server, loads the master data and makes an account, once.</summary>
+	internal static void Setup()
 	{
-		if (s_state != null && UserWork.UserId == s_user && UserWork.UserPassword == s_password && !fresh) {
+		if (s_state != null) {
 			return;
 		}
-		if (s_state == null) {
-			Start();
-		}
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(s_dir, "data"));
-		var ctx = AGAPI.CreateAccount("利用規約に同意");
-		Run(ctx.WaitForAPI());
-		Assert.Equal(AGAPI.APIResult.Success, ctx.result);
-		s_user = UserWork.UserId;
-		s_password = UserWork.UserPassword;
-		s_state = Path.Combine(s_dir, "state", UserWork.UserId + ".json");
-	}
-
-	static void Start()
-	{
-		string dir = s_dir = Path.Combine(Path.GetTempPath(), "agapi-tests-" + Guid.NewGuid().ToString("N"));
+		string dir = Path.Combine(Path.GetTempPath(), "agapi-tests-" + Guid.NewGuid().ToString("N"));
 		var probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -76,11 +60,18 @@ public class AgapiTests
 		AGAPI.StartInitialize();
 		Run(AGAPI.WaitForInitialize());
 		Run(DATA.StartInitialize());
+		var ctx = AGAPI.CreateAccount("利用規約に同意");
+		Run(ctx.WaitForAPI());
+		Assert.Equal(AGAPI.APIResult.Success, ctx.result);
+		s_state = dir;
 	}
+
+	/// <summary>The logged-in player's file, in the folder of the server stand-in started last (its instances share one).</summary>
+	static string StateFile { get { return Path.Combine(GameServer.Server.StateDir, UserWork.UserId + ".json"); } }
 
 	static JsonData State()
 	{
-		return JsonMapper.ToObject(File.ReadAllText(s_state));
+		return JsonMapper.ToObject(File.ReadAllText(StateFile));
 	}
 
 	[Fact]
@@ -90,7 +81,7 @@ public class AgapiTests
 		JsonData p = State();
 		p["user_admin"]["platinum_coin_free"] = 0;
 		p["user_admin"]["platinum_coin"] = 0;
-		File.WriteAllText(s_state, p.ToJson());
+		File.WriteAllText(StateFile, p.ToJson());
 		int garage = UserWork.GaragePcoin;
 		var ctx = AGAPI.FacilityUpgradePCoin(2);
 		Run(ctx.WaitForAPI());
@@ -104,10 +95,10 @@ public class AgapiTests
 	[Fact]
 	public void LostSessionLogsInAgainAndResends()
 	{
-		Setup(true);
+		Setup();
 		JsonData p = State();
 		p["session_id"] = "lost";
-		File.WriteAllText(s_state, p.ToJson());
+		File.WriteAllText(StateFile, p.ToJson());
 		var ctx = AGAPI.Friend.GetList();
 		Run(ctx.WaitForAPI());
 		Assert.Equal(AGAPI.APIResult.Success, ctx.result);
@@ -117,7 +108,7 @@ public class AgapiTests
 	[Fact]
 	public void NextRequestCarriesTheServersSequence()
 	{
-		Setup(true);
+		Setup();
 		var ctx = AGAPI.Friend.GetList();
 		Run(ctx.WaitForAPI());
 		int sequence = (int)State()["sequence"];
