@@ -114,6 +114,30 @@ public class StartFixture : IDisposable
 		Assert.True(TapUntil(() => Shows("T_btn_dialog_notinput"), "T_btn_op_06_doui"));
 		Assert.True(TapUntil(() => Host.Scene == "Game", "T_btn_dialog_notinput"));
 	}
+
+	/// <summary>The player's file that the server stand-in keeps.</summary>
+	public string StateFile { get { return Path.Combine(StateDir, UserWork.UserId + ".json"); } }
+
+	public LitJson.JsonData State() { return LitJson.JsonMapper.ToObject(File.ReadAllText(StateFile)); }
+
+	/// <summary>A new player past the tutorial (README step 5) logged in at the garage top; edit changes his server file
+	/// first, as the README's walk-throughs do.</summary>
+	public void GarageTop(Action<LitJson.JsonData> edit = null)
+	{
+		File.Delete(AccountFile);
+		NewAccount();
+		Assert.True(Until(() => Host.Scene == "Menu"));
+		LitJson.JsonData p = State();
+		p["tutorial_point"] = 999;
+		if (edit != null)
+		{
+			edit(p);
+		}
+		File.WriteAllText(StateFile, p.ToJson());
+		Restart();
+		Host.Tap(10, 10);
+		Assert.True(Until(() => TextOf("coin_g") != null));
+	}
 }
 
 public class StartTests : IClassFixture<StartFixture>
@@ -157,26 +181,20 @@ public class StartTests : IClassFixture<StartFixture>
 	public void J03LoginWithTheSavedAccount()
 	{
 		f.NewAccount();
-		int id = UserWork.UserId;
+		int id = UserWork.UserId, players = Directory.GetFiles(f.StateDir, "*.json").Length;
 		f.Restart();
 		f.Host.Tap(10, 10);
 		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
 		Assert.Equal(id, UserWork.UserId);
-		Assert.Single(Directory.GetFiles(f.StateDir, "*.json"));
+		Assert.Equal(players, Directory.GetFiles(f.StateDir, "*.json").Length);
 	}
 
 	[Fact]
 	public void J08GarageTopShowsGoldAndFuel()
 	{
-		f.NewAccount();
-		// A player past the tutorial, as the server keeps him.
-		string state = Path.Combine(f.StateDir, UserWork.UserId + ".json");
-		File.WriteAllText(state, Regex.Replace(File.ReadAllText(state), "\"tutorial_point\": *\\d+", "\"tutorial_point\":999"));
-		f.Restart();
-		f.Host.Tap(10, 10);
-		Assert.True(f.Until(() => f.TextOf("coin_g") != null));
-		Assert.Equal(UserWork.Gold.ToString(), f.TextOf("coin_g"));
-		Assert.Equal(UserWork.GetFuel().ToString(), f.TextOf("nenryo_bunshi"));
-		Assert.Equal(UserWork.CurrentTeam.name, f.TextOf("text_garage_teanname"));
+		f.GarageTop(p => { p["user_admin"]["gold"] = 12345; p["team"][0]["team_name"] = "ALPHA"; });
+		Assert.Equal("12345", f.TextOf("coin_g"));
+		Assert.Equal(f.State()["fuel"].ToString(), f.TextOf("nenryo_bunshi"));
+		Assert.Equal("ALPHA", f.TextOf("text_garage_teanname"));
 	}
 }
