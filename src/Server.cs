@@ -56,11 +56,6 @@ public class Server
 
 	private Queue<LoadQueueItem> m_load_queue = new Queue<LoadQueueItem>();
 
-	public Server()
-	{
-		AssetBundleInit(false);
-	}
-
 	private string URL_RES()
 	{
 		return GL.URL_RES();
@@ -186,7 +181,8 @@ public class Server
 	/// </summary>
 	public void Clear()
 	{
-		AssetBundleInit(false);
+		GL.m_server.ClearAssetBundle(false);
+		GL.m_server.ClearPackWebp();
 		for(int i = 0, max = m_obj_multi.Length; i < max; i++){
 			m_obj_multi[i] = null;
 			m_obj_multi_name[i] = null;
@@ -622,13 +618,15 @@ public class Server
 		}
 	}
 
-	// Empties the bundle and webp pack lists and makes them anew, ready for ReadyCacheMemory(Webp).
+	// Makes the bundle and webp pack lists that ClearAssetBundle and ClearPackWebp leave null.
 	private void AssetBundleInit(bool unload_all_objects)
 	{
-		ClearAssetBundle(unload_all_objects);
-		ClearPackWebp();
-		m_ab_list = new List <AssetBundleData>();
-		m_pw_list = new List <PackWebpData>();
+		if(m_ab_list == null){
+			m_ab_list = new List <AssetBundleData>();
+		}
+		if(m_pw_list == null){
+			m_pw_list = new List <PackWebpData>();
+		}
 	}
 
 	// Android bundle専用
@@ -918,6 +916,7 @@ public class Server
 			if(ab!=null){
 				AssetBundleData data = new AssetBundleData(ab, name);
 				// Adds to m_ab_list without creating it, so the list must already exist.
+				AssetBundleInit(false);
 				m_ab_list.Add(data);
 			}
 			
@@ -941,6 +940,7 @@ public class Server
 				PackWebpData pd = new PackWebpData(fname, data);
 				// m_pw_list must already exist. A download error still stores whatever bytes www
 				// returned.
+				AssetBundleInit(false);
 				m_pw_list.Add(pd); 
 			}
 			

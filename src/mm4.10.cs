@@ -946,12 +946,12 @@ public partial class mm4
 
 	public static void IsSpanMonsterInit()
 	{
-		fbo = 0;
-		fbp = 0;
-		// Cache of 16 size entries. fbp is the next slot to overwrite (ring) and fbo the count of
+		s_intWork25 = 0;
+		s_intWork26 = 0;
+		// Cache of 16 size entries. s_intWork26 is the next slot to overwrite (ring) and s_intWork25 the count of
 		// filled slots.
-		ࢯ = new Vector3[16];
-		fbq = new int[16];
+		s_vectorWork = new Vector3[16];
+		s_intTable = new int[16];
 	}
 
 	/// <summary>
@@ -996,11 +996,11 @@ public partial class mm4
 
 	public static void IsSpanMonsterSize(int tflg, ref Vector3 af)
 	{
-		for (int i = 0; i < fbo; i++)
+		for (int i = 0; i < s_intWork25; i++)
 		{
-			if (tflg == fbq[i])
+			if (tflg == s_intTable[i])
 			{
-				af = ࢯ[i];
+				af = s_vectorWork[i];
 				return;
 			}
 		}
@@ -1008,12 +1008,12 @@ public partial class mm4
 		// On a miss a temporary enemy is built only to read AssignSize, with x and z swapped in
 		// storage, and then removed.
 		BattleEnemy battleEnemy = BattleScene.CreateEnemy(tflg);
-		fbq[fbp] = tflg;
-		ࢯ[fbp] = new Vector3(battleEnemy.AssignSize.z, battleEnemy.AssignSize.y, battleEnemy.AssignSize.x);
-		af = ࢯ[fbp];
+		s_intTable[s_intWork26] = tflg;
+		s_vectorWork[s_intWork26] = new Vector3(battleEnemy.AssignSize.z, battleEnemy.AssignSize.y, battleEnemy.AssignSize.x);
+		af = s_vectorWork[s_intWork26];
 		battleEnemy.Remove();
-		fbp = (fbp + 1) % ࢯ.Length;
-		fbo = EZ_CLAMP(fbo + 1, 0, ࢯ.Length);
+		s_intWork26 = (s_intWork26 + 1) % s_vectorWork.Length;
+		s_intWork25 = EZ_CLAMP(s_intWork25 + 1, 0, s_vectorWork.Length);
 	}
 
 	/// <summary>

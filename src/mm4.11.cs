@@ -145,20 +145,20 @@ public partial class mm4
         // Ends any running cut-in first, so the camera settings saved below are the normal ones
         // and not those left by an earlier cut-in.
         EndCutin();
-        fbr = new CUiBattleCutin();
-        fbr.initialize(chara, id, layer);
+        s_battleCutin = new CUiBattleCutin();
+        s_battleCutin.initialize(chara, id, layer);
         if (BattleMMS.m_cutin_mode == 0)
         {
             BattleScene.SetBattleBGVisible(visible: false);
             Camera component = GL.AddCameraUiEx("CutinBackCamera", layer);
             component.transform.position = GL.m_camera_o.transform.position;
             component.depth = -1f;
-            fbs = component;
+            s_savedCamera = component;
             component = GL.m_camera.GetComponent<Camera>();
             // EndCutin restores this depth and these clear flags. The main camera clears only
             // depth so that the backing camera at depth -1 shows through.
-            fbt = component.depth;
-            fbu = component.clearFlags;
+            s_savedCameraValue = component.depth;
+            s_savedClearFlags = component.clearFlags;
             component.clearFlags = CameraClearFlags.Depth;
         }
         GL.m_map.m_skill_cnt++;
@@ -166,15 +166,15 @@ public partial class mm4
 
     public static bool IsCutin(bool flag = false)
     {
-        if (fbr != null)
+        if (s_battleCutin != null)
         {
             // In mode 1 the cut-in is advanced here, so IsCutin must be called every frame while
             // it plays.
             if (BattleMMS.m_cutin_mode == 1)
             {
-                fbr.update();
+                s_battleCutin.update();
             }
-            if (!fbr.is_end())
+            if (!s_battleCutin.is_end())
             {
                 return true;
             }
@@ -184,17 +184,17 @@ public partial class mm4
 
     public static void EndCutin()
     {
-        if (fbr != null)
+        if (s_battleCutin != null)
         {
-            fbr.release();
-            fbr = null;
+            s_battleCutin.release();
+            s_battleCutin = null;
             if (BattleMMS.m_cutin_mode == 0)
             {
                 BattleScene.SetBattleBGVisible(visible: true);
-                GL.DeleteCameraEx(fbs);
+                GL.DeleteCameraEx(s_savedCamera);
                 Camera component = GL.m_camera.GetComponent<Camera>();
-                component.depth = fbt;
-                component.clearFlags = fbu;
+                component.depth = s_savedCameraValue;
+                component.clearFlags = s_savedClearFlags;
             }
         }
     }

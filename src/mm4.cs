@@ -2627,21 +2627,21 @@ public partial class mm4
     private static byte s_byteWork9;
     private static byte s_byteWork10;
     private static byte s_byteWork11;
-    private static int fbo;
-    private static int fbp;
+    private static int s_intWork25;
+    private static int s_intWork26;
     /// <summary>
     /// Scratch arrays shared by every caller; their contents are not cleared between uses.
     /// </summary>
-    private static Vector3[] ࢯ;
-    private static int[] fbq;
-    private static CUiBattleCutin fbr;
+    private static Vector3[] s_vectorWork;
+    private static int[] s_intTable;
+    private static CUiBattleCutin s_battleCutin;
     /// <summary>
     /// Saved camera state. In Unity a destroyed Camera compares equal to null, so test it before
     /// restoring.
     /// </summary>
-    private static Camera fbs;
-    private static float fbt;
-    private static CameraClearFlags fbu;
+    private static Camera s_savedCamera;
+    private static float s_savedCameraValue;
+    private static CameraClearFlags s_savedClearFlags;
     /// <summary>
     /// A single shared battle work block.
     /// </summary>
