@@ -8,7 +8,7 @@ using valnetor;
 /// </summary>
 public class CUiGarage {
 	// 共通ボタンID
-	public const int eSORT_BUTTON_ID = 52;					// ソート
+	public const int eSORT_BUTTON_ID = (int)BTN_ID.LIST12;					// ソート
 	public const int TOUCH_DEK_SLOT_5 = 120;				// 素材リストの決定
 	public enum eFOOT_BTN {
 		BACK = (int)BTN_ID.ALL01,								// 戻る

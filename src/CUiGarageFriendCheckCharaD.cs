@@ -352,7 +352,7 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 	
 	private void rental( int index )
 	{
-		// index selects into UserWork.RentalSearchFriends, and the total shown is gen.Length, not m_max_index.
+		// index selects into UserWork.RentalSearchFriends, and the total shown is RentalSearchFriends.Length, not m_max_index.
 		AGFriend friend = UserWork.RentalSearchFriends[index];
 		
 		// numの数字を変更

@@ -11,7 +11,7 @@ public class CUiScroll
 	/// </summary>
 	public enum eBTN_ID
 	{
-		TAB01 = 47,
+		TAB01 = (int)BTN_ID.LIST07,
 		TAB02,
 		TAB03,
 		TAB04,

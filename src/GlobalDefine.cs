@@ -9,8 +9,8 @@ public class GlobalDefine
 	/// </summary>
 	public class LABEL_ID
 	{
-		public const int TANK_CHG_L				= 238;	// 車 左
-		public const int TANK_CHG_R				= 239;	// 車 右
+		public const int TANK_CHG_L				= (int)BTN_ID.KURUMA01;	// 車 左
+		public const int TANK_CHG_R				= (int)BTN_ID.KURUMA02;	// 車 右
 		public const int ALLI_INFO				= 240;	// パーツ情報
 		public const int INFO_KAISETU			= 320;	// 解説
 		public const int INFO_CLOSE				= 321;	// パーツ情報閉じる

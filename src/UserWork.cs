@@ -1792,7 +1792,7 @@ public static class UserWork
 			{
 				float score = 0f;
 				// Chassis score. SP and the field scaled by 255 are normalised to roughly 0 to 1,
-				// each extra slot flag adds 0.2, and every point of weight costs 0.01.
+				// each extra slot flag adds 0.2, and every point of Weight costs 0.01.
 				score += item.CalcMaxSP() / 9999f;
 				score += item.Syubi / 255f;
 				score += item.CUnitFlag * 0.2f;

@@ -752,7 +752,7 @@ public static void hensin_syori(SB_ATK atk, uint monsNo, int mode)
         }
         break;
     case 13:
-        // Mode 13 transforms only when BattleAi.CheckProcessAlive(3) returns -1; otherwise the attack is marked as
+        // Mode 13 transforms only when CheckProcessAlive(3) returns -1; otherwise the attack is marked as
         // failed.
         if (BattleAi.CheckProcessAlive(3) == -1)
         {

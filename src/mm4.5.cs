@@ -291,7 +291,7 @@ public partial class mm4
                                             int num3 = 0;
                                             // Starts at a random slot and wraps, so any non-empty
                                             // slot can be picked. After that the target is forced
-                                            // through BattleAi.CollectTargetsFor(a, 33) and taken from ezm[0].
+                                            // through CollectTargetsFor(a, 33) and taken from ezm[0].
                                             int i = mm4.RANSU_SET(3);
                                             for (int j = 0; j < 3; j++)
                                             {

@@ -78,7 +78,7 @@ public partial class mm4
 				{
 					jyunban_warikomi((int)fad);
 				}
-				// Zero in column 0 picks message 116 or 117 by the species' appearance type.
+				// Zero in column 0 picks message 116 or 117 by whether the species is a leader.
 				if ((int)e[b][0] == 0)
 				{
 					if ((int)new GDCMonData(f).Toujyou_type == 1)

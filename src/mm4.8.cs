@@ -2295,9 +2295,16 @@ public partial class mm4 {
         SB_PARA t = btl_para[fad];
         int tkind;
         switch (t.type) {
-        case 0: tkind = SEIBUTU_F; break;
-        case 1: case 2: tkind = KIKAI_F; break;
-        default: tkind = MON_TYPE_DATA[t.syuzoku]; break;
+        case 0:
+            tkind = SEIBUTU_F;
+            break;
+        case 1:
+        case 2:
+            tkind = KIKAI_F;
+            break;
+        default:
+            tkind = MON_TYPE_DATA[t.syuzoku];
+            break;
         }
         int healed = 0;
         if ((tkind & kind) != 0 && (t.jyotai & J_SINI_FLG) == 0u && amount > 0) {
@@ -2451,14 +2458,24 @@ public partial class mm4 {
     public static void nigeru_check1(SB_ATK atk) {
         int pl = 0, pn = 0, el = 0, en = 0;
         for (int i = 0; i < 23; i++) {
-            if (btl_para[i].seizon == 0) continue;
-            if (i < 13) { pl += btl_para[i].lv; pn++; } else { el += btl_para[i].lv; en++; }
+            if (btl_para[i].seizon == 0) {
+                continue;
+            }
+            if (i < 13) {
+                pl += btl_para[i].lv;
+                pn++;
+            } else {
+                el += btl_para[i].lv;
+                en++;
+            }
         }
         int rate = 50;
         if (pn != 0 && en != 0) {
             rate = 50 + (pl / pn - el / en) * 5;
         }
-        if (rate < 20) rate = 20;
+        if (rate < 20) {
+            rate = 20;
+        }
         bool ok = RANSU_SET(100) < rate;
         if (ok) {
             btl_flg |= BTL_NIGETA;
@@ -2569,8 +2586,12 @@ public partial class mm4 {
     /// </summary>
     public static void status_up_syori(SB_ATK atk, int kind, int step, int mode) {
         int v = btl_para[fad].up_hosei[kind] + step;
-        if (v > 10) v = 10;
-        if (v < 0) v = 0;
+        if (v > 10) {
+            v = 10;
+        }
+        if (v < 0) {
+            v = 0;
+        }
         btl_para[fad].up_hosei[kind] = (byte) v;
         SetAtkResult(atk, 12, 1);
         atk.data6 = (short) (33 + kind * 2);
@@ -2715,7 +2736,9 @@ public partial class mm4 {
     public static void tamakazu_up_syori(SB_ATK atk, int count, int mode) {
         SB_PARA t = btl_para[fad];
         for (int i = 0; i < t.kodo.Length; i++) {
-            if (t.kodo[i] == null) continue;
+            if (t.kodo[i] == null) {
+                continue;
+            }
             int v = t.kodo[i].tamakazu + count;
             t.kodo[i].tamakazu = (byte) (v > TAMA_MUGEN_NO - 1 ? TAMA_MUGEN_NO - 1 : v);
         }
