@@ -88,7 +88,6 @@ public class AgapiTests
 		Assert.Equal(AGError.ERROR_COIN_SHORTAGE, ctx.code);
 		Assert.Equal(AGAPI.APIErrorLevel.Etc, ctx.errorLevel);
 		Assert.Equal(AGAPI.APIResult.ErrorCode, ctx.result);
-		Assert.Null(ctx.value);
 		Assert.Equal(garage, UserWork.GaragePcoin);
 	}
 

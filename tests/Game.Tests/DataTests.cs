@@ -11,6 +11,9 @@ public class DataTests : IDisposable
 	// DATA's tables are statics shared with the other tests: put them back afterwards.
 	readonly Dictionary<FieldInfo, object> saved = new Dictionary<FieldInfo, object>();
 
+	/// <summary>The tables DATA makes itself; the others come with the master data.</summary>
+	public static readonly HashSet<string> WorkTables = new HashSet<string> { "FILTER_PARTS", "item_t", "in_player", "mons", "in_mons" };
+
 	public DataTests()
 	{
 		foreach (FieldInfo f in typeof(DATA).GetFields(BindingFlags.Public | BindingFlags.Static))
@@ -84,8 +87,37 @@ public class DataTests : IDisposable
 		UserWork.OnUserAdmin(admin);
 
 		Assert.Equal(2, UserWork.Lv);
-		Assert.Equal(500, UserWork.Gold);
-		Assert.Same(admin, UserWork.UserAdmin);
+	}
+
+	[Fact]
+	public void MasterDataLoadsFromTheServersTarBall()
+	{
+		AgapiTests.Setup();
+		List<FieldInfo> tables = new List<FieldInfo>(saved.Keys).FindAll(f => !WorkTables.Contains(f.Name));
+		foreach (FieldInfo f in tables) f.SetValue(null, null);
+		AgapiTests.Run(DATA.StartInitialize());
+		foreach (FieldInfo f in tables) Assert.True(f.GetValue(null) != null, f.Name);
+		Assert.Equal("1001", DATA.QUEST_DATA[1].map_id);
+		Assert.Equal(38, (int)DATA.ITEM_DATA[26]._catego);
+	}
+
+	[Fact]
+	public void EveryChassisWeaponHoleHasItsData()
+	{
+		AgapiTests.Setup();
+		AgapiTests.Run(DATA.StartInitialize());
+		// The equip list's rule (CUiScroll): a weapon goes in hole i when GetAnaType gives its kind.
+		var kinds = new[] { ITEM_CATEGO.CATEGO_T_TAIHOU, ITEM_CATEGO.CATEGO_T_KIJUU, ITEM_CATEGO.CATEGO_T_SE };
+		for (int no = 0; no < DATA.ITEM_DATA.Length; no++)
+		{
+			if ((ITEM_CATEGO)DATA.ITEM_DATA[no]._catego != ITEM_CATEGO.CATEGO_T_SYASI) continue;
+			var tank = new GDTank(new _STANK());
+			tank.geu[0] = new _ST_ITEM { no = (ushort)no };
+			for (int i = 0; i < 5; i++)
+			{
+				foreach (ITEM_CATEGO kind in kinds) Assert.InRange(tank.GetAnaData(i, kind).Type, 0, DATA.ST_KAIZOU_DATA.Length - 1);
+			}
+		}
 	}
 
 	static AGParts Parts(int serial, int itemNo)

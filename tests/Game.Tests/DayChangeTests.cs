@@ -18,6 +18,7 @@ public class DayChangeTests
 		const BindingFlags priv = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 		FieldInfo update = typeof(Menu).GetField("s_day_update", priv);
 		MethodInfo startDay = typeof(Menu).GetMethod("StartDay", priv);
+		int tutorial = UserWork.TutorialPoint;
 		UserWork.TutorialPoint = 999;
 		Menu.ResetStartDay();
 		GameObject go = new GameObject("Menu");
@@ -47,6 +48,7 @@ public class DayChangeTests
 		finally
 		{
 			UserWork.SetServerTime(DateTime.Now);
+			UserWork.TutorialPoint = tutorial;
 			Menu.ResetStartDay();
 			UnityEngine.Object.DestroyImmediate(go);
 		}

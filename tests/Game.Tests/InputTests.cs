@@ -3,10 +3,20 @@ using Xunit;
 
 // The touch rules the screens rest on: InputManager reads the Player's touches and casts them through
 // the UI camera onto the buttons' colliders; ControlButton publishes the touched button's id.
-public class InputTests
+public class InputTests : System.IDisposable
 {
+	GameObject screen;
+
+	// What a test changed goes back, even when it fails.
+	public void Dispose()
+	{
+		Object.DestroyImmediate(screen);
+		InputManager.FlickEnable(true);
+		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, false);
+	}
+
 	// A UI camera as GL makes them and a 200 x 100 button (id 63) in the middle of the screen.
-	static GameObject MakeButton(LAYER layer)
+	void MakeButton(LAYER layer)
 	{
 		Singleton<InputManager>.GetInstance("InputManager").Init();
 		GameObject root = new GameObject("Screen");
@@ -23,7 +33,7 @@ public class InputTests
 		btn.transform.parent = root.transform;
 		btn.AddComponent<BoxCollider>().size = new Vector3(200f, 100f, 10f);
 		btn.AddComponent<ControlButton>().m_id = 63;
-		return root;
+		screen = root;
 	}
 
 	// The Player's frames: touches come one step a frame.
@@ -43,7 +53,7 @@ public class InputTests
 	[Fact]
 	public void TapOnAButtonGivesItsIdOnRelease()
 	{
-		GameObject screen = MakeButton(LAYER.UI);
+		MakeButton(LAYER.UI);
 
 		Tap(Screen.width / 2f, Screen.height / 2f);
 		Step(1);
@@ -61,13 +71,12 @@ public class InputTests
 		Assert.True(InputManager.IsRelease());
 		Assert.False(InputManager.IsRelease(true));
 		Assert.Equal(0, InputManager.GetTouchBtnId());
-		Object.DestroyImmediate(screen);
 	}
 
 	[Fact]
 	public void QuickSlideIsAFlickInItsDirection()
 	{
-		GameObject screen = MakeButton(LAYER.UI);
+		MakeButton(LAYER.UI);
 
 		Input.QueueSlide(new Vector2(800f, 320f), new Vector2(500f, 330f));
 		Step(3);
@@ -80,13 +89,12 @@ public class InputTests
 		Input.QueueSlide(new Vector2(500f, 320f), new Vector2(800f, 320f));
 		Step(3);
 		Assert.Equal(InputManager.FLICK_INPUT.NONE, InputManager.GetFlick());
-		Object.DestroyImmediate(screen);
 	}
 
 	[Fact]
 	public void DisabledLayerTakesNoTouch()
 	{
-		GameObject screen = MakeButton(LAYER.USER_9);
+		MakeButton(LAYER.USER_9);
 
 		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, true);
 		Tap(Screen.width / 2f, Screen.height / 2f);
@@ -98,6 +106,5 @@ public class InputTests
 		Tap(Screen.width / 2f, Screen.height / 2f);
 		Step(2);
 		Assert.Equal(63, InputManager.GetTouchBtnId());
-		Object.DestroyImmediate(screen);
 	}
 }

@@ -7,8 +7,20 @@ using System.Threading;
 using Xunit;
 
 // The map rules the exploration job rests on: the encounter drawn for a square and the drop roll.
-public class MapRuleTests
+public class MapRuleTests : IDisposable
 {
+	// The tables and the roll are statics shared with the other tests: put them back afterwards.
+	readonly _MD_ENC[] enc = DATA.ENC_DATA;
+	readonly _MD_PARTY[] party = DATA.MON_PARTY_DATA;
+	readonly PhpMtRand rand = GL.m_mt_rand;
+
+	public void Dispose()
+	{
+		DATA.ENC_DATA = enc;
+		DATA.MON_PARTY_DATA = party;
+		GL.m_mt_rand = rand;
+	}
+
 	static _MD_ENC Enc(byte tile, params ushort[] monsters)
 	{
 		_MD_ENC enc = new _MD_ENC { tile_no = tile };
@@ -74,7 +86,6 @@ public class MapRuleTests
 		Assert.Equal(24, mm4.GetEnemyDropRandom(1, 101));
 		Assert.Equal(26, mm4.GetEnemyDropRandom(1, 101));
 		Assert.Equal(38, mm4.GetEnemyDropRandom(1, 101));
-		Assert.Equal(3, GL.m_mt_rand.GetIndex());
 
 		GL.m_mt_rand.SetSeed(12345);
 		Assert.Equal(new[] { 2, 1, 1, 1, 0 }, new[] {

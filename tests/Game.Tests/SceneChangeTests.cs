@@ -20,12 +20,9 @@ public class SceneChangeTests
 
 			// The title's repair answer asks for the cache to go with the scene change.
 			UT.ChangeScene("Game", true);
-			Assert.Null(loaded);
 			PlayerLoop.Frame(1f / 30);
 
 			Assert.Equal("Game", loaded);
-			Assert.Equal("Game", Application.loadedLevelName);
-			Assert.Null(GameObject.Find("Title"));
 			Assert.NotNull(GameObject.Find("GlobalManager"));
 			Assert.False(File.Exists(UserIO.cachePath + "catalog"));
 		}

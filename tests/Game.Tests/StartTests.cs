@@ -94,6 +94,8 @@ public class StartFixture : IDisposable
 		UserWork.UserId = 0;
 		UserWork.UserPassword = null;
 		UT.ChangeScene("Title", false);
+		// The scene left goes first: its title must not be taken for the new one.
+		Assert.True(Until(() => TextOf("version_num") == null, 300));
 		Assert.True(TapUntil(TitleWaits));
 	}
 
@@ -104,11 +106,7 @@ public class StartFixture : IDisposable
 		{
 			return;
 		}
-		if (Host.Scene != "Title")
-		{
-			Restart();
-		}
-		Assert.True(TapUntil(TitleWaits));
+		Restart();
 		Host.Tap(10, 10);
 		Until(() => false, 10);
 		Assert.True(TapUntil(() => Shows("T_btn_dialog_notinput"), "T_btn_op_06_doui"));
@@ -147,14 +145,17 @@ public class StartTests : IClassFixture<StartFixture>
 	public StartTests(StartFixture fixture) { f = fixture; }
 
 	[Fact]
-	public void J01TitleShowsItsPartsAndVersion()
+	public void J01TitleShowsTheVersionAndATapOpensTheTerms()
 	{
-		if (f.Host.Scene != "Title")
-		{
-			f.Restart();
-		}
-		Assert.True(f.TapUntil(f.TitleWaits));
-		Assert.True(f.Shows("btn_op_06_doui") && f.Shows("btn_data02") && f.Shows("id_num"));
+		// A new player: no saved account, so no id; the version shows once GetAppVersion is answered.
+		File.Delete(f.AccountFile);
+		f.Restart();
+		Assert.Equal("", f.TextOf("id_num"));
+		// The tap opens the terms: their buttons take touches from then on.
+		Func<bool> terms = () => GameObject.Find("T_btn_op_06_doui").GetComponent<BoxCollider>().enabled;
+		Assert.False(terms());
+		f.Host.Tap(10, 10);
+		Assert.True(f.Until(terms, 300));
 	}
 
 	[Fact]
@@ -168,11 +169,20 @@ public class StartTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J06DownloadLoadsTheDataAndGoesToTheGarage()
 	{
+		System.Reflection.FieldInfo[] tables = Array.FindAll(typeof(DATA).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static),
+			t => t.FieldType.IsArray && !t.IsLiteral && !t.IsInitOnly && !DataTests.WorkTables.Contains(t.Name));
+		foreach (System.Reflection.FieldInfo table in tables)
+		{
+			table.SetValue(null, null);
+		}
+		// As in a new process: GameMain.Init loads the data again.
+		typeof(GameMain).GetField("s_isInitializeGameData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		File.Delete(f.AccountFile);
 		f.NewAccount();
 		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
-		foreach (System.Reflection.FieldInfo table in typeof(DATA).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+		foreach (System.Reflection.FieldInfo table in tables)
 		{
-			Assert.True(!table.FieldType.IsArray || table.GetValue(null) != null, table.Name);
+			Assert.True(table.GetValue(null) != null, table.Name);
 		}
 		Assert.Null(GL.m_map.m_api);
 	}
@@ -183,6 +193,8 @@ public class StartTests : IClassFixture<StartFixture>
 		f.NewAccount();
 		int id = UserWork.UserId, players = Directory.GetFiles(f.StateDir, "*.json").Length;
 		f.Restart();
+		// The title shows the saved account's id.
+		Assert.Equal(id.ToString(), Regex.Replace(f.TextOf("id_num"), "\\D", "").TrimStart('0'));
 		f.Host.Tap(10, 10);
 		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
 		Assert.Equal(id, UserWork.UserId);
