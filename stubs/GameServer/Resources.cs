@@ -1,7 +1,8 @@
 // Stand-in for the game's resource host: serves res/ at the paths the game asks for (GL.URL_RES()).
 // json/game_data is res/json/game_data/ packed as the ustar tar DATA.StartInitialize reads, and
 // json/map/<id>.json the file; both with the XOR that DATA.ObfuscatedTarBall undoes. Asset bundles are
-// served empty (their art is missing); anything else not in res/ (art) answers 404.
+// served empty and loose textures as a blank 1 x 1 WebP (their art is missing); anything else not in res/
+// answers 404.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -26,8 +27,12 @@ namespace GameServer
 				return Crypt(GameData(), "game_data");
 			}
 			string file = Path.GetFullPath(Path.Combine(Server.ResDir, path));
-			if (path.Contains("..") || !File.Exists(file)) {
+			if (path.Contains("..")) {
 				return null;
+			}
+			// A loose texture (Server.LoadCacheTexWebp*: no extension) is waited for as a bundle is.
+			if (!File.Exists(file)) {
+				return path.StartsWith("asset_bundle/") && Path.GetExtension(path) == "" ? BlankWebP : null;
 			}
 			byte[] data = File.ReadAllBytes(file);
 			if (path.StartsWith("json/map/")) {
@@ -35,6 +40,9 @@ namespace GameServer
 			}
 			return data;
 		}
+
+		// RIFF, WEBP and a lossless (VP8L) header of a 1 x 1 picture: the signature byte, then width and height less one.
+		static readonly byte[] BlankWebP = Encoding.ASCII.GetBytes("RIFF\x16\0\0\0WEBPVP8L\x0a\0\0\0\x2f\0\0\0\0\0\0\0\0\0");
 
 		// Each table is crypted with its own name; version.txt is read as it is.
 		static byte[] GameData()
