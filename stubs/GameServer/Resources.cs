@@ -1,8 +1,8 @@
 // Stand-in for the game's resource host: serves res/ at the paths the game asks for (GL.URL_RES()).
 // json/game_data is res/json/game_data/ packed as the ustar tar DATA.StartInitialize reads, and
 // json/map/<id>.json the file; both with the XOR that DATA.ObfuscatedTarBall undoes. Asset bundles are
-// served empty and loose textures as a blank 1 x 1 WebP (their art is missing); anything else not in res/
-// answers 404.
+// served empty, texture packs (ui_tex/<pack>) as packs of no texture and loose textures as a blank 1 x 1 WebP
+// (their art is missing); anything else not in res/ answers 404.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -30,9 +30,13 @@ namespace GameServer
 			if (path.Contains("..")) {
 				return null;
 			}
-			// A loose texture (Server.LoadCacheTexWebp*: no extension) is waited for as a bundle is.
+			// A texture pack (Server.ReadyCacheMemoryWebp: an int count, then its entries) or a loose texture
+			// (Server.LoadCacheTexWebp*: no extension) is waited for as a bundle is.
 			if (!File.Exists(file)) {
-				return path.StartsWith("asset_bundle/") && Path.GetExtension(path) == "" ? BlankWebP : null;
+				if (!path.StartsWith("asset_bundle/") || Path.GetExtension(path) != "") {
+					return null;
+				}
+				return path.Split('/').Length == 4 && path.Split('/')[2] == "ui_tex" ? new byte[4] : BlankWebP;
 			}
 			byte[] data = File.ReadAllBytes(file);
 			if (path.StartsWith("json/map/")) {
