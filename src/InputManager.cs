@@ -298,7 +298,7 @@ public class InputManager : Singleton<InputManager>
 	}
 
 	/// <summary>
-	/// Casts the screen point through the UI (orthographic) cameras and the touch camera, front camera
+	/// Casts the screen point through the cameras (the UI's and the 3D ones, as the map's), front camera
 	/// first, nearest collider first, skipping disabled cameras and layers.
 	/// </summary>
 	static void _Cast(Vector2 pos)
@@ -308,7 +308,7 @@ public class InputManager : Singleton<InputManager>
 		for(int i = cams.Length - 1; i >= 0; i --)
 		{
 			Camera cam	= cams[i];
-			if((!cam.orthographic && cam != m_touch_camera) || m_disable_camera.Contains(cam) || !cam.pixelRect.Contains(pos))
+			if(m_disable_camera.Contains(cam) || !cam.pixelRect.Contains(pos))
 			{
 				continue;
 			}

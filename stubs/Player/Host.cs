@@ -124,7 +124,8 @@ namespace PlayerHost
 						continue;
 					}
 					Vector3 p = cam.WorldToScreenPoint(go.transform.position);
-					string text = TextOf(go);
+					// Rich text as the screen draws it: its colour tags are not seen.
+					string text = TextOf(go) == null ? null : System.Text.RegularExpressions.Regex.Replace(TextOf(go), "</?color[^>]*>", "");
 					sb.AppendLine(string.Format("  {0} ({1:F0}, {2:F0}){3}", go.name, p.x, p.y, text == null ? "" : " \"" + text + "\""));
 				}
 			}

@@ -40,7 +40,8 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> m_states = new List<AnimationState>();
 
-		public AnimationClip clip { get; set; }
+		/// <summary>The default clip; its art is missing, so a blank one.</summary>
+		public AnimationClip clip { get; set; } = new AnimationClip();
 		public AnimationCullingType cullingType { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get { return false; } }

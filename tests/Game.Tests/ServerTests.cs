@@ -158,7 +158,7 @@ public class ServerTests : IDisposable
 		int fuel = UserWork.GetFuel();
 		Run(AGAPI.Map.Start(1, 0).WaitForAPI());
 		Assert.Equal(fuel - DATA.QUEST_DATA[1].use_fuel, UserWork.GetFuel());
-		Assert.Equal(7, GL.m_map.m_api.mass_info.Length);
+		Assert.Equal(9, GL.m_map.m_api.mass_info.Length);
 		int gold = UserWork.Gold;
 		var history = new AGMapHistory { quest_id = 1, exit_type = 1, parts_list = UserWork.RawPartsList.ToArray(), item_list = UserWork.RawItemList.ToArray(), user_card = new AGCard[0],
 			quest_log = new AGQuestLog { enemy_destroy = new[] { new AGEnemyDestroy { monster_id = 1, destroy_count = 2 } } } };
