@@ -184,7 +184,7 @@ public class CUiLoader
                             if( packName == null )
                             {
                                 Debug.LogWarning("読み込み開始 file : " + name );
-                                GL.StartCoroutine( GL.m_server.LoadCacheTexWebpMulti( name, null ) );
+                                GL.StartCoroutine( GL.m_server.LoadCacheTexWebpMulti( name, name ) );
                             }
                             else
                             {

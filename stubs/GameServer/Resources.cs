@@ -1,7 +1,7 @@
 // Stand-in for the game's resource host: serves res/ at the paths the game asks for (GL.URL_RES()).
 // json/game_data is res/json/game_data/ packed as the ustar tar DATA.StartInitialize reads, and
-// json/map/<id>.json the file; both with the XOR that DATA.ObfuscatedTarBall undoes. Asset bundles and
-// texture packs are served empty (their art is missing); anything else not in res/ (art) answers 404.
+// json/map/<id>.json the file; both with the XOR that DATA.ObfuscatedTarBall undoes. Asset bundles are
+// served empty (their art is missing); anything else not in res/ (art) answers 404.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -21,10 +21,6 @@ namespace GameServer
 			// placeholder), as the game's UI loaders wait until every bundle they ask for has come.
 			if (path.StartsWith("asset_bundle/") && path.EndsWith(".aab")) {
 				return new byte[0];
-			}
-			// A texture pack (Server.LoadCacheMemoryTexWebp: a count, then each picture) likewise: no pictures.
-			if (path.StartsWith("asset_bundle/android/ui_tex/")) {
-				return new byte[4];
 			}
 			if (path == "json/game_data") {
 				return Crypt(GameData(), "game_data");

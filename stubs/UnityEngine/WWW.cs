@@ -129,7 +129,7 @@ namespace UnityEngine
 		/// The art is missing, but a screen needs its prefab's parts and what they carry: `prefab/<name>.prefab`
 		/// beside the data files lists them, a part a line: its path under the root, then component names, each followed
 		/// by its fields or properties as name=value (a number, a text, an x,y,z vector, an array's length, or the
-		/// name of a component on the same part); the prefab's own name is its root. A component the part has already is set, not added again.
+		/// name of a component on the same part); the path `.` is the root itself. A component the part has already is set, not added again.
 		/// </summary>
 		static void Parts(GameObject root, string[] lines)
 		{
@@ -140,7 +140,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				GameObject part = root == null ? new GameObject(w[0]) : w[0] == root.name ? root : root.transform.Find(w[0]).gameObject;
+				GameObject part = root == null ? new GameObject(w[0]) : w[0] == "." ? root : root.transform.Find(w[0]).gameObject;
 				Component c = null;
 				for (int i = 1; i < w.Length; i++)
 				{

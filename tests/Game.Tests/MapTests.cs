@@ -66,19 +66,64 @@ public class MapTests : IClassFixture<StartFixture>
 		f.Until(() => false, 60);
 		Assert.Contains("tank01(Clone) (" + sq[0].x + ", ", f.Host.Show());
 		// The box next to the start: the tank goes there and finds what the server put in it.
+		OpenBox(sq);
+		Assert.Contains("tank01(Clone) (" + sq[7].x + ", ", f.Host.Show());
+		// The encounter two squares back: the battle.
+		Tap(sq[1]);
+		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
+		Assert.Equal(1, GL.m_map.m_select);
+	}
+
+	static int Count(LitJson.JsonData items, string key, int id)
+	{
+		int n = 0;
+		foreach (LitJson.JsonData it in items)
+		{
+			n += (int)it[key] == id ? (key == "item_no" ? 1 : (int)it["count"]) : 0;
+		}
+		return n;
+	}
+
+	/// <summary>The box next to the start (square 7): the tank goes there, its message is read and closed; what it held.</summary>
+	LitJson.JsonData OpenBox(List<Vector2> sq)
+	{
 		LitJson.JsonData box = null;
-		foreach (LitJson.JsonData d in p["map_start"]["map_detail"]["mass_drop_list"])
+		foreach (LitJson.JsonData d in f.State()["map_start"]["map_detail"]["mass_drop_list"])
 		{
 			box = (int)d["quest_map_mass_id"] == 7 ? d : box;
 		}
 		Tap(sq[7]);
 		Assert.True(f.Until(() => f.Shows(DATA.GetItemText((ushort)(int)box["item_id"], (uint)(int)box["item_count"]) + "を手に入れた")));
-		Assert.Contains("tank01(Clone) (" + sq[7].x + ", ", f.Host.Show());
 		Assert.True(f.TapUntil(() => !f.Shows("手に入れた")));
-		// The encounter two squares back: the battle.
+		// The tank settles on the square before the next tap.
 		f.Until(() => false, 60);
-		Tap(sq[1]);
-		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
-		Assert.Equal(1, GL.m_map.m_select);
+		return box;
+	}
+
+	[Fact]
+	public void J40ReachingTheGoalClearsTheMapAndTheResultsGoBackToTheGarage()
+	{
+		List<Vector2> sq = ToMap();
+		LitJson.JsonData before = f.State();
+		LitJson.JsonData box = OpenBox(sq);
+		QUEST_DATA quest = DATA.QUEST_DATA[1];
+		// The goal next to the box: the clear, then the results: exp and gold got, the level up, the clear reward, no loot.
+		Tap(sq[8]);
+		Assert.True(f.Until(() => f.TextOf("num_maprs_pt") != null, 3000));
+		Assert.Equal(quest.get_exp.ToString(), f.TextOf("num_maprs_pt"));
+		Assert.Equal(quest.get_gold.ToString(), f.TextOf("num_maprs_G"));
+		Assert.True(f.TapUntil(() => f.TextOf("class_new_num") == "2", "T_btn_maprs_next"));
+		Assert.True(f.TapUntil(() => f.TextOf("text_dropitem") == DATA.GetItemText((ushort)quest.special_reward_1_item_id, (uint)quest.special_reward_1_count), "T_btn_maprs_next"));
+		Assert.True(f.TapUntil(() => f.TextOf("text_shippai") == "戦利品なし", "T_btn_maprs_next"));
+		// Map.Result, Map.GetList; the last story quest says so; then the garage.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_close"), "T_btn_maprs_garage"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_close"));
+		LitJson.JsonData p = f.State();
+		Assert.Equal((int)before["user_admin"]["exp"] + quest.get_exp, (int)p["user_admin"]["exp"]);
+		Assert.Equal((int)before["user_admin"]["gold"] + quest.get_gold, (int)p["user_admin"]["gold"]);
+		Assert.Equal(1, (int)p["quest_progress"]["1"]);
+		Assert.Equal(Count(before["item_list"], "item_id", (int)box["item_id"]) + (int)box["item_count"], Count(p["item_list"], "item_id", (int)box["item_id"]));
+		Assert.Equal(Count(before["parts_list"], "item_no", quest.special_reward_1_item_id) + 1, Count(p["parts_list"], "item_no", quest.special_reward_1_item_id));
+		Assert.Null(p["map_start"]);
 	}
 }
