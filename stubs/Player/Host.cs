@@ -93,18 +93,25 @@ namespace PlayerHost
 		/// <summary>The keyboard's answer: the text typed and done pressed.</summary>
 		public void Text(string text) { TouchScreenKeyboard.Answer(text); }
 
-		/// <summary>The topmost camera that draws the object's layer.</summary>
+		/// <summary>The topmost camera that draws the object's layer and has it in its view (a camera may draw a
+		/// small part of the screen), else the topmost that draws its layer.</summary>
 		static Camera CameraOf(GameObject go)
 		{
 			Camera[] cams = Camera.allCameras;
+			Camera top = null;
 			for (int i = cams.Length - 1; i >= 0; i--)
 			{
-				if ((cams[i].cullingMask & (1 << go.layer)) != 0)
+				if ((cams[i].cullingMask & (1 << go.layer)) == 0)
+				{
+					continue;
+				}
+				if (cams[i].pixelRect.Contains(cams[i].WorldToScreenPoint(go.transform.position)))
 				{
 					return cams[i];
 				}
+				top = top ?? cams[i];
 			}
-			return null;
+			return top;
 		}
 
 		/// <summary>The active objects each camera draws: name, screen position and any text.</summary>

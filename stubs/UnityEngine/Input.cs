@@ -164,8 +164,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>Every hit; when a tap is aimed at an object (art is missing, so parts may overlap) and the ray
-		/// hits it, only the hits on it.</summary>
+		/// <summary>Every hit; when a tap is aimed at an object (art is missing, so parts may overlap, also parts another
+		/// camera draws), only the hits on it.</summary>
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
@@ -179,7 +179,7 @@ namespace UnityEngine
 				}
 			}
 			List<RaycastHit> aimed = hits.FindAll(h => Input.s_target != null && h.collider.transform.IsChildOf(Input.s_target.transform));
-			return (aimed.Count > 0 ? aimed : hits).ToArray();
+			return (Input.s_target != null ? aimed : hits).ToArray();
 		}
 	}
 }

@@ -126,4 +126,28 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal(Count(before["parts_list"], "item_no", quest.special_reward_1_item_id) + 1, Count(p["parts_list"], "item_no", quest.special_reward_1_item_id));
 		Assert.Null(p["map_start"]);
 	}
+
+	[Fact]
+	public void J39TheMapMenuShowsTheLootAndGivingUpGoesBackToTheGarage()
+	{
+		ToMap();
+		LitJson.JsonData before = f.State();
+		Assert.True(f.TapUntil(() => f.TextOf("mapareaname") == DATA.QUEST_DATA[1].quest_name, "T_btn_tn_menu"));
+		// The loot so far: none yet, one page.
+		Assert.True(f.TapUntil(() => f.Shows("戦利品一覧"), "T_btn_maptop_senrihin"));
+		Assert.Equal("1", f.TextOf("systemfont_page_bunbo"));
+		Assert.True(f.TapUntil(() => !f.Shows("戦利品一覧"), "T_btn_1pageback"));
+		// Give up: the screen asks first; cancel stays on the map.
+		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
+		Assert.True(f.TapUntil(() => !f.Shows("探索を途中であきらめた"), "T_btn_cancel"));
+		Assert.Equal("Map", f.Host.Scene);
+		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_ok"));
+		// Map.Result with the give-up flag: the map is over, nothing cleared, the fuel stays spent.
+		LitJson.JsonData p = f.State();
+		Assert.Null(p["map_start"]);
+		Assert.False(p["quest_progress"].ContainsKey("1"));
+		Assert.Equal((int)before["user_admin"]["exp"], (int)p["user_admin"]["exp"]);
+		Assert.Equal((int)before["fuel"], (int)p["fuel"]);
+	}
 }
