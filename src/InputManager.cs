@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The game's touch input. Once a frame it reads UnityEngine.Input, casts the touch through the UI
-/// cameras (and the touch camera) onto the objects' colliders and keeps the frame's state: touch,
+/// The game's touch input. Once a frame it reads UnityEngine.Input, casts the touch through the
+/// cameras onto the objects' colliders and keeps the frame's state: touch,
 /// keep, release, slide, flick, pinch and the touched object. ControlButton publishes the id of the
 /// touched button; the screens read it in their update.
 /// Positions come in two modes on the 1136x640 layout: LU_TO_RD (origin top left, y down) and

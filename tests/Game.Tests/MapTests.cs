@@ -59,7 +59,7 @@ public class MapTests : IClassFixture<StartFixture>
 	{
 		List<Vector2> sq = ToMap();
 		LitJson.JsonData p = f.State();
-		Assert.Equal(20 - 5, (int)p["fuel"]);
+		Assert.Equal(20 - DATA.QUEST_DATA[1].use_fuel, (int)p["fuel"]);
 		Assert.Equal(1, (int)p["map_start"]["quest_id"]);
 		// A square not next to a reached one: the tank stays.
 		Tap(sq[2]);
