@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The game's touch input. Once a frame it reads UnityEngine.Input, casts the touch through the UI
-/// cameras (and the touch camera) onto the objects' colliders and keeps the frame's state: touch,
+/// The game's touch input. Once a frame it reads UnityEngine.Input, casts the touch through the
+/// cameras onto the objects' colliders and keeps the frame's state: touch,
 /// keep, release, slide, flick, pinch and the touched object. ControlButton publishes the id of the
 /// touched button; the screens read it in their update.
 /// Positions come in two modes on the 1136x640 layout: LU_TO_RD (origin top left, y down) and
@@ -298,7 +298,7 @@ public class InputManager : Singleton<InputManager>
 	}
 
 	/// <summary>
-	/// Casts the screen point through the UI (orthographic) cameras and the touch camera, front camera
+	/// Casts the screen point through the cameras (the UI's and the 3D ones, as the map's), front camera
 	/// first, nearest collider first, skipping disabled cameras and layers.
 	/// </summary>
 	static void _Cast(Vector2 pos)
@@ -308,7 +308,7 @@ public class InputManager : Singleton<InputManager>
 		for(int i = cams.Length - 1; i >= 0; i --)
 		{
 			Camera cam	= cams[i];
-			if((!cam.orthographic && cam != m_touch_camera) || m_disable_camera.Contains(cam) || !cam.pixelRect.Contains(pos))
+			if(m_disable_camera.Contains(cam) || !cam.pixelRect.Contains(pos))
 			{
 				continue;
 			}

@@ -1,0 +1,153 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The map (J38-J40): a sortie's Map.Start as the sortie screen makes it from the garage top, then the scene Map; the
+// squares of res/json/map/1001.json (quest 1) in their order: 0 start, 1 encounter, 2 box, ..., 7 box, 8 goal.
+public class MapTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public MapTests(StartFixture fixture) { f = fixture; }
+
+	/// <summary>Runs the game's wait for an API answer (its callbacks run there) to its end.</summary>
+	bool Api(IEnumerator wait)
+	{
+		bool done = false;
+		GL.StartCoroutine(Then(wait, () => done = true));
+		return f.Until(() => done);
+	}
+
+	static IEnumerator Then(IEnumerator wait, Action done)
+	{
+		yield return GL.StartCoroutine(wait);
+		done();
+	}
+
+	/// <summary>The map's squares as `show` lists them (the map camera's first), in the map file's order.</summary>
+	List<Vector2> Squares()
+	{
+		List<Vector2> list = new List<Vector2>();
+		foreach (Match m in Regex.Matches(f.Host.Show(), @"^  piece01\(Clone\) \((-?\d+), (-?\d+)\)$", RegexOptions.Multiline))
+		{
+			list.Add(new Vector2(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)));
+		}
+		return list;
+	}
+
+	void Tap(Vector2 p) { f.Host.Tap(p.x, p.y); }
+
+	/// <summary>A player past the tutorial with its first character (as Tutorial.SetGender gives it) sorties on
+	/// quest 1: Map.Start, then the scene Map with its squares on screen.</summary>
+	List<Vector2> ToMap()
+	{
+		f.GarageTop();
+		Assert.True(Api(AGAPI.Tutorial.SetGender(1).WaitForAPI()));
+		GL.m_map.m_quest_id = 1;
+		Assert.True(Api(AGAPI.Map.Start(1, UserWork.CurrentTeamId).WaitForAPI()));
+		UT.ChangeScene("Map", false);
+		Assert.True(f.Until(() => Squares().Count >= 9 && f.Shows("T_btn_tn_menu")));
+		f.Until(() => false, 60);
+		return Squares();
+	}
+
+	[Fact]
+	public void J38TappingASquareMovesTheTankThereAndAnEncounterStartsTheBattle()
+	{
+		List<Vector2> sq = ToMap();
+		LitJson.JsonData p = f.State();
+		Assert.Equal(20 - DATA.QUEST_DATA[1].use_fuel, (int)p["fuel"]);
+		Assert.Equal(1, (int)p["map_start"]["quest_id"]);
+		// A square not next to a reached one: the tank stays.
+		Tap(sq[2]);
+		f.Until(() => false, 60);
+		Assert.Contains("tank01(Clone) (" + sq[0].x + ", ", f.Host.Show());
+		// The box next to the start: the tank goes there and finds what the server put in it.
+		OpenBox(sq);
+		Assert.Contains("tank01(Clone) (" + sq[7].x + ", ", f.Host.Show());
+		// The encounter two squares back: the battle.
+		Tap(sq[1]);
+		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
+		Assert.Equal(1, GL.m_map.m_select);
+	}
+
+	static int Count(LitJson.JsonData items, string key, int id)
+	{
+		int n = 0;
+		foreach (LitJson.JsonData it in items)
+		{
+			n += (int)it[key] == id ? (key == "item_no" ? 1 : (int)it["count"]) : 0;
+		}
+		return n;
+	}
+
+	/// <summary>The box next to the start (square 7): the tank goes there, its message is read and closed; what it held.</summary>
+	LitJson.JsonData OpenBox(List<Vector2> sq)
+	{
+		LitJson.JsonData box = null;
+		foreach (LitJson.JsonData d in f.State()["map_start"]["map_detail"]["mass_drop_list"])
+		{
+			box = (int)d["quest_map_mass_id"] == 7 ? d : box;
+		}
+		Tap(sq[7]);
+		Assert.True(f.Until(() => f.Shows(DATA.GetItemText((ushort)(int)box["item_id"], (uint)(int)box["item_count"]) + "を手に入れた")));
+		Assert.True(f.TapUntil(() => !f.Shows("手に入れた")));
+		// The tank settles on the square before the next tap.
+		f.Until(() => false, 60);
+		return box;
+	}
+
+	[Fact]
+	public void J40ReachingTheGoalClearsTheMapAndTheResultsGoBackToTheGarage()
+	{
+		List<Vector2> sq = ToMap();
+		LitJson.JsonData before = f.State();
+		LitJson.JsonData box = OpenBox(sq);
+		QUEST_DATA quest = DATA.QUEST_DATA[1];
+		// The goal next to the box: the clear, then the results: exp and gold got, the level up, the clear reward, no loot.
+		Tap(sq[8]);
+		Assert.True(f.Until(() => f.TextOf("num_maprs_pt") != null, 3000));
+		Assert.Equal(quest.get_exp.ToString(), f.TextOf("num_maprs_pt"));
+		Assert.Equal(quest.get_gold.ToString(), f.TextOf("num_maprs_G"));
+		Assert.True(f.TapUntil(() => f.TextOf("class_new_num") == "2", "T_btn_maprs_next"));
+		Assert.True(f.TapUntil(() => f.TextOf("text_dropitem") == DATA.GetItemText((ushort)quest.special_reward_1_item_id, (uint)quest.special_reward_1_count), "T_btn_maprs_next"));
+		Assert.True(f.TapUntil(() => f.TextOf("text_shippai") == "戦利品なし", "T_btn_maprs_next"));
+		// Map.Result, Map.GetList; the last story quest says so; then the garage.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_close"), "T_btn_maprs_garage"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_close"));
+		LitJson.JsonData p = f.State();
+		Assert.Equal((int)before["user_admin"]["exp"] + quest.get_exp, (int)p["user_admin"]["exp"]);
+		Assert.Equal((int)before["user_admin"]["gold"] + quest.get_gold, (int)p["user_admin"]["gold"]);
+		Assert.Equal(1, (int)p["quest_progress"]["1"]);
+		Assert.Equal(Count(before["item_list"], "item_id", (int)box["item_id"]) + (int)box["item_count"], Count(p["item_list"], "item_id", (int)box["item_id"]));
+		Assert.Equal(Count(before["parts_list"], "item_no", quest.special_reward_1_item_id) + 1, Count(p["parts_list"], "item_no", quest.special_reward_1_item_id));
+		Assert.Null(p["map_start"]);
+	}
+
+	[Fact]
+	public void J39TheMapMenuShowsTheLootAndGivingUpGoesBackToTheGarage()
+	{
+		ToMap();
+		LitJson.JsonData before = f.State();
+		Assert.True(f.TapUntil(() => f.TextOf("mapareaname") == DATA.QUEST_DATA[1].quest_name, "T_btn_tn_menu"));
+		// The loot so far: none yet, one page.
+		Assert.True(f.TapUntil(() => f.Shows("戦利品一覧"), "T_btn_maptop_senrihin"));
+		Assert.Equal("1", f.TextOf("systemfont_page_bunbo"));
+		Assert.True(f.TapUntil(() => !f.Shows("戦利品一覧"), "T_btn_1pageback"));
+		// Give up: the screen asks first; cancel stays on the map.
+		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
+		Assert.True(f.TapUntil(() => !f.Shows("探索を途中であきらめた"), "T_btn_cancel"));
+		Assert.Equal("Map", f.Host.Scene);
+		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_ok"));
+		// Map.Result with the give-up flag: the map is over, nothing cleared, the fuel stays spent.
+		LitJson.JsonData p = f.State();
+		Assert.Null(p["map_start"]);
+		Assert.False(p["quest_progress"].ContainsKey("1"));
+		Assert.Equal((int)before["user_admin"]["exp"], (int)p["user_admin"]["exp"]);
+		Assert.Equal((int)before["fuel"], (int)p["fuel"]);
+	}
+}
