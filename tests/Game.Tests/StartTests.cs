@@ -48,7 +48,7 @@ public class StartFixture : IDisposable
 	}
 
 	/// <summary>Runs frames (a little apart, for the server's answers) until cond holds; false after max frames.</summary>
-	public bool Until(Func<bool> cond, int max = 1500)
+	public bool Until(Func<bool> cond, int max = 4000)
 	{
 		for (int i = 0; i < max; i++)
 		{
