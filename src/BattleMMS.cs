@@ -1607,6 +1607,12 @@ public class BattleMMS : GlobalMonoBehaviour
 		
 		Encount.SetBattleBG(GL.m_map.m_btl_back_id , -1 );
 
+		// The party: the current team's members, each with the tank of its slot, in the team's order.
+		for(int i = 0; i < DATA.in_player.Length; i++)
+		{
+			DATA.in_player[i] = new _S_PLAYER((short)mm4.party_member[i], mm4.party_tank[i], 0, (byte)i);
+		}
+
 		// A special party takes precedence over the encounter id. Either one sets limitTurn from
 		// its data, where 0 means no limit; with neither, the 3 set in Start stays.
 		if( GL.m_map.m_sp_party_id != 0 )

@@ -972,9 +972,10 @@ public partial class mm4
 			pos = keep_pos;
 		}
 		BATTLE_AREA_ENEMY area = bt_area_param.ene_area[ࠁ(group) ? 1 : 0];
+		// Without a kept spot every try, the first too, draws a spot in the group's area.
 		for (int i = 0; i <= num; i++)
 		{
-			if (i > 0)
+			if (i > 0 || keep_pos == NULL_Vector3)
 			{
 				pos.x = area.pos_x + unity_randf(area.area_x);
 				pos.z = area.pos_z + unity_randf(area.area_z);

@@ -249,7 +249,7 @@ public partial class mm4
     {
         for (int i = 0; i < 4; i++)
         {
-            if (gcq[i] != -1)
+            if (party_member[i] != -1)
             {
                 valnetor.GDChara gDChara = new valnetor.GDChara(DATA.in_player[i].no);
                 int num = DATA.in_player[i].tank;

@@ -2737,7 +2737,6 @@ public partial class mm4
     public static int ࢬ;
     public static uint[] ࠍ = new uint[23];
     public static sbyte[] tank3 = new sbyte[4];
-    public static int[] gcq = new int[4];
     public static int tank_hosei;
     public static int kougeki_hosei;
     public static int skill_inv_hosei;
