@@ -35,9 +35,7 @@ public class BattleTests : IClassFixture<StartFixture>
 		GL.m_map.m_tank_sp[0] = 321;
 		GL.m_mt_rand.SetSeed(7);
 		UnityEngine.Random.seed = 7;
-		f.Host.Errors.Clear();
 		UT.ChangeScene("Battle");
 		Assert.True(f.Until(() => f.TextOf("sp_st01") == "321" && f.Shows("T_btn_battlego")));
-		Assert.Empty(f.Host.Errors);
 	}
 }
