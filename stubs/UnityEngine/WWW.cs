@@ -129,7 +129,8 @@ namespace UnityEngine
 		/// The art is missing, but a screen needs its prefab's parts and what they carry: `prefab/<name>.prefab`
 		/// beside the data files lists them, a part a line: its path under the root, then component names, each followed
 		/// by its fields or properties as name=value (a number, a text, an x,y,z vector, an array's length, or the
-		/// name of a component on the same part); the path `.` is the root itself. A component the part has already is set, not added again.
+		/// name of a component on the same part, or a blank asset's name); fields before any component are the part's own
+		/// (layer=N); the path `.` is the root itself. A component the part has already is set, not added again.
 		/// </summary>
 		static void Parts(GameObject root, string[] lines)
 		{
@@ -152,8 +153,9 @@ namespace UnityEngine
 						continue;
 					}
 					string name = w[i].Substring(0, eq), v = w[i].Substring(eq + 1);
-					System.Reflection.FieldInfo f = c.GetType().GetField(name);
-					System.Reflection.PropertyInfo p = f == null ? c.GetType().GetProperty(name) : null;
+					object o = (object)c ?? part;
+					System.Reflection.FieldInfo f = o.GetType().GetField(name);
+					System.Reflection.PropertyInfo p = f == null ? o.GetType().GetProperty(name) : null;
 					Type type = f != null ? f.FieldType : p.PropertyType;
 					string[] xyz = v.Split(',');
 					object value = typeof(Component).IsAssignableFrom(type) ? part.GetComponent(type)
@@ -162,11 +164,11 @@ namespace UnityEngine
 						: type.IsEnum ? Enum.Parse(type, v) : Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
 					if (f != null)
 					{
-						f.SetValue(c, value);
+						f.SetValue(o, value);
 					}
 					else
 					{
-						p.SetValue(c, value);
+						p.SetValue(o, value);
 					}
 				}
 			}

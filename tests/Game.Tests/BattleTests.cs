@@ -21,7 +21,7 @@ public class BattleTests : IClassFixture<StartFixture>
 	public void J41TheBattleBuildsTheTeamAndShowsItsSp()
 	{
 		// A player past the tutorial with his first character in the team (as Tutorial.SetGender gives it).
-		f.GarageTop(p => p["login_bonus"].Clear());
+		f.GarageTop();
 		bool done = false;
 		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
 		Assert.True(f.Until(() => done));

@@ -139,10 +139,10 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => !f.Shows("戦利品一覧"), "T_btn_1pageback"));
 		// Give up: the screen asks first; cancel stays on the map.
 		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
-		Assert.True(f.TapUntil(() => !f.Shows("探索を途中であきらめた"), "T_btn_cancel"));
+		Assert.True(f.TapUntil(() => !f.Shows("探索を途中であきらめた"), "T_btn_dialog_cancel"));
 		Assert.Equal("Map", f.Host.Scene);
 		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
-		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_ok"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_dialog_ok"));
 		// Map.Result with the give-up flag: the map is over, nothing cleared, the fuel stays spent.
 		LitJson.JsonData p = f.State();
 		Assert.Null(p["map_start"]);

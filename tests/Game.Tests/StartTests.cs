@@ -127,6 +127,8 @@ public class StartFixture : IDisposable
 		Assert.True(Until(() => Host.Scene == "Menu"));
 		LitJson.JsonData p = State();
 		p["tutorial_point"] = 999;
+		// The first session's bonus is shown once (J09); the garage may not have taken it yet.
+		p["login_bonus"].Clear();
 		if (edit != null)
 		{
 			edit(p);
