@@ -76,7 +76,10 @@ namespace PlayerHost
 		public void Tap(float x, float y) { Input.QueueTap(new Vector2(x, y)); }
 
 		/// <summary>Taps where the named active object is on screen; false when there is no such object.</summary>
-		public bool TapObject(string name)
+		public bool TapObject(string name) { return SlideObject(name, 0, 0); }
+
+		/// <summary>A quick slide (a flick) from where the named object is, by dx, dy pixels; 0, 0 is a tap.</summary>
+		public bool SlideObject(string name, float dx, float dy)
 		{
 			GameObject go = GameObject.Find(name);
 			Camera cam = go == null ? null : CameraOf(go);
@@ -86,7 +89,14 @@ namespace PlayerHost
 			}
 			Collider c = go.GetComponent<Collider>();
 			Vector3 p = cam.WorldToScreenPoint(c != null ? c.bounds.center : go.transform.position);
-			Input.QueueTap(new Vector2(p.x, p.y), go);
+			if (dx == 0 && dy == 0)
+			{
+				Input.QueueTap(new Vector2(p.x, p.y), go);
+			}
+			else
+			{
+				Input.QueueSlide(new Vector2(p.x, p.y), new Vector2(p.x + dx, p.y + dy), go);
+			}
 			return true;
 		}
 

@@ -1,5 +1,5 @@
 // The host's part (see README): does what the Unity player does, and no more. It starts at Title, runs frames
-// at the game's frame rate and takes commands on stdin: tap X Y, tapobj NAME, text STRING, wait N, show, quit.
+// at the game's frame rate and takes commands on stdin: tap X Y, tapobj NAME, slideobj NAME DX DY (a flick), text STRING, wait N, show, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -90,6 +90,13 @@ namespace PlayerHost
 						Console.WriteLine("no object " + arg + " on screen");
 					}
 					break;
+				case "slideobj":
+					string[] nd = arg.Split(' ');
+					if (!host.SlideObject(nd[0], float.Parse(nd[1]), float.Parse(nd[2])))
+					{
+						Console.WriteLine("no object " + nd[0] + " on screen");
+					}
+					break;
 				case "text":
 					host.Text(arg);
 					break;
@@ -102,7 +109,7 @@ namespace PlayerHost
 				case "quit":
 					return false;
 				default:
-					Console.WriteLine("commands: tap X Y, tapobj NAME, text STRING, wait N, show, quit");
+					Console.WriteLine("commands: tap X Y, tapobj NAME, slideobj NAME DX DY, text STRING, wait N, show, quit");
 					break;
 			}
 			return true;

@@ -47,10 +47,11 @@ namespace UnityEngine
 			s_queue.Enqueue(new Step { position = position, phase = TouchPhase.Ended, target = target });
 		}
 
-		/// <summary>Queues a slide: down at one point, moved to the other the next frame, up there the frame after.</summary>
-		public static void QueueSlide(Vector2 from, Vector2 to)
+		/// <summary>Queues a slide: down at one point, moved to the other the next frame, up there the frame after;
+		/// with a target, it starts on that object.</summary>
+		public static void QueueSlide(Vector2 from, Vector2 to, GameObject target = null)
 		{
-			s_queue.Enqueue(new Step { position = from, phase = TouchPhase.Began });
+			s_queue.Enqueue(new Step { position = from, phase = TouchPhase.Began, target = target });
 			s_queue.Enqueue(new Step { position = to, phase = TouchPhase.Moved });
 			s_queue.Enqueue(new Step { position = to, phase = TouchPhase.Ended });
 		}

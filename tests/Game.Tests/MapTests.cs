@@ -42,9 +42,9 @@ public class MapTests : IClassFixture<StartFixture>
 
 	/// <summary>A player past the tutorial with its first character (as Tutorial.SetGender gives it) sorties on
 	/// quest 1: Map.Start, then the scene Map with its squares on screen.</summary>
-	List<Vector2> ToMap()
+	List<Vector2> ToMap(Action<LitJson.JsonData> edit = null)
 	{
-		f.GarageTop();
+		f.GarageTop(edit);
 		Assert.True(Api(AGAPI.Tutorial.SetGender(1).WaitForAPI()));
 		GL.m_map.m_quest_id = 1;
 		Assert.True(Api(AGAPI.Map.Start(1, UserWork.CurrentTeamId).WaitForAPI()));
