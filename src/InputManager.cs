@@ -179,7 +179,7 @@ public class InputManager : Singleton<InputManager>
 		m_double_tap	= false;
 
 		// ロック中は指が離れるまで何も返さない
-		if(m_lock || m_disable)
+		if(m_lock || (m_disable && m_disable_layer_ex == 0))
 		{
 			m_lock	= m_lock && down;
 			m_keep		= false;
@@ -299,7 +299,8 @@ public class InputManager : Singleton<InputManager>
 
 	/// <summary>
 	/// Casts the screen point through the cameras (the UI's and the 3D ones, as the map's), front camera
-	/// first, nearest collider first, skipping disabled cameras and layers.
+	/// first, nearest collider first, skipping disabled cameras and layers; while touch is disabled, only the
+	/// layers excepted from it.
 	/// </summary>
 	static void _Cast(Vector2 pos)
 	{
@@ -312,7 +313,7 @@ public class InputManager : Singleton<InputManager>
 			{
 				continue;
 			}
-			int mask	= cam.cullingMask & ~m_disable_layer & ~m_disable_layer_ex;
+			int mask	= cam.cullingMask & ~m_disable_layer & (m_disable ? m_disable_layer_ex : ~0);
 			RaycastHit[] hits	= Physics.RaycastAll(cam.ScreenPointToRay(pos), cam.farClipPlane, mask);
 			System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 			foreach(RaycastHit h in hits)
@@ -578,6 +579,7 @@ public class InputManager : Singleton<InputManager>
 		}
 	}
 
+	/// <summary>These layers stay touchable while SetTouchDisable(true) holds (the tutorial's focus).</summary>
 	public static void SetTouchDisableEx(LAYER[] layers, bool a_is)
 	{
 		foreach(LAYER layer in layers)
@@ -586,7 +588,7 @@ public class InputManager : Singleton<InputManager>
 		}
 	}
 
-	/// <summary>The layers this camera shows are touched through no camera.</summary>
+	/// <summary>The layers this camera shows stay touchable while SetTouchDisable(true) holds (a dialog's).</summary>
 	public static void SetTouchDisableEx(Camera camera, bool a_is)
 	{
 		m_disable_layer_ex	= _SetMask(m_disable_layer_ex, camera.cullingMask, a_is);

@@ -13,6 +13,7 @@ public class InputTests : System.IDisposable
 		Object.DestroyImmediate(screen);
 		InputManager.FlickEnable(true);
 		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, false);
+		InputManager.SetTouchDisable(false);
 	}
 
 	// A UI camera as GL makes them and a 200 x 100 button (id 63) in the middle of the screen.
@@ -92,17 +93,17 @@ public class InputTests : System.IDisposable
 	}
 
 	[Fact]
-	public void DisabledLayerTakesNoTouch()
+	public void WhileTouchIsOffOnlyTheExceptedLayersTakeATouch()
 	{
 		MakeButton(LAYER.USER_9);
 
-		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, true);
+		InputManager.SetTouchDisable(true);
 		Tap(Screen.width / 2f, Screen.height / 2f);
 		Step(2);
 		Assert.False(InputManager.IsRelease(true));
 		Assert.Equal(0, InputManager.GetTouchBtnId());
 
-		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, false);
+		InputManager.SetTouchDisableEx(new LAYER[] { LAYER.USER_9, LAYER.USER_10 }, true);
 		Tap(Screen.width / 2f, Screen.height / 2f);
 		Step(2);
 		Assert.Equal(63, InputManager.GetTouchBtnId());
