@@ -38,4 +38,21 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.TextOf("text_present_item") == null && !f.Shows("ありません"), "T_btn_close"));
 		Assert.True(f.Until(() => f.Shows("T_btn_pre")), string.Join("\n", f.Host.Errors));
 	}
+
+	[Fact]
+	public void J12TheNewsListsTheServersNoticesAndARowOpensItsPage()
+	{
+		f.GarageTop();
+		// Support.GetInformation: the notices of res/server/information.json, news first.
+		Assert.True(f.TapUntil(() => f.TextOf("oshirase_title_center") == "サービス開始のお知らせ", "T_btn_news"));
+		Assert.True(f.TapUntil(() => f.TextOf("oshirase_title_center") == "ガチャに新しい仲間が登場", "T_btn_htmlpage_event"));
+		Assert.True(f.TapUntil(() => f.TextOf("oshirase_title_center") == "サービス開始のお知らせ", "T_btn_htmlpage_news"));
+		// The row opens its page in the web view (information id 2) in place of the list.
+		Assert.True(f.TapUntil(() => GameObject.Find("Html") != null, "btn_list_main"));
+		Assert.EndsWith("information/index.php?info_id=2", GameObject.Find("Html").GetComponent<WebViewObject>().url);
+		Assert.Null(f.TextOf("oshirase_title_center"));
+		// Close: the garage top again, the page gone.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_news"), "T_btn_htmlpage_close"));
+		Assert.Null(GameObject.Find("Html"));
+	}
 }
