@@ -55,4 +55,21 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_news"), "T_btn_htmlpage_close"));
 		Assert.Null(GameObject.Find("Html"));
 	}
+
+	[Fact]
+	public void J09TheFirstLoginOfADayShowsTheLoginBonusThatTheServerGave()
+	{
+		// The last login yesterday: this login is the day's first, the server gives day 2's bonus.
+		f.GarageTop(p => { p["last_login_time"] = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"); });
+		LOGIN_BONUS_REWARD day2 = Array.Find(DATA.LOGIN_BONUS_REWARD, r => r.login_bonus_id == 1 && r.day == 2);
+		Assert.True(f.Until(() => f.TextOf("text_title") == DATA.LOGIN_BONUS[0].title));
+		Assert.Contains("\"" + DATA.GetItemText(day2.item_id, (uint)day2.item_count) + "\"", f.Host.Show());
+		LitJson.JsonData p = f.State();
+		Assert.Equal(2, (int)p["login_days"]);
+		LitJson.JsonData got = p["present"][p["present"].Count - 1];
+		Assert.Equal(day2.item_id, (int)got["item_id"]);
+		Assert.Equal(day2.item_count, (int)got["item_num"]);
+		// The garage took the bonus to show it once.
+		Assert.Equal(0, p["login_bonus"].Count);
+	}
 }
