@@ -72,4 +72,17 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		// The garage took the bonus to show it once.
 		Assert.Equal(0, p["login_bonus"].Count);
 	}
+
+	[Fact]
+	public void J10TheRentalIncomeIsPaidAndShown()
+	{
+		// Another player rented this player's vehicle: the price waits in his file until his next garage.
+		int gold = 0;
+		f.GarageTop(p => { p["rental_income"] = 300; gold = (int)p["user_admin"]["gold"]; });
+		Assert.True(f.Until(() => f.TextOf("text_title") == "レンタル報酬"));
+		Assert.Equal("300G", f.TextOf("text_mozi_itemname"));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(gold + 300, (int)s["user_admin"]["gold"]);
+		Assert.Equal(0, (int)s["rental_income"]);
+	}
 }
