@@ -38,4 +38,51 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.TextOf("text_present_item") == null && !f.Shows("ありません"), "T_btn_close"));
 		Assert.True(f.Until(() => f.Shows("T_btn_pre")), string.Join("\n", f.Host.Errors));
 	}
+
+	[Fact]
+	public void J12TheNewsListsTheServersNoticesAndARowOpensItsPage()
+	{
+		f.GarageTop();
+		// Support.GetInformation: the notices of res/server/information.json, news first.
+		Assert.True(f.TapUntil(() => f.TextOf("oshirase_title_center") == "サービス開始のお知らせ", "T_btn_news"));
+		Assert.True(f.TapUntil(() => f.TextOf("oshirase_title_center") == "ガチャに新しい仲間が登場", "T_btn_htmlpage_event"));
+		Assert.True(f.TapUntil(() => f.TextOf("oshirase_title_center") == "サービス開始のお知らせ", "T_btn_htmlpage_news"));
+		// The row opens its page in the web view (information id 2) in place of the list.
+		Assert.True(f.TapUntil(() => GameObject.Find("Html") != null, "btn_list_main"));
+		Assert.EndsWith("information/index.php?info_id=2", GameObject.Find("Html").GetComponent<WebViewObject>().url);
+		Assert.Null(f.TextOf("oshirase_title_center"));
+		// Close: the garage top again, the page gone.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_news"), "T_btn_htmlpage_close"));
+		Assert.Null(GameObject.Find("Html"));
+	}
+
+	[Fact]
+	public void J09TheFirstLoginOfADayShowsTheLoginBonusThatTheServerGave()
+	{
+		// The last login yesterday: this login is the day's first, the server gives day 2's bonus.
+		f.GarageTop(p => { p["last_login_time"] = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"); });
+		LOGIN_BONUS_REWARD day2 = Array.Find(DATA.LOGIN_BONUS_REWARD, r => r.login_bonus_id == 1 && r.day == 2);
+		Assert.True(f.Until(() => f.TextOf("text_title") == DATA.LOGIN_BONUS[0].title));
+		Assert.Contains("\"" + DATA.GetItemText(day2.item_id, (uint)day2.item_count) + "\"", f.Host.Show());
+		LitJson.JsonData p = f.State();
+		Assert.Equal(2, (int)p["login_days"]);
+		LitJson.JsonData got = p["present"][p["present"].Count - 1];
+		Assert.Equal(day2.item_id, (int)got["item_id"]);
+		Assert.Equal(day2.item_count, (int)got["item_num"]);
+		// The garage took the bonus to show it once.
+		Assert.Equal(0, p["login_bonus"].Count);
+	}
+
+	[Fact]
+	public void J10TheRentalIncomeIsPaidAndShown()
+	{
+		// Another player rented this player's vehicle: the price waits in his file until his next garage.
+		int gold = 0;
+		f.GarageTop(p => { p["rental_income"] = 300; gold = (int)p["user_admin"]["gold"]; });
+		Assert.True(f.Until(() => f.TextOf("text_title") == "レンタル報酬"));
+		Assert.Equal("300G", f.TextOf("text_mozi_itemname"));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(gold + 300, (int)s["user_admin"]["gold"]);
+		Assert.Equal(0, (int)s["rental_income"]);
+	}
 }
