@@ -582,10 +582,7 @@ public class CUiGarageGacha
 			update_select_count_g();
 			break;
 		case (int)eMODE.RESULT_WAIT:
-			// m_error is reset to None before wait_api starts and is set only once the call
-			// finishes, so this branch can move on to RESULT_READY before the response has
-			// arrived.
-			if (m_error == AGAPI.APIResult.None)	// 成功していたらRESULT_READYへ
+			if (m_error == AGAPI.APIResult.Success)	// 成功していたらRESULT_READYへ
 			{
 				m_mode = (int)eMODE.RESULT_READY;
 			}

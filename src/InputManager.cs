@@ -93,6 +93,7 @@ public class InputManager : Singleton<InputManager>
 	static bool			m_disable;
 	static int			m_disable_layer;
 	static int			m_disable_layer_ex;
+	static List<Camera>	m_ex_camera	= new List<Camera>();
 	static List<Camera>	m_disable_camera	= new List<Camera>();
 	static Camera		m_touch_camera;
 
@@ -121,6 +122,7 @@ public class InputManager : Singleton<InputManager>
 		m_disable			= false;
 		m_disable_layer		= 0;
 		m_disable_layer_ex	= 0;
+		m_ex_camera.Clear();
 		m_disable_camera.Clear();
 		m_touch_camera		= null;
 		m_chk_obj			= null;
@@ -312,7 +314,7 @@ public class InputManager : Singleton<InputManager>
 			{
 				continue;
 			}
-			int mask	= cam.cullingMask & ~m_disable_layer & ~m_disable_layer_ex;
+			int mask	= cam.cullingMask & ~m_disable_layer & ~(m_ex_camera.Contains(cam) ? m_disable_layer_ex & ~cam.cullingMask : m_disable_layer_ex);
 			RaycastHit[] hits	= Physics.RaycastAll(cam.ScreenPointToRay(pos), cam.farClipPlane, mask);
 			System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 			foreach(RaycastHit h in hits)
@@ -586,10 +588,15 @@ public class InputManager : Singleton<InputManager>
 		}
 	}
 
-	/// <summary>The layers this camera shows are touched through no camera.</summary>
+	/// <summary>The layers this camera shows are touched through no other camera.</summary>
 	public static void SetTouchDisableEx(Camera camera, bool a_is)
 	{
 		m_disable_layer_ex	= _SetMask(m_disable_layer_ex, camera.cullingMask, a_is);
+		m_ex_camera.Remove(camera);
+		if(a_is)
+		{
+			m_ex_camera.Add(camera);
+		}
 	}
 
 	static int _SetMask(int mask, int bits, bool a_is)
