@@ -17,7 +17,7 @@ public class CUiGarageWareHousePartsSell
 		WAIT_API,		// API通信待ち
 	}
 
-	private const int BTN_SORT = 52;				// ソート
+	private const int BTN_SORT = (int)BTN_ID.LIST12;	// ソート
 	private const int BTN_PART_SELL = 65;			// 売却実行
 	private const int BTN_PART_ALL_OFF = 117;		// リセット
 	private const int BTN_MATERIAL_1 = 172;			// 素材1～5
