@@ -11,8 +11,8 @@ public enum EBTN
 	GW_SI_ITEM_5	= (int)BTN_ID.SHOP05,
 	GW_SI_PLUS		= (int)BTN_ID.SHOP06,
 	SHOP_FUEL_YES	= (int)BTN_ID.SHOP07,
-	SW_I_OK			= (int)BTN_ID.GENE03,
-	SW_I_CANCEL		= (int)BTN_ID.GENE02,
+	SW_I_OK			= (int)BTN_ID.SHOP19,
+	SW_I_CANCEL		= (int)BTN_ID.SHOP20,
 	MW_0_0			= (int)BTN_ID.GENE03,		// ダイアログ はい
 	SHOP_MENU_1		= 1000,
 }

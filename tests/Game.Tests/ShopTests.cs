@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The town's shop (J29-J31): from the garage top, town (40), the town's shop button, then the shop menu's buttons; the
+// menu buttons are top_button prefabs, all named btn_withicon, so they are tapped where `show` puts them (in slot order).
+public class ShopTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public ShopTests(StartFixture fixture) { f = fixture; }
+
+	/// <summary>The menu buttons on screen, in slot order.</summary>
+	List<string[]> Buttons()
+	{
+		List<string[]> list = new List<string[]>();
+		foreach (Match m in Regex.Matches(f.Host.Show(), @"^  btn_withicon \((-?\d+), (-?\d+)\)", RegexOptions.Multiline))
+		{
+			list.Add(new[] { m.Groups[1].Value, m.Groups[2].Value });
+		}
+		return list;
+	}
+
+	/// <summary>Taps the menu's button in the slot until cond holds.</summary>
+	bool TapSlot(int slot, Func<bool> cond)
+	{
+		int n = 0;
+		return f.Until(() =>
+		{
+			List<string[]> b = Buttons();
+			if (++n % 30 == 0 && b.Count > slot)
+			{
+				f.Host.Tap(float.Parse(b[slot][0]), float.Parse(b[slot][1]));
+			}
+			return cond();
+		});
+	}
+
+	/// <summary>The garage top, town, the town's shop (slot 0), then the shop menu's slot.</summary>
+	void ToShop(int slot, Action<LitJson.JsonData> edit)
+	{
+		f.GarageTop(edit);
+		Assert.True(f.TapUntil(() => f.Shows("text_shoptop01"), "T_btn_gmenu_map"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(TapSlot(0, () => f.Shows("ショップでは")), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 30);
+		List<string[]> b = Buttons();
+		f.Host.Tap(float.Parse(b[slot][0]), float.Parse(b[slot][1]));
+	}
+
+	static int Count(LitJson.JsonData p, int id)
+	{
+		foreach (LitJson.JsonData it in p["item_list"])
+		{
+			if ((int)it["item_id"] == id)
+			{
+				return (int)it["count"];
+			}
+		}
+		return 0;
+	}
+
+	[Fact]
+	public void J29ItemShopSellsForGold()
+	{
+		ToShop(1, p => p["user_admin"]["gold"] = 1000);
+		// res/server/shop.json: item 3 for 100 G first, item 14 for 2000 G fourth.
+		Assert.True(f.Until(() => f.TextOf("num_shop_item_title01") == "100 G"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		int held = Count(f.State(), 3);
+		Assert.True(f.TapUntil(() => f.Shows("text_item_setsumei"), "T_btn_1C_ok"));
+		Assert.True(f.TapUntil(() => f.TextOf("num_item_total") == "200", "T_btn_shop_item_buy_plus"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("num_shop_item_buy_held") == (held + 2).ToString(), "T_btn_shop_item_buy_decide"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(800, (int)s["user_admin"]["gold"]);
+		Assert.Equal(held + 2, Count(s, 3));
+		// Too little gold for item 14: its buy button takes no touch, the count window stays shut.
+		Assert.True(f.TapUntil(() => f.TextOf("text_shop_item_buy_name") == "メタマイト", "T_btn_shop_item_select04"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		f.Host.TapObject("T_btn_1C_ok");
+		f.Until(() => false, 60);
+		Assert.False(f.Shows("text_item_setsumei"));
+		Assert.Equal(800, (int)f.State()["user_admin"]["gold"]);
+	}
+}
