@@ -80,4 +80,22 @@ public class ShopTests : IClassFixture<StartFixture>
 		Assert.False(f.Shows("text_item_setsumei"));
 		Assert.Equal(800, (int)f.State()["user_admin"]["gold"]);
 	}
+
+	[Fact]
+	public void J30FuelFillsTheTankForCoins()
+	{
+		ToShop(2, p => { p["fuel"] = 3; p["user_admin"]["platinum_coin_free"] = 15; });
+		string max = UserWork.GetFuelMax().ToString();
+		Assert.True(f.Until(() => f.TextOf("text_charge_bunsi") == "3" && f.TextOf("text_charge_bunbo") == max), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("プラチナコインを10消費して"), "T_btn_nenryo_decide"));
+		Assert.True(f.TapUntil(() => f.Shows("燃料を回復しました。"), "T_btn_dialog_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal(max, f.TextOf("text_charge_bunsi"));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(max, s["fuel"].ToString());
+		Assert.Equal(5, (int)s["user_admin"]["platinum_coin_free"]);
+		Assert.True(f.TapUntil(() => !f.Shows("燃料を回復しました。"), "T_btn_close"));
+		// A full tank: the screen says so and asks the server nothing.
+		Assert.True(f.TapUntil(() => f.Shows("燃料は満タンです。"), "T_btn_nenryo_decide"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal(5, (int)f.State()["user_admin"]["platinum_coin_free"]);
+	}
 }
