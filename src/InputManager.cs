@@ -586,10 +586,10 @@ public class InputManager : Singleton<InputManager>
 		}
 	}
 
-	/// <summary>The layers this camera shows are touched through no camera.</summary>
+	/// <summary>The layers this camera shows are touched through no camera, but the error dialogs' layer (their buttons).</summary>
 	public static void SetTouchDisableEx(Camera camera, bool a_is)
 	{
-		m_disable_layer_ex	= _SetMask(m_disable_layer_ex, camera.cullingMask, a_is);
+		m_disable_layer_ex	= _SetMask(m_disable_layer_ex, camera.cullingMask & ~(1 << (int)LAYER.ERROR), a_is);
 	}
 
 	static int _SetMask(int mask, int bits, bool a_is)

@@ -165,7 +165,9 @@ namespace GameServer
 			JsonData g = Copy(p["glory"]);
 			g["__class"] = "AGGloryHistory";
 			g["user_name"] = p["user_name"];
-			g["user_icon"] = p["user_icon"];
+			// The default icon (-1) is the leader character, as the client finds its own (UserWork.UserIcon).
+			JsonData leader = Player.Part(p, Int(p["team"][0]["set_character_1"]));
+			g["user_icon"] = Int(p["user_icon"]) != -1 || leader == null ? p["user_icon"] : leader["item_no"];
 			g["user_level"] = Player.Level(p);
 			g["gold"] = p["user_admin"]["gold"];
 			g["last_login_time"] = p["last_login_time"];

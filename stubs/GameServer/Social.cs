@@ -26,8 +26,16 @@ namespace GameServer
 			f["status"] = status;
 			f["is_new"] = 0;
 			f["glory_history"] = UserWork.Glory(other);
-			f["another_rental"] = other["register_info"];
+			f["another_rental"] = other["register_info"] ?? Tank(other);
 			return f;
+		}
+
+		/// <summary>The tank a friend is seen with when he lends none: his first team's first tank and character.</summary>
+		static JsonData Tank(JsonData other)
+		{
+			JsonData team = other["team"][0];
+			JsonData frame = Each(other["set_frame"]).FirstOrDefault(x => Int(x["user_set_id"]) == Int(team["set_team_1"]));
+			return frame == null ? null : Rental.Lent(other, frame, Int(team["set_character_1"]));
 		}
 
 		static int Status(JsonData p, int id)
@@ -135,13 +143,21 @@ namespace GameServer
 			if (frame == null || Player.Part(c.P, c.I(2)) == null || c.I(3) < 0) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			int[] fitted = frame.Keys.Where(k => k.StartsWith("set_user_") || k.StartsWith("set_chassis_hole_")).Select(k => Int(frame[k])).Concat(new[] { c.I(2) }).ToArray();
-			JsonData r = Obj("AGAnotherRental");
-			r["set_frame"] = frame;
-			r["parts_list"] = Arr(Each(c.P["parts_list"]).Where(x => fitted.Contains(Int(x["user_item_serial"])) || fitted.Contains(Int(x["parent_item_serial"]))));
-			r["set_chara_serial"] = c.I(2);
+			JsonData r = Lent(c.P, frame, c.I(2));
 			r["gold"] = c.I(3);
 			c.P["register_info"] = r;
+			return r;
+		}
+
+		/// <summary>A player's tank as others see it: its frame, the parts on it and the character.</summary>
+		public static JsonData Lent(JsonData p, JsonData frame, int chara)
+		{
+			int[] fitted = frame.Keys.Where(k => k.StartsWith("set_user_") || k.StartsWith("set_chassis_hole_")).Select(k => Int(frame[k])).Concat(new[] { chara }).Where(v => v > 0).ToArray();
+			JsonData r = Obj("AGAnotherRental");
+			r["set_frame"] = frame;
+			r["parts_list"] = Arr(Each(p["parts_list"]).Where(x => fitted.Contains(Int(x["user_item_serial"])) || fitted.Contains(Int(x["parent_item_serial"]))));
+			r["set_chara_serial"] = chara;
+			r["gold"] = 0;
 			return r;
 		}
 
