@@ -112,4 +112,45 @@ public class SettingsTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("このシリアルコードは使用済みです。"), "T_btn_dialog_ok"));
 		Assert.Equal(presents + 2, f.State()["present"].Count);
 	}
+
+	[Fact]
+	public void J37TransferCodeIsShownAndKeptByTheServer()
+	{
+		ToSettings();
+		Assert.True(f.TapUntil(() => f.Shows("window_option_dialog"), "T_btn_settei_hikitugi"));
+		Assert.True(f.TapUntil(() => f.TextOf("text_num_code") != null && f.TextOf("text_num_code") != "", "T_btn_dialog_ok"));
+		// The code the transfer (J04) asks for: the server keeps it for this account.
+		LitJson.JsonData p = f.State();
+		Assert.Equal((string)p["inheriting_code"], f.TextOf("text_num_code"));
+		Assert.Equal(UserWork.UserId.ToString(), f.TextOf("text_num_id"));
+		Assert.True(f.TapUntil(() => f.TextOf("text_num_code") == null, "T_btn_option_gaiyou_toziru"));
+		Assert.True(f.Until(() => f.Shows("T_btn_settei_hikitugi")));
+	}
+
+	[Fact]
+	public void J37InviteShowsThePlayersInviteCode()
+	{
+		ToSettings();
+		LitJson.JsonData p = f.State();
+		Assert.True(f.TapUntil(() => f.TextOf("text_num_syoutai_code01") == (string)p["invite_code"], "T_btn_settei_friend"));
+		Assert.Equal(p["invite_count"].ToString(), f.TextOf("text_num_ninnzuu"));
+		// Back: the settings top again.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_settei_friend"), "T_btn_1pageback"));
+	}
+
+	[Fact]
+	public void J37WebPagesOpenTheirAddresses()
+	{
+		ToSettings();
+		// The official site: asked first, then the browser gets its address.
+		Application.openedURLs.Clear();
+		Assert.True(f.TapUntil(() => f.Shows("公式サイトへ遷移します。"), "T_btn_settei_site"));
+		Assert.True(f.TapUntil(() => !f.Shows("公式サイトへ遷移します。"), "T_btn_dialog_ok"));
+		Assert.True(f.Until(() => Application.openedURLs.Contains("http://officialsite.example/")));
+		// The terms: a page in the game's web view, from the server; closed by its button.
+		Assert.True(f.TapUntil(() => UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)) != null, "T_btn_settei_kiyaku"));
+		Assert.EndsWith("html/termsofuse/riyoukiyaku.html", ((WebViewObject)UnityEngine.Object.FindObjectOfType(typeof(WebViewObject))).url);
+		Assert.True(f.TapUntil(() => UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)) == null, "T_btn_tojiru"));
+		Application.openedURLs.Clear();
+	}
 }
