@@ -133,6 +133,8 @@ public class CUiGarageSetHelpList : CUiPrefab
 			help = new GameObject2(list.FindObject("btn_helpR"));
 			text = Text.Find(list, "help_listnameR");
 		}
+		// The list reports the button's number when it is pressed: 1000 + entry.
+		help.m_obj.GetComponent<ControlButton>().m_id = 1000 + number;
 		// An empty title hides the button by scaling it to zero, so the blank slot cannot be
 		// pressed.
 		if (title == string.Empty) {

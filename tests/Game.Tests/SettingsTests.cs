@@ -153,4 +153,21 @@ public class SettingsTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)) == null, "T_btn_tojiru"));
 		Application.openedURLs.Clear();
 	}
+
+	[Fact]
+	public void J37HelpListsTheSectionsAndOpensAPage()
+	{
+		ToSettings();
+		// The sections of res/json/game_data/help_section.json, then the helps of the first, then its first page.
+		Assert.True(f.TapUntil(() => f.TextOf("help_listnameL") == "基本", "T_btn_settei_help"));
+		Assert.Equal("戦車", f.TextOf("help_listnameR"));
+		Assert.True(f.TapUntil(() => f.TextOf("help_listnameL") == "出撃のしかた", "btn_helpL"));
+		Assert.Equal("基本", f.TextOf("text_title"));
+		Assert.True(f.TapUntil(() => UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)) != null, "btn_helpL"));
+		Assert.EndsWith("help/index.php?help_id=1", ((WebViewObject)UnityEngine.Object.FindObjectOfType(typeof(WebViewObject))).url);
+		Assert.True(f.TapUntil(() => UnityEngine.Object.FindObjectOfType(typeof(WebViewObject)) == null, "T_btn_tojiru"));
+		// Back to the sections, then to the settings top.
+		Assert.True(f.TapUntil(() => f.TextOf("help_listnameL") == "基本", "T_btn_1pageback"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_settei_help"), "T_btn_1pageback"));
+	}
 }
