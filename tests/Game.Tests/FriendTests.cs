@@ -86,14 +86,14 @@ public class FriendTests : IClassFixture<StartFixture>
 		Player("BETA");
 		int b = UserWork.UserId;
 		// BETA searches: an id that no one has first (the screen says so and asks again), then ALPHA's.
-		Assert.True(Menu(1, () => f.Shows("お友達のＩＤを入力して")), f.Host.Show());
+		Assert.True(Menu(1, () => f.Shows("お友達のＩＤを入力して")));
 		Type("999999999");
 		Assert.True(f.TapUntil(() => f.Shows("対象が見つかりません。"), "T_btn_dialog_kensaku"));
-		Assert.True(f.TapUntil(() => f.Shows("お友達のＩＤを入力して"), "T_btn_close"), string.Join("\n", f.Host.Errors) + f.Host.Show());
+		Assert.True(f.TapUntil(() => f.Shows("お友達のＩＤを入力して"), "T_btn_close"));
 		Type(a.ToString("000000000"));
-		Assert.True(f.TapUntil(() => f.TextOf("rental_username") == "ALPHA", "T_btn_dialog_kensaku"), string.Join("\n", f.Host.Errors) + f.Host.Show());
+		Assert.True(f.TapUntil(() => f.TextOf("rental_username") == "ALPHA", "T_btn_dialog_kensaku"));
 		Assert.True(f.Until(() => f.Shows("ALPHAさんにフレンド申請を送りますか？")));
-		Assert.True(f.TapUntil(() => f.Shows("フレンド申請を送りました。"), "T_btn_dialog_yes"), string.Join("\n", f.Host.Errors) + f.Host.Show());
+		Assert.True(f.TapUntil(() => f.Shows("フレンド申請を送りました。"), "T_btn_dialog_yes"));
 		Assert.Equal(2, (int)FriendOf(b, a)["status"]);
 		Assert.Equal(3, (int)FriendOf(a, b)["status"]);
 		// ALPHA logs in: the request received, accepted.
@@ -102,10 +102,21 @@ public class FriendTests : IClassFixture<StartFixture>
 		f.Host.Tap(10, 10);
 		Assert.True(f.Until(() => f.TextOf("coin_g") != null));
 		Assert.Equal(a, UserWork.UserId);
-		Assert.True(Menu(0, () => f.TextOf("rental_username") == "BETA"), string.Join("\n", f.Host.Errors) + f.Host.Show());
-		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド申請を承認しますか？"), "btn_list_main03"), string.Join("\n", f.Host.Errors) + f.Host.Show());
+		Assert.True(Menu(0, () => f.TextOf("rental_username") == "BETA"));
+		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド申請を承認しますか？"), "btn_list_main03"));
 		Assert.True(f.TapUntil(() => f.Shows("承認しました。"), "T_btn_dialog_yes"));
 		Assert.Equal(1, (int)FriendOf(a, b)["status"]);
 		Assert.Equal(1, (int)FriendOf(b, a)["status"]);
+		// No request left: the screen says so and goes back to the menu; the friends list has BETA.
+		Assert.True(f.TapUntil(() => f.Shows("現在、フレンド申請は届いていません。"), "T_btn_close"));
+		Assert.True(f.TapUntil(() => Buttons().Count == 4, "T_btn_close"));
+		Assert.True(Menu(3, () => f.TextOf("rental_username") == "BETA"));
+		Assert.Equal("1", f.TextOf("friend_user_bunshi"));
+		// His card from the list: his character and his tank (the server hands his first team's).
+		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド登録を解除しますか？"), "btn_list_main"));
+		Assert.Equal("ソルジャー", f.TextOf("rental_charaname"));
+		Assert.Contains("tank01(Clone)");
+		Assert.True(f.TapUntil(() => !f.Shows("解除しますか"), "T_btn_dialog_no"));
+		Assert.Equal(1, (int)FriendOf(a, b)["status"]);
 	}
 }
