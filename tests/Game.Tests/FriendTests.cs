@@ -115,7 +115,7 @@ public class FriendTests : IClassFixture<StartFixture>
 		// His card from the list: his character and his tank (the server hands his first team's).
 		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド登録を解除しますか？"), "btn_list_main"));
 		Assert.Equal("ソルジャー", f.TextOf("rental_charaname"));
-		Assert.Contains("tank01(Clone)");
+		Assert.Contains("tank01(Clone)", f.Host.Show());
 		Assert.True(f.TapUntil(() => !f.Shows("解除しますか"), "T_btn_dialog_no"));
 		Assert.Equal(1, (int)FriendOf(a, b)["status"]);
 	}
