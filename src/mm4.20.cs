@@ -755,11 +755,11 @@ public partial class mm4
 			}
 			if (eff.frame == 0)
 			{
-				watch_effect_set(eff, atk_start_one(user, eff.atk, eff.shot, 0, eff.st, NULL_Vector3));
+				watch_effect_set(eff, atk_start_one(user, eff.atk, eff.shot, 0, eff.st, NULL_Vector3, true));
 			}
 			else
 			{
-				atk_start_one(user, eff.atk, eff.shot, 0, eff.st, NULL_Vector3);
+				atk_start_one(user, eff.atk, eff.shot, 0, eff.st, NULL_Vector3, true);
 			}
 			eff.mot_wait = 0;
 			eff.attack01_cnt--;

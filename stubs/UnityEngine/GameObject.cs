@@ -147,12 +147,13 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
+		/// <summary>As Unity: includeInactive decides which children are searched; this object itself always is.</summary>
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> list = new List<Component>();
 			foreach (Transform t in transform.Walk())
 			{
-				if (!includeInactive && !t.gameObject.activeInHierarchy)
+				if (!includeInactive && t != transform && !ActiveBelow(t))
 				{
 					continue;
 				}
@@ -165,6 +166,19 @@ namespace UnityEngine
 				}
 			}
 			return list.ToArray();
+		}
+
+		/// <summary>Whether t and its parents up to (not counting) this object are active themselves.</summary>
+		bool ActiveBelow(Transform t)
+		{
+			for (; t != transform; t = t.parent)
+			{
+				if (!t.gameObject.m_activeSelf)
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 
 		/// <summary>Finds an active object by name, or by path "a/b" from a root object.</summary>
