@@ -30,12 +30,22 @@ namespace GameServer
 			return f;
 		}
 
-		/// <summary>The tank a friend is seen with when he lends none: his first team's first tank and character.</summary>
+		/// <summary>The tank a friend is seen with when he lends none (as a lent one, Rental.Register): his first team's first
+		/// tank, the parts on it and its character.</summary>
 		static JsonData Tank(JsonData other)
 		{
 			JsonData team = other["team"][0];
 			JsonData frame = Each(other["set_frame"]).FirstOrDefault(x => Int(x["user_set_id"]) == Int(team["set_team_1"]));
-			return frame == null ? null : Rental.Lent(other, frame, Int(team["set_character_1"]));
+			if (frame == null) {
+				return null;
+			}
+			int[] fitted = frame.Keys.Where(k => k.StartsWith("set_user_") || k.StartsWith("set_chassis_hole_")).Select(k => Int(frame[k])).Concat(new[] { Int(team["set_character_1"]) }).Where(v => v > 0).ToArray();
+			JsonData r = Obj("AGAnotherRental");
+			r["set_frame"] = frame;
+			r["parts_list"] = Arr(Each(other["parts_list"]).Where(x => fitted.Contains(Int(x["user_item_serial"])) || fitted.Contains(Int(x["parent_item_serial"]))));
+			r["set_chara_serial"] = team["set_character_1"];
+			r["gold"] = 0;
+			return r;
 		}
 
 		static int Status(JsonData p, int id)
@@ -143,21 +153,13 @@ namespace GameServer
 			if (frame == null || Player.Part(c.P, c.I(2)) == null || c.I(3) < 0) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			JsonData r = Lent(c.P, frame, c.I(2));
-			r["gold"] = c.I(3);
-			c.P["register_info"] = r;
-			return r;
-		}
-
-		/// <summary>A player's tank as others see it: its frame, the parts on it and the character.</summary>
-		public static JsonData Lent(JsonData p, JsonData frame, int chara)
-		{
-			int[] fitted = frame.Keys.Where(k => k.StartsWith("set_user_") || k.StartsWith("set_chassis_hole_")).Select(k => Int(frame[k])).Concat(new[] { chara }).Where(v => v > 0).ToArray();
+			int[] fitted = frame.Keys.Where(k => k.StartsWith("set_user_") || k.StartsWith("set_chassis_hole_")).Select(k => Int(frame[k])).Concat(new[] { c.I(2) }).ToArray();
 			JsonData r = Obj("AGAnotherRental");
 			r["set_frame"] = frame;
-			r["parts_list"] = Arr(Each(p["parts_list"]).Where(x => fitted.Contains(Int(x["user_item_serial"])) || fitted.Contains(Int(x["parent_item_serial"]))));
-			r["set_chara_serial"] = chara;
-			r["gold"] = 0;
+			r["parts_list"] = Arr(Each(c.P["parts_list"]).Where(x => fitted.Contains(Int(x["user_item_serial"])) || fitted.Contains(Int(x["parent_item_serial"]))));
+			r["set_chara_serial"] = c.I(2);
+			r["gold"] = c.I(3);
+			c.P["register_info"] = r;
 			return r;
 		}
 
