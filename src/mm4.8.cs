@@ -28,9 +28,10 @@ public partial class mm4 {
             SetAtkResult(atk, 12, 0);
             return;
         }
-        // A target of type 0 is redirected to the slot returned by ࡉ before any effect applies.
-        // Every branch below therefore sees that slot, never the type-0 slot.
-        if (btl_para[fad].type == 0) {
+        // A target of type 0 who is riding is redirected to the slot returned by ࡉ before any
+        // effect applies, as the other callers of ࡉ do. Every branch below therefore sees that
+        // slot; a member on foot (his car broken) is hit himself.
+        if (btl_para[fad].type == 0 && btl_para[fad].noriori != 0) {
             fad = GetTankOrSelf(fad);
             Debug.Log((object) ("対象が人間だったのでクルマに変更:%d" + fad));
         }

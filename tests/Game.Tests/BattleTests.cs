@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -32,11 +33,12 @@ public class BattleTests : IClassFixture<StartFixture>
 		return false;
 	}
 
-	[Fact]
-	public void J41TheBattleRunsTheTurnsToTheWinAndBackToTheMap()
+	/// <summary>The battle as a map encounter starts it: a player past the tutorial with his first character in the team (as
+	/// Tutorial.SetGender gives it), the map started, the encounter's square, its seeds, the team's SP and the map's logs set as Map
+	/// sets them; until the fight button shows with the SP.</summary>
+	void StartBattle(Action<LitJson.JsonData> edit = null, Action data = null)
 	{
-		// A player past the tutorial with his first character in the team (as Tutorial.SetGender gives it).
-		f.GarageTop();
+		f.GarageTop(edit);
 		bool done = false;
 		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
 		Assert.True(f.Until(() => done));
@@ -48,11 +50,32 @@ public class BattleTests : IClassFixture<StartFixture>
 		GL.m_map.m_encount_id = 1;
 		GL.m_map.m_btl_back_id = 1;
 		GL.m_map.m_tank_sp[0] = 321;
-		GL.m_map.m_btl_result = new System.Collections.Generic.List<AGBattleResult>();
+		GL.m_map.m_pass_mass = new List<AGPassingMass>();
+		GL.m_map.m_btl_result = new List<AGBattleResult>();
+		GL.m_map.m_enemy_destroy = new List<AGEnemyDestroy>();
+		GL.m_map.m_enemy_drop_result = new List<AGEnemyDropResult>();
+		GL.m_map.m_card_get = new List<AGTrumpCardGet>();
+		GL.m_map.m_card_mix = new List<AGTrumpCardMix>();
+		GL.m_map.m_card_use = new List<AGTrumpCardUse>();
+		GL.m_map.m_item_use = new List<AGItemUse>();
+		GL.m_map.m_sp_max = new List<AGSpMax>();
+		GL.m_map.m_continue = new List<AGContinue>();
+		GL.m_map.m_story_drop = new List<AGStoryDrop>();
+		GL.m_map.m_enemy_drop_roll = new List<AGEnemyDropRoll>();
 		GL.m_mt_rand.SetSeed(7);
 		UnityEngine.Random.seed = 7;
+		if (data != null)
+		{
+			data();
+		}
 		UT.ChangeScene("Battle");
 		Assert.True(f.Until(() => f.TextOf("sp_st01") == "321" && f.Shows("T_btn_battlego")));
+	}
+
+	[Fact]
+	public void J41TheBattleRunsTheTurnsToTheWinAndBackToTheMap()
+	{
+		StartBattle();
 		int serial = UserWork.CurrentTeam.member[0];
 		uint exp = new valnetor.GDChara(serial).Experience;
 		// Each fight sends the team's tank and the monsters in turn until the last monster falls: the win banner, then the
@@ -63,5 +86,40 @@ public class BattleTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
 		Assert.Equal(exp + 70, new valnetor.GDChara(serial).Experience);
 		Assert.Equal(1, GL.m_map.m_btl_result[GL.m_map.m_btl_result.Count - 1].result);
+	}
+
+	[Fact]
+	public void J42ADefeatOffersToContinueForCoinsOrToGiveUp()
+	{
+		// The monsters of this encounter made strong in the downloaded data, as a test-only row would: they break the tank
+		// and bring the crew down in the first turn. The player has 12 coins.
+		ushort[] kougeki = null;
+		try
+		{
+			StartBattle(p => { p["user_admin"]["platinum_coin_free"] = 12; p["user_admin"]["platinum_coin"] = 0; }, () =>
+			{
+				kougeki = new[] { DATA.MON_DATA[1].kougeki, DATA.MON_DATA[2].kougeki };
+				DATA.MON_DATA[1].kougeki = DATA.MON_DATA[2].kougeki = 999;
+			});
+			Assert.True(TapUntilShown("T_btn_exte_continue", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+			Assert.Equal("12", f.TextOf("exte_pcoin_num"));
+			// Continue: the server takes 10 coins and the fight goes on with the SP full; lost again, give up goes to the garage.
+			Assert.True(f.TapUntil(() => !f.Shows("T_btn_exte_continue"), "T_btn_exte_continue"));
+			Assert.True(f.Until(() => f.State()["user_admin"]["platinum_coin_free"].ToString() == "2"));
+			Assert.True(TapUntilShown("T_btn_exte_giveup", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+			Assert.Equal("2", f.TextOf("exte_pcoin_num"));
+			Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_exte_giveup"));
+			// The map's result went to the server with the lost battle: the map is over, the coins stay taken.
+			Assert.True(f.Until(() => f.State()["map_start"] == null));
+			Assert.Equal("2", f.State()["user_admin"]["platinum_coin_free"].ToString());
+		}
+		finally
+		{
+			if (kougeki != null)
+			{
+				DATA.MON_DATA[1].kougeki = kougeki[0];
+				DATA.MON_DATA[2].kougeki = kougeki[1];
+			}
+		}
 	}
 }
