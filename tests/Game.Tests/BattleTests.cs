@@ -108,6 +108,10 @@ public class BattleTests : IClassFixture<StartFixture>
 			Assert.True(f.Until(() => f.State()["user_admin"]["platinum_coin_free"].ToString() == "2"));
 			Assert.True(TapUntilShown("T_btn_exte_giveup", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
 			Assert.Equal("2", f.TextOf("exte_pcoin_num"));
+			// Too few coins now: the screen's own check opens the coin shop's question; no buys nothing and comes back.
+			Assert.True(f.TapUntil(() => f.Shows("プラチナコインが不足しています。"), "T_btn_exte_continue"), string.Join("\n", f.Host.Errors));
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_exte_giveup") && !f.Shows("プラチナコインが不足しています。"), "T_btn_dialog_cancel"));
+			Assert.Equal("2", f.State()["user_admin"]["platinum_coin_free"].ToString());
 			Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_exte_giveup"));
 			// The map's result went to the server with the lost battle: the map is over, the coins stay taken.
 			Assert.True(f.Until(() => f.State()["map_start"] == null));
