@@ -104,7 +104,8 @@ public class BattleTests : IClassFixture<StartFixture>
 			Assert.True(TapUntilShown("T_btn_exte_continue", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
 			Assert.Equal("12", f.TextOf("exte_pcoin_num"));
 			Assert.Equal("0", f.TextOf("sp_st01"));
-			// Continue: the server takes 10 coins and the fight goes on with the SP full (the panel shows it); lost again, give up goes to the garage.
+			// Continue: the server takes 10 coins and the fight goes on with the SP full (the panel shows it); lost again, give up
+			// goes to the garage.
 			Assert.True(f.TapUntil(() => !f.Shows("T_btn_exte_continue"), "T_btn_exte_continue"));
 			Assert.True(f.Until(() => f.State()["user_admin"]["platinum_coin_free"].ToString() == "2"));
 			Assert.True(f.Until(() => f.TextOf("sp_st01") == "600"), f.TextOf("sp_st01"));
