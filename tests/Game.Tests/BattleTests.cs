@@ -129,4 +129,29 @@ public class BattleTests : IClassFixture<StartFixture>
 			}
 		}
 	}
+
+	[Fact]
+	public void J42TheTurnLimitOffersMoreTurnsForFuel()
+	{
+		// The encounter limited to one turn in the downloaded data, as a test-only row would; the monsters outlast it.
+		byte turn = 0;
+		try
+		{
+			StartBattle(null, () =>
+			{
+				turn = DATA.ENC_DATA[1].turn;
+				DATA.ENC_DATA[1].turn = 1;
+			});
+			int fuel = (int)f.State()["fuel"];
+			Assert.True(TapUntilShown("T_btn_over_continue", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+			// More turns: Map.QuestContinueTurn takes the quest's continue_fuel (3); the fight button is back.
+			Assert.True(f.TapUntil(() => !f.Shows("T_btn_over_continue"), "T_btn_over_continue"));
+			Assert.True(f.Until(() => (int)f.State()["fuel"] == fuel - 3));
+			Assert.True(f.Until(() => f.Shows("T_btn_battlego")));
+		}
+		finally
+		{
+			DATA.ENC_DATA[1].turn = turn;
+		}
+	}
 }
