@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The battle (J41) as a map encounter starts it: Map.Start, the encounter's square, its seeds and the team's
-// full SP set as Map sets them, then the scene Battle.
+// The battle (J41) and what follows a defeat or the turn limit (J42) as a map encounter starts it: Map.Start, the
+// encounter's square, its seeds, the team's SP and the map's logs set as Map sets them, then the scene Battle.
 public class BattleTests : IClassFixture<StartFixture>
 {
 	readonly StartFixture f;
