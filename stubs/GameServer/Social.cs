@@ -167,14 +167,18 @@ namespace GameServer
 			return f;
 		}
 
-		// [session, owner user_game_id, rental_time]
+		// [session, owner user_game_id, rental_time (1, 2, 3: 1, 6, 12 hours)]: the price is an hour's, as the screen shows.
 		static JsonData Decide(Call c)
 		{
 			JsonData owner = c.I(1) == Int(c.P["user_id"]) ? null : Load(c.I(1));
+			int hours = c.I(2) == 1 ? 1 : c.I(2) == 2 ? 6 : c.I(2) == 3 ? 12 : 0;
 			if (owner == null || owner["register_info"] == null) {
 				return c.Fail(ERROR_TARGET_NOT_FOUND);
 			}
-			int gold = Int(owner["register_info"]["gold"]);
+			if (hours == 0) {
+				return c.Fail(ERROR_DATA_MISMATCH);
+			}
+			int gold = Int(owner["register_info"]["gold"]) * hours;
 			if (!Player.Pay(c.P, gold)) {
 				return c.Fail(ERROR_MATERIAL_SHORTAGE);
 			}
@@ -182,6 +186,7 @@ namespace GameServer
 			Save(owner);
 			JsonData info = Obj("AGRentalInfo");
 			info["friend"] = Friend_Of(c.P, owner);
+			info["expire"] = Time(DateTime.Now.AddHours(hours));
 			c.P["rental_info"] = info;
 			JsonData r = Obj("AGRentalDecideResult");
 			r["user_admin"] = c.P["user_admin"];
