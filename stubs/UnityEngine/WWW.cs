@@ -161,7 +161,6 @@ namespace UnityEngine
 					object value = typeof(Component).IsAssignableFrom(type) ? part.GetComponent(type)
 						: typeof(Object).IsAssignableFrom(type) ? Blank(v, type)
 						: type.IsArray ? Array.CreateInstance(type.GetElementType(), int.Parse(v))
-						: typeof(Object).IsAssignableFrom(type) ? Blank(v, type)
 						: type == typeof(Vector3) ? new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]))
 						: type.IsEnum ? Enum.Parse(type, v) : Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);
 					if (f != null)
