@@ -71,6 +71,8 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		Assert.Equal(day2.item_count, (int)got["item_num"]);
 		// The garage took the bonus to show it once.
 		Assert.Equal(0, p["login_bonus"].Count);
+		// The window takes no tap yet (its layer is made untouchable): the bonus is put away as closing it would.
+		UserWork.PopLoginBonus();
 	}
 
 	[Fact]
@@ -84,5 +86,7 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		LitJson.JsonData s = f.State();
 		Assert.Equal(gold + 300, (int)s["user_admin"]["gold"]);
 		Assert.Equal(0, (int)s["rental_income"]);
+		// The window takes no tap yet (as J09's): the reward is put away as closing it would.
+		UserWork.OnRentalReward(null);
 	}
 }
