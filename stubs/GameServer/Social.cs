@@ -199,8 +199,9 @@ namespace GameServer
 
 	/// <summary>Coin purchases: res/server/iab.json lists the products and the monthly limits by age.
 	/// BuyCoin grants coins only for a paid purchase (purchaseState 0) of a listed product, once per
-	/// order; the billing stand-in never pays, so it grants nothing there.</summary>
-	static class InAppBilling
+	/// order, and only the one receipt after a test's own PayNextReceipt: there is no store to check one with; the billing
+	/// stand-in never pays either, so nothing is granted there.</summary>
+	public static class InAppBilling
 	{
 		// [session, type]
 		static JsonData GetList(Call c)
@@ -247,9 +248,23 @@ namespace GameServer
 			return l;
 		}
 
+		/// <summary>There is no store to check a receipt's signature with: every receipt is refused but the next one after
+		/// a test's own call of this.</summary>
+		public static void PayNextReceipt()
+		{
+			payNextReceipt = true;
+		}
+
+		static bool payNextReceipt;
+
 		// [session, AGBuyCoin_GooglePlay {json_data, signature}]
 		static JsonData BuyCoin_GooglePlay(Call c)
 		{
+			bool paid = payNextReceipt;
+			payNextReceipt = false;
+			if (!paid) {
+				return c.Fail(ERROR_UNKNOWN);
+			}
 			JsonData order;
 			try {
 				order = JsonMapper.ToObject((string)c.Arg(1)["json_data"]);

@@ -98,4 +98,44 @@ public class ShopTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("燃料は満タンです。"), "T_btn_nenryo_decide"), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		Assert.Equal(5, (int)f.State()["user_admin"]["platinum_coin_free"]);
 	}
+
+	/// <summary>Taps the field, then types into the keyboard it opens, until the field shows the text.</summary>
+	void Type(string part, string field, string text)
+	{
+		Assert.True(f.Until(() =>
+		{
+			f.Host.TapObject(part);
+			f.Until(() => false, 30);
+			f.Host.Text(text);
+			return f.Until(() => f.TextOf(field) == text, 10);
+		}, 20));
+	}
+
+	[Fact]
+	public void J31CoinPurchaseStaysUnpaidUnlessTheTestPays()
+	{
+		ToShop(3, null);
+		// No birth date yet: the age window first; a year without a month is the screen's own refusal.
+		Assert.True(f.Until(() => f.Shows("text_win_nenrei01")), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Type("T_num_input01", "textarea_mess_year", "1990");
+		Assert.True(f.TapUntil(() => f.Shows("文字列や、文字数の合わない値を"), "T_btn_dialog_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => !f.Shows("文字列や、文字数の合わない値を"), "T_btn_close"));
+		Type("T_num_input02", "textarea_mess_month", "1");
+		Assert.True(f.TapUntil(() => f.TextOf("num_shop_item_sheet") == "120", "T_btn_dialog_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal("10", f.TextOf("num_shop_item_money"));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(1990, (int)s["birth_year"]);
+		int coins = (int)s["user_admin"]["platinum_coin"];
+		// The test pays this one, at the store and at the server's receipt check: the coins come.
+		GoogleIAB.payNextPurchase(new GooglePurchase { productId = "coin_10", signature = "",
+			originalJson = "{\"orderId\":\"GPA.TEST-1\",\"productId\":\"coin_10\",\"purchaseState\":0}" });
+		GameServer.InAppBilling.PayNextReceipt();
+		Assert.True(f.TapUntil(() => f.Shows("プラチナコインの購入が完了しました。"), "btn_list_main"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal(coins + 10, (int)f.State()["user_admin"]["platinum_coin"]);
+		Assert.True(f.TapUntil(() => !f.Shows("プラチナコインの購入が完了しました。"), "T_btn_close"));
+		// Else the store stand-in answers unpaid: the screen's failed purchase, no coins.
+		Assert.True(f.TapUntil(() => f.Shows("課金アイテム購入時にエラーが発生しました。"), "btn_list_main"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 60);
+		Assert.Equal(coins + 10, (int)f.State()["user_admin"]["platinum_coin"]);
+	}
 }

@@ -20,12 +20,17 @@ public static class GoogleIAB
 		paidPurchase = purchase;
 	}
 
-	/// <summary>The billing service is there; the store knows nothing of the SKUs but their ids.</summary>
+	/// <summary>The store's products as its console lists them: price in yen (the server's res/server/iab.json sells the same).</summary>
+	static readonly Dictionary<string, long> prices = new Dictionary<string, long> { { "coin_10", 120 }, { "coin_60", 600 } };
+
+	/// <summary>The billing service is there; the store knows the SKUs' ids and the prices it lists for its products.</summary>
 	public static void queryInventory (string[] skus)
 	{
 		var skuList = new List<GoogleSkuInfo> ();
 		foreach (string sku in skus) {
-			skuList.Add (new GoogleSkuInfo { productId = sku, title = sku, price = "" });
+			long yen;
+			prices.TryGetValue (sku, out yen);
+			skuList.Add (new GoogleSkuInfo { productId = sku, title = sku, price = "¥" + yen, priceAmountMicros = yen * 1000000 });
 		}
 		if (GoogleIABManager.billingSupportedEvent != null) {
 			GoogleIABManager.billingSupportedEvent ();
