@@ -82,13 +82,14 @@ namespace GameServer
 			return c.P["set_frame"];
 		}
 
-		/// <summary>[session, facilities_id (FACILITY_TYPE)]: the next level's materials from facilities_extend.json.</summary>
+		/// <summary>[session, facilities_id (FACILITY_TYPE)]: a level's row in facilities_extend.json holds what extending
+		/// from that level takes (the client's check and its count of levels read it so: the top level's row has none).</summary>
 		static JsonData FacilityUpgrade(Call c)
 		{
 			JsonData a = c.P["user_admin"];
 			string field = Player.FacilityField[c.I(1)];
-			JsonData next = Player.Facility(c.I(1), Int(a[field]) + 1);
-			if (next == null) {
+			JsonData next = Player.Facility(c.I(1), Int(a[field]));
+			if (Player.Facility(c.I(1), Int(a[field]) + 1) == null) {
 				return c.Fail(c.I(1) == 3 ? ERROR_FACILITY_MAX_LEVEL_WAREHOUSE : ERROR_FACILITY_MAX_LEVEL_PARKING);
 			}
 			if (Int(a["gold"]) < Int(next["gold"]) || Int(a["old_iron"]) < Int(next["tetukuzu"]) || Int(a["high_tech_scrap"]) < Int(next["scrap"]) || Int(a["lumber"]) < Int(next["mokuzai"])) {

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The town's facilities (J33) and challenges (J34): from the garage top, town (40), then the town's menu buttons (top_button
+// prefabs, all named btn_withicon, tapped where `show` puts them, in slot order: shop, customise, hunt, facilities).
+public class TownTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public TownTests(StartFixture fixture) { f = fixture; }
+
+	/// <summary>Taps the town menu's button in the slot until cond holds.</summary>
+	bool TapSlot(int slot, Func<bool> cond)
+	{
+		int n = 0;
+		return f.Until(() =>
+		{
+			MatchCollection b = Regex.Matches(f.Host.Show(), @"^  btn_withicon \((-?\d+), (-?\d+)\)", RegexOptions.Multiline);
+			if (++n % 30 == 0 && b.Count > slot)
+			{
+				f.Host.Tap(float.Parse(b[slot].Groups[1].Value), float.Parse(b[slot].Groups[2].Value));
+			}
+			return cond();
+		});
+	}
+
+	/// <summary>A player of class 10 and more (exp 1000), so that the town's facilities and hunt open.</summary>
+	void ToTown(Action<LitJson.JsonData> edit)
+	{
+		f.GarageTop(p => { p["user_admin"]["exp"] = 1000; edit(p); });
+		Assert.True(f.TapUntil(() => f.Shows("ここはドゥームストーンの町です。"), "T_btn_gmenu_map"));
+	}
+
+	[Fact]
+	public void J33ParkingGrowsForMaterialsAndGold()
+	{
+		ToTown(p =>
+		{
+			LitJson.JsonData a = p["user_admin"];
+			a["gold"] = 5000;
+			a["old_iron"] = 20;
+			a["high_tech_scrap"] = 0;
+			a["lumber"] = 10;
+		});
+		Assert.True(TapSlot(3, () => f.TextOf("Chushajou_Lvnum_bunshi") == "0"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal("3", f.TextOf("Chushajou_Lvnum_bunbo"));
+		// The first tap chooses the parking, the second opens it: level 0, room for no more cars yet.
+		Assert.True(f.TapUntil(() => f.TextOf("kakutyo_Lv_ue_bunshi_L") == "0", "T_btn_gkakucyou_top_listbar03"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("素材とゴールドを消費して"), "T_btn_gkakucyou_left"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("sistmmess_gkakucyou_lvelup"), "T_btn_dialog_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("kakutyo_Lv_ue_bunshi_L") == "1", "bg_gkakucyouo_grey"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal("1", f.TextOf("kakutyo_up_ue_num_L"));
+		LitJson.JsonData s = f.State()["user_admin"];
+		Assert.Equal(1, (int)s["garage"]);
+		Assert.Equal(4000, (int)s["gold"]);
+		Assert.Equal(10, (int)s["old_iron"]);
+		Assert.Equal(5, (int)s["lumber"]);
+		// Level 1 takes 30 iron: with 10 the materials button takes no touch.
+		f.Host.TapObject("T_btn_gkakucyou_left");
+		f.Until(() => false, 60);
+		Assert.False(f.Shows("素材とゴールドを消費して"));
+		Assert.Equal(1, (int)f.State()["user_admin"]["garage"]);
+	}
+}
