@@ -355,17 +355,21 @@ namespace GameServer
 	}
 
 	/// <summary>Challenge hunts (challenge_hunt.json, id = row): progress counts from the player's glory
-	/// history (type 0 monsters destroyed, 1 quests cleared); a reward once data1 is reached.</summary>
+	/// history (type 0 monsters destroyed, 1 quests cleared); complete_flag 1 once data1 is reached (the
+	/// client checks those for their reward and marks them new); a hunt whose reward was taken leaves the list.</summary>
 	static class CHunt
 	{
 		public static JsonData List(JsonData p)
 		{
 			JsonData hunts = Table("challenge_hunt.json"), list = Arr();
 			for (int id = 0; id < hunts.Count; id++) {
+				if (Ints(p["hunt_rewarded"]).Contains(id)) {
+					continue;
+				}
 				JsonData h = Obj("AGCHuntData");
 				h["hunt_id"] = id;
 				h["progress"] = Int(p["glory"][Int(hunts[id]["type"]) == 0 ? "destroy" : "quest_clear"]);
-				h["complete_flag"] = Ints(p["hunt_rewarded"]).Contains(id) ? 1 : 0;
+				h["complete_flag"] = Int(h["progress"]) >= Int(hunts[id]["data1"]) ? 1 : 0;
 				h["is_new"] = 0;
 				list.Add(h);
 			}
@@ -383,8 +387,8 @@ namespace GameServer
 		{
 			JsonData hunts = Table("challenge_hunt.json");
 			foreach (int id in Ints(c.Arg(1))) {
-				JsonData h = id >= 0 && id < hunts.Count ? Each(List(c.P)).ElementAt(id) : null;
-				if (h == null || Int(h["complete_flag"]) != 0 || Int(h["progress"]) < Int(hunts[id]["data1"])) {
+				JsonData h = Each(List(c.P)).FirstOrDefault(x => Int(x["hunt_id"]) == id);
+				if (h == null || Int(h["complete_flag"]) != 1) {
 					return c.Fail(ERROR_DATA_MISMATCH);
 				}
 				c.P["hunt_rewarded"].Add(id);

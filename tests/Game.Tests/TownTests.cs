@@ -63,4 +63,29 @@ public class TownTests : IClassFixture<StartFixture>
 		Assert.False(f.Shows("素材とゴールドを消費して"));
 		Assert.Equal(1, (int)f.State()["user_admin"]["garage"]);
 	}
+
+	[Fact]
+	public void J34HuntRewardGoesToThePresents()
+	{
+		// res/json/game_data/challenge_hunt.json: hunt 0 wants 10 monsters (none yet), hunt 1 one quest cleared (reached).
+		ToTown(p => { p["glory"]["quest_clear"] = 1; p["glory"]["destroy"] = 4; });
+		int presents = f.State()["present"].Count;
+		Assert.True(TapSlot(2, () => f.Shows("チャレンジセンターでは")), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 30);
+		Assert.True(TapSlot(0, () => f.TextOf("text_mozi_challenge") == "モンスターを10体倒せ"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal("4", f.TextOf("text_num_tassei_bunshi"));
+		// The reached hunt comes checked: its reward goes to the present box.
+		Assert.True(f.TapUntil(() => f.Shows("チャレンジハント報酬として"), "T_btn_challecenter_challehant_ikkatu"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(presents + 1, s["present"].Count);
+		Assert.Equal(59, (int)s["present"][presents]["item_id"]);
+		Assert.Contains(1, LitJson.JsonMapper.ToObject<int[]>(s["hunt_rewarded"].ToJson()));
+		Assert.True(f.TapUntil(() => !f.Shows("チャレンジハント報酬として"), "T_btn_close"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// Nothing reached now: the reward button takes no touch.
+		f.Until(() => false, 60);
+		f.Host.TapObject("T_btn_challecenter_challehant_ikkatu");
+		f.Until(() => false, 60);
+		Assert.False(f.Shows("チャレンジハント報酬として"));
+		Assert.Equal(presents + 1, f.State()["present"].Count);
+	}
 }
