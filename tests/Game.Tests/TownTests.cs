@@ -65,10 +65,10 @@ public class TownTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
-	public void J34HuntRewardGoesToThePresents()
+	public void J34HuntRewardGoesToThePresentsAndTheRecordsShowTheHistory()
 	{
 		// res/json/game_data/challenge_hunt.json: hunt 0 wants 10 monsters (none yet), hunt 1 one quest cleared (reached).
-		ToTown(p => { p["glory"]["quest_clear"] = 1; p["glory"]["destroy"] = 4; });
+		ToTown(p => { p["glory"]["quest_clear"] = 1; p["glory"]["destroy"] = 4; p["user_name"] = "ALPHA"; p["user_icon"] = 26; });
 		int presents = f.State()["present"].Count;
 		Assert.True(TapSlot(2, () => f.Shows("チャレンジセンターでは")), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		f.Until(() => false, 30);
@@ -87,5 +87,11 @@ public class TownTests : IClassFixture<StartFixture>
 		f.Until(() => false, 60);
 		Assert.False(f.Shows("チャレンジハント報酬として"));
 		Assert.Equal(presents + 1, f.State()["present"].Count);
+		// Back to the menu, then the records: UserWork.GetGloryHistory as the server keeps it.
+		Assert.True(f.TapUntil(() => f.Shows("チャレンジセンターでは"), "T_btn_1pageback"), f.Host.Show());
+		f.Until(() => false, 30);
+		Assert.True(TapSlot(2, () => f.TextOf("text_num05") == "1"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal("4", f.TextOf("text_num09"));
+		Assert.Equal("ALPHA", f.TextOf("text_username"));
 	}
 }
