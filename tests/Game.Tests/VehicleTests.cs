@@ -1,0 +1,61 @@
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// Vehicles (J17-J19): the garage menu's vehicles (36) screen; a list's rows share their parts' names, so a row is tapped
+// where the list's camera shows its text.
+public class VehicleTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public VehicleTests(StartFixture fixture) { f = fixture; }
+
+	/// <summary>A part of the given item added to the player's server file; its serial.</summary>
+	static int AddPart(LitJson.JsonData p, int itemNo)
+	{
+		LitJson.JsonData part = LitJson.JsonMapper.ToObject(p["parts_list"][1].ToJson());
+		p["next_serial"] = (int)p["next_serial"] + 1;
+		part["user_item_serial"] = (int)p["next_serial"];
+		part["item_no"] = itemNo;
+		p["parts_list"].Add(part);
+		return (int)p["next_serial"];
+	}
+
+	/// <summary>Taps the list row whose text part shows the text, as the list's camera shows it (rows share their parts' names).</summary>
+	bool TapRow(string part, string text)
+	{
+		string list = Regex.Match(f.Host.Show(), "^camera \\S+ for Scroll .*?(?=^camera )", RegexOptions.Multiline | RegexOptions.Singleline).Value;
+		Match m = Regex.Match(list, "^  " + part + " \\((-?\\d+), (-?\\d+)\\) \"" + Regex.Escape(text) + "\"$", RegexOptions.Multiline);
+		if (m.Success)
+		{
+			f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+		}
+		return m.Success;
+	}
+
+	/// <summary>Waits for the row on the list's camera, taps it once, then waits for cond.</summary>
+	bool TapRowThen(Func<bool> cond, string part, string text)
+	{
+		f.Until(() => false, 60);
+		return f.Until(() => TapRow(part, text)) && f.Until(cond);
+	}
+
+	static int Set(LitJson.JsonData p, string slot) { return (int)p["set_frame"][0][slot]; }
+
+	[Fact]
+	public void J17APartPickedFromTheSlotsListIsSavedInTheSet()
+	{
+		int cu = 0;
+		f.GarageTop(p => { AddPart(p, 18); cu = AddPart(p, 20); });
+		// The set's slots: chassis, C-unit, engine, the weapons; the chassis' figures under the view.
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
+		// The C-unit's slot opens the list of C-units; the highlighted one's figures show.
+		Assert.True(TapRowThen(() => f.TextOf("kuruma_parts_st01") == "攻撃ボーナス" && f.Shows("\"Cユニット改\""), "list04_sobinowpartsname", "Cユニット標準"));
+		Assert.True(f.Until(() => f.TextOf("kuruma_parts_st01_num") == UserWork.GetParts(cu).CalcCUnitMeicyu().ToString()));
+		// Picked: UserWork.SetTank saves the set; the slot shows the new part.
+		Assert.True(TapRowThen(() => Regex.IsMatch(f.Host.Show(), "list04_sobinowpartsname \\(\\d+, \\d+\\) \"Cユニット改\""), "list03_soubihenkouparts", "Cユニット改"));
+		Assert.True(f.Until(() => AGAPI.m_request_count == 0));
+		Assert.Equal(cu, Set(f.State(), "set_user_c_unit"));
+	}
+}
