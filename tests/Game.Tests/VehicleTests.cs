@@ -58,4 +58,20 @@ public class VehicleTests : IClassFixture<StartFixture>
 		Assert.True(f.Until(() => AGAPI.m_request_count == 0));
 		Assert.Equal(cu, Set(f.State(), "set_user_c_unit"));
 	}
+
+	[Fact]
+	public void J18RegisteringAVehicleWithNoFreeChassisSaysSo()
+	{
+		f.GarageTop();
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
+		// The next vehicle is not registered: its button registers one.
+		Assert.True(f.TapUntil(() => f.TextOf("kurumaname_num") == "2", "T_btn_kuruma_yazirusi_right"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_shinki_omakase"), "T_btn_1C_omakase"));
+		// A new player's only chassis is in his first vehicle: nothing to register with.
+		Assert.True(f.TapUntil(() => f.Shows("装備できるシャシーがありませんでした"), "T_btn_shinki_omakase"));
+		Assert.True(f.Until(() => AGAPI.m_request_count == 0));
+		Assert.Equal(1, f.State()["set_frame"].Count);
+		// The screen keeps the vehicle shown for the next time; the first again.
+		CUiGarageKurumaEquip.init_select_tank();
+	}
 }
