@@ -1,0 +1,53 @@
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The warehouse (J24-J27): garage menu 38, the warehouse's top and its parts, characters, items and trump cards.
+public class WarehouseTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public WarehouseTests(StartFixture fixture) { f = fixture; }
+
+	/// <summary>Taps a list's row by the name it shows (a list's rows are clones under one name).</summary>
+	void TapRow(string name)
+	{
+		Match m = Regex.Match(f.Host.Show(), @"^  list03_soubihenkouparts \((-?\d+), (-?\d+)\) """ + Regex.Escape(name) + @"""$", RegexOptions.Multiline);
+		Assert.True(m.Success, name);
+		f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+		f.Until(() => false, 30);
+	}
+
+	[Fact]
+	public void J24SellingAPartGivesItsPriceAndAnEquippedOneCantBeChosen()
+	{
+		// A spare of the first engine, fitted nowhere (the newest, the list's first row).
+		f.GarageTop(p => { LitJson.JsonData c = LitJson.JsonMapper.ToObject(p["parts_list"][1].ToJson()); c["user_item_serial"] = 900; p["parts_list"].Add(c); });
+		LitJson.JsonData before = f.State();
+		string spare = new GDCItemData((int)before["parts_list"][1]["item_no"]).Name(), fitted = new GDCItemData((int)before["parts_list"][4]["item_no"]).Name();
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_sokotop_parts"), "T_btn_gmenu_soko"));
+		Assert.True(f.TapUntil(() => f.Shows("\"" + spare + "\""), "T_btn_sokotop_parts"));
+		// The sell mode (through the synthesis tab, as the screen goes).
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_souko_baikyaku"), "T_btn_souko_modechenge"));
+		Assert.True(f.TapUntil(() => f.Shows("list_partsbaikyaku02_area"), "T_btn_souko_baikyaku"));
+		f.Until(() => false, 60);
+		// A fitted part: the screen's message.
+		TapRow(fitted);
+		Assert.True(f.Until(() => f.Shows("この項目は選択できません。"), 300));
+		Assert.True(f.TapUntil(() => !f.Shows("この項目は選択できません。"), "T_btn_close"));
+		// The spare: its price, the question, then Shop.SellParts.
+		TapRow(spare);
+		int price = int.Parse(f.TextOf("text_urinenum"));
+		Assert.True(f.TapUntil(() => f.Shows("売価は" + price + "Ｇ"), "T_btn_baikyaku"));
+		Assert.True(f.TapUntil(() => !f.Shows("売価は"), "T_btn_dialog_ok"));
+		Assert.True(f.Until(() => f.State()["parts_list"].Count == before["parts_list"].Count - 1, 600));
+		LitJson.JsonData p2 = f.State();
+		Assert.True(price > 0);
+		Assert.Equal((int)before["user_admin"]["gold"] + price, (int)p2["user_admin"]["gold"]);
+		foreach (LitJson.JsonData part in p2["parts_list"])
+		{
+			Assert.NotEqual(900, (int)part["user_item_serial"]);
+		}
+	}
+}
