@@ -50,4 +50,22 @@ public class WarehouseTests : IClassFixture<StartFixture>
 			Assert.NotEqual(900, (int)part["user_item_serial"]);
 		}
 	}
+
+	[Fact]
+	public void J27DiscardingATrumpCardTakesItFromTheListAndTheServer()
+	{
+		// A new player holds one card (res/server/new_player.json).
+		f.GarageTop();
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_sokotop_kirihuda"), "T_btn_gmenu_soko"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_2L_haki"), "T_btn_sokotop_kirihuda"));
+		Assert.True(f.Until(() => f.TextOf("list06_sokoitem_listitem") == "切り札：ファイア"));
+		// The screen asks first; cancel keeps the card.
+		Assert.True(f.TapUntil(() => f.Shows("選択した切り札を破棄します"), "T_btn_2L_haki"));
+		Assert.True(f.TapUntil(() => !f.Shows("選択した切り札を破棄します"), "T_btn_dialog_cancel"));
+		Assert.Equal(1, f.State()["user_card"].Count);
+		// OK: TrumpCard.Remove.
+		Assert.True(f.TapUntil(() => f.Shows("選択した切り札を破棄します"), "T_btn_2L_haki"));
+		Assert.True(f.TapUntil(() => f.TextOf("list06_sokoitem_listitem") == "切り札がありません。", "T_btn_dialog_ok"));
+		Assert.Equal(0, f.State()["user_card"].Count);
+	}
 }
