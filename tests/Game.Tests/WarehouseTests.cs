@@ -68,4 +68,28 @@ public class WarehouseTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.TextOf("list06_sokoitem_listitem") == "切り札がありません。", "T_btn_dialog_ok"));
 		Assert.Equal(0, f.State()["user_card"].Count);
 	}
+
+	[Fact]
+	public void J26SellingItemsTakesTheCountChosenAndGivesTheirPrice()
+	{
+		// A new player holds 3 回復カプセル (item 3, the list's first row, chosen at the start).
+		f.GarageTop();
+		int gold = (int)f.State()["user_admin"]["gold"];
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_sokotop_item"), "T_btn_gmenu_soko"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_2L_baikyaku"), "T_btn_sokotop_item"));
+		Assert.True(f.Until(() => f.TextOf("list06_sokoitem_listitemnum02") == "3"));
+		int price = int.Parse(f.TextOf("text_urinenum"));
+		// The count window (1 to the 3 held); cancel sells nothing.
+		Assert.True(f.TapUntil(() => f.TextOf("num_item_slide02") == "3", "T_btn_2L_baikyaku"));
+		Assert.True(f.TapUntil(() => f.TextOf("num_item_slide02") == null, "T_btn_shop_item_buy_cancel"));
+		Assert.Equal(gold, (int)f.State()["user_admin"]["gold"]);
+		// One sold: Shop.SellItem.
+		Assert.True(f.TapUntil(() => f.TextOf("num_item_slide02") == "3", "T_btn_2L_baikyaku"));
+		Assert.Equal("1", f.TextOf("num_item_pcs"));
+		Assert.True(f.TapUntil(() => f.TextOf("list06_sokoitem_listitemnum02") == "2", "T_btn_shop_item_buy_decide"));
+		LitJson.JsonData p = f.State();
+		Assert.Equal(gold + price, (int)p["user_admin"]["gold"]);
+		Assert.Equal(2, (int)p["item_list"][0]["count"]);
+		Assert.Equal(3, (int)p["item_list"][0]["item_id"]);
+	}
 }
