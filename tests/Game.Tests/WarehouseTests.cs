@@ -1,0 +1,95 @@
+using System;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The warehouse (J24-J27): garage menu 38, the warehouse's top and its parts, characters, items and trump cards.
+public class WarehouseTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public WarehouseTests(StartFixture fixture) { f = fixture; }
+
+	/// <summary>Taps a list's row by the name it shows (a list's rows are clones under one name).</summary>
+	void TapRow(string name)
+	{
+		Match m = Regex.Match(f.Host.Show(), @"^  list03_soubihenkouparts \((-?\d+), (-?\d+)\) """ + Regex.Escape(name) + @"""$", RegexOptions.Multiline);
+		Assert.True(m.Success, name);
+		f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+		f.Until(() => false, 30);
+	}
+
+	[Fact]
+	public void J24SellingAPartGivesItsPriceAndAnEquippedOneCantBeChosen()
+	{
+		// A spare of the first engine, fitted nowhere (the newest, the list's first row).
+		f.GarageTop(p => { LitJson.JsonData c = LitJson.JsonMapper.ToObject(p["parts_list"][1].ToJson()); c["user_item_serial"] = 900; p["parts_list"].Add(c); });
+		LitJson.JsonData before = f.State();
+		string spare = new GDCItemData((int)before["parts_list"][1]["item_no"]).Name(), fitted = new GDCItemData((int)before["parts_list"][4]["item_no"]).Name();
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_sokotop_parts"), "T_btn_gmenu_soko"));
+		Assert.True(f.TapUntil(() => f.Shows("\"" + spare + "\""), "T_btn_sokotop_parts"));
+		// The sell mode (through the synthesis tab, as the screen goes).
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_souko_baikyaku"), "T_btn_souko_modechenge"));
+		Assert.True(f.TapUntil(() => f.Shows("list_partsbaikyaku02_area"), "T_btn_souko_baikyaku"));
+		f.Until(() => false, 60);
+		// A fitted part: the screen's message.
+		TapRow(fitted);
+		Assert.True(f.Until(() => f.Shows("この項目は選択できません。"), 300));
+		Assert.True(f.TapUntil(() => !f.Shows("この項目は選択できません。"), "T_btn_close"));
+		// The spare: its price, the question, then Shop.SellParts.
+		TapRow(spare);
+		int price = int.Parse(f.TextOf("text_urinenum"));
+		Assert.True(f.TapUntil(() => f.Shows("売価は" + price + "Ｇ"), "T_btn_baikyaku"));
+		Assert.True(f.TapUntil(() => !f.Shows("売価は"), "T_btn_dialog_ok"));
+		Assert.True(f.Until(() => f.State()["parts_list"].Count == before["parts_list"].Count - 1, 600));
+		LitJson.JsonData p2 = f.State();
+		Assert.True(price > 0);
+		Assert.Equal((int)before["user_admin"]["gold"] + price, (int)p2["user_admin"]["gold"]);
+		foreach (LitJson.JsonData part in p2["parts_list"])
+		{
+			Assert.NotEqual(900, (int)part["user_item_serial"]);
+		}
+	}
+
+	[Fact]
+	public void J27DiscardingATrumpCardTakesItFromTheListAndTheServer()
+	{
+		// A new player holds one card (res/server/new_player.json).
+		f.GarageTop();
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_sokotop_kirihuda"), "T_btn_gmenu_soko"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_2L_haki"), "T_btn_sokotop_kirihuda"));
+		Assert.True(f.Until(() => f.TextOf("list06_sokoitem_listitem") == "切り札：ファイア"));
+		// The screen asks first; cancel keeps the card.
+		Assert.True(f.TapUntil(() => f.Shows("選択した切り札を破棄します"), "T_btn_2L_haki"));
+		Assert.True(f.TapUntil(() => !f.Shows("選択した切り札を破棄します"), "T_btn_dialog_cancel"));
+		Assert.Equal(1, f.State()["user_card"].Count);
+		// OK: TrumpCard.Remove.
+		Assert.True(f.TapUntil(() => f.Shows("選択した切り札を破棄します"), "T_btn_2L_haki"));
+		Assert.True(f.TapUntil(() => f.TextOf("list06_sokoitem_listitem") == "切り札がありません。", "T_btn_dialog_ok"));
+		Assert.Equal(0, f.State()["user_card"].Count);
+	}
+
+	[Fact]
+	public void J26SellingItemsTakesTheCountChosenAndGivesTheirPrice()
+	{
+		// A new player holds 3 回復カプセル (item 3, the list's first row, chosen at the start).
+		f.GarageTop();
+		int gold = (int)f.State()["user_admin"]["gold"];
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_sokotop_item"), "T_btn_gmenu_soko"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_2L_baikyaku"), "T_btn_sokotop_item"));
+		Assert.True(f.Until(() => f.TextOf("list06_sokoitem_listitemnum02") == "3"));
+		int price = int.Parse(f.TextOf("text_urinenum"));
+		// The count window (1 to the 3 held); cancel sells nothing.
+		Assert.True(f.TapUntil(() => f.TextOf("num_item_slide02") == "3", "T_btn_2L_baikyaku"));
+		Assert.True(f.TapUntil(() => f.TextOf("num_item_slide02") == null, "T_btn_shop_item_buy_cancel"));
+		Assert.Equal(gold, (int)f.State()["user_admin"]["gold"]);
+		// One sold: Shop.SellItem.
+		Assert.True(f.TapUntil(() => f.TextOf("num_item_slide02") == "3", "T_btn_2L_baikyaku"));
+		Assert.Equal("1", f.TextOf("num_item_pcs"));
+		Assert.True(f.TapUntil(() => f.TextOf("list06_sokoitem_listitemnum02") == "2", "T_btn_shop_item_buy_decide"));
+		LitJson.JsonData p = f.State();
+		Assert.Equal(gold + price, (int)p["user_admin"]["gold"]);
+		Assert.Equal(2, (int)p["item_list"][0]["count"]);
+		Assert.Equal(3, (int)p["item_list"][0]["item_id"]);
+	}
+}
