@@ -4,7 +4,7 @@ using System.Reflection;
 using calmeno.json;
 
 /// <summary>
-/// JSON の配列を T の配列にする。要素のオブジェクトのキーを T の public フィールド名として値を入れる。
+/// JSON の配列を T の配列にする。要素のオブジェクトのキーを T のフィールド名 (public でないものも) として値を入れる。
 /// </summary>
 public class JsonDataBindingImpl<T> where T : new()
 {
@@ -64,7 +64,7 @@ public class JsonDataBindingImpl<T> where T : new()
 			return ctor.Invoke(new object[] { Bind(ctor.GetParameters()[0].ParameterType, json) });
 		}
 		object obj = Activator.CreateInstance(type);
-		foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+		foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
 		{
 			JsonData value = json[field.Name];
 			if (value != null)

@@ -159,6 +159,7 @@ namespace UnityEngine
 					Type type = f != null ? f.FieldType : p.PropertyType;
 					string[] xyz = v.Split(',');
 					object value = typeof(Component).IsAssignableFrom(type) ? part.GetComponent(type)
+						: typeof(Object).IsAssignableFrom(type) ? Blank(v, type)
 						: type.IsArray ? Array.CreateInstance(type.GetElementType(), int.Parse(v))
 						: type == typeof(Vector3) ? new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]))
 						: type.IsEnum ? Enum.Parse(type, v) : Convert.ChangeType(v, type, System.Globalization.CultureInfo.InvariantCulture);

@@ -1,0 +1,120 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The characters (J20-J23) from the garage top's menu (37). A player past the tutorial has none: the edit of his server
+// file gives him characters (itemlist.json 26-29, character.json's skills), as the README says.
+public abstract class CharacterTests
+{
+	protected readonly StartFixture f;
+
+	protected CharacterTests(StartFixture fixture) { f = fixture; }
+
+	/// <summary>A character of item_no at level lv with its skills (id, level pairs) in the player's file, as the server
+	/// makes one; its serial.</summary>
+	protected static int Give(LitJson.JsonData p, int itemNo, int lv, params int[] skills)
+	{
+		LitJson.JsonData c = LitJson.JsonMapper.ToObject(p["parts_list"][0].ToJson());
+		int serial = (int)p["next_serial"] + 1;
+		p["next_serial"] = serial;
+		c["user_item_serial"] = serial;
+		c["item_no"] = itemNo;
+		c["item_lv"] = lv;
+		c["item_para_1_0"] = itemNo;
+		c["item_para_1_3"] = 0;
+		for (int i = 0; i < 3; i++)
+		{
+			c["item_para_2_" + i] = i * 2 < skills.Length ? skills[i * 2] : 0;
+			c["item_para_3_" + i] = i * 2 < skills.Length ? skills[i * 2 + 1] : 0;
+		}
+		p["parts_list"].Add(c);
+		return serial;
+	}
+
+	/// <summary>The list's row that shows the character's name (its place on screen).</summary>
+	protected Match Row(string name)
+	{
+		return Regex.Match(f.Host.Show(), "^  list03_charaname \\((-?\\d+), (-?\\d+)\\) \"" + name + "\"$", RegexOptions.Multiline);
+	}
+
+	protected void TapRow(string name)
+	{
+		Match m = Row(name);
+		Assert.True(m.Success, name);
+		f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+		f.Until(() => false, 30);
+	}
+
+	/// <summary>Taps the button (up to ten times) until cond holds; fails with what the screen shows.</summary>
+	protected void Tap(string button, Func<bool> cond)
+	{
+		for (int i = 0; i < 10 && !cond(); i++)
+		{
+			f.Host.TapObject(button);
+			f.Until(cond, 120);
+		}
+		Assert.True(cond(), button + "\n" + f.Host.Show() + string.Join("\n", f.Host.Errors));
+	}
+
+	/// <summary>Taps empty space (up to twenty times) until cond holds, as a player ends an effect.</summary>
+	protected void TapSpace(Func<bool> cond)
+	{
+		for (int i = 0; i < 20 && !cond(); i++)
+		{
+			f.Host.Tap(10, 10);
+			f.Until(cond, 60);
+		}
+		Assert.True(cond(), f.Host.Show() + string.Join("\n", f.Host.Errors));
+	}
+
+	/// <summary>The garage top with the soldier (Lv 3), the mechanic and the hunter (its two skills); their serials.</summary>
+	protected int[] ToCharacters(Action<LitJson.JsonData> edit = null)
+	{
+		int[] serials = new int[3];
+		f.GarageTop(p => { serials[0] = Give(p, 26, 3, 1, 1); serials[1] = Give(p, 27, 1, 2, 1); serials[2] = Give(p, 28, 1, 1, 2, 3, 1); if (edit != null) { edit(p); } });
+		// The list opens at the newest, the hunter.
+		Tap("T_btn_gmenu_chara", () => f.Shows("T_keyL_big"));
+		Assert.True(f.Until(() => f.TextOf("charapage_katagaki") == "ハンターハンター", 300), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		return serials;
+	}
+
+	protected static LitJson.JsonData Part(LitJson.JsonData p, int serial)
+	{
+		foreach (LitJson.JsonData part in p["parts_list"])
+		{
+			if ((int)part["user_item_serial"] == serial)
+			{
+				return part;
+			}
+		}
+		return null;
+	}
+}
+
+// J20: the list and the lock, in a game of its own (a screen left open does not carry into the next job).
+public class CharacterListTests : CharacterTests, IClassFixture<StartFixture>
+{
+	public CharacterListTests(StartFixture fixture) : base(fixture) { }
+
+	[Fact]
+	public void J20TheListShowsTheCharactersAndTheKeyLocksOne()
+	{
+		int[] s = ToCharacters();
+		foreach (string name in new[] { "ソルジャー", "メカニック", "ハンター" })
+		{
+			Assert.True(Row(name).Success, name);
+		}
+		// Its first skill's details.
+		Assert.True(f.TapUntil(() => f.TextOf("charapage_skillname01L") == "ねらいうち", "T_btn_charagamen_skill01"), f.Host.Show());
+		// A tap closes it; the key locks the hunter: the list's record of it says so and the server keeps it.
+		f.Host.Tap(10, 10);
+		f.Until(() => false, 30);
+		Assert.True(f.Host.TapObject("T_keyL_big"));
+		Assert.True(f.Until(() => UserWork.GetParts(s[2]).HasPossessFlag2, 600), string.Join("\n", f.Host.Errors));
+		Assert.True(f.Until(() => AGAPI.m_request_count == 0, 300));
+		Assert.NotEqual(0, (int)Part(f.State(), s[2])["possess_flag"] & 2);
+		Assert.Equal(0, (int)Part(f.State(), s[0])["possess_flag"] & 2);
+	}
+}
