@@ -887,7 +887,7 @@ public class CUiGarageCharaLvup
 		{
 			// OK repeats the else branch of gousei(): it releases the normal widgets, records the
 			// pre-fusion level and starts the server call.
-			if(message.get_press_button() == 63)
+			if(message.get_press_button() == (int)BTN_ID.GENE03)
 			{
 				message.release();
 				message = null;
@@ -907,7 +907,7 @@ public class CUiGarageCharaLvup
 				mode = (int)eMODE.WAIT_API;
 				
 			}
-			else if(message.get_press_button() == 62)
+			else if(message.get_press_button() == (int)BTN_ID.GENE02)
 			{
 				message.release();
 				message = null;

@@ -495,7 +495,8 @@ namespace GameServer
 		}
 
 		/// <summary>[session, character, materials[]]: each material gives character_gousei_exp.json's exp for its rarity plus
-		/// a fifth of its own exp; item_exp is the exp within the level and character_exp.json each level's need.</summary>
+		/// a fifth of its own exp; item_exp is the exp within the level and character_exp.json each level's need. The effect
+		/// is a plain success (1; CUiCharaGouseiTypeA plays 1-3).</summary>
 		static JsonData CharaSynthesis(Call c)
 		{
 			int[] src = Ints(c.Arg(2));
@@ -516,7 +517,7 @@ namespace GameServer
 			if (Int(tar["item_lv"]) == exp.Count - 1) {
 				tar["item_exp"] = 0;
 			}
-			return Synthesis(c.P, 0);
+			return Synthesis(c.P, 1);
 		}
 
 		/// <summary>[session, target, source]: the source character's level passes to the target.</summary>

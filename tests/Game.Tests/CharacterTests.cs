@@ -118,3 +118,33 @@ public class CharacterListTests : CharacterTests, IClassFixture<StartFixture>
 		Assert.Equal(0, (int)Part(f.State(), s[0])["possess_flag"] & 2);
 	}
 }
+
+// J21: the level up, in a game of its own (a screen left open does not carry into the next job).
+public class CharacterLevelUpTests : CharacterTests, IClassFixture<StartFixture>
+{
+	public CharacterLevelUpTests(StartFixture fixture) : base(fixture) { }
+
+	[Fact]
+	public void J21TheSoldierRaisesTheHunterButTheLockedMechanicIsNoMaterial()
+	{
+		// The mechanic locked (J20).
+		int[] s = ToCharacters(p => p["parts_list"][p["parts_list"].Count - 2]["possess_flag"] = 3);
+		Tap("T_btn_kyoukagousei_s", () => f.Shows(" T_btn_kyoukagousei ("));
+		Tap("T_icon_sozaislctR_parts01", () => f.Shows("T_btn_2L_kettei"));
+		f.Until(() => false, 60);
+		// The locked mechanic is refused, the soldier taken: one material.
+		TapRow("メカニック");
+		TapRow("ソルジャー");
+		Tap("T_btn_2L_kettei", () => f.TextOf("charapage_slctbunshi") == "1");
+		// Rare materials ask first; then Custom.CharaSynthesis, its effect (a tap ends it) and the level up.
+		Tap("T_btn_kyoukagousei", () => f.Shows("T_btn_dialog_ok"));
+		Tap("T_btn_dialog_ok", () => f.Shows("gouseiA_result02"));
+		TapSpace(() => f.TextOf("chara_Lvup_level_af") != null);
+		Assert.Equal("1", f.TextOf("chara_Lvup_level_bf"));
+		Assert.Equal("2", f.TextOf("chara_Lvup_level_af"));
+		LitJson.JsonData state = f.State();
+		Assert.Equal(2, (int)Part(state, s[2])["item_lv"]);
+		Assert.Null(Part(state, s[0]));
+		Assert.NotNull(Part(state, s[1]));
+	}
+}
