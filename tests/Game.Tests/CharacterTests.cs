@@ -185,3 +185,36 @@ public class CharacterSkillAddTests : CharacterTests, IClassFixture<StartFixture
 		TapSpace(() => f.Shows("T_jyodan_slct_mae") && !f.Shows("for Gousei"));
 	}
 }
+
+// J23: the skill level up, in a game of its own (a screen left open does not carry into the next job).
+public class CharacterSkillLevelUpTests : CharacterTests, IClassFixture<StartFixture>
+{
+	public CharacterSkillLevelUpTests(StartFixture fixture) : base(fixture) { }
+
+	[Fact]
+	public void J23TheSoldierRaisesTheHuntersFirstSkill()
+	{
+		int[] s = ToCharacters();
+		Tap("T_btn_tokugilvup_s", () => f.Shows("T_jyodan_slct_mae"));
+		f.Until(() => false, 60);
+		// The skill: its first slot (ねらいうち Lv 2).
+		f.Host.TapObject("T_jyodan_slct_mae");
+		f.Until(() => false, 60);
+		f.Host.TapObject("T_btn_tokugilvup_tokugisentaku_skill01");
+		f.Until(() => false, 60);
+		// The material: the soldier from the list.
+		Tap("T_gedan_slct_mae", () => f.Shows("list_charajoblimit_area"));
+		f.Until(() => false, 60);
+		TapRow("ソルジャー");
+		Assert.True(f.Until(() => !f.Shows("list_charajoblimit_area"), 300), f.Host.Show());
+		// Rare materials ask first; then Custom.CharaSkillUp and its effect.
+		Tap("T_btn_tokugilvup_tokugilvup", () => f.Shows("T_btn_dialog_ok"));
+		Tap("T_btn_dialog_ok", () => f.TextOf("mozi_skill_up") != null);
+		Assert.Equal("特技「ねらいうち」のレベルが上昇した！", f.TextOf("mozi_skill_up"));
+		LitJson.JsonData state = f.State();
+		Assert.Equal(3, (int)Part(state, s[2])["item_para_3_0"]);
+		Assert.Null(Part(state, s[0]));
+		// The effect ends: its camera goes and touches come back.
+		TapSpace(() => f.Shows("T_jyodan_slct_mae") && !f.Shows("for Gousei"));
+	}
+}
