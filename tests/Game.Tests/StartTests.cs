@@ -93,9 +93,10 @@ public class StartFixture : IDisposable
 	{
 		UserWork.UserId = 0;
 		UserWork.UserPassword = null;
+		GameObject old = GameObject.Find("version_num");
 		UT.ChangeScene("Title", false);
 		// The scene left goes first: its title must not be taken for the new one.
-		Assert.True(Until(() => TextOf("version_num") == null, 300));
+		Assert.True(Until(() => GameObject.Find("version_num") != old, 300));
 		Assert.True(TapUntil(TitleWaits));
 	}
 
