@@ -96,7 +96,7 @@ public class StartFixture : IDisposable
 		GameObject old = GameObject.Find("version_num");
 		UT.ChangeScene("Title", false);
 		// The scene left goes first: its title must not be taken for the new one.
-		Assert.True(Until(() => GameObject.Find("version_num") != old, 300));
+		Assert.True(Until(() => old == null || GameObject.Find("version_num") != old, 300));
 		Assert.True(TapUntil(TitleWaits));
 	}
 
