@@ -43,5 +43,28 @@ public class SortieTests : IClassFixture<StartFixture>
 		Assert.Equal(DATA.QUEST_DATA[1].quest_name, f.TextOf("questart_erianame02"));
 		Assert.Matches("nenryo_num \\([^)]*\\) \"" + DATA.QUEST_DATA[1].use_fuel + "\"", f.Host.Show());
 		Assert.Equal(1, GL.m_map.m_quest_id);
+		// Start: Map.Start takes the quest's fuel and the scene changes to the map.
+		int fuel = (int)f.State()["fuel"];
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_quewin_OK"), Log());
+		Assert.Equal(fuel - DATA.QUEST_DATA[1].use_fuel, (int)f.State()["fuel"]);
+	}
+
+	[Fact]
+	public void J14TooLittleFuelGivesTheFuelMessage()
+	{
+		f.GarageTop(p => { p["fuel"] = 0; p["fuel_start_time"] = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss"); });
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_story"), "T_btn_tmslct_go"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("btn_list_main"), "T_btn_syutsuselect_story"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_quewin_OK"), "btn_list_main"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("燃料が足りません"), "T_btn_quewin_OK"), Log());
+		Assert.Equal(0, (int)f.State()["fuel"]);
+		// Cancel keeps the start window.
+		Assert.True(f.TapUntil(() => !f.Shows("燃料が足りません"), "T_btn_dialog_cancel"), Log());
+		Assert.Equal("Menu", f.Host.Scene);
+		Assert.True(f.Shows("T_btn_quewin_OK"), Log());
 	}
 }
