@@ -67,4 +67,24 @@ public class SortieTests : IClassFixture<StartFixture>
 		Assert.Equal("Menu", f.Host.Scene);
 		Assert.True(f.Shows("T_btn_quewin_OK"), Log());
 	}
+	[Fact]
+	public void J15TheSearchQuestAsksAboutItsFuelAndStartsTheMap()
+	{
+		// Search opens once story quest 1-1 is cleared.
+		f.GarageTop(p => p["quest_progress"]["1"] = 1);
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_tansaku"), "T_btn_tmslct_go"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("list_tassei_star01"), "T_btn_syutsuselect_tansaku"), Log());
+		Assert.Matches("storyquestname \\([^)]*\\) \"" + DATA.QUEST_DATA[2].quest_name + "\"", f.Host.Show());
+		// The row asks before the fuel is spent; OK runs Map.Start.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "btn_list_main"), Log());
+		Assert.True(f.Shows("消費燃料は『" + DATA.QUEST_DATA[2].use_fuel + "』です。"), Log());
+		int fuel = (int)f.State()["fuel"];
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_dialog_ok"), Log());
+		Assert.Equal(2, GL.m_map.m_quest_id);
+		Assert.Equal(fuel - DATA.QUEST_DATA[2].use_fuel, (int)f.State()["fuel"]);
+	}
 }
