@@ -576,7 +576,7 @@ public class CUiGarageWantedSelect
 	{
 		if(this.m_dialog.is_end())
 		{
-			if(this.m_dialog.get_press_button() == (int)(BTN_ID.GENE01))
+			if(this.m_dialog.get_press_button() == (int)(BTN_ID.GENE03))
 			{
 				this.m_dialog.release();
 				this.m_dialog = null;
@@ -607,7 +607,7 @@ public class CUiGarageWantedSelect
 	{
 		if(this.m_dialog.is_end())
 		{
-			if(this.m_dialog.get_press_button() == (int)(BTN_ID.GENE01))
+			if(this.m_dialog.get_press_button() == (int)(BTN_ID.GENE03))
 			{
 				this.m_dialog.release();
 				this.m_dialog = null;

@@ -87,4 +87,24 @@ public class SortieTests : IClassFixture<StartFixture>
 		Assert.Equal(2, GL.m_map.m_quest_id);
 		Assert.Equal(fuel - DATA.QUEST_DATA[2].use_fuel, (int)f.State()["fuel"]);
 	}
+	[Fact]
+	public void J16TheWantedPosterStartsItsMap()
+	{
+		// The wanted list opens at user class 7.
+		f.GarageTop(p => p["user_admin"]["exp"] = 600);
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_wanted"), "T_btn_tmslct_go"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_wnted_toubatu"), "T_btn_syutsuselect_wanted"), Log());
+		Assert.True(f.Until(() => f.TextOf("wanted_name") == DATA.QUEST_DATA[3].wanted_name, 300), Log());
+		// The hunt asks before the fuel is spent; OK runs Map.Start.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "T_btn_wnted_toubatu"), Log());
+		Assert.True(f.Shows("消費燃料は『" + DATA.QUEST_DATA[3].use_fuel + "』です。"), Log());
+		int fuel = (int)f.State()["fuel"];
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_dialog_ok"), Log());
+		Assert.Equal(3, GL.m_map.m_quest_id);
+		Assert.Equal(fuel - DATA.QUEST_DATA[3].use_fuel, (int)f.State()["fuel"]);
+	}
 }
