@@ -21,8 +21,9 @@ public class TeamTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J13TheFormationRenamesTheTeamAndSetTeamSavesIt()
 	{
-		// A player past the tutorial with his first character (as Tutorial.SetGender gives it).
-		f.GarageTop();
+		// A player past the tutorial with his first character (as Tutorial.SetGender gives it); his first vehicle has no
+		// engine, so it can't move.
+		f.GarageTop(p => { p["set_frame"][0]["set_user_engine"] = 0; p["set_frame"][0]["set_user_engine_w"] = 0; });
 		bool done = false;
 		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
 		Assert.True(f.Until(() => done));
@@ -39,5 +40,13 @@ public class TeamTests : IClassFixture<StartFixture>
 		Assert.True(f.Until(() => f.Shows("\"BRAVO\"")), Log());
 		Assert.True(f.TapUntil(() => f.TextOf("text_teamname") == "BRAVO", "T_btn_dialog_ok"), Log());
 		Assert.Equal("BRAVO", (string)f.State()["team"][0]["team_name"]);
+		// Leaving with a team whose vehicle can't move asks first: cancel stays in the formation, OK leaves for the team
+		// select.
+		Assert.True(f.TapUntil(() => f.Shows("自走不能"), "T_btn_teamselect_kettei"), Log());
+		Assert.True(f.TapUntil(() => !f.Shows("自走不能"), "T_btn_dialog_cancel"), Log());
+		Assert.True(f.Shows("T_btn_teamselect_teamname"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("自走不能"), "T_btn_teamselect_kettei"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "T_btn_dialog_ok"), Log());
+		Assert.False(f.Shows("T_btn_teamselect_teamname"), Log());
 	}
 }
