@@ -43,5 +43,68 @@ public class SortieTests : IClassFixture<StartFixture>
 		Assert.Equal(DATA.QUEST_DATA[1].quest_name, f.TextOf("questart_erianame02"));
 		Assert.Matches("nenryo_num \\([^)]*\\) \"" + DATA.QUEST_DATA[1].use_fuel + "\"", f.Host.Show());
 		Assert.Equal(1, GL.m_map.m_quest_id);
+		// Start: Map.Start takes the quest's fuel and the scene changes to the map.
+		int fuel = (int)f.State()["fuel"];
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_quewin_OK"), Log());
+		Assert.Equal(fuel - DATA.QUEST_DATA[1].use_fuel, (int)f.State()["fuel"]);
+	}
+
+	[Fact]
+	public void J14TooLittleFuelGivesTheFuelMessage()
+	{
+		f.GarageTop(p => { p["fuel"] = 0; p["fuel_start_time"] = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss"); });
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_story"), "T_btn_tmslct_go"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("btn_list_main"), "T_btn_syutsuselect_story"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_quewin_OK"), "btn_list_main"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("燃料が足りません"), "T_btn_quewin_OK"), Log());
+		Assert.Equal(0, (int)f.State()["fuel"]);
+		// Cancel keeps the start window.
+		Assert.True(f.TapUntil(() => !f.Shows("燃料が足りません"), "T_btn_dialog_cancel"), Log());
+		Assert.Equal("Menu", f.Host.Scene);
+		Assert.True(f.Shows("T_btn_quewin_OK"), Log());
+	}
+	[Fact]
+	public void J15TheSearchQuestAsksAboutItsFuelAndStartsTheMap()
+	{
+		// Search opens once story quest 1-1 is cleared.
+		f.GarageTop(p => p["quest_progress"]["1"] = 1);
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_tansaku"), "T_btn_tmslct_go"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("list_tassei_star01"), "T_btn_syutsuselect_tansaku"), Log());
+		Assert.Matches("storyquestname \\([^)]*\\) \"" + DATA.QUEST_DATA[2].quest_name + "\"", f.Host.Show());
+		// The row asks before the fuel is spent; OK runs Map.Start.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "btn_list_main"), Log());
+		Assert.True(f.Shows("消費燃料は『" + DATA.QUEST_DATA[2].use_fuel + "』です。"), Log());
+		int fuel = (int)f.State()["fuel"];
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_dialog_ok"), Log());
+		Assert.Equal(2, GL.m_map.m_quest_id);
+		Assert.Equal(fuel - DATA.QUEST_DATA[2].use_fuel, (int)f.State()["fuel"]);
+	}
+	[Fact]
+	public void J16TheWantedPosterStartsItsMap()
+	{
+		// The wanted list opens at user class 7.
+		f.GarageTop(p => p["user_admin"]["exp"] = 600);
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_wanted"), "T_btn_tmslct_go"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_wnted_toubatu"), "T_btn_syutsuselect_wanted"), Log());
+		Assert.True(f.Until(() => f.TextOf("wanted_name") == DATA.QUEST_DATA[3].wanted_name, 300), Log());
+		// The hunt asks before the fuel is spent; OK runs Map.Start.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "T_btn_wnted_toubatu"), Log());
+		Assert.True(f.Shows("消費燃料は『" + DATA.QUEST_DATA[3].use_fuel + "』です。"), Log());
+		int fuel = (int)f.State()["fuel"];
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_dialog_ok"), Log());
+		Assert.Equal(3, GL.m_map.m_quest_id);
+		Assert.Equal(fuel - DATA.QUEST_DATA[3].use_fuel, (int)f.State()["fuel"]);
 	}
 }
