@@ -26,8 +26,26 @@ namespace GameServer
 			f["status"] = status;
 			f["is_new"] = 0;
 			f["glory_history"] = UserWork.Glory(other);
-			f["another_rental"] = other["register_info"];
+			f["another_rental"] = other["register_info"] ?? Tank(other);
 			return f;
+		}
+
+		/// <summary>The tank a friend is seen with when he lends none (as a lent one, Rental.Register): his first team's first
+		/// tank, the parts on it and its character.</summary>
+		static JsonData Tank(JsonData other)
+		{
+			JsonData team = other["team"][0];
+			JsonData frame = Each(other["set_frame"]).FirstOrDefault(x => Int(x["user_set_id"]) == Int(team["set_team_1"]));
+			if (frame == null) {
+				return null;
+			}
+			int[] fitted = frame.Keys.Where(k => k.StartsWith("set_user_") || k.StartsWith("set_chassis_hole_")).Select(k => Int(frame[k])).Concat(new[] { Int(team["set_character_1"]) }).Where(v => v > 0).ToArray();
+			JsonData r = Obj("AGAnotherRental");
+			r["set_frame"] = frame;
+			r["parts_list"] = Arr(Each(other["parts_list"]).Where(x => fitted.Contains(Int(x["user_item_serial"])) || fitted.Contains(Int(x["parent_item_serial"]))));
+			r["set_chara_serial"] = team["set_character_1"];
+			r["gold"] = 0;
+			return r;
 		}
 
 		static int Status(JsonData p, int id)

@@ -1,10 +1,11 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The battle (J41) as a map encounter starts it: Map.Start, the encounter's square, its seeds and the team's
-// full SP set as Map sets them, then the scene Battle.
+// The battle (J41) and what follows a defeat or the turn limit (J42) as a map encounter starts it: Map.Start, the
+// encounter's square, its seeds, the team's SP and the map's logs set as Map sets them, then the scene Battle.
 public class BattleTests : IClassFixture<StartFixture>
 {
 	readonly StartFixture f;
@@ -17,11 +18,27 @@ public class BattleTests : IClassFixture<StartFixture>
 		end();
 	}
 
-	[Fact]
-	public void J41TheBattleBuildsTheTeamAndShowsItsSp()
+	/// <summary>Taps the button every 30 frames until the screen shows part (`show` is read only then); false after max frames.</summary>
+	bool TapUntilShown(string part, string button, int max = 12000)
 	{
-		// A player past the tutorial with his first character in the team (as Tutorial.SetGender gives it).
-		f.GarageTop();
+		for (int n = 0; n < max; n += 30)
+		{
+			f.Host.TapObject(button);
+			f.Until(() => false, 30);
+			if (f.Shows(part))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>The battle as a map encounter starts it: a player past the tutorial with his first character in the team (as
+	/// Tutorial.SetGender gives it), the map started, the encounter's square, its seeds, the team's SP and the map's logs set as Map
+	/// sets them; until the fight button shows with the SP.</summary>
+	void StartBattle(Action<LitJson.JsonData> edit = null, Action data = null)
+	{
+		f.GarageTop(edit);
 		bool done = false;
 		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
 		Assert.True(f.Until(() => done));
@@ -33,9 +50,108 @@ public class BattleTests : IClassFixture<StartFixture>
 		GL.m_map.m_encount_id = 1;
 		GL.m_map.m_btl_back_id = 1;
 		GL.m_map.m_tank_sp[0] = 321;
+		GL.m_map.m_pass_mass = new List<AGPassingMass>();
+		GL.m_map.m_btl_result = new List<AGBattleResult>();
+		GL.m_map.m_enemy_destroy = new List<AGEnemyDestroy>();
+		GL.m_map.m_enemy_drop_result = new List<AGEnemyDropResult>();
+		GL.m_map.m_card_get = new List<AGTrumpCardGet>();
+		GL.m_map.m_card_mix = new List<AGTrumpCardMix>();
+		GL.m_map.m_card_use = new List<AGTrumpCardUse>();
+		GL.m_map.m_item_use = new List<AGItemUse>();
+		GL.m_map.m_sp_max = new List<AGSpMax>();
+		GL.m_map.m_continue = new List<AGContinue>();
+		GL.m_map.m_story_drop = new List<AGStoryDrop>();
+		GL.m_map.m_enemy_drop_roll = new List<AGEnemyDropRoll>();
 		GL.m_mt_rand.SetSeed(7);
 		UnityEngine.Random.seed = 7;
+		if (data != null)
+		{
+			data();
+		}
 		UT.ChangeScene("Battle");
 		Assert.True(f.Until(() => f.TextOf("sp_st01") == "321" && f.Shows("T_btn_battlego")));
+	}
+
+	[Fact]
+	public void J41TheBattleRunsTheTurnsToTheWinAndBackToTheMap()
+	{
+		StartBattle();
+		int serial = UserWork.CurrentTeam.member[0];
+		uint exp = new valnetor.GDChara(serial).Experience;
+		// Each fight sends the team's tank and the monsters in turn until the last monster falls: the win banner, then the
+		// result with the exp and gold of the five monsters (three dogs at 10 and 20, two robot soldiers at 20 and 40).
+		Assert.True(TapUntilShown("T_btn_btlrs_next", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+		Assert.Equal("70", f.TextOf("num_btl_pt"));
+		Assert.Equal("140", f.TextOf("num_btl_G"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
+		Assert.Equal(exp + 70, new valnetor.GDChara(serial).Experience);
+		Assert.Equal(1, GL.m_map.m_btl_result[GL.m_map.m_btl_result.Count - 1].result);
+	}
+
+	[Fact]
+	public void J42ADefeatOffersToContinueForCoinsOrToGiveUp()
+	{
+		// The monsters of this encounter made strong in the downloaded data, as a test-only row would: they break the tank
+		// and bring the crew down in the first turn. The player has 12 coins.
+		ushort[] kougeki = null;
+		try
+		{
+			StartBattle(p => { p["user_admin"]["platinum_coin_free"] = 12; p["user_admin"]["platinum_coin"] = 0; }, () =>
+			{
+				kougeki = new[] { DATA.MON_DATA[1].kougeki, DATA.MON_DATA[2].kougeki };
+				DATA.MON_DATA[1].kougeki = DATA.MON_DATA[2].kougeki = 999;
+			});
+			Assert.True(TapUntilShown("T_btn_exte_continue", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+			Assert.Equal("12", f.TextOf("exte_pcoin_num"));
+			Assert.Equal("0", f.TextOf("sp_st01"));
+			// Continue: the server takes 10 coins and the fight goes on with the SP full (the panel shows it); lost again, give up
+			// goes to the garage.
+			Assert.True(f.TapUntil(() => !f.Shows("T_btn_exte_continue"), "T_btn_exte_continue"));
+			Assert.True(f.Until(() => f.State()["user_admin"]["platinum_coin_free"].ToString() == "2"));
+			Assert.True(f.Until(() => f.TextOf("sp_st01") == "600"), f.TextOf("sp_st01"));
+			Assert.True(TapUntilShown("T_btn_exte_giveup", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+			Assert.Equal("2", f.TextOf("exte_pcoin_num"));
+			// Too few coins now: the screen's own check opens the coin shop's question; no buys nothing and comes back.
+			Assert.True(f.TapUntil(() => f.Shows("プラチナコインが不足しています。"), "T_btn_exte_continue"), string.Join("\n", f.Host.Errors));
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_exte_giveup") && !f.Shows("プラチナコインが不足しています。"), "T_btn_dialog_cancel"));
+			Assert.Equal("2", f.State()["user_admin"]["platinum_coin_free"].ToString());
+			Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_exte_giveup"));
+			// The map's result went to the server with the lost battle: the map is over, the coins stay taken.
+			Assert.True(f.Until(() => f.State()["map_start"] == null));
+			Assert.Equal("2", f.State()["user_admin"]["platinum_coin_free"].ToString());
+		}
+		finally
+		{
+			if (kougeki != null)
+			{
+				DATA.MON_DATA[1].kougeki = kougeki[0];
+				DATA.MON_DATA[2].kougeki = kougeki[1];
+			}
+		}
+	}
+
+	[Fact]
+	public void J42TheTurnLimitOffersMoreTurnsForFuel()
+	{
+		// The encounter limited to one turn in the downloaded data, as a test-only row would; the monsters outlast it.
+		byte turn = 0;
+		try
+		{
+			StartBattle(null, () =>
+			{
+				turn = DATA.ENC_DATA[1].turn;
+				DATA.ENC_DATA[1].turn = 1;
+			});
+			int fuel = (int)f.State()["fuel"];
+			Assert.True(TapUntilShown("T_btn_over_continue", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+			// More turns: Map.QuestContinueTurn takes the quest's continue_fuel (3); the fight button is back.
+			Assert.True(f.TapUntil(() => !f.Shows("T_btn_over_continue"), "T_btn_over_continue"));
+			Assert.True(f.Until(() => (int)f.State()["fuel"] == fuel - 3));
+			Assert.True(f.Until(() => f.Shows("T_btn_battlego")));
+		}
+		finally
+		{
+			DATA.ENC_DATA[1].turn = turn;
+		}
 	}
 }
