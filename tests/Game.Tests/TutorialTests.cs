@@ -26,6 +26,21 @@ public class TutorialTests : IClassFixture<StartFixture>
 
 	int Point() { return int.Parse(Saved(p => p["tutorial_point"]) ?? "-1"); }
 
+	/// <summary>Taps the button every 30 frames until the screen shows part (`show` is read only then).</summary>
+	bool TapUntilShown(string part, string button, int max = 12000)
+	{
+		for (int i = 0; i < max; i += 30)
+		{
+			f.Host.TapObject(button);
+			f.Until(() => false, 30);
+			if (f.Shows(part))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
 	/// <summary>Types a name into the open name dialog and closes it.</summary>
 	void Name(string name)
 	{
@@ -58,8 +73,18 @@ public class TutorialTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => !f.Shows("tutorial_charaselct"), "T_btn_dialog_ok"));
 		Assert.True(f.Until(() => Point() == 4));
 		Assert.Equal("タンク", Saved(p => p["set_frame"][0]["set_name"]));
-		// The garage comes up in its tutorial layout and waits for the sortie button (the furthest step that runs now:
-		// the sortie's team check has no prefab yet).
+		// The garage comes up in its tutorial layout and leads through the sortie, one button at a time: the sortie
+		// button, the team check, the story quests, the tutorial's quest and its start window.
 		Assert.True(f.Until(() => f.Shows("T_btn_syutsugeki") && Menu.m_tutorial_btn == Menu.TUTORIAL_BTN.NONE));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_story"), "T_btn_tmslct_go"));
+		Assert.True(f.TapUntil(() => f.Shows("btn_list_main"), "T_btn_syutsuselect_story"));
+		Assert.True(f.Shows(DATA.QUEST_DATA[0].quest_name));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_quewin_OK"), "btn_list_main"));
+		// The quest 0-1 starts (the furthest step that runs now): the map of the tutorial's quest.
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_quewin_OK"));
+		Assert.Equal(0, GL.m_map.m_quest_id);
+		Assert.Equal(5, Point());
+		Assert.Equal("0", Saved(p => p["map_start"]["quest_id"]));
 	}
 }
