@@ -81,10 +81,16 @@ public class TutorialTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("btn_list_main"), "T_btn_syutsuselect_story"));
 		Assert.True(f.Shows(DATA.QUEST_DATA[0].quest_name));
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_quewin_OK"), "btn_list_main"));
-		// The quest 0-1 starts (the furthest step that runs now): the map of the tutorial's quest.
+		// The quest 0-1 starts: the map of the tutorial's quest.
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_quewin_OK"));
 		Assert.Equal(0, GL.m_map.m_quest_id);
 		Assert.Equal(5, Point());
 		Assert.Equal("0", Saved(p => p["map_start"]["quest_id"]));
+		// Quest 0-1's map: the tutorial points at the next square each time; the tank moves there, then on to the
+		// encounter and the tutorial's battle starts (the furthest step that runs now).
+		int n = 0;
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_CMD_1; }));
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return f.Host.Scene == "Battle"; }));
+		Assert.True(f.Until(() => f.Shows("T_btn_battlego") && GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_START_1));
 	}
 }
