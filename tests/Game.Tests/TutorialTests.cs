@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using Xunit;
+
+public class TutorialTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public TutorialTests(StartFixture fixture) { f = fixture; }
+
+	static bool Touchable(string name)
+	{
+		UnityEngine.GameObject go = UnityEngine.GameObject.Find(name);
+		return go != null && go.GetComponent<UnityEngine.Collider>().enabled;
+	}
+
+	/// <summary>A value of the player's server file, null while the server is writing it.</summary>
+	string Saved(Func<LitJson.JsonData, LitJson.JsonData> value)
+	{
+		try {
+			return value(f.State()).ToString();
+		} catch (Exception) {
+			return null;
+		}
+	}
+
+	int Point() { return int.Parse(Saved(p => p["tutorial_point"]) ?? "-1"); }
+
+	/// <summary>Taps the button every 30 frames until the screen shows part (`show` is read only then).</summary>
+	bool TapUntilShown(string part, string button, int max = 12000)
+	{
+		for (int i = 0; i < max; i += 30)
+		{
+			f.Host.TapObject(button);
+			f.Until(() => false, 30);
+			if (f.Shows(part))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>Types a name into the open name dialog and closes it.</summary>
+	void Name(string name)
+	{
+		Assert.True(f.TapUntil(() => Touchable("T_textarea")));
+		f.Host.TapObject("T_textarea");
+		f.Until(() => false, 30);
+		f.Host.Text(name);
+		f.Until(() => false, 30);
+		f.Host.TapObject("T_btn_close");
+		f.Until(() => false, 30);
+	}
+
+	[Fact]
+	public void J07NewPlayerGoesThroughTheTutorial()
+	{
+		File.Delete(f.AccountFile);
+		f.NewAccount();
+		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
+		Assert.True(f.Until(() => f.Shows("名前入力")));
+		// An empty name is refused: the dialog comes back and the server file keeps no name.
+		Name("");
+		f.Until(() => false, 100);
+		Assert.True(f.Shows("名前入力") && !f.Shows("tank01(Clone)"));
+		Assert.Equal(0, Point());
+		Name("テスト");
+		Assert.True(f.Until(() => f.Shows("tank01(Clone)") && f.Shows("名前入力")));
+		Assert.True(f.Until(() => Point() == 2 && Saved(p => p["user_name"]) == "テスト", 100));
+		Name("タンク");
+		Assert.True(f.TapUntil(() => Touchable("T_btn_dialog_ok"), "T_btn_charaselct_ok"));
+		Assert.True(f.TapUntil(() => !f.Shows("tutorial_charaselct"), "T_btn_dialog_ok"));
+		Assert.True(f.Until(() => Point() == 4));
+		Assert.Equal("タンク", Saved(p => p["set_frame"][0]["set_name"]));
+		// The garage comes up in its tutorial layout and leads through the sortie, one button at a time: the sortie
+		// button, the team check, the story quests, the tutorial's quest and its start window.
+		Assert.True(f.Until(() => f.Shows("T_btn_syutsugeki") && Menu.m_tutorial_btn == Menu.TUTORIAL_BTN.NONE));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_story"), "T_btn_tmslct_go"));
+		Assert.True(f.TapUntil(() => f.Shows("btn_list_main"), "T_btn_syutsuselect_story"));
+		Assert.True(f.Shows(DATA.QUEST_DATA[0].quest_name));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_quewin_OK"), "btn_list_main"));
+		// The quest 0-1 starts: the map of the tutorial's quest.
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_quewin_OK"));
+		Assert.Equal(0, GL.m_map.m_quest_id);
+		Assert.Equal(5, Point());
+		Assert.Equal("0", Saved(p => p["map_start"]["quest_id"]));
+		// Quest 0-1's map: the tutorial points at the next square each time; the tank moves there, then on to the
+		// encounter and the tutorial's battle starts (the furthest step that runs now).
+		int n = 0;
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_CMD_1; }));
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return f.Host.Scene == "Battle"; }));
+		Assert.True(f.Until(() => f.Shows("T_btn_battlego") && GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_START_1));
+	}
+}
