@@ -71,8 +71,9 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		Assert.Equal(day2.item_count, (int)got["item_num"]);
 		// The garage took the bonus to show it once.
 		Assert.Equal(0, p["login_bonus"].Count);
-		// The window takes no tap yet (its layer is made untouchable): the bonus is put away as closing it would.
-		UserWork.PopLoginBonus();
+		// Closing it (476) goes on to the garage top.
+		Assert.True(f.TapUntil(() => f.TextOf("text_title") == null, "T_btn_loginbonus_toziru"));
+		Assert.True(f.Until(() => f.Shows("T_btn_news")), string.Join("\n", f.Host.Errors));
 	}
 
 	[Fact]
@@ -86,7 +87,8 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		LitJson.JsonData s = f.State();
 		Assert.Equal(gold + 300, (int)s["user_admin"]["gold"]);
 		Assert.Equal(0, (int)s["rental_income"]);
-		// The window takes no tap yet (as J09's): the reward is put away as closing it would.
-		UserWork.OnRentalReward(null);
+		// Closing it (476) goes on to the garage top.
+		Assert.True(f.TapUntil(() => f.TextOf("text_title") == null, "T_btn_loginbonus_toziru"));
+		Assert.True(f.Until(() => f.Shows("T_btn_news")), string.Join("\n", f.Host.Errors));
 	}
 }
