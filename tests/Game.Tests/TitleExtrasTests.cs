@@ -46,17 +46,19 @@ public class TitleExtrasTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
-	public void J04TransferChecksTheTypedId()
+	public void J04TransferTakesTheOtherAccountOverWithItsCode()
 	{
 		// The other player's account, with a transfer code (as Support.GetInheriting makes it) in his server file.
 		File.Delete(f.AccountFile);
 		f.NewAccount();
 		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
 		int other = UserWork.UserId;
+		string idText = UserWork.UserIdText, file = f.StateFile;
 		LitJson.JsonData p = f.State();
+		p["tutorial_point"] = 999;
 		p["inheriting_code"] = "CODE1234";
 		p["inheriting_expire"] = DateTime.Now.AddDays(7).ToString("yyyy-MM-dd HH:mm:ss");
-		File.WriteAllText(f.StateFile, p.ToJson());
+		File.WriteAllText(file, p.ToJson());
 		// This device has no account.
 		File.Delete(f.AccountFile);
 		f.Restart();
@@ -66,10 +68,27 @@ public class TitleExtrasTests : IClassFixture<StartFixture>
 		Type("T_code02", "CODE1234");
 		Assert.True(f.TapUntil(() => f.Shows("入力情報に誤りがあります。"), "T_btn_dialog_ok"));
 		Assert.True(f.TapUntil(() => !f.Shows("入力情報に誤りがあります。"), "T_btn_close"));
-		// Cancel: back to the title, still no account here.
+		// The right code: the account is taken over, the code spent, and the title goes on with it.
+		Type("T_code01", idText);
+		Assert.True(f.TapUntil(() => f.Shows("データ引継ぎ完了！！"), "T_btn_dialog_ok"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Game", "T_btn_close"));
+		Assert.True(f.Until(() => f.Host.Scene == "Menu"));
+		Assert.Equal(other, UserWork.UserId);
+		p = LitJson.JsonMapper.ToObject(File.ReadAllText(file));
+		Assert.Null(p["inheriting_code"]);
+		Assert.Equal((string)p["password"], UserWork.UserPassword);
+		f.Restart();
+		Assert.Equal(idText, f.TextOf("id_num"));
+		// On a third device the spent code: the server refuses it (4038) with its message; nothing is taken over.
+		File.Delete(f.AccountFile);
+		f.Restart();
+		Assert.True(f.TapUntil(() => f.Shows("T_code01"), "T_btn_op_05_data"));
+		Type("T_code01", idText);
+		Type("T_code02", "CODE1234");
+		Assert.True(f.TapUntil(() => f.Shows("IDまたは引き継ぎコードが違います。"), "T_btn_dialog_ok"));
+		Assert.True(f.TapUntil(() => !f.Shows("IDまたは引き継ぎコードが違います。"), "T_btn_close"));
 		Assert.True(f.TapUntil(() => !f.Shows("T_code01"), "T_btn_dialog_cancel"));
 		Assert.True(f.TitleWaits());
 		Assert.False(File.Exists(f.AccountFile));
-		Assert.Equal("CODE1234", (string)LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(f.StateDir, other + ".json")))["inheriting_code"]);
 	}
 }
