@@ -92,4 +92,24 @@ public class WarehouseTests : IClassFixture<StartFixture>
 		Assert.Equal(2, (int)p["item_list"][0]["count"]);
 		Assert.Equal(3, (int)p["item_list"][0]["item_id"]);
 	}
+
+	[Fact]
+	public void J26UsingATicketTakesItAndStartsItsEffect()
+	{
+		// A player holding one 経験値アップチケット (item 5; item_effect kouka 5, 60 minutes).
+		f.GarageTop(p => { LitJson.JsonData t = LitJson.JsonMapper.ToObject(p["item_list"][0].ToJson()); t["item_id"] = 5; t["count"] = 1; p["item_list"].Clear(); p["item_list"].Add(t); });
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_sokotop_item"), "T_btn_gmenu_soko"));
+		Assert.True(f.TapUntil(() => f.TextOf("list06_sokoitem_listitem") == "経験値アップチケット", "T_btn_sokotop_item"));
+		// The question shows the effect's time left; cancel keeps the ticket.
+		Assert.True(f.TapUntil(() => f.Shows("残り　00:00:00"), "T_btn_2R_shiyou"));
+		Assert.True(f.TapUntil(() => !f.Shows("残り　"), "T_btn_dialog_cancel"));
+		Assert.Equal(0, f.State()["ticket"].Count);
+		// OK: UserWork.UseTicket.
+		Assert.True(f.TapUntil(() => f.Shows("残り　00:00:00"), "T_btn_2R_shiyou"));
+		Assert.True(f.TapUntil(() => f.Shows("『経験値アップチケット』を使用しました。"), "T_btn_dialog_ok"));
+		Assert.True(f.TapUntil(() => f.TextOf("list06_sokoitem_listitem") == "アイテムがありません", "T_btn_close"));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(0, (int)s["item_list"][0]["count"]);
+		Assert.Equal(5, (int)s["ticket"][0]["item_id"]);
+	}
 }
