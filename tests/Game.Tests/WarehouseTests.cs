@@ -111,5 +111,9 @@ public class WarehouseTests : IClassFixture<StartFixture>
 		LitJson.JsonData s = f.State();
 		Assert.Equal(0, (int)s["item_list"][0]["count"]);
 		Assert.Equal(5, (int)s["ticket"][0]["item_id"]);
+		// The garage top's first effect icon shows the time left.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_gmenu_soko"), "T_btn_1pageback"));
+		Match m = Regex.Match(f.Host.Show(), @"^  icon_kouka\(Clone\) \((\d+), (\d+)\)", RegexOptions.Multiline);
+		Assert.True(f.Until(() => { f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)); return f.Shows("経験値アップ　　 00:5"); }, 300));
 	}
 }
