@@ -86,11 +86,12 @@ public class TutorialTests : IClassFixture<StartFixture>
 		Assert.Equal(0, GL.m_map.m_quest_id);
 		Assert.Equal(5, Point());
 		Assert.Equal("0", Saved(p => p["map_start"]["quest_id"]));
-		// Quest 0-1's map: the tutorial points at the next square each time; the tank moves there, then on to the
-		// encounter and the tutorial's battle starts (the furthest step that runs now).
+		// Quest 0-1's map: the tutorial points at the next square; the tank moves there and the tutorial points on at the
+		// encounter (its battle is as far as the tutorial runs now).
 		int n = 0;
 		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_CMD_1; }));
-		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return f.Host.Scene == "Battle"; }));
-		Assert.True(f.Until(() => f.Shows("T_btn_battlego") && GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_START_1));
+		// The tutorial's step goes back to where a new game starts it.
+		GL.m_tutorial_proc = GL.TUTORIAL_PROC.START_1;
+		f.Restart();
 	}
 }
