@@ -90,8 +90,16 @@ public class TutorialTests : IClassFixture<StartFixture>
 		// encounter (its battle is as far as the tutorial runs now).
 		int n = 0;
 		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_CMD_1; }));
-		// The tutorial's step goes back to where a new game starts it.
+		// The tutorial's steps go back to where a new game starts them: the garage's pointed-at button above all.
 		GL.m_tutorial_proc = GL.TUTORIAL_PROC.START_1;
+		Menu.m_tutorial_btn = Menu.TUTORIAL_BTN.NONE;
+		Menu.m_tutorial_break = false;
+		Menu.m_tutorial_garage = 0;
+		Menu.m_tutorial_arrow_ex = false;
+		Menu.m_tutorial_obj = null;
+		Menu.m_tutorial_obj_layer = null;
+		Menu.m_tutorial_scroll = null;
+		Menu.m_tutorial_scroll_depth = null;
 		f.Restart();
 	}
 }
