@@ -1,0 +1,122 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// Friends (J36): two players on one server stand-in. The friend screen's menu buttons are top_button prefabs, all named
+// btn_withicon, so they are tapped where `show` puts them (slot 0 requests received, 1 search, 2 rental, 3 friends).
+public class FriendTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public FriendTests(StartFixture fixture) { f = fixture; }
+
+	static IEnumerator Then(IEnumerator wait, Action done)
+	{
+		yield return GL.StartCoroutine(wait);
+		done();
+	}
+
+	/// <summary>A new player past the tutorial by this name, with his first character (as Tutorial.SetGender gives it).</summary>
+	void Player(string name)
+	{
+		f.GarageTop(p => p["user_name"] = name);
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+	}
+
+	List<string[]> Buttons()
+	{
+		List<string[]> list = new List<string[]>();
+		foreach (Match m in Regex.Matches(f.Host.Show(), @"^  btn_withicon \((-?\d+), (-?\d+)\)", RegexOptions.Multiline))
+		{
+			list.Add(new[] { m.Groups[1].Value, m.Groups[2].Value });
+		}
+		return list;
+	}
+
+	/// <summary>The friend screen from the garage top, then its menu's button in the slot until cond holds.</summary>
+	bool Menu(int slot, Func<bool> cond)
+	{
+		Assert.True(f.TapUntil(() => Buttons().Count == 4, "T_btn_friend"));
+		int n = 0;
+		return f.Until(() =>
+		{
+			List<string[]> b = Buttons();
+			if (++n % 30 == 0 && b.Count > slot)
+			{
+				f.Host.Tap(float.Parse(b[slot][0]), float.Parse(b[slot][1]));
+			}
+			return cond();
+		});
+	}
+
+	/// <summary>Taps the text field and types the text.</summary>
+	void Type(string text)
+	{
+		Assert.True(f.TapUntil(() => TouchScreenKeyboard.current != null, "T_textarea"));
+		f.Host.Text(text);
+		f.Until(() => false, 10);
+	}
+
+	LitJson.JsonData FriendOf(int user, int other)
+	{
+		LitJson.JsonData p = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(f.StateDir, user + ".json")));
+		foreach (LitJson.JsonData x in p["friends"])
+		{
+			if ((int)x["user_id"] == other)
+			{
+				return x;
+			}
+		}
+		return null;
+	}
+
+	[Fact]
+	public void J36APlayerFindsAnotherByIdAndTheOtherAcceptsTheRequest()
+	{
+		Player("ALPHA");
+		int a = UserWork.UserId;
+		byte[] account = File.ReadAllBytes(f.AccountFile);
+		Player("BETA");
+		int b = UserWork.UserId;
+		// BETA searches: an id that no one has first (the screen says so and asks again), then ALPHA's.
+		Assert.True(Menu(1, () => f.Shows("お友達のＩＤを入力して")));
+		Type("999999999");
+		Assert.True(f.TapUntil(() => f.Shows("対象が見つかりません。"), "T_btn_dialog_kensaku"));
+		Assert.True(f.TapUntil(() => f.Shows("お友達のＩＤを入力して"), "T_btn_close"));
+		Type(a.ToString("000000000"));
+		Assert.True(f.TapUntil(() => f.TextOf("rental_username") == "ALPHA", "T_btn_dialog_kensaku"));
+		Assert.True(f.Until(() => f.Shows("ALPHAさんにフレンド申請を送りますか？")));
+		Assert.True(f.TapUntil(() => f.Shows("フレンド申請を送りました。"), "T_btn_dialog_yes"));
+		Assert.Equal(2, (int)FriendOf(b, a)["status"]);
+		Assert.Equal(3, (int)FriendOf(a, b)["status"]);
+		// ALPHA logs in: the request received, accepted.
+		File.WriteAllBytes(f.AccountFile, account);
+		f.Restart();
+		f.Host.Tap(10, 10);
+		Assert.True(f.Until(() => f.TextOf("coin_g") != null));
+		Assert.Equal(a, UserWork.UserId);
+		Assert.True(Menu(0, () => f.TextOf("rental_username") == "BETA"));
+		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド申請を承認しますか？"), "btn_list_main03"));
+		Assert.True(f.TapUntil(() => f.Shows("承認しました。"), "T_btn_dialog_yes"));
+		Assert.Equal(1, (int)FriendOf(a, b)["status"]);
+		Assert.Equal(1, (int)FriendOf(b, a)["status"]);
+		// No request left: the screen says so and goes back to the menu; the friends list has BETA.
+		Assert.True(f.TapUntil(() => f.Shows("現在、フレンド申請は届いていません。"), "T_btn_close"));
+		Assert.True(f.TapUntil(() => Buttons().Count == 4, "T_btn_close"));
+		Assert.True(Menu(3, () => f.TextOf("rental_username") == "BETA"));
+		Assert.Equal("1", f.TextOf("friend_user_bunshi"));
+		// His card from the list: his character and his tank (the server hands his first team's).
+		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド登録を解除しますか？"), "btn_list_main"));
+		Assert.Equal("ソルジャー", f.TextOf("rental_charaname"));
+		Assert.Contains("tank01(Clone)", f.Host.Show());
+		Assert.True(f.TapUntil(() => !f.Shows("解除しますか"), "T_btn_dialog_no"));
+		Assert.Equal(1, (int)FriendOf(a, b)["status"]);
+	}
+}
