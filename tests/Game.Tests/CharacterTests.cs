@@ -149,6 +149,43 @@ public class CharacterLevelUpTests : CharacterTests, IClassFixture<StartFixture>
 	}
 }
 
+// J22: the skill add, in a game of its own (a screen left open does not carry into the next job).
+public class CharacterSkillAddTests : CharacterTests, IClassFixture<StartFixture>
+{
+	public CharacterSkillAddTests(StartFixture fixture) : base(fixture) { }
+
+	[Fact]
+	public void J22TheMechanicTeachesTheHunterRepairInItsThirdSlot()
+	{
+		int[] s = ToCharacters();
+		int gold = (int)f.State()["user_admin"]["gold"];
+		Tap("T_btn_tokugihuka_s", () => f.Shows("T_jyodan_slct_mae"));
+		f.Until(() => false, 60);
+		// The slot: the third, empty.
+		f.Host.TapObject("T_jyodan_slct_mae");
+		f.Until(() => false, 60);
+		f.Host.TapObject("T_btn_tokugilvup_tokugisentaku_skill03");
+		f.Until(() => false, 60);
+		// The teacher: the mechanic (修理); the cost by the hunter's rarity.
+		Tap("T_gedan_slct_mae", () => f.Shows("list_charamain_area"));
+		f.Until(() => false, 60);
+		TapRow("メカニック");
+		Assert.True(f.Until(() => f.TextOf("kuruma_hiyou_num") == "30000", 300), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// Rare characters ask first; then Custom.CharaSkillLearn and its effect.
+		Tap("T_btn_tokugigousei_tokugihuka", () => f.Shows("T_btn_dialog_ok") || f.TextOf("mozi_skill_up") != null);
+		if (f.Shows("T_btn_dialog_ok"))
+		{
+			Tap("T_btn_dialog_ok", () => f.TextOf("mozi_skill_up") != null);
+		}
+		Assert.Equal("特技「修理」が付加された！", f.TextOf("mozi_skill_up"));
+		LitJson.JsonData state = f.State();
+		Assert.Equal(2, (int)Part(state, s[2])["item_para_2_2"]);
+		Assert.Null(Part(state, s[1]));
+		Assert.Equal(gold - 30000, (int)state["user_admin"]["gold"]);
+		TapSpace(() => f.Shows("T_jyodan_slct_mae") && !f.Shows("for Gousei"));
+	}
+}
+
 // J23: the skill level up, in a game of its own (a screen left open does not carry into the next job).
 public class CharacterSkillLevelUpTests : CharacterTests, IClassFixture<StartFixture>
 {
