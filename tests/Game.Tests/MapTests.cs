@@ -151,4 +151,41 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal((int)before["fuel"], (int)p["fuel"]);
 	}
 
+	[Fact]
+	public void J39TheMapMenuShowsTheTeamAndUsesATicket()
+	{
+		List<AGTicket> tickets = new List<AGTicket>(UserWork.Tickets);
+		try
+		{
+			// The player holds two experience tickets.
+			ToMap(p => { p["item_list"].Clear(); p["item_list"].Add(Item(5, 2)); });
+			Assert.True(f.TapUntil(() => f.TextOf("mapareaname") == DATA.QUEST_DATA[1].quest_name, "T_btn_tn_menu"));
+			// Status: the team formation to look at, its name and strength; back to the menu.
+			Assert.True(f.TapUntil(() => f.TextOf("text_teamname") == UserWork.CurrentTeam.name, "T_btn_maptop_tuyosa"));
+			Assert.Equal(UserWork.calcTeamCombatPower().ToString(), f.TextOf("text_teamsentounum"));
+			Assert.True(f.TapUntil(() => !f.Shows("text_teamname"), "T_btn_1pageback"));
+			// Items: the ticket's card; selected, then flicked up: UserWork.UseTicket, the server's ticket runs.
+			Assert.True(f.TapUntil(() => f.TextOf("itemname") == "経験値アップチケット", "T_btn_maptop_item"));
+			Assert.Equal("2", f.TextOf("kirihuda03_level"));
+			Assert.True(f.TapUntil(() => f.TextOf("5kirihuda_text_ue01") == "経験値アップチケット", "kirihuda"));
+			f.Host.SlideObject("kirihuda", 0, 200);
+			Assert.True(f.Until(() => f.State().ContainsKey("ticket") && f.State()["ticket"].Count == 1), string.Join("\n", f.Host.Errors));
+			Assert.Equal(5, (int)f.State()["ticket"][0]["item_id"]);
+			Assert.Equal(1, Count(f.State()["item_list"], "item_id", 5));
+			Assert.True(f.Until(() => !f.Shows("itemname") && f.Shows("T_btn_maptop_item")));
+		}
+		finally
+		{
+			UserWork.Tickets = tickets;
+		}
+	}
+
+	static LitJson.JsonData Item(int id, int n)
+	{
+		LitJson.JsonData it = new LitJson.JsonData();
+		it["__class"] = "AGItem";
+		it["item_id"] = id;
+		it["count"] = n;
+		return it;
+	}
 }
