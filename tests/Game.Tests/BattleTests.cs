@@ -154,4 +154,21 @@ public class BattleTests : IClassFixture<StartFixture>
 			DATA.ENC_DATA[1].turn = turn;
 		}
 	}
+
+	[Fact]
+	public void J41TheItemButtonRecoversAVehiclesSp()
+	{
+		// The player holds two recovery capsules (SP 100); the tank is at 321 of 600.
+		StartBattle(p => { p["item_list"].Clear(); LitJson.JsonData it = new LitJson.JsonData(); it["__class"] = "AGItem"; it["item_id"] = 3; it["count"] = 2; p["item_list"].Add(it); });
+		Assert.True(f.TapUntil(() => f.TextOf("itemname") == "回復カプセル", "T_btn_item"), string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("5kirihuda_text_ue01") == "回復カプセル", "kirihuda"));
+		f.Host.SlideObject("kirihuda", 0, 200);
+		Assert.True(f.Until(() => f.TextOf("text_btn01_num01") == "321"), string.Join("\n", f.Host.Errors));
+		// The first vehicle: 100 SP back, one capsule used and logged for the map's result; back to the fight button.
+		Assert.True(f.TapUntil(() => !f.Shows("itemname"), "T_btn_item_command01"), string.Join("\n", f.Host.Errors));
+		Assert.Equal(421, GL.m_map.m_tank_sp[0]);
+		Assert.Equal(1, UserWork.GetItemNum(3));
+		Assert.Equal(3, GL.m_map.m_item_use[0].item_id);
+		Assert.True(f.Until(() => f.Shows("T_btn_battlego")));
+	}
 }
