@@ -225,7 +225,7 @@ public class CUiGarageSallySearch
 				GL.StartCoroutine(ApiMapStart());
 				m_mode = (int)eMODE.WAIT_API;
 			}
-			else if (m_dialog.get_press_button() == (int)BTN_ID.GENE01)
+			else if (m_dialog.get_press_button() == (int)BTN_ID.GENE02)
 			{
 				m_dialog.release();
 				m_dialog = null;

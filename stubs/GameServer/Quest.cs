@@ -13,10 +13,13 @@ namespace GameServer
 		public const int CONTINUE_PRICE = 10, LUCKY_PERCENT = 10;
 		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ";
 
-		public const int TUTORIAL = 0, STORY = 1;
+		public const int TUTORIAL = 0, STORY = 1, GUERRILLA = 8;
+		/// <summary>The guerrilla bonus that cuts a quest's fuel (the client's GUERRILLA_BONUS row 8, FUEL) and its percent.</summary>
+		const int FUEL_BONUS = 8, FUEL_BONUS_PERCENT = 50;
 
 		/// <summary>The quests of quest_map.json (the id is the row) with the player's progress: the tutorial's,
-		/// or else the story quests cleared and the next one, and every quest of the other categories.</summary>
+		/// or else the story quests cleared and the next one, the guerrilla quests while their time runs, and every
+		/// quest of the other categories.</summary>
 		public static JsonData Quests(JsonData p, bool tutorial)
 		{
 			JsonData list = Arr(), quests = Table("quest_map.json");
@@ -27,6 +30,9 @@ namespace GameServer
 					continue;
 				}
 				JsonData q = Quest(p, id);
+				if (cat == GUERRILLA && q["guerrilla_data"].Count == 0) {
+					continue;
+				}
 				next &= cat != STORY || Int(q["progress"]) == 1;
 				list.Add(q);
 			}
@@ -42,8 +48,23 @@ namespace GameServer
 			q["progress_lv_max"] = 0;
 			q["wanted_lv"] = 0;
 			q["wanted_drop"] = null;
-			q["guerrilla_data"] = Arr();
+			q["guerrilla_data"] = Guerrilla(p, id);
 			return q;
+		}
+
+		/// <summary>The quest's timed bonuses that have not run out, from the player's "quest_guerrilla" (quest id ->
+		/// [{bonus_id (a row of the client's GUERRILLA_BONUS), finish_time}]), as the guerrilla schedule gives them.</summary>
+		static JsonData Guerrilla(JsonData p, int id)
+		{
+			if (!p.ContainsKey("quest_guerrilla") || !p["quest_guerrilla"].ContainsKey(id.ToString())) {
+				return Arr();
+			}
+			return Arr(Each(p["quest_guerrilla"][id.ToString()]).Where(g => Time(g["finish_time"]) > DateTime.Now).Select(g => {
+				JsonData m = Obj("AGMapGuerrilla");
+				m["bonus_id"] = g["bonus_id"];
+				m["finish_time"] = g["finish_time"];
+				return m;
+			}));
 		}
 
 		static JsonData GetList(Call c)
@@ -71,10 +92,14 @@ namespace GameServer
 				return c.Fail(ERROR_NOTRUN_EMPTY_CHARACTER);
 			}
 			if (fuel) {
-				if (Player.Fuel(p) < Int(quest["use_fuel"])) {
+				int use = Int(quest["use_fuel"]);
+				if (Each(Guerrilla(p, id)).Any(g => Int(g["bonus_id"]) == FUEL_BONUS)) {
+					use = use * FUEL_BONUS_PERCENT / 100;
+				}
+				if (Player.Fuel(p) < use) {
 					return c.Fail(ERROR_FUEL_SHORTAGE);
 				}
-				Player.SetFuel(p, Player.Fuel(p) - Int(quest["use_fuel"]));
+				Player.SetFuel(p, Player.Fuel(p) - use);
 			}
 			p["user_admin"]["active_team_id"] = c.I(2);
 			JsonData mass = JsonMapper.ToObject(System.IO.File.ReadAllText(System.IO.Path.Combine(Server.ResDir, "json", "map", (string)quest["map_id"] + ".json")));

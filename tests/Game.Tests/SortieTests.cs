@@ -88,6 +88,42 @@ public class SortieTests : IClassFixture<StartFixture>
 		Assert.Equal(fuel - DATA.QUEST_DATA[2].use_fuel, (int)f.State()["fuel"]);
 	}
 	[Fact]
+	public void J15TheGuerrillaQuestIsListedWhileItsTimeRunsAndStartsTheMap()
+	{
+		f.GarageTop();
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		// No guerrilla runs: the event button stands off the screen (x 1000 from the middle); the dangerous zone lists its
+		// quest.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_geriraevent"), "T_btn_tmslct_go"), Log());
+		Assert.True(f.Shows("T_btn_syutsuselect_geriraevent (1568, "), Log());
+		Assert.True(f.TapUntil(() => f.Shows("btn_list_main"), "T_btn_syutsuselect_dzone"), Log());
+		Assert.Matches("storyquestname \\([^)]*\\) \"" + DATA.QUEST_DATA[4].quest_name + "\"", f.Host.Show());
+		// The server's schedule (the player's file) opens guerrilla quest 5 with its fuel halved (bonus 8) for an hour; the
+		// sortie fetches the list again.
+		LitJson.JsonData p = f.State();
+		p["quest_guerrilla"] = LitJson.JsonMapper.ToObject("{\"5\": [{\"bonus_id\": 8, \"finish_time\": \"" + DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss") + "\"}]}");
+		System.IO.File.WriteAllText(f.StateFile, p.ToJson());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsugeki"), "T_btn_1pageback"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_geriraevent"), "T_btn_tmslct_go"), Log());
+		Assert.True(f.Shows("T_btn_syutsuselect_geriraevent (568, "), Log());
+		Assert.True(f.TapUntil(() => f.Shows("btn_list_main"), "T_btn_syutsuselect_geriraevent"), Log());
+		Assert.Matches("storyquestname \\([^)]*\\) \"" + DATA.QUEST_DATA[5].quest_name + "\"", f.Host.Show());
+		// The row asks before the fuel is spent, at the bonus's cost: cancel keeps the list, OK runs Map.Start.
+		int use = DATA.QUEST_DATA[5].use_fuel * DATA.GUERRILLA_BONUS[8].data1 / 100;
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_cancel"), "btn_list_main"), Log());
+		Assert.True(f.Shows("消費燃料は『" + use + "』です。"), Log());
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_dialog_cancel"), "T_btn_dialog_cancel"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "btn_list_main"), Log());
+		int fuel = (int)f.State()["fuel"];
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_dialog_ok"), Log());
+		Assert.Equal(5, GL.m_map.m_quest_id);
+		Assert.Equal(fuel - use, (int)f.State()["fuel"]);
+	}
+	[Fact]
 	public void J16TheWantedPosterStartsItsMap()
 	{
 		// The wanted list opens at user class 7.
