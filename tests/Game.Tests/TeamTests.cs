@@ -49,4 +49,57 @@ public class TeamTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "T_btn_dialog_ok"), Log());
 		Assert.False(f.Shows("T_btn_teamselect_teamname"), Log());
 	}
+
+	[Fact]
+	public void J13TheCompareWindowPutsAnotherVehicleIntoTheSlotAndTheGarageTopShowsTheTeam()
+	{
+		// A player with his first character and a second vehicle, BETA: a copy of the first one's chassis alone (no
+		// weapon, no engine).
+		f.GarageTop(p =>
+		{
+			LitJson.JsonData frame = LitJson.JsonMapper.ToObject(p["set_frame"][0].ToJson());
+			int serial = (int)p["next_serial"] + 1;
+			p["next_serial"] = serial;
+			foreach (LitJson.JsonData part in p["parts_list"])
+			{
+				if ((int)part["user_item_serial"] == (int)frame["set_user_chassis"])
+				{
+					LitJson.JsonData chassis = LitJson.JsonMapper.ToObject(part.ToJson());
+					chassis["user_item_serial"] = serial;
+					p["parts_list"].Add(chassis);
+					break;
+				}
+			}
+			frame["user_set_id"] = 1;
+			frame["set_name"] = "BETA";
+			frame["set_user_chassis"] = serial;
+			foreach (string k in new[] { "set_user_engine", "set_user_c_unit", "set_chassis_hole_id_1", "set_chassis_hole_id_2" })
+			{
+				frame[k] = 0;
+			}
+			p["set_frame"].Add(frame);
+		});
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		string power = f.TextOf("text_sentoryoku_num");
+		Assert.NotEqual("0", power);
+		Assert.True(f.TapUntil(() => f.Shows("btn_withicon"), "garagemenu(Clone)/btn_gmenu_team/T_btn_gmenu_team"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "btn_withicon"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_teamselect_teamname"), "T_btn_tmslct_hensyu"), Log());
+		// The first slot's vehicle: the list opens at it; the arrow turns to BETA, the compare window sets the two side
+		// by side, decide puts BETA in the slot and UserWork.SetTeam saves it.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_3C_kurumahikaku"), "cursor_shita"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("\"BETA\""), "T_btn_kuruma_yazirusi_right"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_2R_kettei"), "T_btn_3C_kurumahikaku"), Log());
+		Assert.Equal("BETA", f.TextOf("teamF_kurumaname_R"));
+		Assert.NotEqual("BETA", f.TextOf("teamF_kurumaname_L"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_teamselect_teamname") && !f.Shows("T_btn_2R_kettei"), "T_btn_2R_kettei"), Log());
+		Assert.Equal(1, (int)f.State()["team"][0]["set_team_1"]);
+		Assert.True(f.Until(() => f.TextOf("text_teamsentounum") == "0", 300), Log());
+		// BETA can't move: OK leaves anyway; back to the garage top, whose team plate shows the team's new strength.
+		Assert.True(f.TapUntil(() => f.Shows("自走不能"), "T_btn_teamselect_kettei"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "T_btn_dialog_ok"), Log());
+		Assert.True(f.TapUntil(() => f.TextOf("text_sentoryoku_num") == "0", "T_btn_1pageback"), Log());
+	}
 }
