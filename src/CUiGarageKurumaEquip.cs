@@ -369,7 +369,7 @@ public class CUiGarageKurumaEquip
 				this.m_info.kaisetu_viible_switch();
 			}
 			break;
-		case InputManager.TOUCH_KEY_ID.GARAGE_SORT_BTN:
+		case (InputManager.TOUCH_KEY_ID)CIT_ID.CIT_KOUSEI69:
 			if (InputManager.IsRelease(true))
 			{
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);

@@ -60,17 +60,32 @@ public class VehicleTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
-	public void J18RegisteringAVehicleWithNoFreeChassisSaysSo()
+	public void J18AVehicleIsRegisteredFromFreePartsThenNoChassisIsLeft()
 	{
-		f.GarageTop();
+		// A second chassis, engine and C-unit outside the first vehicle.
+		int chassis = 0;
+		f.GarageTop(p => { chassis = AddPart(p, (int)p["parts_list"][0]["item_no"]); AddPart(p, (int)p["parts_list"][1]["item_no"]); AddPart(p, (int)p["parts_list"][2]["item_no"]); });
 		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
 		// The next vehicle is not registered: its button registers one.
 		Assert.True(f.TapUntil(() => f.TextOf("kurumaname_num") == "2", "T_btn_kuruma_yazirusi_right"));
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_shinki_omakase"), "T_btn_1C_omakase"));
-		// A new player's only chassis is in his first vehicle: nothing to register with.
+		// Let the parts be picked: the same button now asks for the name.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_omakase"), "T_btn_shinki_omakase"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_toroku"), "T_btn_1C_omakase"));
+		Assert.True(f.TapUntil(() => TouchScreenKeyboard.current != null, "T_textarea"));
+		f.Host.Text("二号車");
+		Assert.True(f.Until(() => f.TextOf("textarea_mess") == "二号車"));
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_dialog_toroku"), "T_btn_dialog_toroku"));
+		Assert.True(f.Until(() => AGAPI.m_request_count == 0 && f.State()["set_frame"].Count == 2), string.Join("\n", f.Host.Errors));
+		LitJson.JsonData set = f.State()["set_frame"][1];
+		Assert.Equal("二号車", (string)set["set_name"]);
+		Assert.Equal(chassis, (int)set["set_user_chassis"]);
+		// The third: the one spare chassis is in the second vehicle now, nothing to register with.
+		Assert.True(f.TapUntil(() => f.TextOf("kurumaname_num") == "3", "T_btn_kuruma_yazirusi_right"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_shinki_omakase"), "T_btn_1C_omakase"));
 		Assert.True(f.TapUntil(() => f.Shows("装備できるシャシーがありませんでした"), "T_btn_shinki_omakase"));
 		Assert.True(f.Until(() => AGAPI.m_request_count == 0));
-		Assert.Equal(1, f.State()["set_frame"].Count);
+		Assert.Equal(2, f.State()["set_frame"].Count);
 		// The screen keeps the vehicle shown for the next time; the first again.
 		CUiGarageKurumaEquip.init_select_tank();
 	}
