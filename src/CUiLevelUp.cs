@@ -24,6 +24,25 @@ public class CUiLevelUp : CUiPrefab
         MAX,
     }
     /// <summary>
+    /// The parts hidden while the window opens (visible_object), in the order create finds them.
+    /// </summary>
+    private enum eVISIBLE
+    {
+        CHARA,
+        LEVEL_UP,
+        BTN_CLOSE,
+
+        ARROW_00,
+        ARROW_01,
+        ARROW_02,
+        ARROW_03,
+        ARROW_04,
+        ARROW_05,
+        ARROW_06,
+
+        MAX,
+    }
+    /// <summary>
     /// The order matters: set_value maps row n to indices 4+2n (before) and 5+2n (after), so the
     /// BF/AF pairs must stay adjacent, starting at TEXT_LV_BF = 4.
     /// </summary>
@@ -156,20 +175,20 @@ public class CUiLevelUp : CUiPrefab
 
         // visible_object holds a second set of references to the same nodes as menu_object, looked
         // up by name.
-        visible_object = new GameObject2[(int)eOBJECT_ID.MAX];
+        visible_object = new GameObject2[(int)eVISIBLE.MAX];
         FindList.Set( menu_prefab, ref visible_object,
         new FindList[]{
-            new FindList((int)eOBJECT_ID.CHARA, "levelup_chara"),
-            new FindList((int)eOBJECT_ID.LEVEL_UP, "char_lvup"),
-            new FindList((int)eOBJECT_ID.BTN_CLOSE, "btn_LvUP_close"),
+            new FindList((int)eVISIBLE.CHARA, "levelup_chara"),
+            new FindList((int)eVISIBLE.LEVEL_UP, "char_lvup"),
+            new FindList((int)eVISIBLE.BTN_CLOSE, "btn_LvUP_close"),
 
-            new FindList((int)eOBJECT_ID.ARROW_00, "arrow_00level"),
-            new FindList((int)eOBJECT_ID.ARROW_01, "arrow_01sentoLv"),
-            new FindList((int)eOBJECT_ID.ARROW_02, "arrow_02untenLv"),
-            new FindList((int)eOBJECT_ID.ARROW_03, "arrow_03bukiLv"),
-            new FindList((int)eOBJECT_ID.ARROW_04, "arrow_04wanryoku"),
-            new FindList((int)eOBJECT_ID.ARROW_05, "arrow_05subayasa"),
-            new FindList((int)eOBJECT_ID.ARROW_06, "arrow_06otoko"),
+            new FindList((int)eVISIBLE.ARROW_00, "arrow_00level"),
+            new FindList((int)eVISIBLE.ARROW_01, "arrow_01sentoLv"),
+            new FindList((int)eVISIBLE.ARROW_02, "arrow_02untenLv"),
+            new FindList((int)eVISIBLE.ARROW_03, "arrow_03bukiLv"),
+            new FindList((int)eVISIBLE.ARROW_04, "arrow_04wanryoku"),
+            new FindList((int)eVISIBLE.ARROW_05, "arrow_05subayasa"),
+            new FindList((int)eVISIBLE.ARROW_06, "arrow_06otoko"),
         } );
 
         // -1 marks "no character set", which leaves the stat texts unfilled.

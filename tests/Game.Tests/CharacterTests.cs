@@ -146,6 +146,9 @@ public class CharacterLevelUpTests : CharacterTests, IClassFixture<StartFixture>
 		Assert.Equal(2, (int)Part(state, s[2])["item_lv"]);
 		Assert.Null(Part(state, s[0]));
 		Assert.NotNull(Part(state, s[1]));
+		// The window's close button (64): back at the level up's screen, the base without materials.
+		Tap("T_btn_LvUP_close", () => !f.Shows("chara_Lvup_level_af") && f.Shows(" T_btn_kyoukagousei ("));
+		Assert.Equal("0", f.TextOf("charapage_slctbunshi"));
 	}
 }
 
