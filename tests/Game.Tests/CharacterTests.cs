@@ -14,7 +14,7 @@ public abstract class CharacterTests
 
 	/// <summary>A character of item_no at level lv with its skills (id, level pairs) in the player's file, as the server
 	/// makes one; its serial.</summary>
-	protected static int Give(LitJson.JsonData p, int itemNo, int lv, params int[] skills)
+	internal static int Give(LitJson.JsonData p, int itemNo, int lv, params int[] skills)
 	{
 		LitJson.JsonData c = LitJson.JsonMapper.ToObject(p["parts_list"][0].ToJson());
 		int serial = (int)p["next_serial"] + 1;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -11,9 +12,9 @@ public class WarehouseTests : IClassFixture<StartFixture>
 	public WarehouseTests(StartFixture fixture) { f = fixture; }
 
 	/// <summary>Taps a list's row by the name it shows (a list's rows are clones under one name).</summary>
-	void TapRow(string name)
+	void TapRow(string name, string part = "list03_soubihenkouparts")
 	{
-		Match m = Regex.Match(f.Host.Show(), @"^  list03_soubihenkouparts \((-?\d+), (-?\d+)\) """ + Regex.Escape(name) + @"""$", RegexOptions.Multiline);
+		Match m = Regex.Match(f.Host.Show(), @"^  " + part + @" \((-?\d+), (-?\d+)\) """ + Regex.Escape(name) + @"""$", RegexOptions.Multiline);
 		Assert.True(m.Success, name);
 		f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
 		f.Until(() => false, 30);
@@ -49,6 +50,35 @@ public class WarehouseTests : IClassFixture<StartFixture>
 		{
 			Assert.NotEqual(900, (int)part["user_item_serial"]);
 		}
+	}
+
+	[Fact]
+	public void J25SellingACharacterGivesItsPriceAndTheLockedOneCantBeChosen()
+	{
+		// The hunter locked (J20), the mechanic free (the README gives characters in the server file).
+		int hunter = 0, mechanic = 0;
+		f.GarageTop(p => { hunter = CharacterTests.Give(p, 28, 1); mechanic = CharacterTests.Give(p, 27, 1); p["parts_list"][p["parts_list"].Count - 2]["possess_flag"] = 3; });
+		int gold = (int)f.State()["user_admin"]["gold"];
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_sokotop_char"), "T_btn_gmenu_soko"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_souko_baikyakumodechenge"), "T_btn_sokotop_char"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_baikyaku"), "T_btn_souko_baikyakumodechenge"));
+		f.Until(() => false, 60);
+		// The locked hunter is refused, the mechanic chosen: its price.
+		TapRow("ハンター", "list03_charaname");
+		TapRow("メカニック", "list03_charaname");
+		int price = int.Parse(f.TextOf("text_urinenum"));
+		// Rare characters ask first; then the price of what was chosen, and Shop.SellParts.
+		Assert.True(f.TapUntil(() => f.Shows("ぷちレア以上"), "T_btn_1C_baikyaku"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("売価は" + price + "Ｇ"), "T_btn_dialog_ok"));
+		Assert.True(f.TapUntil(() => !f.Shows("売価は"), "T_btn_dialog_ok"));
+		Assert.True(f.Until(() => f.State()["user_admin"]["gold"].ToString() != gold.ToString(), 600));
+		LitJson.JsonData p2 = f.State();
+		Assert.Equal(gold + price, (int)p2["user_admin"]["gold"]);
+		Assert.True(price > 0);
+		Assert.Contains(p2["parts_list"].Cast<LitJson.JsonData>(), c => (int)c["user_item_serial"] == hunter);
+		Assert.DoesNotContain(p2["parts_list"].Cast<LitJson.JsonData>(), c => (int)c["user_item_serial"] == mechanic);
+		// The list now lacks the one sold.
+		Assert.True(f.Until(() => !f.Shows("\"メカニック\"") && f.Shows("\"ハンター\""), 300), f.Host.Show());
 	}
 
 	[Fact]
