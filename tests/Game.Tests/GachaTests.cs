@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -40,5 +42,43 @@ public class GachaTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("プラチナコインが不足しています"), "T_btn_1time_draw_o"));
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_1time_draw_o"), "T_btn_dialog_cancel"));
 		Assert.Equal(parts + 1, f.State()["parts_list"].Count);
+	}
+
+	[Fact]
+	public void J28SellingFromTheResultGivesItsPriceAndTakesWhatWasDrawn()
+	{
+		f.GarageTop(p => p["user_admin"]["platinum_coin"] = 25);
+		int parts = f.State()["parts_list"].Count;
+		Assert.True(f.TapUntil(() => f.Shows("gacha_top01"), "T_btn_gmenu_gacha"));
+		ToCoinDraw();
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_1time_draw_o"), "T_btn_1time_draw_o"));
+		Assert.True(f.Until(() => f.State()["parts_list"].Count == parts + 1));
+		LitJson.JsonData p2 = f.State();
+		int serial = (int)p2["parts_list"][parts]["user_item_serial"], gold = (int)p2["user_admin"]["gold"];
+		string name = new GDCItemData((int)p2["parts_list"][parts]["item_no"]).Name();
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_gacha_tugi"), "T_BG_gacha_ensyutu"));
+		// The details' next, then the list's sell (362): what was drawn, listed to choose.
+		Assert.True(f.TapUntil(() => f.Host.TapObject("T_btn_gacha_tugi") && f.Until(() => false, 30) || f.Shows("T_btn_3R_baikyaku"), "T_btn_baikyaku_mode"));
+		f.Until(() => false, 60);
+		Match m = Regex.Match(f.Host.Show(), @"^  list03_soubihenkouparts \((-?\d+), (-?\d+)\) """ + Regex.Escape(name) + @"""$", RegexOptions.Multiline);
+		Assert.True(m.Success, f.Host.Show());
+		f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+		f.Until(() => false, 30);
+		int price = int.Parse(f.TextOf("text_urinenum"));
+		// Rare ones ask first; then the price of what was chosen, and Shop.SellParts.
+		Assert.True(f.TapUntil(() => f.Shows("ぷちレア以上") || f.Shows("売価は"), "T_btn_3R_baikyaku"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		if (f.Shows("ぷちレア以上"))
+		{
+			Assert.True(f.TapUntil(() => f.Shows("売価は"), "T_btn_dialog_ok"));
+		}
+		Assert.True(f.Shows("売価は" + price + "Ｇ"), f.Host.Show());
+		Assert.True(f.TapUntil(() => !f.Shows("売価は"), "T_btn_dialog_ok"));
+		Assert.True(f.Until(() => f.State()["parts_list"].Count == parts, 600));
+		LitJson.JsonData p3 = f.State();
+		Assert.True(price > 0);
+		Assert.Equal(gold + price, (int)p3["user_admin"]["gold"]);
+		Assert.DoesNotContain(p3["parts_list"].Cast<LitJson.JsonData>(), c => (int)c["user_item_serial"] == serial);
+		// All sold: the sell screen ends, back at the gacha's screen.
+		Assert.True(f.Until(() => !f.Shows("T_btn_3R_baikyaku") && !f.Shows("gacha_ensyutu"), 600), f.Host.Show());
 	}
 }
