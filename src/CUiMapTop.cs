@@ -20,7 +20,7 @@ public class CUiMapTop : CUiPrefab
     public enum OBJECT_ID
     {
         CMD_SEARCH = (int)BTN_ID.MAP02,
-        CMD_KIRIFUDA = (int)BTN_ID.MAP03,
+        CMD_KIRIFUDA = (int)BTN_ID.CARD01,
     }
 
     enum eOBJECT_ID

@@ -195,7 +195,7 @@ namespace GameServer
 		}
 
 		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, the levels
-		/// and exp the characters fought to, items, cards), defeated monsters pay their exp and gold and fill the book, and a cleared quest
+		/// and exp the characters fought to, items, the cards in their slots), defeated monsters pay their exp and gold and fill the book, and a cleared quest
 		/// (exit_type 1) pays its rewards and counts as cleared.</summary>
 		public static JsonData ApplyResult(Call c)
 		{
@@ -216,7 +216,7 @@ namespace GameServer
 			foreach (JsonData it in Each(h["item_list"])) {
 				Player.AddItem(p, Int(it["item_id"]), Int(it["count"]) - Player.Count(p, Int(it["item_id"])));
 			}
-			p["user_card"] = Arr(Each(h["user_card"]).Select(x => { x["__class"] = "AGCard"; return x; }));
+			p["user_card"] = Arr(Each(h["user_card"]).Where(x => Int(x["card_row"]) != 0).Select(x => { x["__class"] = "AGCard"; return x; }));
 			JsonData monsters = Table("monster.json");
 			JsonData log = h["quest_log"];
 			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"])) {

@@ -180,6 +180,61 @@ public class MapTests : IClassFixture<StartFixture>
 		}
 	}
 
+	[Fact]
+	public void J39CardFusionOnTheMapJoinsTwoCardsAndTheServerKeepsTheFusedCard()
+	{
+		// The player holds two fire cards, levels 1 and 2.
+		ToMap(p => { p["user_card"].Clear(); p["user_card"].Add(Card(0, 11, 1)); p["user_card"].Add(Card(1, 11, 2)); });
+		// The card tag opens the fusion: both cards, each with its check button.
+		Assert.True(f.TapUntil(() => f.Shows("同じ切り札は、合成して"), "T_btn_kirihuda"), string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 60);
+		// Each card's check button (the rows are clones of one prefab: aimed at each by its place on screen).
+		MatchCollection at = Regex.Matches(f.Host.Show(), @"^  btn_kirihuda_gousei \((-?\d+), (-?\d+)\)$", RegexOptions.Multiline);
+		List<GameObject> checks = new List<GameObject>();
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+		{
+			if (o.name == "btn_kirihuda_gousei" && ((GameObject)o).activeInHierarchy)
+			{
+				checks.Add((GameObject)o);
+			}
+		}
+		Assert.Equal(2, at.Count);
+		Assert.Equal(2, checks.Count);
+		Input.QueueTap(new Vector2(int.Parse(at[0].Groups[1].Value), int.Parse(at[0].Groups[2].Value)), checks[0]);
+		f.Until(() => false, 30);
+		// The screen's own check: fusion takes no touch while fewer than two cards are checked.
+		f.Host.TapObject("T_btn_gousei_under");
+		f.Until(() => false, 60);
+		Assert.True(f.Shows("同じ切り札は、合成して"));
+		Input.QueueTap(new Vector2(int.Parse(at[1].Groups[1].Value), int.Parse(at[1].Groups[2].Value)), checks[1]);
+		f.Until(() => false, 30);
+		// Fusion: the effect, then the window again with the one card of level 3.
+		Assert.True(f.TapUntil(() => !f.Shows("同じ切り札は、合成して"), "T_btn_gousei_under"), string.Join("\n", f.Host.Errors));
+		Assert.True(f.Until(() => f.Shows("同じ切り札は、合成して") && f.TextOf("kirihuda03_level") != null), string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 60);
+		Assert.Single(Regex.Matches(f.Host.Show(), @"^  btn_kirihuda_gousei ", RegexOptions.Multiline));
+		Assert.Equal("3", f.TextOf("kirihuda03_level"));
+		Assert.True(f.TapUntil(() => !f.Shows("同じ切り札は、合成して"), "T_btn_cancel"));
+		// Given up, Map.Result takes the cards home: the server file holds the one card of level 3.
+		Assert.True(f.TapUntil(() => f.TextOf("mapareaname") != null, "T_btn_tn_menu"));
+		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_dialog_ok"));
+		LitJson.JsonData cards = f.State()["user_card"];
+		Assert.Equal(1, cards.Count);
+		Assert.Equal(11, (int)cards[0]["card_row"]);
+		Assert.Equal(3, (int)cards[0]["card_lv"]);
+	}
+
+	static LitJson.JsonData Card(int slot, int row, int lv)
+	{
+		LitJson.JsonData c = new LitJson.JsonData();
+		c["__class"] = "AGCard";
+		c["card_id"] = slot;
+		c["card_row"] = row;
+		c["card_lv"] = lv;
+		return c;
+	}
+
 	static LitJson.JsonData Item(int id, int n)
 	{
 		LitJson.JsonData it = new LitJson.JsonData();
