@@ -2019,6 +2019,9 @@ public class Map : GlobalMonoBehaviour
                                                     m_tutorial_obj.SetVisible( false, false );
                                                     EndTutorialFocus();
                                                     break;
+                                                case GL.TUTORIAL_PROC.CLEAR_1:
+                                                    InputManager.ResetTouchObjChk();
+                                                    break;
                                                 }
                                             }
                                             StartCoroutine( UpdateMove() );

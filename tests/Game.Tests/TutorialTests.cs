@@ -86,20 +86,19 @@ public class TutorialTests : IClassFixture<StartFixture>
 		Assert.Equal(0, GL.m_map.m_quest_id);
 		Assert.Equal(5, Point());
 		Assert.Equal("0", Saved(p => p["map_start"]["quest_id"]));
-		// Quest 0-1's map: the tutorial points at the next square; the tank moves there and the tutorial points on at the
-		// encounter (its battle is as far as the tutorial runs now).
 		int n = 0;
-		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_CMD_1; }));
-		// The tutorial's steps go back to where a new game starts them: the garage's pointed-at button above all.
-		GL.m_tutorial_proc = GL.TUTORIAL_PROC.START_1;
-		Menu.m_tutorial_btn = Menu.TUTORIAL_BTN.NONE;
-		Menu.m_tutorial_break = false;
-		Menu.m_tutorial_garage = 0;
-		Menu.m_tutorial_arrow_ex = false;
-		Menu.m_tutorial_obj = null;
-		Menu.m_tutorial_obj_layer = null;
-		Menu.m_tutorial_scroll = null;
-		Menu.m_tutorial_scroll_depth = null;
-		f.Restart();
+		// Quest 0-1's map: the tutorial points at the next square; the tank moves there and the tutorial points on at the
+		// encounter; its battle: the tutorial points at the fight button.
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_START_1; }));
+		Assert.Equal("Battle", f.Host.Scene);
+		f.Until(() => false, 2);
+		Assert.True(TapUntilShown("T_btn_btlrs_next", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
+		// Back on the map the tutorial points at the goal; the map's clear shows the quest's exp.
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return f.TextOf("num_maprs_pt") != null; }));
+		Assert.Equal(DATA.QUEST_DATA[0].get_exp.ToString(), f.TextOf("num_maprs_pt"));
+		// The results lead back to the garage, the tutorial one step on (6: quest 0-1 cleared).
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.TapObject(f.Shows("T_btn_maprs_next") ? "T_btn_maprs_next" : f.Shows("T_btn_maprs_garage") ? "T_btn_maprs_garage" : "T_btn_close"); return f.Host.Scene == "Menu"; }));
+		Assert.True(f.Until(() => Point() == 6));
 	}
 }
