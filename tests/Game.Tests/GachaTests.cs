@@ -79,6 +79,6 @@ public class GachaTests : IClassFixture<StartFixture>
 		Assert.Equal(gold + price, (int)p3["user_admin"]["gold"]);
 		Assert.DoesNotContain(p3["parts_list"].Cast<LitJson.JsonData>(), c => (int)c["user_item_serial"] == serial);
 		// All sold: the sell screen ends, back at the gacha's screen.
-		Assert.True(f.Until(() => !f.Shows("T_btn_3R_baikyaku") && !f.Shows("gacha_ensyutu"), 600), f.Host.Show());
+		Assert.True(f.Until(() => !f.Shows("T_btn_3R_baikyaku") && f.Shows("T_btn_coin_draw01"), 600), f.Host.Show());
 	}
 }
