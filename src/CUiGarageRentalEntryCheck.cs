@@ -201,7 +201,7 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 		// Without a prefab only the state is stored; create() calls this again to draw.
 		if( menu_prefab != null )
 		{
-			AGFriend				friend		= UserWork.Friends[rental_slot];
+			AGFriend				friend		= UserWork.RentalSearchFriends[rental_slot];
 			valnetor.GDTank				tankdata	= new valnetor.GDTank(110);
 			valnetor.GDChara			charadata	= new valnetor.GDChara(UserWork.CurrentPreviewrCharaSerial);
 

@@ -516,6 +516,17 @@ public class CUiMessageWindow : CUiPrefab {
                 }
                 break;
             }
+            // The rental time (BTN.TIME): 1, 6 or 12 hours.
+            case BTN_ID.RENTA018:
+            case BTN_ID.RENTA019:
+            case BTN_ID.RENTA020: {
+                if (InputManager.IsRelease()) {
+                    SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
+                    m_select_btn = InputManager.GetTouchBtnId();
+                    end_out();
+                }
+                break;
+            }
         }
     }
 

@@ -54,6 +54,8 @@ namespace GameServer
 				"item_list", "user_card", "rental_info", "register_info", "item_zukan", "monster_zukan", "monster_count", "gender_item_id" }) {
 				l[k] = p[k];
 			}
+			// Lending none yet, he is offered his first team's vehicle, as friends see it (the register screen starts from it).
+			l["register_info"] = p["register_info"] ?? Friend.Tank(p);
 			l["app_version"] = Account.APP_VERSION;
 			l["unlock_flag"] = Int(p["unlock_flag"]) | Unlocks(p);
 			return l;

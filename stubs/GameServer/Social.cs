@@ -32,7 +32,7 @@ namespace GameServer
 
 		/// <summary>The tank a friend is seen with when he lends none (as a lent one, Rental.Register): his first team's first
 		/// tank, the parts on it and its character.</summary>
-		static JsonData Tank(JsonData other)
+		public static JsonData Tank(JsonData other)
 		{
 			JsonData team = other["team"][0];
 			JsonData frame = Each(other["set_frame"]).FirstOrDefault(x => Int(x["user_set_id"]) == Int(team["set_team_1"]));
