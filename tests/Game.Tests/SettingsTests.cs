@@ -65,6 +65,25 @@ public class SettingsTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
+	public void J37IconIsChosenFromTheCharacterEncyclopedia()
+	{
+		// The soldier (26) is the icon; the zukan holds the mechanic (27, job 1) too.
+		ToSettings(p => { p["user_icon"] = 26; p["item_zukan"].Add(27); });
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_option_usericon_uiconhenkou"), "T_btn_settei_usericon"));
+		// The list opens on its first job; the second job's tab lists the mechanic.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_list_tab02"), "T_btn_option_usericon_uiconhenkou"));
+		Assert.True(f.TapUntil(() => f.TextOf("list03_charaname") == "メカニック", "T_btn_list_tab02"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// The row asks first; cancel leaves the icon as it is.
+		Assert.True(f.TapUntil(() => f.Shows("このユーザーアイコンでいいですか？"), "btn_list_main"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => !f.Shows("このユーザーアイコンでいいですか？"), "T_btn_dialog_cancel"));
+		Assert.Equal(26, (int)f.State()["user_icon"]);
+		Assert.True(f.TapUntil(() => f.Shows("このユーザーアイコンでいいですか？"), "btn_list_main"));
+		Assert.True(f.TapUntil(() => f.Shows("ユーザーアイコンを変更しました。"), "T_btn_dialog_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal(27, (int)f.State()["user_icon"]);
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_option_usericon_uiconhenkou"), "T_btn_close"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+	}
+
+	[Fact]
 	public void J37OptionsAreSavedAndSentToTheServer()
 	{
 		mm4.GameConfig before = mm4.g_config.Clone();
