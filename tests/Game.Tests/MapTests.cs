@@ -225,6 +225,40 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal(3, (int)cards[0]["card_lv"]);
 	}
 
+	[Fact]
+	public void J39TheMetalDetectorFindsWhatTheServerBuriedThere()
+	{
+		// The player holds two metal detectors; the box next to the start (square 7) has something buried (the map's
+		// find_mass, drawn by the server at Map.Start).
+		List<Vector2> sq = ToMap(p => { p["item_list"].Clear(); p["item_list"].Add(Item(7, 2)); });
+		LitJson.JsonData find = null;
+		foreach (LitJson.JsonData d in f.State()["map_start"]["map_detail"]["find_mass"])
+		{
+			find = (int)d["quest_map_mass_id"] == 7 ? d : find;
+		}
+		LitJson.JsonData box = OpenBox(sq);
+		Assert.Equal("2", f.TextOf("tanchiki_nokori"));
+		// A flick right on the detector: the find's show ends on the list of what was found (one icon), its OK closes it.
+		f.Host.SlideObject("T_btn_tnchi", 200, 0);
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tanchiki_ok"), "T_BG_gacha_ensyutu"), string.Join("\n", f.Host.Errors));
+		Assert.Single(Regex.Matches(f.Host.Show(), @"^  T_chara_select_icon_flame ", RegexOptions.Multiline));
+		Assert.True(f.TapUntil(() => !f.Shows("gacha_ensyutu"), "T_btn_tanchiki_ok"));
+		Assert.True(f.Until(() => f.TextOf("tanchiki_nokori") == "1"));
+		// The screen's own check: a square searched once is not searched again; the detector stays.
+		f.Host.SlideObject("T_btn_tnchi", 200, 0);
+		f.Until(() => false, 120);
+		Assert.Equal("1", f.TextOf("tanchiki_nokori"));
+		Assert.False(f.Shows("gacha_ensyutu"));
+		// Given up, Map.Result takes the map's items home: one detector, the box's and the find's items.
+		Assert.True(f.TapUntil(() => f.TextOf("mapareaname") != null, "T_btn_tn_menu"));
+		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_dialog_ok"));
+		LitJson.JsonData items = f.State()["item_list"];
+		Assert.Equal(1, Count(items, "item_id", 7));
+		int found = (int)find["item_count"] + ((int)box["item_id"] == (int)find["item_id"] ? (int)box["item_count"] : 0);
+		Assert.Equal(found, Count(items, "item_id", (int)find["item_id"]));
+	}
+
 	static LitJson.JsonData Card(int slot, int row, int lv)
 	{
 		LitJson.JsonData c = new LitJson.JsonData();
