@@ -108,7 +108,8 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		f.GarageTop(p => p["user_name"] = name);
 		bool done = false;
 		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done));
+		// The garage's own requests answered too: the server file is whole when read.
+		Assert.True(f.Until(() => done && AGAPI.m_request_count == 0));
 	}
 
 	[Fact]

@@ -29,7 +29,8 @@ public class RentalTests : IClassFixture<StartFixture>
 		f.GarageTop(p => { p["user_name"] = name; p["user_admin"]["exp"] = exp; });
 		bool done = false;
 		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done));
+		// The garage's own requests answered too: the server file is whole when read.
+		Assert.True(f.Until(() => done && AGAPI.m_request_count == 0));
 	}
 
 	List<string[]> Buttons()
