@@ -117,7 +117,10 @@ namespace GameServer
 
 		public static void Save(JsonData p)
 		{
-			File.WriteAllText(Path.Combine(Server.StateDir, Int(p["user_id"]) + ".json"), p.ToJson());
+			// Written aside and moved in, so that a reader (a test, a person) never finds it half written.
+			string file = Path.Combine(Server.StateDir, Int(p["user_id"]) + ".json");
+			File.WriteAllText(file + ".tmp", p.ToJson());
+			File.Move(file + ".tmp", file, true);
 		}
 
 		/// <summary>The ids of every player the state folder holds.</summary>
