@@ -171,4 +171,25 @@ public class BattleTests : IClassFixture<StartFixture>
 		Assert.Equal(3, GL.m_map.m_item_use[0].item_id);
 		Assert.True(f.Until(() => f.Shows("T_btn_battlego")));
 	}
+
+	[Fact]
+	public void J41TheTrumpCardButtonUsesTheMapsCard()
+	{
+		// The player holds one card (res/server/new_player.json): fire, level 1.
+		StartBattle();
+		Assert.True(f.TapUntil(() => f.Shows("window_5kirihuda"), "T_btn_kirihuda"), string.Join("\n", f.Host.Errors));
+		// The screen's own check: a flick on a card not selected plays nothing.
+		f.Host.SlideObject("kirihuda", 0, 200);
+		f.Until(() => false, 60);
+		Assert.True(f.Shows("window_5kirihuda"));
+		// The card selected shows its name; a flick up plays it: its effect, then the fight button again.
+		Assert.True(f.TapUntil(() => f.TextOf("5kirihuda_text_ue01") == "切り札：ファイア", "kirihuda"));
+		f.Host.SlideObject("kirihuda", 0, 200);
+		Assert.True(f.Until(() => !f.Shows("window_5kirihuda")), string.Join("\n", f.Host.Errors));
+		Assert.True(f.Until(() => GL.m_map.m_card_use.Count == 1 && f.Shows("T_btn_battlego")), string.Join("\n", f.Host.Errors));
+		// The card left the map's cards and its use is logged for the map's result (Map.Result sends both).
+		Assert.Equal(11, GL.m_map.m_card_use[0].card_row);
+		Assert.Equal(0, UserWork.GetKirifudaNum());
+		Assert.Equal(0, UserWork.Cards[0].card_row);
+	}
 }
