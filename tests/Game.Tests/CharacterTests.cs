@@ -14,7 +14,7 @@ public abstract class CharacterTests
 
 	/// <summary>A character of item_no at level lv with its skills (id, level pairs) in the player's file, as the server
 	/// makes one; its serial.</summary>
-	protected static int Give(LitJson.JsonData p, int itemNo, int lv, params int[] skills)
+	internal static int Give(LitJson.JsonData p, int itemNo, int lv, params int[] skills)
 	{
 		LitJson.JsonData c = LitJson.JsonMapper.ToObject(p["parts_list"][0].ToJson());
 		int serial = (int)p["next_serial"] + 1;
@@ -146,6 +146,9 @@ public class CharacterLevelUpTests : CharacterTests, IClassFixture<StartFixture>
 		Assert.Equal(2, (int)Part(state, s[2])["item_lv"]);
 		Assert.Null(Part(state, s[0]));
 		Assert.NotNull(Part(state, s[1]));
+		// The window's close button (64): back at the level up's screen, the base without materials.
+		Tap("T_btn_LvUP_close", () => !f.Shows("chara_Lvup_level_af") && f.Shows(" T_btn_kyoukagousei ("));
+		Assert.Equal("0", f.TextOf("charapage_slctbunshi"));
 	}
 }
 
