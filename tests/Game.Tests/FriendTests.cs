@@ -119,4 +119,27 @@ public class FriendTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => !f.Shows("解除しますか"), "T_btn_dialog_no"));
 		Assert.Equal(1, (int)FriendOf(a, b)["status"]);
 	}
+
+	[Fact]
+	public void J36AFriendsTankFromTheListAndTheFriendshipEndedThere()
+	{
+		// BETA and ALPHA friends already, as the README sets it in both server files.
+		Player("BETA");
+		int b = UserWork.UserId;
+		f.GarageTop(p => { p["user_name"] = "ALPHA"; p["friends"].Add(LitJson.JsonMapper.ToObject("{\"user_id\": " + b + ", \"status\": 1}")); });
+		int a = UserWork.UserId;
+		string other = Path.Combine(f.StateDir, b + ".json");
+		LitJson.JsonData pb = LitJson.JsonMapper.ToObject(File.ReadAllText(other));
+		pb["friends"].Add(LitJson.JsonMapper.ToObject("{\"user_id\": " + a + ", \"status\": 1}"));
+		File.WriteAllText(other, pb.ToJson());
+		Assert.True(Menu(3, () => f.TextOf("rental_username") == "BETA"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// His tank from his row: his name over his first team's tank.
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "BETA", "btn_list_mainR"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.Until(() => f.Shows("tank01(Clone)"), 600), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// Ending the friendship there: asked first, then gone from both files.
+		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド登録を解除しますか？"), "T_btn_rental_kuruma_hen"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("解除しました。"), "T_btn_dialog_yes"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Null(FriendOf(a, b));
+		Assert.Null(FriendOf(b, a));
+	}
 }
