@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using Xunit;
 
@@ -100,5 +101,69 @@ public class TutorialTests : IClassFixture<StartFixture>
 		// The results lead back to the garage, the tutorial one step on (6: quest 0-1 cleared).
 		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.TapObject(f.Shows("T_btn_maprs_next") ? "T_btn_maprs_next" : f.Shows("T_btn_maprs_garage") ? "T_btn_maprs_garage" : "T_btn_close"); return f.Host.Scene == "Menu"; }));
 		Assert.True(f.Until(() => Point() == 6));
+	}
+
+	static IEnumerator Then(IEnumerator routine, Action end)
+	{
+		yield return GL.StartCoroutine(routine);
+		end();
+	}
+
+	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
+	bool TapPointed(Func<bool> cond, params string[] buttons)
+	{
+		int n = 0;
+		return f.Until(() =>
+		{
+			if (++n % 30 == 0 && Menu.m_tutorial_obj != null)
+			{
+				string b = Array.Find(buttons, t => Menu.m_tutorial_obj.Exists(o => o != null && Array.Exists(o.GetComponentsInChildren<UnityEngine.Transform>(), c => c.name == t)));
+				if (b != null)
+				{
+					f.Host.TapObject(b);
+				}
+			}
+			return cond();
+		});
+	}
+
+	[Fact]
+	public void J07AfterQuest01TheGarageTutorialLeadsThroughTheGoldGachaTheWarehouseAndTheVehicles()
+	{
+		// A player with quest 0-1 cleared (tutorial point 6, as J07NewPlayerGoesThroughTheTutorial ends) and his character.
+		File.Delete(f.AccountFile);
+		f.NewAccount();
+		Assert.True(f.Until(() => f.Host.Scene == "Menu" && f.Shows("名前入力")));
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done && Saved(s => s["user_admin"]["gold"]) != null));
+		LitJson.JsonData p = f.State();
+		p["tutorial_point"] = 6;
+		File.WriteAllText(f.StateFile, p.ToJson());
+		int gold = (int)p["user_admin"]["gold"], parts = p["parts_list"].Count;
+		f.Restart();
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu"));
+		// The garage menu's gacha, the next banner (the gold gacha's), which the tutorial then points at.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_gacha_top_right"), "T_btn_gmenu_gacha"));
+		Assert.True(f.TapUntil(() => Menu.m_tutorial_obj != null && Menu.m_tutorial_obj.Exists(o => o.name == "gacha_top01"), "T_btn_gacha_top_right"));
+		int n = 0;
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(568, 320); return f.Shows("T_btn_coin_draw01"); }));
+		Assert.True(f.Until(() => Point() == 7));
+		// One draw of 1000 gold, the tutorial's own: the server is not asked (the client takes the gold for the show).
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1time_draw_o"), "T_btn_coin_draw01"));
+		Assert.Equal(gold.ToString(), f.TextOf("num_gacha_ticket"));
+		Assert.Equal("1000", f.TextOf("num_gacha_coin_gold01"));
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_1time_draw_o"), "T_btn_1time_draw_o"));
+		Assert.Equal(gold - 1000, UserWork.Gold);
+		Assert.Equal(gold.ToString(), Saved(s => s["user_admin"]["gold"]));
+		Assert.Equal(parts, f.State()["parts_list"].Count);
+		// The show, the list of what was got; then the menu's warehouse and its parts list (point 8), the menu's vehicles.
+		Assert.True(f.Until(() => f.Shows("gacha_ensyutu")));
+		int m = 0;
+		string[] show = { "T_BG_gacha_ensyutu", "T_btn_gacha_tugi", "T_btn_uketotte_syuuryou" };
+		Assert.True(f.Until(() => { if (++m % 30 == 0) f.Host.TapObject(show[m / 30 % 3]); return !f.Shows("gacha_ensyutu"); }));
+		Assert.True(TapPointed(() => f.Shows("T_btn_sokotop_parts"), "T_btn_menu", "T_btn_menu_soko"));
+		Assert.True(TapPointed(() => Point() == 8, "T_btn_sokotop_parts"));
+		Assert.True(TapPointed(() => f.Shows("T_btn_kuruma_soubitab"), "T_btn_menu", "T_btn_menu_kuruma"));
 	}
 }
