@@ -75,13 +75,21 @@ namespace PlayerHost
 		/// <summary>A tap at a screen point (pixels, origin bottom left).</summary>
 		public void Tap(float x, float y) { Input.QueueTap(new Vector2(x, y)); }
 
-		/// <summary>Taps where the named active object is on screen; false when there is no such object.</summary>
-		public bool TapObject(string name) { return SlideObject(name, 0, 0); }
+		/// <summary>Taps where the named active object is on screen (the nth of that name, from 0, as `show` lists
+		/// copies of one part); false when there is no such object.</summary>
+		public bool TapObject(string name, int nth = 0) { return SlideObject(name, 0, 0, nth); }
 
 		/// <summary>A quick slide (a flick) from where the named object is, by dx, dy pixels; 0, 0 is a tap.</summary>
-		public bool SlideObject(string name, float dx, float dy)
+		public bool SlideObject(string name, float dx, float dy, int nth = 0)
 		{
 			GameObject go = GameObject.Find(name);
+			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+			{
+				if (nth > 0 && o.name == name && nth-- == 1)
+				{
+					go = (GameObject)o;
+				}
+			}
 			Camera cam = go == null ? null : CameraOf(go);
 			if (cam == null)
 			{

@@ -1,5 +1,5 @@
 // The host's part (see README): does what the Unity player does, and no more. It starts at Title, runs frames
-// at the game's frame rate and takes commands on stdin: tap X Y, tapobj NAME, slideobj NAME DX DY (a flick), text STRING, wait N, show, quit.
+// at the game's frame rate and takes commands on stdin: tap X Y, tapobj NAME [N], slideobj NAME DX DY (a flick), text STRING, wait N, show, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -85,9 +85,10 @@ namespace PlayerHost
 					host.Tap(float.Parse(xy[0]), float.Parse(xy[1]));
 					break;
 				case "tapobj":
-					if (!host.TapObject(arg))
+					string[] nn = arg.Split(' ');
+					if (!host.TapObject(nn[0], nn.Length > 1 ? int.Parse(nn[1]) : 0))
 					{
-						Console.WriteLine("no object " + arg + " on screen");
+						Console.WriteLine("no object " + nn[0] + " on screen");
 					}
 					break;
 				case "slideobj":
@@ -109,7 +110,7 @@ namespace PlayerHost
 				case "quit":
 					return false;
 				default:
-					Console.WriteLine("commands: tap X Y, tapobj NAME, slideobj NAME DX DY, text STRING, wait N, show, quit");
+					Console.WriteLine("commands: tap X Y, tapobj NAME [N], slideobj NAME DX DY, text STRING, wait N, show, quit");
 					break;
 			}
 			return true;

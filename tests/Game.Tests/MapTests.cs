@@ -188,25 +188,14 @@ public class MapTests : IClassFixture<StartFixture>
 		// The card tag opens the fusion: both cards, each with its check button.
 		Assert.True(f.TapUntil(() => f.Shows("同じ切り札は、合成して"), "T_btn_kirihuda"), string.Join("\n", f.Host.Errors));
 		f.Until(() => false, 60);
-		// Each card's check button (the rows are clones of one prefab: aimed at each by its place on screen).
-		MatchCollection at = Regex.Matches(f.Host.Show(), @"^  btn_kirihuda_gousei \((-?\d+), (-?\d+)\)$", RegexOptions.Multiline);
-		List<GameObject> checks = new List<GameObject>();
-		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
-		{
-			if (o.name == "btn_kirihuda_gousei" && ((GameObject)o).activeInHierarchy)
-			{
-				checks.Add((GameObject)o);
-			}
-		}
-		Assert.Equal(2, at.Count);
-		Assert.Equal(2, checks.Count);
-		Input.QueueTap(new Vector2(int.Parse(at[0].Groups[1].Value), int.Parse(at[0].Groups[2].Value)), checks[0]);
+		// Each card's check button (the rows are clones of one prefab: the first, then the second of that name).
+		Assert.True(f.Host.TapObject("btn_kirihuda_gousei", 0));
 		f.Until(() => false, 30);
 		// The screen's own check: fusion takes no touch while fewer than two cards are checked.
 		f.Host.TapObject("T_btn_gousei_under");
 		f.Until(() => false, 60);
 		Assert.True(f.Shows("同じ切り札は、合成して"));
-		Input.QueueTap(new Vector2(int.Parse(at[1].Groups[1].Value), int.Parse(at[1].Groups[2].Value)), checks[1]);
+		Assert.True(f.Host.TapObject("btn_kirihuda_gousei", 1));
 		f.Until(() => false, 30);
 		// Fusion: the effect, then the window again with the one card of level 3.
 		Assert.True(f.TapUntil(() => !f.Shows("同じ切り札は、合成して"), "T_btn_gousei_under"), string.Join("\n", f.Host.Errors));
