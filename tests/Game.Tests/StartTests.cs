@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Reflection.Emit;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
@@ -27,7 +29,12 @@ public class StartFixture : IDisposable
 		GameServer.Server.Start(port, StateDir, GameServer.Server.FindRes(), 1);
 		before = UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
 		Host = new PlayerHost.Host();
-		// As the player loads the first scene; what other tests left kept on load stays, as the game's own would.
+		Begin();
+	}
+
+	/// <summary>As the player loads the first scene; what other tests left kept on load stays, as the game's own would.</summary>
+	void Begin()
+	{
 		Application.LoadLevel("Title");
 		Host.Step(1);
 	}
@@ -44,7 +51,30 @@ public class StartFixture : IDisposable
 				UnityEngine.Object.DestroyImmediate(o);
 			}
 		}
-		typeof(GL).GetField("m_init", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		// A new process starts with the game's statics at their first values: the default, then the class's own initializers.
+		foreach (Type t in typeof(GL).Assembly.GetTypes())
+		{
+			if (t.ContainsGenericParameters)
+			{
+				continue;
+			}
+			foreach (FieldInfo fi in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!fi.IsLiteral && !fi.IsInitOnly)
+				{
+					fi.SetValue(null, fi.FieldType.IsValueType ? Activator.CreateInstance(fi.FieldType) : null);
+				}
+			}
+			if (t.TypeInitializer != null)
+			{
+				// Reflection runs a class's initializer once only; a call from IL runs it again.
+				DynamicMethod init = new DynamicMethod("init", null, null, t.Module, true);
+				ILGenerator il = init.GetILGenerator();
+				il.Emit(OpCodes.Call, t.TypeInitializer);
+				il.Emit(OpCodes.Ret);
+				init.Invoke(null, null);
+			}
+		}
 	}
 
 	/// <summary>Runs frames (a little apart, for the server's answers) until cond holds; false after max frames.</summary>
@@ -123,6 +153,10 @@ public class StartFixture : IDisposable
 	/// first, as the README's walk-throughs do.</summary>
 	public void GarageTop(Action<LitJson.JsonData> edit = null)
 	{
+		// From a fresh start on a new device: nothing of an earlier job in this class stays.
+		Dispose();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", StateDir + "-data-" + Guid.NewGuid().ToString("N"));
+		Begin();
 		File.Delete(AccountFile);
 		NewAccount();
 		Assert.True(Until(() => Host.Scene == "Menu"));
