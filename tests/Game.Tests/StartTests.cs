@@ -32,10 +32,11 @@ public class StartFixture : IDisposable
 		Begin();
 	}
 
-	/// <summary>As the player loads the first scene; what other tests left kept on load stays, as the game's own would.</summary>
+	/// <summary>As the player starts the game: no object from before is kept, and the server's draws begin at its seed.</summary>
 	void Begin()
 	{
-		Application.LoadLevel("Title");
+		typeof(GameServer.Server).GetProperty("Rand").SetValue(null, new System.Random(1));
+		Host.Start("Title");
 		Host.Step(1);
 	}
 
