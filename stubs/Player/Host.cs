@@ -82,10 +82,10 @@ namespace PlayerHost
 		/// <summary>A quick slide (a flick) from where the named object is, by dx, dy pixels; 0, 0 is a tap.</summary>
 		public bool SlideObject(string name, float dx, float dy, int nth = 0)
 		{
-			GameObject go = GameObject.Find(name);
+			GameObject go = nth == 0 ? GameObject.Find(name) : null;
 			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
 			{
-				if (nth > 0 && o.name == name && nth-- == 1)
+				if (go == null && o.name == name && nth-- == 0)
 				{
 					go = (GameObject)o;
 				}
