@@ -1365,10 +1365,11 @@ public static class UserWork
 	/// </summary>
 	internal static void LoadInformationNewtbl()
 	{
-		List<KeyValuePair<int, bool>> list = null;
+		// Kept by the notice's id as text: LitJson reads no KeyValuePair back (every pair came back as 0, false).
+		Dictionary<string, bool> list = null;
 		try
 		{
-			list = UserIO.LoadJsonCache<List<KeyValuePair<int, bool>>>("information", "YOUR_CACHE_KEY");
+			list = UserIO.LoadJsonCache<Dictionary<string, bool>>("information", "YOUR_CACHE_KEY");
 		}
 		catch(Exception ex)
 		{
@@ -1376,22 +1377,22 @@ public static class UserWork
 		}
 		if(list == null)
 		{
-			list = new List<KeyValuePair<int, bool>>();
+			list = new Dictionary<string, bool>();
 		}
 		UserWork.informationNewTable = new Dictionary<int, bool>();
-		foreach(KeyValuePair<int, bool> current in list)
+		foreach(KeyValuePair<string, bool> current in list)
 		{
-			UserWork.informationNewTable.Add(current.Key, current.Value);
+			UserWork.informationNewTable.Add(int.Parse(current.Key), current.Value);
 		}
 	}
 	internal static void SaveInformationNewtbl()
 	{
-		List<KeyValuePair<int, bool>> list = new List<KeyValuePair<int, bool>>();
+		Dictionary<string, bool> list = new Dictionary<string, bool>();
 		foreach(KeyValuePair<int, bool> current in UserWork.informationNewTable)
 		{
-			list.Add(new KeyValuePair<int, bool>(current.Key, current.Value));
+			list.Add(current.Key.ToString(), current.Value);
 		}
-		UserIO.SaveJsonCache<List<KeyValuePair<int, bool>>>("information", list, "YOUR_CACHE_KEY", null);
+		UserIO.SaveJsonCache<Dictionary<string, bool>>("information", list, "YOUR_CACHE_KEY", null);
 	}
 	/// <summary>
 	/// With questId -1 it checks the global bonuses against both start and finish time. With a

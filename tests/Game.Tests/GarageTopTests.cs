@@ -56,6 +56,17 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		// Close: the garage top again, the page gone.
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_news"), "T_btn_htmlpage_close"));
 		Assert.Null(GameObject.Find("Html"));
+		// A second notice read: what was read is kept on the device; the game quit and started again reads it back
+		// and logs in.
+		Assert.True(f.TapUntil(() => f.TextOf("oshirase_title_center") == "サービス開始のお知らせ", "T_btn_news"));
+		Assert.True(f.TapUntil(() => f.TextOf("oshirase_title_center") == "ガチャに新しい仲間が登場", "T_btn_htmlpage_event"));
+		Assert.True(f.TapUntil(() => GameObject.Find("Html") != null, "btn_list_main"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_news"), "T_btn_htmlpage_close"));
+		f.Dispose();
+		f.Begin();
+		Assert.True(f.TapUntil(f.TitleWaits));
+		f.Host.Tap(10, 10);
+		Assert.True(f.Until(() => f.TextOf("coin_g") != null, 1500), string.Join("\n", f.Host.Errors));
 	}
 
 	[Fact]

@@ -33,7 +33,7 @@ public class StartFixture : IDisposable
 	}
 
 	/// <summary>As the player starts the game: no object from before is kept, and the server's draws begin at its seed.</summary>
-	void Begin()
+	public void Begin()
 	{
 		typeof(GameServer.Server).GetProperty("Rand").SetValue(null, new System.Random(1));
 		Host.Start("Title");
