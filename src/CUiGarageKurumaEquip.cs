@@ -594,7 +594,7 @@ public class CUiGarageKurumaEquip
 				this.m_info.kaisetu_viible_switch();
 			}
 			break;
-		case InputManager.TOUCH_KEY_ID.TUTORIAL_EQUIPED_LEFT_1:
+		case (InputManager.TOUCH_KEY_ID)BTN_ID.LIST18:
 			if (InputManager.IsRelease(true))
 			{
 				bool flag2 = false;
