@@ -32,7 +32,6 @@ public class InputManager : Singleton<InputManager>
 	public enum TOUCH_KEY_ID
 	{
 		GENE00					= (int)BTN_ID.LIST12,		// ソート
-		GARAGE_SORT_BTN			= (int)BTN_ID.LIST12,
 		TUTORIAL_EQUIP_LEFT		= (int)BTN_ID.KURUMA01,		// 左フリック
 		TUTORIAL_EQUIP_RIGHT	= (int)BTN_ID.KURUMA02,		// 右フリック
 		STATUS_DECIDE			= (int)BTN_ID.KURUMA03,		// 詳細開く
