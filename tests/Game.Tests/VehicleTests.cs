@@ -89,4 +89,40 @@ public class VehicleTests : IClassFixture<StartFixture>
 		// The screen keeps the vehicle shown for the next time; the first again.
 		CUiGarageKurumaEquip.init_select_tank();
 	}
+
+	[Fact]
+	public void J19AMaterialRaisesTheBasePartsLevelForGold()
+	{
+		int mat = 0, mat2 = 0;
+		// Two spare V4 engines; gold for one synthesis at level 0 (100).
+		f.GarageTop(p => { mat = AddPart(p, 17); mat2 = AddPart(p, 17); p["user_admin"]["gold"] = 200; });
+		int engine = (int)f.State()["set_frame"][0]["set_user_engine"];
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
+		Assert.True(f.TapUntil(() => f.Shows("T_jyodan_mae"), "T_btn_kuruma_gouseitab"));
+		// The base: the first vehicle's engine, from the list of its slots.
+		Assert.True(f.TapUntil(() => f.Shows("for Scroll"), "T_jyodan_mae"));
+				Assert.True(TapRowThen(() => f.TextOf("list03_soubihenkouparts") == "V4エンジン", "list04_sobinowpartsname", "V4エンジン"), f.Host.Show());
+		// A material in the first slot, from the list of engines; done.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_souhazu"), "T_btn_sozaislctR_parts01"));
+		Assert.True(TapRowThen(() => f.TextOf("kuruma_hiyou_num") == "100", "list03_soubihenkouparts", "V4エンジン"), f.Host.Show());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_kaizouzikkou"), "T_btn_1C_souhazu"));
+		// Run: the result shows the base; the server took 100 gold and one of the two engines.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_keizoku"), "T_btn_kuruma_kaizou_kaizouzikkou"), string.Join("\n", f.Host.Errors) + f.Host.Show());
+		LitJson.JsonData st = f.State();
+		Assert.Equal(100, (int)st["user_admin"]["gold"]);
+		Assert.Equal(1, (int)PartOf(st, engine)["item_kaizo_lv"]);
+		Assert.True(PartOf(st, mat) == null ^ PartOf(st, mat2) == null);
+	}
+
+	static LitJson.JsonData PartOf(LitJson.JsonData p, int serial)
+	{
+		foreach (LitJson.JsonData part in p["parts_list"])
+		{
+			if ((int)part["user_item_serial"] == serial)
+			{
+				return part;
+			}
+		}
+		return null;
+	}
 }
