@@ -12,12 +12,6 @@ public class BattleTests : IClassFixture<StartFixture>
 
 	public BattleTests(StartFixture fixture) { f = fixture; }
 
-	static IEnumerator Then(IEnumerator routine, Action end)
-	{
-		yield return GL.StartCoroutine(routine);
-		end();
-	}
-
 	/// <summary>Taps the button every 30 frames until the screen shows part (`show` is read only then); false after max frames.</summary>
 	bool TapUntilShown(string part, string button, int max = 12000)
 	{
@@ -38,14 +32,9 @@ public class BattleTests : IClassFixture<StartFixture>
 	/// sets them; until the fight button shows with the SP.</summary>
 	void StartBattle(Action<LitJson.JsonData> edit = null, Action data = null)
 	{
-		f.GarageTop(edit);
-		bool done = false;
-		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done));
+		f.Player(edit);
 		GL.m_map.m_quest_id = 1;
-		done = false;
-		GL.StartCoroutine(Then(AGAPI.Map.Start(1, UserWork.CurrentTeamId).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done));
+		Assert.True(f.Api(AGAPI.Map.Start(1, UserWork.CurrentTeamId).WaitForAPI()));
 		GL.m_map.m_select = 1;
 		GL.m_map.m_encount_id = 1;
 		GL.m_map.m_btl_back_id = 1;

@@ -15,45 +15,11 @@ public class FriendTests : IClassFixture<StartFixture>
 
 	public FriendTests(StartFixture fixture) { f = fixture; }
 
-	static IEnumerator Then(IEnumerator wait, Action done)
-	{
-		yield return GL.StartCoroutine(wait);
-		done();
-	}
-
-	/// <summary>A new player past the tutorial by this name, with his first character (as Tutorial.SetGender gives it).</summary>
-	void Player(string name)
-	{
-		f.GarageTop(p => p["user_name"] = name);
-		bool done = false;
-		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done));
-	}
-
-	List<string[]> Buttons()
-	{
-		List<string[]> list = new List<string[]>();
-		foreach (Match m in Regex.Matches(f.Host.Show(), @"^  btn_withicon \((-?\d+), (-?\d+)\)", RegexOptions.Multiline))
-		{
-			list.Add(new[] { m.Groups[1].Value, m.Groups[2].Value });
-		}
-		return list;
-	}
-
 	/// <summary>The friend screen from the garage top, then its menu's button in the slot until cond holds.</summary>
 	bool Menu(int slot, Func<bool> cond)
 	{
-		Assert.True(f.TapUntil(() => Buttons().Count == 4, "T_btn_friend"));
-		int n = 0;
-		return f.Until(() =>
-		{
-			List<string[]> b = Buttons();
-			if (++n % 30 == 0 && b.Count > slot)
-			{
-				f.Host.Tap(float.Parse(b[slot][0]), float.Parse(b[slot][1]));
-			}
-			return cond();
-		});
+		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_friend"));
+		return f.TapSlot(slot, cond);
 	}
 
 	/// <summary>Taps the text field and types the text.</summary>
@@ -80,10 +46,10 @@ public class FriendTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J36APlayerFindsAnotherByIdAndTheOtherAcceptsTheRequest()
 	{
-		Player("ALPHA");
+		f.Player(p => p["user_name"] = "ALPHA");
 		int a = UserWork.UserId;
 		byte[] account = File.ReadAllBytes(f.AccountFile);
-		Player("BETA");
+		f.Player(p => p["user_name"] = "BETA");
 		int b = UserWork.UserId;
 		// BETA searches: an id that no one has first (the screen says so and asks again), then ALPHA's.
 		Assert.True(Menu(1, () => f.Shows("お友達のＩＤを入力して")));
@@ -109,7 +75,7 @@ public class FriendTests : IClassFixture<StartFixture>
 		Assert.Equal(1, (int)FriendOf(b, a)["status"]);
 		// No request left: the screen says so and goes back to the menu; the friends list has BETA.
 		Assert.True(f.TapUntil(() => f.Shows("現在、フレンド申請は届いていません。"), "T_btn_close"));
-		Assert.True(f.TapUntil(() => Buttons().Count == 4, "T_btn_close"));
+		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_close"));
 		Assert.True(Menu(3, () => f.TextOf("rental_username") == "BETA"));
 		Assert.Equal("1", f.TextOf("friend_user_bunshi"));
 		// His card from the list: his character and his tank (the server hands his first team's).
@@ -124,7 +90,7 @@ public class FriendTests : IClassFixture<StartFixture>
 	public void J36AFriendsTankFromTheListAndTheFriendshipEndedThere()
 	{
 		// BETA and ALPHA friends already, as the README sets it in both server files.
-		Player("BETA");
+		f.Player(p => p["user_name"] = "BETA");
 		int b = UserWork.UserId;
 		f.GarageTop(p => { p["user_name"] = "ALPHA"; p["friends"].Add(LitJson.JsonMapper.ToObject("{\"user_id\": " + b + ", \"status\": 1}")); });
 		int a = UserWork.UserId;

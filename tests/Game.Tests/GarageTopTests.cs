@@ -105,54 +105,32 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		Assert.True(f.Until(() => f.Shows("T_btn_news")), string.Join("\n", f.Host.Errors));
 	}
 
-	static IEnumerator Then(IEnumerator wait, Action done)
-	{
-		yield return GL.StartCoroutine(wait);
-		done();
-	}
-
-	string Log() { return string.Join("\n", f.Host.Errors) + f.Host.Show(); }
-
-	/// <summary>A new player past the tutorial by this name, with his first character (as Tutorial.SetGender gives it).</summary>
-	void Player(string name)
-	{
-		f.GarageTop(p => p["user_name"] = name);
-		bool done = false;
-		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
-		// The garage's own requests answered too: the server file is whole when read.
-		Assert.True(f.Until(() => done && AGAPI.m_request_count == 0));
-	}
-
 	[Fact]
 	public void J10TheBorrowedVehiclesEndIsShownAndItsOwnerAskedAsFriend()
 	{
 		// ALPHA lends his first team's vehicle and BETA borrows it for an hour (J35's register and borrow); the hour is
 		// over: its end set back in BETA's server file, as README says.
-		Player("ALPHA");
+		f.Player(p => p["user_name"] = "ALPHA");
 		int a = UserWork.UserId;
 		LitJson.JsonData team = f.State()["team"][0];
-		bool done = false;
-		GL.StartCoroutine(Then(AGAPI.Rental.Register((int)team["set_team_1"], (int)team["set_character_1"], 100).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done));
-		Player("BETA");
-		done = false;
-		GL.StartCoroutine(Then(AGAPI.Rental.Decide(a, 1).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done));
+		Assert.True(f.Api(AGAPI.Rental.Register((int)team["set_team_1"], (int)team["set_character_1"], 100).WaitForAPI()));
+		f.Player(p => p["user_name"] = "BETA");
+		Assert.True(f.Api(AGAPI.Rental.Decide(a, 1).WaitForAPI()));
 		LitJson.JsonData p = f.State();
 		p["rental_info"]["expire"] = DateTime.Now.AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss");
 		File.WriteAllText(f.StateFile, p.ToJson());
 		f.Restart();
 		f.Host.Tap(10, 10);
 		// The garage top: the rental's end, then ALPHA's card with the friend request it offers.
-		Assert.True(f.Until(() => f.Shows("レンタル時間が終了しました")), Log());
-		Assert.True(f.TapUntil(() => f.Shows("ALPHAさんにフレンド申請を送りますか？"), "T_btn_close"), Log());
+		Assert.True(f.Until(() => f.Shows("レンタル時間が終了しました")), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("ALPHAさんにフレンド申請を送りますか？"), "T_btn_close"), f.Log());
 		Assert.Equal("ALPHA", f.TextOf("rental_username"));
-		Assert.True(f.TapUntil(() => f.Shows("ALPHAさんへフレンド申請を送りました。"), "T_btn_dialog_yes"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("ALPHAさんへフレンド申請を送りました。"), "T_btn_dialog_yes"), f.Log());
 		// Friend.Request: asked; closing it, Rental.Release gives the vehicle back and the garage top goes on.
 		Assert.Equal(2, (int)f.State()["friends"][0]["status"]);
 		Assert.Equal(a, (int)f.State()["friends"][0]["user_id"]);
 		Assert.True(f.TapUntil(() => !f.Shows("フレンド申請を送りました"), "T_btn_close"));
 		Assert.True(f.Until(() => f.State()["rental_info"] == null && UserWork.RentalInfo == null));
-		Assert.True(f.Until(() => f.Shows("T_btn_news")), Log());
+		Assert.True(f.Until(() => f.Shows("T_btn_news")), f.Log());
 	}
 }

@@ -14,50 +14,19 @@ public class RentalTests : IClassFixture<StartFixture>
 
 	public RentalTests(StartFixture fixture) { f = fixture; }
 
-	static IEnumerator Then(IEnumerator wait, Action done)
-	{
-		yield return GL.StartCoroutine(wait);
-		done();
-	}
-
-	string Log() { return string.Join("\n", f.Host.Errors) + f.Host.Show(); }
-
 	/// <summary>A new player past the tutorial by this name and experience, with his first character (as Tutorial.SetGender
 	/// gives it).</summary>
 	void Player(string name, int exp)
 	{
-		f.GarageTop(p => { p["user_name"] = name; p["user_admin"]["exp"] = exp; });
-		bool done = false;
-		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
-		// The garage's own requests answered too: the server file is whole when read.
-		Assert.True(f.Until(() => done && AGAPI.m_request_count == 0));
-	}
-
-	List<string[]> Buttons()
-	{
-		List<string[]> list = new List<string[]>();
-		foreach (Match m in Regex.Matches(f.Host.Show(), @"^  btn_withicon \((-?\d+), (-?\d+)\)", RegexOptions.Multiline))
-		{
-			list.Add(new[] { m.Groups[1].Value, m.Groups[2].Value });
-		}
-		return list;
+		f.Player(p => { p["user_name"] = name; p["user_admin"]["exp"] = exp; });
 	}
 
 	/// <summary>The team menu from the garage top (the garage menu's team button), then its button in the slot until cond
 	/// holds.</summary>
 	bool Menu(int slot, Func<bool> cond)
 	{
-		Assert.True(f.TapUntil(() => Buttons().Count == 4, "garagemenu(Clone)/btn_gmenu_team/T_btn_gmenu_team"), Log());
-		int n = 0;
-		return f.Until(() =>
-		{
-			List<string[]> b = Buttons();
-			if (++n % 30 == 0 && b.Count > slot)
-			{
-				f.Host.Tap(float.Parse(b[slot][0]), float.Parse(b[slot][1]));
-			}
-			return cond();
-		});
+		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "garagemenu(Clone)/btn_gmenu_team/T_btn_gmenu_team"), f.Log());
+		return f.TapSlot(slot, cond);
 	}
 
 	[Fact]
@@ -66,49 +35,49 @@ public class RentalTests : IClassFixture<StartFixture>
 		// ALPHA (class 8) registers his first team's vehicle for rent at a price he sets on the slider.
 		Player("ALPHA", 700);
 		int a = UserWork.UserId;
-		Assert.True(Menu(1, () => f.Shows("T_btn_rtank_ok")), Log());
-		Assert.True(f.TapUntil(() => f.Shows("T_slidebar_rental"), "T_gedan_slct_ato"), Log());
+		Assert.True(Menu(1, () => f.Shows("T_btn_rtank_ok")), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_slidebar_rental"), "T_gedan_slct_ato"), f.Log());
 		// The dialog's opening ends before its slider takes a touch.
-		Assert.True(f.Until(() => GameObject.Find("T_slidebar_rental").GetComponent<Collider>().enabled), Log());
+		Assert.True(f.Until(() => GameObject.Find("T_slidebar_rental").GetComponent<Collider>().enabled), f.Log());
 		f.Host.SlideObject("T_slidebar_rental", -170, 0);
 		f.Until(() => false, 10);
 		int price = int.Parse(f.TextOf("kingaku_num"));
 		Assert.InRange(price, 101, 10000);
-		Assert.True(f.TapUntil(() => !f.Shows("T_slidebar_rental"), "T_btn_dialog_yes"), Log());
+		Assert.True(f.TapUntil(() => !f.Shows("T_slidebar_rental"), "T_btn_dialog_yes"), f.Log());
 		Assert.Equal(price.ToString(), f.TextOf("rental_toroku_kingaku_num"));
-		Assert.True(f.TapUntil(() => f.Shows("以下のクルマを登録します。よろしいですか？"), "T_btn_rtank_ok"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("以下のクルマを登録します。よろしいですか？"), "T_btn_rtank_ok"), f.Log());
 		Assert.Equal("ALPHA", f.TextOf("rental_username"));
-		Assert.True(f.TapUntil(() => f.Shows("登録が完了しました。"), "T_btn_dialog_yes"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("登録が完了しました。"), "T_btn_dialog_yes"), f.Log());
 		LitJson.JsonData lent = f.State()["register_info"];
 		Assert.Equal(price, (int)lent["gold"]);
 		Assert.Equal((int)f.State()["team"][0]["set_character_1"], (int)lent["set_chara_serial"]);
-		Assert.True(f.TapUntil(() => Buttons().Count == 4, "T_btn_close"), Log());
+		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_close"), f.Log());
 
 		// BETA searches all players' tanks in the default price range: ALPHA's; he borrows it for an hour.
 		Player("BETA", 700);
 		int gold = (int)f.State()["user_admin"]["gold"];
-		Assert.True(Menu(2, () => f.Shows("T_btn_rtank_kensaku")), Log());
-		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "ALPHA", "T_btn_rtank_kensaku"), Log());
+		Assert.True(Menu(2, () => f.Shows("T_btn_rtank_kensaku")), f.Log());
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "ALPHA", "T_btn_rtank_kensaku"), f.Log());
 		Assert.Equal(price.ToString(), f.TextOf("rental_G_num"));
-		Assert.True(f.TapUntil(() => f.Shows("T_btn_rental_1h"), "T_btn_rtank_rental"), Log());
-		Assert.True(f.TapUntil(() => f.Shows("以下の内容でクルマをレンタルしますか？"), "T_btn_rental_1h"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_rental_1h"), "T_btn_rtank_rental"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("以下の内容でクルマをレンタルしますか？"), "T_btn_rental_1h"), f.Log());
 		Assert.Equal(price.ToString(), f.TextOf("rental_rentalG_num"));
-		Assert.True(f.TapUntil(() => f.Shows("レンタルタンクのレンタルが完了しました。"), "T_btn_dialog_yes"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("レンタルタンクのレンタルが完了しました。"), "T_btn_dialog_yes"), f.Log());
 		// Rental.Decide: the hour's price paid to ALPHA (his next garage pays it out), the tank BETA's for an hour.
 		LitJson.JsonData b = f.State();
 		Assert.Equal(gold - price, (int)b["user_admin"]["gold"]);
 		Assert.Equal(a, (int)b["rental_info"]["friend"]["user_id"]);
 		Assert.InRange(DateTime.Parse((string)b["rental_info"]["expire"]) - DateTime.Now, TimeSpan.FromMinutes(55), TimeSpan.FromMinutes(61));
 		Assert.Equal(price, (int)LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(f.StateDir, a + ".json")))["rental_income"]);
-		Assert.True(f.TapUntil(() => Buttons().Count == 4, "T_btn_close"), Log());
+		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_close"), f.Log());
 
 		// The return screen shows the borrowed tank; returning it (Rental.Release) offers ALPHA's friendship, declined.
-		Assert.True(Menu(3, () => f.TextOf("rental_user_name") == "ALPHA"), Log());
-		Assert.True(f.TapUntil(() => f.Shows("このレンタルタンクを返却しますか？"), "T_btn_rtank_henkyaku_thenkyaku"), Log());
-		Assert.True(f.TapUntil(() => f.Shows("レンタルタンクを返却しました。"), "T_btn_dialog_yes"), Log());
+		Assert.True(Menu(3, () => f.TextOf("rental_user_name") == "ALPHA"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("このレンタルタンクを返却しますか？"), "T_btn_rtank_henkyaku_thenkyaku"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("レンタルタンクを返却しました。"), "T_btn_dialog_yes"), f.Log());
 		Assert.Null(f.State()["rental_info"]);
-		Assert.True(f.TapUntil(() => f.Shows("ALPHAさんにフレンド申請を送りますか？"), "T_btn_close"), Log());
-		Assert.True(f.TapUntil(() => Buttons().Count == 4, "T_btn_dialog_no"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("ALPHAさんにフレンド申請を送りますか？"), "T_btn_close"), f.Log());
+		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_dialog_no"), f.Log());
 		Assert.Equal(0, f.State()["friends"].Count);
 	}
 
@@ -117,9 +86,9 @@ public class RentalTests : IClassFixture<StartFixture>
 	{
 		// A new player (class 1): the team menu's rental buttons say when they open.
 		Player("GAMMA", 0);
-		Assert.True(Menu(1, () => f.Shows("ユーザークラス「８」になると")), Log());
-		Assert.True(f.TapUntil(() => !f.Shows("ユーザークラス"), "T_btn_close"), Log());
+		Assert.True(Menu(1, () => f.Shows("ユーザークラス「８」になると")), f.Log());
+		Assert.True(f.TapUntil(() => !f.Shows("ユーザークラス"), "T_btn_close"), f.Log());
 		Assert.Null(f.State()["register_info"]);
-		Assert.Equal(4, Buttons().Count);
+		Assert.Equal(4, f.Buttons().Count);
 	}
 }

@@ -11,19 +11,10 @@ public class SettingsTests : IClassFixture<StartFixture>
 
 	public SettingsTests(StartFixture fixture) { f = fixture; }
 
-	static IEnumerator Then(IEnumerator wait, Action done)
-	{
-		yield return GL.StartCoroutine(wait);
-		done();
-	}
-
 	/// <summary>A player past the tutorial with his first character (as Tutorial.SetGender gives it) at the settings top.</summary>
 	void ToSettings(Action<LitJson.JsonData> edit = null)
 	{
-		f.GarageTop(edit);
-		bool done = false;
-		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done));
+		f.Player(edit);
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_settei_namehen"), "T_btn_set"));
 	}
 

@@ -11,40 +11,14 @@ public class ShopTests : IClassFixture<StartFixture>
 
 	public ShopTests(StartFixture fixture) { f = fixture; }
 
-	/// <summary>The menu buttons on screen, in slot order.</summary>
-	List<string[]> Buttons()
-	{
-		List<string[]> list = new List<string[]>();
-		foreach (Match m in Regex.Matches(f.Host.Show(), @"^  btn_withicon \((-?\d+), (-?\d+)\)", RegexOptions.Multiline))
-		{
-			list.Add(new[] { m.Groups[1].Value, m.Groups[2].Value });
-		}
-		return list;
-	}
-
-	/// <summary>Taps the menu's button in the slot until cond holds.</summary>
-	bool TapSlot(int slot, Func<bool> cond)
-	{
-		int n = 0;
-		return f.Until(() =>
-		{
-			List<string[]> b = Buttons();
-			if (++n % 30 == 0 && b.Count > slot)
-			{
-				f.Host.Tap(float.Parse(b[slot][0]), float.Parse(b[slot][1]));
-			}
-			return cond();
-		});
-	}
-
 	/// <summary>The garage top, town, the town's shop (slot 0), then the shop menu's slot.</summary>
 	void ToShop(int slot, Action<LitJson.JsonData> edit)
 	{
 		f.GarageTop(edit);
 		Assert.True(f.TapUntil(() => f.Shows("text_shoptop01"), "T_btn_gmenu_map"), f.Host.Show() + string.Join("\n", f.Host.Errors));
-		Assert.True(TapSlot(0, () => f.Shows("ショップでは")), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapSlot(0, () => f.Shows("ショップでは")), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		f.Until(() => false, 30);
-		List<string[]> b = Buttons();
+		List<string[]> b = f.Buttons();
 		f.Host.Tap(float.Parse(b[slot][0]), float.Parse(b[slot][1]));
 	}
 

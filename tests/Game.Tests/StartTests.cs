@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -173,6 +175,58 @@ public class StartFixture : IDisposable
 		Restart();
 		Host.Tap(10, 10);
 		Assert.True(Until(() => TextOf("coin_g") != null));
+	}
+
+	/// <summary>GarageTop for a player with his first character (as Tutorial.SetGender gives it); the garage's own requests
+	/// answered too, so the server file is whole when read.</summary>
+	public void Player(Action<LitJson.JsonData> edit = null)
+	{
+		GarageTop(edit);
+		Assert.True(Api(AGAPI.Tutorial.SetGender(1).WaitForAPI()));
+		Assert.True(Until(() => AGAPI.m_request_count == 0));
+	}
+
+	/// <summary>Runs a server call's wait as the game's coroutines do, until it ends.</summary>
+	public bool Api(IEnumerator wait)
+	{
+		bool done = false;
+		GL.StartCoroutine(Then(wait, () => done = true));
+		return Until(() => done);
+	}
+
+	public static IEnumerator Then(IEnumerator wait, Action done)
+	{
+		yield return GL.StartCoroutine(wait);
+		done();
+	}
+
+	/// <summary>The errors and the screen, for an assertion's message.</summary>
+	public string Log() { return string.Join("\n", Host.Errors) + Host.Show(); }
+
+	/// <summary>A menu's buttons on screen in slot order: top_button prefabs, all named btn_withicon.</summary>
+	public List<string[]> Buttons()
+	{
+		List<string[]> list = new List<string[]>();
+		foreach (Match m in Regex.Matches(Host.Show(), @"^  btn_withicon \((-?\d+), (-?\d+)\)", RegexOptions.Multiline))
+		{
+			list.Add(new[] { m.Groups[1].Value, m.Groups[2].Value });
+		}
+		return list;
+	}
+
+	/// <summary>Taps the menu's button in the slot where `show` puts it until cond holds.</summary>
+	public bool TapSlot(int slot, Func<bool> cond)
+	{
+		int n = 0;
+		return Until(() =>
+		{
+			List<string[]> b = Buttons();
+			if (++n % 30 == 0 && b.Count > slot)
+			{
+				Host.Tap(float.Parse(b[slot][0]), float.Parse(b[slot][1]));
+			}
+			return cond();
+		});
 	}
 }
 
