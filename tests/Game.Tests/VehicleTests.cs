@@ -114,6 +114,34 @@ public class VehicleTests : IClassFixture<StartFixture>
 		Assert.True(PartOf(st, mat) == null ^ PartOf(st, mat2) == null);
 	}
 
+	[Fact]
+	public void J19WithTooLittleGoldTheSynthesisCannotBeRun()
+	{
+		int mat = 0;
+		// One spare V4 engine; 50 gold, short of the 100 one material costs at level 0.
+		f.GarageTop(p => { mat = AddPart(p, 17); p["user_admin"]["gold"] = 50; });
+		int engine = (int)f.State()["set_frame"][0]["set_user_engine"];
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
+		Assert.True(f.TapUntil(() => f.Shows("T_jyodan_mae"), "T_btn_kuruma_gouseitab"));
+		Assert.True(f.TapUntil(() => f.Shows("for Scroll"), "T_jyodan_mae"));
+		Assert.True(TapRowThen(() => f.TextOf("list03_soubihenkouparts") == "V4エンジン", "list04_sobinowpartsname", "V4エンジン"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_souhazu"), "T_btn_sozaislctR_parts01"));
+		Assert.True(TapRowThen(() => f.TextOf("kuruma_hiyou_num") == "100", "list03_soubihenkouparts", "V4エンジン"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_kaizouzikkou"), "T_btn_1C_souhazu"));
+		// The screen's check: the cost (100, in red) is above the gold, the run button is greyed and takes no touch.
+		Assert.Equal("100", f.TextOf("kuruma_hiyou_num"));
+		f.Until(() => false, 30);
+		f.Host.TapObject("T_btn_kuruma_kaizou_kaizouzikkou");
+		f.Until(() => false, 120);
+		Assert.False(f.Shows("T_btn_kuruma_kaizou_keizoku"));
+		// No request goes: the server's refusal ("素材またはゴールドが足りません。") is not shown.
+		Assert.False(f.Shows("ゴールドが足りません"));
+		LitJson.JsonData st = f.State();
+		Assert.Equal(50, (int)st["user_admin"]["gold"]);
+		Assert.Equal(0, (int)PartOf(st, engine)["item_kaizo_lv"]);
+		Assert.NotNull(PartOf(st, mat));
+	}
+
 	static LitJson.JsonData PartOf(LitJson.JsonData p, int serial)
 	{
 		foreach (LitJson.JsonData part in p["parts_list"])
