@@ -11,7 +11,9 @@ namespace GameServer
 	static class Map
 	{
 		public const int CONTINUE_PRICE = 10, LUCKY_PERCENT = 10;
-		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ";
+		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ", CARD = "切り札";
+		/// <summary>itemlist.json's category of the cards (切り札).</summary>
+		const int KIRIFUDA = 37;
 
 		public const int TUTORIAL = 0, STORY = 1, GUERRILLA = 8;
 		/// <summary>The guerrilla bonus that cuts a quest's fuel (the client's GUERRILLA_BONUS row 8, FUEL) and its percent.</summary>
@@ -124,9 +126,9 @@ namespace GameServer
 				if (lucky) {
 					d["lucky_mass"].Add(i);
 				}
-				if (type == WOOD_BOX || type == TRADER || type == KIRAKIRA) {
+				if (type == WOOD_BOX || type == TRADER || type == KIRAKIRA || type == CARD) {
 					JsonData drop = Obj("AGMassDrop");
-					JsonData it = Draw(r, Int(quest[lucky ? "item_drop_table_lucky_id" : "item_drop_table_usually_id"]));
+					JsonData it = type == CARD ? DrawCard(r) : Draw(r, Int(quest[lucky ? "item_drop_table_lucky_id" : "item_drop_table_usually_id"]));
 					drop["quest_map_mass_id"] = i;
 					drop["item_id"] = it == null ? 0 : it["item_id"];
 					drop["item_count"] = it == null ? 0 : it["count"];
@@ -153,6 +155,20 @@ namespace GameServer
 			s["map_quest"] = Quest(p, id);
 			p["map_start"] = s;
 			return s;
+		}
+
+		/// <summary>A card square's card: one of itemlist.json's cards, each as likely, or null when there is none.</summary>
+		static JsonData DrawCard(Random r)
+		{
+			JsonData items = Table("itemlist.json");
+			int[] cards = Enumerable.Range(0, items.Count).Where(i => Int(items[i]["_catego"]) == KIRIFUDA).ToArray();
+			if (cards.Length == 0) {
+				return null;
+			}
+			JsonData card = new JsonData();
+			card["item_id"] = cards[r.Next(cards.Length)];
+			card["count"] = 1;
+			return card;
 		}
 
 		/// <summary>One row of a res/server/drop.json table by its weights, or null for none.</summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // The map (J38-J40): a sortie's Map.Start as the sortie screen makes it from the garage top, then the scene Map; the
-// squares of res/json/map/1001.json (quest 1) in their order: 0 start, 1 encounter, 2 box, ..., 7 box, 8 goal.
+// squares of res/json/map/1001.json (quest 1) in their order: 0 start, 1 encounter, 2 box, ..., 7 box, 8 goal, 9 card.
 public class MapTests : IClassFixture<StartFixture>
 {
 	readonly StartFixture f;
@@ -246,6 +246,48 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal(1, Count(items, "item_id", 7));
 		int found = (int)find["item_count"] + ((int)box["item_id"] == (int)find["item_id"] ? (int)box["item_count"] : 0);
 		Assert.Equal(found, Count(items, "item_id", (int)find["item_id"]));
+	}
+
+	[Fact]
+	public void J39ACardFoundWithFiveFullSlotsIsFusedIntoAHeldCard()
+	{
+		// The player's five card slots are full: fire cards of levels 1 to 5.
+		List<Vector2> sq = ToMap(p => { p["user_card"].Clear(); for (int i = 0; i < 5; i++) { p["user_card"].Add(Card(i, 11, i + 1)); } });
+		// The card square next to the start (square 9): the server put a card there; with no free slot the map opens the
+		// fusion with the found card as a sixth.
+		int found = 0;
+		foreach (LitJson.JsonData d in f.State()["map_start"]["map_detail"]["mass_drop_list"])
+		{
+			found = (int)d["quest_map_mass_id"] == 9 ? (int)d["item_id"] : found;
+		}
+		Assert.Equal(11, found);
+		Tap(sq[9]);
+		Assert.True(f.Until(() => f.Shows("切り札：ファイアを見つけた！")), string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("同じ切り札は、合成して")), string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 60);
+		Assert.Equal(6, Regex.Matches(f.Host.Show(), @"^  btn_kirihuda_gousei ", RegexOptions.Multiline).Count);
+		Assert.True(f.Shows("T_btn_haki01"));
+		// The found card (the sixth) and the first held card checked: fusion.
+		Assert.True(f.Host.TapObject("btn_kirihuda_gousei", 5));
+		f.Until(() => false, 30);
+		// The screen's own check: fusion takes no touch while one card is checked.
+		f.Host.TapObject("T_btn_gousei_under");
+		f.Until(() => false, 60);
+		Assert.True(f.Shows("同じ切り札は、合成して"));
+		Assert.True(f.Host.TapObject("btn_kirihuda_gousei", 0));
+		f.Until(() => false, 30);
+		Assert.True(f.TapUntil(() => !f.Shows("同じ切り札は、合成して"), "T_btn_gousei_under"), string.Join("\n", f.Host.Errors));
+		// Back on the map: the card tag shows the first card at level 2, the five slots as they were.
+		Assert.True(f.Until(() => f.TextOf("btl_cardlevel01") == "2" && !f.Shows("map_kirihuda_gousei")), string.Join("\n", f.Host.Errors));
+		Assert.Equal("5", f.TextOf("btl_cardlevel05"));
+		// Given up, Map.Result takes the cards home: still five, the first one level 2.
+		Assert.True(f.TapUntil(() => f.TextOf("mapareaname") != null, "T_btn_tn_menu"));
+		Assert.True(f.TapUntil(() => f.Shows("探索を途中であきらめた"), "T_btn_maptop_yameru"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_dialog_ok"));
+		LitJson.JsonData cards = f.State()["user_card"];
+		Assert.Equal(5, cards.Count);
+		Assert.Equal(2, (int)cards[0]["card_lv"]);
+		Assert.Equal(2, (int)cards[1]["card_lv"]);
 	}
 
 	static LitJson.JsonData Card(int slot, int row, int lv)
