@@ -10,7 +10,8 @@ namespace GameServer
 	static class Player
 	{
 		// ITEM_CATEGO values of itemlist.json's _catego.
-		const int T_SYASI = 11, T_CUNIT = 13, T_TAIHOU = 14, T_K_TAIHOU = 17, T_K_SE = 19, SCRAP = 24, TETUKUZU = 25, LUMBER = 26, KIRIFUDA = 37, CHARA = 38;
+		const int T_SYASI = 11, T_CUNIT = 13, T_TAIHOU = 14, T_K_TAIHOU = 17, T_K_SE = 19, SCRAP = 24, TETUKUZU = 25, LUMBER = 26, CHARA = 38;
+		public const int KIRIFUDA = 37;
 		public const int GOLD = 1, FUEL_REGENE_INTERVAL_SEC = 300, CARD_SLOTS = 5;
 
 		/// <summary>A new player from res/server/new_player.json: the starting kit.</summary>

@@ -12,8 +12,6 @@ namespace GameServer
 	{
 		public const int CONTINUE_PRICE = 10, LUCKY_PERCENT = 10;
 		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ", CARD = "切り札";
-		/// <summary>itemlist.json's category of the cards (切り札).</summary>
-		const int KIRIFUDA = 37;
 
 		public const int TUTORIAL = 0, STORY = 1, GUERRILLA = 8;
 		/// <summary>The guerrilla bonus that cuts a quest's fuel (the client's GUERRILLA_BONUS row 8, FUEL) and its percent.</summary>
@@ -161,7 +159,7 @@ namespace GameServer
 		static JsonData DrawCard(Random r)
 		{
 			JsonData items = Table("itemlist.json");
-			int[] cards = Enumerable.Range(0, items.Count).Where(i => Int(items[i]["_catego"]) == KIRIFUDA).ToArray();
+			int[] cards = Enumerable.Range(0, items.Count).Where(i => Int(items[i]["_catego"]) == Player.KIRIFUDA).ToArray();
 			if (cards.Length == 0) {
 				return null;
 			}
