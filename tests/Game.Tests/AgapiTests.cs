@@ -26,18 +26,12 @@ public class AgapiTests
 		Environment.SetEnvironmentVariable("GAME_SERVER", s_server);
 		GL.m_instance = s_driver;
 		bool done = false;
-		GL.StartCoroutine(Then(routine, () => done = true));
+		GL.StartCoroutine(StartFixture.Then(routine, () => done = true));
 		for (int i = 0; !done; i++) {
 			Assert.True(i < 3000, "the coroutine did not end");
 			PlayerLoop.Frame(1f / 30);
 			System.Threading.Thread.Sleep(2);
 		}
-	}
-
-	static IEnumerator Then(IEnumerator routine, Action end)
-	{
-		yield return GL.StartCoroutine(routine);
-		end();
 	}
 
 	/// <summary>Starts the server, loads the master data and makes an account, once.</summary>

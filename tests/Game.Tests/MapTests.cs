@@ -13,20 +13,6 @@ public class MapTests : IClassFixture<StartFixture>
 
 	public MapTests(StartFixture fixture) { f = fixture; }
 
-	/// <summary>Runs the game's wait for an API answer (its callbacks run there) to its end.</summary>
-	bool Api(IEnumerator wait)
-	{
-		bool done = false;
-		GL.StartCoroutine(Then(wait, () => done = true));
-		return f.Until(() => done);
-	}
-
-	static IEnumerator Then(IEnumerator wait, Action done)
-	{
-		yield return GL.StartCoroutine(wait);
-		done();
-	}
-
 	/// <summary>The map's squares as `show` lists them (the map camera's first), in the map file's order.</summary>
 	List<Vector2> Squares()
 	{
@@ -44,10 +30,9 @@ public class MapTests : IClassFixture<StartFixture>
 	/// quest 1: Map.Start, then the scene Map with its squares on screen.</summary>
 	List<Vector2> ToMap(Action<LitJson.JsonData> edit = null)
 	{
-		f.GarageTop(edit);
-		Assert.True(Api(AGAPI.Tutorial.SetGender(1).WaitForAPI()));
+		f.Player(edit);
 		GL.m_map.m_quest_id = 1;
-		Assert.True(Api(AGAPI.Map.Start(1, UserWork.CurrentTeamId).WaitForAPI()));
+		Assert.True(f.Api(AGAPI.Map.Start(1, UserWork.CurrentTeamId).WaitForAPI()));
 		UT.ChangeScene("Map", false);
 		Assert.True(f.Until(() => Squares().Count >= 9 && f.Shows("T_btn_tn_menu")));
 		f.Until(() => false, 60);
