@@ -725,7 +725,7 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
 			go.StopAnim(false);
 		}
 		
-        mode = (int)MODE.END;
+        mode = (int)MODE.OUT1;
     }
 
     public override void release_after()

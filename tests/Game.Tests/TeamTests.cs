@@ -102,4 +102,33 @@ public class TeamTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "T_btn_dialog_ok"), Log());
 		Assert.True(f.TapUntil(() => f.TextOf("text_sentoryoku_num") == "0", "T_btn_1pageback"), Log());
 	}
+
+	[Fact]
+	public void J13TheCompareWindowPutsAnotherCharacterIntoTheSlot()
+	{
+		// A player with his first character, the soldier, in the first slot and a mechanic besides.
+		int mechanic = 0;
+		f.GarageTop(p => mechanic = CharacterTests.Give(p, 27, 1, 2, 1));
+		bool done = false;
+		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
+		Assert.True(f.Until(() => done));
+		Assert.True(f.TapUntil(() => f.Shows("btn_withicon"), "garagemenu(Clone)/btn_gmenu_team/T_btn_gmenu_team"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "btn_withicon"), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_teamselect_teamname"), "T_btn_tmslct_hensyu"), Log());
+		// The first slot's character: the list opens at the soldier, where compare stays off; the list's down mark moves
+		// the cursor to the mechanic, compare sets the two side by side, decide puts the mechanic in the slot.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_3C_charahikaku"), "cursor_ue"), Log());
+		Func<bool> mechanicChosen = () => f.TextOf("charapage_katagaki") == "整備士メカニック";
+		for (int i = 0; i < 10 && !mechanicChosen(); i++)
+		{
+			f.Host.TapObject("btn_list_down");
+			f.Until(mechanicChosen, 100);
+		}
+		Assert.True(mechanicChosen(), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_2R_kettei"), "T_btn_3C_charahikaku"), Log());
+		Assert.True(f.Until(() => f.Shows("\"兵士ソルジャー\"") && f.Shows("\"整備士メカニック\""), 300), Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_teamselect_teamname") && !f.Shows("T_btn_2R_kettei"), "T_btn_2R_kettei"), Log());
+		Assert.Equal(mechanic, (int)f.State()["team"][0]["set_character_1"]);
+		Assert.True(f.Until(() => f.TextOf("charaname") == "メカニック", 300), Log());
+	}
 }
