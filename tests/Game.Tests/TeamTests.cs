@@ -106,29 +106,52 @@ public class TeamTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J13TheCompareWindowPutsAnotherCharacterIntoTheSlot()
 	{
-		// A player with his first character, the soldier, in the first slot and a mechanic besides.
-		int mechanic = 0;
-		f.GarageTop(p => mechanic = CharacterTests.Give(p, 27, 1, 2, 1));
+		// A player with his first character, the soldier, in the first slot, a mechanic in the second and a hunter besides;
+		// the list lists the newest first: the soldier, the mechanic, the hunter.
+		int hunter = 0, mechanic = 0;
+		f.GarageTop(p =>
+		{
+			hunter = CharacterTests.Give(p, 28, 1, 1, 2, 3, 1);
+			mechanic = CharacterTests.Give(p, 27, 1, 2, 1);
+			p["team"][0]["set_character_2"] = mechanic;
+		});
 		bool done = false;
 		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
 		Assert.True(f.Until(() => done));
+		int soldier = (int)f.State()["team"][0]["set_character_1"];
 		Assert.True(f.TapUntil(() => f.Shows("btn_withicon"), "garagemenu(Clone)/btn_gmenu_team/T_btn_gmenu_team"), Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "btn_withicon"), Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_teamselect_teamname"), "T_btn_tmslct_hensyu"), Log());
 		// The first slot's character: the list opens at the soldier, where compare stays off; the list's down mark moves
-		// the cursor to the mechanic, compare sets the two side by side, decide puts the mechanic in the slot.
+		// the cursor on (a tap on a row would take that row at once), compare sets the slot's character and the chosen one
+		// side by side.
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_3C_charahikaku"), "cursor_ue"), Log());
-		Func<bool> mechanicChosen = () => f.TextOf("charapage_katagaki") == "整備士メカニック";
-		for (int i = 0; i < 10 && !mechanicChosen(); i++)
-		{
-			f.Host.TapObject("btn_list_down");
-			f.Until(mechanicChosen, 100);
-		}
-		Assert.True(mechanicChosen(), Log());
+		Down("整備士メカニック");
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_2R_kettei"), "T_btn_3C_charahikaku"), Log());
 		Assert.True(f.Until(() => f.Shows("\"兵士ソルジャー\"") && f.Shows("\"整備士メカニック\""), 300), Log());
+		// The mechanic is in the team already: decide gives the screen's message and saves nothing; back to the list.
+		Assert.True(f.TapUntil(() => f.Shows("既にチームに登録されています。"), "T_btn_2R_kettei"), Log());
+		Assert.True(f.TapUntil(() => !f.Shows("既にチームに登録されています。"), "T_btn_close"), Log());
+		Assert.Equal(soldier, (int)f.State()["team"][0]["set_character_1"]);
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_3C_charahikaku"), "T_btn_2L_modoru"), Log());
+		// The hunter: decide puts it in the slot, UserWork.SetTeam saves it, the formation's first card shows it.
+		Down("ハンターハンター");
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_2R_kettei"), "T_btn_3C_charahikaku"), Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_teamselect_teamname") && !f.Shows("T_btn_2R_kettei"), "T_btn_2R_kettei"), Log());
-		Assert.Equal(mechanic, (int)f.State()["team"][0]["set_character_1"]);
-		Assert.True(f.Until(() => f.TextOf("charaname") == "メカニック", 300), Log());
+		Assert.Equal(hunter, (int)f.State()["team"][0]["set_character_1"]);
+		Assert.True(f.Until(() => f.TextOf("charaname") == "ハンター", 300), Log());
+	}
+
+	/// <summary>Taps the list's down mark until the character panel shows the one titled so (a tap made while the list
+	/// still opens is lost).</summary>
+	void Down(string title)
+	{
+		Func<bool> shown = () => f.Shows("charapage_katagaki (568, 320) \"" + title + "\"");
+		for (int i = 0; i < 10 && !shown(); i++)
+		{
+			f.Host.TapObject("btn_list_down");
+			f.Until(shown, 100);
+		}
+		Assert.True(shown(), Log());
 	}
 }
