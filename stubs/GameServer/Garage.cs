@@ -262,7 +262,7 @@ namespace GameServer
 	static class Custom
 	{
 		public const int METAL_RARE = 13, METAMITE = 14, HOLE_GOLD = 10000, CLOSE_GOLD = 3000, SUPER_GOLD = 3000, SUPER_STEP = 5,
-			DOUBLE_GOLD = 50000, DOUBLE_METAMITE = 5, PAINT_CHASSIS = 50, PAINT_WEAPON = 20, KAIZO_CAP = 99, TRAIT_MAX = 10, MAX_HOLES = 6;
+			DOUBLE_GOLD = 50000, DOUBLE_METAMITE = 5, METAL_GOLD = 1000, PAINT_CHASSIS = 50, PAINT_WEAPON = 20, KAIZO_CAP = 99, TRAIT_MAX = 10, MAX_HOLES = 6;
 		const int T_SYASI = 11, T_CUNIT = 13;
 
 		// The tables of parts by category from T_SYASI on.
@@ -416,12 +416,16 @@ namespace GameServer
 			return Result(c.P);
 		}
 
-		/// <summary>[session, parts serials]: each part melts into as much rare metal as its rarity (none for a common one).</summary>
+		/// <summary>[session, parts serials]: for 1000 gold a part, each part melts into as much rare metal as its rarity (none
+		/// for a common one).</summary>
 		static JsonData Metallurgy(Call c)
 		{
 			int[] serials = Ints(c.Arg(1));
 			if (serials.Any(s => Player.Part(c.P, s) == null || (Int(Player.Part(c.P, s)["possess_flag"]) & 2) != 0 || Player.InUse(c.P, s))) {
 				return c.Fail(ERROR_ITEM_THROW_AWAY);
+			}
+			if (!Player.Pay(c.P, serials.Length * METAL_GOLD)) {
+				return c.Fail(ERROR_MATERIAL_SHORTAGE);
 			}
 			JsonData got = Arr();
 			foreach (int s in serials) {
