@@ -1,0 +1,139 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// The customise shop's limit break and rare metal (J32): town (40), its customise button (1001), then the shop's menu
+// (its buttons all named btn_withicon: paint, rename, limit break, rare metal for a player under level 20).
+public class CustomLimitTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public CustomLimitTests(StartFixture fixture) { f = fixture; }
+
+	/// <summary>Taps the nth of the objects so named every 30 frames until cond holds.</summary>
+	bool TapNth(Func<bool> cond, string name, int nth)
+	{
+		int n = 0;
+		return f.Until(() =>
+		{
+			if (++n % 30 == 0)
+			{
+				f.Host.TapObject(name, nth);
+			}
+			return cond();
+		});
+	}
+
+	/// <summary>From the garage top to the shop's menu item (2 limit break, 3 rare metal) with the first vehicle's chassis
+	/// customised to the level given (buggy: limit 6, and 5 a limit break); its serial.</summary>
+	int Open(int item, int super, int level, Action<LitJson.JsonData> edit, Func<bool> shown)
+	{
+		int chassis = 0;
+		f.GarageTop(p =>
+		{
+			chassis = (int)p["set_frame"][0]["set_user_chassis"];
+			foreach (LitJson.JsonData part in p["parts_list"])
+			{
+				if ((int)part["user_item_serial"] == chassis)
+				{
+					part["item_super"] = super;
+					part["item_para_1_0"] = level;
+				}
+			}
+			// The limit break and rare metal open once a part is customised to its limit; the server keeps that bit.
+			p["unlock_flag"] = 1;
+			edit(p);
+		});
+		Assert.True(f.TapUntil(() => f.Shows("ここはドゥームストーンの町です。"), "T_btn_gmenu_map"));
+		Assert.True(TapNth(() => f.Shows("ここでは、クルマに関する改造が行えます。"), "btn_withicon", 1), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 60);
+		Assert.True(TapNth(shown, "btn_withicon", item), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		return chassis;
+	}
+
+	/// <summary>Taps the list row whose text part shows the text, as the list's camera shows it (rows share their parts' names).</summary>
+	bool TapRow(string part, string text)
+	{
+		string list = Regex.Match(f.Host.Show(), "^camera \\S+ for Scroll .*?(?=^camera )", RegexOptions.Multiline | RegexOptions.Singleline).Value;
+		Match m = Regex.Match(list, "^  " + part + " \\((-?\\d+), (-?\\d+)\\) \"" + Regex.Escape(text) + "\"$", RegexOptions.Multiline);
+		if (m.Success)
+		{
+			f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+		}
+		return m.Success;
+	}
+
+	static LitJson.JsonData PartOf(LitJson.JsonData p, int serial)
+	{
+		foreach (LitJson.JsonData part in p["parts_list"])
+		{
+			if ((int)part["user_item_serial"] == serial)
+			{
+				return part;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>The row of the item in the player's items (a new player holds some rare metal).</summary>
+	static LitJson.JsonData ItemOf(LitJson.JsonData p, int item)
+	{
+		foreach (LitJson.JsonData it in p["item_list"])
+		{
+			if ((int)it["item_id"] == item)
+			{
+				return it;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>Whether some part so named shows the text (the parts view stays under the result window).</summary>
+	bool Has(string part, string text)
+	{
+		return Regex.IsMatch(f.Host.Show(), "^  " + part + " \\([^)]*\\) \"" + Regex.Escape(text) + "\"$", RegexOptions.Multiline);
+	}
+
+	[Fact]
+	public void J32ALimitBreakRaisesThePartsLimitForRareMetalAndGold()
+	{
+		// Broken once (limit 6 + 5 = 11) and customised to 11: the next break takes 11 / 10 = 1 rare metal and 3000 gold.
+		int chassis = Open(2, 5, 11, p => { p["user_admin"]["gold"] = 3500; ItemOf(p, 13)["count"] = 1; }, () => f.Shows("T_jyodan_slct_mae"));
+		Assert.Equal("1", f.TextOf("kuruma_syozi_num"));
+		// The vehicle pick opens on the first vehicle's chassis; OK takes it to the parts view with the cost.
+		Assert.True(f.TapUntil(() => f.Shows("for Scroll"), "T_jyodan_slct_mae"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_hituyou_num") == "1" && f.Shows("T_btn_kaizou_genkaitoppa"), "T_btn_1C_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal("11", f.TextOf("kuruma_kaizoulv_bunbo"));
+		Assert.Equal("3000", f.TextOf("kuruma_hiyou_num"));
+		// The break, its effect (a tap ends it), then the result: the limit is 16, broken twice (★10).
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "T_btn_kaizou_genkaitoppa"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.Until(() => Has("kuruma_kaizoulv_bunbo", "16") && Has("kuruma_star_num", "10")), f.Host.Show());
+		LitJson.JsonData st = f.State();
+		Assert.Equal(10, (int)PartOf(st, chassis)["item_super"]);
+		Assert.Equal(500, (int)st["user_admin"]["gold"]);
+		Assert.Equal(0, (int)ItemOf(st, 13)["count"]);
+	}
+
+	[Fact]
+	public void J32RareMetalIsMeltedFromAPartForGold()
+	{
+		// A spare V8 engine (rarity 1): it melts into one rare metal for 1000 gold.
+		int v8 = 0, held = 0;
+		Open(3, 0, 0, p => { v8 = CharacterTests.Give(p, 18, 1); PartOf(p, v8)["item_para_1_0"] = 0; p["user_admin"]["gold"] = 1500; held = (int)ItemOf(p, 13)["count"]; },
+			() => f.Shows("T_icon_sozaislctR_parts01"));
+		Assert.Equal(held.ToString(), f.TextOf("text_metal_num"));
+		// The first slot opens the parts list; the engine picked, done: the slot holds it and the cost is 1000.
+		Assert.True(f.TapUntil(() => f.Shows("for Scroll"), "T_icon_sozaislctR_parts01"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 60);
+		Assert.True(f.Until(() => TapRow("list03_soubihenkouparts", "V8エンジン") && f.Until(() => f.TextOf("text_urinenum") == "1000", 120)), f.Host.Show());
+		Assert.True(f.TapUntil(() => f.TextOf("text_cost_num") == "1000", "T_btn_2R_kanryo"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.Equal("1", f.TextOf("text_tab_bunshi"));
+		// Melt: a rare part asks first; then the effect and the count got.
+		Assert.True(f.TapUntil(() => f.Shows("ぷちレア以上のパーツが含まれています。"), "T_btn_tyubsyutsu"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("レアメタルを1個、抽出しました！"), "T_btn_dialog_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		LitJson.JsonData st = f.State();
+		Assert.Null(PartOf(st, v8));
+		Assert.Equal(500, (int)st["user_admin"]["gold"]);
+		Assert.Equal(held + 1, (int)ItemOf(st, 13)["count"]);
+	}
+}
