@@ -740,6 +740,8 @@ public class CUiGarageCustomRareMetal
                 select_serials[i] = -1;
                 saved_serials[i] = -1;
             }
+            select_value = 0;
+            saved_value = 0;
 
             extract.release();
             extract = null;

@@ -115,11 +115,32 @@ public class CustomLimitTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
+	public void J32ALimitBreakIsRefusedAtLevel99()
+	{
+		// Broken up to the cap (6 + 93 = 99) and customised to 99: the screen refuses before any cost.
+		int chassis = Open(2, 93, 99, p => p["user_admin"]["gold"] = 5000, () => f.Shows("T_jyodan_slct_mae"));
+		Assert.True(f.TapUntil(() => f.Shows("for Scroll"), "T_jyodan_slct_mae"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("限界突破改造を行えません。"), "T_btn_1C_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// Closed: back at the vehicle pick; the server file is as it was.
+		Assert.True(f.TapUntil(() => !f.Shows("限界突破改造を行えません。") && f.Shows("T_btn_1C_ok"), "T_btn_close"), f.Host.Show());
+		LitJson.JsonData st = f.State();
+		Assert.Equal(93, (int)PartOf(st, chassis)["item_super"]);
+		Assert.Equal(5000, (int)st["user_admin"]["gold"]);
+	}
+
+	[Fact]
 	public void J32RareMetalIsMeltedFromAPartForGold()
 	{
-		// A spare V8 engine (rarity 1): it melts into one rare metal for 1000 gold.
-		int v8 = 0, held = 0;
-		Open(3, 0, 0, p => { v8 = CharacterTests.Give(p, 18, 1); PartOf(p, v8)["item_para_1_0"] = 0; p["user_admin"]["gold"] = 1500; held = (int)ItemOf(p, 13)["count"]; },
+		// A spare V8 engine (rarity 1): it melts into one rare metal for 1000 gold; a spare V4 engine for the next.
+		int v8 = 0, v4 = 0, held = 0;
+		Open(3, 0, 0, p =>
+		{
+			v8 = CharacterTests.Give(p, 18, 1);
+			v4 = CharacterTests.Give(p, 17, 1);
+			PartOf(p, v8)["item_para_1_0"] = PartOf(p, v4)["item_para_1_0"] = 0;
+			p["user_admin"]["gold"] = 1500;
+			held = (int)ItemOf(p, 13)["count"];
+		},
 			() => f.Shows("T_icon_sozaislctR_parts01"));
 		Assert.Equal(held.ToString(), f.TextOf("text_metal_num"));
 		// The first slot opens the parts list; the engine picked, done: the slot holds it and the cost is 1000.
@@ -135,5 +156,16 @@ public class CustomLimitTests : IClassFixture<StartFixture>
 		Assert.Null(PartOf(st, v8));
 		Assert.Equal(500, (int)st["user_admin"]["gold"]);
 		Assert.Equal(held + 1, (int)ItemOf(st, 13)["count"]);
+		// 500 gold left: with the V4 engine in the slot the cost, 1000, is more than that and the button takes no touch.
+		Assert.True(f.TapUntil(() => f.TextOf("text_metal_num") == (held + 1).ToString() && !f.Shows("抽出しました"), "T_btn_close"), f.Host.Show());
+		Assert.True(f.TapUntil(() => f.Shows("for Scroll"), "T_icon_sozaislctR_parts01"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		f.Until(() => false, 60);
+		Assert.True(f.Until(() => TapRow("list03_soubihenkouparts", "V4エンジン") && f.Until(() => f.TextOf("text_urinenum") == "1000", 120)), f.Host.Show());
+		Assert.True(f.TapUntil(() => f.TextOf("text_cost_num") == "1000", "T_btn_2R_kanryo"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		f.Host.TapObject("T_btn_tyubsyutsu");
+		f.Until(() => false, 200);
+		Assert.True(f.Shows("T_icon_sozaislctR_parts01") && AGAPI.m_request_count == 0);
+		Assert.NotNull(PartOf(f.State(), v4));
+		Assert.Equal(500, (int)f.State()["user_admin"]["gold"]);
 	}
 }
