@@ -476,6 +476,10 @@ namespace GameServer
 				tar["item_para_3_" + trait] = Math.Min(TRAIT_MAX, Int(tar["item_para_3_" + trait]) + Level(tar) - before);
 			}
 			tar["item_kaizo_lv"] = Level(tar);
+			// A part at its limit opens the limit break and rare metal (UserWork.IsUnlockGenkaiToppa): the login's unlock bit 1.
+			if (Level(tar) >= max) {
+				c.P["unlock_flag"] = Int(c.P["unlock_flag"]) | 1;
+			}
 			return Synthesis(c.P, Level(tar) > before ? 1 : 0);
 		}
 
