@@ -80,7 +80,7 @@ public abstract class CharacterTests
 		return serials;
 	}
 
-	protected static LitJson.JsonData Part(LitJson.JsonData p, int serial)
+	internal static LitJson.JsonData Part(LitJson.JsonData p, int serial)
 	{
 		foreach (LitJson.JsonData part in p["parts_list"])
 		{

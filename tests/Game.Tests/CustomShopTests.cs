@@ -10,26 +10,12 @@ public class CustomShopTests : IClassFixture<StartFixture>
 
 	public CustomShopTests(StartFixture fixture) { f = fixture; }
 
-	/// <summary>Taps the slot'th btn_withicon every 30 frames until cond holds.</summary>
-	bool TapSlot(int slot, Func<bool> cond)
-	{
-		int n = 0;
-		return f.Until(() =>
-		{
-			if (++n % 30 == 0)
-			{
-				f.Host.TapObject("btn_withicon", slot);
-			}
-			return cond();
-		});
-	}
-
 	/// <summary>From the garage top to the customise shop's menu, then its entry in the slot.</summary>
 	void ToCustom(int slot, Func<bool> cond)
 	{
 		Assert.True(f.TapUntil(() => f.Shows("ここはドゥームストーンの町です。"), "T_btn_gmenu_map"));
-		Assert.True(TapSlot(1, () => f.Shows("ここでは、クルマに関する改造が行えます。")), f.Host.Show() + string.Join("\n", f.Host.Errors));
-		Assert.True(TapSlot(slot, cond), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapSlot(1, () => f.Shows("ここでは、クルマに関する改造が行えます。")), f.Log());
+		Assert.True(f.TapSlot(slot, cond), f.Log());
 	}
 
 	[Fact]
@@ -38,12 +24,12 @@ public class CustomShopTests : IClassFixture<StartFixture>
 		// The first vehicle: the chassis (serial 1) is colour 1, its first weapon (serial 4) colour 1 (index 0).
 		f.GarageTop(p => p["user_admin"]["gold"] = 110);
 		ToCustom(0, () => f.Shows("T_btn_paint_ok01"));
-		Assert.True(f.TapUntil(() => f.TextOf("paint_hiyounum") == "0G", "T_btn_paint_ok01"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("paint_hiyounum") == "0G", "T_btn_paint_ok01"), f.Log());
 		// The chassis (50 G) and the first weapon (20 G).
-		Assert.True(f.TapUntil(() => f.TextOf("paint_hiyounum") == "50G", "T_btn_paintcolor03"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("paint_hiyounum") == "50G", "T_btn_paintcolor03"), f.Log());
 		f.Host.TapObject("T_btn_paintplace02");
 		f.Until(() => false, 30);
-		Assert.True(f.TapUntil(() => f.TextOf("paint_hiyounum") == "70G", "T_btn_paintcolor04"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("paint_hiyounum") == "70G", "T_btn_paintcolor04"), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("合計70Ｇです。"), "T_btn_paint_ok02"), f.Host.Show());
 		Assert.True(f.TapUntil(() => !f.Shows("合計70Ｇです。"), "T_btn_dialog_ok"));
 		Assert.True(f.Until(() => AGAPI.m_request_count == 0 && (int)f.State()["user_admin"]["gold"] == 40), string.Join("\n", f.Host.Errors));
@@ -64,7 +50,7 @@ public class CustomShopTests : IClassFixture<StartFixture>
 	{
 		f.GarageTop();
 		ToCustom(1, () => f.Shows("T_btn_1C_ok"));
-		Assert.True(f.TapUntil(() => f.Shows("名前を登録してください。"), "T_btn_1C_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("名前を登録してください。"), "T_btn_1C_ok"), f.Log());
 		// An empty name: OK takes no touch.
 		f.Host.TapObject("T_btn_dialog_ok");
 		f.Until(() => false, 60);

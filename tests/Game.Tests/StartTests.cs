@@ -214,6 +214,18 @@ public class StartFixture : IDisposable
 		return list;
 	}
 
+	/// <summary>Taps the list row whose text part shows the text, as the list's camera shows it (rows share their parts' names).</summary>
+	public bool TapRow(string part, string text)
+	{
+		string list = Regex.Match(Host.Show(), "^camera \\S+ for Scroll .*?(?=^camera )", RegexOptions.Multiline | RegexOptions.Singleline).Value;
+		Match m = Regex.Match(list, "^  " + part + " \\((-?\\d+), (-?\\d+)\\) \"" + Regex.Escape(text) + "\"$", RegexOptions.Multiline);
+		if (m.Success)
+		{
+			Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
+		}
+		return m.Success;
+	}
+
 	/// <summary>Taps the menu's button in the slot where `show` puts it until cond holds.</summary>
 	public bool TapSlot(int slot, Func<bool> cond)
 	{

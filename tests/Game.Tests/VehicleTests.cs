@@ -22,23 +22,11 @@ public class VehicleTests : IClassFixture<StartFixture>
 		return (int)p["next_serial"];
 	}
 
-	/// <summary>Taps the list row whose text part shows the text, as the list's camera shows it (rows share their parts' names).</summary>
-	bool TapRow(string part, string text)
-	{
-		string list = Regex.Match(f.Host.Show(), "^camera \\S+ for Scroll .*?(?=^camera )", RegexOptions.Multiline | RegexOptions.Singleline).Value;
-		Match m = Regex.Match(list, "^  " + part + " \\((-?\\d+), (-?\\d+)\\) \"" + Regex.Escape(text) + "\"$", RegexOptions.Multiline);
-		if (m.Success)
-		{
-			f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
-		}
-		return m.Success;
-	}
-
 	/// <summary>Waits for the row on the list's camera, taps it once, then waits for cond.</summary>
 	bool TapRowThen(Func<bool> cond, string part, string text)
 	{
 		f.Until(() => false, 60);
-		return f.Until(() => TapRow(part, text)) && f.Until(cond);
+		return f.Until(() => f.TapRow(part, text)) && f.Until(cond);
 	}
 
 	static int Set(LitJson.JsonData p, string slot) { return (int)p["set_frame"][0][slot]; }
