@@ -355,8 +355,7 @@ public class CUiBattleKirihudaEffect : CUiPrefab
 
 		++m_count;
 
-		// When the animation ends the mode goes back to CREATE_AFTER, so create_after runs again
-		// and the type's sequence replays.
+		// When the animation ends the mode is END: CUiBattle polls is_end and releases the effect.
 		if (this.is_anim_end() == true)
 			mode = (int)MODE.END;
 	}
