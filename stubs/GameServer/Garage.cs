@@ -391,16 +391,17 @@ namespace GameServer
 
 		static JsonData DoubleEngine(Call c)
 		{
-			return Double(c, "item_para_3_1");
+			return Double(c, "item_para_3_1", "item_para_3_2");
 		}
 
 		static JsonData DoubleCUnit(Call c)
 		{
-			return Double(c, "item_para_3_2");
+			return Double(c, "item_para_3_2", "item_para_3_1");
 		}
 
-		/// <summary>[session, chassis serial]: room for a second engine or C-unit, for 50000 gold and 5 metamite.</summary>
-		static JsonData Double(Call c, string flag)
+		/// <summary>[session, chassis serial]: room for a second engine or C-unit, for 50000 gold and 5 metamite; it
+		/// takes the place of the other (the screen asks first and takes that second part off).</summary>
+		static JsonData Double(Call c, string flag, string other)
 		{
 			JsonData ch = Target(c, T_SYASI);
 			if (ch == null) {
@@ -413,6 +414,7 @@ namespace GameServer
 				return c.Fail(ERROR_MATERIAL_SHORTAGE);
 			}
 			ch[flag] = 1;
+			ch[other] = 0;
 			return Result(c.P);
 		}
 

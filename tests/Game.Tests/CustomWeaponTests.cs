@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// J32 customise shop: weapon holes and the double engine / C-unit, from town 1001's menu (its i-th btn_withicon: 2 holes,
+// 4 double engine at level 21 and more) and the vehicle pick.
+public class CustomWeaponTests : IClassFixture<StartFixture>
+{
+	readonly StartFixture f;
+
+	public CustomWeaponTests(StartFixture fixture) { f = fixture; }
+
+	static LitJson.JsonData Chassis(LitJson.JsonData p) { return p["parts_list"][0]; }
+
+	static int Metamite(LitJson.JsonData p) { return p["item_list"].Cast<LitJson.JsonData>().Where(it => (int)it["item_id"] == 14).Sum(it => (int)it["count"]); }
+
+	/// <summary>A player of level 22 with 100000 gold (edit changes his file further) at the customise shop, the menu's
+	/// button opened.</summary>
+	void Open(int button, Action<LitJson.JsonData> edit = null)
+	{
+		f.GarageTop(p => { p["user_admin"]["exp"] = 2100; p["user_admin"]["gold"] = 100000; if (edit != null) { edit(p); } });
+		Assert.True(f.TapUntil(() => f.Shows("ここはドゥームストーンの町です。"), "T_btn_gmenu_map"));
+		int n = 0;
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.TapObject("btn_withicon", 1); return f.Shows("ここでは、クルマに関する改造が行えます。"); }));
+		n = 0;
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.TapObject("btn_withicon", button); return !f.Shows("ここでは、クルマに関する改造が行えます。"); }));
+	}
+
+	[Fact]
+	public void J32AHoleIsAddedForItsMetamiteAndGold()
+	{
+		Open(2);
+		int metamite = Metamite(f.State());
+		// The first vehicle's chassis has 2 holes; one more costs 1 metamite and 10000 gold.
+		Assert.True(f.TapUntil(() => f.TextOf("partsname03") == "未拡張", "T_btn_1C_ok"), string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_hiyou_num") == "10000" && f.TextOf("kuruma_metam_num") == "1", "T_btn_3R_anatuika"));
+		Assert.True(f.TapUntil(() => f.Shows("改造を行いますか？"), "T_btn_hole_seisan"));
+		// Back at the vehicle pick, the chassis shows 3 holes.
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st02_num") == "3", "T_btn_dialog_ok"));
+		LitJson.JsonData p = f.State();
+		Assert.Equal(3, (int)Chassis(p)["item_para_3_0"]);
+		Assert.Equal(90000, (int)p["user_admin"]["gold"]);
+		Assert.Equal(metamite - 1, Metamite(p));
+	}
+
+	[Fact]
+	public void J32AChassisWithAllItsHolesGetsTheScreensMessage()
+	{
+		Open(2, p => Chassis(p)["item_para_3_0"] = 5);
+		Assert.True(f.TapUntil(() => f.Shows("これ以上穴を開けることはできません。"), "T_btn_1C_ok"));
+		Assert.False(f.Shows("T_btn_3R_anatuika"));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(5, (int)Chassis(s)["item_para_3_0"]);
+		Assert.Equal(100000, (int)s["user_admin"]["gold"]);
+	}
+
+	[Fact]
+	public void J32DoubleEngineTakesThePlaceOfADoubleCUnitOnceTheScreenAsks()
+	{
+		// The chassis carries a double C-unit with a second C-unit on.
+		int metamite = 0;
+		Open(4, p =>
+		{
+			Chassis(p)["item_para_3_2"] = 1;
+			LitJson.JsonData cu = LitJson.JsonMapper.ToObject(p["parts_list"][2].ToJson());
+			p["next_serial"] = (int)p["next_serial"] + 1;
+			cu["user_item_serial"] = (int)p["next_serial"];
+			p["parts_list"].Add(cu);
+			p["set_frame"][0]["set_user_c_unit_w"] = (int)p["next_serial"];
+			metamite = Metamite(p);
+		});
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_ok"), "T_jyodan_slct_mae"));
+		Assert.True(f.TapUntil(() => f.Shows("ダブルCユニットに改造済みです。"), "T_btn_1C_ok"));
+		Assert.True(f.TapUntil(() => f.TextOf("list03_soubihenkouparts") == "バギー", "T_btn_dialog_ok"));
+		Assert.True(f.TapUntil(() => f.Shows("ダブルエンジンの改造が完了しました。"), "T_btn_engine_run"));
+		Assert.True(f.TapUntil(() => f.TextOf("text_win_top") == "シャシーのダブルエンジン化が完了しました。", "BG_gousei_ensyutu"));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(1, (int)Chassis(s)["item_para_3_1"]);
+		Assert.Equal(0, (int)Chassis(s)["item_para_3_2"]);
+		Assert.Equal(0, (int)s["set_frame"][0]["set_user_c_unit_w"]);
+		Assert.Equal(50000, (int)s["user_admin"]["gold"]);
+		Assert.Equal(metamite - 5, Metamite(s));
+	}
+}
