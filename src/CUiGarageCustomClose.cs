@@ -110,7 +110,7 @@ public class CUiGarageCustomClose
 		switch (InputManager.GetTouchBtnId())
 		{
 			// ボタンを持っていたら固有の処置を行う
-			case (int)BTN_ID.KURUMA04:		// 決定
+			case (int)CUiGarageCustomKurumaSelect.eKURUMA_BTN.SET_KURUMA:		// 決定
 				if (InputManager.IsRelease()) {
 					m_kuruma = m_menu_kuruma.get_select_tank_number();
 

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 // J32 customise shop: weapon holes and the double engine / C-unit, from town 1001's menu (its i-th btn_withicon: 2 holes,
-// 4 double engine at level 21 and more) and the vehicle pick.
+// 3 hole undo, 4 double engine at level 21 and more) and the vehicle pick.
 public class CustomWeaponTests : IClassFixture<StartFixture>
 {
 	readonly StartFixture f;
@@ -52,6 +52,20 @@ public class CustomWeaponTests : IClassFixture<StartFixture>
 		LitJson.JsonData s = f.State();
 		Assert.Equal(5, (int)Chassis(s)["item_para_3_0"]);
 		Assert.Equal(100000, (int)s["user_admin"]["gold"]);
+	}
+
+	[Fact]
+	public void J32AddedHolesAreClosedAndTheirWeaponTakenOff()
+	{
+		// The chassis has a third hole with the first vehicle's cannon moved into it.
+		Open(3, p => { Chassis(p)["item_para_3_0"] = 3; p["set_frame"][0]["set_chassis_hole_id_3"] = p["set_frame"][0]["set_chassis_hole_id_1"]; p["set_frame"][0]["set_chassis_hole_id_1"] = 0; });
+		Assert.True(f.TapUntil(() => f.TextOf("partsname03") == "20mm砲", "T_btn_1C_ok"), string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Shows("穴をもとに戻すには以下の物が必要です。"), "T_btn_hole_seisan"));
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st02_num") == "2", "T_btn_dialog_ok"), string.Join("\n", f.Host.Errors));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(2, (int)Chassis(s)["item_para_3_0"]);
+		Assert.Equal(0, (int)s["set_frame"][0]["set_chassis_hole_id_3"]);
+		Assert.Equal(97000, (int)s["user_admin"]["gold"]);
 	}
 
 	[Fact]
