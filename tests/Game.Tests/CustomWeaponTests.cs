@@ -95,4 +95,18 @@ public class CustomWeaponTests : IClassFixture<StartFixture>
 		Assert.Equal(50000, (int)s["user_admin"]["gold"]);
 		Assert.Equal(metamite - 5, Metamite(s));
 	}
+
+	[Fact]
+	public void J32DoubleEngineShortOfGoldKeepsItsButtonOff()
+	{
+		Open(4, p => p["user_admin"]["gold"] = 40000);
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_ok"), "T_jyodan_slct_mae"));
+		Assert.True(f.TapUntil(() => f.TextOf("list03_soubihenkouparts") == "バギー", "T_btn_1C_ok"));
+		// 50000 gold is needed: the button takes no tap.
+		int n = 0;
+		Assert.False(f.Until(() => { if (++n % 30 == 0) f.Host.TapObject("T_btn_engine_run"); return f.Shows("ダブルエンジンの改造が完了しました。"); }, 300));
+		LitJson.JsonData s = f.State();
+		Assert.Equal(0, (int)Chassis(s)["item_para_3_1"]);
+		Assert.Equal(40000, (int)s["user_admin"]["gold"]);
+	}
 }
