@@ -31,16 +31,20 @@ public class CustomWeaponTests : IClassFixture<StartFixture>
 	{
 		Open(2);
 		int metamite = Metamite(f.State());
-		// The first vehicle's chassis has 2 holes; one more costs 1 metamite and 10000 gold.
+		// The first vehicle's chassis has 2 holes; the third (n = 2 from 0) costs n + 1 = 3 metamite, 10000 gold each.
 		Assert.True(f.TapUntil(() => f.TextOf("partsname03") == "未拡張", "T_btn_1C_ok"), string.Join("\n", f.Host.Errors));
-		Assert.True(f.TapUntil(() => f.TextOf("kuruma_hiyou_num") == "10000" && f.TextOf("kuruma_metam_num") == "1", "T_btn_3R_anatuika"));
+		// One tap (each adds a hole) once the screen is in.
+		f.Until(() => false, 30);
+		f.Host.TapObject("T_btn_3R_anatuika");
+		Assert.True(f.Until(() => f.TextOf("kuruma_hiyou_num") == "30000", 100));
+		Assert.Equal("3", f.TextOf("kuruma_metam_num"));
 		Assert.True(f.TapUntil(() => f.Shows("改造を行いますか？"), "T_btn_hole_seisan"));
 		// Back at the vehicle pick, the chassis shows 3 holes.
 		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st02_num") == "3", "T_btn_dialog_ok"));
 		LitJson.JsonData p = f.State();
 		Assert.Equal(3, (int)Chassis(p)["item_para_3_0"]);
-		Assert.Equal(90000, (int)p["user_admin"]["gold"]);
-		Assert.Equal(metamite - 1, Metamite(p));
+		Assert.Equal(70000, (int)p["user_admin"]["gold"]);
+		Assert.Equal(metamite - 3, Metamite(p));
 	}
 
 	[Fact]
