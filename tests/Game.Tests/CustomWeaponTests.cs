@@ -20,10 +20,8 @@ public class CustomWeaponTests : IClassFixture<StartFixture>
 	{
 		f.GarageTop(p => { p["user_admin"]["exp"] = 2100; p["user_admin"]["gold"] = 100000; if (edit != null) { edit(p); } });
 		Assert.True(f.TapUntil(() => f.Shows("ここはドゥームストーンの町です。"), "T_btn_gmenu_map"));
-		int n = 0;
-		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.TapObject("btn_withicon", 1); return f.Shows("ここでは、クルマに関する改造が行えます。"); }));
-		n = 0;
-		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.TapObject("btn_withicon", button); return !f.Shows("ここでは、クルマに関する改造が行えます。"); }));
+		Assert.True(f.TapSlot(1, () => f.Shows("ここでは、クルマに関する改造が行えます。")));
+		Assert.True(f.TapSlot(button, () => !f.Shows("ここでは、クルマに関する改造が行えます。")));
 	}
 
 	[Fact]
