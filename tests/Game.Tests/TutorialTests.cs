@@ -1,6 +1,6 @@
 using System;
-using System.Collections;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class TutorialTests : IClassFixture<StartFixture>
@@ -101,52 +101,11 @@ public class TutorialTests : IClassFixture<StartFixture>
 		// The results lead back to the garage, the tutorial one step on (6: quest 0-1 cleared).
 		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.TapObject(f.Shows("T_btn_maprs_next") ? "T_btn_maprs_next" : f.Shows("T_btn_maprs_garage") ? "T_btn_maprs_garage" : "T_btn_close"); return f.Host.Scene == "Menu"; }));
 		Assert.True(f.Until(() => Point() == 6));
-	}
-
-	static IEnumerator Then(IEnumerator routine, Action end)
-	{
-		yield return GL.StartCoroutine(routine);
-		end();
-	}
-
-	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
-	bool TapPointed(Func<bool> cond, params string[] buttons)
-	{
-		int n = 0;
-		return f.Until(() =>
-		{
-			if (++n % 30 == 0 && Menu.m_tutorial_obj != null)
-			{
-				string b = Array.Find(buttons, t => Menu.m_tutorial_obj.Exists(o => o != null && Array.Exists(o.GetComponentsInChildren<UnityEngine.Transform>(), c => c.name == t)));
-				if (b != null)
-				{
-					f.Host.TapObject(b);
-				}
-			}
-			return cond();
-		});
-	}
-
-	[Fact]
-	public void J07AfterQuest01TheGarageTutorialLeadsThroughTheGoldGachaTheWarehouseToTheVehicles()
-	{
-		// A player with quest 0-1 cleared (tutorial point 6, as J07NewPlayerGoesThroughTheTutorial ends) and his character.
-		File.Delete(f.AccountFile);
-		f.NewAccount();
-		Assert.True(f.Until(() => f.Host.Scene == "Menu" && f.Shows("名前入力")));
-		bool done = false;
-		GL.StartCoroutine(Then(AGAPI.Tutorial.SetGender(1).WaitForAPI(), () => done = true));
-		Assert.True(f.Until(() => done && Saved(s => s["user_admin"]["gold"]) != null));
-		LitJson.JsonData p = f.State();
-		p["tutorial_point"] = 6;
-		File.WriteAllText(f.StateFile, p.ToJson());
-		int gold = (int)p["user_admin"]["gold"], parts = p["parts_list"].Count;
-		f.Restart();
-		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu"));
+		int gold = int.Parse(Saved(s => s["user_admin"]["gold"])), parts = f.State()["parts_list"].Count;
 		// The garage menu's gacha, the next banner (the gold gacha's), which the tutorial then points at.
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_gacha_top_right"), "T_btn_gmenu_gacha"));
 		Assert.True(f.TapUntil(() => Menu.m_tutorial_obj != null && Menu.m_tutorial_obj.Exists(o => o.name == "gacha_top01"), "T_btn_gacha_top_right"));
-		int n = 0;
+		n = 0;
 		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(568, 320); return f.Shows("T_btn_coin_draw01"); }));
 		Assert.True(f.Until(() => Point() == 7));
 		// One draw of 1000 gold, the tutorial's own: the server is not asked (the client takes the gold for the show).
@@ -165,7 +124,95 @@ public class TutorialTests : IClassFixture<StartFixture>
 		Assert.True(TapPointed(() => f.Shows("T_btn_sokotop_parts"), "T_btn_menu", "T_btn_menu_soko"));
 		Assert.True(TapPointed(() => Point() == 8, "T_btn_sokotop_parts"));
 		Assert.True(TapPointed(() => f.Shows("T_btn_kuruma_soubitab"), "T_btn_menu", "T_btn_menu_kuruma"));
-		// The vehicles' list: the tutorial asks for its down mark (btn_list_down, no touch area yet: as far as it runs now).
+		// The vehicles' list: the tutorial asks for its down mark four times (to the fifth row), then that row and the one it
+		// points at next (9).
 		Assert.True(f.Until(() => Menu.m_tutorial_btn == Menu.TUTORIAL_BTN.SCROLL_HOLE_2));
+		for (int i = 0; i < 4; i++)
+		{
+			f.Host.TapObject("btn_list_down");
+			f.Until(() => false, 40);
+		}
+		Assert.True(f.Until(() => { if (++n % 40 == 0) f.Host.Tap(851, 336); return Point() == 9; }, 3000));
+		// The next sortie: back, the sortie button, the team, the story quests: the tutorial's list has quest 0-2 second.
+		Assert.True(TapPointed(() => Row(6) != null, "T_btn_1pageback", "T_btn_syutsugeki", "T_btn_tmslct_go", "T_btn_syutsuselect_story"));
+		Assert.True(f.Until(() => { if (++n % 30 == 0) Tap(Row(6)); return f.Shows("T_btn_quewin_OK"); }));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_quewin_OK"));
+		Assert.Equal(6, GL.m_map.m_quest_id);
+		Assert.Equal(10, Point());
+		Assert.Equal("6", Saved(p => p["map_start"]["quest_id"]));
+		// Quest 0-2's map: the next squares, the encounter and its battle, then two squares on the map's menu and its
+		// items: the tutorial points at the menu, the items, the recovery capsule's card (a flick up uses it), the vehicle,
+		// then the menu button again.
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_END_2; }));
+		Assert.True(TapUntilShown("T_btn_btlrs_next", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return Menu.m_tutorial_btn != Menu.TUTORIAL_BTN.NONE; }));
+		Assert.True(Play(() => Allowed() != null && Allowed().name == "T_btn_tn_menu" && Allowed().layer == (int)LAYER.USER_2 && GL.m_map.m_select == 4), string.Join("\n", f.Host.Errors));
+		// With the menu open again the tutorial lifts its button above it (USER_2) to close it: as far as it runs now (CUiMap closes the
+		// menu on BTN_ID.ALL01, the menu button is MAP02).
+		Assert.Equal(DATA.QUEST_DATA[6].quest_name, f.TextOf("mapareaname"));
+	}
+
+	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
+	bool TapPointed(Func<bool> cond, params string[] buttons)
+	{
+		int n = 0;
+		return f.Until(() =>
+		{
+			if (++n % 30 == 0 && Menu.m_tutorial_obj != null)
+			{
+				foreach (UnityEngine.GameObject o in Menu.m_tutorial_obj)
+				{
+					UnityEngine.Transform b = o == null ? null : Array.Find(o.GetComponentsInChildren<UnityEngine.Transform>(), c => Array.IndexOf(buttons, c.name) >= 0);
+					if (b != null)
+					{
+						Tap(b.gameObject);
+						break;
+					}
+				}
+			}
+			return cond();
+		});
+	}
+
+	/// <summary>Taps the object (the nth of its name, as `show` lists copies such as a list's rows).</summary>
+	void Tap(UnityEngine.GameObject go, float dy = 0)
+	{
+		UnityEngine.Object[] all = UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject));
+		f.Host.SlideObject(go.name, 0, dy, UnityEngine.GameObject.Find(go.name) == go ? 0 : Array.FindAll(all, a => a.name == go.name).ToList().IndexOf(go));
+	}
+
+	/// <summary>The part the tutorial lets the player touch (the one it points at), or null.</summary>
+	static UnityEngine.GameObject Allowed()
+	{
+		UnityEngine.GameObject go = (UnityEngine.GameObject)typeof(InputManager).GetField("m_chk_obj", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		UnityEngine.Collider c = go == null ? null : go.GetComponentInChildren<UnityEngine.Collider>();
+		return c == null ? null : c.gameObject;
+	}
+
+	/// <summary>Taps, every 30 frames, the part the tutorial lets the player touch, until cond holds.</summary>
+	bool Play(Func<bool> cond)
+	{
+		int n = 0;
+		return f.Until(() =>
+		{
+			if (++n % 30 == 0)
+			{
+				UnityEngine.GameObject go = Allowed();
+				if (go != null)
+				{
+					// A card is chosen with a tap and used with a flick up.
+					Tap(go, go.name == "kirihuda" && n % 60 == 0 ? 200 : 0);
+				}
+			}
+			return cond();
+		}, 20000);
+	}
+
+	/// <summary>The story list's row of the quest.</summary>
+	static UnityEngine.GameObject Row(int quest)
+	{
+		UnityEngine.Object row = Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject)), o => o.name == "list_quest_list(Clone)" && Array.Exists(((UnityEngine.GameObject)o).GetComponentsInChildren<UnityEngine.TextMesh>(), t => t.text == DATA.QUEST_DATA[quest].quest_name));
+		return row == null ? null : ((UnityEngine.GameObject)row).transform.Find("btn_list_main").gameObject;
 	}
 }
