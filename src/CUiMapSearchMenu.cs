@@ -81,7 +81,7 @@ public class CUiMapSearchMenu : CUiPrefab
 	/// </summary>
 	public enum OBJECT_ID
 	{
-		BACK			= (int)BTN_ID.ALL01,
+		BACK			= (int)BTN_ID.MAP02,
 		CMD_STATUS		= (int)BTN_ID.MAP04,
 		CMD_ITEM		= (int)BTN_ID.MAP05,
 		CMD_OPTION		= (int)BTN_ID.MAP06,

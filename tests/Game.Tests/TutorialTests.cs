@@ -148,9 +148,11 @@ public class TutorialTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
 		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(689, 311); return Menu.m_tutorial_btn != Menu.TUTORIAL_BTN.NONE; }));
 		Assert.True(Play(() => Allowed() != null && Allowed().name == "T_btn_tn_menu" && Allowed().layer == (int)LAYER.USER_2 && GL.m_map.m_select == 4), string.Join("\n", f.Host.Errors));
-		// With the menu open again the tutorial lifts its button above it (USER_2) to close it: as far as it runs now (CUiMap closes the
-		// menu on BTN_ID.ALL01, the menu button is MAP02).
+		// With the menu open again the tutorial lifts its button above it (USER_2): that button closes the menu, and the
+		// tutorial sends the player on to the next battle.
 		Assert.Equal(DATA.QUEST_DATA[6].quest_name, f.TextOf("mapareaname"));
+		Assert.True(Play(() => GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_CMD_2a));
+		Assert.False(f.Shows("mapareaname"));
 	}
 
 	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
