@@ -153,6 +153,9 @@ public class TutorialTests : IClassFixture<StartFixture>
 		Assert.Equal(DATA.QUEST_DATA[6].quest_name, f.TextOf("mapareaname"));
 		Assert.True(Play(() => GL.m_tutorial_proc == GL.TUTORIAL_PROC.BTL_CMD_2a));
 		Assert.False(f.Shows("mapareaname"));
+		// The next battle, the goal, the results: back in the garage quest 0-2 is cleared (11).
+		Assert.True(Play(() => Point() == 11, "T_btn_battlego", "T_btn_btlrs_next", "T_btn_maprs_next", "T_btn_maprs_garage", "T_btn_close"));
+		Assert.Equal("1", Saved(p => p["quest_progress"]["6"]));
 	}
 
 	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
@@ -192,8 +195,9 @@ public class TutorialTests : IClassFixture<StartFixture>
 		return c == null ? null : c.gameObject;
 	}
 
-	/// <summary>Taps, every 30 frames, the part the tutorial lets the player touch, until cond holds.</summary>
-	bool Play(Func<bool> cond)
+	/// <summary>Taps, every 30 frames, the part the tutorial lets the player touch, else the first shown of the buttons,
+	/// else the map's next square, until cond holds.</summary>
+	bool Play(Func<bool> cond, params string[] buttons)
 	{
 		int n = 0;
 		return f.Until(() =>
@@ -205,6 +209,18 @@ public class TutorialTests : IClassFixture<StartFixture>
 				{
 					// A card is chosen with a tap and used with a flick up.
 					Tap(go, go.name == "kirihuda" && n % 60 == 0 ? 200 : 0);
+				}
+				else if (buttons.Length > 0)
+				{
+					string b = Array.Find(buttons, t => UnityEngine.GameObject.Find(t) != null);
+					if (b != null)
+					{
+						f.Host.TapObject(b);
+					}
+					else
+					{
+						f.Host.Tap(689, 311);
+					}
 				}
 			}
 			return cond();
