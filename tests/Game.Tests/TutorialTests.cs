@@ -156,6 +156,9 @@ public class TutorialTests : IClassFixture<StartFixture>
 		// The next battle, the goal, the results: back in the garage quest 0-2 is cleared (11).
 		Assert.True(Play(() => Point() == 11, "T_btn_battlego", "T_btn_btlrs_next", "T_btn_maprs_next", "T_btn_maprs_garage", "T_btn_close"));
 		Assert.Equal("1", Saved(p => p["quest_progress"]["6"]));
+		// The garage: the info corner's button, the presents (quest 0-2's reward, DATA.QUEST_DATA[1]'s), taken; the menu's
+		// town (12).
+		Assert.True(Play(() => Point() == 12), string.Join("\n", f.Host.Errors));
 	}
 
 	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
@@ -195,7 +198,7 @@ public class TutorialTests : IClassFixture<StartFixture>
 		return c == null ? null : c.gameObject;
 	}
 
-	/// <summary>Taps, every 30 frames, the part the tutorial lets the player touch, else the first shown of the buttons,
+	/// <summary>Taps, every 30 frames, the part the tutorial lets the player touch or lights up, else the first shown of the buttons,
 	/// else the map's next square, until cond holds.</summary>
 	bool Play(Func<bool> cond, params string[] buttons)
 	{
@@ -205,6 +208,8 @@ public class TutorialTests : IClassFixture<StartFixture>
 			if (++n % 30 == 0)
 			{
 				UnityEngine.GameObject go = Allowed();
+				UnityEngine.GameObject lit = Menu.m_tutorial_obj == null ? null : Menu.m_tutorial_obj.FindLast(o => o != null && o.GetComponentInChildren<UnityEngine.Collider>() != null);
+				go = go ?? (lit == null ? null : lit.GetComponentInChildren<UnityEngine.Collider>().gameObject);
 				if (go != null)
 				{
 					// A card is chosen with a tap and used with a flick up.
