@@ -159,6 +159,14 @@ public class TutorialTests : IClassFixture<StartFixture>
 		// The garage: the info corner's button, the presents (quest 0-2's reward, DATA.QUEST_DATA[1]'s), taken; the menu's
 		// town (12).
 		Assert.True(Play(() => Point() == 12), string.Join("\n", f.Host.Errors));
+		// The town's shop: the two purchases the tutorial points at (13); then the sortie to quest 0-3, the list's third row
+		// (14): its map is as far as the tutorial runs now.
+		Assert.True(Play(() => Point() == 13, "T_btn_dialog_ok"), string.Join("\n", f.Host.Errors));
+		Assert.True(Play(() => Row(7) != null));
+		Assert.True(f.Until(() => { if (++n % 30 == 0) Tap(Row(7)); return f.Shows("T_btn_quewin_OK"); }));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_quewin_OK"));
+		Assert.Equal(14, Point());
+		Assert.Equal("7", Saved(p => p["map_start"]["quest_id"]));
 	}
 
 	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
