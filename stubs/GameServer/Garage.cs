@@ -43,9 +43,10 @@ namespace GameServer
 			}
 			c.P["present"] = Arr(Each(c.P["present"]).Where(x => !ids.Contains(Int(x["id"]))));
 			JsonData r = Obj("AGReceivePresent");
-			foreach (string k in new[] { "item_list", "parts_list", "present", "user_admin", "user_card" }) {
+			foreach (string k in new[] { "item_list", "parts_list", "present", "user_admin" }) {
 				r[k] = c.P[k];
 			}
+			r["user_card"] = Player.Cards(c.P);
 			return r;
 		}
 

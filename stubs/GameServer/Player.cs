@@ -52,9 +52,10 @@ namespace GameServer
 		{
 			JsonData l = Obj("AGLogin");
 			foreach (string k in new[] { "session_id", "user_name", "user_icon", "tutorial_point", "invite_code", "user_admin", "parts_list", "set_frame", "team",
-				"item_list", "user_card", "rental_info", "register_info", "item_zukan", "monster_zukan", "monster_count", "gender_item_id" }) {
+				"item_list", "rental_info", "register_info", "item_zukan", "monster_zukan", "monster_count", "gender_item_id" }) {
 				l[k] = p[k];
 			}
+			l["user_card"] = Cards(p);
 			// Lending none yet, he is offered his first team's vehicle, as friends see it (the register screen starts from it).
 			l["register_info"] = p["register_info"] ?? Friend.Tank(p);
 			l["app_version"] = Account.APP_VERSION;
@@ -229,6 +230,22 @@ namespace GameServer
 			} else {
 				AddItem(p, itemId, n);
 			}
+		}
+
+		/// <summary>The five card slots as the client keeps them (UserWork.Cards; Map.AddMapCard puts a found card in a free
+		/// one): the free ones as empty cards.</summary>
+		public static JsonData Cards(JsonData p)
+		{
+			return Arr(Enumerable.Range(0, CARD_SLOTS).Select(slot => Each(p["user_card"]).FirstOrDefault(x => Int(x["card_id"]) == slot) ?? Empty(slot)));
+		}
+
+		static JsonData Empty(int slot)
+		{
+			JsonData card = Obj("AGCard");
+			card["card_id"] = slot;
+			card["card_row"] = 0;
+			card["card_lv"] = 0;
+			return card;
 		}
 
 		/// <summary>A card in the first free of the five slots; none when all are taken.</summary>

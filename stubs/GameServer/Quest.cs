@@ -289,9 +289,10 @@ namespace GameServer
 			}
 			p["map_start"] = null;
 			JsonData r = Obj("AGMapResult");
-			foreach (string k in new[] { "user_admin", "parts_list", "item_list", "user_card" }) {
+			foreach (string k in new[] { "user_admin", "parts_list", "item_list" }) {
 				r[k] = p[k];
 			}
+			r["user_card"] = Player.Cards(p);
 			return r;
 		}
 

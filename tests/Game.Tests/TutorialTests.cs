@@ -167,6 +167,10 @@ public class TutorialTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_quewin_OK"));
 		Assert.Equal(14, Point());
 		Assert.Equal("7", Saved(p => p["map_start"]["quest_id"]));
+		// Quest 0-3's map: on square 1 the cards, square 2 finds a second card (a card square) for the fusion lesson, then the
+		// battles and the goal: back in the garage quest 0-3 is cleared (15).
+		Assert.True(Play(() => Point() == 15, "T_btn_btlrs_next", "T_btn_battlego", "T_btn_maprs_next", "T_btn_maprs_garage", "T_btn_close"), string.Join("\n", f.Host.Errors));
+		Assert.Equal("1", Saved(p => p["quest_progress"]["7"]));
 	}
 
 	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
