@@ -152,7 +152,7 @@ public class StartFixture : IDisposable
 
 	public LitJson.JsonData State() { return LitJson.JsonMapper.ToObject(File.ReadAllText(StateFile)); }
 
-	/// <summary>A new player past the tutorial (README step 5) logged in at the garage top; edit changes his server file
+	/// <summary>A new player past the tutorial (README step 5's shorter way) logged in at the garage top; edit changes his server file
 	/// first, as the README's walk-throughs do.</summary>
 	public void GarageTop(Action<LitJson.JsonData> edit = null)
 	{

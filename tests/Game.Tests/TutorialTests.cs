@@ -160,7 +160,7 @@ public class TutorialTests : IClassFixture<StartFixture>
 		// town (12).
 		Assert.True(Play(() => Point() == 12), string.Join("\n", f.Host.Errors));
 		// The town's shop: the two purchases the tutorial points at (13); then the sortie to quest 0-3, the list's third row
-		// (14): its map is as far as the tutorial runs now.
+		// (14).
 		Assert.True(Play(() => Point() == 13, "T_btn_dialog_ok"), string.Join("\n", f.Host.Errors));
 		Assert.True(Play(() => Row(7) != null));
 		Assert.True(f.Until(() => { if (++n % 30 == 0) Tap(Row(7)); return f.Shows("T_btn_quewin_OK"); }));
@@ -171,6 +171,20 @@ public class TutorialTests : IClassFixture<StartFixture>
 		// battles and the goal: back in the garage quest 0-3 is cleared (15).
 		Assert.True(Play(() => Point() == 15, "T_btn_btlrs_next", "T_btn_battlego", "T_btn_maprs_next", "T_btn_maprs_garage", "T_btn_close"), string.Join("\n", f.Host.Errors));
 		Assert.Equal("1", Saved(p => p["quest_progress"]["7"]));
+		// The tutorial gacha (step 4): the garage menu's gacha, the platinum banner, its ticket, one draw: the tutorial's own
+		// (Tutorial.Gacha, one part, no ticket); the show and the list of what was got end the tutorial (999).
+		int owned = f.State()["parts_list"].Count;
+		Assert.True(f.TapUntil(() => f.Shows("gacha_top01"), "T_btn_gmenu_gacha"));
+		Assert.True(f.Until(() => { if (++n % 30 == 0) f.Host.Tap(568, 320); return f.Shows("T_btn_ticket_draw01"); }));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1time_draw_b"), "T_btn_ticket_draw01"));
+		Assert.True(f.TapUntil(() => f.Shows("gacha_ensyutu"), "T_btn_1time_draw_b"));
+		m = 0;
+		Assert.True(f.Until(() => { if (++m % 30 == 0) f.Host.TapObject(show[m / 30 % 3]); return Point() == 999; }), f.Log());
+		Assert.Equal(owned + 1, f.State()["parts_list"].Count);
+		Assert.Equal("1", Saved(p => p["tutorial_gacha"]));
+		// Back to the garage top, as README step 5 shows it, for a player who never touched the server file.
+		Assert.True(f.TapUntil(() => f.TextOf("coin_g") != null, "T_btn_1pageback"));
+		Assert.Equal("テスト", f.TextOf("username"));
 	}
 
 	/// <summary>Taps, every 30 frames, whichever of the buttons the tutorial points at (it lights it up) until cond holds.</summary>
