@@ -1,5 +1,5 @@
 // The host's part (see README): does what the Unity player does, and no more. It starts at Title, runs frames
-// at the game's frame rate and takes commands on stdin: tap X Y, tapobj NAME [N], slideobj NAME DX DY (a flick), text STRING, wait N, show, quit.
+// at the game's frame rate and takes commands on stdin: tap X Y, tapobj NAME [N], slideobj NAME DX DY [N] (a flick), text STRING, wait N, show, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -93,7 +93,7 @@ namespace PlayerHost
 					break;
 				case "slideobj":
 					string[] nd = arg.Split(' ');
-					if (!host.SlideObject(nd[0], float.Parse(nd[1]), float.Parse(nd[2])))
+					if (!host.SlideObject(nd[0], float.Parse(nd[1]), float.Parse(nd[2]), nd.Length > 3 ? int.Parse(nd[3]) : 0))
 					{
 						Console.WriteLine("no object " + nd[0] + " on screen");
 					}
@@ -110,7 +110,7 @@ namespace PlayerHost
 				case "quit":
 					return false;
 				default:
-					Console.WriteLine("commands: tap X Y, tapobj NAME [N], slideobj NAME DX DY, text STRING, wait N, show, quit");
+					Console.WriteLine("commands: tap X Y, tapobj NAME [N], slideobj NAME DX DY [N], text STRING, wait N, show, quit");
 					break;
 			}
 			return true;
