@@ -182,7 +182,7 @@ public class CUiGarageWareHouseItem
 
 					m_set_num = new CUiGarageWareHouseItemSetNum();
 					// Quantity range is 1 to the number held.
-					m_set_num.initialize( item, new GDCItemData(item).GetUrine(), 1, UserWork.GetItemNum(item) );
+					m_set_num.initialize( item, new GDCItemData(item).GetUrine(), 1, UserWork.GetItemNum(item), true );
 					m_set_num.set_load_pack();
 					// Both panels stop taking touches until the quantity dialog or the sale
 					// request ends.

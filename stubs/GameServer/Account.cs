@@ -39,6 +39,10 @@ namespace GameServer
 			}
 			c.P = p;
 			p["client_info"] = c.Arg(3);
+			// Rental income is paid here, where the client reads the gold; the next garage reports it (rental_paid).
+			Add(p["user_admin"], "gold", Int(p["rental_income"]));
+			Add(p, "rental_paid", Int(p["rental_income"]));
+			p["rental_income"] = 0;
 			NewSession(p);
 			return Player.Login(p);
 		}

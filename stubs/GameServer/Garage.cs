@@ -8,7 +8,7 @@ namespace GameServer
 {
 	static class UserWork
 	{
-		/// <summary>The garage state; login bonuses and rental income are handed over once.</summary>
+		/// <summary>The garage state; login bonuses and the rental income paid at login are reported once.</summary>
 		static JsonData Garage(Call c)
 		{
 			JsonData p = c.P, g = Obj("AGGarage");
@@ -22,11 +22,10 @@ namespace GameServer
 			p["login_bonus"] = Arr();
 			g["guerrilla_bonus"] = Arr();
 			g["rental_reward"] = null;
-			if (Int(p["rental_income"]) > 0) {
+			if (Int(p["rental_paid"]) > 0) {
 				JsonData rr = Obj("AGRentalReward");
-				rr["gold"] = p["rental_income"];
-				Add(p["user_admin"], "gold", Int(p["rental_income"]));
-				p["rental_income"] = 0;
+				rr["gold"] = p["rental_paid"];
+				p["rental_paid"] = 0;
 				g["rental_reward"] = rr;
 			}
 			g["challenge_hunt"] = CHunt.List(p);
@@ -239,7 +238,7 @@ namespace GameServer
 
 		public const int REFUEL_PRICE = 10;
 
-		/// <summary>A full tank for platinum coins.</summary>
+		/// <summary>A full tank more for platinum coins: the fuel may pass the tank, as the confirm dialog says.</summary>
 		static JsonData Refuel(Call c)
 		{
 			if (Player.Fuel(c.P) >= Player.FuelMax(c.P)) {
@@ -248,7 +247,7 @@ namespace GameServer
 			if (!Player.Pay(c.P, 0, REFUEL_PRICE)) {
 				return c.Fail(ERROR_COIN_SHORTAGE);
 			}
-			Player.SetFuel(c.P, Player.FuelMax(c.P));
+			Player.SetFuel(c.P, Player.Fuel(c.P) + Player.FuelMax(c.P));
 			JsonData r = Obj("AGRefuelResult");
 			r["fuel"] = Player.FuelData(c.P);
 			r["user_admin"] = c.P["user_admin"];
@@ -572,7 +571,7 @@ namespace GameServer
 		}
 
 		/// <summary>[session, character, material, skill slot]: the slot's skill one level up (as far as
-		/// character_skill_lvdata.json goes); the material is used up.</summary>
+		/// character_skill_lvdata.json goes: its data[lv], level 0 first); the material is used up.</summary>
 		static JsonData CharaSkillUp(Call c)
 		{
 			int slot = c.I(3);
@@ -584,7 +583,7 @@ namespace GameServer
 			if (skill == 0) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			if (lv >= Table("character_skill_lvdata.json")[skill]["data"].Count) {
+			if (lv >= Table("character_skill_lvdata.json")[skill]["data"].Count - 1) {
 				return c.Fail(ERROR_MAX_CUSTOM_LEVEL);
 			}
 			tar["item_para_3_" + slot] = lv + 1;

@@ -143,7 +143,7 @@ namespace GameServer
 	}
 
 	/// <summary>Renting tanks: a player registers a tank with a character and a price (register_info);
-	/// another pays that price to its owner (rental_income, paid out at the owner's next garage).</summary>
+	/// another pays that price to its owner (rental_income, paid out at the owner's next login).</summary>
 	static class Rental
 	{
 		// [session, user_set_id, character serial, price]
@@ -153,7 +153,7 @@ namespace GameServer
 			if (frame == null || Player.Part(c.P, c.I(2)) == null || c.I(3) < 0) {
 				return c.Fail(ERROR_DATA_MISMATCH);
 			}
-			int[] fitted = frame.Keys.Where(k => k.StartsWith("set_user_") || k.StartsWith("set_chassis_hole_")).Select(k => Int(frame[k])).Concat(new[] { c.I(2) }).ToArray();
+			int[] fitted = frame.Keys.Where(k => k.StartsWith("set_user_") || k.StartsWith("set_chassis_hole_")).Select(k => Int(frame[k])).Concat(new[] { c.I(2) }).Where(v => v > 0).ToArray();
 			JsonData r = Obj("AGAnotherRental");
 			r["set_frame"] = frame;
 			r["parts_list"] = Arr(Each(c.P["parts_list"]).Where(x => fitted.Contains(Int(x["user_item_serial"])) || fitted.Contains(Int(x["parent_item_serial"]))));
@@ -163,14 +163,16 @@ namespace GameServer
 			return r;
 		}
 
-		// [session, type (1 friends, 2 all), min_money, max_money]: other players' registered tanks within the price range.
+		// [session, type (1 friends, 2 all), min_money, max_money]: other players' registered tanks within the price range; none found is
+		// an error, as Friend.Search's.
 		static JsonData Search(Call c)
 		{
 			int min = c.I(2), max = c.I(3);
 			int[] friends = Each(c.P["friends"]).Where(f => Int(f["status"]) == 1).Select(f => Int(f["user_id"])).ToArray();
-			return Arr(Players().Where(id => id != Int(c.P["user_id"]) && (c.I(1) != 1 || friends.Contains(id))).Select(Load)
+			JsonData found = Arr(Players().Where(id => id != Int(c.P["user_id"]) && (c.I(1) != 1 || friends.Contains(id))).Select(Load)
 				.Where(o => o["register_info"] != null && Int(o["register_info"]["gold"]) >= min && (max <= 0 || Int(o["register_info"]["gold"]) <= max))
 				.Select(o => Friend_Of(c.P, o)));
+			return found.Count == 0 ? c.Fail(ERROR_TARGET_NOT_FOUND) : found;
 		}
 
 		static JsonData Friend_Of(JsonData p, JsonData o)

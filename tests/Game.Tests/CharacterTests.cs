@@ -106,8 +106,9 @@ public class CharacterListTests : CharacterTests, IClassFixture<StartFixture>
 		{
 			Assert.True(Row(name).Success, name);
 		}
-		// Its first skill's details.
+		// Its first skill's details: Lv 2's value (character_skill_lvdata.json's data[2]).
 		Assert.True(f.TapUntil(() => f.TextOf("charapage_skillname01L") == "ねらいうち", "T_btn_charagamen_skill01"), f.Host.Show());
+		Assert.Contains("威力が12%上がる", f.TextOf("charapage_skilltext01"));
 		// A tap closes it; the key locks the hunter: the list's record of it says so and the server keeps it.
 		f.Host.Tap(10, 10);
 		f.Until(() => false, 30);
@@ -116,6 +117,9 @@ public class CharacterListTests : CharacterTests, IClassFixture<StartFixture>
 		Assert.True(f.Until(() => AGAPI.m_request_count == 0, 300));
 		Assert.NotEqual(0, (int)Part(f.State(), s[2])["possess_flag"] & 2);
 		Assert.Equal(0, (int)Part(f.State(), s[0])["possess_flag"] & 2);
+		// The soldier's row gives his job (character.json's job as GDChara.JobName reads it).
+		Match m = Row("ソルジャー");
+		Assert.Contains("list03_charajob (" + m.Groups[1] + ", " + m.Groups[2] + ") \"ソルジャー\"", f.Host.Show());
 	}
 }
 
@@ -197,10 +201,11 @@ public class CharacterSkillLevelUpTests : CharacterTests, IClassFixture<StartFix
 	[Fact]
 	public void J23TheSoldierRaisesTheHuntersFirstSkill()
 	{
-		int[] s = ToCharacters();
+		// The hunter's ねらいうち at Lv 9, to the last level (10; character_skill_lvdata.json's data[10]).
+		int[] s = ToCharacters(p => p["parts_list"][p["parts_list"].Count - 1]["item_para_3_0"] = 9);
 		Tap("T_btn_tokugilvup_s", () => f.Shows("T_jyodan_slct_mae"));
 		f.Until(() => false, 60);
-		// The skill: its first slot (ねらいうち Lv 2).
+		// The skill: its first slot.
 		f.Host.TapObject("T_jyodan_slct_mae");
 		f.Until(() => false, 60);
 		f.Host.TapObject("T_btn_tokugilvup_tokugisentaku_skill01");
@@ -210,12 +215,13 @@ public class CharacterSkillLevelUpTests : CharacterTests, IClassFixture<StartFix
 		f.Until(() => false, 60);
 		TapRow("ソルジャー");
 		Assert.True(f.Until(() => !f.Shows("list_charajoblimit_area"), 300), f.Host.Show());
+		Assert.Equal("狙いすました一撃で、威力が26%上がる。", f.TextOf("charapage_skilltext01"));
 		// Rare materials ask first; then Custom.CharaSkillUp and its effect.
 		Tap("T_btn_tokugilvup_tokugilvup", () => f.Shows("T_btn_dialog_ok"));
 		Tap("T_btn_dialog_ok", () => f.TextOf("mozi_skill_up") != null);
 		Assert.Equal("特技「ねらいうち」のレベルが上昇した！", f.TextOf("mozi_skill_up"));
 		LitJson.JsonData state = f.State();
-		Assert.Equal(3, (int)Part(state, s[2])["item_para_3_0"]);
+		Assert.Equal(10, (int)Part(state, s[2])["item_para_3_0"]);
 		Assert.Null(Part(state, s[0]));
 		// The effect ends: its camera goes and touches come back.
 		TapSpace(() => f.Shows("T_jyodan_slct_mae") && !f.Shows("for Gousei"));

@@ -100,9 +100,10 @@ public class GarageTopTests : IClassFixture<StartFixture>
 		LitJson.JsonData s = f.State();
 		Assert.Equal(gold + 300, (int)s["user_admin"]["gold"]);
 		Assert.Equal(0, (int)s["rental_income"]);
-		// Closing it (476) goes on to the garage top.
+		// Closing it (476) goes on to the garage top, whose gold holds the income (paid at the login).
 		Assert.True(f.TapUntil(() => f.TextOf("text_title") == null, "T_btn_loginbonus_toziru"));
 		Assert.True(f.Until(() => f.Shows("T_btn_news")), string.Join("\n", f.Host.Errors));
+		Assert.Equal((gold + 300).ToString(), f.TextOf("coin_g"));
 	}
 
 	[Fact]

@@ -16,9 +16,9 @@ public class RentalTests : IClassFixture<StartFixture>
 
 	/// <summary>A new player past the tutorial by this name and experience, with his first character (as Tutorial.SetGender
 	/// gives it).</summary>
-	void Player(string name, int exp)
+	void Player(string name, int exp, Action<LitJson.JsonData> edit = null)
 	{
-		f.Player(p => { p["user_name"] = name; p["user_admin"]["exp"] = exp; });
+		f.Player(p => { p["user_name"] = name; p["user_admin"]["exp"] = exp; edit?.Invoke(p); });
 	}
 
 	/// <summary>The team menu from the garage top (the garage menu's team button), then its button in the slot until cond
@@ -32,9 +32,14 @@ public class RentalTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J35APlayerLendsHisVehicleAnotherBorrowsAndReturnsIt()
 	{
-		// ALPHA (class 8) registers his first team's vehicle for rent at a price he sets on the slider.
-		Player("ALPHA", 700);
+		// ALPHA (class 8), with a spare engine, finds no tank to borrow: the server's error, and the search stays.
+		Player("ALPHA", 700, p => { LitJson.JsonData spare = LitJson.JsonMapper.ToObject(p["parts_list"][1].ToJson()); spare["user_item_serial"] = 900; p["parts_list"].Add(spare); });
 		int a = UserWork.UserId;
+		Assert.True(Menu(2, () => f.Shows("T_btn_rtank_kensaku")), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("対象が見つかりません。"), "T_btn_rtank_kensaku"), f.Log());
+		Assert.True(f.TapUntil(() => !f.Shows("対象が見つかりません。") && f.Shows("T_btn_rtank_kensaku"), "T_btn_close"), f.Log());
+		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_1pageback"), f.Log());
+		// He registers his first team's vehicle for rent at a price he sets on the slider.
 		Assert.True(Menu(1, () => f.Shows("T_btn_rtank_ok")), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_slidebar_rental"), "T_gedan_slct_ato"), f.Log());
 		// The dialog's opening ends before its slider takes a touch.
@@ -51,6 +56,7 @@ public class RentalTests : IClassFixture<StartFixture>
 		LitJson.JsonData lent = f.State()["register_info"];
 		Assert.Equal(price, (int)lent["gold"]);
 		Assert.Equal((int)f.State()["team"][0]["set_character_1"], (int)lent["set_chara_serial"]);
+		Assert.DoesNotContain("\"user_item_serial\":900", lent["parts_list"].ToJson());
 		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_close"), f.Log());
 
 		// BETA searches all players' tanks in the default price range: ALPHA's; he borrows it for an hour.

@@ -63,9 +63,11 @@ public class ShopTests : IClassFixture<StartFixture>
 		Assert.True(f.Until(() => f.TextOf("text_charge_bunsi") == "3" && f.TextOf("text_charge_bunbo") == max), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		Assert.True(f.TapUntil(() => f.Shows("プラチナコインを10消費して"), "T_btn_nenryo_decide"));
 		Assert.True(f.TapUntil(() => f.Shows("燃料を回復しました。"), "T_btn_dialog_ok"), f.Host.Show() + string.Join("\n", f.Host.Errors));
-		Assert.Equal(max, f.TextOf("text_charge_bunsi"));
+		// A tank more, as the confirm dialog says: past the tank's size.
+		string more = (3 + UserWork.GetFuelMax()).ToString();
+		Assert.Equal(more, f.TextOf("text_charge_bunsi"));
 		LitJson.JsonData s = f.State();
-		Assert.Equal(max, s["fuel"].ToString());
+		Assert.Equal(more, s["fuel"].ToString());
 		Assert.Equal(5, (int)s["user_admin"]["platinum_coin_free"]);
 		Assert.True(f.TapUntil(() => !f.Shows("燃料を回復しました。"), "T_btn_close"));
 		// A full tank: the screen says so and asks the server nothing.

@@ -116,6 +116,7 @@ public class WarehouseTests : IClassFixture<StartFixture>
 		// One sold: Shop.SellItem.
 		Assert.True(f.TapUntil(() => f.TextOf("num_item_slide02") == "3", "T_btn_2L_baikyaku"));
 		Assert.Equal("1", f.TextOf("num_item_pcs"));
+		Assert.True(f.Shows("選択したアイテムを売却します。"));
 		Assert.True(f.TapUntil(() => f.TextOf("list06_sokoitem_listitemnum02") == "2", "T_btn_shop_item_buy_decide"));
 		LitJson.JsonData p = f.State();
 		Assert.Equal(gold + price, (int)p["user_admin"]["gold"]);
