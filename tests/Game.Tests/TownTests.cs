@@ -98,14 +98,14 @@ public class TownTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J34EncyclopediaTabsListThePlayersZukan()
 	{
-		// The zukan holds the buggy (15), the soldier (26, job 0) and the mechanic (27, job 1).
-		ToTown(p => { p["item_zukan"] = LitJson.JsonMapper.ToObject("[15, 26, 27]"); });
+		// The zukan holds the buggy (15), the hunter (28, job 0) and the mechanic (27, job 1).
+		ToTown(p => { p["item_zukan"] = LitJson.JsonMapper.ToObject("[15, 28, 27]"); });
 		Assert.True(TapSlot(2, () => f.Shows("チャレンジセンターでは")), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		f.Until(() => false, 30);
 		// The parts tab first, on its chassis list.
 		Assert.True(TapSlot(1, () => f.TextOf("list03_soubihenkouparts") == "バギー"), f.Host.Show() + string.Join("\n", f.Host.Errors));
-		// The characters tab, on its first job's list: the soldier, not the mechanic.
-		Assert.True(f.TapUntil(() => f.TextOf("list03_charaname") == "ソルジャー", "T_btn_charengsenter_zukan_charatab"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// The characters tab, on its first job's list: the hunter, not the mechanic.
+		Assert.True(f.TapUntil(() => f.TextOf("list03_charaname") == "ハンター", "T_btn_charengsenter_zukan_charatab"), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		Assert.False(f.Shows("メカニック"));
 		Assert.True(f.TapUntil(() => f.TextOf("list03_charaname") == "メカニック", "T_btn_list_tab02"), f.Host.Show() + string.Join("\n", f.Host.Errors));
 	}
