@@ -632,7 +632,7 @@ public class Server
 	// Android bundle専用
 	public IEnumerator LoadCacheObj(string name, string pack = null)
 	{
-		string file_name = pack;
+		string file_name = pack ?? name;
 
 		// ダウンロード
 		using(WWW www = WWW.LoadFromCacheOrDownload(URL_BUNDLE_ANDROID() + file_name + EXT_BUNDLE(), 0)){
@@ -663,7 +663,7 @@ public class Server
 	// ロードから生成するまでの処理が重すぎるケースで並列化
 	public IEnumerator LoadCacheObjNotIns(string name, string pack = null)
 	{
-		string file_name = pack;
+		string file_name = pack ?? name;
 
 		// ダウンロード
 		using(WWW www = UnityEngine.WWW.LoadFromCacheOrDownload(URL_BUNDLE_ANDROID() + file_name + EXT_BUNDLE(), 0)){

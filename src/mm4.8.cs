@@ -2265,8 +2265,8 @@ public partial class mm4 {
             kekka = (int) DMG_KEKKA.DMG_KEKKA_SYA_TAIHA;
             break;
         default:
-            taosita_count(atk, fad);
             mons_sini_set(fad);
+            taosita_count(atk, fad);
             kekka = (int) DMG_KEKKA.DMG_KEKKA_SIBOU;
             break;
         }
@@ -2278,12 +2278,15 @@ public partial class mm4 {
     }
 
     /// <summary>
-    /// Counts a defeated enemy for the winners: its exp goes to ࢁࣁ and its gold to fao.
+    /// Counts a defeated enemy for the winners: its exp goes to ࢁࣁ and its gold to fao, the kill
+    /// to the map's log and its drops are drawn.
     /// </summary>
     public static void taosita_count(SB_ATK atk, int index) {
         if (btl_para[index].grp != 0 && btl_para[index].type >= 3) {
             ࢁࣁ += btl_para[index].exp;
             fao += btl_para[index].gold;
+            Map.AddEnemyDestroyLog(btl_para[index].no, btl_para[index].kira);
+            drop_check(index);
         }
     }
 

@@ -257,7 +257,21 @@ namespace GameServer
 			}
 			p["user_card"] = Arr(Each(h["user_card"]).Where(x => Int(x["card_row"]) != 0).Select(x => { x["__class"] = "AGCard"; return x; }));
 			JsonData monsters = Table("monster.json");
-			JsonData log = h["quest_log"];
+			JsonData log = h["quest_log"], d = p["map_start"]["map_detail"];
+			int lv = Player.Level(p), max = Player.FuelMax(p), fuel = Player.Fuel(p);
+			// The gold found on the squares reached (a box's or a trader's; a metal detector's where it searched) and the
+			// enemies' drops.
+			JsonData[] passed = Each(log == null ? null : log["passing_mass"]).ToArray();
+			Func<JsonData, bool> reached = x => passed.Any(m => Int(m["quest_map_mass_id"]) == Int(x["quest_map_mass_id"]));
+			Func<JsonData, bool> searched = x => passed.Any(m => Int(m["quest_map_mass_id"]) == Int(x["quest_map_mass_id"]) && m["is_find"] != null);
+			foreach (JsonData x in Each(d["mass_drop_list"]).Where(reached).Concat(Each(d["find_mass"]).Where(searched))) {
+				if (Int(x["item_id"]) == Player.GOLD) {
+					Add(a, "gold", Int(x["item_count"]));
+				}
+			}
+			foreach (JsonData x in Each(log == null ? null : log["enemy_drop"])) {
+				Player.Give(p, Int(x["item_id"]), Int(x["item_count"]));
+			}
 			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"])) {
 				int m = Int(e["monster_id"]), n = Int(e["destroy_count"]);
 				if (m < monsters.Count) {
@@ -286,6 +300,11 @@ namespace GameServer
 				int progress = p["quest_progress"].ContainsKey(key) ? Int(p["quest_progress"][key]) : 0;
 				p["quest_progress"][key] = Int(quest["category"]) <= STORY ? 1 : Math.Min(100, progress + 1);
 				Add(p["glory"], "quest_clear", 1);
+			}
+			// A level up fills the fuel (CUiMapResultLevelupNormal): the fuel, the new maximum and what the maximum grew by,
+			// unless the fuel was over the old maximum.
+			if (Player.Level(p) > lv && fuel <= max) {
+				Player.SetFuel(p, fuel + Player.FuelMax(p) * 2 - max);
 			}
 			p["map_start"] = null;
 			JsonData r = Obj("AGMapResult");

@@ -91,21 +91,36 @@ public class MapTests : IClassFixture<StartFixture>
 		List<Vector2> sq = ToMap();
 		LitJson.JsonData before = f.State();
 		LitJson.JsonData box = OpenBox(sq);
+		// The encounter two squares back: the battle won, its exp and gold (and the kills) kept for the map's result; the
+		// map again, centred on the tank.
+		Tap(sq[1]);
+		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_btlrs_next"), "T_btn_battlego"), f.Log());
+		int exp = int.Parse(f.TextOf("num_btl_pt"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
+		Assert.True(f.Until(() => Squares().Count >= 9 && f.Shows("T_btn_tn_menu")));
+		f.Until(() => false, 60);
+		sq = Squares();
 		QUEST_DATA quest = DATA.QUEST_DATA[1];
-		// The goal next to the box: the clear, then the results: exp and gold got, the level up, the clear reward, no loot.
+		// The goal next to the box: the clear, then the results: exp and gold got, the gold held (the box's, the battle's),
+		// the level up with its fuel, the clear reward, no loot.
 		Tap(sq[8]);
 		Assert.True(f.Until(() => f.TextOf("num_maprs_pt") != null, 3000));
 		Assert.Equal(quest.get_exp.ToString(), f.TextOf("num_maprs_pt"));
 		Assert.Equal(quest.get_gold.ToString(), f.TextOf("num_maprs_G"));
+		int gold = int.Parse(f.TextOf("num_maprs_gold_syo"));
 		Assert.True(f.TapUntil(() => f.TextOf("class_new_num") == "2", "T_btn_maprs_next"));
+		int fuel = int.Parse(f.TextOf("nenryou_new_num_bunshi"));
 		Assert.True(f.TapUntil(() => f.TextOf("text_dropitem") == DATA.GetItemText((ushort)quest.special_reward_1_item_id, (uint)quest.special_reward_1_count), "T_btn_maprs_next"));
 		Assert.True(f.TapUntil(() => f.TextOf("text_shippai") == "戦利品なし", "T_btn_maprs_next"));
 		// Map.Result, Map.GetList; the last story quest says so; then the garage.
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_close"), "T_btn_maprs_garage"));
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_close"));
 		LitJson.JsonData p = f.State();
-		Assert.Equal((int)before["user_admin"]["exp"] + quest.get_exp, (int)p["user_admin"]["exp"]);
-		Assert.Equal((int)before["user_admin"]["gold"] + quest.get_gold, (int)p["user_admin"]["gold"]);
+		Assert.Equal((int)before["user_admin"]["exp"] + quest.get_exp + exp, (int)p["user_admin"]["exp"]);
+		Assert.Equal(gold + quest.get_gold, (int)p["user_admin"]["gold"]);
+		Assert.Equal(fuel, (int)p["fuel"]);
+		Assert.NotEqual(0, p["monster_zukan"].Count);
 		Assert.Equal(1, (int)p["quest_progress"]["1"]);
 		Assert.Equal(Count(before["item_list"], "item_id", (int)box["item_id"]) + (int)box["item_count"], Count(p["item_list"], "item_id", (int)box["item_id"]));
 		Assert.Equal(Count(before["parts_list"], "item_no", quest.special_reward_1_item_id) + 1, Count(p["parts_list"], "item_no", quest.special_reward_1_item_id));
