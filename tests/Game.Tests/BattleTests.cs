@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +73,11 @@ public class BattleTests : IClassFixture<StartFixture>
 		Assert.True(TapUntilShown("T_btn_btlrs_next", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
 		Assert.Equal("70", f.TextOf("num_btl_pt"));
 		Assert.Equal("140", f.TextOf("num_btl_G"));
+		// A monster dropped a recovery capsule (the map's enemy table, seed 7): its box flies to the result's first place. The
+		// kills and the drop are logged for the map's result.
+		Assert.True(f.Until(() => f.TextOf("dropitemname01") == "回復カプセル"), f.Log());
+		Assert.Equal(3, GL.m_map.m_enemy_drop_result[0].item_id);
+		Assert.Equal(5, GL.m_map.m_enemy_destroy.Sum(d => d.destroy_count));
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
 		Assert.Equal(exp + 70, new valnetor.GDChara(serial).Experience);
 		Assert.Equal(1, GL.m_map.m_btl_result[GL.m_map.m_btl_result.Count - 1].result);
