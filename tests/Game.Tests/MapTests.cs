@@ -28,11 +28,11 @@ public class MapTests : IClassFixture<StartFixture>
 
 	/// <summary>A player past the tutorial with its first character (as Tutorial.SetGender gives it) sorties on
 	/// quest 1: Map.Start, then the scene Map with its squares on screen.</summary>
-	List<Vector2> ToMap(Action<LitJson.JsonData> edit = null)
+	List<Vector2> ToMap(Action<LitJson.JsonData> edit = null, int quest = 1)
 	{
 		f.Player(edit);
-		GL.m_map.m_quest_id = 1;
-		Assert.True(f.Api(AGAPI.Map.Start(1, UserWork.CurrentTeamId).WaitForAPI()));
+		GL.m_map.m_quest_id = quest;
+		Assert.True(f.Api(AGAPI.Map.Start(quest, UserWork.CurrentTeamId).WaitForAPI()));
 		UT.ChangeScene("Map", false);
 		Assert.True(f.Until(() => Squares().Count >= 9 && f.Shows("T_btn_tn_menu")));
 		f.Until(() => false, 60);
@@ -125,6 +125,14 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal(Count(before["item_list"], "item_id", (int)box["item_id"]) + (int)box["item_count"], Count(p["item_list"], "item_id", (int)box["item_id"]));
 		Assert.Equal(Count(before["parts_list"], "item_no", quest.special_reward_1_item_id) + 1, Count(p["parts_list"], "item_no", quest.special_reward_1_item_id));
 		Assert.Null(p["map_start"]);
+		// J16's wanted quest (quest 3, a daily) cleared the same way: the capture result first, the wanted's name and reward.
+		sq = ToMap(null, 3);
+		OpenBox(sq);
+		Tap(sq[8]);
+		Assert.True(f.Until(() => f.TextOf("wanted_G1") != null, 3000), f.Log());
+		Assert.Equal(DATA.QUEST_DATA[3].wanted_name, f.TextOf("wanted_name"));
+		Assert.Equal(DATA.QUEST_DATA[3].get_gold.ToString(), f.TextOf("wanted_G1"));
+		Assert.True(f.TapUntil(() => f.TextOf("num_maprs_G") == DATA.QUEST_DATA[3].get_gold.ToString(), "T_btn_btlrs_next001_ui"), f.Log());
 	}
 
 	[Fact]
