@@ -171,6 +171,11 @@ public class MapTests : IClassFixture<StartFixture>
 			// Status: the team formation to look at, its name and strength; back to the menu.
 			Assert.True(f.TapUntil(() => f.TextOf("text_teamname") == UserWork.CurrentTeam.name, "T_btn_maptop_tuyosa"));
 			Assert.Equal(UserWork.calcTeamCombatPower().ToString(), f.TextOf("text_teamsentounum"));
+			// The slot's character (its upper touch area): its page with its title and name and level; back to the formation.
+			valnetor.GDChara c = new valnetor.GDChara(UserWork.CurrentTeam.member[0]);
+			Assert.True(f.TapUntil(() => f.TextOf("rental_chara_katagaki") == c.Title + c.Name, "cursor_ue"), f.Log());
+			Assert.Equal(c.Level.ToString(), f.TextOf("rental_chara_Lvnum"));
+			Assert.True(f.TapUntil(() => f.TextOf("text_teamname") != null, "T_btn_1pageback"));
 			Assert.True(f.TapUntil(() => !f.Shows("text_teamname"), "T_btn_1pageback"));
 			// Items: the ticket's card; selected, then flicked up: UserWork.UseTicket, the server's ticket runs.
 			Assert.True(f.TapUntil(() => f.TextOf("itemname") == "経験値アップチケット", "T_btn_maptop_item"));
