@@ -133,6 +133,13 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal(DATA.QUEST_DATA[3].wanted_name, f.TextOf("wanted_name"));
 		Assert.Equal(DATA.QUEST_DATA[3].get_gold.ToString(), f.TextOf("wanted_G1"));
 		Assert.True(f.TapUntil(() => f.TextOf("num_maprs_G") == DATA.QUEST_DATA[3].get_gold.ToString(), "T_btn_btlrs_next001_ui"), f.Log());
+		// A search quest (quest 2) cleared: after the exp and gold its mastery, 1 point of the 3 of its highest step.
+		sq = ToMap(null, 2);
+		OpenBox(sq);
+		Tap(sq[8]);
+		Assert.True(f.Until(() => f.TextOf("num_maprs_pt") != null, 3000));
+		Assert.True(f.TapUntil(() => f.TextOf("jyukurennum_bunshi") == "1", "T_btn_maprs_next"), f.Log());
+		Assert.Equal("3", f.TextOf("jyukurennum_bunbo"));
 	}
 
 	[Fact]
