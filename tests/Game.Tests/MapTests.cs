@@ -28,11 +28,11 @@ public class MapTests : IClassFixture<StartFixture>
 
 	/// <summary>A player past the tutorial with its first character (as Tutorial.SetGender gives it) sorties on
 	/// quest 1: Map.Start, then the scene Map with its squares on screen.</summary>
-	List<Vector2> ToMap(Action<LitJson.JsonData> edit = null)
+	List<Vector2> ToMap(Action<LitJson.JsonData> edit = null, int quest = 1)
 	{
 		f.Player(edit);
-		GL.m_map.m_quest_id = 1;
-		Assert.True(f.Api(AGAPI.Map.Start(1, UserWork.CurrentTeamId).WaitForAPI()));
+		GL.m_map.m_quest_id = quest;
+		Assert.True(f.Api(AGAPI.Map.Start(quest, UserWork.CurrentTeamId).WaitForAPI()));
 		UT.ChangeScene("Map", false);
 		Assert.True(f.Until(() => Squares().Count >= 9 && f.Shows("T_btn_tn_menu")));
 		f.Until(() => false, 60);
@@ -91,25 +91,55 @@ public class MapTests : IClassFixture<StartFixture>
 		List<Vector2> sq = ToMap();
 		LitJson.JsonData before = f.State();
 		LitJson.JsonData box = OpenBox(sq);
+		// The encounter two squares back: the battle won, its exp and gold (and the kills) kept for the map's result; the
+		// map again, centred on the tank.
+		Tap(sq[1]);
+		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_btlrs_next"), "T_btn_battlego"), f.Log());
+		int exp = int.Parse(f.TextOf("num_btl_pt"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
+		Assert.True(f.Until(() => Squares().Count >= 9 && f.Shows("T_btn_tn_menu")));
+		f.Until(() => false, 60);
+		sq = Squares();
 		QUEST_DATA quest = DATA.QUEST_DATA[1];
-		// The goal next to the box: the clear, then the results: exp and gold got, the level up, the clear reward, no loot.
+		// The goal next to the box: the clear, then the results: exp and gold got, the gold held (the box's, the battle's),
+		// the level up with its fuel, the clear reward, no loot.
 		Tap(sq[8]);
 		Assert.True(f.Until(() => f.TextOf("num_maprs_pt") != null, 3000));
 		Assert.Equal(quest.get_exp.ToString(), f.TextOf("num_maprs_pt"));
 		Assert.Equal(quest.get_gold.ToString(), f.TextOf("num_maprs_G"));
+		int gold = int.Parse(f.TextOf("num_maprs_gold_syo"));
 		Assert.True(f.TapUntil(() => f.TextOf("class_new_num") == "2", "T_btn_maprs_next"));
+		int fuel = int.Parse(f.TextOf("nenryou_new_num_bunshi"));
 		Assert.True(f.TapUntil(() => f.TextOf("text_dropitem") == DATA.GetItemText((ushort)quest.special_reward_1_item_id, (uint)quest.special_reward_1_count), "T_btn_maprs_next"));
 		Assert.True(f.TapUntil(() => f.TextOf("text_shippai") == "戦利品なし", "T_btn_maprs_next"));
 		// Map.Result, Map.GetList; the last story quest says so; then the garage.
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_close"), "T_btn_maprs_garage"));
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_close"));
 		LitJson.JsonData p = f.State();
-		Assert.Equal((int)before["user_admin"]["exp"] + quest.get_exp, (int)p["user_admin"]["exp"]);
-		Assert.Equal((int)before["user_admin"]["gold"] + quest.get_gold, (int)p["user_admin"]["gold"]);
+		Assert.Equal((int)before["user_admin"]["exp"] + quest.get_exp + exp, (int)p["user_admin"]["exp"]);
+		Assert.Equal(gold + quest.get_gold, (int)p["user_admin"]["gold"]);
+		Assert.Equal(fuel, (int)p["fuel"]);
+		Assert.NotEqual(0, p["monster_zukan"].Count);
 		Assert.Equal(1, (int)p["quest_progress"]["1"]);
 		Assert.Equal(Count(before["item_list"], "item_id", (int)box["item_id"]) + (int)box["item_count"], Count(p["item_list"], "item_id", (int)box["item_id"]));
 		Assert.Equal(Count(before["parts_list"], "item_no", quest.special_reward_1_item_id) + 1, Count(p["parts_list"], "item_no", quest.special_reward_1_item_id));
 		Assert.Null(p["map_start"]);
+		// J16's wanted quest (quest 3, a daily) cleared the same way: the capture result first, the wanted's name and reward.
+		sq = ToMap(null, 3);
+		OpenBox(sq);
+		Tap(sq[8]);
+		Assert.True(f.Until(() => f.TextOf("wanted_G1") != null, 3000), f.Log());
+		Assert.Equal(DATA.QUEST_DATA[3].wanted_name, f.TextOf("wanted_name"));
+		Assert.Equal(DATA.QUEST_DATA[3].get_gold.ToString(), f.TextOf("wanted_G1"));
+		Assert.True(f.TapUntil(() => f.TextOf("num_maprs_G") == DATA.QUEST_DATA[3].get_gold.ToString(), "T_btn_btlrs_next001_ui"), f.Log());
+		// A search quest (quest 2) cleared: after the exp and gold its mastery, 1 point of the 3 of its highest step.
+		sq = ToMap(null, 2);
+		OpenBox(sq);
+		Tap(sq[8]);
+		Assert.True(f.Until(() => f.TextOf("num_maprs_pt") != null, 3000));
+		Assert.True(f.TapUntil(() => f.TextOf("jyukurennum_bunshi") == "1", "T_btn_maprs_next"), f.Log());
+		Assert.Equal("3", f.TextOf("jyukurennum_bunbo"));
 	}
 
 	[Fact]
@@ -148,6 +178,11 @@ public class MapTests : IClassFixture<StartFixture>
 			// Status: the team formation to look at, its name and strength; back to the menu.
 			Assert.True(f.TapUntil(() => f.TextOf("text_teamname") == UserWork.CurrentTeam.name, "T_btn_maptop_tuyosa"));
 			Assert.Equal(UserWork.calcTeamCombatPower().ToString(), f.TextOf("text_teamsentounum"));
+			// The slot's character (its upper touch area): its page with its title and name and level; back to the formation.
+			valnetor.GDChara c = new valnetor.GDChara(UserWork.CurrentTeam.member[0]);
+			Assert.True(f.TapUntil(() => f.TextOf("rental_chara_katagaki") == c.Title + c.Name, "cursor_ue"), f.Log());
+			Assert.Equal(c.Level.ToString(), f.TextOf("rental_chara_Lvnum"));
+			Assert.True(f.TapUntil(() => f.TextOf("text_teamname") != null, "T_btn_1pageback"));
 			Assert.True(f.TapUntil(() => !f.Shows("text_teamname"), "T_btn_1pageback"));
 			// Items: the ticket's card; selected, then flicked up: UserWork.UseTicket, the server's ticket runs.
 			Assert.True(f.TapUntil(() => f.TextOf("itemname") == "経験値アップチケット", "T_btn_maptop_item"));
