@@ -318,6 +318,12 @@ public class InputManager : Singleton<InputManager>
 			foreach(RaycastHit h in hits)
 			{
 				GameObject obj	= h.collider.gameObject;
+				// A T_ part without a button of its own is its parent button's touch area (UT.AddTouchCollider).
+				Transform up	= obj.transform.parent;
+				if(obj.name.StartsWith("T_") && obj.GetComponent<ControlButton>() == null && up != null && up.GetComponent<ControlButton>() != null)
+				{
+					obj	= up.gameObject;
+				}
 				if(!m_touch_list.Contains(obj))
 				{
 					m_touch_list.Add(obj);

@@ -74,8 +74,12 @@ public class TownTests : IClassFixture<StartFixture>
 		f.Until(() => false, 30);
 		Assert.True(TapSlot(0, () => f.TextOf("text_mozi_challenge") == "モンスターを10体倒せ"), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		Assert.Equal("4", f.TextOf("text_num_tassei_bunshi"));
-		// The reached hunt comes checked: its reward goes to the present box.
-		Assert.True(f.TapUntil(() => f.Shows("チャレンジハント報酬として"), "T_btn_challecenter_challehant_ikkatu"), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// A hunt not reached takes no touch; the reached one comes checked: its reward alone goes to the present box.
+		Match row = Regex.Match(f.Host.Show(), "text_mozi_challenge \\((\\d+), (\\d+)\\) \"モンスターを10体倒せ\"");
+		f.Host.Tap(int.Parse(row.Groups[1].Value), int.Parse(row.Groups[2].Value) - 30);
+		f.Until(() => false, 60);
+		f.Host.TapObject("T_btn_challecenter_challehant_ikkatu");
+		Assert.True(f.Until(() => f.Shows("チャレンジハント報酬として")), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		LitJson.JsonData s = f.State();
 		Assert.Equal(presents + 1, s["present"].Count);
 		Assert.Equal(59, (int)s["present"][presents]["item_id"]);

@@ -59,11 +59,18 @@ public class VehicleTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_shinki_omakase"), "T_btn_1C_omakase"));
 		// Let the parts be picked: the same button now asks for the name.
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_omakase"), "T_btn_shinki_omakase"));
-		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_toroku"), "T_btn_1C_omakase"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_garage_dialog_touroku"), "T_btn_1C_omakase"));
+		// The dialog's check: with the name emptied the register button takes no touch.
+		Assert.True(f.TapUntil(() => TouchScreenKeyboard.current != null, "T_textarea"));
+		f.Host.Text("");
+		Assert.True(f.Until(() => f.TextOf("textarea_mess") == ""));
+		f.Host.TapObject("T_btn_garage_dialog_touroku");
+		f.Until(() => false, 60);
+		Assert.True(f.Shows("T_btn_garage_dialog_touroku") && f.State()["set_frame"].Count == 1);
 		Assert.True(f.TapUntil(() => TouchScreenKeyboard.current != null, "T_textarea"));
 		f.Host.Text("二号車");
 		Assert.True(f.Until(() => f.TextOf("textarea_mess") == "二号車"));
-		Assert.True(f.TapUntil(() => !f.Shows("T_btn_dialog_toroku"), "T_btn_dialog_toroku"));
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_garage_dialog_touroku"), "T_btn_garage_dialog_touroku"));
 		Assert.True(f.Until(() => AGAPI.m_request_count == 0 && f.State()["set_frame"].Count == 2), string.Join("\n", f.Host.Errors));
 		LitJson.JsonData set = f.State()["set_frame"][1];
 		Assert.Equal("二号車", (string)set["set_name"]);

@@ -37,10 +37,13 @@ public class WarehouseTests : IClassFixture<StartFixture>
 		TapRow(fitted);
 		Assert.True(f.Until(() => f.Shows("この項目は選択できません。"), 300));
 		Assert.True(f.TapUntil(() => !f.Shows("この項目は選択できません。"), "T_btn_close"));
+		// Nothing chosen: the sell button takes no touch.
+		f.Host.TapObject("T_btn_2R_baikyaku");
+		Assert.False(f.Until(() => f.Shows("売価は"), 60));
 		// The spare: its price, the question, then Shop.SellParts.
 		TapRow(spare);
 		int price = int.Parse(f.TextOf("text_urinenum"));
-		Assert.True(f.TapUntil(() => f.Shows("売価は" + price + "Ｇ"), "T_btn_baikyaku"));
+		Assert.True(f.TapUntil(() => f.Shows("売価は" + price + "Ｇ"), "T_btn_2R_baikyaku"));
 		Assert.True(f.TapUntil(() => !f.Shows("売価は"), "T_btn_dialog_ok"));
 		Assert.True(f.Until(() => f.State()["parts_list"].Count == before["parts_list"].Count - 1, 600));
 		LitJson.JsonData p2 = f.State();
