@@ -82,7 +82,7 @@ public class InputManager : Singleton<InputManager>
 	static GameObject		m_touch_obj;
 	static GameObject		m_start_obj;
 	static GameObject		m_direct_obj;
-	static GameObject		m_chk_obj;
+	static List<GameObject>	m_chk_obj	= new List<GameObject>();
 	static List<GameObject>	m_touch_list	= new List<GameObject>();
 
 	static GameObject	m_btn;
@@ -122,7 +122,7 @@ public class InputManager : Singleton<InputManager>
 		m_disable_layer_ex	= 0;
 		m_disable_camera.Clear();
 		m_touch_camera		= null;
-		m_chk_obj			= null;
+		m_chk_obj.Clear();
 		m_flick_enable		= true;
 		m_scroll.Clear();
 	}
@@ -263,9 +263,10 @@ public class InputManager : Singleton<InputManager>
 		GameObject old	= m_touch_obj;
 		_Cast(pos);
 		m_direct_obj	= m_touch_list.Count > 0 ? m_touch_list[0] : null;
-		if(m_chk_obj != null)
+		m_chk_obj.RemoveAll(chk => chk == null);
+		if(m_chk_obj.Count > 0)
 		{
-			m_touch_list.RemoveAll(obj => !_IsUnder(obj, m_chk_obj));
+			m_touch_list.RemoveAll(obj => !m_chk_obj.Exists(chk => _IsUnder(obj, chk)));
 		}
 		GameObject hit	= m_touch_list.Count > 0 ? m_touch_list[0] : null;
 		if(m_touch)
@@ -476,15 +477,18 @@ public class InputManager : Singleton<InputManager>
 		return m_direct_obj;
 	}
 
-	/// <summary>Only this object (or its children) can be touched until ResetTouchObjChk.</summary>
+	/// <summary>Only the objects so marked (or their children) can be touched until ResetTouchObjChk.</summary>
 	public static void SetTouchObjChk(GameObject obj)
 	{
-		m_chk_obj	= obj;
+		if(!m_chk_obj.Contains(obj))
+		{
+			m_chk_obj.Add(obj);
+		}
 	}
 
 	public static void ResetTouchObjChk()
 	{
-		m_chk_obj	= null;
+		m_chk_obj.Clear();
 	}
 
 	public static void SetTouchBtn(GameObject obj)
