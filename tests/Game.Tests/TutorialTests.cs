@@ -219,7 +219,8 @@ public class TutorialTests : IClassFixture<StartFixture>
 	/// <summary>The part the tutorial lets the player touch (the one it points at), or null.</summary>
 	static UnityEngine.GameObject Allowed()
 	{
-		UnityEngine.GameObject go = (UnityEngine.GameObject)typeof(InputManager).GetField("m_chk_obj", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		System.Collections.Generic.List<UnityEngine.GameObject> marked = (System.Collections.Generic.List<UnityEngine.GameObject>)typeof(InputManager).GetField("m_chk_obj", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		UnityEngine.GameObject go = marked.Count == 0 ? null : marked[marked.Count - 1];
 		UnityEngine.Collider c = go == null ? null : go.GetComponentInChildren<UnityEngine.Collider>();
 		return c == null ? null : c.gameObject;
 	}
