@@ -136,9 +136,11 @@ public class CharacterLevelUpTests : CharacterTests, IClassFixture<StartFixture>
 		TapRow("メカニック");
 		TapRow("ソルジャー");
 		Tap("T_btn_2L_kettei", () => f.TextOf("charapage_slctbunshi") == "1");
-		// Rare materials ask first; then Custom.CharaSynthesis, its effect (a tap ends it) and the level up.
+		// Rare materials ask first; then Custom.CharaSynthesis and its effect, played through untouched (its clips, art missing,
+		// end at once): a tap at its end closes it, the level up shows.
 		Tap("T_btn_kyoukagousei", () => f.Shows("T_btn_dialog_ok"));
-		Tap("T_btn_dialog_ok", () => f.Shows("gouseiA_result02"));
+		Tap("T_btn_dialog_ok", () => f.Shows("for GouseiTypeA"));
+		f.Until(() => false, 120);
 		TapSpace(() => f.TextOf("chara_Lvup_level_af") != null);
 		Assert.Equal("1", f.TextOf("chara_Lvup_level_bf"));
 		Assert.Equal("2", f.TextOf("chara_Lvup_level_af"));
@@ -174,6 +176,12 @@ public class CharacterSkillAddTests : CharacterTests, IClassFixture<StartFixture
 		f.Until(() => false, 60);
 		TapRow("メカニック");
 		Assert.True(f.Until(() => f.TextOf("kuruma_hiyou_num") == "30000", 300), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// A support from the list that picks several at once: the soldier; decided, the chance's plus shows.
+		Tap("T_btn_tokugihuka_support", () => f.Shows("list_charaslct01_area"));
+		f.Until(() => false, 60);
+		TapRow("ソルジャー");
+		Tap("T_btn_2L_kettei", () => f.Shows(" T_btn_tokugigousei_tokugihuka ("));
+		Assert.Equal("10", f.TextOf("charapage_seikounumplus"));
 		// Rare characters ask first; then Custom.CharaSkillLearn and its effect.
 		Tap("T_btn_tokugigousei_tokugihuka", () => f.Shows("T_btn_dialog_ok") || f.TextOf("mozi_skill_up") != null);
 		if (f.Shows("T_btn_dialog_ok"))
@@ -184,6 +192,7 @@ public class CharacterSkillAddTests : CharacterTests, IClassFixture<StartFixture
 		LitJson.JsonData state = f.State();
 		Assert.Equal(2, (int)Part(state, s[2])["item_para_2_2"]);
 		Assert.Null(Part(state, s[1]));
+		Assert.Null(Part(state, s[0]));
 		Assert.Equal(gold - 30000, (int)state["user_admin"]["gold"]);
 		TapSpace(() => f.Shows("T_jyodan_slct_mae") && !f.Shows("for Gousei"));
 	}

@@ -106,8 +106,10 @@ public class SortieTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_wanted"), "T_btn_tmslct_go"), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_wnted_toubatu"), "T_btn_syutsuselect_wanted"), f.Log());
 		Assert.True(f.Until(() => f.TextOf("wanted_name") == DATA.QUEST_DATA[3].wanted_name, 300), f.Log());
-		// The hunt asks before the fuel is spent; OK runs Map.Start.
-		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "T_btn_wnted_toubatu"), f.Log());
+		// The details: the encounter level and the fuel; their hunt asks before the fuel is spent; OK runs Map.Start.
+		Assert.True(f.TapUntil(() => f.TextOf("nenyo_num") == DATA.QUEST_DATA[3].use_fuel.ToString(), "T_btn_wanted_syousai"), f.Log());
+		Assert.Equal(DATA.QUEST_DATA[3].boss_lv.ToString(), f.TextOf("ezlevel_num"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "T_btn_1C_toubatu"), f.Log());
 		Assert.True(f.Shows("消費燃料は『" + DATA.QUEST_DATA[3].use_fuel + "』です。"), f.Log());
 		int fuel = (int)f.State()["fuel"];
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_dialog_ok"), f.Log());

@@ -94,8 +94,12 @@ public class VehicleTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_souhazu"), "T_btn_sozaislctR_parts01"));
 		Assert.True(TapRowThen(() => f.TextOf("kuruma_hiyou_num") == "100", "list03_soubihenkouparts", "V4エンジン"), f.Host.Show());
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_kaizouzikkou"), "T_btn_1C_souhazu"));
-		// Run: the result shows the base; the server took 100 gold and one of the two engines.
-		Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_keizoku"), "T_btn_kuruma_kaizou_kaizouzikkou"), string.Join("\n", f.Host.Errors) + f.Host.Show());
+		// Run: the effect plays through untouched (its clips, art missing, end at once), a tap at its end shows the base; the
+		// server took 100 gold and one of the two engines.
+		Assert.True(f.Host.TapObject("T_btn_kuruma_kaizou_kaizouzikkou"));
+		Assert.True(f.Until(() => f.Shows("for GouseiTypeA")), f.Log());
+		f.Until(() => false, 120);
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_keizoku")), f.Log());
 		LitJson.JsonData st = f.State();
 		Assert.Equal(100, (int)st["user_admin"]["gold"]);
 		Assert.Equal(1, (int)PartOf(st, engine)["item_kaizo_lv"]);
