@@ -102,6 +102,10 @@ public class FriendTests : IClassFixture<StartFixture>
 		// His tank from his row: his name over his first team's tank.
 		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "BETA", "btn_list_mainR"), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		Assert.True(f.Until(() => f.Shows("tank01(Clone)"), 600), f.Host.Show() + string.Join("\n", f.Host.Errors));
+		// The character tab: his character (his first, as SetGender gave it) with his name; the vehicle tab back.
+		Assert.True(f.TapUntil(() => f.TextOf("rental_username") == "BETA", "T_btn_tab_chara"), f.Log());
+		Assert.Equal("ねらいうち", f.TextOf("rental_skillname01"));
+		Assert.True(f.TapUntil(() => f.Shows("tank01(Clone)"), "T_btn_tab_kuruma"), f.Log());
 		// Ending the friendship there: asked first, then gone from both files.
 		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド登録を解除しますか？"), "T_btn_rental_kuruma_hen"), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		Assert.True(f.TapUntil(() => f.Shows("解除しました。"), "T_btn_dialog_yes"), f.Host.Show() + string.Join("\n", f.Host.Errors));

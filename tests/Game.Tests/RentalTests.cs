@@ -16,9 +16,9 @@ public class RentalTests : IClassFixture<StartFixture>
 
 	/// <summary>A new player past the tutorial by this name and experience, with his first character (as Tutorial.SetGender
 	/// gives it).</summary>
-	void Player(string name, int exp)
+	void Player(string name, int exp, Action<LitJson.JsonData> edit = null)
 	{
-		f.Player(p => { p["user_name"] = name; p["user_admin"]["exp"] = exp; });
+		f.Player(p => { p["user_name"] = name; p["user_admin"]["exp"] = exp; if (edit != null) { edit(p); } });
 	}
 
 	/// <summary>The team menu from the garage top (the garage menu's team button), then its button in the slot until cond
@@ -32,10 +32,16 @@ public class RentalTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J35APlayerLendsHisVehicleAnotherBorrowsAndReturnsIt()
 	{
-		// ALPHA (class 8) registers his first team's vehicle for rent at a price he sets on the slider.
-		Player("ALPHA", 700);
+		// ALPHA (class 8) registers his first team's vehicle for rent with his hunter, picked from his characters, at a price
+		// he sets on the slider.
+		int hunter = 0;
+		Player("ALPHA", 700, p => hunter = CharacterTests.Give(p, 28, 1, 1, 2));
 		int a = UserWork.UserId;
 		Assert.True(Menu(1, () => f.Shows("T_btn_rtank_ok")), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("list_charaslct04_area"), "T_btn_list_main"), f.Log());
+		f.Until(() => false, 60);
+		Assert.True(f.TapRow("list03_charaname", "ハンター"), f.Log());
+		Assert.True(f.Until(() => f.TextOf("list03_charaname") == "ハンター" && f.Shows("T_btn_rtank_ok")), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_slidebar_rental"), "T_gedan_slct_ato"), f.Log());
 		// The dialog's opening ends before its slider takes a touch.
 		Assert.True(f.Until(() => GameObject.Find("T_slidebar_rental").GetComponent<Collider>().enabled), f.Log());
@@ -50,7 +56,7 @@ public class RentalTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("登録が完了しました。"), "T_btn_dialog_yes"), f.Log());
 		LitJson.JsonData lent = f.State()["register_info"];
 		Assert.Equal(price, (int)lent["gold"]);
-		Assert.Equal((int)f.State()["team"][0]["set_character_1"], (int)lent["set_chara_serial"]);
+		Assert.Equal(hunter, (int)lent["set_chara_serial"]);
 		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_close"), f.Log());
 
 		// BETA searches all players' tanks in the default price range: ALPHA's; he borrows it for an hour.
@@ -59,6 +65,9 @@ public class RentalTests : IClassFixture<StartFixture>
 		Assert.True(Menu(2, () => f.Shows("T_btn_rtank_kensaku")), f.Log());
 		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "ALPHA", "T_btn_rtank_kensaku"), f.Log());
 		Assert.Equal(price.ToString(), f.TextOf("rental_G_num"));
+		// The character tab: ALPHA's hunter; the vehicle tab back.
+		Assert.True(f.TapUntil(() => f.TextOf("rental_chara_katagaki") == "ハンターハンター", "T_btn_tab_chara"), f.Log());
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "ALPHA", "T_btn_tab_kuruma"), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_rental_1h"), "T_btn_rtank_rental"), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("以下の内容でクルマをレンタルしますか？"), "T_btn_rental_1h"), f.Log());
 		Assert.Equal(price.ToString(), f.TextOf("rental_rentalG_num"));
@@ -71,9 +80,12 @@ public class RentalTests : IClassFixture<StartFixture>
 		Assert.Equal(price, (int)LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(f.StateDir, a + ".json")))["rental_income"]);
 		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_close"), f.Log());
 
-		// The return screen shows the borrowed tank; returning it (Rental.Release) offers ALPHA's friendship, declined.
+		// The return screen shows the borrowed tank, its parts and its character, returned from there (Rental.Release);
+		// ALPHA's friendship is offered, declined.
 		Assert.True(Menu(3, () => f.TextOf("rental_user_name") == "ALPHA"), f.Log());
-		Assert.True(f.TapUntil(() => f.Shows("このレンタルタンクを返却しますか？"), "T_btn_rtank_henkyaku_thenkyaku"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("\"V4エンジン\""), "T_btn_rtank_henkyaku_kakunin"), f.Log());
+		Assert.True(f.TapUntil(() => f.TextOf("rental_chara_katagaki") == "ハンターハンター", "T_btn_tab_chara"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("このレンタルタンクを返却しますか？"), "T_btn_rental_char_hen"), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("レンタルタンクを返却しました。"), "T_btn_dialog_yes"), f.Log());
 		Assert.Null(f.State()["rental_info"]);
 		Assert.True(f.TapUntil(() => f.Shows("ALPHAさんにフレンド申請を送りますか？"), "T_btn_close"), f.Log());
