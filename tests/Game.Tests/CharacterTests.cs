@@ -178,6 +178,7 @@ public class CharacterSkillAddTests : CharacterTests, IClassFixture<StartFixture
 		Assert.True(f.Until(() => f.TextOf("kuruma_hiyou_num") == "30000", 300), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		// A support from the list that picks several at once: the soldier; decided, the chance's plus shows.
 		Tap("T_btn_tokugihuka_support", () => f.Shows("list_charaslct01_area"));
+		f.Until(() => Row("ソルジャー").Success);
 		f.Until(() => false, 60);
 		TapRow("ソルジャー");
 		Tap("T_btn_2L_kettei", () => f.Shows(" T_btn_tokugigousei_tokugihuka ("));

@@ -40,7 +40,7 @@ public class RentalTests : IClassFixture<StartFixture>
 		Assert.True(Menu(1, () => f.Shows("T_btn_rtank_ok")), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("list_charaslct04_area"), "T_btn_list_main"), f.Log());
 		f.Until(() => false, 60);
-		Assert.True(f.TapRow("list03_charaname", "ハンター"), f.Log());
+		Assert.True(f.Until(() => f.TapRow("list03_charaname", "ハンター")), f.Log());
 		Assert.True(f.Until(() => f.TextOf("list03_charaname") == "ハンター" && f.Shows("T_btn_rtank_ok")), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_slidebar_rental"), "T_gedan_slct_ato"), f.Log());
 		// The dialog's opening ends before its slider takes a touch.
