@@ -17,6 +17,9 @@ public class BattleRulesTests
 		mon.exp = 7; mon.gold = 9; mon.subayasa = 10;
 		for (int i = 0; i < mon.zokusei.Length; i++) mon.zokusei[i] = 100;
 		mm4.btl_flg = 0; mm4.ࢁࣁ = 0; mm4.fao = 0;
+		// A battle is fought from a map, which keeps its kills and drops; the monster is the table's row 0.
+		GL.m_map ??= new GL.MapData();
+		DATA.MON_DATA ??= new[] { new _SM_DATA() };
 		mm4.fac = 0; mm4.fad = 13; mm4.fah = 0;
 		return new SB_ATK();
 	}
