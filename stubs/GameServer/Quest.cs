@@ -234,7 +234,7 @@ namespace GameServer
 		}
 
 		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, the levels
-		/// and exp the characters fought to, items, the cards in their slots), defeated monsters pay their exp and gold and fill the book, and a cleared quest
+		/// and exp the characters fought to, items, the cards in their slots), the monsters of the battles won pay their exp and gold, drops and fill the book, and a cleared quest
 		/// (exit_type 1) pays its rewards and counts as cleared.</summary>
 		public static JsonData ApplyResult(Call c)
 		{
@@ -269,10 +269,15 @@ namespace GameServer
 					Add(a, "gold", Int(x["item_count"]));
 				}
 			}
-			foreach (JsonData x in Each(log == null ? null : log["enemy_drop"])) {
+			// A battle pays its kills and drops only when won (battle_result 1; 0 lost, 2 turn-over given up): a square's
+			// battles in the order logged, a kill's by its battle_count; a drop (logged by square alone) where the square's
+			// battles were all won.
+			JsonData[] battles = Each(log == null ? null : log["battle_result"]).ToArray();
+			Func<JsonData, JsonData[]> fought = x => battles.Where(b => Int(b["quest_map_mass_id"]) == Int(x["quest_map_mass_id"])).ToArray();
+			foreach (JsonData x in Each(log == null ? null : log["enemy_drop"]).Where(x => fought(x).Length > 0 && fought(x).All(b => Int(b["result"]) == 1))) {
 				Player.Give(p, Int(x["item_id"]), Int(x["item_count"]));
 			}
-			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"])) {
+			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"]).Where(e => Int(e["battle_count"]) < fought(e).Length && Int(fought(e)[Int(e["battle_count"])]["result"]) == 1)) {
 				int m = Int(e["monster_id"]), n = Int(e["destroy_count"]);
 				if (m < monsters.Count) {
 					Add(a, "exp", Int(monsters[m]["exp"]) * n);

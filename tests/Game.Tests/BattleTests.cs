@@ -128,7 +128,8 @@ public class BattleTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J42TheTurnLimitOffersMoreTurnsForFuel()
 	{
-		// The encounter limited to one turn in the downloaded data, as a test-only row would; the monsters outlast it.
+		// The encounter limited to one turn in the downloaded data, as a test-only row would; the monsters outlast it. The map
+		// keeps its logs across the battle as it does once the tank has moved (GL.SaveMap(true)).
 		byte turn = 0;
 		try
 		{
@@ -136,6 +137,7 @@ public class BattleTests : IClassFixture<StartFixture>
 			{
 				turn = DATA.ENC_DATA[1].turn;
 				DATA.ENC_DATA[1].turn = 1;
+				GL.m_map.m_init = true;
 			});
 			int fuel = (int)f.State()["fuel"];
 			Assert.True(TapUntilShown("T_btn_over_continue", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
@@ -143,6 +145,23 @@ public class BattleTests : IClassFixture<StartFixture>
 			Assert.True(f.TapUntil(() => !f.Shows("T_btn_over_continue"), "T_btn_over_continue"));
 			Assert.True(f.Until(() => (int)f.State()["fuel"] == fuel - 3));
 			Assert.True(f.Until(() => f.Shows("T_btn_battlego")));
+			// The monsters outlast those too. Giving up at the banner throws away what the battle got: the result shows no exp, gold
+			// or loot, though its kills are logged. The map given up, its result pays none of them.
+			LitJson.JsonData before = f.State();
+			Assert.True(TapUntilShown("T_btn_over_giveup", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_btlrs_next"), "T_btn_over_giveup"));
+			Assert.Equal("0", f.TextOf("num_btl_pt"));
+			Assert.Equal("0", f.TextOf("num_btl_G"));
+			Assert.Equal("戦利品なし", f.TextOf("dropitemname_none"));
+			Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
+			Assert.NotEmpty(GL.m_map.m_enemy_destroy);
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_maptop_yameru"), "T_btn_tn_menu"));
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "T_btn_maptop_yameru"));
+			Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_dialog_ok"));
+			LitJson.JsonData p = f.State();
+			Assert.Equal((int)before["user_admin"]["exp"], (int)p["user_admin"]["exp"]);
+			Assert.Equal((int)before["user_admin"]["gold"], (int)p["user_admin"]["gold"]);
+			Assert.Equal(0, p["monster_zukan"].Count);
 		}
 		finally
 		{
