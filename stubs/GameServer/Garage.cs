@@ -372,7 +372,7 @@ namespace GameServer
 		}
 
 		/// <summary>[session, part serial]: a part customised to its limit breaks it by 5 more levels, for
-		/// a tenth of its limit in rare metal and 3000 gold.</summary>
+		/// a tenth of its limit in rare metal and 3000 gold; the glory counts it (super_count).</summary>
 		static JsonData Super(Call c)
 		{
 			JsonData part = Target(c);
@@ -386,6 +386,7 @@ namespace GameServer
 				return c.Fail(ERROR_MATERIAL_SHORTAGE);
 			}
 			part["item_super"] = Math.Min(KAIZO_CAP - Int(Row(Int(part["item_no"]))["kaizo_max"]), Int(part["item_super"]) + SUPER_STEP);
+			Add(c.P["glory"], "super_count", 1);
 			return Result(c.P);
 		}
 
@@ -445,7 +446,7 @@ namespace GameServer
 
 		/// <summary>[session, target, sources[], trait]: each source of the same category fills the target's gauges by its
 		/// kaizo_gauge and costs customize_gauge.json's gold at the target's level; levels stop at the limit. A C-unit's
-		/// chosen trait rises with each level gained.</summary>
+		/// chosen trait rises with each level gained. The glory counts the synthesis (custom_count).</summary>
 		static JsonData PartsSynthesis(Call c)
 		{
 			JsonData tar = Target(c);
@@ -482,6 +483,7 @@ namespace GameServer
 			if (Level(tar) >= max) {
 				c.P["unlock_flag"] = Int(c.P["unlock_flag"]) | 1;
 			}
+			Add(c.P["glory"], "custom_count", 1);
 			return Synthesis(c.P, Level(tar) > before ? 1 : 0);
 		}
 

@@ -13,7 +13,8 @@ namespace GameServer
 		public const int CONTINUE_PRICE = 10, LUCKY_PERCENT = 10;
 		const string WOOD_BOX = "木箱", TRADER = "トレーダー", ENCOUNT = "エンカウント", KIRAKIRA = "キラキラ", CARD = "切り札";
 
-		public const int TUTORIAL = 0, STORY = 1, GUERRILLA = 8;
+		/// <summary>Quest categories (the client's QUEST_CATEGO); DAILY to LEGEND are the wanted posters (CUiGarageWantedSelect).</summary>
+		public const int TUTORIAL = 0, STORY = 1, DAILY = 3, LEGEND = 6, GUERRILLA = 8;
 		/// <summary>The guerrilla bonus that cuts a quest's fuel (the client's GUERRILLA_BONUS row 8, FUEL) and its percent.</summary>
 		const int FUEL_BONUS = 8, FUEL_BONUS_PERCENT = 50;
 
@@ -235,7 +236,7 @@ namespace GameServer
 
 		/// <summary>[session, AGMapHistory]: the map's inventory comes home (parts gained on the map, the levels
 		/// and exp the characters fought to, items, the cards in their slots), the monsters of the battles won pay their exp and gold, drops and fill the book, and a cleared quest
-		/// (exit_type 1) pays its rewards and counts as cleared.</summary>
+		/// (exit_type 1) pays its rewards and counts as cleared; the glory counts the skills, cards used and fused.</summary>
 		public static JsonData ApplyResult(Call c)
 		{
 			JsonData h = c.Arg(1), p = c.P, a = p["user_admin"];
@@ -305,7 +306,11 @@ namespace GameServer
 				int progress = p["quest_progress"].ContainsKey(key) ? Int(p["quest_progress"][key]) : 0;
 				p["quest_progress"][key] = Int(quest["category"]) <= STORY ? 1 : Math.Min(100, progress + 1);
 				Add(p["glory"], "quest_clear", 1);
+				Add(p["glory"], "wanted_clear", Int(quest["category"]) >= DAILY && Int(quest["category"]) <= LEGEND ? 1 : 0);
 			}
+			Add(p["glory"], "skill_invocation", log == null ? 0 : Int(log["skill_count"]));
+			Add(p["glory"], "trump_card_use", Each(log == null ? null : log["trump_card_use"]).Count());
+			Add(p["glory"], "trump_card_synthesis", Each(log == null ? null : log["trump_card_mix"]).Count());
 			// A level up fills the fuel (CUiMapResultLevelupNormal): the fuel, the new maximum and what the maximum grew by,
 			// unless the fuel was over the old maximum.
 			if (Player.Level(p) > lv && fuel <= max) {

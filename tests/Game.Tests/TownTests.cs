@@ -67,8 +67,10 @@ public class TownTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J34HuntRewardGoesToThePresentsAndTheRecordsShowTheHistory()
 	{
-		// res/json/game_data/challenge_hunt.json: hunt 0 wants 10 monsters (none yet), hunt 1 one quest cleared (reached).
-		ToTown(p => { p["glory"]["quest_clear"] = 1; p["glory"]["destroy"] = 4; p["user_name"] = "ALPHA"; p["user_icon"] = 26; });
+		// res/json/game_data/challenge_hunt.json: hunt 0 wants 10 monsters (none yet), hunt 1 one quest cleared (reached). A spare
+		// V4 engine to synthesise.
+		int mat = 0;
+		ToTown(p => { p["glory"]["quest_clear"] = 1; p["glory"]["destroy"] = 4; p["user_name"] = "ALPHA"; p["user_icon"] = 26; mat = VehicleTests.AddPart(p, 17); });
 		int presents = f.State()["present"].Count;
 		Assert.True(TapSlot(2, () => f.Shows("チャレンジセンターでは")), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		f.Until(() => false, 30);
@@ -91,11 +93,15 @@ public class TownTests : IClassFixture<StartFixture>
 		f.Until(() => false, 60);
 		Assert.False(f.Shows("チャレンジハント報酬として"));
 		Assert.Equal(presents + 1, f.State()["present"].Count);
-		// Back to the menu, then the records: UserWork.GetGloryHistory as the server keeps it.
+		// A parts synthesis (J19) counts in the glory. Back to the menu, then the records: UserWork.GetGloryHistory as the server
+		// keeps it.
+		Assert.True(f.Api(AGAPI.Custom.PartsSynthesis((int)f.State()["set_frame"][0]["set_user_engine"], new[] { mat }, 0).WaitForAPI()));
 		Assert.True(f.TapUntil(() => f.Shows("チャレンジセンターでは"), "T_btn_1pageback"), f.Host.Show());
 		f.Until(() => false, 30);
 		Assert.True(TapSlot(2, () => f.TextOf("text_num05") == "1"), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		Assert.Equal("4", f.TextOf("text_num09"));
+		Assert.Equal("1", f.TextOf("text_num06"));
+		Assert.Equal(1, (int)f.State()["glory"]["custom_count"]);
 		Assert.Equal("ALPHA", f.TextOf("text_username"));
 	}
 

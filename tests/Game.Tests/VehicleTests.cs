@@ -12,7 +12,7 @@ public class VehicleTests : IClassFixture<StartFixture>
 	public VehicleTests(StartFixture fixture) { f = fixture; }
 
 	/// <summary>A part of the given item added to the player's server file; its serial.</summary>
-	static int AddPart(LitJson.JsonData p, int itemNo)
+	internal static int AddPart(LitJson.JsonData p, int itemNo)
 	{
 		LitJson.JsonData part = LitJson.JsonMapper.ToObject(p["parts_list"][1].ToJson());
 		p["next_serial"] = (int)p["next_serial"] + 1;
