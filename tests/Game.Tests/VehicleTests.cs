@@ -45,6 +45,24 @@ public class VehicleTests : IClassFixture<StartFixture>
 		Assert.True(TapRowThen(() => Regex.IsMatch(f.Host.Show(), "list04_sobinowpartsname \\(\\d+, \\d+\\) \"Cユニット改\""), "list03_soubihenkouparts", "Cユニット改"));
 		Assert.True(f.Until(() => AGAPI.m_request_count == 0));
 		Assert.Equal(cu, Set(f.State(), "set_user_c_unit"));
+		// Auto-equip on vehicle 2, registered with only a spare chassis: the proposal colours the rows it changed, the
+		// change saves the spare engine and C-unit in the set.
+		int engine = 0, unit = 0;
+		f.GarageTop(p =>
+		{
+			LitJson.JsonData set = LitJson.JsonMapper.ToObject("{\"__class\": \"AGSetFrame\", \"user_set_id\": 1}");
+			set["set_user_chassis"] = AddPart(p, 15);
+			p["set_frame"].Add(set);
+			engine = AddPart(p, 17);
+			unit = AddPart(p, 19);
+		});
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
+		Assert.True(f.TapUntil(() => f.TextOf("kurumaname_num") == "2", "T_btn_kuruma_yazirusi_right"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_soubihenkou") && f.Shows("\"V4エンジン\""), "T_btn_1C_omakase"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("おまかせ装備機能にて装備を変更しました。"), "T_btn_1C_soubihenkou"), f.Log());
+		Assert.True(f.Until(() => AGAPI.m_request_count == 0));
+		Assert.Equal(engine, (int)f.State()["set_frame"][1]["set_user_engine"]);
+		Assert.Equal(unit, (int)f.State()["set_frame"][1]["set_user_c_unit"]);
 	}
 
 	[Fact]
