@@ -187,12 +187,14 @@ public class CharacterSkillAddTests : CharacterTests, IClassFixture<StartFixture
 		TapRow("ソルジャー");
 		Tap("T_btn_2L_kettei", () => f.Shows(" T_btn_tokugigousei_tokugihuka ("));
 		Assert.Equal("10", f.TextOf("charapage_seikounumplus"));
-		// Rare characters ask first; then Custom.CharaSkillLearn and its effect.
-		Tap("T_btn_tokugigousei_tokugihuka", () => f.Shows("T_btn_dialog_ok") || f.TextOf("mozi_skill_up") != null);
+		// Rare characters ask first; then Custom.CharaSkillLearn and its effect, the support flying in, played through
+		// untouched (its clips, art missing, end at once): a tap at its end closes it.
+		Tap("T_btn_tokugigousei_tokugihuka", () => f.Shows("T_btn_dialog_ok") || f.Shows("for GouseiTypeB"));
 		if (f.Shows("T_btn_dialog_ok"))
 		{
-			Tap("T_btn_dialog_ok", () => f.TextOf("mozi_skill_up") != null);
+			Tap("T_btn_dialog_ok", () => f.Shows("for GouseiTypeB"));
 		}
+		f.Until(() => false, 300);
 		Assert.Equal("特技「修理」が付加された！", f.TextOf("mozi_skill_up"));
 		LitJson.JsonData state = f.State();
 		Assert.Equal(2, (int)Part(state, s[2])["item_para_2_2"]);
