@@ -171,11 +171,15 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
         // scroll is built for that tank.
         scroll.initialize( eSCROLL_ID.SCROLL_PARTS, menu_prefab, 0, 100, m_serial_tank );
 
-		// The weapon case fills m_list later, in set_tab_weapon, because its tabs depend on the
-		// tank's slot types.
+        // ソート表示用テキスト
+        m_list_soto_text = Text.Find(this.menu_prefab, "text_list_soto");
+
+		// The weapon case's tabs depend on the tank's slot types: set_tab_weapon adds them and
+		// fills m_list, here already, as the list reports its row from now on.
 		switch( m_type )
 		{
 		case 0:
+			set_tab_weapon();
 			break;
 		case 1:
 			m_list = CUiScroll.get_parts_list( eTAB_ID.TAB_CHASSIS );
@@ -224,9 +228,6 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
                 }
             }
         }
-
-        // ソート表示用テキスト
-        m_list_soto_text = Text.Find(this.menu_prefab, "text_list_soto");
 
         // Reapplies a state that set_button_enable may have stored before the button object
         // existed.

@@ -34,8 +34,8 @@ public class VehicleTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J17APartPickedFromTheSlotsListIsSavedInTheSet()
 	{
-		int cu = 0;
-		f.GarageTop(p => { AddPart(p, 18); cu = AddPart(p, 20); });
+		int cu = 0, gun = 0;
+		f.GarageTop(p => { AddPart(p, 18); cu = AddPart(p, 20); gun = AddPart(p, 21); });
 		// The set's slots: chassis, C-unit, engine, the weapons; the chassis' figures under the view.
 		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
 		// The C-unit's slot opens the list of C-units; the highlighted one's figures show.
@@ -45,6 +45,15 @@ public class VehicleTests : IClassFixture<StartFixture>
 		Assert.True(TapRowThen(() => Regex.IsMatch(f.Host.Show(), "list04_sobinowpartsname \\(\\d+, \\d+\\) \"Cユニット改\""), "list03_soubihenkouparts", "Cユニット改"));
 		Assert.True(f.Until(() => AGAPI.m_request_count == 0));
 		Assert.Equal(cu, Set(f.State(), "set_user_c_unit"));
+		// A weapon's slot (the rows came back one higher) lists the cannons its hole takes, the new one first: picked, it is
+		// saved in the hole; the unequip button takes it off.
+		Assert.True(TapRowThen(() => f.TextOf("kuruma_parts_st01") == "戦闘力" && f.Shows("T_btn_1C_souhazu"), "list04_sobinowpartsname", "20mm砲"));
+		Assert.True(TapRowThen(() => f.Shows("list04_sobinowpartsname") && AGAPI.m_request_count == 0, "list03_soubihenkouparts", "20mm砲"));
+		Assert.Equal(gun, Set(f.State(), "set_chassis_hole_id_1"));
+		Assert.True(TapRowThen(() => f.Shows("T_btn_1C_souhazu"), "list04_sobinowpartsname", "20mm砲"));
+		f.Until(() => false, 60);
+		Assert.True(f.Host.TapObject("T_btn_1C_souhazu") && f.Until(() => f.Shows("\"装備なし\"") && AGAPI.m_request_count == 0));
+		Assert.Equal(0, Set(f.State(), "set_chassis_hole_id_1"));
 	}
 
 	[Fact]
