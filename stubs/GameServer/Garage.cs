@@ -446,7 +446,8 @@ namespace GameServer
 
 		/// <summary>[session, target, sources[], trait]: each source of the same category fills the target's gauges by its
 		/// kaizo_gauge and costs customize_gauge.json's gold at the target's level; levels stop at the limit. A C-unit's
-		/// chosen trait rises with each level gained. The glory counts the synthesis (custom_count).</summary>
+		/// chosen trait rises with each level gained. The glory counts the synthesis (custom_count). The effect
+		/// (CUiCharaGouseiTypeA plays 1-3, each grander) is 1 with no level gained, 2 with one, 3 with more.</summary>
 		static JsonData PartsSynthesis(Call c)
 		{
 			JsonData tar = Target(c);
@@ -484,7 +485,7 @@ namespace GameServer
 				c.P["unlock_flag"] = Int(c.P["unlock_flag"]) | 1;
 			}
 			Add(c.P["glory"], "custom_count", 1);
-			return Synthesis(c.P, Level(tar) > before ? 1 : 0);
+			return Synthesis(c.P, Math.Min(3, 1 + Level(tar) - before));
 		}
 
 		/// <summary>The kaizo_gauge of an item's row, per customise stat.</summary>

@@ -116,28 +116,34 @@ public class VehicleTests : IClassFixture<StartFixture>
 	public void J19AMaterialRaisesTheBasePartsLevelForGold()
 	{
 		int mat = 0, mat2 = 0;
-		// Two spare V4 engines; gold for one synthesis at level 0 (100).
-		f.GarageTop(p => { mat = AddPart(p, 17); mat2 = AddPart(p, 17); p["user_admin"]["gold"] = 200; });
+		// Two spare V4 engines; gold for a synthesis at level 0 (100) and one at level 1 (150).
+		f.GarageTop(p => { mat = AddPart(p, 17); mat2 = AddPart(p, 17); p["user_admin"]["gold"] = 250; });
 		int engine = (int)f.State()["set_frame"][0]["set_user_engine"];
 		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
 		Assert.True(f.TapUntil(() => f.Shows("T_jyodan_mae"), "T_btn_kuruma_gouseitab"));
 		// The base: the first vehicle's engine, from the list of its slots.
 		Assert.True(f.TapUntil(() => f.Shows("for Scroll"), "T_jyodan_mae"));
 				Assert.True(TapRowThen(() => f.TextOf("list03_soubihenkouparts") == "V4エンジン", "list04_sobinowpartsname", "V4エンジン"), f.Host.Show());
-		// A material in the first slot, from the list of engines; done.
-		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_souhazu"), "T_btn_sozaislctR_parts01"));
-		Assert.True(TapRowThen(() => f.TextOf("kuruma_hiyou_num") == "100", "list03_soubihenkouparts", "V4エンジン"), f.Host.Show());
-		Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_kaizouzikkou"), "T_btn_1C_souhazu"));
-		// Run: the effect plays through untouched (its clips, art missing, end at once), a tap at its end shows the base; the
-		// server took 100 gold and one of the two engines.
-		Assert.True(f.Host.TapObject("T_btn_kuruma_kaizou_kaizouzikkou"));
-		Assert.True(f.Until(() => f.Shows("for GouseiTypeA")), f.Log());
-		f.Until(() => false, 120);
-		Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_keizoku")), f.Log());
+		// Twice, going on with the same base: the first engine brings it to level 1, the second fills 100 of the gauge's
+		// 120 (no level gained). Each time a material in the first slot, from the list of engines; done; run: the effect
+		// plays through untouched (its clips, art missing, end at once), a tap at its end shows the result.
+		foreach (string cost in new[] { "100", "150" })
+		{
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_souhazu"), "T_btn_sozaislctR_parts01"));
+			Assert.True(TapRowThen(() => f.TextOf("kuruma_hiyou_num") == cost, "list03_soubihenkouparts", "V4エンジン"), f.Host.Show());
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_kaizouzikkou"), "T_btn_1C_souhazu"));
+			Assert.True(f.Host.TapObject("T_btn_kuruma_kaizou_kaizouzikkou"));
+			Assert.True(f.Until(() => f.Shows("for GouseiTypeA")), f.Log());
+			f.Until(() => false, 120);
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_kuruma_kaizou_keizoku")), f.Log());
+			Assert.Equal(1, (int)PartOf(f.State(), engine)["item_kaizo_lv"]);
+			Assert.True(f.TapUntil(() => !f.Shows("T_btn_kuruma_kaizou_keizoku"), "T_btn_kuruma_kaizou_keizoku"));
+		}
+		// The server took 100 + 150 gold and both engines.
 		LitJson.JsonData st = f.State();
-		Assert.Equal(100, (int)st["user_admin"]["gold"]);
-		Assert.Equal(1, (int)PartOf(st, engine)["item_kaizo_lv"]);
-		Assert.True(PartOf(st, mat) == null ^ PartOf(st, mat2) == null);
+		Assert.Equal(0, (int)st["user_admin"]["gold"]);
+		Assert.Equal(100, (int)PartOf(st, engine)["item_para_2_0"]);
+		Assert.True(PartOf(st, mat) == null && PartOf(st, mat2) == null);
 	}
 
 	[Fact]
