@@ -39,9 +39,9 @@ public abstract class CharacterTests
 		return Regex.Match(f.Host.Show(), "^  list03_charaname \\((-?\\d+), (-?\\d+)\\) \"" + name + "\"$", RegexOptions.Multiline);
 	}
 
-	protected void TapRow(string name)
+	protected void TapRow(string name, bool second = false)
 	{
-		Match m = Row(name);
+		Match m = second ? Row(name).NextMatch() : Row(name);
 		Assert.True(m.Success, name);
 		f.Host.Tap(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value));
 		f.Until(() => false, 30);
@@ -211,10 +211,12 @@ public class CharacterSkillLevelUpTests : CharacterTests, IClassFixture<StartFix
 	public CharacterSkillLevelUpTests(StartFixture fixture) : base(fixture) { }
 
 	[Fact]
-	public void J23TheSoldierRaisesTheHuntersFirstSkill()
+	public void J23AHunterRaisesTheHuntersFirstSkill()
 	{
-		// The hunter's ねらいうち at Lv 9, to the last level (10; character_skill_lvdata.json's data[10]).
-		int[] s = ToCharacters(p => p["parts_list"][p["parts_list"].Count - 1]["item_para_3_0"] = 9);
+		// A second hunter, the newest (the base): its ねらいうち at Lv 9, to the last level (10; character_skill_lvdata.json's
+		// data[10]).
+		int hunter = 0;
+		int[] s = ToCharacters(p => hunter = Give(p, 28, 1, 1, 9, 3, 1));
 		Tap("T_btn_tokugilvup_s", () => f.Shows("T_jyodan_slct_mae"));
 		f.Until(() => false, 60);
 		// The skill: its first slot.
@@ -222,10 +224,10 @@ public class CharacterSkillLevelUpTests : CharacterTests, IClassFixture<StartFix
 		f.Until(() => false, 60);
 		f.Host.TapObject("T_btn_tokugilvup_tokugisentaku_skill01");
 		f.Until(() => false, 60);
-		// The material: the soldier from the list.
+		// The material: the list shows the base's job only; the other hunter, below the base.
 		Tap("T_gedan_slct_mae", () => f.Shows("list_charajoblimit_area"));
 		f.Until(() => false, 60);
-		TapRow("ソルジャー");
+		TapRow("ハンター", true);
 		Assert.True(f.Until(() => !f.Shows("list_charajoblimit_area"), 300), f.Host.Show());
 		Assert.Equal("狙いすました一撃で、威力が26%上がる。", f.TextOf("charapage_skilltext01"));
 		// Rare materials ask first; then Custom.CharaSkillUp and its effect.
@@ -233,8 +235,8 @@ public class CharacterSkillLevelUpTests : CharacterTests, IClassFixture<StartFix
 		Tap("T_btn_dialog_ok", () => f.TextOf("mozi_skill_up") != null);
 		Assert.Equal("特技「ねらいうち」のレベルが上昇した！", f.TextOf("mozi_skill_up"));
 		LitJson.JsonData state = f.State();
-		Assert.Equal(10, (int)Part(state, s[2])["item_para_3_0"]);
-		Assert.Null(Part(state, s[0]));
+		Assert.Equal(10, (int)Part(state, hunter)["item_para_3_0"]);
+		Assert.Null(Part(state, s[2]));
 		// The effect ends: its camera goes and touches come back.
 		TapSpace(() => f.Shows("T_jyodan_slct_mae") && !f.Shows("for Gousei"));
 	}
