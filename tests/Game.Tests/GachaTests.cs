@@ -26,6 +26,10 @@ public class GachaTests : IClassFixture<StartFixture>
 		f.GarageTop(p => p["user_admin"]["platinum_coin"] = 25);
 		int parts = f.State()["parts_list"].Count;
 		Assert.True(f.TapUntil(() => f.Shows("gacha_top01"), "T_btn_gmenu_gacha"));
+		// The platinum gacha's banner in the middle (568, 320), as the README says, opens its gacha.
+		f.Until(() => false, 150);
+		f.Host.Tap(568, 320);
+		Assert.True(f.Until(() => f.Shows("T_btn_coin_draw01"), 100), f.Host.Show() + string.Join("\n", f.Host.Errors));
 		ToCoinDraw();
 		Assert.True(f.TapUntil(() => !f.Shows("T_btn_1time_draw_o"), "T_btn_1time_draw_o"));
 		// The show starts once the server has drawn; taps move it on to the list of what was got.
