@@ -127,7 +127,8 @@ namespace GameServer
 				}
 				if (type == WOOD_BOX || type == TRADER || type == KIRAKIRA || type == CARD) {
 					JsonData drop = Obj("AGMassDrop");
-					JsonData it = type == CARD ? DrawCard(r) : Draw(r, Int(quest[lucky ? "item_drop_table_lucky_id" : "item_drop_table_usually_id"]));
+					// A trader hands over an item (Map.UpdateTrader shows it as a gacha's find, which shows no gold).
+					JsonData it = type == CARD ? DrawCard(r) : Draw(r, Int(quest[lucky ? "item_drop_table_lucky_id" : "item_drop_table_usually_id"]), type != TRADER);
 					drop["quest_map_mass_id"] = i;
 					drop["item_id"] = it == null ? 0 : it["item_id"];
 					drop["item_count"] = it == null ? 0 : it["count"];
@@ -170,10 +171,10 @@ namespace GameServer
 			return card;
 		}
 
-		/// <summary>One row of a res/server/drop.json table by its weights, or null for none.</summary>
-		static JsonData Draw(Random r, int table)
+		/// <summary>One row of a res/server/drop.json table by its weights (its gold only where gold is true), or null for none.</summary>
+		static JsonData Draw(Random r, int table, bool gold = true)
 		{
-			JsonData rows = Drops(table);
+			JsonData rows = Arr(Each(Drops(table)).Where(x => gold || Int(x["item_id"]) != Player.GOLD));
 			int total = Each(rows).Sum(x => Int(x["weight"]));
 			if (total <= 0) {
 				return null;

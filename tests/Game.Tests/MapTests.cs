@@ -53,10 +53,45 @@ public class MapTests : IClassFixture<StartFixture>
 		// The box next to the start: the tank goes there and finds what the server put in it.
 		OpenBox(sq);
 		Assert.Contains("tank01(Clone) (" + sq[7].x + ", ", f.Host.Show());
-		// The encounter two squares back: the battle.
+		// The encounter two squares back: the battle, won.
 		Tap(sq[1]);
 		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
 		Assert.Equal(1, GL.m_map.m_select);
+		sq = Win();
+		// The strong encounter (square 3) past it: its effect (ui_encount_kaiten) plays to its end, then its battle, won.
+		Tap(sq[3]);
+		Assert.True(f.Until(() => f.Host.Scene == "Battle"), f.Log());
+		Assert.Equal(3, GL.m_map.m_select);
+		sq = Win();
+		// The trader (square 4): her talk, then what the server put there shown as a find; its OK, her thanks.
+		LitJson.JsonData trade = Drop(4);
+		Tap(sq[4]);
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tanchiki_ok")), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("ありがとうございました"), "T_btn_tanchiki_ok"), f.Log());
+		Assert.True(f.TapUntil(() => !f.Shows("ありがとうございました")));
+		f.Until(() => false, 60);
+		// The boss (square 5) past the box at square 2: its effect (ui_encount_break) to its end, the battle won, the map's
+		// results to the garage: Map.Result brings the trader's item home.
+		OpenBox(Squares(), 2);
+		Tap(Squares()[5]);
+		Assert.True(f.Until(() => f.Host.Scene == "Battle"), f.Log());
+		Assert.Equal(5, GL.m_map.m_select);
+		Win(false);
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_close"), "T_btn_maprs_garage"), f.Log());
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_close"));
+		Assert.Equal(Count(p["item_list"], "item_id", (int)trade["item_id"]) + (int)trade["item_count"], Count(f.State()["item_list"], "item_id", (int)trade["item_id"]));
+	}
+
+	/// <summary>The battle's fight button until the win's result, its next (the banner and the result's show waited through);
+	/// back on the map, its squares as they show.</summary>
+	List<Vector2> Win(bool map = true)
+	{
+		int n = 0;
+		Assert.True(f.Until(() => (++n % 30 != 0 || !f.Host.TapObject("T_btn_battlego")) && f.Shows("T_btn_btlrs_next"), 12000), f.Log());
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
+		Assert.True(f.Until(() => !map || Squares().Count >= 9 && f.Shows("T_btn_tn_menu")));
+		f.Until(() => false, 60);
+		return Squares();
 	}
 
 	static int Count(LitJson.JsonData items, string key, int id)
@@ -69,15 +104,22 @@ public class MapTests : IClassFixture<StartFixture>
 		return n;
 	}
 
-	/// <summary>The box next to the start (square 7): the tank goes there, its message is read and closed; what it held.</summary>
-	LitJson.JsonData OpenBox(List<Vector2> sq)
+	/// <summary>What the server put on the square (map_detail.mass_drop_list).</summary>
+	LitJson.JsonData Drop(int at)
 	{
 		LitJson.JsonData box = null;
 		foreach (LitJson.JsonData d in f.State()["map_start"]["map_detail"]["mass_drop_list"])
 		{
-			box = (int)d["quest_map_mass_id"] == 7 ? d : box;
+			box = (int)d["quest_map_mass_id"] == at ? d : box;
 		}
-		Tap(sq[7]);
+		return box;
+	}
+
+	/// <summary>A box (the one next to the start, square 7): the tank goes there, its message is read and closed; what it held.</summary>
+	LitJson.JsonData OpenBox(List<Vector2> sq, int at = 7)
+	{
+		LitJson.JsonData box = Drop(at);
+		Tap(sq[at]);
 		Assert.True(f.Until(() => f.Shows(DATA.GetItemText((ushort)(int)box["item_id"], (uint)(int)box["item_count"]) + "を手に入れた")));
 		Assert.True(f.TapUntil(() => !f.Shows("手に入れた")));
 		// The tank settles on the square before the next tap.
