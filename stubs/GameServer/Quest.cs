@@ -281,9 +281,11 @@ namespace GameServer
 			}
 			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"]).Where(e => Int(e["battle_count"]) < fought(e).Length && Int(fought(e)[Int(e["battle_count"])]["result"]) == 1)) {
 				int m = Int(e["monster_id"]), n = Int(e["destroy_count"]);
+				// A rare (kira) monster pays at its kira_kiradata rates, as the battle counted it (mm4.kira_data_set).
+				JsonData k = Table("kira_kiradata.json")[Int(e["kira"])];
 				if (m < monsters.Count) {
-					Add(a, "exp", Int(monsters[m]["exp"]) * n);
-					Add(a, "gold", Int(monsters[m]["gold"]) * n);
+					Add(a, "exp", Int(monsters[m]["exp"]) * Int(k["exp"]) / 100 * n);
+					Add(a, "gold", Int(monsters[m]["gold"]) * Int(k["gold"]) / 100 * n);
 				}
 				int at = Array.IndexOf(Ints(p["monster_zukan"]), m);
 				if (at < 0) {
