@@ -127,7 +127,8 @@ namespace GameServer
 				}
 				if (type == WOOD_BOX || type == TRADER || type == KIRAKIRA || type == CARD) {
 					JsonData drop = Obj("AGMassDrop");
-					JsonData it = type == CARD ? DrawCard(r) : Draw(r, Int(quest[lucky ? "item_drop_table_lucky_id" : "item_drop_table_usually_id"]));
+					// A trader hands over an item (Map.UpdateTrader shows it as a gacha's find, which shows no gold).
+					JsonData it = type == CARD ? DrawCard(r) : Draw(r, Int(quest[lucky ? "item_drop_table_lucky_id" : "item_drop_table_usually_id"]), type != TRADER);
 					drop["quest_map_mass_id"] = i;
 					drop["item_id"] = it == null ? 0 : it["item_id"];
 					drop["item_count"] = it == null ? 0 : it["count"];
@@ -170,10 +171,10 @@ namespace GameServer
 			return card;
 		}
 
-		/// <summary>One row of a res/server/drop.json table by its weights, or null for none.</summary>
-		static JsonData Draw(Random r, int table)
+		/// <summary>One row of a res/server/drop.json table by its weights (its gold only where gold is true), or null for none.</summary>
+		static JsonData Draw(Random r, int table, bool gold = true)
 		{
-			JsonData rows = Drops(table);
+			JsonData rows = Arr(Each(Drops(table)).Where(x => gold || Int(x["item_id"]) != Player.GOLD));
 			int total = Each(rows).Sum(x => Int(x["weight"]));
 			if (total <= 0) {
 				return null;
@@ -280,9 +281,11 @@ namespace GameServer
 			}
 			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"]).Where(e => Int(e["battle_count"]) < fought(e).Length && Int(fought(e)[Int(e["battle_count"])]["result"]) == 1)) {
 				int m = Int(e["monster_id"]), n = Int(e["destroy_count"]);
+				// A rare (kira) monster pays at its kira_kiradata rates, as the battle counted it (mm4.kira_data_set).
+				JsonData k = Table("kira_kiradata.json")[Int(e["kira"])];
 				if (m < monsters.Count) {
-					Add(a, "exp", Int(monsters[m]["exp"]) * n);
-					Add(a, "gold", Int(monsters[m]["gold"]) * n);
+					Add(a, "exp", Int(monsters[m]["exp"]) * Int(k["exp"]) / 100 * n);
+					Add(a, "gold", Int(monsters[m]["gold"]) * Int(k["gold"]) / 100 * n);
 				}
 				int at = Array.IndexOf(Ints(p["monster_zukan"]), m);
 				if (at < 0) {
