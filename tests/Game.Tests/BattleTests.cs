@@ -52,6 +52,7 @@ public class BattleTests : IClassFixture<StartFixture>
 		GL.m_map.m_continue = new List<AGContinue>();
 		GL.m_map.m_story_drop = new List<AGStoryDrop>();
 		GL.m_map.m_enemy_drop_roll = new List<AGEnemyDropRoll>();
+		GL.m_map.m_skill_cnt = 0;
 		GL.m_mt_rand.SetSeed(7);
 		UnityEngine.Random.seed = 7;
 		if (data != null)
@@ -65,9 +66,23 @@ public class BattleTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J41TheBattleRunsTheTurnsToTheWinAndBackToTheMap()
 	{
-		StartBattle();
+		// The map keeps its logs across the battle as it does once the tank has moved (GL.SaveMap(true)).
+		StartBattle(null, () => GL.m_map.m_init = true);
 		int serial = UserWork.CurrentTeam.member[0];
 		uint exp = new valnetor.GDChara(serial).Experience;
+		// The soldier's ねらいうち (Lv 1: fires at 30%) fires in the third turn: its cut-in (seen frame by frame: it ends by itself,
+		// untouched), then the tank's shot with the skill's bonus to its critical rate (character_skill_lvdata.json's data[1]).
+		int n = 0;
+		Assert.True(f.Until(() =>
+		{
+			if (++n % 30 == 0)
+			{
+				f.Host.TapObject("T_btn_battlego");
+			}
+			return f.Shows("chara_cutin_word(Clone)");
+		}), f.Log());
+		Assert.Equal(10, mm4.btl_para[9].kaisin2);
+		Assert.Equal(1, GL.m_map.m_skill_cnt);
 		// Each fight sends the team's tank and the monsters in turn until the last monster falls: the win banner, then the
 		// result with the exp and gold of the five monsters (three dogs at 10 and 20, two robot soldiers at 20 and 40).
 		Assert.True(TapUntilShown("T_btn_btlrs_next", "T_btn_battlego"), string.Join("\n", f.Host.Errors));
@@ -81,6 +96,11 @@ public class BattleTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
 		Assert.Equal(exp + 70, new valnetor.GDChara(serial).Experience);
 		Assert.Equal(1, GL.m_map.m_btl_result[GL.m_map.m_btl_result.Count - 1].result);
+		// The map given up, its result sends the skill's count: the records' skill count.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_maptop_yameru"), "T_btn_tn_menu"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "T_btn_maptop_yameru"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_dialog_ok"));
+		Assert.Equal(1, (int)f.State()["glory"]["skill_invocation"]);
 	}
 
 	[Fact]
@@ -129,11 +149,12 @@ public class BattleTests : IClassFixture<StartFixture>
 	public void J42TheTurnLimitOffersMoreTurnsForFuel()
 	{
 		// The encounter limited to one turn in the downloaded data, as a test-only row would; the monsters outlast it. The map
-		// keeps its logs across the battle as it does once the tank has moved (GL.SaveMap(true)).
+		// keeps its logs across the battle as it does once the tank has moved (GL.SaveMap(true)). The soldier in team 0 has no
+		// skill (ねらいうち's extra shots would end the fight within the turns).
 		byte turn = 0;
 		try
 		{
-			StartBattle(null, () =>
+			StartBattle(p => { p["team"][0]["set_character_1"] = CharacterTests.Give(p, 26, 1); p["gender_item_id"] = 26; }, () =>
 			{
 				turn = DATA.ENC_DATA[1].turn;
 				DATA.ENC_DATA[1].turn = 1;
