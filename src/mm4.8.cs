@@ -2327,15 +2327,16 @@ public partial class mm4 {
     }
 
     /// <summary>
-    /// Refills the target's special points: amount goes to hp2, up to hp_max2.
+    /// Refills the target vehicle's SP (its hp): amount goes to hp, up to hp_max.
     /// </summary>
     public static void SP_kaifuku(SB_ATK atk, int amount, int post) {
         SB_PARA t = btl_para[fad];
         if (amount > 0) {
-            if ((uint) amount > t.hp_max2 - t.hp2) {
-                amount = (int) (t.hp_max2 - t.hp2);
+            if ((uint) amount > t.hp_max - t.hp) {
+                amount = (int) (t.hp_max - t.hp);
             }
-            t.hp2 += (uint) amount;
+            t.hp += (uint) amount;
+            UpdateDamageFlags(fad);
         }
         SetAtkResult(atk, 12, (short) (amount > 0 ? 1 : 0));
     }

@@ -199,12 +199,12 @@ public class BattleTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.TextOf("5kirihuda_text_ue01") == "回復カプセル", "kirihuda"));
 		f.Host.SlideObject("kirihuda", 0, 200);
 		Assert.True(f.Until(() => f.TextOf("text_btn01_num01") == "321"), string.Join("\n", f.Host.Errors));
-		// The first vehicle: 100 SP back, one capsule used and logged for the map's result; back to the fight button.
+		// The first vehicle: the capsule's act (attack type 216) gives the tank 100 SP in the fight (the SP panel), one capsule
+		// used and logged for the map's result; back to the fight button.
 		Assert.True(f.TapUntil(() => !f.Shows("itemname"), "T_btn_item_command01"), string.Join("\n", f.Host.Errors));
-		Assert.Equal(421, GL.m_map.m_tank_sp[0]);
+		Assert.True(f.Until(() => f.TextOf("sp_st01") == "421" && f.Shows("T_btn_battlego")), string.Join("\n", f.Host.Errors));
 		Assert.Equal(1, UserWork.GetItemNum(3));
 		Assert.Equal(3, GL.m_map.m_item_use[0].item_id);
-		Assert.True(f.Until(() => f.Shows("T_btn_battlego")));
 	}
 
 	[Fact]
@@ -222,6 +222,8 @@ public class BattleTests : IClassFixture<StartFixture>
 		f.Host.SlideObject("kirihuda", 0, 200);
 		Assert.True(f.Until(() => !f.Shows("window_5kirihuda")), string.Join("\n", f.Host.Errors));
 		Assert.True(f.Until(() => GL.m_map.m_card_use.Count == 1 && f.Shows("T_btn_battlego")), string.Join("\n", f.Host.Errors));
+		// Its act (attack type 215) raised the party's attack by the card's 20% at level 1.
+		Assert.Equal(20, mm4.kougeki_hosei);
 		// The card left the map's cards and its use is logged for the map's result (Map.Result sends both).
 		Assert.Equal(11, GL.m_map.m_card_use[0].card_row);
 		Assert.Equal(0, UserWork.GetKirifudaNum());
