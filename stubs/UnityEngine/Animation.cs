@@ -38,10 +38,13 @@ namespace UnityEngine
 
 	public class Animation : Behaviour, IEnumerable
 	{
-		readonly List<AnimationState> m_states = new List<AnimationState>();
+		List<AnimationState> m_states = new List<AnimationState>();
 
-		/// <summary>The default clip; its art is missing, so a blank one.</summary>
-		public AnimationClip clip { get; set; } = new AnimationClip();
+		AnimationClip m_clip = new AnimationClip();
+
+		/// <summary>The default clip; its art is missing, so a blank one. One a prefab's part names is among its states and
+		/// plays from the start, as the engine plays it (playAutomatically): enabled, weight 1, time 0.</summary>
+		public AnimationClip clip { get { return m_clip; } set { m_clip = value; AddClip(value, value.name); PlayAutomatically(); } }
 		public AnimationCullingType cullingType { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get { return false; } }
@@ -64,14 +67,26 @@ namespace UnityEngine
 		public AnimationState PlayQueued(string animation) { return this[animation]; }
 		public void Stop() { }
 
+		void PlayAutomatically()
+		{
+			AnimationState s = this[clip.name];
+			if (s != null)
+			{
+				s.enabled = true;
+				s.weight = 1f;
+				s.time = 0f;
+			}
+		}
+
 		internal override Component CloneFor(GameObject go)
 		{
 			Animation a = (Animation)base.CloneFor(go);
-			a.m_states.Clear();
+			a.m_states = new List<AnimationState>();
 			foreach (AnimationState s in m_states)
 			{
 				a.AddClip(s.clip, s.name);
 			}
+			a.PlayAutomatically();
 			return a;
 		}
 	}

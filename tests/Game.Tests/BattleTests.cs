@@ -70,6 +70,14 @@ public class BattleTests : IClassFixture<StartFixture>
 		StartBattle(null, () => GL.m_map.m_init = true);
 		int serial = UserWork.CurrentTeam.member[0];
 		uint exp = new valnetor.GDChara(serial).Experience;
+		// Battle speed 2 from the battle's options: a skill's cut-in stops the time (Time.timeScale 0) and ends with its animation.
+		mm4.GameConfig before = mm4.g_config.Clone();
+		Assert.True(f.TapUntil(() => f.Host.Show().Contains("for Scroll"), "T_btn_battleset"));
+		f.Until(() => false, 30);
+		f.Host.TapObject("T_btn_config_speed2");
+		f.Until(() => false, 10);
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_config_speed2"), "T_btn_dialog_ok"));
+		Assert.True(f.Until(() => BattleMMS.m_cutin_mode == 1));
 		// The soldier's ねらいうち (Lv 1: fires at 30%) fires in the third turn: its cut-in (seen frame by frame: it ends by itself,
 		// untouched), then the tank's shot with the skill's bonus to its critical rate (character_skill_lvdata.json's data[1]).
 		int n = 0;
@@ -101,6 +109,8 @@ public class BattleTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_dialog_ok"), "T_btn_maptop_yameru"));
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_dialog_ok"));
 		Assert.Equal(1, (int)f.State()["glory"]["skill_invocation"]);
+		mm4.g_config = before;
+		before.Save();
 	}
 
 	[Fact]
