@@ -83,10 +83,12 @@ public class TeamTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_teamselect_teamname") && !f.Shows("T_btn_2R_kettei"), "T_btn_2R_kettei"), f.Log());
 		Assert.Equal(1, (int)f.State()["team"][0]["set_team_1"]);
 		Assert.True(f.Until(() => f.TextOf("text_teamsentounum") == "0", 300), f.Log());
-		// BETA can't move: OK leaves anyway; back to the garage top, whose team plate shows the team's new strength.
+		// BETA can't move: OK leaves anyway; back (its touch at the top left, where the team's tank models take none) to the
+		// garage top, whose team plate shows the team's new strength.
 		Assert.True(f.TapUntil(() => f.Shows("自走不能"), "T_btn_teamselect_kettei"), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "T_btn_dialog_ok"), f.Log());
-		Assert.True(f.TapUntil(() => f.TextOf("text_sentoryoku_num") == "0", "T_btn_1pageback"), f.Log());
+		int n = 0;
+		Assert.True(f.Until(() => { if (++n % 30 == 0) { f.Host.Tap(48, 600); } return f.TextOf("text_sentoryoku_num") == "0"; }), f.Log());
 	}
 
 	[Fact]
