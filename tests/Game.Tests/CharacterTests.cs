@@ -227,6 +227,9 @@ public class CharacterSkillLevelUpTests : CharacterTests, IClassFixture<StartFix
 		// The material: the list shows the base's job only; the other hunter, below the base.
 		Tap("T_gedan_slct_mae", () => f.Shows("list_charajoblimit_area"));
 		f.Until(() => false, 60);
+		// The mechanic's row, hidden (another job), takes no tap.
+		TapRow("メカニック");
+		Assert.True(f.Shows("list_charajoblimit_area"), f.Host.Show());
 		TapRow("ハンター", true);
 		Assert.True(f.Until(() => !f.Shows("list_charajoblimit_area"), 300), f.Host.Show());
 		Assert.Equal("狙いすました一撃で、威力が26%上がる。", f.TextOf("charapage_skilltext01"));
