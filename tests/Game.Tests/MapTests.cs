@@ -27,10 +27,14 @@ public class MapTests : IClassFixture<StartFixture>
 	void Tap(Vector2 p) { f.Host.Tap(p.x, p.y); }
 
 	/// <summary>A player past the tutorial with its first character (as Tutorial.SetGender gives it) sorties on
-	/// quest 1: Map.Start, then the scene Map with its squares on screen.</summary>
-	List<Vector2> ToMap(Action<LitJson.JsonData> edit = null, int quest = 1)
+	/// quest 1: Map.Start (the server's draws from the seed where one is given), then the scene Map with its squares on screen.</summary>
+	List<Vector2> ToMap(Action<LitJson.JsonData> edit = null, int quest = 1, int seed = 0)
 	{
 		f.Player(edit);
+		if (seed != 0)
+		{
+			typeof(GameServer.Server).GetProperty("Rand").SetValue(null, new System.Random(seed));
+		}
 		GL.m_map.m_quest_id = quest;
 		Assert.True(f.Api(AGAPI.Map.Start(quest, UserWork.CurrentTeamId).WaitForAPI()));
 		UT.ChangeScene("Map", false);
@@ -130,22 +134,23 @@ public class MapTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J40ReachingTheGoalClearsTheMapAndTheResultsGoBackToTheGarage()
 	{
-		List<Vector2> sq = ToMap();
+		List<Vector2> sq = ToMap(null, 1, 24);
 		LitJson.JsonData before = f.State();
 		LitJson.JsonData box = OpenBox(sq);
-		// The encounter two squares back: the battle won, its exp and gold (and the kills) kept for the map's result; the
-		// map again, centred on the tank.
+		// The encounter two squares back: the battle won, its exp and gold (and the kills) kept for the map's result, and (the
+		// server's seed 24) a monster's drop, the part 20mm砲 (item 21) in its box "鉄の金庫"; the map again, centred on the tank.
 		Tap(sq[1]);
 		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_btlrs_next"), "T_btn_battlego"), f.Log());
 		int exp = int.Parse(f.TextOf("num_btl_pt"));
+		Assert.True(f.Until(() => f.TextOf("dropitemname01") == "鉄の金庫"), f.Log());
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Map", "T_btn_btlrs_next"));
 		Assert.True(f.Until(() => Squares().Count >= 9 && f.Shows("T_btn_tn_menu")));
 		f.Until(() => false, 60);
 		sq = Squares();
 		QUEST_DATA quest = DATA.QUEST_DATA[1];
 		// The goal next to the box: the clear, then the results: exp and gold got, the gold held (the box's, the battle's),
-		// the level up with its fuel, the clear reward, no loot.
+		// the level up with its fuel, the clear reward, the loot: the part's box (the player has had one: no show of it).
 		Tap(sq[8]);
 		Assert.True(f.Until(() => f.TextOf("num_maprs_pt") != null, 3000));
 		Assert.Equal(quest.get_exp.ToString(), f.TextOf("num_maprs_pt"));
@@ -154,9 +159,9 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.TextOf("class_new_num") == "2", "T_btn_maprs_next"));
 		int fuel = int.Parse(f.TextOf("nenryou_new_num_bunshi"));
 		Assert.True(f.TapUntil(() => f.TextOf("text_dropitem") == DATA.GetItemText((ushort)quest.special_reward_1_item_id, (uint)quest.special_reward_1_count), "T_btn_maprs_next"));
-		Assert.True(f.TapUntil(() => f.TextOf("text_shippai") == "戦利品なし", "T_btn_maprs_next"));
+		Assert.True(f.TapUntil(() => f.Shows("icon_dropbox"), "T_btn_maprs_next"), f.Log());
 		// Map.Result, Map.GetList; the last story quest says so; then the garage.
-		Assert.True(f.TapUntil(() => f.Shows("T_btn_close"), "T_btn_maprs_garage"));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_close"), "T_btn_maprs_garage"), f.Log());
 		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_close"));
 		LitJson.JsonData p = f.State();
 		Assert.Equal((int)before["user_admin"]["exp"] + quest.get_exp + exp, (int)p["user_admin"]["exp"]);
@@ -166,6 +171,7 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal(1, (int)p["quest_progress"]["1"]);
 		Assert.Equal(Count(before["item_list"], "item_id", (int)box["item_id"]) + (int)box["item_count"], Count(p["item_list"], "item_id", (int)box["item_id"]));
 		Assert.Equal(Count(before["parts_list"], "item_no", quest.special_reward_1_item_id) + 1, Count(p["parts_list"], "item_no", quest.special_reward_1_item_id));
+		Assert.Equal(Count(before["parts_list"], "item_no", 21) + 1, Count(p["parts_list"], "item_no", 21));
 		Assert.Null(p["map_start"]);
 		// J16's wanted quest (quest 3, a daily) cleared the same way: the capture result first, the wanted's name and reward.
 		sq = ToMap(null, 3);
