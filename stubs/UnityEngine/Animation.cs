@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's animation, sound and particle components (Animation, AnimationState,
 // AnimationClip, AudioSource, AudioClip, AudioListener, ParticleSystem). They keep their state and play
-// nothing: whatever is asked "is it playing?" answers no, so wait loops end.
+// nothing: whatever is asked "is it playing?" answers no, so wait loops end. A clip a part file names gets the state
+// the engine gives a clip it plays from the start (enabled, weight 1, time 0), which a paused effect advances by hand.
 using System.Collections;
 using System.Collections.Generic;
 
