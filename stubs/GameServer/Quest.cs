@@ -17,6 +17,8 @@ namespace GameServer
 		public const int TUTORIAL = 0, STORY = 1, DAILY = 3, LEGEND = 6, GUERRILLA = 8;
 		/// <summary>The guerrilla bonus that cuts a quest's fuel (the client's GUERRILLA_BONUS row 8, FUEL) and its percent.</summary>
 		const int FUEL_BONUS = 8, FUEL_BONUS_PERCENT = 50;
+		/// <summary>The exp ticket's item_effect kouka (the client's _ITEM_KOUKA.EXP_UP_TICKET) and the love machine (FACILITY_TYPE).</summary>
+		const int EXP_UP_TICKET = 5, LOVE_MACHINE = 1;
 
 		/// <summary>The quests of quest_map.json (the id is the row) with the player's progress: the tutorial's,
 		/// or else the story quests cleared and the next one, the guerrilla quests while their time runs, and every
@@ -279,13 +281,17 @@ namespace GameServer
 			foreach (JsonData x in Each(log == null ? null : log["enemy_drop"]).Where(x => fought(x).Length > 0 && fought(x).All(b => Int(b["result"]) == 1))) {
 				Player.Give(p, Int(x["item_id"]), Int(x["item_count"]));
 			}
+			// A won battle pays its kills' exp and gold as the battle counted them (mm4.GetExp, GetGold): their sum, raised by the
+			// love machine's effect_point and the exp also by the exp ticket's data1 where the battle had one (ticket_bonus).
+			Dictionary<JsonData, int[]> pay = new Dictionary<JsonData, int[]>(ReferenceEqualityComparer.Instance);
 			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"]).Where(e => Int(e["battle_count"]) < fought(e).Length && Int(fought(e)[Int(e["battle_count"])]["result"]) == 1)) {
 				int m = Int(e["monster_id"]), n = Int(e["destroy_count"]);
 				// A rare (kira) monster pays at its kira_kiradata rates, as the battle counted it (mm4.kira_data_set).
-				JsonData k = Table("kira_kiradata.json")[Int(e["kira"])];
+				JsonData k = Table("kira_kiradata.json")[Int(e["kira"])], b = fought(e)[Int(e["battle_count"])];
 				if (m < monsters.Count) {
-					Add(a, "exp", Int(monsters[m]["exp"]) * Int(k["exp"]) / 100 * n);
-					Add(a, "gold", Int(monsters[m]["gold"]) * Int(k["gold"]) / 100 * n);
+					int[] sum = pay.ContainsKey(b) ? pay[b] : pay[b] = new int[2];
+					sum[0] += Int(monsters[m]["exp"]) * Int(k["exp"]) / 100 * n;
+					sum[1] += Int(monsters[m]["gold"]) * Int(k["gold"]) / 100 * n;
 				}
 				int at = Array.IndexOf(Ints(p["monster_zukan"]), m);
 				if (at < 0) {
@@ -295,6 +301,12 @@ namespace GameServer
 					p["monster_count"][at] = Int(p["monster_count"][at]) + n;
 				}
 				Add(p["glory"], "destroy", n);
+			}
+			int love = Int(Player.Facility(LOVE_MACHINE, Int(a["lovemachine"]))["effect_point"]);
+			int ticket = Each(p["ticket"]).Select(t => Player.Effect(Int(t["item_id"]))).Where(x => x != null && Int(x["kouka"]) == EXP_UP_TICKET).Select(x => Int(x["data1"])).DefaultIfEmpty(0).Max();
+			foreach (KeyValuePair<JsonData, int[]> b in pay) {
+				Add(a, "exp", (int)(b.Value[0] * ((100f + love + (Int(b.Key["ticket_bonus"]) == 1 ? ticket : 0)) / 100f)));
+				Add(a, "gold", (int)(b.Value[1] * ((100f + love) / 100f)));
 			}
 			if (Int(h["exit_type"]) == 1) {
 				Add(a, "exp", Int(quest["get_exp"]));

@@ -134,11 +134,13 @@ public class MapTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J40ReachingTheGoalClearsTheMapAndTheResultsGoBackToTheGarage()
 	{
-		List<Vector2> sq = ToMap(null, 1, 24);
+		// The exp ticket (item 5, +50 %) in force and the love machine at level 1 (+1 % exp and gold).
+		List<Vector2> sq = ToMap(p => { p["ticket"].Add(Ticket(5)); p["user_admin"]["lovemachine"] = 1; }, 1, 24);
 		LitJson.JsonData before = f.State();
 		LitJson.JsonData box = OpenBox(sq);
-		// The encounter two squares back: the battle won, its exp and gold (and the kills) kept for the map's result, and (the
-		// server's seed 24) a monster's drop, the part 20mm砲 (item 21) in its box "鉄の金庫"; the map again, centred on the tank.
+		// The encounter two squares back: the battle won, its exp and gold as it counted them (the ticket's and the love
+		// machine's rates) and the kills kept for the map's result, and (the server's seed 24) a monster's drop, the part
+		// 20mm砲 (item 21) in its box "鉄の金庫"; the map again, centred on the tank.
 		Tap(sq[1]);
 		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
 		Assert.True(f.TapUntil(() => f.Shows("T_btn_btlrs_next"), "T_btn_battlego"), f.Log());
@@ -375,5 +377,14 @@ public class MapTests : IClassFixture<StartFixture>
 		it["item_id"] = id;
 		it["count"] = n;
 		return it;
+	}
+
+	static LitJson.JsonData Ticket(int id)
+	{
+		LitJson.JsonData t = new LitJson.JsonData();
+		t["__class"] = "AGTicket";
+		t["item_id"] = id;
+		t["expire"] = DateTime.Now.AddMinutes(60).ToString("yyyy-MM-dd HH:mm:ss");
+		return t;
 	}
 }
