@@ -17,6 +17,8 @@ namespace GameServer
 		public const int TUTORIAL = 0, STORY = 1, DAILY = 3, LEGEND = 6, GUERRILLA = 8;
 		/// <summary>The guerrilla bonus that cuts a quest's fuel (the client's GUERRILLA_BONUS row 8, FUEL) and its percent.</summary>
 		const int FUEL_BONUS = 8, FUEL_BONUS_PERCENT = 50;
+		/// <summary>The guerrilla bonuses that the map counts (GUERRILLA_BONUS rows 1 EXP, 2 GOLD, 7 JUKUREN) and their percents.</summary>
+		const int EXP_BONUS = 1, EXP_BONUS_PERCENT = 300, GOLD_BONUS = 2, GOLD_BONUS_PERCENT = 300, JUKUREN_BONUS = 7, JUKUREN_BONUS_PERCENT = 200;
 		/// <summary>The exp ticket's item_effect kouka (the client's _ITEM_KOUKA.EXP_UP_TICKET) and the love machine (FACILITY_TYPE).</summary>
 		const int EXP_UP_TICKET = 5, LOVE_MACHINE = 1;
 
@@ -68,6 +70,13 @@ namespace GameServer
 				m["finish_time"] = g["finish_time"];
 				return m;
 			}));
+		}
+
+		/// <summary>A value as the map counted it (GL.MapData.SetVal): times the percent where the quest's guerrilla_data at
+		/// its start ran that bonus, in float and truncated.</summary>
+		static int Bonus(JsonData rows, int bonus, int percent, int val)
+		{
+			return Each(rows).Any(g => Int(g["bonus_id"]) == bonus) ? (int)(val * ((float)percent / 100)) : val;
 		}
 
 		static JsonData GetList(Call c)
@@ -282,7 +291,8 @@ namespace GameServer
 				Player.Give(p, Int(x["item_id"]), Int(x["item_count"]));
 			}
 			// A won battle pays its kills' exp and gold as the battle counted them (mm4.GetExp, GetGold): their sum, raised by the
-			// love machine's effect_point and the exp also by the exp ticket's data1 where the battle had one (ticket_bonus).
+			// love machine's effect_point and the exp also by the exp ticket's data1 where the battle had one (ticket_bonus), then by
+			// the quest's running guerrilla bonus (GL.m_map.GetExp, GetGold).
 			Dictionary<JsonData, int[]> pay = new Dictionary<JsonData, int[]>(ReferenceEqualityComparer.Instance);
 			foreach (JsonData e in Each(log == null ? null : log["enemy_destroy"]).Where(e => Int(e["battle_count"]) < fought(e).Length && Int(fought(e)[Int(e["battle_count"])]["result"]) == 1)) {
 				int m = Int(e["monster_id"]), n = Int(e["destroy_count"]);
@@ -304,9 +314,10 @@ namespace GameServer
 			}
 			int love = Int(Player.Facility(LOVE_MACHINE, Int(a["lovemachine"]))["effect_point"]);
 			int ticket = Each(p["ticket"]).Select(t => Player.Effect(Int(t["item_id"]))).Where(x => x != null && Int(x["kouka"]) == EXP_UP_TICKET).Select(x => Int(x["data1"])).DefaultIfEmpty(0).Max();
+			JsonData guerrilla = p["map_start"]["map_quest"]["guerrilla_data"];
 			foreach (KeyValuePair<JsonData, int[]> b in pay) {
-				Add(a, "exp", (int)(b.Value[0] * ((100f + love + (Int(b.Key["ticket_bonus"]) == 1 ? ticket : 0)) / 100f)));
-				Add(a, "gold", (int)(b.Value[1] * ((100f + love) / 100f)));
+				Add(a, "exp", Bonus(guerrilla, EXP_BONUS, EXP_BONUS_PERCENT, (int)(b.Value[0] * ((100f + love + (Int(b.Key["ticket_bonus"]) == 1 ? ticket : 0)) / 100f))));
+				Add(a, "gold", Bonus(guerrilla, GOLD_BONUS, GOLD_BONUS_PERCENT, (int)(b.Value[1] * ((100f + love) / 100f))));
 			}
 			if (Int(h["exit_type"]) == 1) {
 				Add(a, "exp", Int(quest["get_exp"]));
@@ -316,10 +327,11 @@ namespace GameServer
 						Player.Give(p, Int(quest["special_reward_" + i + "_item_id"]), Int(quest["special_reward_" + i + "_count"]));
 					}
 				}
-				// A story (or the tutorial's) quest counts cleared (1); the others count up their clears to 100.
+				// A story (or the tutorial's) quest counts cleared (1); the others count up their clears to 100, a clear as the
+				// map counted it (GL.m_map.GetJukuren(1)).
 				string key = h["quest_id"].ToString();
 				int progress = p["quest_progress"].ContainsKey(key) ? Int(p["quest_progress"][key]) : 0;
-				p["quest_progress"][key] = Int(quest["category"]) <= STORY ? 1 : Math.Min(100, progress + 1);
+				p["quest_progress"][key] = Int(quest["category"]) <= STORY ? 1 : Math.Min(100, progress + Bonus(guerrilla, JUKUREN_BONUS, JUKUREN_BONUS_PERCENT, 1));
 				Add(p["glory"], "quest_clear", 1);
 				Add(p["glory"], "wanted_clear", Int(quest["category"]) >= DAILY && Int(quest["category"]) <= LEGEND ? 1 : 0);
 			}

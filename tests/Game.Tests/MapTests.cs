@@ -134,12 +134,13 @@ public class MapTests : IClassFixture<StartFixture>
 	[Fact]
 	public void J40ReachingTheGoalClearsTheMapAndTheResultsGoBackToTheGarage()
 	{
-		// The exp ticket (item 5, +50 %) in force and the love machine at level 1 (+1 % exp and gold).
-		List<Vector2> sq = ToMap(p => { p["ticket"].Add(Ticket(5)); p["user_admin"]["lovemachine"] = 1; }, 1, 24);
+		// The exp ticket (item 5, +50 %) in force, the love machine at level 1 (+1 % exp and gold) and the quest's guerrilla
+		// bonuses exp and gold x3 (GUERRILLA_BONUS rows 1, 2) running.
+		List<Vector2> sq = ToMap(p => { p["ticket"].Add(Ticket(5)); p["user_admin"]["lovemachine"] = 1; p["quest_guerrilla"] = Guerrilla(1, 1, 2); }, 1, 24);
 		LitJson.JsonData before = f.State();
 		LitJson.JsonData box = OpenBox(sq);
 		// The encounter two squares back: the battle won, its exp and gold as it counted them (the ticket's and the love
-		// machine's rates) and the kills kept for the map's result, and (the server's seed 24) a monster's drop, the part
+		// machine's rates, then the guerrilla's) and the kills kept for the map's result, and (the server's seed 24) a monster's drop, the part
 		// 20mm砲 (item 21) in its box "鉄の金庫"; the map again, centred on the tank.
 		Tap(sq[1]);
 		Assert.True(f.Until(() => f.Host.Scene == "Battle"));
@@ -159,7 +160,7 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal(quest.get_gold.ToString(), f.TextOf("num_maprs_G"));
 		int gold = int.Parse(f.TextOf("num_maprs_gold_syo"));
 		Assert.True(f.TapUntil(() => f.TextOf("class_new_num") == "2", "T_btn_maprs_next"));
-		int fuel = int.Parse(f.TextOf("nenryou_new_num_bunshi"));
+		int fuel = int.Parse(f.TextOf("nenryou_new_num_bunshi")), fuelMax = int.Parse(f.TextOf("nenryou_new_num_bunbo"));
 		Assert.True(f.TapUntil(() => f.TextOf("text_dropitem") == DATA.GetItemText((ushort)quest.special_reward_1_item_id, (uint)quest.special_reward_1_count), "T_btn_maprs_next"));
 		Assert.True(f.TapUntil(() => f.Shows("icon_dropbox"), "T_btn_maprs_next"), f.Log());
 		// Map.Result, Map.GetList; the last story quest says so; then the garage.
@@ -168,7 +169,9 @@ public class MapTests : IClassFixture<StartFixture>
 		LitJson.JsonData p = f.State();
 		Assert.Equal((int)before["user_admin"]["exp"] + quest.get_exp + exp, (int)p["user_admin"]["exp"]);
 		Assert.Equal(gold + quest.get_gold, (int)p["user_admin"]["gold"]);
-		Assert.Equal(fuel, (int)p["fuel"]);
+		// The window counts the quest's exp only, the server the battle's too (README step 7): its class is higher, the fuel
+		// filled as the window's, to the maximum of the garage's class.
+		Assert.Equal(fuel + 2 * (UserWork.GetFuelMax() - fuelMax), (int)p["fuel"]);
 		Assert.NotEqual(0, p["monster_zukan"].Count);
 		Assert.Equal(1, (int)p["quest_progress"]["1"]);
 		Assert.Equal(Count(before["item_list"], "item_id", (int)box["item_id"]) + (int)box["item_count"], Count(p["item_list"], "item_id", (int)box["item_id"]));
@@ -183,13 +186,16 @@ public class MapTests : IClassFixture<StartFixture>
 		Assert.Equal(DATA.QUEST_DATA[3].wanted_name, f.TextOf("wanted_name"));
 		Assert.Equal(DATA.QUEST_DATA[3].get_gold.ToString(), f.TextOf("wanted_G1"));
 		Assert.True(f.TapUntil(() => f.TextOf("num_maprs_G") == DATA.QUEST_DATA[3].get_gold.ToString(), "T_btn_btlrs_next001_ui"), f.Log());
-		// A search quest (quest 2) cleared: after the exp and gold its mastery, 1 point of the 3 of its highest step.
-		sq = ToMap(null, 2);
+		// A search quest (quest 2) cleared with its guerrilla mastery x2 (row 7) running: after the exp and gold its mastery,
+		// 2 points of the 3 of its highest step, and the server counts them.
+		sq = ToMap(p => p["quest_guerrilla"] = Guerrilla(2, 7), 2);
 		OpenBox(sq);
 		Tap(sq[8]);
 		Assert.True(f.Until(() => f.TextOf("num_maprs_pt") != null, 3000));
-		Assert.True(f.TapUntil(() => f.TextOf("jyukurennum_bunshi") == "1", "T_btn_maprs_next"), f.Log());
+		Assert.True(f.TapUntil(() => f.TextOf("jyukurennum_bunshi") == "2", "T_btn_maprs_next"), f.Log());
 		Assert.Equal("3", f.TextOf("jyukurennum_bunbo"));
+		Assert.True(f.TapUntil(() => f.Host.Scene == "Menu", "T_btn_maprs_garage"), f.Log());
+		Assert.Equal(2, (int)f.State()["quest_progress"]["2"]);
 	}
 
 	[Fact]
@@ -377,6 +383,22 @@ public class MapTests : IClassFixture<StartFixture>
 		it["item_id"] = id;
 		it["count"] = n;
 		return it;
+	}
+
+	/// <summary>The server's guerrilla schedule (the player's "quest_guerrilla"): the quest's bonuses running for an hour.</summary>
+	static LitJson.JsonData Guerrilla(int quest, params int[] bonuses)
+	{
+		LitJson.JsonData rows = new LitJson.JsonData(), g = new LitJson.JsonData();
+		rows.SetJsonType(LitJson.JsonType.Array);
+		foreach (int id in bonuses)
+		{
+			LitJson.JsonData row = new LitJson.JsonData();
+			row["bonus_id"] = id;
+			row["finish_time"] = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss");
+			rows.Add(row);
+		}
+		g[quest.ToString()] = rows;
+		return g;
 	}
 
 	static LitJson.JsonData Ticket(int id)
