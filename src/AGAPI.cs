@@ -272,6 +272,7 @@ public class AGAPI
 					if (retry2 == 0) {
 						yield break;
 					}
+					retry2--;
 					DoRequest(m_entryPoint, m_paramList, onSuccess);
 				}
 			}
@@ -413,14 +414,11 @@ public class AGAPI
 				result = APIResult.DataParseError;
 			} else {
 				var data = _data as AGResult;
-				// A null value is accepted as success, and onSuccess is called here with null.
+				// A null value is accepted as success, and ProcessError later calls onSuccess with null.
 				if (data.value == null) {
 					this.data = data;
 					result = APIResult.Success;
 					AGAPI.ReceiveCommonData (this.data);
-					if (onSuccess != null) {
-						onSuccess (value);
-					}
 				} else if (!(data.value is object [])) {
 					ShowAMFObjectContent (_data);
 					result = APIResult.DataParseError;
@@ -1516,8 +1514,14 @@ public class AGAPI
 			saveData.user_pass = UserWork.UserPassword;
 			saveData.user_id = UserWork.UserId;
 			// A failed save is ignored, as in OnCreateAccount.
-			if (!UserIO.SaveJson("account", saveData, ACCOUNT_SAVE_KEY)) {
-				// アカウント初期化が失敗した場合（もう遅かった・・・）
+			if (!UserWork.rental_mode) {
+				if (!UserIO.SaveJson("account", saveData, ACCOUNT_SAVE_KEY)) {
+					// アカウント初期化が失敗した場合（もう遅かった・・・）
+				}
+			} else {
+				if (!UserIO.SaveJson("account_r", saveData, ACCOUNT_SAVE_KEY)) {
+					// アカウント初期化が失敗した場合（もう遅かった・・・）
+				}
 			}
 		}
 
