@@ -48,7 +48,7 @@ public class BT_CAM_SYS {
 		pause = a.pause;
 		base_frame = a.base_frame;
 		flag = a.flag;
-		TargetGroup = (int)a.flag;
+		TargetGroup = a.TargetGroup;
 		cam_start_pos = a.cam_start_pos;
 		prev_actor_pos = a.prev_actor_pos;
 		init_work = a.init_work;
