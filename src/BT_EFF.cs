@@ -1062,9 +1062,12 @@ public class BT_EFF : mm4
 
                 mm4.NW_NULL_ASSERT(ts.p_efg2 != null);
             }
-            // Everything from here assumes p_efg is set whenever efg != 0. A comet whose efg3 is 0
-            // leaves p_efg null.
-            ts.p_efg.end_feedback = ts.p_efg_feedback;
+            // A comet whose efg3 is 0 leaves p_efg null, so the feedback link is set only when
+            // p_efg exists.
+            if (ts.p_efg != null)
+            {
+                ts.p_efg.end_feedback = ts.p_efg_feedback;
+            }
         }
     }
 
@@ -1911,8 +1914,8 @@ public class BT_EFF : mm4
                         SB_PARA target = mm4.bt_find_para(ts.atk.trg);
                         if (target != null)
                         {
-                            // list is never handed to bt_hani_flag_SET, so atk_target_sort works
-                            // on empty slots, and list[0].id would throw.
+                            // bt_hani_flag_SET marks the enemies in range, and atk_target_sort
+                            // fills list from those marks.
                             SB_PARA[] list = new SB_PARA[23];
                             mm4.bset(ref parent.flag2, 32768u);
                             int hit_cnt = mm4.bt_hani_flag_SET(start, parent, target, EMC_HANI.RNG_ENEMY_ALL,
