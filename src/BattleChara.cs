@@ -100,7 +100,7 @@ public class BattleChara : mm4
 		BikeAttachCheck = false;
 
 		// For another player with a null model name no model is created, and the
-		// AddComponentControlAnimation call below then has no model to use.
+		// model-dependent setup below is skipped.
 		if (is_type_race && model_name == null) { // 他プレイヤー
 		}
 		else if (model_name.StartsWith("w")) {	// weapon
@@ -124,7 +124,9 @@ public class BattleChara : mm4
 
 		UnityEngine.Debug.LogWarning("##### : " + model_name + " " + is_type_race + " " + is_type_effect + " " + unknown_flag);
 
-		m_ctrl_anim = m_Model.AddComponentControlAnimation();
+		if (m_Model != null) {
+			m_ctrl_anim = m_Model.AddComponentControlAnimation();
+		}
 		AssignPos.x = 0;
 		AssignPos.y = 0;
 		AssignPos.z = 0;
@@ -133,7 +135,7 @@ public class BattleChara : mm4
 		AssignSize.y = 2;
 		AssignSize.x = AssignSize.z = 1;
 
-		if (!is_type_race) {
+		if (!is_type_race && m_Model != null) {
 			m_Model.GetMeshBox("Assign", ref AssignPos, ref AssignSize);
 		}
 
@@ -165,7 +167,7 @@ public class BattleChara : mm4
 		Hit1Pos2 = Hit1Pos3 = UnityEngine.Vector3.zero;
 
 		// モーション関連
-		Attack1BoneIdx = m_Model.FindObject("Attack1");
+		Attack1BoneIdx = (m_Model != null) ? m_Model.FindObject("Attack1") : null;
 		Attack1Trig = false;
 		Attack1Frame = -1;			
 		Attack1Shift = -1;			
@@ -472,9 +474,11 @@ public class BattleChara : mm4
 
 	    // The effect is attached to the bone with zero local offset and no rotation so it follows
 	    // the bone exactly.
-	    slt.eff.GetModel().trans.parent = bone.transform;
-	    slt.eff.GetModel().trans.localPosition = UnityEngine.Vector3.zero;
-	    slt.eff.GetModel().trans.localRotation = UnityEngine.Quaternion.identity;
+	    if (bone != null) {
+	        slt.eff.GetModel().trans.parent = bone.transform;
+	        slt.eff.GetModel().trans.localPosition = UnityEngine.Vector3.zero;
+	        slt.eff.GetModel().trans.localRotation = UnityEngine.Quaternion.identity;
+	    }
 
 	    return slt.eff;
 	}
@@ -544,7 +548,7 @@ public class BattleChara : mm4
 
 	// 指定エフェクトスロットのトランスフォームを返却
 	public UnityEngine.Transform LinkGraTra(int chara) {
-	    if(LinkGra != null && LinkGra.slot[chara] != null)
+	    if(LinkGra != null && LinkGra.slot[chara] != null && LinkGra.slot[chara].eff != null)
 	        return LinkGra.slot[chara].eff.GetModel().trans;
 	    else
 	        return null;
