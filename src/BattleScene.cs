@@ -326,7 +326,7 @@ internal class BattleScene : mm4
 	{
 		// dFree guards against destroying twice. Note that the eff_block_smp decrement comes
 		// before the end_feedback check, so a blocking effect whose feedback is already set still
-		// lowers the count without being destroyed.
+		// lowers the count once and is then destroyed without touching the feedback.
 		if (effect.dFree) {
 			return;
 		}
@@ -336,6 +336,9 @@ internal class BattleScene : mm4
 			mm4.bt_work.eff_block_smp = mm4.ZERO_CLAMP (mm4.bt_work.eff_block_smp - 1);
 		}
 		if (effect.end_feedback != null && effect.end_feedback.val) {
+			effect.dFree = true;
+			BattleEffect.Destroy (effect);
+			s_work.EffectModels.Remove (effect);
 			return;
 		}
 		effect.dFree = true;
