@@ -207,6 +207,7 @@ public class SB_PARA
 		enmaku_hosei2 = 0;
 		geigeki_down  = 0;
 		mikawasi_hosei= 0;
+		kaisin0 = 0;
 		kaisin1 = 0;
 		kaisin2 = 0;
 		kaisin3 = 0;
@@ -228,6 +229,7 @@ public class SB_PARA
 		atk_cnt  = 0;
 		atk_speed= 0;
 		atk_data0= 0;
+		item_id  = 0;
 		noriori_f= 0;
 		voice    = 0;
 		pid      = 0;
