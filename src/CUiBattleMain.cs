@@ -1460,7 +1460,7 @@ public class CUiBattleStatusWindow : CUiPrefab
 	{
 		if ( menu_object[(int)eOBJECT_ID.WINDOW].IsAnimEnd( false ) ) 
 		{	
-			m_mode = (int)STATUS_MODE.OUT;
+			m_mode = (int)STATUS_MODE.WAIT;
 		}
 	}
 
