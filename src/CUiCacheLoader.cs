@@ -88,7 +88,7 @@ public class CUiCacheLoader
 
     public static Texture2D	create_tex( string name )
     {
-        return GL.m_server.LoadCacheMemoryTex( name, null );
+        return GL.m_server.LoadCacheMemoryTex( root+name, null );
     }
 
     public static bool is_add_file( string path )
