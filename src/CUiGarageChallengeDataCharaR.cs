@@ -176,7 +176,8 @@ public class CUiGarageChallengeDataCharaR : CUiPrefab
 	}
 
 	/// <summary>
-	/// On page 1 slots 3 and 4 are hidden and untouchable. The highlight returns only if the active
+	/// Slots 3 and 4 are hidden and untouchable only on a page with no tabs behind them (of the 8
+	/// added in create). The highlight returns only if the active
 	/// tab lies on the shown page; for example, tab 5 on page 1 gives slot 1.
 	/// </summary>
 	public void set_tab_text( float page )
@@ -184,7 +185,7 @@ public class CUiGarageChallengeDataCharaR : CUiPrefab
 		scroll.set_current_tab( -1 );
 		menu_object[(int)eOBJECT_ID.TAB_TEXT].SetUV( 0, page );
 		
-		if( m_tab_page == 1 )
+		if( (m_tab_page * 4) + 2 >= 8 )
 		{
 			menu_object[(int)eOBJECT_ID.TAB_04].SetVisible( false, false );
 			menu_object[(int)eOBJECT_ID.TAB_04].SetTouchEnabled( false );
