@@ -28,6 +28,12 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 	int monster_id_;
 
 	/// <summary>
+	/// Bumped whenever the preview is replaced or released, so a draw_coroutine still waiting for
+	/// loads can tell that it no longer owns the pane.
+	/// </summary>
+	int draw_count_;
+
+	/// <summary>
 	/// Remembers whether the last set_monster call had a valid id, so start_in_after can restore
 	/// the "none" label after the intro animation.
 	/// </summary>
@@ -66,6 +72,8 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 	
 	public override void release()
 	{
+		draw_count_++;
+		
 		if(parts != null)
 		{
 			parts.release();
@@ -168,6 +176,8 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 	/// </summary>
 	public void set_monster(int id)
 	{
+		draw_count_++;
+		
 		if(monster_id_ >= 0)
 		{
 			GDCMonData monster_data = new GDCMonData(monster_id_);
@@ -237,6 +247,8 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 	/// </summary>
 	private System.Collections.IEnumerator draw_coroutine(int monster_id)
 	{
+		int draw_no = draw_count_;
+		
 		GDCMonData monster_data = new GDCMonData(monster_id);
 		
 		CUiManager.load_file_monster(monster_data.Pic1);
@@ -257,6 +269,11 @@ public class CUiGarageChallengeDataMonsterL : CUiPrefab
 		while(CUiManager.is_file_load_end() == false)
 		{
 			yield return 0;
+		}
+		
+		if(draw_no != draw_count_)
+		{
+			yield break;
 		}
 		
 		parts = new CUiParts();
