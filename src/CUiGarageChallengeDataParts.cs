@@ -117,9 +117,9 @@ public class CUiGarageChallengeDataParts
 				
 					kurumaEquip.info_visible(true);
 					challengePartsL.set_enable_btn_on(false);
-					// Uses the stored index of the last selection. After the -100 close case that
-					// index is -100.
-					kurumaEquip.set_parts_info_item_id(zukanList[battleLog]);
+					// Uses the stored index of the last selection. Before any selection, or after the
+					// -100 close case, it shows no part, as that case does.
+					kurumaEquip.set_parts_info_item_id(battleLog >= 0 ? zukanList[battleLog] : 0);
 				}
 				break;
 			}
