@@ -127,8 +127,8 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 
 		// ユーザー情報
 		if (history != null) {
-			// The icon UV is set only when history is already present at create time. On the
-			// request path, history may arrive later.
+			// The icon UV is set here when history is already present at create time. On the
+			// request path, history may arrive later, so update sets it as well.
 			GameObject obj = menu_prefab.FindObject ("icon_challenge_senseki_charaicon");
 			new GameObject2 (obj).SetUV (new GDCItemData (history.user_icon).RareLevel, 0f);
 		}
@@ -173,6 +173,9 @@ public class CUiGarageChallengeRecord : CUiPrefab {
 				GameObject obj2 = menu_prefab.FindObject ("icon_charabig");
 				string path=UT.GetCharaBigPath3(new GDCItemData(history.user_icon).GetCHARACTER().pic);
 				UT.SetTexture (obj2, LoadTexture(path));
+
+				GameObject obj = menu_prefab.FindObject ("icon_challenge_senseki_charaicon");
+				new GameObject2 (obj).SetUV (new GDCItemData (history.user_icon).RareLevel, 0f);
 
 				first = false;
 			}
