@@ -401,8 +401,8 @@ public class CUiGarageCharaLvupR2 : CUiPrefab
 
 	public int get_select_serial_id( int scroll_id )
 	{
-		// Only the upper bound is checked, so a negative scroll_id reaches the indexer and throws.
-		if (scroll_id < chara_list.Count)
+		// A scroll_id outside the list returns -1.
+		if (scroll_id >= 0 && scroll_id < chara_list.Count)
 		{
 			return chara_list[scroll_id];
 		}
