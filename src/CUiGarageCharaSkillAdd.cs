@@ -1313,6 +1313,7 @@ public class CUiGarageCharaSkillAdd
 					this.m_charaLvupR3.set_select_item_icon(i, -1);
 				}
 				this.m_select_item[i] = -1;
+				this.m_seikou_plus_base -= this.get_seikou_plus(this.m_ini_select_item[i]);
 				this.m_ini_select_item[i] = -1;
 				this.m_material_chara_base_bln = false;
 				return true;

@@ -187,6 +187,18 @@ public class CharacterSkillAddTests : CharacterTests, IClassFixture<StartFixture
 		TapRow("ソルジャー");
 		Tap("T_btn_2L_kettei", () => f.Shows(" T_btn_tokugigousei_tokugihuka ("));
 		Assert.Equal("10", f.TextOf("charapage_seikounumplus"));
+		// Taken out again in the list, which is then left by its back button: its plus goes with it; then it is taken again.
+		Tap("T_btn_tokugihuka_support", () => f.Shows("list_charaslct01_area"));
+		f.Until(() => false, 60);
+		TapRow("ソルジャー");
+		f.Host.Tap(48, 600);
+		Assert.True(f.Until(() => f.Shows(" T_btn_tokugigousei_tokugihuka ("), 300), f.Host.Show());
+		Assert.Equal("0", f.TextOf("charapage_seikounumplus"));
+		Tap("T_btn_tokugihuka_support", () => f.Shows("list_charaslct01_area"));
+		f.Until(() => false, 60);
+		TapRow("ソルジャー");
+		Tap("T_btn_2L_kettei", () => f.Shows(" T_btn_tokugigousei_tokugihuka ("));
+		Assert.Equal("10", f.TextOf("charapage_seikounumplus"));
 		// Rare characters ask first; then Custom.CharaSkillLearn and its effect, the support flying in, played through
 		// untouched (its clips, art missing, end at once): a tap at its end closes it.
 		Tap("T_btn_tokugigousei_tokugihuka", () => f.Shows("T_btn_dialog_ok") || f.Shows("for GouseiTypeB"));
