@@ -73,19 +73,18 @@ public class CUiGarageCharaSkillLvup
 
 	/// <summary>
 	/// chara_sid is the base character whose skill is raised. create_prefab() may switch seq to
-	/// DIALOG_03, so seq is set to NORMAL afterwards, which hides that dialog's mode unless
-	/// create_prefab runs again.
+	/// DIALOG_03, so seq is set to NORMAL before it runs.
 	/// </summary>
 	public void initialize(int chara_sid)
 	{
 		// chara_sidはつないでいる体のsidを指定
 		chara_serial_id_list	= CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
 		chara_serial_id 		= chara_sid;
+		seq 				= (int)eMODE.NORMAL;
 		create_prefab();
 		cui_gc_cursor = new CUiGarageCharaCursor();
 		cui_gc_cursor.initialize();
 		CUiGarage.set_system_message("『特技ＬｖＵＰ』では合成元キャラクターの特技を一つ選択し、レベルを上昇させることができます。合成するキャラクターによって成功確率は変化します。");
-		seq 				= (int)eMODE.NORMAL;
 	}
 
 	/// <summary>
@@ -498,8 +497,8 @@ public class CUiGarageCharaSkillLvup
 
 	/// <summary>
 	/// Reads the names, textures and rarities before waiting on the API, since the material
-	/// character is consumed by the request. On failure only logs are written and seq stays
-	/// WAIT_API.
+	/// character is consumed by the request. On failure logs are written, the selections are
+	/// cleared and the panels are rebuilt.
 	/// </summary>
 	IEnumerator ag_api()
 	{
@@ -519,6 +518,11 @@ public class CUiGarageCharaSkillLvup
 			Debug.Log(chara_serial_id);
 			Debug.Log(select_spt_serial_id);
 			Debug.Log(select_skill_no);
+			select_skill_no = -1;
+			select_spt_serial_id = -1;
+			create_prefab();
+			CUiGarage.get_user_status().set_visible(true);
+			CUiGarage.get_user_status().set_visible_text_all(true);
 		} else {
 			CUiGarage.reset_system_message();
 			chara_serial_id_list = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
