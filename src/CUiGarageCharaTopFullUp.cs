@@ -176,11 +176,13 @@ internal class CUiGarageCharaTopFullUp : CUiPrefab
 				// Textures up to 1024 wide go to the 1024 plane and larger ones to the 2048 plane.
 				if (texture2D.width <= 1024)
 				{
+					this.menu_object[1].SetVisible(false, false);
 					this.menu_object[2].SetVisible(true, false);
 					this.menu_object[2].SetTexture(texture2D);
 				}
 				else
 				{
+					this.menu_object[2].SetVisible(false, false);
 					this.menu_object[1].SetVisible(true, false);
 					this.menu_object[1].SetTexture(texture2D);
 				}
@@ -347,8 +349,8 @@ internal class CUiGarageCharaTopFullUp : CUiPrefab
 		switch (this.viewDir)
 		{
 		case 0:
-			// Five steps of -18 degrees make a 90-degree turn.
-			gameObject.AddRotX(-18f);
+			// Five steps of 18 degrees make a 90-degree turn back to the initial pose.
+			gameObject.AddRotX(18f);
 			return;
 		case 1:
 		{
