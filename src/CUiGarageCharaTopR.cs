@@ -16,7 +16,7 @@ public class CUiGarageCharaTopR : CUiPrefab {
 	private List<int> aScollIndex;      //!< ソートするときのシリアルのインデックス
 
 	/// <summary>
-	/// Tab page index. The page toggle only cycles between 0 and 1.
+	/// Tab page index. The page toggle cycles through 0, 1 and 2.
 	/// </summary>
 	private int    cur_page;            //!< 表示中のタブページ
 	private int    scroll_id;           //!< キャラクター表示前の情報
@@ -149,6 +149,7 @@ public class CUiGarageCharaTopR : CUiPrefab {
 		}
 
 		if( sereal_no >= 0 ) {
+			tab_id = sereal_no + cur_page * 4;
 			set_tab_text( cur_page );
 			scroll.set_tab_page( (short)cur_page );
 			// The push_tab call matching the chosen tab makes the button look pressed, as it would
@@ -210,7 +211,7 @@ public class CUiGarageCharaTopR : CUiPrefab {
 				scroll.push_tab_01( false );
 			
 				tab_id = 0;
-				aScollIndex = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
+				aScollIndex = CUiScroll.get_chara_list(scroll.GetCurrentTab);
 			}
 			break;
 		case 48:
@@ -222,7 +223,7 @@ public class CUiGarageCharaTopR : CUiPrefab {
 				// Encodes the tab as slot + page*4, e.g. the second tab on page 1 gives 5. Tab 0
 				// is shared by both pages.
 				tab_id = 1 + cur_page * 4;
-				aScollIndex = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
+				aScollIndex = CUiScroll.get_chara_list(scroll.GetCurrentTab);
 			}
 			break;
 		case 49:
@@ -232,7 +233,7 @@ public class CUiGarageCharaTopR : CUiPrefab {
 				scroll.push_tab_03( false );
 
 				tab_id = 2 + cur_page * 4;
-				aScollIndex = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
+				aScollIndex = CUiScroll.get_chara_list(scroll.GetCurrentTab);
 			}
 			break;
 		case 50:
@@ -242,15 +243,15 @@ public class CUiGarageCharaTopR : CUiPrefab {
 				scroll.push_tab_04( false );
 
 				tab_id = 3 + cur_page * 4;
-				aScollIndex = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
+				aScollIndex = CUiScroll.get_chara_list(scroll.GetCurrentTab);
 			}
 			break;
 		case 51:
 			if( InputManager.IsRelease(true) ) {
 				SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
 				cur_page++;
-				// Only pages 0 and 1 exist, so the page wraps 1 -> 0.
-				if( 1 < cur_page ) {
+				// Pages 0, 1 and 2 exist, so the page wraps 2 -> 0.
+				if( 2 < cur_page ) {
 					cur_page = 0;
 				}
 	  			set_tab_text( cur_page );
@@ -291,7 +292,7 @@ public class CUiGarageCharaTopR : CUiPrefab {
 	//
 	public void sort_scroll_list( int[] aTypeFlag, bool[] bReverse ) {
 		scroll.sort_character( aTypeFlag, bReverse );
-		aScollIndex  = CUiScroll.get_chara_list(eTAB_ID.TAB_CHARA);
+		aScollIndex  = CUiScroll.get_chara_list(scroll.GetCurrentTab);
 		m_textSort.SetText(UserWork.SortConfig.get_current_sort_text( scroll.GetCurrentTab ));
 	}
 
