@@ -386,7 +386,7 @@ public class CUiGarageCustomLimit
 		select_kuruma_ = new CUiGarageCustomKurumaSelect();
 		select_kuruma_.set_kuruma(select_kuruma_number_);
 		select_kuruma_.initialize(false);
-		select_kuruma_.set_enable_btn_ok(true);
+		select_kuruma_.set_enable_btn_ok(false);
 
 
 		// -1 makes the first pick differ from this value, so the OK button state is recomputed.
