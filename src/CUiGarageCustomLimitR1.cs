@@ -139,10 +139,14 @@ public class CUiGarageCustomLimitR1 : CUiPrefab
 	public void set_select_parts(int p_idx)
 	{
 		selected_idx = p_idx;
-		// The icon texture is loaded only for the first selection. Selecting another part later
-		// keeps the first tex_path, and that path is what create() then draws.
-		if (tex_path == null && selected_idx >= 0)
+		// The icon texture is loaded for each selection. Selecting another part later releases
+		// the previous texture, and the new tex_path is what create() then draws.
+		if (selected_idx >= 0)
 		{
+			if (tex_path != null)
+			{
+				CUiManager.release_file_tex(tex_path);
+			}
 			_ST_ITEM[] partsWithChild = UserWork.GetPartsWithChild(selected_idx);
 			GDCItemData gDCItemData = new GDCItemData(partsWithChild[0].no);
 			// The texture path is chosen by category in this order: chassis, combat unit, engine,
