@@ -226,7 +226,7 @@ public class CUiGarageCustomPaint
 		switch (InputManager.GetTouchBtnId(false))
 		{
 		case 410:
-			if (InputManager.IsRelease(true))
+			if (InputManager.IsRelease(true) && next_tank == -1)
 			{
 				valnetor.GDTank gd_tank = new valnetor.GDTank(tank_list[tank_index]);
 				// A vehicle without a chassis cannot be painted.
