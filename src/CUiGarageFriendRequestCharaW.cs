@@ -19,7 +19,7 @@ public class CUiGarageFriendRequestCharaW : CUiPrefab
 
     public override void    load()
     {
-        // Loaded under "rental_chara03", while release_after releases "rental_chara".
+        // Loaded under "rental_chara03", and release_after releases "rental_chara03".
         CUiManager.load_file( "rental_chara03" );
     }
 
@@ -35,7 +35,7 @@ public class CUiGarageFriendRequestCharaW : CUiPrefab
     {
         CUiManager.remove_prefab(this);
 
-        CUiManager.release_file( "rental_chara" );
+        CUiManager.release_file( "rental_chara03" );
 
         menu_prefab.Delete();
     }
