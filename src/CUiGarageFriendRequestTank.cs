@@ -439,9 +439,15 @@ public class CUiGarageFriendRequestTank
 
     public void set_visible(bool view)
     {
-        m_garage_l.set_visible(view);
-        m_garage_r.set_visible(view);
-        m_equip_d.set_visible(view);
+        if( m_mode == (int)eMODE.KURUMA ){
+            m_garage_l.set_visible(view);
+            m_garage_r.set_visible(view);
+            m_equip_d.set_visible(view);
+        }
+        else{
+            m_chara_w.set_visible(view);
+            m_chara_d.set_visible(view);
+        }
     }
 
     // モード
