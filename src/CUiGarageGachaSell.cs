@@ -285,7 +285,7 @@ public class CUiGarageGachaSell
 		case 129: /* 右1 */
 		case 130: /* 右2 */
 			// スキル詳細に遷移
-			if( InputManager.IsRelease() )
+			if( InputManager.IsRelease() && m_ui_select_id >= 0 )
 			{
 				// ボタン押し切り
 				SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
