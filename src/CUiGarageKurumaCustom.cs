@@ -1948,6 +1948,7 @@ public class CUiGarageKurumaCustom
 					m_CUiGarageKurumaCustomSelectRM_g.set_select_item_icon( i, -1 );
 				}
 				m_setParts[ i ] = -1;
+				if( m_setPartsBefore[ i ] >= 0 ) m_goldBefore -= m_goldAdd;
 				m_setPartsBefore[ i ] = -1;
 				m_isMaterialSet = false;
 				return true;

@@ -168,6 +168,11 @@ public class VehicleTests : IClassFixture<StartFixture>
 		Assert.False(f.Shows("T_btn_kuruma_kaizou_keizoku"));
 		// No request goes: the server's refusal ("素材またはゴールドが足りません。") is not shown.
 		Assert.False(f.Shows("ゴールドが足りません"));
+		// The picker of the second slot takes the material back (a tap on its row); back: no material, no cost.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_souhazu"), "T_btn_sozaislctR_parts02"));
+		Assert.True(TapRowThen(() => f.TextOf("kuruma_hiyou_num") == "0", "list03_soubihenkouparts", "V4エンジン"), f.Host.Show());
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_1C_souhazu"), "T_btn_1pageback"));
+		Assert.True(f.Until(() => f.TextOf("kuruma_hiyou_num") == "0", 120), f.Host.Show());
 		LitJson.JsonData st = f.State();
 		Assert.Equal(50, (int)st["user_admin"]["gold"]);
 		Assert.Equal(0, (int)PartOf(st, engine)["item_kaizo_lv"]);
