@@ -35,7 +35,7 @@ class CUiGarageKurumaCustomSelectL2 : CUiPrefab
 		
 		m_serial = -1;
 		
-		// This load runs again in load(); release_after does not call release_tank.
+		// This load runs again in load(); release_after releases the tank files once.
 		load_tank();
 		
 		is_touch = true;
@@ -97,6 +97,7 @@ class CUiGarageKurumaCustomSelectL2 : CUiPrefab
 	{
 		CUiManager.remove_prefab(this);
 		CUiManager.release_file("kuruma_kaizou_slct_red");
+		release_tank();
 
 		if (menu_prefab != null)
 		{
