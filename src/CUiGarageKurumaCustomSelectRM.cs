@@ -171,14 +171,14 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 		bool flag = false;
 		if (m_select_base_flag) {
 			// While the base part is equipped its marker alternates UV frame 1 and 2 every 30
-			// updates, a 60-update cycle. This assumes the base item is in the current list, since
-			// the lookup result is used without a null check.
-			if (m_blink_cnt == 0) {
+			// updates, a 60-update cycle. The marker is left alone while the base item is not in
+			// the current list.
+			if (m_blink_cnt == 0 && scroll.get_scroll_item_serial(m_select_serial_base) != null) {
 				GameObject2 gameObject = new GameObject2(scroll
 					.get_scroll_item_serial(m_select_serial_base).FindObject("list_select"));
 
 				gameObject.SetUV(1f, 0f);
-			} else if (m_blink_cnt == 30) {
+			} else if (m_blink_cnt == 30 && scroll.get_scroll_item_serial(m_select_serial_base) != null) {
 				GameObject2 gameObject2 = new GameObject2(scroll
 					.get_scroll_item_serial(m_select_serial_base).FindObject("list_select"));
 
@@ -428,7 +428,7 @@ public class CUiGarageKurumaCustomSelectRM : CUiPrefab {
 			GameObject2 scroll_item_serial2 =
 				scroll.get_scroll_item_serial(m_select_id[k]);
 
-			if (scroll_item_serial2.GetVisible()) {
+			if (scroll_item_serial2 != null && scroll_item_serial2.GetVisible()) {
 				GameObject2 gameObject4 = new GameObject2(
 					scroll_item_serial2.FindObject("list_select"));
 
