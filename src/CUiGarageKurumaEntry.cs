@@ -732,9 +732,9 @@ public class CUiGarageKurumaEntry
             SoundManager.PlayMenuSE(SoundManager.MENU_SE.NO);
             if (bP2EquipMode == false)
             {
-                // SELECT_WEAPON_04 is reopened directly, without select_prev_mode, so soubi[8] is
-                // not cleared here.
-                SelectModeChange((int)eMODE.SELECT_WEAPON_04, false);
+                // The previous selectable slot is reopened through select_prev_mode, which clears
+                // it first.
+                select_prev_mode(9);
                 m_touched_select_no = -1;
             }
             if (bP2EquipMode == true)
@@ -1006,6 +1006,7 @@ public class CUiGarageKurumaEntry
                 m_cMessage = null;
                 // Confirming reuses the chassis's existing parts and goes straight to naming;
                 // cancelling returns to naming from SELECT_SHASI.
+                UserWork.CreatePreviewTank(m_st_tank, m_garage_no);
                 m_cMessage = new CUiMessageWindow();
                 m_cMessage.initialize(8, 1, LAYER.DIALOG);
                 m_cMessage.set_text(string.Format("クルマ{0}\r\n名前を登録してください。\r\n<color=red>（１～８文字入力できます。）</color>", (m_garage_no % 200) + 1));
