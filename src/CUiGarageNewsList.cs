@@ -97,6 +97,7 @@ public class CUiGarageNewsList:CUiPrefab
 			scroll = new CUiScroll();
 			scroll.initialize(0,SCROLL_TYPE.NORMAL,m_hmlMessage.Length,150,menu_prefab,"htmlpage_list");
 			scroll.set_scroll_rest(12, 83, 1124, 628);
+			var list_scroll = scroll;
 			for(int i = 0 , cnt = m_hmlMessage.Length ; i < cnt ; i++ )
 			{
 				GameObject2 item_prefab = scroll.get_list_object(i);
@@ -140,7 +141,7 @@ public class CUiGarageNewsList:CUiPrefab
 					{
 						return;
 					}
-					if(scroll == null)
+					if(scroll == null || scroll != list_scroll)
 					{
 						return ;//次の画面に移ってたらスルー
 					}
