@@ -173,18 +173,14 @@ public class CUiGarageRentalEntryChara
             case 128:
             case 129:
             case 130:
-                if( InputManager.IsRelease( true ) )
+                if( InputManager.IsRelease( true ) && m_id >= 0 )
                 {
                     SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
 
                     // キャラのみのリストを取得
-                    UserWork.SortConfig sort_config             = new UserWork.SortConfig();
-                    sort_config.SortFunc[ 0 ]                   = UserWork.PartsSorter.Rarity;
+                    List<int> chara_list                        = CUiScroll.get_chara_list( eTAB_ID.TAB_CHARA );
 
-                    ITEM_CATEGO[] categories                    = { ITEM_CATEGO.CATEGO_CHARA };
-                    List<int> chara_list                        = UserWork.GetPartsList( sort_config, categories );
-
-                    // m_id indexes a separately built character list sorted by rarity.
+                    // m_id indexes the displayed character list, in its current sort order.
                     m_skill_id                  = chara_list[ m_id ];
 
                     // スキル画面へ
