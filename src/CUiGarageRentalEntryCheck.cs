@@ -172,9 +172,12 @@ public class CUiGarageRentalEntryCheck : CUiPrefab
 
 	public override void start_in_after()
 	{
-		// Assumes tank_obj was created by a setter; the model is kept hidden until the intro
-		// finishes so it does not show over the sliding window.
-		tank_obj.set_visible( true );
+		// tank_obj exists only if a setter ran with valid arguments; the model is kept hidden
+		// until the intro finishes so it does not show over the sliding window.
+		if ( tank_obj != null )
+		{
+			tank_obj.set_visible( true );
+		}
 		menu_object[ (int)eOBJECT_ID.TANK_STATUS ].SetLayer( LAYER.USER_7 );
 	}
 
