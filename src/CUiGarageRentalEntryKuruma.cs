@@ -103,7 +103,7 @@ public class CUiGarageRentalEntryKuruma
         if ( flick == InputManager.FLICK_INPUT.RIGHT )
         {  
 			SoundManager.RawPlaySE(SPKG_L.SYASYU_KETTEI);
-            ++this.kuruma_no;
+            --this.kuruma_no;
             this.kuruma_no = this.select_l.set_kuruma( this.kuruma_no, 2 );
             this.select_r.change_scroll( this.kuruma_no );
         }
@@ -111,8 +111,8 @@ public class CUiGarageRentalEntryKuruma
         if ( flick == InputManager.FLICK_INPUT.LEFT )
         {  
 			SoundManager.RawPlaySE(SPKG_L.SYASYU_KETTEI);
-            // Both swipe directions increment the index and differ only in the direction argument
-            // passed to set_kuruma.
+            // A left swipe increments the index and a right swipe decrements it, each passing
+            // its direction argument to set_kuruma.
             ++this.kuruma_no;
             this.kuruma_no = this.select_l.set_kuruma( this.kuruma_no, 1 );
             this.select_r.change_scroll( this.kuruma_no );
