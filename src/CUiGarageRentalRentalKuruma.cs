@@ -248,10 +248,11 @@ public class CUiGarageRentalRentalKuruma
 	}
 
 	/// <summary>
-	/// Does not change m_select_tank, so gcg keeps returning the old index.
+	/// Sets m_select_tank to _CardOrder, so gcg returns the offer shown.
 	/// </summary>
 	public void set_rental(int _CardOrder)
 	{
+		m_select_tank = _CardOrder;
 		m_tankL.set_kuruma(_CardOrder, 0);
 		m_tankR.re_create_scroll();
 		m_tankD.set_kuruma_status(110);
