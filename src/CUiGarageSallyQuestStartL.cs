@@ -83,10 +83,10 @@ public class CUiGarageSallyQuestStartL : CUiPrefab
 
 		string ret = qd.text;
 		
-		// Each backslash in the data becomes a line break, then every letter n is removed,
-		// including n characters in the normal text.
+		// Each backslash-n pair in the data becomes a line break, then any remaining backslash
+		// also becomes a line break.
+		ret = ret.Replace( "\\n", "\n" );
 		ret = ret.Replace('\\', '\n' );
-		ret = ret.Replace( "n", string.Empty );
 		
 		// テキストを表示させる
 		int size = 38;
