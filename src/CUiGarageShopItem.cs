@@ -234,8 +234,8 @@ public class CUiGarageShopItem
 
             if (ctx.code != 0)
             {
-                // On failure the mode goes back to ITEM but the list stays untouchable, because
-                // set_enable_touch(false) is not undone on this path.
+                // On failure the mode goes back to ITEM and the list becomes touchable again.
+                m_shop_item_list.set_enable_touch(true);
                 m_mode = (int)eMODE.ITEM;
                 yield break;
             }
