@@ -270,10 +270,10 @@ public class CUiGarageTeamSelectCharaR : CUiPrefab
             case 51:	// ジャンプのタッチ
 				if( InputManager.IsRelease() ){
 					SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
-					// The jump toggles between page 0 and page 1, so a press on page 1 wraps back
+					// The jump steps through pages 0, 1 and 2, so a press on page 2 wraps back
 					// to 0.
 					m_lastJump++;
-					if( 1 < m_lastJump ){
+					if( 2 < m_lastJump ){
 						m_lastJump = 0;
 					}
 					set_tab_text( m_lastJump );
