@@ -116,8 +116,7 @@ public class CUiGarageTeamSelectTop : CUiPrefab
 		
 		if ( UserWork.RentalInfo != null)
 		{	
-			// The extra power from calcCombatPower(100) is added only here, so team_change_button
-			// shows the total without it.
+			// The extra power from calcCombatPower(100) is added on top of the team total.
 			kCombatPower	+=	UserWork.calcCombatPower(100);
 		}
 		m_Text[(int)(eTEXT_ID.TEXT_TEAM_SENTOURYOKU)].SetText(kCombatPower);
@@ -272,7 +271,12 @@ public class CUiGarageTeamSelectTop : CUiPrefab
 		m_Num[(int)eNUM_ID.TEAM				].SetNum(UserWork.CurrentTeamId+1);
 
 		set_text_team_name();
-		m_Text[(int)(eTEXT_ID.TEXT_TEAM_SENTOURYOKU)].SetText(UserWork.calcTeamCombatPower());
+		int kCombatPower	= UserWork.calcTeamCombatPower();
+		if ( UserWork.RentalInfo != null)
+		{
+			kCombatPower	+=	UserWork.calcCombatPower(100);
+		}
+		m_Text[(int)(eTEXT_ID.TEXT_TEAM_SENTOURYOKU)].SetText(kCombatPower);
 	}
 	void set_text_team_name()
 	{

@@ -127,6 +127,25 @@ public class TeamTests : IClassFixture<StartFixture>
 		Assert.True(f.Until(() => f.TextOf("charaname") == "ハンター", 300), f.Log());
 	}
 
+	[Fact]
+	public void J13TheTeamSelectKeepsTheBorrowedVehiclesStrengthAcrossTheArrows()
+	{
+		// BETA borrows ALPHA's first team's vehicle (J35's register and borrow).
+		f.Player(p => p["user_name"] = "ALPHA");
+		int a = UserWork.UserId;
+		LitJson.JsonData team = f.State()["team"][0];
+		Assert.True(f.Api(AGAPI.Rental.Register((int)team["set_team_1"], (int)team["set_character_1"], 100).WaitForAPI()));
+		f.Player(p => p["user_name"] = "BETA");
+		Assert.True(f.Api(AGAPI.Rental.Decide(a, 1).WaitForAPI()));
+		Assert.True(f.TapUntil(() => f.Shows("btn_withicon"), "garagemenu(Clone)/btn_gmenu_team/T_btn_gmenu_team"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_hensyu"), "btn_withicon"), f.Log());
+		// The strength counts the borrowed vehicle; to the next team and back, the first team's strength is the same.
+		string power = f.TextOf("text_teamsentounum");
+		Assert.True(f.TapUntil(() => f.TextOf("teamnum") == "2", "T_btn_tmslct_yazirusi_L"), f.Log());
+		Assert.True(f.TapUntil(() => f.TextOf("teamnum") == "1", "T_btn_tmslct_yazirusi_R"), f.Log());
+		Assert.Equal(power, f.TextOf("text_teamsentounum"));
+	}
+
 	/// <summary>Taps the list's down mark until the character panel shows the one titled so (a tap made while the list
 	/// still opens is lost).</summary>
 	void Down(string title)
