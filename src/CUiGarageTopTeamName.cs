@@ -263,9 +263,9 @@ public class CUiGarageTopTeamName : CUiPrefab
 
 		for( int i = 0; i < m_character_num; ++i )
 		{
-			// Here 0 counts as a valid member, unlike the release scan in CUiGarageTopRentalEnd,
-			// which requires a value above 0.
-			if( 0 <= UserWork.CurrentTeam.member[i] )
+			// Only a value above 0 counts as a member, as in the release scan in
+			// CUiGarageTopRentalEnd.
+			if( 0 < UserWork.CurrentTeam.member[i] )
 			{
 				int char_no = new valnetor.GDChara( UserWork.CurrentTeam.member[i] ).Picture;
 				// 読み込みテクスチャのパス更新
