@@ -293,8 +293,8 @@ public class CUiGarageWareHouseChara
                     if (select_serial_id > 0)
                     {
                         GL.StartCoroutine(update_favorite(select_serial_id));
-                        // Input is blocked until update_favorite sets LIST again; on API failure
-                        // the mode is never reset.
+                        // Input is blocked until update_favorite sets LIST again, on success or
+                        // failure.
                         m_mode = (int)eMODE.WAIT_API;
                     }
                 }
@@ -721,6 +721,10 @@ public class CUiGarageWareHouseChara
             tog.SetVisible(favorite, false);
 
             m_chara_top_l.set_chara_status(select_id, false);
+            m_mode = (int)eMODE.LIST;
+        }
+        else
+        {
             m_mode = (int)eMODE.LIST;
         }
     }
