@@ -422,9 +422,8 @@ public class CUiGarageWareHouseCharaSellR : CUiPrefab
 	}
 	public int get_select_serial_id( int scroll_id )
 	{
-		// A scroll id at or past the list end returns -1 instead of throwing; a negative id is not
-		// checked.
-		if( scroll_id < m_list_chara.Count )
+		// A scroll id outside the list returns -1 instead of throwing.
+		if( 0 <= scroll_id && scroll_id < m_list_chara.Count )
 		{
 			return m_list_chara[scroll_id];
 		}
@@ -462,7 +461,7 @@ public class CUiGarageWareHouseCharaSellR : CUiPrefab
 		scroll.set_scroll_rest(579, 187, 1124, 530);					// テンキーが出る前の大きさ
 
 		// タブをもとに戻す
-		scroll.set_tab_page( (short)m_select_item_num );
+		scroll.set_tab_page( (short)(m_tab_Id / 4) );
 		switch( m_tab_Id % 4 )
 		{
 			case 1:
@@ -480,6 +479,8 @@ public class CUiGarageWareHouseCharaSellR : CUiPrefab
 				scroll.set_current_tab( 3 );
 				break;
 		}
+		scroll.set_tab_page( (short)m_select_item_num );
+		set_tab_text( m_select_item_num );
 
 		// Five slots; the UV rule in set_select_item_icon and re_set_select_item_icon assumes this
 		// count.
