@@ -322,8 +322,7 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 		scroll.add_tab(eTAB_ID.TAB_SE);
 		scroll.set_scroll_rest(578, 187, 1124, 531);
 
-		set_tab_text(m_page);
-		scroll.set_tab_page((short)m_page);
+		scroll.set_tab_page((short)(m_tab_page / 4));
 		// Slot 0 needs no case because a new scroll starts on its first tab.
 		switch (m_tab_page % 4) {
 			case 1:
@@ -339,6 +338,8 @@ public class CUiGarageWareHousePartsSellR : CUiPrefab
 				scroll.set_current_tab( 3 );
 				break;
 		}
+		set_tab_text(m_page);
+		scroll.set_tab_page((short)m_page);
 
 		m_prev_item_id = -1;
 		// Reloads the list before the markers so get_select_serial_id reads the new order.
