@@ -370,6 +370,7 @@ public class CUiLoader
     {
         int index = search_file( name );
         if( index < 0 ) return ;
+        int removedState = mFileList[index].state;
         mFileList.RemoveAt( index );
         mPackFile.RemoveAt( index );
         int objMax = mObjList.Count;
@@ -379,8 +380,13 @@ public class CUiLoader
                 break;
             }
         }
-        // mCntLoaded is decremented even if the removed entry had not finished loading.
-        mCntLoaded--;
+        // mCntLoaded is decremented only if the removed entry had finished loading.
+        if( removedState == 3 ) mCntLoaded--;
+        else if( removedState == 1 ) mCntLoadFile--;
+        if( mMode == MODE.LOADING && mCntLoaded >= mFileList.Count ){
+            mMode = MODE.WAIT;
+            GL.Loading( false );
+        }
         Resources.UnloadUnusedAssets();
     }
     public void remove_file_all()
