@@ -202,8 +202,8 @@ public class CUiMapStatus
     {
         m_status_kuruma.update();
 
-        // Returning rebuilds the overview on LAYER.USER_3 instead of the layer given to
-        // initialize. The saved cursor keeps the same team selected.
+        // Returning rebuilds the overview on the layer given to initialize. The saved cursor
+        // keeps the same team selected.
         if (m_textureBack.is_press_return())
         {
             SoundManager.PlayMenuSE(SoundManager.MENU_SE.NO);
@@ -211,8 +211,8 @@ public class CUiMapStatus
             m_status_kuruma = null;
 
             m_textureTop = new CUiMapStatusTop();
-            m_textureTop.initialize(m_save_cursor, LAYER.USER_3);
-            m_textureTop.set_layer(LAYER.USER_3);
+            m_textureTop.initialize(m_save_cursor, m_layer);
+            m_textureTop.set_layer(m_layer);
 
             m_mode = (int)eMODE.NORMAL;
             return;
@@ -233,8 +233,8 @@ public class CUiMapStatus
             m_status_chara = null;
 
             m_textureTop = new CUiMapStatusTop();
-            m_textureTop.initialize(m_save_cursor, LAYER.USER_3);
-            m_textureTop.set_layer(LAYER.USER_3);
+            m_textureTop.initialize(m_save_cursor, m_layer);
+            m_textureTop.set_layer(m_layer);
 
             m_mode = (int)eMODE.NORMAL;
             return;
@@ -256,8 +256,8 @@ public class CUiMapStatus
             m_garage_rental_return = null;
 
             m_textureTop = new CUiMapStatusTop();
-            m_textureTop.initialize(m_save_cursor, LAYER.USER_3);
-            m_textureTop.set_layer(LAYER.USER_3);
+            m_textureTop.initialize(m_save_cursor, m_layer);
+            m_textureTop.set_layer(m_layer);
 
             m_mode = (int)eMODE.NORMAL;
             return;
