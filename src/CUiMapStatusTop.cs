@@ -80,9 +80,9 @@ public class CUiMapStatusTop : CUiPrefab
             }
             else
             {
-                // A frame only skips one negative slot. Two empty slots in a row would still be
-                // given a negative member index.
-                if (team.member[num] < 0)
+                // A frame skips every negative slot, so consecutive empty slots are passed over
+                // until a filled member index is found.
+                while (num < team.member.Length && team.member[num] < 0)
                 {
                     num++;
                 }
@@ -293,8 +293,8 @@ public class CUiMapStatusTop : CUiPrefab
     /// </summary>
     public bool is_rental()
     {
-        // The rental slot is assumed to be index 3, no matter how many teams there are.
-        if (m_seleced_team == 3)
+        // The rental slot is the last frame, present only when a rental character exists.
+        if (UserWork.RentalInfo != null && m_seleced_team == m_team_num - 1)
         {
             return true;
         }
