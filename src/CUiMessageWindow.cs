@@ -670,11 +670,13 @@ public class CUiMessageWindow : CUiPrefab {
         last_press_button = BTN_ID.NONE;
         CUiMessageWindow dialog = new CUiMessageWindow();
         dialog.initialize((int)btn, 1, LAYER.ERROR);
+        CUiManager.remove_prefab(dialog);
         dialog.set_text(message);
         while (!dialog.is_end()) {
             if (!bCreate) {
                 if (GL.m_server.IsErrorDialog()) {
                     bCreate = true;
+                    dialog.load();
                     dialog.create();
                 }
             } else {
