@@ -225,7 +225,7 @@ public class CUiScroll
 				// 2, so each row takes a pair of ids. For example, with id 0 and row 2 the main
 				// button gets 1004 and the right button gets 1005.
 				obj.GetComponent<ControlButton>().m_id = (id + 1) * 1000 + i * 2;
-				obj5.GetComponent<ControlButton>().m_id = (id + 1) * 1001 + i * 2;
+				obj5.GetComponent<ControlButton>().m_id = (id + 1) * 1000 + i * 2 + 1;
 			}
 		}
 		if (this.m_type == SCROLL_TYPE.CURSOR)
@@ -2682,6 +2682,7 @@ public class CUiScroll
 			gameObject.SetVisible(true, false);
 			gameObject.SetTouchEnabled(true);
 			list.Add(gameObject);
+			num++;
 		}
 		this.initialize(this.ScrollID, SCROLL_TYPE.CURSOR, list.Count, this.ITEM_SIZE, this.m_uiParent, list);
 		this.set_scroll();
