@@ -50,7 +50,7 @@ public partial class DATA
 				entryName = entryName.Trim('\0');
 				string sizeText = Encoding.UTF8.GetString(_data, i + 124, 12);
 				sizeText = sizeText.TrimStart('0').TrimEnd('\0');
-				int size = Convert.ToInt32(sizeText, 8);
+				int size = sizeText.Length == 0 ? 0 : Convert.ToInt32(sizeText, 8);
 				if (name == entryName)
 				{
 					if (needDecrypt)
