@@ -1053,10 +1053,10 @@ public class GameObject2
 	{
 		bool end = IsAnimEndBase();
 		
-		// Children are only checked when the root has not already ended. The last child holding an
-		// Animation or ParticleSystem decides the result, unless some child is still playing,
-		// which stops the loop with false.
-		if( m_obj != null && child_check && end == false ){
+		// Children are checked when the root has ended or has no Animation or ParticleSystem of
+		// its own. A child holding one that is still playing stops the loop with false; one that
+		// has ended sets true.
+		if( m_obj != null && child_check && ( end == true || ( m_anim == null && m_particle == null ) ) ){
 			// 自作アニメーション用に子供に同アニメがあるかチェック
 			foreach( Transform t in UT.GetCompChild<Transform>( m_obj ))
 			{
