@@ -2316,6 +2316,7 @@ public class Scp {
 	/// </summary>
 	public void Restart() {
 		Delete();
+		m_clear_off = m_pass_off = m_clear_on = m_clear_fail = m_scp_btl = m_item_msg_skip = false;
 		Init( script, boss_piece, camera_pos_org, camera_pos_ex_org, in_db );
 	}
 
