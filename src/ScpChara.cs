@@ -165,6 +165,10 @@ public class ScpChara
 		m_single_shake[i] = num;
 		m_obj_name[i] = str;
 		m_pos_start[i] = obj2.GetPosY();											//座標保存
+		if ( m_obj[i] != null )
+		{
+			m_obj[i].Delete();
+		}
 		m_obj[i] = obj2;
 
 		// num is the entry style: 0 fades in from alpha 0, and 1 slides up from Y -960 to -168
