@@ -40,8 +40,8 @@ public class ScpMsg
 	private string m_strCSVName = null;
 	private bool m_end_read = false;                    // ロード完了
 	/// <summary>
-	/// Per-character fade alpha, indexed by display position. Only MAX_LINE_CHAR entries exist, so
-	/// a message longer than 100 characters overruns this array in Update.
+	/// Per-character fade alpha, indexed by display position. Starts with MAX_LINE_CHAR entries and
+	/// grows when a longer message is shown.
 	/// </summary>
 	private float[] m_dip_chara = new float[MAX_LINE_CHAR];	// 文字ごとの透明度
 
@@ -138,7 +138,7 @@ public class ScpMsg
 		// on screen.
 		if ( m_msg == null )
 		{
-			for ( int i = 0; i < MAX_LINE_CHAR; i++ )
+			for ( int i = 0; i < m_dip_chara.Length; i++ )
 			{
 				m_dip_chara[i] = 0;
 			}
@@ -182,6 +182,7 @@ public class ScpMsg
 			m_res_art_msg = false;
 		}
 
+		ReserveDipChara();
 		SetVisible( true );
 	}
 
@@ -195,6 +196,14 @@ public class ScpMsg
 			obj.SetVisible( true, false );
 		}else{
 			obj.SetAnimClip( "003", false );
+		}
+	}
+
+	private void ReserveDipChara()
+	{
+		if ( m_dip_chara.Length < m_strNum )
+		{
+			System.Array.Resize( ref m_dip_chara, m_strNum );
 		}
 	}
 
@@ -496,6 +505,7 @@ public class ScpMsg
 							Convert( m_index );
 						}
 					}
+					ReserveDipChara();
 					for ( int i = 0; i < m_index; i++ )					// 一気に全部表示
 					{
 						m_dip_chara[i] = 1f;
@@ -539,6 +549,7 @@ public class ScpMsg
 					Convert( m_index );
 				}
 	
+				ReserveDipChara();
 				if ( m_index >= m_strNum )							//最後の文字まで表示した(スキップした場合も同じ)
 				{
 					if ( m_res_art_msg )
