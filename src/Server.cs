@@ -936,10 +936,9 @@ public class Server
 			// 変換
 			byte[] data = www.bytes;
 			
-			if(data!=null){
+			if(data!=null && www.error == null){
 				PackWebpData pd = new PackWebpData(fname, data);
-				// m_pw_list must already exist. A download error still stores whatever bytes www
-				// returned.
+				// m_pw_list must already exist. Nothing is stored when the download has an error.
 				AssetBundleInit(false);
 				m_pw_list.Add(pd); 
 			}
