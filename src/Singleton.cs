@@ -54,7 +54,7 @@ public class Singleton<T>	: MonoBehaviour where T : MonoBehaviour
 	void Awake ()
 	{
 		// The first instance kept survives scene loads; any later copy destroys itself.
-		if( m_instance == null )	//誰も生成して無かったら
+		if( m_instance == null || m_instance == this as T )	//誰も生成して無かったら（または自分が登録済み）
 		{
 			m_instance = this as T;	//自分が生成したので書き込んで
             _Awake();
