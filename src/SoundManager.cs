@@ -313,6 +313,12 @@ public class SoundManager : Singleton<SoundManager> {
   //  @return チャンネル
   static private int PlayBGM(string name, bool bLoop = true, float time = 0) {
     int ch = -1;
+    // A channel still fading out is stopped at once so a channel is free for the new track.
+    if (m_fadeCh != -1) {
+      m_fadeVolume[m_fadeCh] = 0.0f;
+      StopBGM(m_fadeCh);
+      m_fadeCh = -1;
+    }
     // Marks the busy channel for fade-out and the free one for fade-in; with both busy the last
     // busy index becomes the fade-out channel and no fade-in is set.
     for (int i = 0, cou = m_asrc.Length; i < cou; i++) {
