@@ -122,13 +122,12 @@ public class TextureM : MonoBehaviour {
         SetPos( _pos.x, _pos.y, _pos.z, _b );
 	}
     /// <summary>
-    /// GetPos returns world coordinates, yet they are passed back through the screen-space
-    /// conversion.
+    /// GetPos returns world coordinates, and they are set back directly as world coordinates.
     /// </summary>
     public void AddPosY( float _y ) {
         var pos = GetPos();
         pos.y += _y;
-        SetPos( pos.x, pos.y, pos.z, false );
+        SetPos2( pos.x, pos.y, pos.z );
     }
 
 
