@@ -307,7 +307,7 @@ public class TextureNum : MonoBehaviour {
     public void AddPosY( float _y ) {
         var pos = GetPos();
         pos.y += _y;
-        SetPos( pos.x, pos.y, pos.z );
+        SetPos2( pos );
     }
 
 
