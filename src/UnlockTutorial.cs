@@ -68,6 +68,11 @@ public class UnlockTutorial
 			// flag starting at 0.
 			m_unlock = new byte[(int)TYPE.MAX];
 		}
+		else if (m_unlock.Length < (int)TYPE.MAX)
+		{
+			// 旧データは不足分を 0 で追加
+			System.Array.Resize (ref m_unlock, (int)TYPE.MAX);
+		}
 	}
 
 	//-------------------------------------------------------------------------------------------

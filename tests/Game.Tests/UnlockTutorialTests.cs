@@ -47,6 +47,18 @@ public class UnlockTutorialTests : IClassFixture<StartFixture>
 	}
 
 	[Fact]
+	public void AnOlderSaveWithFewerMarksKeepsThemAndTheNewGuidesStartClosed()
+	{
+		// A save made before the later guides were added: three marks only.
+		UserIO.SaveSimple("unlock", new byte[] { 2, 2, 2 }, "SAVE_KEY_PLACEHOLDER");
+		UnlockTutorial unlock = new UnlockTutorial();
+		Assert.False(unlock.IsPlay(UnlockTutorial.SCENE.GARAGE_IN));
+		unlock.Save();
+		Assert.Equal(2, Mark(UnlockTutorial.TYPE.C_CENTER));
+		Assert.Equal(0, Mark(UnlockTutorial.TYPE.W_C_UNIT));
+	}
+
+	[Fact]
 	public void J44TheExtensionAndPartsGuidesPlayToTheirEnds()
 	{
 		// Class 10 (the extension shop) and ten engines, C-units and guns (a new player holds four: six engines more).
