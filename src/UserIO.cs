@@ -737,6 +737,11 @@ public class UserIO
             Debug.Log(file_name + " " + e.Message);
             obj = null;
         }
+        catch (InvalidOperationException e)
+        {
+            Debug.Log(file_name + " " + e.Message);
+            obj = null;
+        }
         return obj;
     }
 
@@ -758,6 +763,11 @@ public class UserIO
             rv = null;
         }
         catch (XmlException e)
+        {
+            Debug.Log(e.Message);
+            rv = null;
+        }
+        catch (InvalidOperationException e)
         {
             Debug.Log(e.Message);
             rv = null;
