@@ -688,9 +688,10 @@ public static class UserWork
 		}
 		else
 		{
-			// Below the maximum, fuelStartTime is left alone so that partial progress toward the
-			// next point is kept. The regenerated amount that GetFuel added is folded into fuel
-			// here.
+			// Below the maximum, fuelStartTime only moves forward by the whole points that were
+			// regenerated, so that partial progress toward the next point is kept. The regenerated
+			// amount that GetFuel added is folded into fuel here.
+			UserWork.fuelStartTime = UserWork.fuelStartTime.AddSeconds((double)((currentFuel - UserWork.fuel) * UserWork.FUEL_REGENE_INTERVAL_SEC));
 			UserWork.fuel = currentFuel - useFuel;
 		}
 		return true;
@@ -1723,12 +1724,8 @@ public static class UserWork
 	internal static _STANK OmakaseTank(int baseTankNo)
 	{
 		_STANK baseTank = UserWork.GetTank(baseTankNo);
-		// Everything but the chassis is cleared on the working copy, so the filters below do not
-		// see the base's own parts as belonging to a different tank.
-		for(int i = 1; i < baseTank.soubi.Length; i++)
-		{
-			baseTank.soubi[i] = 0;
-		}
+		// The working copy keeps all its slots. The filters below skip the base tank by number, so
+		// the base's own parts are not seen as belonging to a different tank.
 		_STANK ret = new _STANK();
 		ret.name = baseTank.name;
 		int[] selectSyasiSet = null;

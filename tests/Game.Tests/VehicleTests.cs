@@ -54,8 +54,8 @@ public class VehicleTests : IClassFixture<StartFixture>
 		f.Until(() => false, 60);
 		Assert.True(f.Host.TapObject("T_btn_1C_souhazu") && f.Until(() => f.Shows("\"装備なし\"") && AGAPI.m_request_count == 0));
 		Assert.Equal(0, Set(f.State(), "set_chassis_hole_id_1"));
-		// Auto-equip on vehicle 2, registered with only a spare chassis: the proposal colours the rows it changed, the
-		// change saves the spare engine and C-unit in the set.
+		// Auto-equip on vehicle 2, registered with a spare chassis and the C-unit the player chose: the proposal colours
+		// the rows it changed, the change saves the spare engine in the set and keeps his C-unit, though a better one is free.
 		int engine = 0, unit = 0;
 		f.GarageTop(p =>
 		{
@@ -64,6 +64,8 @@ public class VehicleTests : IClassFixture<StartFixture>
 			p["set_frame"].Add(set);
 			engine = AddPart(p, 17);
 			unit = AddPart(p, 19);
+			set["set_user_c_unit"] = unit;
+			AddPart(p, 20);
 		});
 		Assert.True(f.TapUntil(() => f.TextOf("kuruma_parts_st01") == "基本SP", "T_btn_gmenu_kuruma"));
 		Assert.True(f.TapUntil(() => f.TextOf("kurumaname_num") == "2", "T_btn_kuruma_yazirusi_right"));
