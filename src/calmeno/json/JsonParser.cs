@@ -87,6 +87,10 @@ namespace calmeno.json {
       /// mix in one container.
       /// </summary>
       internal static JsonData Parse(ref JsonInternalString str, JsonType type){
+         return Parse(ref str, type, str);
+      }
+
+      private static JsonData Parse(ref JsonInternalString str, JsonType type, JsonInternalString head){
          /**
           * Jsonをparseする
           * input: parse対象の文字列
@@ -94,7 +98,6 @@ namespace calmeno.json {
           * return: jsonData
           */
          List<KeyValuePair<string, JsonData> > elems = new List<KeyValuePair<string, JsonData> >();
-         JsonInternalString head = str;
          str = str.TrimStart(); // 先頭の空白、改行、タブを削除
          while(str.Length > 0){
             JsonInternalString data;
@@ -112,12 +115,14 @@ namespace calmeno.json {
                break; 
             }else {
                // String と :  が繋がっていればオブジェクトで
+               JsonInternalString open = str;
                if(t == TokenType.String && tmpStr.Length > 0 && tmpStr[0] == ':'){
                   // A string is a key only when a colon follows it. The quotes are cut off and
                   // escapes decoded before the value token is read.
                   key = data.Substring(1, data.Length - 2).ToString();
                   key = Escape(key);
                   tmpStr = tmpStr.Substring(1).TrimStart();
+                  open = tmpStr;
                   
                   t = getToken(tmpStr, out data);
                   tmpStr = tmpStr.Substring(data.Length).TrimStart();
@@ -125,12 +130,12 @@ namespace calmeno.json {
                if(t == TokenType.ArrayBegin){
                   // The recursive call moves tmpStr past the nested closer, so assigning it to str
                   // below continues after the whole container.
-                  j = Parse(ref tmpStr, JsonType.Array);
+                  j = Parse(ref tmpStr, JsonType.Array, open);
                }else if(t == TokenType.ArrayEnd){
                   str = tmpStr;
                   break;
                }else if(t == TokenType.ObjectBegin){
-                  j = Parse(ref tmpStr, JsonType.Object);
+                  j = Parse(ref tmpStr, JsonType.Object, open);
                }else if(t == TokenType.ObjectEnd){
                   str  = tmpStr;
                   break;
@@ -159,7 +164,7 @@ namespace calmeno.json {
                elems.Add(new KeyValuePair<string, JsonData>(key, j));
             }               
          }
-         return new JsonData(head, elems, type);
+         return new JsonData(head.Substring(0, head.Length - str.Length).Trim(), elems, type);
       }
       static string Escape(string str){
          List<char> cs = new List<char>();
