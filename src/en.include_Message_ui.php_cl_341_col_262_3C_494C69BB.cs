@@ -348,10 +348,13 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
 			}
 			else if( m_equip_check_count == 30 )
 			{
-				// Unlike frame 0, this has no null check. It relies on the row that create
-				// confirmed still being present.
-				GameObject2	sel = new GameObject2( scroll.get_scroll_item_serial(m_base_parts_serial_id).FindObject("list_select") );
-				sel.SetUV( 2, 0 );
+				// Like frame 0, this skips the update when the row is not in the current list.
+				GameObject2 _go = scroll.get_scroll_item_serial(m_base_parts_serial_id);
+				if (_go != null)
+				{
+					GameObject2	sel = new GameObject2( _go.FindObject("list_select") );
+					sel.SetUV( 2, 0 );
+				}
 			}
 			m_equip_check_count ++;
 			// A full blink cycle is 60 frames: 30 frames with UV 1, then 30 with UV 2.
@@ -768,7 +771,7 @@ public class CUiGarageKurumaEquipR2 : CUiPrefab
             if (m_select_item[i] > 0)
             {
 				GameObject2	item = scroll.get_scroll_item_serial( m_select_item[i] );
-				if( item.GetVisible() )
+				if( item != null && item.GetVisible() )
 				{
 					GameObject2	icon = new GameObject2( item.FindObject( "list_select" ) );
 					icon.SetVisible( true, false );
