@@ -83,7 +83,7 @@ public class CUiBattleKirihuda
 		// Button id 144 is the card button; the sub id is the card's index in the hand, set on the
 		// button in CUiBattleKirihudaCard.create.
 		case 144: //カードボタン
-			if(InputManager.IsRelease(true) == true)
+			if(m_fade == 0 && InputManager.IsRelease(true) == true)
             {
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				m_index = InputManager.GetTouchBtnSubId(true);

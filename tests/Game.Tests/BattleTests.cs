@@ -239,4 +239,29 @@ public class BattleTests : IClassFixture<StartFixture>
 		Assert.Equal(0, UserWork.GetKirifudaNum());
 		Assert.Equal(0, UserWork.Cards[0].card_row);
 	}
+
+	[Fact]
+	public void J41ATapOnAnotherCardWhileTheFlickedCardFliesOutPlaysTheFlickedCard()
+	{
+		// The player holds two fire cards, levels 1 and 2; the first is selected and flicked up, the second tapped at once.
+		StartBattle(p =>
+		{
+			p["user_card"].Clear();
+			for (int i = 0; i < 2; i++)
+			{
+				LitJson.JsonData c = new LitJson.JsonData();
+				c["__class"] = "AGCard"; c["card_id"] = i; c["card_row"] = 11; c["card_lv"] = i + 1;
+				p["user_card"].Add(c);
+			}
+		});
+		Assert.True(f.TapUntil(() => f.Shows("window_5kirihuda"), "T_btn_kirihuda"), string.Join("\n", f.Host.Errors));
+		Assert.True(f.TapUntil(() => f.TextOf("kirihuda_small_level") == "1", "kirihuda"));
+		f.Host.SlideObject("kirihuda", 0, 200);
+		f.Host.TapObject("kirihuda", 1);
+		Assert.True(f.Until(() => GL.m_map.m_card_use.Count == 1 && f.Shows("T_btn_battlego")), string.Join("\n", f.Host.Errors));
+		// The flicked card played (20% at level 1); the level 2 card stays.
+		Assert.Equal(0, GL.m_map.m_card_use[0].card_id);
+		Assert.Equal(20, mm4.kougeki_hosei);
+		Assert.Equal(2, UserWork.GetKirifuda2(0).lv);
+	}
 }
