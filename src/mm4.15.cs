@@ -744,7 +744,7 @@ public partial class mm4
                 int tankIndex = para._tank_i;
                 int riders = 0;
                 bset(ref para.flag, 512u);
-                if (!para_sibou(btl_para[tankIndex]))
+                if (tankIndex >= 0 && !para_sibou(btl_para[tankIndex]))
                 {
                     if (alighting || (!rideCmd && para.noriori != 0))
                     {
