@@ -510,6 +510,10 @@ public partial class mm4
 			bT_CAM_SETTING.user_id = eff.user_id;
 			BT_CAM bT_CAM2 = bt_cam_cre(bT_CAM_SETTING, eff);
 			result = bT_CAM2;
+			if (bT_CAM2 == null)
+			{
+				return null;
+			}
 			work_update(bT_CAM2, bT_CAM2.lw);
 			result.banm_cam_idx = banm_cam_ix;
 		}
@@ -518,6 +522,10 @@ public partial class mm4
 			bT_CAM_SETTING.user_id = cam_sys.eve_trg;
 			BT_CAM bT_CAM3 = bt_cam_cre(bT_CAM_SETTING);
 			result = bT_CAM3;
+			if (bT_CAM3 == null)
+			{
+				return null;
+			}
 			result.banm_cam_idx = banm_cam_ix;
 		}
 		return result;
@@ -719,10 +727,10 @@ public partial class mm4
 			vector2.y = EZ_CLAMP(vector2.y, ans.y, ans.w);
 			vector2.z = EZ_CLAMP(vector2.z, ans.x, ans.z);
 			vector2.w = EZ_CLAMP(vector2.w, ans.y, ans.w);
-			// The clamped box's extents are found as w-x and z-y; for example a box from 0.2 to
+			// The clamped box's extents are found as z-x and w-y; for example a box from 0.2 to
 			// 0.5 gives 0.3 by 0.3, adding 0.09 of screen area to num.
-			float num4 = vector2.w - vector2.x;
-			float num5 = vector2.z - vector2.y;
+			float num4 = vector2.z - vector2.x;
+			float num5 = vector2.w - vector2.y;
 			if (num4 > 0f && num5 > 0f)
 			{
 				if (flag3)
@@ -927,6 +935,7 @@ public partial class mm4
 			if (bT_CAM == null)
 			{
 				Debug.LogWarning("#cam menu 初期化周りの未対応箇所がある : ");
+				return null;
 			}
 			break;
 		}
