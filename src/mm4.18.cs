@@ -491,7 +491,7 @@ public partial class mm4
             }
             else if(sA_n != 0)
             {
-                focus_center = (focus_avg * 0.5f) + (focus_center* 0.5f);
+                focus_center = (act_avg * 0.5f) + (focus_center* 0.5f);
             }
             else if(ln != 0)
             {
@@ -1358,13 +1358,14 @@ public partial class mm4
                 maxnum += sc_btldata.data[i].rate;
             }
         }
+        int lot_num = randi(maxnum);
 
         for(int i = 0 ; i < sc_btldata.data.Length ; i++)
         {
             if(sc_btldata.data[i].type != skip_type)
             {
                 max_num += sc_btldata.data[i].rate;
-                if(max_num > randi(maxnum))
+                if(max_num > lot_num)
                 {
                     lot1    = tbl_no;
                     lot2    = i;
