@@ -129,7 +129,10 @@ public partial class mm4
 					atk_attck_pos(user, 1, out eff.st, eff.atk);
 					eff.pos = eff.st;
 				}
-				fhd(eff);
+				if (!btst(eff.flag, 67108864u))
+				{
+					fhd(eff);
+				}
 			}
 		}
 		// This second stage runs once the first stage has run, on this or an earlier call. It
@@ -228,7 +231,7 @@ public partial class mm4
 			}
 			return;
 		}
-		if (btst(efc.atk.flag, 2))
+		if (efc.atk != null && btst(efc.atk.flag, 2))
 		{
 			tgt = efc.pos;
 			return;
