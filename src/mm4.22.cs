@@ -857,14 +857,15 @@ public partial class mm4
 
 	public static string sprintf(string format, params object[] args)
 	{
-		Regex regex = new Regex("%.*?\\w");
+		Regex regex = new Regex("%([-+ #0]*)(\\d*)(?:\\.(\\d+))?[hlL]*([a-zA-Z])");
 		// Rewrites "%..." specifiers one at a time into numbered {0},{1},... placeholders, left to
 		// right, stopping when nothing changes. At most 100 specifiers are converted; any beyond
-		// that stay as literal text. Example: "%d of %s" becomes "{0} of {1}". Width and precision
-		// flags are dropped, and a literal brace in the format will make string.Format throw.
+		// that stay as literal text. Example: "%d of %s" becomes "{0} of {1}". Width, zero padding
+		// and float precision are carried into the placeholder, and a literal brace in the format
+		// will make string.Format throw.
 		for (int i = 0; i < 100; i++)
 		{
-			string replaced = regex.Replace(format, "{" + i + "}", 1);
+			string replaced = regex.Replace(format, m => SprintfSpec(m, i), 1);
 			if (replaced == format)
 			{
 				break;
@@ -872,6 +873,37 @@ public partial class mm4
 			format = replaced;
 		}
 		return string.Format(format, args);
+	}
+
+	private static string SprintfSpec(Match m, int i)
+	{
+		string flags = m.Groups[1].Value;
+		string width = m.Groups[2].Value;
+		string prec = m.Groups[3].Value;
+		char conv = m.Groups[4].Value[0];
+		bool left = flags.IndexOf('-') >= 0;
+		bool zero = flags.IndexOf('0') >= 0 && !left && width.Length > 0;
+		bool padded = false;
+		string fmt = "";
+		if (conv == 'd' || conv == 'i' || conv == 'u')
+		{
+			if (zero)
+			{
+				fmt = ":D" + width;
+				padded = true;
+			}
+		}
+		else if (conv == 'x' || conv == 'X')
+		{
+			fmt = ":" + conv + (zero ? width : "");
+			padded = zero;
+		}
+		else if ((conv == 'f' || conv == 'F') && prec.Length > 0)
+		{
+			fmt = ":F" + prec;
+		}
+		string align = (width.Length > 0 && !padded) ? "," + (left ? "-" : "") + width : "";
+		return "{" + i + align + fmt + "}";
 	}
 
 	public static void WS_MessageClose()
