@@ -345,7 +345,7 @@ public partial class mm4
                                     // 40 adds 60. The ushort cast wraps any sum above 65535.
                                     int num6 = (int)mm4.CalcUpParam(a, 1);
                                     int num7 = chara.CalcWeaponLv() * (int)itemData.GetSM_BUKI().kougeki / 100;
-                                    mm4.buki_chishiki_hosei_get(a, num5);
+                                    num7 = num7 * mm4.buki_chishiki_hosei_get(a, num5) / 100;
                                     mm4.btl_para[a].atk_data0 = (ushort)(num6 + num7);
                                     mm4.btl_para[a].atk_no = itemData.GetSM_BUKI().tokusei;
                                     mm4.btl_para[a].atk_hani = itemData.GetSM_BUKI().hani;
