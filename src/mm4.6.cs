@@ -248,9 +248,9 @@ public partial class mm4
                     int found = 0;
                     int skillCount = btl_para[skillOwner].skill_id.Length;
                     // The loop starts at the current sk_cnt and ends at the first usable skill or
-                    // the end of the array. If sk_cnt already starts past the end, the indexing
-                    // fails.
-                    while (true)
+                    // the end of the array. If sk_cnt already starts past the end, no skill is
+                    // tried.
+                    while ((int)btl_para[ezj].sk_cnt < skillCount)
                     {
                         if (btl_para[skillOwner].skill_id[(int)btl_para[ezj].sk_cnt] != 0)
                         {
@@ -1332,8 +1332,8 @@ public partial class mm4
 		int count;
 		int weight;
 		int tankNo;
-        int[] partIdx = new int[9];
-        int[] weightTbl = new int[9];
+        int[] partIdx = new int[11];
+        int[] weightTbl = new int[11];
 		GDCItemData item;
 		GDTank tank;
 

@@ -102,4 +102,18 @@ public class BattleRulesTests
 		mm4.btl_lose_check();
 		Assert.Equal(mm4.BTL_LOSE, mm4.btl_flg);
 	}
+
+	[Fact]
+	public void AHitOnATankWithTenPartsPicksOneOfThem()
+	{
+		Setup();
+		// A tank with both C-units, both engines and five weapons: ten fitted parts to weigh.
+		DATA.ITEM_DATA ??= new[] { new _SITEM() };
+		var parts = (System.Collections.Generic.Dictionary<int, _ST_ITEM>)typeof(UserWork).GetField("partsTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		_STANK tank = new _STANK();
+		for (int i = 0; i < 10; i++) { parts[900 + i] = new _ST_ITEM { no = 1 }; tank.soubi[i] = 900 + i; }
+		UserWork.CreatePreviewTank(tank, 1);
+		mm4.btl_para[13].type = 1; mm4.btl_para[13].no = 1;
+		Assert.InRange(mm4.hidan_kayso_check(0), 0, 9);
+	}
 }
