@@ -483,10 +483,17 @@ public class CUiGarageFriendCheckTank
     /// </summary>
     public void set_visible( bool visible )
     {
-        // Only valid in tank mode; in character mode these fields are null.
-        m_ui_tank_check_l.set_visible( visible );
-        m_ui_tank_check_r.set_visible( visible );
-        m_kuruma_equip_d.set_visible( visible );
+        if( m_mode == (int)eMODE.KURUMA )
+        {
+            m_ui_tank_check_l.set_visible( visible );
+            m_ui_tank_check_r.set_visible( visible );
+            m_kuruma_equip_d.set_visible( visible );
+        }
+        else
+        {
+            m_chara_weapon_check.set_visible( visible );
+            m_chara_download.set_visible( visible );
+        }
     }
 
     /// <summary>
