@@ -1057,8 +1057,8 @@ public class CUiGarageCharaLvup
 			material_rare[i] = (int)UserWork.GetParts(material_chara_id[i]).Rare;
 		}
 
-		// The result of a non-zero error_code is only that the coroutine ends; the mode stays
-		// WAIT_API.
+		// On a non-zero error_code the materials are cleared and the screen is rebuilt, as after
+		// a fusion.
 		var ctx = Custom.CharaSynthesis(current_chara_idx, material_chara_id);
 		{
 			yield return GL.StartCoroutine(ctx.WaitForAPI());
@@ -1066,6 +1066,14 @@ public class CUiGarageCharaLvup
 			// コネクションエラー
 			if((int)ctx.result != 0)
 			{
+				for(int i =0;i<material_max;i++)
+				{
+					select_chara_id[i] = -1;
+					select_chara_id_backup[i] = -1;
+				}
+				ItemSort();
+				CUiGarage.get_user_status().set_visible(true);
+				CUiGarage.get_user_status().set_visible_text_all(true);
 				yield break;
 			}
 
