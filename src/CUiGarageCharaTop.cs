@@ -252,8 +252,8 @@ public class CUiGarageCharaTop
 			GameObject favKey = this.rightWindow.get_scroll().get_scroll_item(this.selectScrollId).FindObject("list_favkey");
 			new GameObject2(favKey).SetVisible(isLock, false);
 			this.leftWindow.set_chara_status(select_id, false);
-			this.mode = 3;
 		}
+		this.mode = 3;
 	}
 
 	private enum eMODE
