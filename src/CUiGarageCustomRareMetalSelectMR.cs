@@ -384,7 +384,7 @@ public class CUiGarageCustomRareMetalSelectMR : CUiPrefab {
 		for (int i = 0, num = this.initial_select_item.Length; i < num; i++) {
 			if (this.initial_select_item [i] > 0) {
 				GameObject2 obj = scroll.get_scroll_item_serial (this.initial_select_item [i]);
-				if (obj.GetVisible () == true) {
+				if (obj != null && obj.GetVisible () == true) {
 					GameObject2 gobj = new GameObject2 (obj.FindObject ("list_select"));
 					gobj.SetVisible (true);
 					gobj.SetUV (i % 4, 2 + (i / 4) );
