@@ -98,10 +98,10 @@ public class CUiGarageSallyQuestSelect {
 				QUEST_DATA data = DATA.QUEST_DATA[quest_id];
 
 				string text = data.text;
-				// A backslash in the quest text becomes a line break, then every "n" is removed,
-				// which also strips n from normal words.
+				// Each backslash-n pair in the quest text becomes a line break, then any remaining
+				// backslash also becomes a line break.
+				text = text.Replace("\\n", "\n");
 				text = text.Replace('\\', '\n');	// 「\」で改行できるように
-				text = text.Replace("n", string.Empty);
 
 				m_ui_u.set_text(text);
 				m_ui_d.set_map(quest_id);
