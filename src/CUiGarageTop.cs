@@ -428,7 +428,7 @@ public class CUiGarageTopCharaIcon{
 		for(int i = 0; i < m_team_num; i++){
 			// Reads team slots 0 to m_team_num-1 directly, so m_team_num must not exceed the team
 			// member array.
-			if(0 <= UserWork.CurrentTeam.member[i]){
+			if(0 < UserWork.CurrentTeam.member[i]){
 				int icon = (new valnetor.GDChara(UserWork.CurrentTeam.member[i])).Picture;	//	アイコンNo取得
 				// The icon number is zero-padded to three digits, for example 7 gives
 				// "icon_charabig007".
