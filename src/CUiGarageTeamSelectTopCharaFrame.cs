@@ -101,9 +101,9 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 		// Indices 0 to 2 are the user's team slots; any higher index is the rental member, which
 		// always uses rental character serial and tank 100.
 		if(m_team_idx<3){
-			// A negative member means an empty slot, so no portrait is loaded and the texture name
-			// stays null.
-			if(team.member[m_team_idx] >= 0)
+			// A member of 0 or below means an empty slot, so no portrait is loaded and the texture
+			// name stays null.
+			if(team.member[m_team_idx] > 0)
 			{
 				m_chara_tex_name = UT.GetCharaBigPath(team.member[m_team_idx]);
 				CUiManager.load_file_tex(m_chara_tex_name);
@@ -189,8 +189,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 
 		valnetor.GDChara gdchara = null;
 		valnetor.GDTank gdtank = null;
-		// Only a positive character id gets data here, while load accepts zero, so a zero member
-		// loads a portrait but shows as empty.
+		// Only a positive character id gets data here, as in load.
 		if(chara > 0)
 		{	
 			gdchara = new valnetor.GDChara(chara);
