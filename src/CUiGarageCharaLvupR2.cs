@@ -268,8 +268,8 @@ public class CUiGarageCharaLvupR2 : CUiPrefab
 				{
 					SoundManager.PlayMenuSE( SoundManager.MENU_SE.OK );
 			    	tab_page++;
-					// Two pages, 0 and 1; a third press wraps back to page 0.
-					if( tab_page > 1 )
+					// Three pages, 0 to 2; a fourth press wraps back to page 0.
+					if( tab_page > 2 )
 					{
 						tab_page = 0;
 					}
