@@ -368,7 +368,7 @@ public class CUiGarageTeamSelectCharaR : CUiPrefab
     public int get_select_serial_id( int SelectScrollId )
     {
  		// 配列の範囲なら表示できる
-		if( SelectScrollId < m_SerialIDList.Count ){
+		if( 0 <= SelectScrollId && SelectScrollId < m_SerialIDList.Count ){
 			return m_SerialIDList[SelectScrollId];
 		}
 		return -1;
