@@ -396,8 +396,8 @@ public class CUiGarageCharaLvupR3 : CUiPrefab
 
 	public int get_select_serial_id( int scroll_id )
 	{
-		// Only the upper bound is checked; a negative scroll_id throws.
-		if (scroll_id < chara_list.Count)
+		// A scroll_id outside the list returns -1.
+		if (scroll_id >= 0 && scroll_id < chara_list.Count)
 		{
 			return chara_list[scroll_id];
 		}
