@@ -93,7 +93,7 @@ public partial class BattleAi : mm4
 		case 56:
 		case 60:
 			// Range 53 skips both stored-target shortcuts and always scans. A stored next_trg or
-			// remembered ࣉ that is dead or carries the status mask is reset to -1 so it is not
+			// remembered syucyu_target that is dead or carries the status mask is reset to -1 so it is not
 			// retried.
 			if (range != 53)
 			{
@@ -116,15 +116,15 @@ public partial class BattleAi : mm4
 					}
 				}
 				roll = BattleAi.RANSU_SET2(100);
-				if (roll < (int)BattleAi.btl_para[actor].syucyu && BattleAi.ࣉ != -1)
+				if (roll < (int)BattleAi.btl_para[actor].syucyu && BattleAi.syucyu_target != -1)
 				{
-					if (BattleAi.btl_para[BattleAi.ࣉ].seizon == 0 || (BattleAi.btl_para[BattleAi.ࣉ].jyotai & 12582913u) != 0u)
+					if (BattleAi.btl_para[BattleAi.syucyu_target].seizon == 0 || (BattleAi.btl_para[BattleAi.syucyu_target].jyotai & 12582913u) != 0u)
 					{
-						BattleAi.ࣉ = -1;
+						BattleAi.syucyu_target = -1;
 					}
 					else
 					{
-						found = BattleAi.CheckTarget(BattleAi.ࣉ);
+						found = BattleAi.CheckTarget(BattleAi.syucyu_target);
 						if (found != -1 && BattleAi.CheckRange(found, exclude) == -1)
 						{
 							BattleAi.ezm[0] = found;
@@ -407,11 +407,11 @@ public partial class BattleAi : mm4
 				}
 			}
 			BattleAi.SetTargetId(actor, target);
-			// The first target picked while syucyu is nonzero is remembered in ࣉ. CollectTargets
+			// The first target picked while syucyu is nonzero is remembered in syucyu_target. CollectTargets
 			// then reuses it when a roll under syucyu succeeds.
-			if (BattleAi.btl_para[actor].syucyu != 0 && BattleAi.ࣉ == -1 && target >= 0)
+			if (BattleAi.btl_para[actor].syucyu != 0 && BattleAi.syucyu_target == -1 && target >= 0)
 			{
-				BattleAi.ࣉ = target;
+				BattleAi.syucyu_target = target;
 			}
 			break;
 		case 43:

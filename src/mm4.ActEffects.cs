@@ -1759,7 +1759,7 @@ public partial class mm4 {
 
                 ShowBattleMessage(fac, 1, 22);
             } else {
-                ࡃ = (ushort) fam;
+                yuubaku_rate = (ushort) fam;
 
                 ShowBattleMessage(fac, 1, 23);
             }
@@ -2278,12 +2278,12 @@ public partial class mm4 {
     }
 
     /// <summary>
-    /// Counts a defeated enemy for the winners: its exp goes to ࢁࣁ and its gold to fao, the kill
+    /// Counts a defeated enemy for the winners: its exp goes to btl_exp_total and its gold to fao, the kill
     /// to the map's log and its drops are drawn.
     /// </summary>
     public static void taosita_count(SB_ATK atk, int index) {
         if (btl_para[index].grp != 0 && btl_para[index].type >= 3) {
-            ࢁࣁ += btl_para[index].exp;
+            btl_exp_total += btl_para[index].exp;
             fao += btl_para[index].gold;
             Map.AddEnemyDestroyLog(btl_para[index].no, btl_para[index].kira);
             drop_check(index);
@@ -2713,13 +2713,13 @@ public partial class mm4 {
     }
 
     /// <summary>
-    /// The luring rates of the battle: far for the group's and ࡃ for the single call.
+    /// The luring rates of the battle: far for the group's and yuubaku_rate for the single call.
     /// </summary>
     public static void yuubaku_henka(uint group, ushort rate) {
         if (group != 0u) {
             far = rate;
         } else {
-            ࡃ = rate;
+            yuubaku_rate = rate;
         }
     }
 

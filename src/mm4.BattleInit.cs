@@ -75,13 +75,13 @@ public static void Btl_Init()
     ezh = 0;
     faz = 0;
     mm4.btl_speed_set();
-    ࢁࣁ = 0u;
+    btl_exp_total = 0u;
     fao = 0u;
     far = 100;
-    ࡃ = 100;
+    yuubaku_rate = 100;
     fau = 0;
     fay = 0;
-    ࣉ = -1;
+    syucyu_target = -1;
     fan = -1;
     fax = 0;
     ࢼࡁ[0] = 0;
@@ -1004,7 +1004,7 @@ public static void PC_Para_Set(int index)
     {
         mm4.btl_para[index].jyotai |= 8u;
     }
-    mm4.ࠍ[index] = 0u;
+    mm4.jyotai_msg_mask[index] = 0u;
     mm4.btl_para[index].job = (byte)chara.Job;
     mm4.btl_para[index].turn = 0;
     mm4.btl_para[index].syubi_turn = 0;

@@ -103,7 +103,7 @@ public partial class mm4
                     // The counter multiplier minus the unit's counter penalty gives the chance
                     // factor, clamped at 0 so a large penalty gives 0% instead of a negative
                     // chance.
-                    int jh = ࢰࣜ - btl_para[fac].geigeki_down;
+                    int jh = geigeki_rate - btl_para[fac].geigeki_down;
                     if (jh < 0)
                     {
                         jh = 0;
@@ -148,7 +148,7 @@ public partial class mm4
                     {
                         // The bonus is applied to the multiplier only after the roll succeeds, so
                         // the roll itself used the multiplier as it was before.
-                        ࢰࣜ = (byte)geigeki_hojyo_check(h);
+                        geigeki_rate = (byte)geigeki_hojyo_check(h);
                         return i;
                     }
                 }
@@ -197,7 +197,7 @@ public partial class mm4
                  }
         }
 
-        ࢰࣜ = 100;
+        geigeki_rate = 100;
 
         btl_para[a].geigeki = 0;
         btl_para[a].geigeki_cnt = 0;
@@ -307,7 +307,7 @@ public partial class mm4
                 }
                 break;
             case (byte)PARA_TYPE.MONSTER:
-                ࢰࣜ = 100;
+                geigeki_rate = 100;
                 ret = geigeki_last_check(0);
                 if (ret != -1)
                 {
@@ -361,7 +361,7 @@ public partial class mm4
                             {
                                 // The counter multiplier is reset to 100 before each candidate, so
                                 // a bonus found for one unit cannot carry over to the next.
-                                ࢰࣜ = 100;
+                                geigeki_rate = 100;
                                 int slot = geigeki_set(fac);
                                 if (slot != -1)
                                 {

@@ -420,7 +420,7 @@ public partial class mm4
 
     public static int GetExp()
     {
-        float num = ࢁࣁ;
+        float num = btl_exp_total;
         float num2 = (float)exp_get_hosei + (float)UserWork.GetExpUpTicketRate() + (float)UserWork.LoveMachineKouka();
         num *= (100f + num2) / 100f;
         return GL.m_map.GetExp((int)num);

@@ -607,7 +607,7 @@ public partial class mm4
           }
           Debug.LogWarning((object) "未対応");
           mm4.ezj = 0;
-          mm4.ࢼ࣪ = -1;
+          mm4.command_menu_member = -1;
           // When flag 3 is set the battle is over: wait 60 frames, or 90 after a boss death, then
           // show lose if flag 2 is set, else win.
           if (mm4.btst((uint) mm4.btl_flg, 3))
@@ -711,7 +711,7 @@ public partial class mm4
           if (sw != -1)
           {
             mm4.msg_man_set((int) mm4.btl_para[mm4.ezj].no);
-            uint jt = mm4.btl_para[mm4.ezj].jyotai & ~mm4.ࠍ[mm4.ezj];
+            uint jt = mm4.btl_para[mm4.ezj].jyotai & ~mm4.jyotai_msg_mask[mm4.ezj];
             if (((int) jt & (int) mm4.fbe[i]) != 0)
             {
               switch (mm4.btl_event_no)
@@ -734,8 +734,8 @@ public partial class mm4
           }
           if (sw == -1)
           {
-            if (mm4.ࢼ࣪ != mm4.ezj)
-              mm4.ࢼ࣪ = mm4.ezj;
+            if (mm4.command_menu_member != mm4.ezj)
+              mm4.command_menu_member = mm4.ezj;
             mm4.Btl_Menu_Main(mm4.ezj);
             bool update_skip = false;
             ComCheck = true;
@@ -847,7 +847,7 @@ public partial class mm4
 
   private static void SetBattleSpeed()
   {
-    mm4.ezz = mm4.ࡖࠊ[(int) mm4.g_config.btl_speed];
+    mm4.ezz = mm4.btl_speed_act_wait[(int) mm4.g_config.btl_speed];
   }
 
   private static void RollRandom200()

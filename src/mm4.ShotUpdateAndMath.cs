@@ -935,7 +935,7 @@ public partial class mm4
 	private static SFunc ExpandFind(char c)
 	{
 		char tar = c;
-		return ࢴࡁ.Find(delegate(SFunc x)
+		return sfunc_list.Find(delegate(SFunc x)
 		{
 			return x.c == tar;
 		});
@@ -972,7 +972,7 @@ public partial class mm4
 		{
 			return;
 		}
-		ࢴࡁ.Add(new SFunc(c, func));
+		sfunc_list.Add(new SFunc(c, func));
 	}
 	public static void RemoveExpandFunc(ExpandFunc func, char c)
 	{
@@ -982,7 +982,7 @@ public partial class mm4
 		{
 			return;
 		}
-		ࢴࡁ.Remove(entry);
+		sfunc_list.Remove(entry);
 	}
 	private static bool ShowDirectChar(ExpandContext p)
 	{

@@ -2728,14 +2728,14 @@ public partial class mm4
     public static int fbc;
     public static int fbd;
     public static int ࢻ;
-    public static int ࣉ;
-    public static ushort ࡃ;
-    public static uint ࢁࣁ;
-    public static byte ࢰࣜ;
+    public static int syucyu_target;
+    public static ushort yuubaku_rate;
+    public static uint btl_exp_total;
+    public static byte geigeki_rate;
     public static byte[] ࢼࡁ = new byte[2];
-    public static int ࢼ࣪;
+    public static int command_menu_member;
     public static int ࢬ;
-    public static uint[] ࠍ = new uint[23];
+    public static uint[] jyotai_msg_mask = new uint[23];
     public static sbyte[] tank3 = new sbyte[4];
     public static int tank_hosei;
     public static int kougeki_hosei;
@@ -2769,7 +2769,7 @@ public partial class mm4
     public static Quaternion fcx;
     public static GameConfig g_config = new GameConfig();
     private static FlagData fcy = new FlagData();
-    private static List<SFunc> ࢴࡁ = new List<SFunc>();
+    private static List<SFunc> sfunc_list = new List<SFunc>();
     public static string[] buf = new string[14];
     public static string[] btTempValue = new string[14];
     public static SBTL_MSG_DATA[] BTL_MSG_DATA;
@@ -2829,13 +2829,13 @@ public partial class mm4
     /// <summary>
     /// Per battle speed (g_config.btl_speed 0 slowest to 4 fastest): message wait (fbg) and its
     /// floor (fbh), the battle wait ezx (fbi), the queue spacing ezw (fbj) and the wait after each
-    /// action ezz (ࡖࠊ).
+    /// action ezz (btl_speed_act_wait).
     /// </summary>
     public static readonly int[] fbg = new int[] { 60, 45, 30, 20, 10 };
     public static readonly int[] fbh = new int[] { 20, 15, 10, 8, 4 };
     public static readonly int[] fbi = new int[] { 8, 6, 4, 2, 0 };
     public static readonly int[] fbj = new int[] { 20000, 15000, 10000, 7500, 5000 };
-    public static readonly int[] ࡖࠊ = new int[] { 30, 24, 18, 12, 6 };
+    public static readonly int[] btl_speed_act_wait = new int[] { 30, 24, 18, 12, 6 };
     /// <summary>
     /// Side bits by group (fbk, fbl) and the sides a group attacks (fbm). Groups 3 and 4 fight
     /// with the party.

@@ -16,7 +16,7 @@ public class BattleRulesTests
 		mon.id = 14; mon.seizon = 1; mon.type = 3; mon.grp = 1; mon.chinou = -1; mon.hp = mon.hp_max = 100;
 		mon.exp = 7; mon.gold = 9; mon.subayasa = 10;
 		for (int i = 0; i < mon.zokusei.Length; i++) mon.zokusei[i] = 100;
-		mm4.btl_flg = 0; mm4.ࢁࣁ = 0; mm4.fao = 0;
+		mm4.btl_flg = 0; mm4.btl_exp_total = 0; mm4.fao = 0;
 		// A battle is fought from a map, which keeps its kills and drops; the monster is the table's row 0.
 		GL.m_map ??= new GL.MapData();
 		DATA.MON_DATA ??= new[] { new _SM_DATA() };
@@ -39,7 +39,7 @@ public class BattleRulesTests
 		Assert.Equal(70, atk.data1);
 		Assert.Equal((short)DMG_KEKKA.DMG_KEKKA_SIBOU, atk.data3);
 		Assert.Equal(0, mm4.btl_para[13].seizon);
-		Assert.Equal(7u, mm4.ࢁࣁ);
+		Assert.Equal(7u, mm4.btl_exp_total);
 		Assert.Equal(9u, mm4.fao);
 		mm4.btl_win_check();
 		Assert.Equal(mm4.BTL_WIN, mm4.btl_flg);
