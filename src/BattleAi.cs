@@ -1005,7 +1005,7 @@ public partial class BattleAi : mm4
 	}
 	/// <summary>
 	/// fac and fad are set before each taitari_dmg_keisan call because that call reads them and
-	/// writes the result to fae. At chinou 3 the first damage is kept, because ࠄ overwrites fae
+	/// writes the result to fae. At chinou 3 the first damage is kept, because AttackDamageCalc overwrites fae
 	/// before the comparison. Chinou 0 always fails.
 	/// </summary>
 	internal static int CheckTackle(int actor)

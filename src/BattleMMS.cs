@@ -1350,7 +1350,7 @@ public class BattleMMS : GlobalMonoBehaviour
 
 						string	item_name	= "木箱";
 
-						// Parts and characters show a safe name chosen by ࠀ (2, 3 or 4, or any
+						// Parts and characters show a safe name chosen by RareLevel (2, 3 or 4, or any
 						// other value). Other items show their own name.
 						if(item_data.IsParts() || item_data.IsCHARA())
 						{

@@ -250,7 +250,7 @@ public class CUiGarageChallengeDataCharaL : CUiPrefab
 		
 		string path					= UT.GetCharaBigPath3(character.pic); ;
 		menu_object[(int)eOBJECT_ID.ICON].SetTexture( create_texture( path ) );
-		// The UV column of the frame and background comes from res.ࠀ. Column 0 is the one used for
+		// The UV column of the frame and background comes from res.RareLevel. Column 0 is the one used for
 		// an empty entry.
 		menu_object[(int)eOBJECT_ID.ICON_BG].SetUV( res.RareLevel, 0 );
 		menu_object[(int)eOBJECT_ID.ICON_FL].SetUV( res.RareLevel, 0 );

@@ -85,7 +85,7 @@ public partial class mm4 {
         fah = BTL_ATK_DATA[atkNo].zokusei;
         dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!atk_zokuseiセット！！！！！！！！！！！！！！！%d,%d\n", new object[] { fah, fac });
         // faj holds the attack power taken from the queued attack. Several branches replace it
-        // with a derived power before calling ࠄ with a rate of 100.
+        // with a derived power before calling AttackDamageCalc with a rate of 100.
         fai = atk.tama_type;
         faj = atk.atk_data0;
         fak = atk.kaisin;
@@ -117,7 +117,7 @@ public partial class mm4 {
             HP_genzan(atk, 1, 0, 0);
             break;
         case 165:
-            // This type is skipped without any damage when ࡣ finds a match for the attacker.
+            // This type is skipped without any damage when BattleAi.CheckChildAlive finds a match for the attacker.
             // Otherwise the unit in btl_para[fac].komochi is marked dead before the hit is dealt.
             if (BattleAi.CheckChildAlive(fac) != -1) {
                 dprintf("kodomo skip %d\n", new object[] { fac });
@@ -363,7 +363,7 @@ public partial class mm4 {
             case 4:
             case 5:
     
-                // fal is passed as ࠄ's third argument here, not as the rate, which stays fixed at
+                // fal is passed as AttackDamageCalc's third argument here, not as the rate, which stays fixed at
                 // 100.
                 AttackDamageCalc(100, fam, (int) fal);
                 break;
@@ -668,7 +668,7 @@ public partial class mm4 {
         case 44:
 
             AttackDamageCalc(100, -1, 0);
-            // ࢄ runs between the damage roll and its application.
+            // RaceDamageBonus runs between the damage roll and its application.
             RaceDamageBonus();
             HP_genzan(atk, 1, 0, 0);
             break;

@@ -1128,7 +1128,7 @@ public static int kodomo_check(int index)
     case 44:
         return 1;
     }
-    // A monster record with ࢢ set also counts, whatever its syori_no.
+    // A monster record with Zukan set also counts, whatever its syori_no.
     if (new GDCMonData((int)mm4.btl_para[index].no).Zukan != 0)
     {
         return 1;
