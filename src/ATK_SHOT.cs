@@ -34,7 +34,7 @@ public class ATK_SHOT : mm4
 	{
 		if (mm4.btl_flg != 0 && cut_in != 0)
 		{
-			Debug.LogError((object)"### 戦闘終了 タスクスキップ");
+			Debug.LogError("### 戦闘終了 タスクスキップ");
 			u_ts.ts_remove_shot(this);
 			return true;
 		}

@@ -1360,7 +1360,7 @@ public partial class DATA
 			Debug.Log((object)("穴" + i));
 			if (item.GetST_SYASI().Ana[i] == 1)
 			{
-				Debug.Log((object)"汎用穴");
+				Debug.Log("汎用穴");
 			}
 			else
 			{
@@ -1370,15 +1370,15 @@ public partial class DATA
 			_ST_ANA_KAIZO_ANA kaizo = item.GetST_SYASI().Kihon().AnaKaizo.Get(i);
 			if (kaizo.kaizo[0] == 0)
 			{
-				Debug.Log((object)"大砲装備不可");
+				Debug.Log("大砲装備不可");
 			}
 			if (kaizo.kaizo[1] == 0)
 			{
-				Debug.Log((object)"機銃装備不可");
+				Debug.Log("機銃装備不可");
 			}
 			if (kaizo.kaizo[2] == 0)
 			{
-				Debug.Log((object)"SE装備不可");
+				Debug.Log("SE装備不可");
 			}
 		}
 	}
@@ -1567,7 +1567,7 @@ public partial class DATA
 					}
 					break;
 				case ENGINE_TYPE.ET_BIO:
-					Debug.LogWarning((object)"バイオボーナス未実装");
+					Debug.LogWarning("バイオボーナス未実装");
 					break;
 				case ENGINE_TYPE.ET_SYBCHRO:
 					if (shiam == 4 && t.GetSoubi(3).no != 0)

@@ -595,7 +595,7 @@ public partial class mm4
       case 1:
         if (mm4.eze == 0)
         {
-          Debug.Log((object) "コマンド入力開始");
+          Debug.Log("コマンド入力開始");
           // All 23 battle slots have their chosen actions cleared at the start of input.
           for (i = 0; i < 23; ++i)
           {
@@ -605,7 +605,7 @@ public partial class mm4
             mm4.btl_para[i].sub_act3 = 0;
             mm4.btl_para[i].hatudo_off = 0;
           }
-          Debug.LogWarning((object) "未対応");
+          Debug.LogWarning("未対応");
           mm4.ezj = 0;
           mm4.command_menu_member = -1;
           // When flag 3 is set the battle is over: wait 60 frames, or 90 after a boss death, then
