@@ -8,15 +8,6 @@ public partial class mm4
     public const int BtEffectID_EFH = 2000;
     public const int BtEffectID_EFM = 3000;
     public const int BtEffectID_EFS = 4000;
-    private const int CONST_12 = 12;
-    private const int CONST_1 = 1;
-    private const int CONST_2 = 2;
-    private const int CONST_4 = 4;
-    private const int CONST_7 = 7;
-    private const int CONST_200 = 200;
-    private const int CONST_70 = 70;
-    private const int CONST_8 = 8;
-    private const int CONST_0 = 0;
     /// <summary>
     /// Negative so it can never match a non-negative array slot index.
     /// </summary>
