@@ -4,7 +4,7 @@ public partial class BattleAi : mm4
 {
 	private static byte reserveFlag;
 	/// <summary>
-	/// Fills ezm with candidate slots for a range code and leaves -1 in unused entries. All 24
+	/// Fills trg_list with candidate slots for a range code and leaves -1 in unused entries. All 24
 	/// entries are cleared first because later scans stop only on -1, not on a count. A unit is
 	/// skipped when CheckRange(unit, exclude) is not -1.
 	/// </summary>
@@ -17,7 +17,7 @@ public partial class BattleAi : mm4
 		byte grp = BattleAi.btl_para[actor].grp;
 		for (i = 0; i < 24; i++)
 		{
-			BattleAi.ezm[i] = -1;
+			BattleAi.trg_list[i] = -1;
 		}
 		switch (range)
 		{
@@ -27,7 +27,7 @@ public partial class BattleAi : mm4
 			{
 				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.btl_para[i].jyotai & 12582913u) == 0u && BattleAi.btl_para[i].type != 6 && BattleAi.CheckRange(i, exclude) == -1)
 				{
-					BattleAi.ezm[count] = i;
+					BattleAi.trg_list[count] = i;
 					count++;
 				}
 			}
@@ -40,7 +40,7 @@ public partial class BattleAi : mm4
 			{
 				if (BattleAi.btl_para[i].seizon != 0 && (BattleAi.btl_para[i].jyotai & 12582913u) == 0u && actor != i && BattleAi.btl_para[i].type != 6 && BattleAi.CheckRange(i, exclude) == -1)
 				{
-					BattleAi.ezm[count] = i;
+					BattleAi.trg_list[count] = i;
 					count++;
 				}
 			}
@@ -110,7 +110,7 @@ public partial class BattleAi : mm4
 						found = BattleAi.CheckTarget(next);
 						if (found != -1 && BattleAi.CheckRange(found, exclude) == -1)
 						{
-							BattleAi.ezm[0] = found;
+							BattleAi.trg_list[0] = found;
 							return;
 						}
 					}
@@ -127,7 +127,7 @@ public partial class BattleAi : mm4
 						found = BattleAi.CheckTarget(BattleAi.syucyu_target);
 						if (found != -1 && BattleAi.CheckRange(found, exclude) == -1)
 						{
-							BattleAi.ezm[0] = found;
+							BattleAi.trg_list[0] = found;
 							return;
 						}
 					}
@@ -146,13 +146,13 @@ public partial class BattleAi : mm4
 						switch (BattleAi.btl_para[unit].type)
 						{
 						case 0:
-							BattleAi.ezm[count] = BattleAi.GetActingIndex(unit);
+							BattleAi.trg_list[count] = BattleAi.GetActingIndex(unit);
 							count++;
 							break;
 						case 3:
 						case 4:
 						case 5:
-							BattleAi.ezm[count] = unit;
+							BattleAi.trg_list[count] = unit;
 							count++;
 							break;
 						}
@@ -165,14 +165,14 @@ public partial class BattleAi : mm4
 		case 46:
 		case 54:
 			// Range 54 skips the shortcuts. A living next_trg ends the search even when its type
-			// or fdx check then rejects it, so ezm can come back empty.
+			// or fdx check then rejects it, so trg_list can come back empty.
 			if (range != 54)
 			{
 				if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) != 0)
 				{
 					if (BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.CheckRange((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
 					{
-						BattleAi.ezm[0] = (int)BattleAi.btl_para[actor].next_trg;
+						BattleAi.trg_list[0] = (int)BattleAi.btl_para[actor].next_trg;
 					}
 					return;
 				}
@@ -183,7 +183,7 @@ public partial class BattleAi : mm4
 					{
 						if ((BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.fan].grp]) != 0 && BattleAi.btl_para[BattleAi.fan].type != 6 && BattleAi.CheckRange(BattleAi.fan, exclude) == -1)
 						{
-							BattleAi.ezm[0] = BattleAi.fan;
+							BattleAi.trg_list[0] = BattleAi.fan;
 							return;
 						}
 					}
@@ -201,13 +201,13 @@ public partial class BattleAi : mm4
 					switch (BattleAi.btl_para[i].type)
 					{
 					case 0:
-						BattleAi.ezm[count] = BattleAi.GetActingIndex(i);
+						BattleAi.trg_list[count] = BattleAi.GetActingIndex(i);
 						count++;
 						break;
 					case 3:
 					case 4:
 					case 5:
-						BattleAi.ezm[count] = i;
+						BattleAi.trg_list[count] = i;
 						count++;
 						break;
 					}
@@ -226,14 +226,14 @@ public partial class BattleAi : mm4
 					switch (BattleAi.btl_para[i].type)
 					{
 					case 0:
-						BattleAi.ezm[count] = BattleAi.GetActingIndex(i);
+						BattleAi.trg_list[count] = BattleAi.GetActingIndex(i);
 						count++;
 						break;
 					case 3:
 					case 4:
 					case 5:
 					case 6:
-						BattleAi.ezm[count] = i;
+						BattleAi.trg_list[count] = i;
 						count++;
 						break;
 					}
@@ -244,7 +244,7 @@ public partial class BattleAi : mm4
 		case 45:
 			if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && BattleAi.btl_para[actor].next_trg != actor && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) != 0 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.CheckRange((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
 			{
-				BattleAi.ezm[0] = (int)BattleAi.btl_para[actor].next_trg;
+				BattleAi.trg_list[0] = (int)BattleAi.btl_para[actor].next_trg;
 				return;
 			}
 			roll = BattleAi.RANSU_SET2(100);
@@ -256,7 +256,7 @@ public partial class BattleAi : mm4
 				}
 				else if (actor != BattleAi.fan && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.fan].grp]) != 0 && BattleAi.btl_para[BattleAi.fan].type != 6 && BattleAi.CheckRange(BattleAi.fan, exclude) == -1)
 				{
-					BattleAi.ezm[0] = BattleAi.fan;
+					BattleAi.trg_list[0] = BattleAi.fan;
 					return;
 				}
 			}
@@ -268,13 +268,13 @@ public partial class BattleAi : mm4
 					switch (BattleAi.btl_para[i].type)
 					{
 					case 0:
-						BattleAi.ezm[count] = BattleAi.GetActingIndex(i);
+						BattleAi.trg_list[count] = BattleAi.GetActingIndex(i);
 						count++;
 						break;
 					case 3:
 					case 4:
 					case 5:
-						BattleAi.ezm[count] = i;
+						BattleAi.trg_list[count] = i;
 						count++;
 						break;
 					}
@@ -284,7 +284,7 @@ public partial class BattleAi : mm4
 			break;
 		default:
 			// Unknown range codes target the actor alone.
-			BattleAi.ezm[0] = actor;
+			BattleAi.trg_list[0] = actor;
 			break;
 		}
 	}
@@ -308,7 +308,7 @@ public partial class BattleAi : mm4
 	}
 	/// <summary>
 	/// Turns a chosen target into trg_id. Returns -2 untouched; -1 is resolved by a random pick
-	/// from ezm. Range groups: ranges 0–39, 42, 47, 48, 50, 51, 55, 56 and 60 give -2 on an empty
+	/// from trg_list. Range groups: ranges 0–39, 42, 47, 48, 50, 51, 55, 56 and 60 give -2 on an empty
 	/// list. Ranges 43, 45 and 46 fall back to the actor itself. Any other range always targets the
 	/// actor.
 	/// </summary>
@@ -382,14 +382,14 @@ public partial class BattleAi : mm4
 		case 60:
 			if (target == -1)
 			{
-				// Compacts the valid entries of ezm to the front so RANSU_SET2(count) indexes only
+				// Compacts the valid entries of trg_list to the front so RANSU_SET2(count) indexes only
 				// real candidates. Entries past count keep stale values but are never picked.
 				int count = 0;
 				for (int i = 0; i < 23; i++)
 				{
-					if (BattleAi.ezm[i] != -1)
+					if (BattleAi.trg_list[i] != -1)
 					{
-						BattleAi.ezm[count] = BattleAi.ezm[i];
+						BattleAi.trg_list[count] = BattleAi.trg_list[i];
 						count++;
 					}
 				}
@@ -402,7 +402,7 @@ public partial class BattleAi : mm4
 					while (target == -1)
 					{
 						int pick = BattleAi.RANSU_SET2(count);
-						target = BattleAi.ezm[pick];
+						target = BattleAi.trg_list[pick];
 					}
 				}
 			}
@@ -426,9 +426,9 @@ public partial class BattleAi : mm4
 				int count = 0;
 				for (int i = 0; i < 23; i++)
 				{
-					if (BattleAi.ezm[i] != -1)
+					if (BattleAi.trg_list[i] != -1)
 					{
-						BattleAi.ezm[count] = BattleAi.ezm[i];
+						BattleAi.trg_list[count] = BattleAi.trg_list[i];
 						count++;
 					}
 				}
@@ -437,7 +437,7 @@ public partial class BattleAi : mm4
 					while (target == -1)
 					{
 						int pick = BattleAi.RANSU_SET2(count);
-						target = BattleAi.ezm[pick];
+						target = BattleAi.trg_list[pick];
 						BattleAi.dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!ターゲットセット1 %d\n", new object[]
 						{
 							target
@@ -549,7 +549,7 @@ public partial class BattleAi : mm4
 		return -1;
 	}
 	/// <summary>
-	/// Sorts ezm in place by ascending hp, so callers that read ezm afterwards see the new order.
+	/// Sorts trg_list in place by ascending hp, so callers that read trg_list afterwards see the new order.
 	/// Empty entries use 9999999 so they sort to the end.
 	/// </summary>
 	internal static int FindLowestHpTarget()
@@ -557,9 +557,9 @@ public partial class BattleAi : mm4
 		int[] array = new int[24];
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				array[i] = (int)BattleAi.btl_para[BattleAi.ezm[i]].hp;
+				array[i] = (int)BattleAi.btl_para[BattleAi.trg_list[i]].hp;
 			}
 			else
 			{
@@ -575,15 +575,15 @@ public partial class BattleAi : mm4
 					int swap = array[j];
 					array[j] = array[i];
 					array[i] = swap;
-					swap = BattleAi.ezm[j];
-					BattleAi.ezm[j] = BattleAi.ezm[i];
-					BattleAi.ezm[i] = swap;
+					swap = BattleAi.trg_list[j];
+					BattleAi.trg_list[j] = BattleAi.trg_list[i];
+					BattleAi.trg_list[i] = swap;
 				}
 			}
 		}
-		if (BattleAi.ezm[0] != -1 && BattleAi.btl_para[BattleAi.ezm[0]].seizon != 0)
+		if (BattleAi.trg_list[0] != -1 && BattleAi.btl_para[BattleAi.trg_list[0]].seizon != 0)
 		{
-			return BattleAi.ezm[0];
+			return BattleAi.trg_list[0];
 		}
 		return -2;
 	}
@@ -592,9 +592,9 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if ((BattleAi.MON_TYPE_DATA[(int)BattleAi.btl_para[unit].syuzoku] & (ushort)typeMask) != 0)
 				{
 					found = unit;
@@ -609,9 +609,9 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.btl_para[unit].noriori != 2)
 				{
 					found = unit;
@@ -655,9 +655,9 @@ public partial class BattleAi : mm4
 		};
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if ((BattleAi.btl_para[unit].jyotai & 8388608u) == 0u)
 				{
 					if ((BattleAi.MON_TYPE_DATA[(int)BattleAi.btl_para[unit].syuzoku] & (ushort)typeMask) != 0)
@@ -706,9 +706,9 @@ public partial class BattleAi : mm4
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.hokyuu_basyo_check(actor, unit) != -2)
 				{
 					return BattleAi.SelectByIntelligence(actor, unit, unit, unit);
@@ -722,9 +722,9 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.btl_para[unit].baria == 0)
 				{
 					found = unit;
@@ -746,9 +746,9 @@ public partial class BattleAi : mm4
 		int freeTarget = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.btl_para[unit].type == 0 && BattleAi.btl_para[unit].noriori != 2)
 				{
 					anyTarget = unit;
@@ -769,7 +769,7 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			int unit = BattleAi.ezm[i];
+			int unit = BattleAi.trg_list[i];
 			if (unit != -1 && (BattleAi.btl_para[unit].jyotai & BattleAi.fbe[(int)(uint)tokusei.data1]) == 0u)
 			{
 				found = unit;
@@ -782,9 +782,9 @@ public partial class BattleAi : mm4
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if ((BattleAi.btl_para[unit].jyotai & BattleAi.fbe[stateIndex]) != 0u)
 				{
 					return unit;
@@ -798,9 +798,9 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.btl_para[unit].meicyu < 100)
 				{
 					found = unit;
@@ -815,9 +815,9 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.btl_para[unit].meicyu >= 1)
 				{
 					found = unit;
@@ -832,9 +832,9 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.btl_para[unit].kaihi < 100)
 				{
 					found = unit;
@@ -848,9 +848,9 @@ public partial class BattleAi : mm4
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.syuuri_basyo_check(actor, unit) != -2)
 				{
 					return BattleAi.SelectByIntelligence(actor, unit, unit, unit);
@@ -860,7 +860,7 @@ public partial class BattleAi : mm4
 		return -2;
 	}
 	/// <summary>
-	/// Re-collects with range 33, which overwrites ezm. Passes only if every candidate's level is
+	/// Re-collects with range 33, which overwrites trg_list. Passes only if every candidate's level is
 	/// below the actor's, and returns the last candidate. Gives -1 when nothing is listed or chinou
 	/// is outside 1–3. Type 1 and 2 units are compared through ࢷ, falling back to slot 0.
 	/// </summary>
@@ -877,9 +877,9 @@ public partial class BattleAi : mm4
 		case 3:
 			for (int i = 0; i < 23; i++)
 			{
-				if (BattleAi.ezm[i] != -1)
+				if (BattleAi.trg_list[i] != -1)
 				{
-					int unit = BattleAi.ezm[i];
+					int unit = BattleAi.trg_list[i];
 					switch (BattleAi.btl_para[unit].type)
 					{
 					case 1:
@@ -895,7 +895,7 @@ public partial class BattleAi : mm4
 					{
 						return -2;
 					}
-					result = BattleAi.ezm[i];
+					result = BattleAi.trg_list[i];
 				}
 			}
 			return result;
@@ -917,9 +917,9 @@ public partial class BattleAi : mm4
 		case 3:
 			for (int i = 0; i < 23; i++)
 			{
-				if (BattleAi.ezm[i] != -1)
+				if (BattleAi.trg_list[i] != -1)
 				{
-					int unit = BattleAi.ezm[i];
+					int unit = BattleAi.trg_list[i];
 					switch (BattleAi.btl_para[unit].type)
 					{
 					case 1:
@@ -935,7 +935,7 @@ public partial class BattleAi : mm4
 					{
 						return -2;
 					}
-					result = BattleAi.ezm[i];
+					result = BattleAi.trg_list[i];
 				}
 			}
 			return result;
@@ -1025,9 +1025,9 @@ public partial class BattleAi : mm4
 		case 2:
 			for (int i = 0; i < 23; i++)
 			{
-				if (BattleAi.ezm[i] != -1)
+				if (BattleAi.trg_list[i] != -1)
 				{
-					BattleAi.fad = BattleAi.ezm[i];
+					BattleAi.fad = BattleAi.trg_list[i];
 					BattleAi.taitari_dmg_keisan((uint)tokusei.data1);
 					if (BattleAi.fae > 0)
 					{
@@ -1039,9 +1039,9 @@ public partial class BattleAi : mm4
 		case 3:
 			for (int i = 0; i < 23; i++)
 			{
-				if (BattleAi.ezm[i] != -1)
+				if (BattleAi.trg_list[i] != -1)
 				{
-					BattleAi.fad = BattleAi.ezm[i];
+					BattleAi.fad = BattleAi.trg_list[i];
 					BattleAi.taitari_dmg_keisan((uint)tokusei.data1);
 					if (BattleAi.fae > 0)
 					{
@@ -1147,13 +1147,13 @@ public partial class BattleAi : mm4
 		int count = 0;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if (BattleAi.btl_para[unit].type == 3 && BattleAi.btl_para[unit].seizon != 0 && (int)BattleAi.btl_para[unit].no == monsterNo)
 				{
 					count++;
-					// nth of 0 or 1 returns the first match in ezm order.
+					// nth of 0 or 1 returns the first match in trg_list order.
 					if (count >= nth)
 					{
 						return unit;
@@ -1168,9 +1168,9 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if ((BattleAi.MON_TYPE_DATA[(int)BattleAi.btl_para[unit].syuzoku] & (ushort)typeMask) != 0)
 				{
 					found = unit;
@@ -1206,9 +1206,9 @@ public partial class BattleAi : mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1)
+			if (BattleAi.trg_list[i] != -1)
 			{
-				int unit = BattleAi.ezm[i];
+				int unit = BattleAi.trg_list[i];
 				if ((BattleAi.btl_para[unit].jyotai & BattleAi.fbe[stateIndex]) != 0u)
 				{
 					found = unit;
@@ -1314,9 +1314,9 @@ public partial class BattleAi : mm4
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1 && BattleAi.btl_para[BattleAi.ezm[i]].zokusei[2] < 0)
+			if (BattleAi.trg_list[i] != -1 && BattleAi.btl_para[BattleAi.trg_list[i]].zokusei[2] < 0)
 			{
-				return BattleAi.ezm[i];
+				return BattleAi.trg_list[i];
 			}
 		}
 		return -2;
@@ -1330,14 +1330,14 @@ public partial class BattleAi : mm4
 		int no = monsterNo;
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1 && (int)BattleAi.btl_para[BattleAi.ezm[i]].no == no)
+			if (BattleAi.trg_list[i] != -1 && (int)BattleAi.btl_para[BattleAi.trg_list[i]].no == no)
 			{
 				BattleAi.dprintf("指定モンスターチェックA＝ヒット:%d→%d\n", new object[]
 				{
 					monsterNo,
-					BattleAi.ezm[i]
+					BattleAi.trg_list[i]
 				});
-				return BattleAi.ezm[i];
+				return BattleAi.trg_list[i];
 			}
 		}
 		BattleAi.dprintf("指定モンスターチェックA＝アウト:%d→\n", new object[]
@@ -1380,11 +1380,11 @@ public partial class BattleAi : mm4
 	}
 	internal static int FindMountTarget(int actor, int defenseType)
 	{
-		// Re-collects with range 47, which replaces the caller's ezm contents.
+		// Re-collects with range 47, which replaces the caller's trg_list contents.
 		BattleAi.CollectTargetsFor(actor, 47);
 		for (int i = 0; i < 23; i++)
 		{
-			int unit = BattleAi.ezm[i];
+			int unit = BattleAi.trg_list[i];
 			if (unit != -1)
 			{
 				switch (BattleAi.btl_para[unit].type)
@@ -1430,9 +1430,9 @@ public partial class BattleAi : mm4
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			if (BattleAi.ezm[i] != -1 && (BattleAi.btl_para[BattleAi.ezm[i]].jyotai & 8388608u) != 0u)
+			if (BattleAi.trg_list[i] != -1 && (BattleAi.btl_para[BattleAi.trg_list[i]].jyotai & 8388608u) != 0u)
 			{
-				return BattleAi.ezm[i];
+				return BattleAi.trg_list[i];
 			}
 		}
 		return -2;
@@ -1496,7 +1496,7 @@ public partial class BattleAi : mm4
 		BattleAi.CollectTargetsFor(actor, 47);
 		for (int i = 0; i < 23; i++)
 		{
-			int unit = BattleAi.ezm[i];
+			int unit = BattleAi.trg_list[i];
 			if (unit != -1 && (int)BattleAi.btl_para[unit].syubi_type == 5)
 			{
 				return unit;
@@ -1530,7 +1530,7 @@ public partial class BattleAi : mm4
 	}
 	internal static int CheckFlagSet()
 	{
-		if (BattleAi.ezq == 0)
+		if (BattleAi.cur_kodo_cnt == 0)
 		{
 			return -2;
 		}
@@ -1538,26 +1538,26 @@ public partial class BattleAi : mm4
 	}
 	internal static int CheckTurnCount(int level)
 	{
-		// The thresholds are not monotonic: level 1 needs ezv at least 3, level 2 at least 5,
+		// The thresholds are not monotonic: level 1 needs btl_turn_cnt at least 3, level 2 at least 5,
 		// level 3 at least 4. Levels outside 0–3 fail.
 		switch (level)
 		{
 		case 0:
 			return -1;
 		case 1:
-			if (BattleAi.ezv >= 3)
+			if (BattleAi.btl_turn_cnt >= 3)
 			{
 				return -1;
 			}
 			return -2;
 		case 2:
-			if (BattleAi.ezv >= 5)
+			if (BattleAi.btl_turn_cnt >= 5)
 			{
 				return -1;
 			}
 			return -2;
 		case 3:
-			if (BattleAi.ezv >= 4)
+			if (BattleAi.btl_turn_cnt >= 4)
 			{
 				return -1;
 			}

@@ -2889,10 +2889,10 @@ public partial class mm4 {
         for (int i = 0; i < 23; i++) {
             if (i != index && btl_para[i].seizon != 0 && btl_para[i].grp == btl_para[index].grp
                 && (btl_para[i].jyotai & J_SINI_FLG) == 0u) {
-                ezm[n++] = i;
+                trg_list[n++] = i;
             }
         }
-        return n == 0 ? index : ezm[RANSU_SET2(n)];
+        return n == 0 ? index : trg_list[RANSU_SET2(n)];
     }
 
     /// <summary>

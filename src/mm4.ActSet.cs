@@ -80,8 +80,8 @@ public partial class mm4
 
     /// <summary>
     /// Builds the action for combatant a for this turn from act and the sub_act fields. Types 0-2
-    /// and 4-6 take the player, tank and skill path; type 3 takes the monster path. Setting ezp to
-    /// 1 and returning early ends the action with nothing prepared. ezp 2 together with fbc 1 marks
+    /// and 4-6 take the player, tank and skill path; type 3 takes the monster path. Setting cur_btcnt to
+    /// 1 and returning early ends the action with nothing prepared. cur_btcnt 2 together with fbc 1 marks
     /// a weapon choice that was redirected to another slot.
     /// </summary>
     private static void Btl_Act_Set(int a, int mode = 0)
@@ -167,7 +167,7 @@ public partial class mm4
                                         {
                                             Debug.Log("同時発射チェック=" + mm4.btl_para[a].sub_act1);
                                             // If ࡈ finds no other slot to fire, the action is
-                                            // dropped: ezp becomes 1 and the method returns before
+                                            // dropped: cur_btcnt becomes 1 and the method returns before
                                             // any attack data is written.
                                             int num3 = mm4.ࡈ(mm4.btl_para[a].sub_act3, a);
                                             if (num3 != -1)
@@ -175,12 +175,12 @@ public partial class mm4
                                                 Debug.Log("同時発射=" + num3);
                                                 mm4.btl_para[a].sub_act1 = (short)num3;
                                                 mm4.btl_para[a].sub_act2 = 0;
-                                                mm4.ezp = 2;
+                                                mm4.cur_btcnt = 2;
                                                 mm4.fbc = 1;
                                             }
                                             else
                                             {
-                                                mm4.ezp = 1;
+                                                mm4.cur_btcnt = 1;
                                                 return;
                                             }
                                             break;
@@ -192,12 +192,12 @@ public partial class mm4
                                             {
                                                 mm4.btl_para[a].sub_act1 = (short)num3;
                                                 mm4.btl_para[a].sub_act2 = 0;
-                                                mm4.ezp = 2;
+                                                mm4.cur_btcnt = 2;
                                                 mm4.fbc = 1;
                                             }
                                             else
                                             {
-                                                mm4.ezp = 1;
+                                                mm4.cur_btcnt = 1;
                                                 return;
                                             }
                                             break;
@@ -205,7 +205,7 @@ public partial class mm4
                                     case 69:
                                     case 5:
                                         {
-                                            // Unlike 64-77, a successful redirect here leaves ezp
+                                            // Unlike 64-77, a successful redirect here leaves cur_btcnt
                                             // unchanged.
                                             int num3 = mm4.ffx(a);
                                             if (num3 != -1)
@@ -216,7 +216,7 @@ public partial class mm4
                                             }
                                             else
                                             {
-                                                mm4.ezp = 1;
+                                                mm4.cur_btcnt = 1;
                                                 return;
                                             }
                                             break;
@@ -241,12 +241,12 @@ public partial class mm4
                                             {
                                                 mm4.btl_para[a].sub_act1 = (short)i;
                                                 mm4.btl_para[a].sub_act2 = 0;
-                                                mm4.ezp = 2;
+                                                mm4.cur_btcnt = 2;
                                                 mm4.fbc = 1;
                                             }
                                             else
                                             {
-                                                mm4.ezp = 1;
+                                                mm4.cur_btcnt = 1;
                                                 return;
                                             }
                                             break;
@@ -291,7 +291,7 @@ public partial class mm4
                                             int num3 = 0;
                                             // Starts at a random slot and wraps, so any non-empty
                                             // slot can be picked. After that the target is forced
-                                            // through CollectTargetsFor(a, 33) and taken from ezm[0].
+                                            // through CollectTargetsFor(a, 33) and taken from trg_list[0].
                                             int i = mm4.RANSU_SET(3);
                                             for (int j = 0; j < 3; j++)
                                             {
@@ -311,12 +311,12 @@ public partial class mm4
                                                 mm4.btl_para[a].sub_act1 = (short)i;
                                                 mm4.btl_para[a].sub_act2 = 0;
                                                 BattleAi.CollectTargetsFor(a, 33);
-                                                mm4.btl_para[a].trg_id = (byte)mm4.ezm[0];
+                                                mm4.btl_para[a].trg_id = (byte)mm4.trg_list[0];
                                                 mm4.fbc = 1;
                                             }
                                             else
                                             {
-                                                mm4.ezp = 1;
+                                                mm4.cur_btcnt = 1;
                                                 return;
                                             }
                                             break;
@@ -670,22 +670,22 @@ public partial class mm4
     }
 
     /// <summary>
-    /// Fills the phase queue: ezk lists the btl_para indices to process and ezl their start delays,
-    /// with -1 marking unused slots among the 23. Which indices are queued depends on phase ezf.
+    /// Fills the phase queue: turn_order lists the btl_para indices to process and turn_order_time their start delays,
+    /// with -1 marking unused slots among the 23. Which indices are queued depends on phase turn_phase.
     /// </summary>
     private static void phase_init()
     {
         for (int num = 0; num < 23; num++)
         {
-            mm4.ezk[num] = -1;
-            mm4.ezl[num] = -1;
+            mm4.turn_order[num] = -1;
+            mm4.turn_order_time[num] = -1;
         }
         int num2 = 0;
-        switch (mm4.ezf)
+        switch (mm4.turn_phase)
         {
             case 1:
-                mm4.ezk[0] = 0;
-                mm4.ezl[0] = 0;
+                mm4.turn_order[0] = 0;
+                mm4.turn_order_time[0] = 0;
                 break;
             case 2:
                 {
@@ -696,12 +696,12 @@ public partial class mm4
                         // riding. Indices 0-8 are characters on foot.
                         if (mm4.btl_para[num3].seizon != 0 && (mm4.btl_para[num3].jyotai & 8388608U) == 0U && mm4.btl_para[num3].noriori == 0)
                         {
-                            mm4.ezk[num2] = num3;
+                            mm4.turn_order[num2] = num3;
                             // Each queued entry starts a little later than the one before. For
-                            // example, with ezw 20000 the third entry (num2 2) gets 2 * 20000 /
+                            // example, with order_interval 20000 the third entry (num2 2) gets 2 * 20000 /
                             // 100 / 200 = 2. The chained integer division truncates small values
                             // to 0.
-                            mm4.ezl[num2] = num2 * mm4.ezw / 100 / 200;
+                            mm4.turn_order_time[num2] = num2 * mm4.order_interval / 100 / 200;
                             num2++;
                         }
                     }
@@ -729,8 +729,8 @@ public partial class mm4
                         }
                         if (num4 >= 0)
                         {
-                            mm4.ezk[num2] = num4;
-                            mm4.ezl[num2] = num2 * mm4.ezw / 100 / 200;
+                            mm4.turn_order[num2] = num4;
+                            mm4.turn_order_time[num2] = num2 * mm4.order_interval / 100 / 200;
                             num2++;
                         }
                     }
@@ -739,8 +739,8 @@ public partial class mm4
                     {
                         if (mm4.btl_para[num3].seizon != 0 && (mm4.btl_para[num3].jyotai & 8388608U) == 0U)
                         {
-                            mm4.ezk[num2] = num3;
-                            mm4.ezl[num2] = num2 * mm4.ezw / 100 / 200;
+                            mm4.turn_order[num2] = num3;
+                            mm4.turn_order_time[num2] = num2 * mm4.order_interval / 100 / 200;
                             num2++;
                         }
                     }
@@ -753,8 +753,8 @@ public partial class mm4
                     {
                         if (mm4.btl_para[num3].seizon != 0 && (mm4.btl_para[num3].jyotai & 8388608U) == 0U)
                         {
-                            mm4.ezk[num2] = num3;
-                            mm4.ezl[num2] = num2 * mm4.ezw / 100 / 200;
+                            mm4.turn_order[num2] = num3;
+                            mm4.turn_order_time[num2] = num2 * mm4.order_interval / 100 / 200;
                             num2++;
                         }
                     }
@@ -776,10 +776,10 @@ public partial class mm4
                                 mm4.btl_para[num3].turn--;
                                 if (mm4.btl_para[num3].turn == 0)
                                 {
-                                    mm4.ezk[num2] = num3;
+                                    mm4.turn_order[num2] = num3;
                                     // This phase divides by 2 rather than 200, so the entries are
                                     // spaced 100 times further apart than in the other phases.
-                                    mm4.ezl[num2] = num2 * mm4.ezw / 100 / 2;
+                                    mm4.turn_order_time[num2] = num2 * mm4.order_interval / 100 / 2;
                                     mm4.dprintf("戦闘離脱者の復帰フェイズ処理セット[%d]！！！！！！！！！！！\n", new object[]
                                     {
                                         num2
@@ -797,22 +797,22 @@ public partial class mm4
                 {
                     mm4.fad = mm4.GetTankOrSelf(mm4.fad);
                 }
-                mm4.ezk[0] = mm4.fad;
-                mm4.ezl[0] = 0;
+                mm4.turn_order[0] = mm4.fad;
+                mm4.turn_order_time[0] = 0;
                 break;
         }
         // The step counters restart so the queue is walked from its first entry and first status
         // step.
-        mm4.ezo = 0;
-        mm4.ezy = 0;
-        mm4.ezp = 0;
-        mm4.ezg = 0;
+        mm4.turn_order_timer = 0;
+        mm4.turn_order_idx = 0;
+        mm4.cur_btcnt = 0;
+        mm4.phase_step = 0;
     }
 
     /// <summary>
-    /// Handles one status per call, with ezg as the step 0-14. When the status bit from fbe is set,
+    /// Handles one status per call, with phase_step as the step 0-14. When the status bit from fbe is set,
     /// the matching BTL_ACT_DATA act from array2 is played. After step 14, or when the action is skipped,
-    /// ezg resets and ezy moves to the next queued combatant.
+    /// phase_step resets and turn_order_idx moves to the next queued combatant.
     /// </summary>
     private static void jyotai_damage_set(int a)
     {
@@ -852,12 +852,12 @@ public partial class mm4
             45,
             46
         };
-        if (mm4.ezg <= 14)
+        if (mm4.phase_step <= 14)
         {
             bool flag = false;
-            if ((mm4.btl_para[a].jyotai & mm4.fbe[array[mm4.ezg]]) != 0U)
+            if ((mm4.btl_para[a].jyotai & mm4.fbe[array[mm4.phase_step]]) != 0U)
             {
-                int num = (int)array2[mm4.ezg];
+                int num = (int)array2[mm4.phase_step];
                 int num2 = a;
                 byte hani = mm4.BTL_ACT_DATA[num].hani;
                 // Range 52 is skipped for ids 10-13 (index 9-12) when ࡔ is false. That also ends
@@ -884,27 +884,27 @@ public partial class mm4
                     mm4.ShowActMessage((ushort)num);
                     mm4.anime_set(a, 0, 0);
                     mm4.SetBattleSpeed();
-                    // The wait ezz is cut to a fifteenth for status effects.
-                    mm4.ezz /= 15;
-                    mm4.ezn = 1;
+                    // The wait act_wait is cut to a fifteenth for status effects.
+                    mm4.act_wait /= 15;
+                    mm4.turn_wait_flg = 1;
                 }
             }
             if (flag)
             {
-                mm4.ezg = 0;
-                mm4.ezy++;
-                mm4.ezp = 0;
+                mm4.phase_step = 0;
+                mm4.turn_order_idx++;
+                mm4.cur_btcnt = 0;
             }
             else
             {
-                mm4.ezg++;
+                mm4.phase_step++;
             }
         }
         else
         {
-            mm4.ezg = 0;
-            mm4.ezy++;
-            mm4.ezp = 0;
+            mm4.phase_step = 0;
+            mm4.turn_order_idx++;
+            mm4.cur_btcnt = 0;
         }
     }
 
@@ -933,13 +933,13 @@ public partial class mm4
         mm4.btl_para[a].noriori_f = 0;
         mm4.anime_set(a, 0, 0);
         mm4.SetBattleSpeed();
-        mm4.ezz /= 15;
-        mm4.ezn = 1;
+        mm4.act_wait /= 15;
+        mm4.turn_wait_flg = 1;
     }
 
     /// <summary>
-    /// End-of-turn steps keyed by ezg. 0 handles regeneration and 1 repair. 2-10 handle statuses
-    /// from fbf through array[ezg - 2], with the acts in array2[ezg - 2]. The default step ticks
+    /// End-of-turn steps keyed by phase_step. 0 handles regeneration and 1 repair. 2-10 handle statuses
+    /// from fbf through array[phase_step - 2], with the acts in array2[phase_step - 2]. The default step ticks
     /// timers and moves on to the next combatant.
     /// </summary>
     private static void turn_end_proc(int a)
@@ -985,7 +985,7 @@ public partial class mm4
             69,
             70
         };
-        switch (mm4.ezg)
+        switch (mm4.phase_step)
         {
             case 0:
                 if (mm4.btl_para[a].kaifuku != 0)
@@ -1000,7 +1000,7 @@ public partial class mm4
                         }
                     }
                 }
-                mm4.ezg++;
+                mm4.phase_step++;
                 break;
             case 1:
                 // Repair applies only to monsters (type 3) with at least one of the six action
@@ -1020,14 +1020,14 @@ public partial class mm4
                         mm4.jyotai_act_set(a, array4[(int)(mm4.btl_para[a].syuuri - 1)], 0);
                     }
                 }
-                mm4.ezg++;
+                mm4.phase_step++;
                 break;
             case 2:
             case 3:
             case 4:
             case 5:
             case 6:
-                if ((mm4.btl_para[a].jyotai & mm4.fbf[array[mm4.ezg - 2]]) != 0U)
+                if ((mm4.btl_para[a].jyotai & mm4.fbf[array[mm4.phase_step - 2]]) != 0U)
                 {
                     int num2 = mm4.RANSU_SET(100);
                     // Chance per 100: 62 for crying monster types, 75 for characters, 37 for all
@@ -1036,54 +1036,54 @@ public partial class mm4
                     {
                         if (num2 < 62)
                         {
-                            mm4.jyotai_act_set(a, array2[mm4.ezg - 2], 0);
+                            mm4.jyotai_act_set(a, array2[mm4.phase_step - 2], 0);
                         }
                     }
                     else if (mm4.btl_para[a].type == 0)
                     {
                         if (num2 < 75)
                         {
-                            mm4.jyotai_act_set(a, array2[mm4.ezg - 2], 0);
+                            mm4.jyotai_act_set(a, array2[mm4.phase_step - 2], 0);
                         }
                     }
                     else if (num2 < 37)
                     {
-                        mm4.jyotai_act_set(a, array2[mm4.ezg - 2], 0);
+                        mm4.jyotai_act_set(a, array2[mm4.phase_step - 2], 0);
                     }
                 }
-                mm4.ezg++;
+                mm4.phase_step++;
                 break;
             case 7:
                 // Step 7 fires only when flg1 bit 4 is also set.
-                if ((mm4.btl_para[a].jyotai & mm4.fbf[array[mm4.ezg - 2]]) != 0U && (mm4.btl_para[a].flg1 & 4) != 0)
+                if ((mm4.btl_para[a].jyotai & mm4.fbf[array[mm4.phase_step - 2]]) != 0U && (mm4.btl_para[a].flg1 & 4) != 0)
                 {
-                    mm4.jyotai_act_set(a, array2[mm4.ezg - 2], 0);
+                    mm4.jyotai_act_set(a, array2[mm4.phase_step - 2], 0);
                 }
-                mm4.ezg++;
+                mm4.phase_step++;
                 break;
             case 8:
             case 9:
                 // Steps 8 and 9 fire only when up_turn[0] is at most 1.
-                if ((mm4.btl_para[a].jyotai & mm4.fbf[array[mm4.ezg - 2]]) != 0U && mm4.btl_para[a].up_turn[0] <= 1)
+                if ((mm4.btl_para[a].jyotai & mm4.fbf[array[mm4.phase_step - 2]]) != 0U && mm4.btl_para[a].up_turn[0] <= 1)
                 {
-                    mm4.jyotai_act_set(a, array2[mm4.ezg - 2], 0);
+                    mm4.jyotai_act_set(a, array2[mm4.phase_step - 2], 0);
                 }
-                mm4.ezg++;
+                mm4.phase_step++;
                 break;
             // Step 10 is for types 3 and 4 only, at 33 in 100.
             case 10:
                 if (mm4.btl_para[a].type == 3 || mm4.btl_para[a].type == 4)
                 {
-                    if ((mm4.btl_para[a].jyotai & mm4.fbf[array[mm4.ezg - 2]]) != 0U)
+                    if ((mm4.btl_para[a].jyotai & mm4.fbf[array[mm4.phase_step - 2]]) != 0U)
                     {
                         int num3 = mm4.RANSU_SET(100);
                         if (num3 < 33)
                         {
-                            mm4.jyotai_act_set(a, array2[mm4.ezg - 2], 0);
+                            mm4.jyotai_act_set(a, array2[mm4.phase_step - 2], 0);
                         }
                     }
                 }
-                mm4.ezg++;
+                mm4.phase_step++;
                 break;
             default:
                 // When the guard timer runs out, the guard type returns to its default. Job 108
@@ -1151,9 +1151,9 @@ public partial class mm4
                 {
                     mm4.jyotai_act_set(a, 51, 0);
                 }
-                mm4.ezg = 0;
-                mm4.ezy++;
-                mm4.ezp = 0;
+                mm4.phase_step = 0;
+                mm4.turn_order_idx++;
+                mm4.cur_btcnt = 0;
                 break;
         }
     }
@@ -1192,9 +1192,9 @@ public partial class mm4
             d = 57;
         }
         mm4.jyotai_act_set(a, (ushort)d, 60);
-        mm4.ezg = 0;
-        mm4.ezy++;
-        mm4.ezp = 0;
+        mm4.phase_step = 0;
+        mm4.turn_order_idx++;
+        mm4.cur_btcnt = 0;
     }
 
     /// <summary>
@@ -1275,21 +1275,21 @@ public partial class mm4
     }
 
     /// <summary>
-    /// Writes the chosen command into entry ezj. The values are narrowed to the field types, so
+    /// Writes the chosen command into entry cur_pno. The values are narrowed to the field types, so
     /// out-of-range numbers wrap.
     /// </summary>
     private static void command_set(int a, int sub1, int b, int sub3, int c = 0, int noriori = 0)
     {
-        mm4.btl_para[mm4.ezj].act = (sbyte)a;
-        mm4.btl_para[mm4.ezj].sub_act1 = (short)sub1;
-        mm4.btl_para[mm4.ezj].sub_act2 = (ushort)b;
-        mm4.btl_para[mm4.ezj].sub_act3 = (ushort)sub3;
-        mm4.btl_para[mm4.ezj].lv_d = (byte)c;
-        mm4.btl_para[mm4.ezj].noriori_f = (byte)noriori;
-        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+ "pno:"+mm4.ezj);
-        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+"act:"+ (int)mm4.btl_para[mm4.ezj].act);
-        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+"sub1:"+(int)mm4.btl_para[mm4.ezj].sub_act1);
-        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+"sub2:"+ (int)mm4.btl_para[mm4.ezj].sub_act2);
-        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+"sub3:"+ (int)mm4.btl_para[mm4.ezj].sub_act3);
+        mm4.btl_para[mm4.cur_pno].act = (sbyte)a;
+        mm4.btl_para[mm4.cur_pno].sub_act1 = (short)sub1;
+        mm4.btl_para[mm4.cur_pno].sub_act2 = (ushort)b;
+        mm4.btl_para[mm4.cur_pno].sub_act3 = (ushort)sub3;
+        mm4.btl_para[mm4.cur_pno].lv_d = (byte)c;
+        mm4.btl_para[mm4.cur_pno].noriori_f = (byte)noriori;
+        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+ "pno:"+mm4.cur_pno);
+        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+"act:"+ (int)mm4.btl_para[mm4.cur_pno].act);
+        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+"sub1:"+(int)mm4.btl_para[mm4.cur_pno].sub_act1);
+        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+"sub2:"+ (int)mm4.btl_para[mm4.cur_pno].sub_act2);
+        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!コマンドセット "+"sub3:"+ (int)mm4.btl_para[mm4.cur_pno].sub_act3);
     }
 }

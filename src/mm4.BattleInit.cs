@@ -38,24 +38,24 @@ private void DollInCheck()
 
 public static void btl_speed_set()
 {
-    ezx = fbi[(int)mm4.g_config.btl_speed];
+    btl_wait = fbi[(int)mm4.g_config.btl_speed];
     // In battle mode 0 the lowest bit of the wait value is always set.
     if (mm4.g_config.Reserved == 0)
     {
-        ezx |= 1;
+        btl_wait |= 1;
     }
-    ezw = fbj[(int)mm4.g_config.btl_speed];
+    order_interval = fbj[(int)mm4.g_config.btl_speed];
     dprintf("戦闘モード:%d\n", new object[]
     {
         mm4.g_config.Reserved
     });
     dprintf("戦闘ＷＡＩＴ:%d\n", new object[]
     {
-        ezx
+        btl_wait
     });
     dprintf("戦闘スピード:%d\n", new object[]
     {
-        ezw
+        order_interval
     });
     BattleMMS.SetCutinMode();
 }
@@ -63,10 +63,10 @@ public static void btl_speed_set()
 public static void Btl_Init()
 {
     btl_flg = 0;
-    ezv = 0;
+    btl_turn_cnt = 0;
     fbd = 0;
     ࢻ = 0;
-    ezz = 0;
+    act_wait = 0;
     ezr = 0;
     fas = 0;
     mm4.gekiha_flg = 0;
@@ -326,7 +326,7 @@ private static void PutBattleMessage(int kind, string message)
         {
             wait /= 2;
         }
-        else if (mm4.ezd != 8 || mm4.eze != 1 || mm4.ezf != 0)
+        else if (mm4.btl_step != 8 || mm4.btl_sub_step != 1 || mm4.turn_phase != 0)
         {
             wait /= 2;
         }
@@ -780,7 +780,7 @@ private static void AfterAttack(int index)
             mm4.dprintf("おたけびのあと、通常攻撃 atk:%d, btl_cnt=%d\n", new object[]
             {
                 mm4.fac,
-                mm4.ezp
+                mm4.cur_btcnt
             });
             // For type 0 this attack adds no extra action; only type 3 queues next_act 5.
             switch ((int)mm4.btl_para[index].type)
@@ -789,7 +789,7 @@ private static void AfterAttack(int index)
                 break;
             case 3:
                 mm4.btl_para[index].next_act = 5;
-                mm4.ezp++;
+                mm4.cur_btcnt++;
                 break;
             }
             break;
@@ -797,16 +797,16 @@ private static void AfterAttack(int index)
             mm4.btl_para[index].act = 13;
             mm4.btl_para[index].sub_act1 = F_BOY_LIFE_PRICE;
             mm4.btl_para[index].trg_id = 0;
-            mm4.ezp++;
+            mm4.cur_btcnt++;
             break;
         case 116:
         case 123:
             mm4.btl_para[index].next_act = 5;
-            mm4.ezp++;
+            mm4.cur_btcnt++;
             break;
         case 102:
             mm4.btl_para[index].next_act = 1;
-            mm4.ezp++;
+            mm4.cur_btcnt++;
             break;
         case 210:
             Debug.Log(string.Concat(new string[]
@@ -817,7 +817,7 @@ private static void AfterAttack(int index)
             // This attack sets the follow-up count straight from data2, and may also swap the
             // actor's behavior set to monster data1. fad is pointed at the actor because
             // mons_kodo_chg works on fad.
-            mm4.ezp = (int)mm4.BTL_ATK_DATA[atk_no].data2;
+            mm4.cur_btcnt = (int)mm4.BTL_ATK_DATA[atk_no].data2;
             if (mm4.BTL_ATK_DATA[atk_no].data1 != 0u)
             {
                 mm4.fad = index;
@@ -828,25 +828,25 @@ private static void AfterAttack(int index)
         case 100:
         case 50:
             mm4.btl_para[index].act = -2;
-            mm4.ezp = 0;
+            mm4.cur_btcnt = 0;
             break;
         case 114:
             if ((int)mm4.BTL_ATK_DATA[atk_no].data2 == 8)
             {
                 Debug.Log("全門発射終了！！！！！！！！！!!!!!!!!!!!!!!!!!!!!!!!！！！！！！！！！！！:%d\n" + index);
                 mm4.btl_para[index].act = -2;
-                mm4.ezp = 0;
+                mm4.cur_btcnt = 0;
             }
             break;
         }
     }
-    // ezp counts follow-up actions still owed. Each call uses one; when it reaches 0 the actor's
+    // cur_btcnt counts follow-up actions still owed. Each call uses one; when it reaches 0 the actor's
     // turn ends (act -2, task 7). If no follow-up is owed, a negative value is forced back to 0.
-    if (mm4.ezp > 0)
+    if (mm4.cur_btcnt > 0)
     {
-        mm4.ezq++;
-        mm4.ezp--;
-        if (mm4.ezp == 0)
+        mm4.cur_kodo_cnt++;
+        mm4.cur_btcnt--;
+        if (mm4.cur_btcnt == 0)
         {
             mm4.btl_para[index].act = -2;
             mm4.btl_para[index].task_no = 7;
@@ -854,7 +854,7 @@ private static void AfterAttack(int index)
     }
     else
     {
-        mm4.ezp = 0;
+        mm4.cur_btcnt = 0;
     }
 }
 

@@ -348,13 +348,13 @@ public partial class mm4
                 BattleAi.CollectTargets(fad, 40, 0);
                 SetAtkResult(atk, 5, 0);
 
-                // Every candidate in ezm is scanned, but the scan skips empty entries (-1) rather
+                // Every candidate in trg_list is scanned, but the scan skips empty entries (-1) rather
                 // than stopping at them.
                 for (int i = 0; i < 23; i++)
                 {
-                    if (ezm[i] != -1)
+                    if (trg_list[i] != -1)
                     {
-                        fac = ezm[i];
+                        fac = trg_list[i];
                         if ((btl_para[fac].jyotai & J_KODOFUNO_FLG ) == 0)
                         {//行動不能じゃない
                             if (btl_para[fac].act != 5)
@@ -508,7 +508,7 @@ public partial class mm4
                                     {
                                         SetAtkResult(atk, 5, (short)btl_para[fac].id);
                                         dprintf("！！！！！！！！！！！！！！！！迎撃行動発注[%d],%d\n", fac, btl_para[fac].id);
-                                        // This break only leaves the scan over ezm; it does not
+                                        // This break only leaves the scan over trg_list; it does not
                                         // leave the outer switch.
                                         break;
                                     }
@@ -669,10 +669,10 @@ public partial class mm4
             case 56:
                 // These are area-effect actions: damage is summed over all targets, and faq ends
                 // up as the target with the highest single damage. The loop stops at the first -1
-                // in ezm.
-                for (; ezm[y] != -1; y++)
+                // in trg_list.
+                for (; trg_list[y] != -1; y++)
                 {
-                    fad = ezm[y];
+                    fad = trg_list[y];
                     EstimateDamage();
 
                     total += fae;
@@ -690,9 +690,9 @@ public partial class mm4
             case 53:
             case 55:
             case 60:
-                for (; ezm[y] != -1; y++)
+                for (; trg_list[y] != -1; y++)
                 {
-                    fad = ezm[y];
+                    fad = trg_list[y];
                     EstimateDamage();
 
                     // For a single-target action the total is just the best single damage.
@@ -864,13 +864,13 @@ public partial class mm4
     {
         byte my = 0;
 
-        // Mode 33 for ࡏ is called before reading ezm, because this function relies on the list it
+        // Mode 33 for ࡏ is called before reading trg_list, because this function relies on the list it
         // fills.
         BattleAi.CollectTargetsFor(fac, 33);
 
         for (int i = 0; i < 23; i++)
         {
-            int index = ezm[i];
+            int index = trg_list[i];
             if (index != -1)
             {
                 SB_PARA target = btl_para[index];
@@ -896,7 +896,7 @@ public partial class mm4
 
         for (int i = 0; i < 23; i++)
         {
-            int index = ezm[i];
+            int index = trg_list[i];
             if (index != -1)
             {
                 SB_PARA target = btl_para[index];
@@ -945,9 +945,9 @@ public partial class mm4
 
         // The attack goes at the first entry in the list fdz just built; with no entry, the target
         // ID is 0.
-        if (ezm[0] != -1)
+        if (trg_list[0] != -1)
         {
-            btl_para[no].trg_id = btl_para[ezm[0]].id;
+            btl_para[no].trg_id = btl_para[trg_list[0]].id;
         }
         else
         {

@@ -74,7 +74,7 @@ public partial class mm4
         // It is compared with a roll from RANSU_SET(100), so a rate of 100 or more always succeeds
         // when that roll stays below 100.
         int val = DATA.get_skill_rate(btl_para[index].skill_id[slot], btl_para[index].skill_lv[slot]);
-        val += btl_para[ezj].hatudo_off + skill_inv_hosei;
+        val += btl_para[cur_pno].hatudo_off + skill_inv_hosei;
         val = GL.m_map.GetSkill(val);
         int num = RANSU_SET(100);
         if (num < val)

@@ -4,7 +4,7 @@ public partial class mm4
 {
 	/// <summary>
 	/// Returns -1 (condition met) or -2 (not met), the same pair every condition check here uses.
-	/// Level 0 always passes; levels 1 to 3 fail once ezv passes 10, 4 and 5 respectively, and any
+	/// Level 0 always passes; levels 1 to 3 fail once btl_turn_cnt passes 10, 4 and 5 respectively, and any
 	/// other level fails.
 	/// </summary>
 	private static int ffg(int level)
@@ -14,19 +14,19 @@ public partial class mm4
 			case 0:
 				return -1;
 			case 1:
-				if (ezv > 10)
+				if (btl_turn_cnt > 10)
 				{
 					return -1;
 				}
 				break;
 			case 2:
-				if (ezv > 4)
+				if (btl_turn_cnt > 4)
 				{
 					return -1;
 				}
 				break;
 			case 3:
-				if (ezv > 5)
+				if (btl_turn_cnt > 5)
 				{
 					return -1;
 				}
@@ -59,23 +59,23 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// Returns the first entry of ezm whose flg1 has any bit of flag set, or -2 when none does.
+	/// Returns the first entry of trg_list whose flg1 has any bit of flag set, or -2 when none does.
 	/// Slots holding -1 are skipped, not treated as the end of the list.
 	/// </summary>
 	private static int ࢾ(int flag)
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			if (ezm[i] != -1 && (btl_para[ezm[i]].flg1 & flag) != 0)
+			if (trg_list[i] != -1 && (btl_para[trg_list[i]].flg1 & flag) != 0)
 			{
-				return ezm[i];
+				return trg_list[i];
 			}
 		}
 		return -2;
 	}
 
 	/// <summary>
-	/// Picks the ezm entry with the highest lv. The comparison is strict, so on a tie the earliest
+	/// Picks the trg_list entry with the highest lv. The comparison is strict, so on a tie the earliest
 	/// entry wins, and if every lv is 0 the result stays -2.
 	/// </summary>
 	private static int ࢋ()
@@ -84,10 +84,10 @@ public partial class mm4
 		int found = -2;
 		for (int i = 0; i < 23; i++)
 		{
-			if (ezm[i] != -1 && maxLevel < btl_para[ezm[i]].lv)
+			if (trg_list[i] != -1 && maxLevel < btl_para[trg_list[i]].lv)
 			{
-				maxLevel = btl_para[ezm[i]].lv;
-				found = ezm[i];
+				maxLevel = btl_para[trg_list[i]].lv;
+				found = trg_list[i];
 			}
 		}
 		return found;
@@ -95,14 +95,14 @@ public partial class mm4
 
 	/// <summary>
 	/// Inverts ffh: a set 32768 flag fails the check outright. With the flag clear, it passes only
-	/// when ezv is above 4 and entry 13 is alive; otherwise the -2 from ffh is returned.
+	/// when btl_turn_cnt is above 4 and entry 13 is alive; otherwise the -2 from ffh is returned.
 	/// </summary>
 	private static int ffj(int index)
 	{
 		int result = ffh(index, 32768);
 		if (result == -2)
 		{
-			if (ezv > 4 && btl_para[13].seizon == 1)
+			if (btl_turn_cnt > 4 && btl_para[13].seizon == 1)
 			{
 				return -1;
 			}
@@ -115,16 +115,16 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// Returns the first ezm entry whose zokusei value for this attribute is 50 or lower, or -2
+	/// Returns the first trg_list entry whose zokusei value for this attribute is 50 or lower, or -2
 	/// when there is none.
 	/// </summary>
 	private static int ࡿ(int attribute)
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			if (ezm[i] != -1 && btl_para[ezm[i]].zokusei[attribute] <= 50)
+			if (trg_list[i] != -1 && btl_para[trg_list[i]].zokusei[attribute] <= 50)
 			{
-				return ezm[i];
+				return trg_list[i];
 			}
 		}
 		return -2;
@@ -188,7 +188,7 @@ public partial class mm4
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			int target = ezm[i];
+			int target = trg_list[i];
 			// Entry 0 is excluded. The threshold is computed in unsigned arithmetic and rounds
 			// down; for example hp_max 95 gives 5700 / 100 = 57, so hp 57 passes.
 			if (target != -1 && target != 0 && btl_para[target].hp >= btl_para[target].hp_max * 60u / 100u)
@@ -1030,17 +1030,17 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// Resets the action order. ezk and ezl hold the index and the speed roll of each entry that
-	/// acts, and -1 in unused slots. They are then sorted by descending roll, with ezk swapped
-	/// alongside ezl.
+	/// Resets the action order. turn_order and turn_order_time hold the index and the speed roll of each entry that
+	/// acts, and -1 in unused slots. They are then sorted by descending roll, with turn_order swapped
+	/// alongside turn_order_time.
 	/// </summary>
 	private static void ࢡ()
 	{
 		int i = 0;
 		while (i < 24)
 		{
-			ezk[i] = -1;
-			ezl[i] = -1;
+			turn_order[i] = -1;
+			turn_order_time[i] = -1;
 			i++;
 		}
 		for (int j = 0; j < 23; j++)
@@ -1081,25 +1081,25 @@ public partial class mm4
 					case 4:
 					case 5:
 						{
-							if (btl_para[index].type == 3 && Encount.sensei_flg == 2 && ezv == 1)
+							if (btl_para[index].type == 3 && Encount.sensei_flg == 2 && btl_turn_cnt == 1)
 							{
 								break;
 							}
-							ezk[index] = index;
+							turn_order[index] = index;
 							// The roll is evenly spread over half to 2*half of CalcUpParam(index, 3)
 							// (assuming RANSU_SET3(n) returns 0 to n-1). For example, a value of
 							// 41 gives half 20 and a roll from 20 to 40. bonus is always 0.
 							int half = (int)CalcUpParam(index, 3) / 2;
-							ezl[index] = RANSU_SET3(half + 1) + bonus + half;
+							turn_order_time[index] = RANSU_SET3(half + 1) + bonus + half;
 							break;
 						}
 					case 6:
 						{
 							if (btl_para[8].chinou == 16)
 							{
-								ezk[index] = index;
+								turn_order[index] = index;
 								int half = (int)CalcUpParam(index, 3) / 2;
-								ezl[index] = RANSU_SET3(half + 1) + bonus + half;
+								turn_order_time[index] = RANSU_SET3(half + 1) + bonus + half;
 							}
 							break;
 						}
@@ -1111,14 +1111,14 @@ public partial class mm4
 		{
 			for (int l = k + 1; l < 23; l++)
 			{
-				if (ezl[k] < ezl[l])
+				if (turn_order_time[k] < turn_order_time[l])
 				{
-					int swap = ezl[l];
-					ezl[l] = ezl[k];
-					ezl[k] = swap;
-					swap = ezk[l];
-					ezk[l] = ezk[k];
-					ezk[k] = swap;
+					int swap = turn_order_time[l];
+					turn_order_time[l] = turn_order_time[k];
+					turn_order_time[k] = swap;
+					swap = turn_order[l];
+					turn_order[l] = turn_order[k];
+					turn_order[k] = swap;
 				}
 			}
 		}
@@ -1126,7 +1126,7 @@ public partial class mm4
 
 	/// <summary>
 	/// Chooses the target. An enemy-side target (grp nonzero) hit by a group-0 attacker is swapped
-	/// for its living kabau_i guard. Otherwise a fresh target is searched from ezm, where ezm[0] is
+	/// for its living kabau_i guard. Otherwise a fresh target is searched from trg_list, where trg_list[0] is
 	/// the first candidate.
 	/// </summary>
 	public static void PC_anime_set(int index)
@@ -1161,9 +1161,9 @@ public partial class mm4
 		{
 			dprintf("ターゲットがいないのでさがす\n", new object[0]);
 			BattleAi.CollectTargets(index, btl_para[index].atk_hani, BTL_ATK_DATA[(int)btl_para[index].atk_no].kyori);
-			if (ezm[0] != -1)
+			if (trg_list[0] != -1)
 			{
-				btl_para[index].trg_id = btl_para[ezm[0]].id;
+				btl_para[index].trg_id = btl_para[trg_list[0]].id;
 				dprintf("ターゲット= %d\n", new object[]
 				{
 					btl_para[index].trg_id
@@ -1199,7 +1199,7 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// Sets up player skills. Its main output is ezp, the number of hits, which is set per kodo_f.
+	/// Sets up player skills. Its main output is cur_btcnt, the number of hits, which is set per kodo_f.
 	/// Case 1 becomes a normal attack and gets no cut-in. Case 8 and case 14 may return early with
 	/// act -2 and no cut-in.
 	/// </summary>
@@ -1233,7 +1233,7 @@ public partial class mm4
 					{
 						case 1:
 							{
-								ezp = 2;
+								cur_btcnt = 2;
 								btl_para[index].sub_act1 = 4;
 								btl_para[index].sub_act2 = 0;
 								btl_para[index].sub_act3 = 6;
@@ -1280,18 +1280,18 @@ public partial class mm4
 								case 4:
 								case 5:
 									{
-										ezp = (int)DATA.SKIL_DATA[skill].kodo_f;
+										cur_btcnt = (int)DATA.SKIL_DATA[skill].kodo_f;
 										// When the level table gives a nonzero count, it replaces
 										// the kodo_f value. It then gains one more hit with a
 										// percentage chance taken from field 1 of the same table.
 										int count = lvdata_set(skill, level, 0);
 										if (count != 0)
 										{
-											ezp = count;
+											cur_btcnt = count;
 											int roll = RANSU_SET(100);
 											if (roll < lvdata_set(skill, level, 1))
 											{
-												ezp++;
+												cur_btcnt++;
 											}
 										}
 										Debug.Log(string.Concat(new object[]
@@ -1299,11 +1299,11 @@ public partial class mm4
 											"!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!特技初期行動回数セット no:",
 											index
 										}));
-										Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!特技初期行動回数セット btl_cnt:" + ezp);
+										Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!特技初期行動回数セット btl_cnt:" + cur_btcnt);
 										break;
 									}
 								case 6:
-									ezp = 2;
+									cur_btcnt = 2;
 									btl_para[index].sub_act1 = 4;
 									btl_para[index].act = 11;
 									dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!全門発射用ボイスセット:%d,%d\n", new object[]
@@ -1366,7 +1366,7 @@ public partial class mm4
 											sum += (int)chanceTable[row][i];
 											if (roll <= sum)
 											{
-												ezp = (int)counts[i];
+												cur_btcnt = (int)counts[i];
 												break;
 											}
 											i++;
@@ -1381,24 +1381,24 @@ public partial class mm4
 									}
 									btl_para[index].act = 11;
 									btl_para[index].sub_act3 = (ushort)btl_para[index].sub_act1;
-									ezp = 2;
+									cur_btcnt = 2;
 									btl_para[index].sub_act1 = -1;
 									break;
 								case 9:
 									btl_para[index].act = 12;
 									btl_para[index].act_cnt = 0;
-									ezp = (int)btl_para[index].sub_act2;
+									cur_btcnt = (int)btl_para[index].sub_act2;
 									break;
 								case 10:
-									ezp = RANSU_SET(3) + 2;
+									cur_btcnt = RANSU_SET(3) + 2;
 									break;
 								case 11:
-									ezp = 2;
+									cur_btcnt = 2;
 									btl_para[index].sub_act1 = 5;
 									btl_para[index].act = 1;
 									break;
 								case 12:
-									ezp = 3;
+									cur_btcnt = 3;
 									btl_para[index].sub_act1 = 5;
 									btl_para[index].act = 1;
 									break;
@@ -1406,12 +1406,12 @@ public partial class mm4
 									{
 										btl_para[index].act = 11;
 										btl_para[index].sub_act3 = (byte)btl_para[index].sub_act1;
-										ezp = 2;
+										cur_btcnt = 2;
 										btl_para[index].sub_act1 = -1;
 										int roll = RANSU_SET(100);
 										if (roll < lvdata_set(skill, level, 0))
 										{
-											ezp++;
+											cur_btcnt++;
 										}
 										break;
 									}
@@ -1423,17 +1423,17 @@ public partial class mm4
 									}
 									btl_para[index].act = 11;
 									btl_para[index].sub_act3 = (byte)btl_para[index].sub_act1;
-									ezp = 3;
+									cur_btcnt = 3;
 									btl_para[index].sub_act1 = 0;
 									break;
 								case 16:
-									ezp = 4;
+									cur_btcnt = 4;
 									btl_para[index].sub_act1 = 5;
 									btl_para[index].act = 1;
 									btl_para[index].sub_act2 = 2;
 									break;
 								case 17:
-									ezp = 5;
+									cur_btcnt = 5;
 									btl_para[index].sub_act1 = 5;
 									btl_para[index].act = 1;
 									btl_para[index].sub_act2 = 2;

@@ -567,7 +567,7 @@ public partial class mm4
   }
 
   /// <summary>
-  /// Coroutine for one step of party command input. eze 0 starts the turn, 1 continues, and 2 moves
+  /// Coroutine for one step of party command input. btl_sub_step 0 starts the turn, 1 continues, and 2 moves
   /// past a finished member.
   /// </summary>
   private static System.Collections.IEnumerator CommandInput()
@@ -589,11 +589,11 @@ public partial class mm4
       198
     };
     bool ComCheck = false;
-    switch (mm4.eze)
+    switch (mm4.btl_sub_step)
     {
       case 0:
       case 1:
-        if (mm4.eze == 0)
+        if (mm4.btl_sub_step == 0)
         {
           Debug.Log("コマンド入力開始");
           // All 23 battle slots have their chosen actions cleared at the start of input.
@@ -606,7 +606,7 @@ public partial class mm4
             mm4.btl_para[i].hatudo_off = 0;
           }
           Debug.LogWarning("未対応");
-          mm4.ezj = 0;
+          mm4.cur_pno = 0;
           mm4.command_menu_member = -1;
           // When flag 3 is set the battle is over: wait 60 frames, or 90 after a boss death, then
           // show lose if flag 2 is set, else win.
@@ -660,10 +660,10 @@ public partial class mm4
             BattleMMS.m_btl_item = false;
           else
             BattleMMS.m_btl_disp = BattleMMS.BTL_DISP.IN;
-          ++mm4.eze;
+          ++mm4.btl_sub_step;
         }
-        mm4.ezj = mm4.NextCommandMember(mm4.ezj);
-        if (mm4.ezj != -1)
+        mm4.cur_pno = mm4.NextCommandMember(mm4.cur_pno);
+        if (mm4.cur_pno != -1)
         {
           sw = -1;
           i = 0;
@@ -671,11 +671,11 @@ public partial class mm4
           // input sets sw.
           while (i < 11)
           {
-            if (((int) mm4.btl_para[mm4.ezj].jyotai & (int) mm4.fbe[i]) != 0)
+            if (((int) mm4.btl_para[mm4.cur_pno].jyotai & (int) mm4.fbe[i]) != 0)
             {
               if (i == 5)
               {
-                int flg3 = (int) mm4.btl_para[mm4.ezj].flg3;
+                int flg3 = (int) mm4.btl_para[mm4.cur_pno].flg3;
                 // Status 5 holds only while the slot in flg3 is in range, alive and has flg1 bit
                 // 1; otherwise that status bit is cleared and the scan goes on.
                 if (0 <= flg3 && flg3 < 23 && ((int) mm4.btl_para[flg3].seizon != 0 && ((int) mm4.btl_para[flg3].flg1 & 1) != 0))
@@ -683,16 +683,16 @@ public partial class mm4
                   sw = i;
                   break;
                 }
-                mm4.btl_para[mm4.ezj].jyotai &= 4294967263U;
+                mm4.btl_para[mm4.cur_pno].jyotai &= 4294967263U;
               }
               else if (i == 1)
               {
-                int flg3 = (int) mm4.btl_para[mm4.ezj].flg3;
+                int flg3 = (int) mm4.btl_para[mm4.cur_pno].flg3;
                 // Status 1 with flg3 of 0 or less is cleared and group reset to 0.
                 if (flg3 <= 0)
                 {
-                  mm4.btl_para[mm4.ezj].jyotai &= 4026531839U;
-                  mm4.btl_para[mm4.ezj].grp = (byte) 0;
+                  mm4.btl_para[mm4.cur_pno].jyotai &= 4026531839U;
+                  mm4.btl_para[mm4.cur_pno].grp = (byte) 0;
                 }
                 else
                 {
@@ -710,8 +710,8 @@ public partial class mm4
           }
           if (sw != -1)
           {
-            mm4.msg_man_set((int) mm4.btl_para[mm4.ezj].no);
-            uint jt = mm4.btl_para[mm4.ezj].jyotai & ~mm4.jyotai_msg_mask[mm4.ezj];
+            mm4.msg_man_set((int) mm4.btl_para[mm4.cur_pno].no);
+            uint jt = mm4.btl_para[mm4.cur_pno].jyotai & ~mm4.jyotai_msg_mask[mm4.cur_pno];
             if (((int) jt & (int) mm4.fbe[i]) != 0)
             {
               switch (mm4.btl_event_no)
@@ -734,9 +734,9 @@ public partial class mm4
           }
           if (sw == -1)
           {
-            if (mm4.command_menu_member != mm4.ezj)
-              mm4.command_menu_member = mm4.ezj;
-            mm4.Btl_Menu_Main(mm4.ezj);
+            if (mm4.command_menu_member != mm4.cur_pno)
+              mm4.command_menu_member = mm4.cur_pno;
+            mm4.Btl_Menu_Main(mm4.cur_pno);
             bool update_skip = false;
             ComCheck = true;
             while (true)
@@ -744,7 +744,7 @@ public partial class mm4
               if (BattleMMS.m_btl_go)
               {
                 update_skip = true;
-                mm4.btl_para[mm4.ezj].act = 1;
+                mm4.btl_para[mm4.cur_pno].act = 1;
                 break;
               }
               if (!BattleMMS.m_btl_item && !BattleMMS.m_btl_kiri)
@@ -755,36 +755,36 @@ public partial class mm4
               else
               {
                 update_skip = true;
-                mm4.btl_para[mm4.ezj].act = -2;
+                mm4.btl_para[mm4.cur_pno].act = -2;
                 break;
               }
             }
             // act -1 after the menu means cancel: clear sub-actions and step back to the previous
             // selectable member, staying put if there is none.
-            if (mm4.btl_para[mm4.ezj].act != -1)
+            if (mm4.btl_para[mm4.cur_pno].act != -1)
             {
-              ++mm4.eze;
-              Debug.Log((object) ("コマンド入力完了/pno:" + (object) mm4.ezj + "/act:" + (object) mm4.btl_para[mm4.ezj].act));
+              ++mm4.btl_sub_step;
+              Debug.Log((object) ("コマンド入力完了/pno:" + (object) mm4.cur_pno + "/act:" + (object) mm4.btl_para[mm4.cur_pno].act));
             }
             else
             {
-              mm4.btl_para[mm4.ezj].sub_act1 = 0;
-              mm4.btl_para[mm4.ezj].sub_act2 = 0;
-              mm4.btl_para[mm4.ezj].sub_act3 = 0;
-              sw = mm4.ezj - 1;
+              mm4.btl_para[mm4.cur_pno].sub_act1 = 0;
+              mm4.btl_para[mm4.cur_pno].sub_act2 = 0;
+              mm4.btl_para[mm4.cur_pno].sub_act3 = 0;
+              sw = mm4.cur_pno - 1;
               int num = mm4.PrevCommandMember(sw);
               if (num != -1)
-                mm4.ezj = num;
+                mm4.cur_pno = num;
             }
           }
           else
-            ++mm4.ezj;
+            ++mm4.cur_pno;
         }
         else
         {
           if (!ComCheck)
           {
-            mm4.Btl_Menu_Main(mm4.ezj);
+            mm4.Btl_Menu_Main(mm4.cur_pno);
             while (true)
             {
               if (!BattleMMS.m_btl_go)
@@ -800,8 +800,8 @@ public partial class mm4
           }
           // With no member left, move on to phase 8 and redirect party targets away from riders
           // onto what they ride, or onto a vehicle's empty crew.
-          mm4.ezd = 8;
-          mm4.eze = 0;
+          mm4.btl_step = 8;
+          mm4.btl_sub_step = 0;
           for (i = 0; i < 3; ++i)
           {
             if ((int) mm4.btl_para[i].seizon != 0 && mm4.btl_para[i].act != -1)
@@ -838,16 +838,16 @@ public partial class mm4
         }
         break;
       case 2:
-        if ((int) mm4.btl_para[mm4.ezj].act != 2)
-          ++mm4.ezj;
-        mm4.eze = 1;
+        if ((int) mm4.btl_para[mm4.cur_pno].act != 2)
+          ++mm4.cur_pno;
+        mm4.btl_sub_step = 1;
         break;
     }
   }
 
   private static void SetBattleSpeed()
   {
-    mm4.ezz = mm4.btl_speed_act_wait[(int) mm4.g_config.btl_speed];
+    mm4.act_wait = mm4.btl_speed_act_wait[(int) mm4.g_config.btl_speed];
   }
 
   private static void RollRandom200()
@@ -861,9 +861,9 @@ public partial class mm4
     {
       // Each position swaps with a random one; this is not a uniform Fisher-Yates shuffle.
       int index2 = mm4.RANSU_SET2(count);
-      int num = mm4.ezm[index1];
-      mm4.ezm[index1] = mm4.ezm[index2];
-      mm4.ezm[index2] = num;
+      int num = mm4.trg_list[index1];
+      mm4.trg_list[index1] = mm4.trg_list[index2];
+      mm4.trg_list[index2] = num;
     }
   }
 

@@ -210,10 +210,10 @@ public partial class mm4
 	public static void neraituke_syori(SB_ATK atk)
 	{
 		MOVE_TURN_SET_RATIO(fac, (int)54);
-		// Every valid entry (0..22) of ezm is pointed at fad as its next target.
+		// Every valid entry (0..22) of trg_list is pointed at fad as its next target.
 		for (int a = 0; a < 23; a++)
 		{
-			int b = ezm[a];
+			int b = trg_list[a];
 			if (b >= 0)
 			{
 				if (b < 23)
@@ -266,9 +266,9 @@ public partial class mm4
 		c = 0;
 		for (; c < 23; c++)
 		{
-			if (ezk[c] != -1)
+			if (turn_order[c] != -1)
 			{
-				f = ezk[c];
+				f = turn_order[c];
 				if (btl_para[f].seizon != 0)
 				{
 					if ((btl_para[f].jyotai & (uint)272629819) == 0U)
@@ -287,7 +287,7 @@ public partial class mm4
 								{
 									// Only allies whose chosen action slot b has a nonzero kodo_no
 									// are moved; others keep their place in the queue.
-									ezl[c] = -1;
+									turn_order_time[c] = -1;
 									btl_para[f].act = -1;
 									btl_para[f].next_act = b;
 									if (i == 2)
@@ -301,29 +301,29 @@ public partial class mm4
 				}
 			}
 		}
-		// Exchange sort ascending on ezl, swapping ezk in step so each slot keeps its pair; allies
-		// whose ezl was set to -1 above sort to the front and act next.
+		// Exchange sort ascending on turn_order_time, swapping turn_order in step so each slot keeps its pair; allies
+		// whose turn_order_time was set to -1 above sort to the front and act next.
 		c = 0;
 		for (; c < 22; c++)
 		{
 			for (d = c + 1; d < 23; d++)
 			{
-				if (ezl[c] > ezl[d])
+				if (turn_order_time[c] > turn_order_time[d])
 				{
-					e = ezl[d];
-					ezl[d] = ezl[c];
-					ezl[c] = e;
-					e = ezk[d];
-					ezk[d] = ezk[c];
-					ezk[c] = e;
+					e = turn_order_time[d];
+					turn_order_time[d] = turn_order_time[c];
+					turn_order_time[c] = e;
+					e = turn_order[d];
+					turn_order[d] = turn_order[c];
+					turn_order[c] = e;
 				}
 			}
 		}
 		// Queue position counters are reset after the reorder so the turn order is walked again
 		// from the start.
-		ezo = 0;
-		ezy = 0;
-		ezp = 0;
+		turn_order_timer = 0;
+		turn_order_idx = 0;
+		cur_btcnt = 0;
 		switch (mode)
 		{
 		case 0U:
@@ -470,20 +470,20 @@ public partial class mm4
 		return free < count ? free : count;
 	}
 	/// <summary>
-	/// Puts slot a into this turn's order right after the one acting now (ezy), with the same
+	/// Puts slot a into this turn's order right after the one acting now (turn_order_idx), with the same
 	/// start delay.
 	/// </summary>
 	public static void jyunban_warikomi(int a)
 	{
-		for (int i = 22; i > ezy + 1; i--)
+		for (int i = 22; i > turn_order_idx + 1; i--)
 		{
-			ezk[i] = ezk[i - 1];
-			ezl[i] = ezl[i - 1];
+			turn_order[i] = turn_order[i - 1];
+			turn_order_time[i] = turn_order_time[i - 1];
 		}
-		if (ezy + 1 < 23)
+		if (turn_order_idx + 1 < 23)
 		{
-			ezk[ezy + 1] = a;
-			ezl[ezy + 1] = ezl[ezy];
+			turn_order[turn_order_idx + 1] = a;
+			turn_order_time[turn_order_idx + 1] = turn_order_time[turn_order_idx];
 		}
 	}
 	/// <summary>
@@ -519,9 +519,9 @@ public partial class mm4
 	{
 		for (int i = 0; i < 23; i++)
 		{
-			if (ezk[i] == a)
+			if (turn_order[i] == a)
 			{
-				ezl[i] = ezl[i] * (100 - ratio) / 100;
+				turn_order_time[i] = turn_order_time[i] * (100 - ratio) / 100;
 			}
 		}
 	}

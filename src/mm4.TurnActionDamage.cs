@@ -13,7 +13,7 @@ public partial class mm4
         switch (DATA.SKIL_DATA[skillId].siyou_jyoken)
         {
             case 6:
-                command_set(11, btl_para[ezj].sub_act1, 0, skillId, skillLv, 0);
+                command_set(11, btl_para[cur_pno].sub_act1, 0, skillId, skillLv, 0);
                 break;
             case 9:
                 command_set(11, 4, 0, skillId, skillLv, 0);
@@ -23,7 +23,7 @@ public partial class mm4
             case 28:
             case 32:
                 // The last argument follows noriori, giving 0 when it equals 1 and 1 otherwise.
-                if (btl_para[ezj].noriori == 1)
+                if (btl_para[cur_pno].noriori == 1)
                 {
                     command_set(14, RollWeighted(), 0, skillId, skillLv, 0);
                 }
@@ -36,7 +36,7 @@ public partial class mm4
                 command_set(16, 0, 0, skillId, skillLv, 1);
                 break;
             case 30:
-                if (btl_para[ezj].noriori == 1)
+                if (btl_para[cur_pno].noriori == 1)
                 {
                     command_set(3, skillId, 0, skillId, skillLv, 0);
                 }
@@ -64,7 +64,7 @@ public partial class mm4
     /// </summary>
     private static int CheckSkillCondition( int skillId )
     {
-		btl_para[ ezj ].trg_id = 0;
+		btl_para[ cur_pno ].trg_id = 0;
 
 		switch( DATA.SKIL_DATA[ skillId ].siyou_jyoken )
 		{
@@ -72,11 +72,11 @@ public partial class mm4
 		case 9:
 
 			// A result of -1 means nothing suitable was found, so the skill is not used.
-			int up = ffw( ezj, 7, 11 );
+			int up = ffw( cur_pno, 7, 11 );
 
 			if( up != -1 )
 			{
-				btl_para[ ezj ].sub_act1 = (short) up;
+				btl_para[ cur_pno ].sub_act1 = (short) up;
 				return (1);
 			}
 			else
@@ -86,7 +86,7 @@ public partial class mm4
 
 		case 7:
 
-			int pno = GetTankOrSelf( ezj );
+			int pno = GetTankOrSelf( cur_pno );
 			if( pno != -1 )
 			{
 				// The comparison is against the fixed value 100, not against hp_max.
@@ -107,18 +107,18 @@ public partial class mm4
         case 16:
         case 18:
 
-            // ࡏ fills ezm with up to 23 slot indices, where -1 marks an unused entry. The first
+            // ࡏ fills trg_list with up to 23 slot indices, where -1 marks an unused entry. The first
             // match in that order becomes the target.
-            BattleAi.CollectTargetsFor(ezj, 46);
+            BattleAi.CollectTargetsFor(cur_pno, 46);
 
             for (int j = 0; j < 23; j++)
             {
-                if (ezm[j] != -1)
+                if (trg_list[j] != -1)
                 {
                     // The target must be without status bit 1 and below its maximum HP.
-                    if ((btl_para[ezm[j]].jyotai & 1U) == 0U && btl_para[ezm[j]].hp < btl_para[ezm[j]].hp_max)
+                    if ((btl_para[trg_list[j]].jyotai & 1U) == 0U && btl_para[trg_list[j]].hp < btl_para[trg_list[j]].hp_max)
                     {
-                        btl_para[ezj].trg_id = btl_para[ezm[j]].id;
+                        btl_para[cur_pno].trg_id = btl_para[trg_list[j]].id;
                         return 1;
                     }
                 }
@@ -127,23 +127,23 @@ public partial class mm4
 
         case 12:
 
-            BattleAi.CollectTargetsFor(ezj, 46);
+            BattleAi.CollectTargetsFor(cur_pno, 46);
 
             for (int k = 0; k < 23; k++)
             {
-                if (ezm[k] != -1)
+                if (trg_list[k] != -1)
                 {
                     int target;
                     // Types 1 and 2 are resolved to another slot through ࢷ before their status is
                     // checked.
-                    switch (btl_para[ezm[k]].type)
+                    switch (btl_para[trg_list[k]].type)
                     {
                         case 0:
-                            target = ezm[k];
+                            target = trg_list[k];
                             break;
                         case 1:
                         case 2:
-                            target = FindRider(ezm[k]);
+                            target = FindRider(trg_list[k]);
                             break;
                         default:
                             target = -1;
@@ -151,7 +151,7 @@ public partial class mm4
                     }
                     if (target != -1 && (btl_para[target].jyotai & 474U) != 0U)
                     {
-                        btl_para[ezj].trg_id = btl_para[target].id;
+                        btl_para[cur_pno].trg_id = btl_para[target].id;
                         return 1;
                     }
                 }
@@ -160,13 +160,13 @@ public partial class mm4
 
         case 14:
 
-            BattleAi.CollectTargetsFor(ezj, 46);
+            BattleAi.CollectTargetsFor(cur_pno, 46);
 
             for (int k = 0; k < 23; k++)
             {
-                if (ezm[k] != -1 && (btl_para[ezm[k]].jyotai & 1U) != 0U)
+                if (trg_list[k] != -1 && (btl_para[trg_list[k]].jyotai & 1U) != 0U)
                 {
-                    btl_para[ezj].trg_id = btl_para[ezm[k]].id;
+                    btl_para[cur_pno].trg_id = btl_para[trg_list[k]].id;
                     return 1;
                 }
             }
@@ -175,7 +175,7 @@ public partial class mm4
         case 28:
         case 29:
 
-            if (btl_para[ezj].noriori == 1 )
+            if (btl_para[cur_pno].noriori == 1 )
 			{
 				return(1);
 			}
@@ -212,36 +212,36 @@ public partial class mm4
         int partnerId = 0;
         // A fighter that is down, has a blocking status, or has act -2 jumps straight to task 7,
         // which means done.
-        if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 272629819U) == 0U && btl_para[ezj].act != -2)
+        if (btl_para[cur_pno].seizon != 0 && (btl_para[cur_pno].jyotai & 272629819U) == 0U && btl_para[cur_pno].act != -2)
         {
-            switch (btl_para[ezj].type)
+            switch (btl_para[cur_pno].type)
             {
                 case 0:
-                    charaId = (int)btl_para[ezj].id;
-                    partnerId = (int)btl_para[GetTankOrSelf(ezj)].id;
+                    charaId = (int)btl_para[cur_pno].id;
+                    partnerId = (int)btl_para[GetTankOrSelf(cur_pno)].id;
                     break;
                 case 1:
                 case 2:
                     break;
                 // Types other than 0 to 2 skip skills and go to the normal action task 6.
                 default:
-                    btl_para[ezj].task_no = 6;
+                    btl_para[cur_pno].task_no = 6;
                     return;
             }
             ࢻ = 1;
             if (mode == 0)
             {
-                skillOwner = ezj;
+                skillOwner = cur_pno;
             }
             else
             {
-                skillOwner = GetTankOrSelf(ezj);
+                skillOwner = GetTankOrSelf(cur_pno);
             }
-            ezp = (int)btl_para[ezj].btcnt;
-            ezq = (int)btl_para[ezj].kodo_cnt;
-            if (ezp == 0)
+            cur_btcnt = (int)btl_para[cur_pno].btcnt;
+            cur_kodo_cnt = (int)btl_para[cur_pno].kodo_cnt;
+            if (cur_btcnt == 0)
             {
-                // While either side is still animating, ezn is set to 1 and the step ends, so the
+                // While either side is still animating, turn_wait_flg is set to 1 and the step ends, so the
                 // same task runs again later.
                 if (IsIdleBTLM((byte)charaId, false) && IsIdleBTLM((byte)partnerId, false))
                 {
@@ -250,26 +250,26 @@ public partial class mm4
                     // The loop starts at the current sk_cnt and ends at the first usable skill or
                     // the end of the array. If sk_cnt already starts past the end, no skill is
                     // tried.
-                    while ((int)btl_para[ezj].sk_cnt < skillCount)
+                    while ((int)btl_para[cur_pno].sk_cnt < skillCount)
                     {
-                        if (btl_para[skillOwner].skill_id[(int)btl_para[ezj].sk_cnt] != 0)
+                        if (btl_para[skillOwner].skill_id[(int)btl_para[cur_pno].sk_cnt] != 0)
                         {
-                            int skillId = skil_inv_check(skillOwner, (int)btl_para[ezj].sk_cnt);
-                            Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理3=pno:" + ezj);
+                            int skillId = skil_inv_check(skillOwner, (int)btl_para[cur_pno].sk_cnt);
+                            Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理3=pno:" + cur_pno);
                             Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理3=skil_id:" + skillId);
                             if (skillId != 0 && CheckSkillCondition(skillId) != 0)
                             {
-                                SetSkillAction(skillId, btl_para[skillOwner].skill_lv[(int)btl_para[ezj].sk_cnt]);
-                                ezp = 1;
-                                ࡆ((int)((byte)ezj));
-                                ezq = 0;
-                                btl_para[ezj].hatudo_off = 0;
+                                SetSkillAction(skillId, btl_para[skillOwner].skill_lv[(int)btl_para[cur_pno].sk_cnt]);
+                                cur_btcnt = 1;
+                                ࡆ((int)((byte)cur_pno));
+                                cur_kodo_cnt = 0;
+                                btl_para[cur_pno].hatudo_off = 0;
                                 found = 1;
                                 break;
                             }
                         }
-                        btl_para[ezj].sk_cnt += 1;
-                        if ((int)btl_para[ezj].sk_cnt >= skillCount)
+                        btl_para[cur_pno].sk_cnt += 1;
+                        if ((int)btl_para[cur_pno].sk_cnt >= skillCount)
                         {
                             break;
                         }
@@ -278,44 +278,44 @@ public partial class mm4
                     {
                         // With no usable skill left, the task moves on by one, from 2 to 3 for the
                         // partner's skills or from 4 to 5 for the normal attack.
-                        int taskNo = btl_para[ezj].task_no;
-                        btl_para[ezj].task_no = (byte)(taskNo + 1);
+                        int taskNo = btl_para[cur_pno].task_no;
+                        btl_para[cur_pno].task_no = (byte)(taskNo + 1);
                         return;
                     }
                 }
                 else
                 {
-                    ezn = 1;
+                    turn_wait_flg = 1;
                     return;
                 }
             }
-            btl_para[ezj].atk_cnt = 1;
-            Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理4s=pno:" + ezj);
-            Btl_Act_Set(ezj, 0);
-            Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理4e=pno:" + ezj);
-            if (ezp > 0)
+            btl_para[cur_pno].atk_cnt = 1;
+            Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理4s=pno:" + cur_pno);
+            Btl_Act_Set(cur_pno, 0);
+            Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理4e=pno:" + cur_pno);
+            if (cur_btcnt > 0)
             {
-                ezq++;
-                ezp--;
-                btl_para[ezj].cutin = 0;
+                cur_kodo_cnt++;
+                cur_btcnt--;
+                btl_para[cur_pno].cutin = 0;
                 // When a skill's uses run out, sk_cnt moves past it so the next call looks at the
                 // following slot.
-                if (ezp == 0)
+                if (cur_btcnt == 0)
                 {
-                    int skillIndex = (int)btl_para[ezj].sk_cnt;
-                    btl_para[ezj].sk_cnt = (sbyte)(skillIndex + 1);
-                    Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理5=pno:" + ezj);
+                    int skillIndex = (int)btl_para[cur_pno].sk_cnt;
+                    btl_para[cur_pno].sk_cnt = (sbyte)(skillIndex + 1);
+                    Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!スキル行動処理5=pno:" + cur_pno);
                 }
             }
             else
             {
-                ezp = 0;
+                cur_btcnt = 0;
             }
-            btl_para[ezj].btcnt = (sbyte)ezp;
-            btl_para[ezj].kodo_cnt = (sbyte)ezq;
+            btl_para[cur_pno].btcnt = (sbyte)cur_btcnt;
+            btl_para[cur_pno].kodo_cnt = (sbyte)cur_kodo_cnt;
             return;
         }
-        btl_para[ezj].task_no = 7;
+        btl_para[cur_pno].task_no = 7;
     }
 
     /// <summary>
@@ -324,7 +324,7 @@ public partial class mm4
     /// </summary>
     private static void NormalActionTask()
     {
-        if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 272629819U) == 0U && btl_para[ezj].act != -2)
+        if (btl_para[cur_pno].seizon != 0 && (btl_para[cur_pno].jyotai & 272629819U) == 0U && btl_para[cur_pno].act != -2)
         {
             // Pairs of lower and upper bounds, indexed by level*2. fukusuu and renzoku must be
             // from 0 to 6. For example, level 3 gives the pair 2 and 3, so the roll is 2 +
@@ -347,54 +347,54 @@ public partial class mm4
                 4
             };
             int charaId;
-            switch (btl_para[ezj].type)
+            switch (btl_para[cur_pno].type)
             {
                 case 0:
                     {
-                        int owner = GetActingIndex(ezj);
+                        int owner = GetActingIndex(cur_pno);
                         charaId = (int)btl_para[owner].id;
                         break;
                     }
                 default:
-                    charaId = (int)btl_para[ezj].id;
+                    charaId = (int)btl_para[cur_pno].id;
                     break;
             }
             ࢻ = 1;
             // If the fighter is busy, nothing changes and the task is retried on the next call.
             if (IsIdleBTLM((byte)charaId, false))
             {
-                Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理3=pno:" + ezj);
-                btl_para[ezj].voice = 0;
-                DecideConfusedAction(ezj);
-                ezp = (int)btl_para[ezj].btcnt;
-                ezq = (int)btl_para[ezj].kodo_cnt;
-                if (ezp == 0)
+                Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理3=pno:" + cur_pno);
+                btl_para[cur_pno].voice = 0;
+                DecideConfusedAction(cur_pno);
+                cur_btcnt = (int)btl_para[cur_pno].btcnt;
+                cur_kodo_cnt = (int)btl_para[cur_pno].kodo_cnt;
+                if (cur_btcnt == 0)
                 {
-                    int index = (int)(btl_para[ezj].fukusuu * 2);
+                    int index = (int)(btl_para[cur_pno].fukusuu * 2);
                     int add = RANSU_SET2(countTable[index + 1] - countTable[index] + 1);
-                    ezp = countTable[index] + add;
-                    ࡆ((int)((byte)ezj));
-                    ezq = 0;
-                    Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理4=pno:" + ezj);
+                    cur_btcnt = countTable[index] + add;
+                    ࡆ((int)((byte)cur_pno));
+                    cur_kodo_cnt = 0;
+                    Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理4=pno:" + cur_pno);
                 }
-                int renIndex = (int)(btl_para[ezj].renzoku * 2);
+                int renIndex = (int)(btl_para[cur_pno].renzoku * 2);
                 int renAdd = RANSU_SET2(countTable[renIndex + 1] - countTable[renIndex] + 1);
-                btl_para[ezj].atk_cnt = (byte)(countTable[renIndex] + renAdd);
+                btl_para[cur_pno].atk_cnt = (byte)(countTable[renIndex] + renAdd);
                 ࢻ = 0;
-                Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5s=pno:" + ezj);
-                Btl_Act_Set(ezj, 0);
-                Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5e=pno:" + ezj);
-                Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5=pno:" + ezj);
-                AfterAttack(ezj);
-                btl_para[ezj].btcnt = (sbyte)ezp;
-                btl_para[ezj].kodo_cnt = (sbyte)ezq;
+                Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5s=pno:" + cur_pno);
+                Btl_Act_Set(cur_pno, 0);
+                Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5e=pno:" + cur_pno);
+                Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5=pno:" + cur_pno);
+                AfterAttack(cur_pno);
+                btl_para[cur_pno].btcnt = (sbyte)cur_btcnt;
+                btl_para[cur_pno].kodo_cnt = (sbyte)cur_kodo_cnt;
                 return;
             }
         }
         else
         {
-            btl_para[ezj].task_no = 7;
-            Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理end=pno:" + ezj);
+            btl_para[cur_pno].task_no = 7;
+            Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理end=pno:" + cur_pno);
         }
     }
 
@@ -416,9 +416,9 @@ public partial class mm4
     {
         if (BattleMMS.m_btl_item || BattleMMS.m_btl_kiri)
         {
-            ezg = 0;
-            ezp = 0;
-            ezy++;
+            phase_step = 0;
+            cur_btcnt = 0;
+            turn_order_idx++;
             return true;
         }
         return false;
@@ -432,30 +432,30 @@ public partial class mm4
     {
         for (int i = 0; i < 23; i++)
         {
-            ezj = i;
+            cur_pno = i;
             switch (btl_para[i].task_no)
             {
                 case 0:
                     break;
                 case 1:
-                    btl_para[ezj].sk_cnt = 0;
-                    btl_para[ezj].task_no++;
+                    btl_para[cur_pno].sk_cnt = 0;
+                    btl_para[cur_pno].task_no++;
                     SkillActionTask(0);
                     break;
                 case 2:
                     SkillActionTask(0);
                     break;
                 case 3:
-                    btl_para[ezj].sk_cnt = 0;
-                    btl_para[ezj].task_no = (byte)(btl_para[ezj].task_no + 1);
+                    btl_para[cur_pno].sk_cnt = 0;
+                    btl_para[cur_pno].task_no = (byte)(btl_para[cur_pno].task_no + 1);
                     SkillActionTask(1);
                     break;
                 case 4:
                     SkillActionTask(1);
                     break;
                 case 5:
-                    btl_para[ezj].act = 1;
-                    btl_para[ezj].trg_id = 0;
+                    btl_para[cur_pno].act = 1;
+                    btl_para[cur_pno].trg_id = 0;
                     NormalActionTask();
                     break;
                 case 6:
@@ -466,100 +466,100 @@ public partial class mm4
     }
     
     /// <summary>
-    /// The per-frame battle turn loop. ezk lists the acting slots for each step ezy, with -1
-    /// marking the end of a phase. ezf is the phase index, and ezn set to 1 ends this call's loop.
+    /// The per-frame battle turn loop. turn_order lists the acting slots for each step turn_order_idx, with -1
+    /// marking the end of a phase. turn_phase is the phase index, and turn_wait_flg set to 1 ends this call's loop.
     /// </summary>
     private static void TurnActionProc()
     {
-        ezn = 0;
+        turn_wait_flg = 0;
         ࢻ = 0;
         if (btl_flg == 0)
         {
-            ezn = 0;
-            while (ezn == 0)
+            turn_wait_flg = 0;
+            while (turn_wait_flg == 0)
             {
-                ezn = 0;
+                turn_wait_flg = 0;
                 if (!IsIdleBTLMAll() || cmsg.btlmsg_stat() != 0)
                 {
-                    ezn = 1;
+                    turn_wait_flg = 1;
                 }
-                if (ezz > 0)
+                if (act_wait > 0)
                 {
-                    ezz--;
-                    ezn = 1;
+                    act_wait--;
+                    turn_wait_flg = 1;
                 }
-                if (ezk[ezy] != -1)
+                if (turn_order[turn_order_idx] != -1)
                 {
-                    if (ezp == 0)
+                    if (cur_btcnt == 0)
                     {
-                        ezo++;
+                        turn_order_timer++;
                         nakama_kisu_check();
                     }
-                    // Within a phase, a wait runs until ezo reaches ezl[ezy]. Once all animations
+                    // Within a phase, a wait runs until turn_order_timer reaches turn_order_time[turn_order_idx]. Once all animations
                     // are idle the wait is cut short.
-                    if (ezo < ezl[ezy] && ezf != 0)
+                    if (turn_order_timer < turn_order_time[turn_order_idx] && turn_phase != 0)
                     {
                         ࢻ = 1;
                         if (IsIdleBTLMAll())
                         {
-                            ezo = ezl[ezy];
-                            ezz = 0;
+                            turn_order_timer = turn_order_time[turn_order_idx];
+                            act_wait = 0;
                         }
                     }
-                    else if (ezz > 0)
+                    else if (act_wait > 0)
                     {
                         ࢻ = 1;
                         if (IsIdleBTLMAll())
                         {
-                            ezo = ezl[ezy];
-                            ezz = 0;
+                            turn_order_timer = turn_order_time[turn_order_idx];
+                            act_wait = 0;
                         }
                     }
                     else
                     {
-                        ezj = ezk[ezy];
-                        switch (ezf)
+                        cur_pno = turn_order[turn_order_idx];
+                        switch (turn_phase)
                         {
                             case 0:
-                                if (cmsg.btlmsg_stat() == 0 || ezx == 0)
+                                if (cmsg.btlmsg_stat() == 0 || btl_wait == 0)
                                 {
-                                    if (extra_act_check(ezj) == 0)
+                                    if (extra_act_check(cur_pno) == 0)
                                     {
-                                        if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 272629819U) == 0U && btl_para[ezj].act != -2)
+                                        if (btl_para[cur_pno].seizon != 0 && (btl_para[cur_pno].jyotai & 272629819U) == 0U && btl_para[cur_pno].act != -2)
                                         {
-                                            byte type = btl_para[ezj].type;
+                                            byte type = btl_para[cur_pno].type;
                                             int charaId;
                                             switch (type)
                                             {
                                                 case 0:
                                                     {
-                                                        int owner = GetActingIndex(ezj);
+                                                        int owner = GetActingIndex(cur_pno);
                                                         charaId = (int)btl_para[owner].id;
                                                         break;
                                                     }
                                                 default:
-                                                    charaId = (int)btl_para[ezj].id;
+                                                    charaId = (int)btl_para[cur_pno].id;
                                                     break;
                                             }
                                             ࢻ = 1;
                                             if (IsIdleBTLM((byte)charaId, false))
                                             {
-                                                if (ezo >= ezl[ezy])
+                                                if (turn_order_timer >= turn_order_time[turn_order_idx])
                                                 {
-                                                    if (btl_para[ezj].type == 0)
+                                                    if (btl_para[cur_pno].type == 0)
                                                     {
-                                                        btl_para[ezj].task_no = 1;
+                                                        btl_para[cur_pno].task_no = 1;
                                                     }
                                                     else
                                                     {
-                                                        btl_para[ezj].task_no = 6;
+                                                        btl_para[cur_pno].task_no = 6;
                                                     }
                                                     SetBattleSpeed();
-                                                    ezy++;
+                                                    turn_order_idx++;
                                                 }
                                                 else
                                                 {
-                                                    ezo++;
+                                                    turn_order_timer++;
                                                 }
                                             }
                                         }
@@ -567,15 +567,15 @@ public partial class mm4
                                         {
                                             // A fighter that cannot act is marked with act -2, has
                                             // one status bit cleared, and is skipped.
-                                            btl_para[ezj].act = -2;
-                                            btl_para[ezj].jyotai &= 4294967279U;
-                                            ezp = 0;
-                                            ezy++;
+                                            btl_para[cur_pno].act = -2;
+                                            btl_para[cur_pno].jyotai &= 4294967279U;
+                                            cur_btcnt = 0;
+                                            turn_order_idx++;
                                         }
                                     }
                                     else
                                     {
-                                        ezn = 1;
+                                        turn_wait_flg = 1;
                                     }
                                 }
                                 RunActionTasks();
@@ -587,82 +587,82 @@ public partial class mm4
                                 }
                                 else
                                 {
-                                    ezg = 0;
-                                    ezp = 0;
-                                    ezy++;
+                                    phase_step = 0;
+                                    cur_btcnt = 0;
+                                    turn_order_idx++;
                                 }
                                 break;
                             case 2:
-                                ezn = 0;
+                                turn_wait_flg = 0;
                                 if (CheckItemOrEscape())
                                 {
                                     break;
                                 }
-                                if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 1U) == 0U)
+                                if (btl_para[cur_pno].seizon != 0 && (btl_para[cur_pno].jyotai & 1U) == 0U)
                                 {
-                                    jyotai_damage_set(ezj);
+                                    jyotai_damage_set(cur_pno);
                                 }
                                 else
                                 {
-                                    ezg = 0;
-                                    ezp = 0;
-                                    ezy++;
+                                    phase_step = 0;
+                                    cur_btcnt = 0;
+                                    turn_order_idx++;
                                 }
                                 break;
                             case 3:
-                                ezn = 0;
+                                turn_wait_flg = 0;
                                 if (CheckItemOrEscape())
                                 {
                                     break;
                                 }
-                                if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 1U) == 0U)
+                                if (btl_para[cur_pno].seizon != 0 && (btl_para[cur_pno].jyotai & 1U) == 0U)
                                 {
-                                    turn_end_proc(ezj);
+                                    turn_end_proc(cur_pno);
                                 }
                                 else
                                 {
-                                    ezg = 0;
-                                    ezp = 0;
-                                    ezy++;
+                                    phase_step = 0;
+                                    cur_btcnt = 0;
+                                    turn_order_idx++;
                                 }
                                 break;
                             case 4:
-                                ezn = 0;
+                                turn_wait_flg = 0;
                                 if (CheckItemOrEscape())
                                 {
                                     break;
                                 }
                                 // This path only applies to fallen type 0 fighters with a valid
                                 // no. act_zokusei 15 makes it wait.
-                                if (btl_para[ezj].seizon == 0 && btl_para[ezj].type == 0 && btl_para[ezj].no != -1)
+                                if (btl_para[cur_pno].seizon == 0 && btl_para[cur_pno].type == 0 && btl_para[cur_pno].no != -1)
                                 {
-                                    if (btl_para[ezj].act_zokusei != 15)
+                                    if (btl_para[cur_pno].act_zokusei != 15)
                                     {
-                                        ridatu_fukki_start(ezj);
+                                        ridatu_fukki_start(cur_pno);
                                     }
                                     else
                                     {
-                                        ezn = 1;
+                                        turn_wait_flg = 1;
                                     }
                                 }
                                 else
                                 {
-                                    ezg = 0;
-                                    ezp = 0;
-                                    ezy++;
+                                    phase_step = 0;
+                                    cur_btcnt = 0;
+                                    turn_order_idx++;
                                 }
                                 break;
                             case 5:
                                 if (!CheckItemOrEscape())
                                 {
-                                    if (btl_para[ezj].seizon != 0 && (btl_para[ezj].jyotai & 1U) == 0U)
+                                    if (btl_para[cur_pno].seizon != 0 && (btl_para[cur_pno].jyotai & 1U) == 0U)
                                     {
-                                        nakama_act_set(ezj);
+                                        nakama_act_set(cur_pno);
                                         break;
                                     }
-                                    ezg = 0;
-                                    ezp = 0;
-                                    ezy++;
+                                    phase_step = 0;
+                                    cur_btcnt = 0;
+                                    turn_order_idx++;
                                     break;
                                 }
                                 break;
@@ -676,14 +676,14 @@ public partial class mm4
                     ࢻ = 1;
                     if (IsIdleBTLMAll())
                     {
-                        if (ezf == 4)
+                        if (turn_phase == 4)
                         {
                             Btl_Menu_Set(true);
-                            eze++;
+                            btl_sub_step++;
                             btl_win_check();
                             return;
                         }
-                        ezf++;
+                        turn_phase++;
                         phase_init();
                     }
                 }
@@ -691,7 +691,7 @@ public partial class mm4
             return;
         }
         ࢻ = 1;
-        eze++;
+        btl_sub_step++;
     }
 
     public void lvup_syori(int pno, int value, byte kind, int count)
@@ -748,7 +748,7 @@ public partial class mm4
 
     /// <summary>
     /// Shows the opening message once the delay in fba runs out. Setting fba to -999 marks it as
-    /// done. sensei_flg 1 and 2 set ezd to 8 and 7 respectively instead of 6, and flag 2 waits
+    /// done. sensei_flg 1 and 2 set btl_step to 8 and 7 respectively instead of 6, and flag 2 waits
     /// until fba reaches -6.
     /// </summary>
     private static void BattleStartMessage()
@@ -779,7 +779,7 @@ public partial class mm4
                         break;
                 }
             }
-            ezd = 8;
+            btl_step = 8;
             fba = -999;
             // After flag 1, slots 0 to 12 are all set to act -2, so they skip their first action.
             for (int i = 0; i < 13; i++)
@@ -804,7 +804,7 @@ public partial class mm4
                         sys_msgU(109);
                         break;
                 }
-                ezd = 7;
+                btl_step = 7;
                 fba = -999;
                 return;
             }
@@ -907,7 +907,7 @@ public partial class mm4
                     sys_msgU(274);
                     break;
             }
-            ezd = 6;
+            btl_step = 6;
             fba = -999;
             return;
         }

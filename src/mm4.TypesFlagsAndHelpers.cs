@@ -934,7 +934,7 @@ public partial class mm4
 
 	/// <summary>
 	/// Clears what a battle leaves on the units and sets up the opening: the start message waits
-	/// fba frames, the turn count ezv starts at 0.
+	/// fba frames, the turn count btl_turn_cnt starts at 0.
 	/// </summary>
 	public static void bt_status_clear()
 	{
@@ -945,9 +945,9 @@ public partial class mm4
 			btl_para[i].task_no = 0;
 			btl_para[i].guard_time = 0;
 		}
-		ezd = 0;
-		eze = 0;
-		ezv = 0;
+		btl_step = 0;
+		btl_sub_step = 0;
+		btl_turn_cnt = 0;
 		fba = 30;
 		btl_count = 0;
 		event_msg_flg = 0;
@@ -955,7 +955,7 @@ public partial class mm4
 
 	/// <summary>
 	/// State 5 of the opening: shows the start message (which picks command input, the party's
-	/// first strike or the enemy's in ezd), then allows escaping and goes on to state 6.
+	/// first strike or the enemy's in btl_step), then allows escaping and goes on to state 6.
 	/// </summary>
 	public static void BattleEscapeStart()
 	{
@@ -968,12 +968,12 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// State 7, once a frame: command input (ezd 6, or 7 for the party's first strike), or a
-	/// frame of the turn (ezd 8).
+	/// State 7, once a frame: command input (btl_step 6, or 7 for the party's first strike), or a
+	/// frame of the turn (btl_step 8).
 	/// </summary>
 	public static IEnumerator BattleCommandStart()
 	{
-		switch (ezd)
+		switch (btl_step)
 		{
 		case 6:
 		case 7:
@@ -987,34 +987,34 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// One frame of the turn (ezd 8). eze 0 starts it: the turn count ezv goes up and ࢡ orders
-	/// every unit by a speed roll. eze 1 runs the actions and the phases after them;
-	/// TurnActionProc moves on to 2 after the win check. eze 2 ends the turn and goes back to
+	/// One frame of the turn (btl_step 8). btl_sub_step 0 starts it: the turn count btl_turn_cnt goes up and ࢡ orders
+	/// every unit by a speed roll. btl_sub_step 1 runs the actions and the phases after them;
+	/// TurnActionProc moves on to 2 after the win check. btl_sub_step 2 ends the turn and goes back to
 	/// command input, where a finished battle (btl_flg) is shown.
 	/// </summary>
 	public static void BattleTurnProc()
 	{
-		switch (eze)
+		switch (btl_sub_step)
 		{
 		case 0:
-			ezv++;
+			btl_turn_cnt++;
 			btl_count++;
 			BattleTurnStart();
 			ࢡ();
-			ezf = 0;
-			ezo = 0;
-			ezy = 0;
-			ezp = 0;
-			ezg = 0;
-			eze = 1;
+			turn_phase = 0;
+			turn_order_timer = 0;
+			turn_order_idx = 0;
+			cur_btcnt = 0;
+			phase_step = 0;
+			btl_sub_step = 1;
 			break;
 		case 1:
 			TurnActionProc();
 			break;
 		default:
 			BattleTurnEnd();
-			ezd = 6;
-			eze = 0;
+			btl_step = 6;
+			btl_sub_step = 0;
 			break;
 		}
 	}
@@ -1025,9 +1025,9 @@ public partial class mm4
 	/// </summary>
 	public static void bt_spc_init()
 	{
-		ezd = 8;
-		eze = 0;
-		ezv = 0;
+		btl_step = 8;
+		btl_sub_step = 0;
+		btl_turn_cnt = 0;
 	}
 
 	/// <summary>
@@ -1037,7 +1037,7 @@ public partial class mm4
 	public static void bt_pause_mode_link()
 	{
 		BattleTurnProc();
-		if (ezd != 8)
+		if (btl_step != 8)
 		{
 			btc_btl_mode_flg = 0;
 			bt_turn = 2;

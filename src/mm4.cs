@@ -2660,31 +2660,31 @@ public partial class mm4
     public static bool Logbt_cam_lookat_update;
     public static bool LogEFH59;
     /// <summary>
-    /// Turn state: ezd is the battle step (6 command input, 7 first strike of the party, 8 the
-    /// turn's actions), eze the sub-step inside it, ezf the phase of the turn (0 actions, 1 to 5
-    /// the after-action phases), ezv the turn count.
+    /// Turn state: btl_step is the battle step (6 command input, 7 first strike of the party, 8 the
+    /// turn's actions), btl_sub_step the sub-step inside it, turn_phase the phase of the turn (0 actions, 1 to 5
+    /// the after-action phases), btl_turn_cnt the turn count.
     /// </summary>
-    public static int ezd;
-    public static int eze;
-    public static int ezf;
-    public static int ezg;
+    public static int btl_step;
+    public static int btl_sub_step;
+    public static int turn_phase;
+    public static int phase_step;
     public static int ezh;
-    public static int ezj;
-    public static int[] ezk = new int[24];
-    public static int[] ezl = new int[24];
-    public static int[] ezm = new int[24];
-    public static int ezn;
-    public static int ezo;
-    public static int ezp;
-    public static int ezq;
+    public static int cur_pno;
+    public static int[] turn_order = new int[24];
+    public static int[] turn_order_time = new int[24];
+    public static int[] trg_list = new int[24];
+    public static int turn_wait_flg;
+    public static int turn_order_timer;
+    public static int cur_btcnt;
+    public static int cur_kodo_cnt;
     public static int ezr;
     public static int ezt;
     public static int ezu;
-    public static int ezv;
-    public static int ezw;
-    public static int ezx;
-    public static int ezy;
-    public static int ezz;
+    public static int btl_turn_cnt;
+    public static int order_interval;
+    public static int btl_wait;
+    public static int turn_order_idx;
+    public static int act_wait;
     public static int faa;
     public static btlmsg_para fab = new btlmsg_para();
     /// <summary>
@@ -2819,8 +2819,8 @@ public partial class mm4
     private const uint J_KEMU_ALL = J_KEMU1_FLG | J_KEMU2_FLG | J_KEMU3_FLG | J_KEMU4_FLG | J_KEMU5_FLG;
     /// <summary>
     /// Per battle speed (g_config.btl_speed 0 slowest to 4 fastest): message wait (fbg) and its
-    /// floor (fbh), the battle wait ezx (fbi), the queue spacing ezw (fbj) and the wait after each
-    /// action ezz (btl_speed_act_wait).
+    /// floor (fbh), the battle wait btl_wait (fbi), the queue spacing order_interval (fbj) and the wait after each
+    /// action act_wait (btl_speed_act_wait).
     /// </summary>
     public static readonly int[] fbg = new int[] { 60, 45, 30, 20, 10 };
     public static readonly int[] fbh = new int[] { 20, 15, 10, 8, 4 };
