@@ -1004,15 +1004,15 @@ public partial class BattleAi : mm4
 		return -2;
 	}
 	/// <summary>
-	/// fac and fad are set before each taitari_dmg_keisan call because that call reads them and
-	/// writes the result to fae. At chinou 3 the first damage is kept, because AttackDamageCalc overwrites fae
+	/// atk_idx and trg_idx are set before each taitari_dmg_keisan call because that call reads them and
+	/// writes the result to atk_dmg. At chinou 3 the first damage is kept, because AttackDamageCalc overwrites atk_dmg
 	/// before the comparison. Chinou 0 always fails.
 	/// </summary>
 	internal static int CheckTackle(int actor)
 	{
 		_SM_TOKUSEI tokusei = new _SM_TOKUSEI();
 		BattleAi.LoadTokusei(tokusei, actor);
-		BattleAi.fac = actor;
+		BattleAi.atk_idx = actor;
 		switch (BattleAi.btl_para[actor].chinou)
 		{
 		case 1:
@@ -1027,11 +1027,11 @@ public partial class BattleAi : mm4
 			{
 				if (BattleAi.trg_list[i] != -1)
 				{
-					BattleAi.fad = BattleAi.trg_list[i];
+					BattleAi.trg_idx = BattleAi.trg_list[i];
 					BattleAi.taitari_dmg_keisan((uint)tokusei.data1);
-					if (BattleAi.fae > 0)
+					if (BattleAi.atk_dmg > 0)
 					{
-						return BattleAi.fad;
+						return BattleAi.trg_idx;
 					}
 				}
 			}
@@ -1041,15 +1041,15 @@ public partial class BattleAi : mm4
 			{
 				if (BattleAi.trg_list[i] != -1)
 				{
-					BattleAi.fad = BattleAi.trg_list[i];
+					BattleAi.trg_idx = BattleAi.trg_list[i];
 					BattleAi.taitari_dmg_keisan((uint)tokusei.data1);
-					if (BattleAi.fae > 0)
+					if (BattleAi.atk_dmg > 0)
 					{
-						int damage = BattleAi.fae;
+						int damage = BattleAi.atk_dmg;
 						BattleAi.AttackDamageCalc(100, -1, 0);
-						if (damage > BattleAi.fae)
+						if (damage > BattleAi.atk_dmg)
 						{
-							return BattleAi.fad;
+							return BattleAi.trg_idx;
 						}
 					}
 				}

@@ -485,9 +485,9 @@ public partial class mm4
                             {
                                 int num3 = (int)mm4.btl_para[a].sub_act1;
                                 int num4 = mm4.ࡇ(num3, a);
-                                // In fap phases 3 and 4 the ࡇ check is overridden, so the skill
+                                // In konran_act_mode phases 3 and 4 the ࡇ check is overridden, so the skill
                                 // always proceeds.
-                                if (mm4.fap == 4 || mm4.fap == 3)
+                                if (mm4.konran_act_mode == 4 || mm4.konran_act_mode == 3)
                                 {
                                     num4 = 1;
                                 }
@@ -528,8 +528,8 @@ public partial class mm4
                                         // animation is set either way.
                                         if (mm4.BTL_ACT_DATA[act_no].ActMsg() != null)
                                         {
-                                            mm4.fab.btl_para_idx = (byte)a;
-                                            mm4.fab.type = mm4.btl_para[a].type;
+                                            mm4.btlmsg_work.btl_para_idx = (byte)a;
+                                            mm4.btlmsg_work.type = mm4.btl_para[a].type;
                                             mm4.ShowActMessage((ushort)act_no);
                                         }
                                         mm4.PC_anime_set(a);
@@ -555,8 +555,8 @@ public partial class mm4
                                 {
                                     if (mm4.BTL_ACT_DATA[act_no].ActMsg() != null)
                                     {
-                                        mm4.fab.btl_para_idx = (byte)a;
-                                        mm4.fab.type = mm4.btl_para[a].type;
+                                        mm4.btlmsg_work.btl_para_idx = (byte)a;
+                                        mm4.btlmsg_work.type = mm4.btl_para[a].type;
                                         mm4.ShowActMessage((ushort)act_no);
                                     }
                                     mm4.PC_anime_set(a);
@@ -632,8 +632,8 @@ public partial class mm4
                             {
                                 if (mm4.BTL_ACT_DATA[(int)mm4.btl_para[a].kodo[num7].kodo_no].ActMsg() != null)
                                 {
-                                    mm4.fab.btl_para_idx = (byte)a;
-                                    mm4.fab.type = mm4.btl_para[a].type;
+                                    mm4.btlmsg_work.btl_para_idx = (byte)a;
+                                    mm4.btlmsg_work.type = mm4.btl_para[a].type;
                                     mm4.ShowActMessage(mm4.btl_para[a].kodo[num7].kodo_no);
                                 }
                                 mm4.PC_anime_set(a);
@@ -656,8 +656,8 @@ public partial class mm4
                     {
                         if (mm4.BTL_ACT_DATA[act_no].ActMsg() != null)
                         {
-                            mm4.fab.btl_para_idx = (byte)a;
-                            mm4.fab.type = mm4.btl_para[a].type;
+                            mm4.btlmsg_work.btl_para_idx = (byte)a;
+                            mm4.btlmsg_work.type = mm4.btl_para[a].type;
                             mm4.ShowActMessage((ushort)act_no);
                         }
                         mm4.PC_anime_set(a);
@@ -793,11 +793,11 @@ public partial class mm4
                 }
             case 5:
                 // If the actor is riding and ࡉ gives a valid entry, that entry acts in its place.
-                if (mm4.btl_para[mm4.fad].noriori != 0 && mm4.GetTankOrSelf(mm4.fad) != -1)
+                if (mm4.btl_para[mm4.trg_idx].noriori != 0 && mm4.GetTankOrSelf(mm4.trg_idx) != -1)
                 {
-                    mm4.fad = mm4.GetTankOrSelf(mm4.fad);
+                    mm4.trg_idx = mm4.GetTankOrSelf(mm4.trg_idx);
                 }
-                mm4.turn_order[0] = mm4.fad;
+                mm4.turn_order[0] = mm4.trg_idx;
                 mm4.turn_order_time[0] = 0;
                 break;
         }
@@ -879,8 +879,8 @@ public partial class mm4
                     mm4.btl_para[a].trg_id = mm4.btl_para[num2].id;
                     mm4.btl_para[a].act_zokusei = 11;
                     mm4.btl_para[a].voice = 0;
-                    mm4.fab.btl_para_idx = (byte)num2;
-                    mm4.fab.type = mm4.btl_para[num2].type;
+                    mm4.btlmsg_work.btl_para_idx = (byte)num2;
+                    mm4.btlmsg_work.type = mm4.btl_para[num2].type;
                     mm4.ShowActMessage((ushort)num);
                     mm4.anime_set(a, 0, 0);
                     mm4.SetBattleSpeed();
@@ -926,8 +926,8 @@ public partial class mm4
         mm4.btl_para[a].atk_speed = 0;
         if (msg != 0)
         {
-            mm4.fab.btl_para_idx = (byte)a;
-            mm4.fab.type = mm4.btl_para[a].type;
+            mm4.btlmsg_work.btl_para_idx = (byte)a;
+            mm4.btlmsg_work.type = mm4.btl_para[a].type;
             mm4.PutBattleMessage(msg, mm4.BTL_ACT_DATA[reg].ActMsg());
         }
         mm4.btl_para[a].noriori_f = 0;
@@ -1198,7 +1198,7 @@ public partial class mm4
     }
 
     /// <summary>
-    /// Calls monster reinforcements when faa counts down to 0. Only monsters with hikisu left and
+    /// Calls monster reinforcements when nakama_kisu_count counts down to 0. Only monsters with hikisu left and
     /// zokusei 4 to 10 can be called, indexed into array as zokusei - 4. The check does nothing
     /// while m_btl_item or m_btl_kiri is set.
     /// </summary>
@@ -1218,10 +1218,10 @@ public partial class mm4
             10,
             60
         };
-        if (mm4.faa > 0)
+        if (mm4.nakama_kisu_count > 0)
         {
-            mm4.faa--;
-            if (mm4.faa <= 0)
+            mm4.nakama_kisu_count--;
+            if (mm4.nakama_kisu_count <= 0)
             {
                 mm4.RollRandom200();
                 for (int num = 0; num < 12; num++)

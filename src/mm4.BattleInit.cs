@@ -76,7 +76,7 @@ public static void Btl_Init()
     faz = 0;
     mm4.btl_speed_set();
     btl_exp_total = 0u;
-    fao = 0u;
+    btl_gold_total = 0u;
     far = 100;
     yuubaku_rate = 100;
     fau = 0;
@@ -340,18 +340,18 @@ private static void PutBattleMessage(int kind, string message)
         switch (mm4.g_config.Reserved)
         {
         case 0:
-            cmsg.btlmsg_puts(wait, mm4.fab, message);
+            cmsg.btlmsg_puts(wait, mm4.btlmsg_work, message);
             break;
         case 1:
             if (kind <= 1 || kind == 3)
             {
-                cmsg.btlmsg_puts(wait, mm4.fab, message);
+                cmsg.btlmsg_puts(wait, mm4.btlmsg_work, message);
             }
             break;
         case 2:
             if (kind == 0)
             {
-                cmsg.btlmsg_puts(wait, mm4.fab, message);
+                cmsg.btlmsg_puts(wait, mm4.btlmsg_work, message);
             }
             break;
         case 3:
@@ -361,29 +361,29 @@ private static void PutBattleMessage(int kind, string message)
     }
     else
     {
-        cmsg.btlmsg_puts(kind, mm4.fab, message);
+        cmsg.btlmsg_puts(kind, mm4.btlmsg_work, message);
     }
 }
 
 private static void ShowBattleMessage(int index, int kind, int msgNo)
 {
-    mm4.fab.btl_para_idx = (byte)index;
-    mm4.fab.type = mm4.btl_para[index].type;
-    mm4.fab.dmg = (uint)mm4.fae;
+    mm4.btlmsg_work.btl_para_idx = (byte)index;
+    mm4.btlmsg_work.type = mm4.btl_para[index].type;
+    mm4.btlmsg_work.dmg = (uint)mm4.atk_dmg;
     mm4.PutBattleMessage(kind, mm4.BTL_MSG_DATA[msgNo].message);
 }
 
 private static void ShowDamageMessage(int index, int kind, int msgNo, int damage)
 {
-    mm4.fab.btl_para_idx = (byte)index;
-    mm4.fab.type = mm4.btl_para[index].type;
-    mm4.fab.dmg = (uint)damage;
+    mm4.btlmsg_work.btl_para_idx = (byte)index;
+    mm4.btlmsg_work.type = mm4.btl_para[index].type;
+    mm4.btlmsg_work.dmg = (uint)damage;
     mm4.PutBattleMessage(kind, mm4.BTL_MSG_DATA[msgNo].message);
 }
 
 private static void ShowItemMessage(int index, int kind, int msgNo, int itemId)
 {
-    mm4.fab.itemId = (ushort)itemId;
+    mm4.btlmsg_work.itemId = (ushort)itemId;
     mm4.ShowBattleMessage(index, kind, msgNo);
 }
 
@@ -594,10 +594,10 @@ public static void mons_kodo_chg(int monsId)
 {
     mm4.dprintf("！！！！！！！！！！！！行動変化= %d,行動変化用モンスターID:%d\n", new object[]
     {
-        mm4.fad,
+        mm4.trg_idx,
         monsId
     });
-    int index = mm4.fad;
+    int index = mm4.trg_idx;
     GDCMonData monData = new GDCMonData(monsId);
     mm4.btl_para[index].chinou = (sbyte)monData.Chinou;
     mm4.btl_para[index].kodo_ptn = monData.Kodo_ptn;
@@ -621,7 +621,7 @@ public static void hensin_syori(SB_ATK atk, uint monsNo, int mode)
 {
     mm4.dprintf("変身:%d,%d,%d\n", new object[]
     {
-        mm4.fac,
+        mm4.atk_idx,
         monsNo,
         mode
     });
@@ -629,7 +629,7 @@ public static void hensin_syori(SB_ATK atk, uint monsNo, int mode)
     int no;
     if (monsNo == 0u)
     {
-        no = (int)mm4.btl_para[mm4.fac].no;
+        no = (int)mm4.btl_para[mm4.atk_idx].no;
     }
     else
     {
@@ -658,95 +658,95 @@ public static void hensin_syori(SB_ATK atk, uint monsNo, int mode)
     atk.data4 = zokuseiTable[mode];
     if (mode == 9)
     {
-        mm4.taosita_count(atk, mm4.fac);
+        mm4.taosita_count(atk, mm4.atk_idx);
     }
     else if (mode == 10)
     {
-        mm4.taosita_count(atk, mm4.fad);
+        mm4.taosita_count(atk, mm4.trg_idx);
     }
     switch (mode)
     {
     case 0:
     case 9:
-        mm4.btl_para[mm4.fac].no = (short)no;
-        mm4.Mons_Para_Set_sub(mm4.fac);
+        mm4.btl_para[mm4.atk_idx].no = (short)no;
+        mm4.Mons_Para_Set_sub(mm4.atk_idx);
         mm4.SetAtkResult(atk, 8, 1);
         break;
     case 1:
     {
         // Mode 1 changes form but keeps the current status and hp across the reload of parameters.
-        uint jyotai = mm4.btl_para[mm4.fac].jyotai;
-        uint hp = mm4.btl_para[mm4.fac].hp;
-        mm4.btl_para[mm4.fac].no = (short)no;
-        mm4.Mons_Para_Set_sub(mm4.fac);
-        mm4.btl_para[mm4.fac].jyotai = jyotai;
-        mm4.btl_para[mm4.fac].hp = hp;
+        uint jyotai = mm4.btl_para[mm4.atk_idx].jyotai;
+        uint hp = mm4.btl_para[mm4.atk_idx].hp;
+        mm4.btl_para[mm4.atk_idx].no = (short)no;
+        mm4.Mons_Para_Set_sub(mm4.atk_idx);
+        mm4.btl_para[mm4.atk_idx].jyotai = jyotai;
+        mm4.btl_para[mm4.atk_idx].hp = hp;
         mm4.SetAtkResult(atk, 8, 1);
         break;
     }
     case 2:
-        mm4.btl_para[mm4.fad].no = (short)no;
-        mm4.Mons_Para_Set_sub(mm4.fad);
+        mm4.btl_para[mm4.trg_idx].no = (short)no;
+        mm4.Mons_Para_Set_sub(mm4.trg_idx);
         mm4.SetAtkResult(atk, 8, 1);
-        mm4.ShowBattleMessage(mm4.fad, 1, LFLAG_16);
+        mm4.ShowBattleMessage(mm4.trg_idx, 1, LFLAG_16);
         break;
     case 3:
-        mm4.btl_para[mm4.fac].no = (short)no;
-        mm4.Mons_Para_Set_sub(mm4.fac);
+        mm4.btl_para[mm4.atk_idx].no = (short)no;
+        mm4.Mons_Para_Set_sub(mm4.atk_idx);
         mm4.SetAtkResult(atk, 8, 1);
-        mm4.ShowBattleMessage(mm4.fac, 1, 128);
+        mm4.ShowBattleMessage(mm4.atk_idx, 1, 128);
         break;
     case 4:
-        mm4.btl_para[mm4.fac].no = (short)no;
-        mm4.Mons_Para_Set_sub(mm4.fac);
+        mm4.btl_para[mm4.atk_idx].no = (short)no;
+        mm4.Mons_Para_Set_sub(mm4.atk_idx);
         mm4.SetAtkResult(atk, 8, 1);
-        mm4.ShowBattleMessage(mm4.fad, 1, LFLAG_16);
+        mm4.ShowBattleMessage(mm4.trg_idx, 1, LFLAG_16);
         break;
     case 5:
     case 10:
-        atk.data2 = (short)mm4.btl_para[mm4.fad].no;
+        atk.data2 = (short)mm4.btl_para[mm4.trg_idx].no;
         mm4.mons_kodo_chg(no);
         mm4.SetAtkResult(atk, 8, 1);
         break;
     case 6:
-        atk.data2 = (short)mm4.btl_para[mm4.fad].no;
-        mm4.Mons_Para_Set_sub(mm4.fad);
+        atk.data2 = (short)mm4.btl_para[mm4.trg_idx].no;
+        mm4.Mons_Para_Set_sub(mm4.trg_idx);
         mm4.SetAtkResult(atk, 8, 1);
-        mm4.ShowBattleMessage(mm4.fad, 1, 131);
+        mm4.ShowBattleMessage(mm4.trg_idx, 1, 131);
         break;
     case 8:
-        atk.data2 = (short)mm4.btl_para[mm4.fad].no;
+        atk.data2 = (short)mm4.btl_para[mm4.trg_idx].no;
         mm4.mons_kodo_chg(no);
         mm4.SetAtkResult(atk, 8, 1);
-        mm4.btl_para[mm4.fad].act = -2;
+        mm4.btl_para[mm4.trg_idx].act = -2;
         // The target loses its turn and this status bit is cleared after its behavior set is
         // replaced.
-        mm4.btl_para[mm4.fad].jyotai &= 4294967279u;
-        mm4.btl_para[mm4.fad].btcnt = 0;
-        mm4.btl_para[mm4.fad].task_no = 7;
-        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!変身行動処理8=:" + mm4.fad);
+        mm4.btl_para[mm4.trg_idx].jyotai &= 4294967279u;
+        mm4.btl_para[mm4.trg_idx].btcnt = 0;
+        mm4.btl_para[mm4.trg_idx].task_no = 7;
+        Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!変身行動処理8=:" + mm4.trg_idx);
         break;
     case 11:
-        mm4.SetGameFlagU1(1, 2, (int)mm4.btl_para[mm4.fac].no);
+        mm4.SetGameFlagU1(1, 2, (int)mm4.btl_para[mm4.atk_idx].no);
         mm4.dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!図鑑フラグＯＮ:%d[%d][%d]\n", new object[]
         {
-            mm4.fac,
-            mm4.btl_para[mm4.fac].no,
-            mm4.GetGameFlagU1(2, (int)mm4.btl_para[mm4.fac].no)
+            mm4.atk_idx,
+            mm4.btl_para[mm4.atk_idx].no,
+            mm4.GetGameFlagU1(2, (int)mm4.btl_para[mm4.atk_idx].no)
         });
-        mm4.btl_para[mm4.fac].no = (short)no;
-        mm4.Mons_Para_Set_sub(mm4.fac);
+        mm4.btl_para[mm4.atk_idx].no = (short)no;
+        mm4.Mons_Para_Set_sub(mm4.atk_idx);
         mm4.SetAtkResult(atk, 8, 1);
         break;
     case 12:
         // Mode 12 fails (result 12) when the attacker targets itself.
-        if (mm4.fac == mm4.fad)
+        if (mm4.atk_idx == mm4.trg_idx)
         {
             mm4.SetAtkResult(atk, 12, 0);
         }
         else
         {
-            mm4.btl_para[mm4.fad].no = (short)no;
+            mm4.btl_para[mm4.trg_idx].no = (short)no;
             mm4.mons_kodo_chg(no);
             mm4.SetAtkResult(atk, 8, 1);
         }
@@ -756,8 +756,8 @@ public static void hensin_syori(SB_ATK atk, uint monsNo, int mode)
         // failed.
         if (BattleAi.CheckProcessAlive(3) == -1)
         {
-            mm4.btl_para[mm4.fac].no = (short)no;
-            mm4.Mons_Para_Set_sub(mm4.fac);
+            mm4.btl_para[mm4.atk_idx].no = (short)no;
+            mm4.Mons_Para_Set_sub(mm4.atk_idx);
             mm4.SetAtkResult(atk, 8, 1);
         }
         else
@@ -773,13 +773,13 @@ private static void AfterAttack(int index)
     int atk_no = mm4.btl_para[index].atk_no;
     if (atk_no >= 0)
     {
-        mm4.fag = (int)mm4.BTL_ATK_DATA[atk_no].atk_type;
-        switch (mm4.fag)
+        mm4.atk_kouka_type = (int)mm4.BTL_ATK_DATA[atk_no].atk_type;
+        switch (mm4.atk_kouka_type)
         {
         case 139:
             mm4.dprintf("おたけびのあと、通常攻撃 atk:%d, btl_cnt=%d\n", new object[]
             {
-                mm4.fac,
+                mm4.atk_idx,
                 mm4.cur_btcnt
             });
             // For type 0 this attack adds no extra action; only type 3 queues next_act 5.
@@ -815,12 +815,12 @@ private static void AfterAttack(int index)
                 index.ToString()
             }));
             // This attack sets the follow-up count straight from data2, and may also swap the
-            // actor's behavior set to monster data1. fad is pointed at the actor because
-            // mons_kodo_chg works on fad.
+            // actor's behavior set to monster data1. trg_idx is pointed at the actor because
+            // mons_kodo_chg works on trg_idx.
             mm4.cur_btcnt = (int)mm4.BTL_ATK_DATA[atk_no].data2;
             if (mm4.BTL_ATK_DATA[atk_no].data1 != 0u)
             {
-                mm4.fad = index;
+                mm4.trg_idx = index;
                 int id = (int)(uint)mm4.BTL_ATK_DATA[atk_no].data1;
                 mm4.mons_kodo_chg(id);
             }
@@ -893,13 +893,13 @@ private static void RedirectToRider(SB_ATK atk)
 {
     // A type 1 target passes the hit to its live rider when one exists, and the attack's target id
     // is updated to match.
-    if ((int)mm4.btl_para[mm4.fad].type == 1)
+    if ((int)mm4.btl_para[mm4.trg_idx].type == 1)
     {
-        int rider = mm4.FindRider(mm4.fad);
+        int rider = mm4.FindRider(mm4.trg_idx);
         if (rider >= 0)
         {
-            mm4.fad = rider;
-            atk.trg = mm4.btl_para[mm4.fad].id;
+            mm4.trg_idx = rider;
+            atk.trg = mm4.btl_para[mm4.trg_idx].id;
         }
     }
 }
@@ -908,19 +908,19 @@ private static void RedirectToTankIfFull(SB_ATK atk)
 {
     // Only a member with noriori 2 sends hits on to its tank; RedirectToTank does so for any
     // member who is riding.
-    if ((int)mm4.btl_para[mm4.fad].noriori == 2)
+    if ((int)mm4.btl_para[mm4.trg_idx].noriori == 2)
     {
-        mm4.fad = mm4.GetTankIndex(mm4.fad);
-        atk.trg = mm4.btl_para[mm4.fad].id;
+        mm4.trg_idx = mm4.GetTankIndex(mm4.trg_idx);
+        atk.trg = mm4.btl_para[mm4.trg_idx].id;
     }
 }
 
 private static void RedirectToTank(SB_ATK atk)
 {
-    if (mm4.btl_para[mm4.fad].noriori != 0)
+    if (mm4.btl_para[mm4.trg_idx].noriori != 0)
     {
-        mm4.fad = mm4.GetTankIndex(mm4.fad);
-        atk.trg = mm4.btl_para[mm4.fad].id;
+        mm4.trg_idx = mm4.GetTankIndex(mm4.trg_idx);
+        atk.trg = mm4.btl_para[mm4.trg_idx].id;
     }
 }
 

@@ -89,21 +89,21 @@ public partial class mm4
     
     public static int geigeki_last_check(int a)
     {
-        dprintf("迎撃最終チェック[%d],%d\n", fac, a);
-        if (btl_para[fac].geigeki != 0)
+        dprintf("迎撃最終チェック[%d],%d\n", atk_idx, a);
+        if (btl_para[atk_idx].geigeki != 0)
         {
             // geigeki_cnt is a remaining-use count; 0 means no counters are left.
-            if (btl_para[fac].geigeki_cnt >= 1)
+            if (btl_para[atk_idx].geigeki_cnt >= 1)
             {
-                int gid = btl_para[fac].geigeki;
+                int gid = btl_para[atk_idx].geigeki;
                 // A counter is allowed when the defender is the attacked unit itself, or when the
                 // counter's range value is 1.
-                if ((fad == fac) || (byte)(DATA.GEIGEKI_DATA[gid].hani) == 1)
+                if ((trg_idx == atk_idx) || (byte)(DATA.GEIGEKI_DATA[gid].hani) == 1)
                 {
                     // The counter multiplier minus the unit's counter penalty gives the chance
                     // factor, clamped at 0 so a large penalty gives 0% instead of a negative
                     // chance.
-                    int jh = geigeki_rate - btl_para[fac].geigeki_down;
+                    int jh = geigeki_rate - btl_para[atk_idx].geigeki_down;
                     if (jh < 0)
                     {
                         jh = 0;
@@ -111,17 +111,17 @@ public partial class mm4
                     // Rolls are out of 1000. For example, kakuritu 300 with jh 120 gives per =
                     // 360, a 36% chance to counter.
                     int rs = RANSU_SET2(1000);
-                    int per = DATA.GEIGEKI_DATA[gid].kakuritu[fai] * jh / 100;
+                    int per = DATA.GEIGEKI_DATA[gid].kakuritu[atk_tama_type] * jh / 100;
 
                     if (rs < per)
                     {
-                        dprintf("迎撃可[%d],%d\n", fac, a);
+                        dprintf("迎撃可[%d],%d\n", atk_idx, a);
                         return a;
                     }
                 }
             }
         }
-        dprintf("迎撃不可[%d],%d\n", fac, a);
+        dprintf("迎撃不可[%d],%d\n", atk_idx, a);
         return -1;
     }
     
@@ -331,21 +331,21 @@ public partial class mm4
                 Btl_Naibu_Syori(atk);
                 break;
             case 1:
-                // Only the first slot whose id matches atk.trg is used. If none matches, fad keeps
+                // Only the first slot whose id matches atk.trg is used. If none matches, trg_idx keeps
                 // its previous value.
                 for (int i = 0; i < 23; i++)
                 {
                     if (btl_para[i].id == atk.trg)
                     {
-                        fad = i;
+                        trg_idx = i;
                         break;
                     }
                 }
 
-                dprintf("迎撃判定！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！[%d]\n", fad);
+                dprintf("迎撃判定！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！[%d]\n", trg_idx);
 
-                fai = atk.tama_type;
-                BattleAi.CollectTargets(fad, 40, 0);
+                atk_tama_type = atk.tama_type;
+                BattleAi.CollectTargets(trg_idx, 40, 0);
                 SetAtkResult(atk, 5, 0);
 
                 // Every candidate in trg_list is scanned, but the scan skips empty entries (-1) rather
@@ -354,42 +354,42 @@ public partial class mm4
                 {
                     if (trg_list[i] != -1)
                     {
-                        fac = trg_list[i];
-                        if ((btl_para[fac].jyotai & J_KODOFUNO_FLG ) == 0)
+                        atk_idx = trg_list[i];
+                        if ((btl_para[atk_idx].jyotai & J_KODOFUNO_FLG ) == 0)
                         {//行動不能じゃない
-                            if (btl_para[fac].act != 5)
+                            if (btl_para[atk_idx].act != 5)
                             {
                                 // The counter multiplier is reset to 100 before each candidate, so
                                 // a bonus found for one unit cannot carry over to the next.
                                 geigeki_rate = 100;
-                                int slot = geigeki_set(fac);
+                                int slot = geigeki_set(atk_idx);
                                 if (slot != -1)
                                 {
                                     /* 迎撃ＯＫ */
-                                    int geigekiId = btl_para[fac].geigeki;
-                                    dprintf("タイプ別迎撃判定[%d],%d\n", fac, geigekiId);
+                                    int geigekiId = btl_para[atk_idx].geigeki;
+                                    dprintf("タイプ別迎撃判定[%d],%d\n", atk_idx, geigekiId);
                                     int bf = 0;
                                     switch (DATA.GEIGEKI_DATA[geigekiId].type)
                                     {
                                         case 0://通常迎撃
-                                            dprintf("通常迎撃[%d],%d\n", fac, geigekiId);
-                                            if (IsIdleBTLM(btl_para[fac].id, false))
+                                            dprintf("通常迎撃[%d],%d\n", atk_idx, geigekiId);
+                                            if (IsIdleBTLM(btl_para[atk_idx].id, false))
                                             {
                                                 bf = 2;
-                                                ShowBattleMessage(fac, 0, F_RARO_SECRET_MEETING);
-                                                dprintf("通常迎撃ＯＫ[%d],%d\n", fac, geigekiId);
+                                                ShowBattleMessage(atk_idx, 0, F_RARO_SECRET_MEETING);
+                                                dprintf("通常迎撃ＯＫ[%d],%d\n", atk_idx, geigekiId);
                                             }
                                             break;
                                         case 1://ガード迎撃
-                                            dprintf("ガード迎撃[%d],%d\n", fac, geigekiId);
-                                            if (btl_para[fac].guard_time == 0)
+                                            dprintf("ガード迎撃[%d],%d\n", atk_idx, geigekiId);
+                                            if (btl_para[atk_idx].guard_time == 0)
                                             {
-                                                if (IsIdleBTLM(btl_para[fac].id, false))
+                                                if (IsIdleBTLM(btl_para[atk_idx].id, false))
                                                 {
-                                                    btl_para[fac].guard_time = 70;
+                                                    btl_para[atk_idx].guard_time = 70;
                                                     bf = 2;
-                                                    ShowBattleMessage(fac, 0, 188);
-                                                    dprintf("ガード迎撃ＯＫ[%d],%d\n", fac, geigekiId);
+                                                    ShowBattleMessage(atk_idx, 0, 188);
+                                                    dprintf("ガード迎撃ＯＫ[%d],%d\n", atk_idx, geigekiId);
                                                 }
                                             }
                                             else
@@ -397,108 +397,108 @@ public partial class mm4
                                                 // A unit already guarding has its guard time
                                                 // refreshed to 70 without the idle check, and no
                                                 // animation swap is done (bf = 1).
-                                                btl_para[fac].guard_time = 70;
+                                                btl_para[atk_idx].guard_time = 70;
                                                 bf = 1;
-                                                ShowBattleMessage(fac, 0, 188);
-                                                dprintf("すでにガード中[%d],%d\n", fac, geigekiId);
+                                                ShowBattleMessage(atk_idx, 0, 188);
+                                                dprintf("すでにガード中[%d],%d\n", atk_idx, geigekiId);
                                             }
                                             break;
                                         case 2://吸い込み迎撃
-                                            dprintf("吸い込み迎撃[%d],%d\n", fac, geigekiId);
-                                            if (IsIdleBTLM(btl_para[fac].id, false))
+                                            dprintf("吸い込み迎撃[%d],%d\n", atk_idx, geigekiId);
+                                            if (IsIdleBTLM(btl_para[atk_idx].id, false))
                                             {
                                                 bf = 2;
-                                                btl_para[fac].geigeki_act = atk.atk_no;
-                                                btl_para[fac].geigeki_anime = atk.sub_act2;
-                                                btl_para[fac].atk_data0 = atk.atk_data0;
-                                                ShowBattleMessage(fac, 0, F_GOODMAN);
-                                                dprintf("吸い込み迎撃ＯＫ[%d],%d\n", fac, geigekiId);
+                                                btl_para[atk_idx].geigeki_act = atk.atk_no;
+                                                btl_para[atk_idx].geigeki_anime = atk.sub_act2;
+                                                btl_para[atk_idx].atk_data0 = atk.atk_data0;
+                                                ShowBattleMessage(atk_idx, 0, F_GOODMAN);
+                                                dprintf("吸い込み迎撃ＯＫ[%d],%d\n", atk_idx, geigekiId);
                                             }
                                             break;
                                         case 3://特別なやつ用
-                                            dprintf("特別なやつ用迎撃[%d],%d\n", fac, geigekiId);
-                                            if (extra_act_check(fac) == 0)
+                                            dprintf("特別なやつ用迎撃[%d],%d\n", atk_idx, geigekiId);
+                                            if (extra_act_check(atk_idx) == 0)
                                             {
                                                 bf = 2;
-                                                ShowBattleMessage(fac, 0, F_RARO_SECRET_MEETING);
-                                                dprintf("特別なやつ用迎撃ＯＫ[%d],%d\n", fac, geigekiId);
+                                                ShowBattleMessage(atk_idx, 0, F_RARO_SECRET_MEETING);
+                                                dprintf("特別なやつ用迎撃ＯＫ[%d],%d\n", atk_idx, geigekiId);
                                             }
                                             break;
                                     }
 
                                     if (bf == 2)
                                     {
-                                        ushort sub_act2 = btl_para[fac].sub_act2;
-                                        byte trg_id = btl_para[fac].trg_id;
-                                        byte atk_hani = btl_para[fac].atk_hani;
-                                        byte act_zokusei = btl_para[fac].act_zokusei;
-                                        short sa = btl_para[fac].sub_act1;
-                                        byte voice = btl_para[fac].voice;
+                                        ushort sub_act2 = btl_para[atk_idx].sub_act2;
+                                        byte trg_id = btl_para[atk_idx].trg_id;
+                                        byte atk_hani = btl_para[atk_idx].atk_hani;
+                                        byte act_zokusei = btl_para[atk_idx].act_zokusei;
+                                        short sa = btl_para[atk_idx].sub_act1;
+                                        byte voice = btl_para[atk_idx].voice;
 
                                         // Voice is cleared only while the counter animation is
                                         // prepared; the saved value is written back below.
-                                        btl_para[fac].voice = 0x00;
+                                        btl_para[atk_idx].voice = 0x00;
 
-                                        btl_para[fac].act_zokusei = (byte)DATA.GEIGEKI_DATA[geigekiId].zokusei;
+                                        btl_para[atk_idx].act_zokusei = (byte)DATA.GEIGEKI_DATA[geigekiId].zokusei;
 
-                                        switch (btl_para[fac].act_zokusei)
+                                        switch (btl_para[atk_idx].act_zokusei)
                                         {
                                             case (byte)ZOKUSEI.MON:
-                                                btl_para[fac].sub_act1 = DATA.GEIGEKI_DATA[geigekiId].act;
+                                                btl_para[atk_idx].sub_act1 = DATA.GEIGEKI_DATA[geigekiId].act;
                                                 // A count of 255 marks an unlimited counter:
                                                 // geigeki_set_sub1 sets 255 for equipment counters,
                                                 // so only counters with a finite count are spent
                                                 // here.
-                                                if (btl_para[fac].geigeki_cnt != 255)
+                                                if (btl_para[atk_idx].geigeki_cnt != 255)
                                                 {
-                                                    btl_para[fac].geigeki_cnt -= 1;
+                                                    btl_para[atk_idx].geigeki_cnt -= 1;
                                                 }
                                                 break;
                                             case (byte)ZOKUSEI.SYU:
-                                                btl_para[fac].sub_act1 = (short)slot;
+                                                btl_para[atk_idx].sub_act1 = (short)slot;
                                                 break;
                                             case (byte)ZOKUSEI.HANE:
-                                                btl_para[fac].sub_act1 = (short)slot;
+                                                btl_para[atk_idx].sub_act1 = (short)slot;
                                                 break;
                                             case (byte)ZOKUSEI.MICHI:
-                                                btl_para[fac].sub_act1 = 0;
+                                                btl_para[atk_idx].sub_act1 = 0;
                                                 break;
                                         }
 
-                                        btl_para[fac].sub_act2 = DATA.GEIGEKI_DATA[geigekiId].anime;//迎撃専用アニメ
+                                        btl_para[atk_idx].sub_act2 = DATA.GEIGEKI_DATA[geigekiId].anime;//迎撃専用アニメ
 
-                                        if (btl_para[fac].act_zokusei == (byte)ZOKUSEI.HANE)
+                                        if (btl_para[atk_idx].act_zokusei == (byte)ZOKUSEI.HANE)
                                         {
-                                            switch (btl_para[fac].sub_act2)
+                                            switch (btl_para[atk_idx].sub_act2)
                                             {
                                                 case 366:
                                                 case 367:
                                                 case 349:
                                                     // SB_PARA is assigned into a local here; if it is a
                                                     // struct, the write to so.sub_act2 never reaches
-                                                    // btl_para[fac], so the weapon animation is not
+                                                    // btl_para[atk_idx], so the weapon animation is not
                                                     // applied through this path.
-                                                    SB_PARA so = btl_para[fac];
+                                                    SB_PARA so = btl_para[atk_idx];
                                                     valnetor.GDChara bn = new valnetor.GDChara(so.no);
-                                                    int bm = bn.Weapon[btl_para[fac].sub_act1];
+                                                    int bm = bn.Weapon[btl_para[atk_idx].sub_act1];
                                                     GDCItemData weapon = new GDCItemData(buki_check(bm));
                                                     NN_ASSERT(weapon.IsSM_BUKI());
                                                     so.sub_act2 = weapon.GetSM_BUKI().anime;
                                                     break;
                                             }
                                         }
-                                        btl_para[fac].trg_id = (byte)atk.data2;
-                                        btl_para[fac].atk_hani = 40;
-                                        anime_set(fac, 0, 0);
+                                        btl_para[atk_idx].trg_id = (byte)atk.data2;
+                                        btl_para[atk_idx].atk_hani = 40;
+                                        anime_set(atk_idx, 0, 0);
 
                                         //全部ここに戻してね
-                                        btl_para[fac].act_zokusei = act_zokusei;
-                                        btl_para[fac].sub_act1 = sa;
-                                        btl_para[fac].sub_act2 = sub_act2;
-                                        btl_para[fac].trg_id = trg_id;
-                                        btl_para[fac].atk_hani = atk_hani;
+                                        btl_para[atk_idx].act_zokusei = act_zokusei;
+                                        btl_para[atk_idx].sub_act1 = sa;
+                                        btl_para[atk_idx].sub_act2 = sub_act2;
+                                        btl_para[atk_idx].trg_id = trg_id;
+                                        btl_para[atk_idx].atk_hani = atk_hani;
 
-                                        btl_para[fac].voice = voice;
+                                        btl_para[atk_idx].voice = voice;
                                     }
 
                                     // bf is 1 when the unit was already guarding and 2 when a new
@@ -506,8 +506,8 @@ public partial class mm4
                                     // most one unit counters each attack.
                                     if (bf != 0)
                                     {
-                                        SetAtkResult(atk, 5, (short)btl_para[fac].id);
-                                        dprintf("！！！！！！！！！！！！！！！！迎撃行動発注[%d],%d\n", fac, btl_para[fac].id);
+                                        SetAtkResult(atk, 5, (short)btl_para[atk_idx].id);
+                                        dprintf("！！！！！！！！！！！！！！！！迎撃行動発注[%d],%d\n", atk_idx, btl_para[atk_idx].id);
                                         // This break only leaves the scan over trg_list; it does not
                                         // leave the outer switch.
                                         break;
@@ -524,13 +524,13 @@ public partial class mm4
                 {
                     if (btl_para[i].id == atk.data2)
                     {
-                        fad = i;
+                        trg_idx = i;
                         break;
                     }
                 }
                 // The damage is scaled by the target's attribute resistance at index 2, so a value
                 // of 50 halves it.
-                fae = atk.data1 * btl_para[fad].zokusei[2] / 100;
+                atk_dmg = atk.data1 * btl_para[trg_idx].zokusei[2] / 100;
                 HP_genzan(atk, 0, 0, 0);
                 break;
         }
@@ -584,7 +584,7 @@ public partial class mm4
             int h = RANSU_SET(100);
             if (h < 45)
             {
-                fap = command;
+                konran_act_mode = command;
             }
         }
     }
@@ -594,25 +594,25 @@ public partial class mm4
         AttackDamageCalc(100, 0, 0);
         // A hit that would be lethal is tripled and flagged in fbb, so AI target selection favours
         // kills.
-        if (btl_para[fad].hp < fae)
+        if (btl_para[trg_idx].hp < atk_dmg)
         {//確定
-            fae *= 3;
+            atk_dmg *= 3;
             fbb = 1;
         }
-        // Targets with defence type 5 have damage multiplied by ten, and at least faj is used
-        // (faj*10 when fah is 0).
-        if (btl_para[fad].syubi_type == 5)
+        // Targets with defence type 5 have damage multiplied by ten, and at least atk_power is used
+        // (atk_power*10 when atk_zokusei is 0).
+        if (btl_para[trg_idx].syubi_type == 5)
         {
-            fae *= 10;
-            if (fae < faj)
+            atk_dmg *= 10;
+            if (atk_dmg < atk_power)
             {
-                if (fah == 0)
+                if (atk_zokusei == 0)
                 {
-                    fae = faj * 10;
+                    atk_dmg = atk_power * 10;
                 }
                 else
                 {
-                    fae = faj;
+                    atk_dmg = atk_power;
                 }
             }
         }
@@ -621,7 +621,7 @@ public partial class mm4
     static int EstimateTargetDamage(int target)
     {
         int y = 0, total = 0, max = 0;
-        faq = -1;
+        max_dmg_trg = -1;
         switch (target)
         {
             case 1:
@@ -667,20 +667,20 @@ public partial class mm4
             case 50:
             case 51:
             case 56:
-                // These are area-effect actions: damage is summed over all targets, and faq ends
+                // These are area-effect actions: damage is summed over all targets, and max_dmg_trg ends
                 // up as the target with the highest single damage. The loop stops at the first -1
                 // in trg_list.
                 for (; trg_list[y] != -1; y++)
                 {
-                    fad = trg_list[y];
+                    trg_idx = trg_list[y];
                     EstimateDamage();
 
-                    total += fae;
+                    total += atk_dmg;
 
-                    if (fae > max)
+                    if (atk_dmg > max)
                     {
-                        max = fae;
-                        faq = (sbyte)fad;
+                        max = atk_dmg;
+                        max_dmg_trg = (sbyte)trg_idx;
                     }
                 }
                 break;
@@ -692,15 +692,15 @@ public partial class mm4
             case 60:
                 for (; trg_list[y] != -1; y++)
                 {
-                    fad = trg_list[y];
+                    trg_idx = trg_list[y];
                     EstimateDamage();
 
                     // For a single-target action the total is just the best single damage.
-                    if (fae > max)
+                    if (atk_dmg > max)
                     {
-                        max = fae;
+                        max = atk_dmg;
                         total = max;
-                        faq = (sbyte)fad;
+                        max_dmg_trg = (sbyte)trg_idx;
                     }
                 }
                 break;
@@ -716,7 +716,7 @@ public partial class mm4
         dprintf("ひんしキャラサーチ[%d]！！！！\n", start);
         int[] abc = new int[23];
         byte index = 0;
-        byte grp = btl_para[fac].grp;
+        byte grp = btl_para[atk_idx].grp;
         int limit = 23;
         // A nonzero start checks that one slot only; 0 scans all 23 slots.
         if (start != 0)
@@ -766,7 +766,7 @@ public partial class mm4
     {
         int[] abd = new int[23];
         byte index = 0;
-        byte grp = btl_para[fac].grp;
+        byte grp = btl_para[atk_idx].grp;
         int limit = 23;
         if (start != 0)
         {
@@ -797,7 +797,7 @@ public partial class mm4
     
     static int GetMaxAttackData()
     {
-        byte grp = btl_para[fac].grp;
+        byte grp = btl_para[atk_idx].grp;
 
         int fee = 0;
         for (int i = 0; i < 23; i++)
@@ -866,7 +866,7 @@ public partial class mm4
 
         // Mode 33 for ࡏ is called before reading trg_list, because this function relies on the list it
         // fills.
-        BattleAi.CollectTargetsFor(fac, 33);
+        BattleAi.CollectTargetsFor(atk_idx, 33);
 
         for (int i = 0; i < 23; i++)
         {
@@ -892,7 +892,7 @@ public partial class mm4
     
     static int FindNearTarget()
     {
-        BattleAi.CollectTargetsFor(fac, 33);
+        BattleAi.CollectTargetsFor(atk_idx, 33);
 
         for (int i = 0; i < 23; i++)
         {
@@ -974,25 +974,25 @@ public partial class mm4
             case (byte)PARA_TYPE.JINKAN:
             case (byte)PARA_TYPE.CAR_TEN:
             case (byte)PARA_TYPE.CAR_STEP:
-                fap = btl_para[no].chinou;/* 能力が設定されていれば */
+                konran_act_mode = btl_para[no].chinou;/* 能力が設定されていれば */
                 SetCommandByChance(no, 7);
                 // Confusion (bit 128) always forces command 5, overriding both the ability and the
                 // random command.
                 if ((btl_para[no].jyotai & 128) != 0)
                 {/* 混乱状態になっていれば */
-                    fap = 5;
+                    konran_act_mode = 5;
                 }
                 break;
             case (byte)PARA_TYPE.MONSTER:
-                fap = -1;
+                konran_act_mode = -1;
                 SetCommandByChance(no, 8);
                 break;
             case (byte)PARA_TYPE.PLAYER:
-                fap = 9;
+                konran_act_mode = 9;
                 break;
         }
 
-        switch (fap)
+        switch (konran_act_mode)
         {
             case 5:
             case 6:
@@ -1088,9 +1088,9 @@ public partial class mm4
         if (BTL_ACT_DATA[sentakuAnime].ActMsg() != null)
         {
             /* メッセージ */
-            fab.btl_para_idx = (byte)temp;
-            fab.type = btl_para[temp].type;
-            fab.itemId = (ushort)itemNo;
+            btlmsg_work.btl_para_idx = (byte)temp;
+            btlmsg_work.type = btl_para[temp].type;
+            btlmsg_work.itemId = (ushort)itemNo;
             ShowActMessage((ushort)sentakuAnime);
         }
 

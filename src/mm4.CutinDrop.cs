@@ -428,7 +428,7 @@ public partial class mm4
 
     public static int GetGold()
     {
-        float num = fao;
+        float num = btl_gold_total;
         float num2 = (float)gold_get_hosei + (float)UserWork.LoveMachineKouka();
         num *= (100f + num2) / 100f;
         return GL.m_map.GetGold((int)num);

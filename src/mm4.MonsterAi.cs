@@ -1643,8 +1643,8 @@ public partial class mm4
 
 	private static void ࢩ(int index, int command, byte attribute)
 	{
-		fab.btl_para_idx = (byte)index;
-		fab.type = btl_para[index].type;
+		btlmsg_work.btl_para_idx = (byte)index;
+		btlmsg_work.type = btl_para[index].type;
 		ShowActMessage((ushort)command);
 		// While riding, command 59 with attribute 15 is first aimed from the rider itself. After
 		// that, the vehicle entry takes over the command and copies sub_act1.

@@ -69,11 +69,11 @@ public partial class mm4
 
   public static void mons_kira_syori(SB_ATK atk)
   {
-    // The kira number is taken from fal and applied to the fad slot; both must already be set
+    // The kira number is taken from atk_data1 and applied to the trg_idx slot; both must already be set
     // before this runs, and atk is not read.
-    btl_para[fad].kira = (byte) fal;
-    dprintf("キラ化№ %d\n", new object[] { btl_para[fad].kira });
-    mm4.kira_data_set(fad, (int) (ushort) fal);
+    btl_para[trg_idx].kira = (byte) atk_data1;
+    dprintf("キラ化№ %d\n", new object[] { btl_para[trg_idx].kira });
+    mm4.kira_data_set(trg_idx, (int) (ushort) atk_data1);
   }
 
   /// <summary>
@@ -852,7 +852,7 @@ public partial class mm4
 
   private static void RollRandom200()
   {
-    mm4.faa = mm4.RANSU_SET(200) + 1;
+    mm4.nakama_kisu_count = mm4.RANSU_SET(200) + 1;
   }
 
   internal static void ShuffleOrder(int count)

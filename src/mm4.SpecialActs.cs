@@ -35,7 +35,7 @@ public partial class mm4
 			// Case 4 fails outright off the field map, setting data1 to 0 without summoning.
 			if (!is_fieldmap())
 			{
-				ShowBattleMessage(fac, 1, 18);
+				ShowBattleMessage(atk_idx, 1, 18);
 				a.zokusei = 6;
 				a.data1 = 0;
 				return;
@@ -53,7 +53,7 @@ public partial class mm4
 		// A zero c means the caller's own species is summoned.
 		if (c == 0U)
 		{
-			f = btl_para[fac].no;
+			f = btl_para[atk_idx].no;
 		}
 		else
 		{
@@ -72,27 +72,27 @@ public partial class mm4
 				dprintf("成功=%d,%d,%d\n", (int)m, (int)(uint)i, (int)(uint)g);
 				byte r = (byte)0;
 				IsSpanMonster((ushort)f, m, (byte)0, ref r, a, -1, null, false);
-				fad = (int)r;
+				trg_idx = (int)r;
 				// Kind 6 pushes each new arrival into the turn order straight away.
 				if (b == 6)
 				{
-					jyunban_warikomi((int)fad);
+					jyunban_warikomi((int)trg_idx);
 				}
 				// Zero in column 0 picks message 116 or 117 by whether the species is a leader.
 				if ((int)e[b][0] == 0)
 				{
 					if ((int)new GDCMonData(f).Toujyou_type == 1)
 					{
-						ShowBattleMessage((int)fad, 0, (int)(uint)116);
+						ShowBattleMessage((int)trg_idx, 0, (int)(uint)116);
 					}
 					else
 					{
-						ShowBattleMessage((int)fad, 0, (int)(uint)117);
+						ShowBattleMessage((int)trg_idx, 0, (int)(uint)117);
 					}
 				}
 				else
 				{
-					ShowBattleMessage((int)fad, 0, (int)e[b][0]);
+					ShowBattleMessage((int)trg_idx, 0, (int)e[b][0]);
 				}
 			}
 		}
@@ -106,11 +106,11 @@ public partial class mm4
 		}
 		else
 		{
-			dprintf("失敗=%d,%d,%d\n", (int)d, (int)(uint)fac, (int)e[b][0]);
+			dprintf("失敗=%d,%d,%d\n", (int)d, (int)(uint)atk_idx, (int)e[b][0]);
 			if ((int)e[b][0] == 0)
 			{
 				dprintf("失敗メッセージ表示=%d\n", (int)e[b][0]);
-				ShowBattleMessage(fac, 1, (int)(uint)118);
+				ShowBattleMessage(atk_idx, 1, (int)(uint)118);
 			}
 			a.data1 = (int)0;
 		}
@@ -149,7 +149,7 @@ public partial class mm4
 				{
 					mons_in((ushort)c[d], (byte)1);
 				}
-				ShowBattleMessage(fad, 0, (int)(uint)181);
+				ShowBattleMessage(trg_idx, 0, (int)(uint)181);
 			}
 		}
 		SetAtkResult(atk, (int)12, (int)1);
@@ -169,12 +169,12 @@ public partial class mm4
 		};
 		dprintf(
 			"！！！！！！！！！！！！！！！奇襲追加:%d,%d,%d\n",
-			(int)fac,
+			(int)atk_idx,
 			(int)a,
 			(int)kind);
 		if (a == 0U)
 		{
-			b = btl_para[fac].no;
+			b = btl_para[atk_idx].no;
 		}
 		else
 		{
@@ -192,7 +192,7 @@ public partial class mm4
 				{
 					// hikisu is a byte, so repeated additions wrap past 255.
 					DATA.mons[f].hikisu += (byte)((int)e);
-					dprintf("奇襲追加セット:%d,%d,%d\n", (int)fac, (int)a, (int)kind);
+					dprintf("奇襲追加セット:%d,%d,%d\n", (int)atk_idx, (int)a, (int)kind);
 					break;
 				}
 			}
@@ -201,7 +201,7 @@ public partial class mm4
 				DATA.mons[f].no = (ushort)b;
 				DATA.mons[f].hikisu = (byte)((int)e);
 				DATA.mons[f].zokusei = (byte)((int)d);
-				dprintf("奇襲追加セット:%d,%d,%d\n", (int)fac, (int)a, (int)kind);
+				dprintf("奇襲追加セット:%d,%d,%d\n", (int)atk_idx, (int)a, (int)kind);
 				break;
 			}
 		}
@@ -209,8 +209,8 @@ public partial class mm4
 	}
 	public static void neraituke_syori(SB_ATK atk)
 	{
-		MOVE_TURN_SET_RATIO(fac, (int)54);
-		// Every valid entry (0..22) of trg_list is pointed at fad as its next target.
+		MOVE_TURN_SET_RATIO(atk_idx, (int)54);
+		// Every valid entry (0..22) of trg_list is pointed at trg_idx as its next target.
 		for (int a = 0; a < 23; a++)
 		{
 			int b = trg_list[a];
@@ -218,7 +218,7 @@ public partial class mm4
 			{
 				if (b < 23)
 				{
-					btl_para[b].next_trg = (sbyte)fad;
+					btl_para[b].next_trg = (sbyte)trg_idx;
 				}
 			}
 		}
@@ -226,12 +226,12 @@ public partial class mm4
 	}
 	public static void gurd_syori(SB_ATK a)
 	{
-		btl_para[fac].flg2 |= (byte)1;
+		btl_para[atk_idx].flg2 |= (byte)1;
 		SetAtkResult(a, (int)12, (int)1);
 	}
 	public static void act_msg_syori(int a)
 	{
-		ShowBattleMessage(fac, 1, (int)((uint)a));
+		ShowBattleMessage(atk_idx, 1, (int)((uint)a));
 	}
 	public static void jyunban_henkou(
 		SB_ATK a,
@@ -245,14 +245,14 @@ public partial class mm4
 		switch (mode)
 		{
 		case 0U:
-			g = btl_para[fac].no;
+			g = btl_para[atk_idx].no;
 			i = 0;
 			break;
 		case 1U:
 			i = 1;
 			break;
 		case 2U:
-			g = btl_para[fac].no;
+			g = btl_para[atk_idx].no;
 			i = 2;
 			break;
 		case 3U:
@@ -292,7 +292,7 @@ public partial class mm4
 									btl_para[f].next_act = b;
 									if (i == 2)
 									{
-										btl_para[f].next_trg = (sbyte)fac;
+										btl_para[f].next_trg = (sbyte)atk_idx;
 									}
 								}
 							}
@@ -330,11 +330,11 @@ public partial class mm4
 		case 3U:
 			break;
 		case 2U:
-			btl_para[fac].next_trg = -1;
-			btl_para[fac].act = -2;
+			btl_para[atk_idx].next_trg = -1;
+			btl_para[atk_idx].act = -2;
 			break;
 		default:
-			btl_para[fac].act = -2;
+			btl_para[atk_idx].act = -2;
 			break;
 		}
 		// Only modes 0 and 1 have a message; m holds exactly two entries, so larger modes must not
@@ -357,11 +357,11 @@ public partial class mm4
 		// When data2 is 2, nothing is drained or healed.
 		if ((int)atk.data2 != 2)
 		{
-			fad = fac;
+			trg_idx = atk_idx;
 			HP_kaifuku(
 				atk,
-				fae,
-				(int)MON_TYPE_DATA[(int)btl_para[fad].syuzoku],
+				atk_dmg,
+				(int)MON_TYPE_DATA[(int)btl_para[trg_idx].syuzoku],
 				(int)0);
 			atk.zokusei = (byte)1;
 		}
@@ -374,40 +374,40 @@ public partial class mm4
 	}
 	public static void copy_syori()
 	{
-		SB_PARA a = btl_para[fad];
+		SB_PARA a = btl_para[trg_idx];
 		// Only a target of type 0 is copied; any other type leaves the attacker unchanged.
 		if (a.type == 0)
 		{
-			btl_para[fac].type = (byte)4;
+			btl_para[atk_idx].type = (byte)4;
 			// The attacker's own number is kept in pic1 before no is overwritten with the
 			// target's.
-			btl_para[fac].pic1 = (ushort)btl_para[fac].no;
-			btl_para[fac].no = a.no;
-			btl_para[fac].job = a.job;
-			btl_para[fac].turn = (byte)0;
-			btl_para[fac].syubi_type = (byte)0;
-			btl_para[fac].lv = a.lv;
+			btl_para[atk_idx].pic1 = (ushort)btl_para[atk_idx].no;
+			btl_para[atk_idx].no = a.no;
+			btl_para[atk_idx].job = a.job;
+			btl_para[atk_idx].turn = (byte)0;
+			btl_para[atk_idx].syubi_type = (byte)0;
+			btl_para[atk_idx].lv = a.lv;
 			// HP is raised only when below a fifth of the target's HP plus one, and hp_max is
 			// copied only in that case; e.g. target hp 250 gives a floor of 51.
-			if (btl_para[fac].hp < a.hp / 5U + 1U)
+			if (btl_para[atk_idx].hp < a.hp / 5U + 1U)
 			{
-				btl_para[fac].hp = a.hp / 5U + 1U;
-				btl_para[fac].hp_max = a.hp_max;
+				btl_para[atk_idx].hp = a.hp / 5U + 1U;
+				btl_para[atk_idx].hp_max = a.hp_max;
 			}
 			// Attack is doubled in a ushort cast, so a source value above 32767 wraps around.
-			btl_para[fac].kougeki = (ushort)
+			btl_para[atk_idx].kougeki = (ushort)
 				((int)a.kougeki * 2);
-			btl_para[fac].syubi = a.syubi;
-			btl_para[fac].meicyu = a.meicyu;
-			btl_para[fac].kaihi = a.kaihi;
-			btl_para[fac].subayasa = a.subayasa;
-			btl_para[fac].dmg_ritu = (byte)100;
-			btl_para[fac].chinou = (sbyte)1;
-			btl_para[fac].kodo_ptn = (byte)0;
-			btl_para[fac].syuuri = (byte)0;
-			btl_para[fac].geigeki = (byte)0;
-			btl_para[fac].syori_no = (byte)((int)a.syori_no);
-			btl_para[fac].next_trg = (sbyte)-1;
+			btl_para[atk_idx].syubi = a.syubi;
+			btl_para[atk_idx].meicyu = a.meicyu;
+			btl_para[atk_idx].kaihi = a.kaihi;
+			btl_para[atk_idx].subayasa = a.subayasa;
+			btl_para[atk_idx].dmg_ritu = (byte)100;
+			btl_para[atk_idx].chinou = (sbyte)1;
+			btl_para[atk_idx].kodo_ptn = (byte)0;
+			btl_para[atk_idx].syuuri = (byte)0;
+			btl_para[atk_idx].geigeki = (byte)0;
+			btl_para[atk_idx].syori_no = (byte)((int)a.syori_no);
+			btl_para[atk_idx].next_trg = (sbyte)-1;
 		}
 	}
 	public static void pc_hensin_syori(
@@ -416,27 +416,27 @@ public partial class mm4
 	{
 		SB_CENTER_SET(atk);
 		SB_ANIME_SET(atk);
-		btl_para[fad].up_ritu[0] = (ushort)fal;
-		int b = fam;
-		// Turn count is fam plus a random amount scaled by level/8+1, capped at 99 to fit the
+		btl_para[trg_idx].up_ritu[0] = (ushort)atk_data1;
+		int b = atk_data2;
+		// Turn count is atk_data2 plus a random amount scaled by level/8+1, capped at 99 to fit the
 		// sbyte.
-		b += (int)RANSU_SET2((int)((int)btl_para[fad].lv / 8 + 1));
+		b += (int)RANSU_SET2((int)((int)btl_para[trg_idx].lv / 8 + 1));
 		if (b > 99)
 		{
 			b = 99;
 		}
-		btl_para[fad].up_turn[0] = (sbyte)((int)b);
+		btl_para[trg_idx].up_turn[0] = (sbyte)((int)b);
 		if (a == 8)
 		{
-			btl_para[fad].geigeki = (byte)27;
+			btl_para[trg_idx].geigeki = (byte)27;
 		}
 		else
 		{
-			btl_para[fad].geigeki = (byte)33;
+			btl_para[trg_idx].geigeki = (byte)33;
 		}
 		// A count of 255 is stored in geigeki_cnt.
-		btl_para[fad].geigeki_cnt = (byte)255;
-		HP_kaifuku(atk, (int)btl_para[fad].hp_max, (int)1, (int)0);
+		btl_para[trg_idx].geigeki_cnt = (byte)255;
+		HP_kaifuku(atk, (int)btl_para[trg_idx].hp_max, (int)1, (int)0);
 		jyoutai_henka(atk, a, (int)100, (int)1);
 	}
 	public static void nugu_syori(
@@ -530,15 +530,15 @@ public partial class mm4
 	/// </summary>
 	public static void SB_CENTER_SET(SB_ATK atk)
 	{
-		fad = fac;
-		atk.trg = btl_para[fac].id;
+		trg_idx = atk_idx;
+		atk.trg = btl_para[atk_idx].id;
 	}
 	/// <summary>
 	/// The animation of the attack is the one the user was given for this action.
 	/// </summary>
 	public static void SB_ANIME_SET(SB_ATK atk)
 	{
-		atk.sub_act2 = btl_para[fac].sub_act2;
+		atk.sub_act2 = btl_para[atk_idx].sub_act2;
 		SetAtkResult(atk, 12, 1);
 	}
 }

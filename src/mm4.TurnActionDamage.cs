@@ -919,20 +919,20 @@ public partial class mm4
     /// </summary>
     private static void RaceDamageBonus()
     {
-        if (btl_para[fad].syuzoku == 10)
+        if (btl_para[trg_idx].syuzoku == 10)
         {
-            if (fae <= 0)
+            if (atk_dmg <= 0)
             {
-                fae = 2;
+                atk_dmg = 2;
                 return;
             }
-            fae = fae * 250 / 100;
+            atk_dmg = atk_dmg * 250 / 100;
         }
     }
 
     /// <summary>
-    /// Final hit and damage step. fah selects the element and indexes zokuseiFlag, so it must be 0
-    /// to 8. The result goes to fae.
+    /// Final hit and damage step. atk_zokusei selects the element and indexes zokuseiFlag, so it must be 0
+    /// to 8. The result goes to atk_dmg.
     /// </summary>
     private static void CalcHitDamage(int damage, int hit, int evade)
     {
@@ -949,17 +949,17 @@ public partial class mm4
             0
         };
         // A status bit on the attacker halves its hit value before anything else.
-        if ((btl_para[fac].jyotai & 65536U) != 0U)
+        if ((btl_para[atk_idx].jyotai & 65536U) != 0U)
         {
             hit /= 2;
         }
-        switch (btl_para[fac].type)
+        switch (btl_para[atk_idx].type)
         {
             case 3:
             case 4:
             case 5:
                 // For types 3 to 5, enmaku_hosei2 lowers hit, with a floor of 0.
-                hit -= (int)btl_para[fac].enmaku_hosei2;
+                hit -= (int)btl_para[atk_idx].enmaku_hosei2;
                 if (hit < 0)
                 {
                     hit = 0;
@@ -1001,8 +1001,8 @@ public partial class mm4
         {
             damage
         });
-        // When fah is 1 and a status bit is set on the defender, damage is doubled.
-        if (fah == 1 && (btl_para[fad].jyotai & 536870912U) != 0U)
+        // When atk_zokusei is 1 and a status bit is set on the defender, damage is doubled.
+        if (atk_zokusei == 1 && (btl_para[trg_idx].jyotai & 536870912U) != 0U)
         {
             damage *= 2;
             dprintf("ガソリン補正:%d\n", new object[]
@@ -1012,7 +1012,7 @@ public partial class mm4
         }
         // When the attacker has the flag bit for this element, damage is doubled. Elements 0, 7
         // and 8 map to 0 and are never doubled.
-        if ((btl_para[fac].flg1 & zokuseiFlag[fah]) != 0)
+        if ((btl_para[atk_idx].flg1 & zokuseiFlag[atk_zokusei]) != 0)
         {
             damage *= 2;
             dprintf("属性倍増補正:%d\n", new object[]
@@ -1022,26 +1022,26 @@ public partial class mm4
         }
         if (damage <= 0)
         {
-            fae = 0;
+            atk_dmg = 0;
         }
         else
         {
             // The defender's resistance for this element is a percentage. 0 cancels the damage,
             // and values over 100 raise it. For example, 140*50/100 = 70.
-            int resist = (int)btl_para[fad].zokusei[fah];
-            fae = damage * resist / 100;
+            int resist = (int)btl_para[trg_idx].zokusei[atk_zokusei];
+            atk_dmg = damage * resist / 100;
             dprintf("属性計算: (%d*%d)/100=%d\n", new object[]
             {
                 damage,
                 resist,
-                fae
+                atk_dmg
             });
         }
         // Guard cancels all damage. This happens after the other steps, so their debug output
         // still runs.
-        if (btl_para[fad].guard_time != 0)
+        if (btl_para[trg_idx].guard_time != 0)
         {
-            fae = 0;
+            atk_dmg = 0;
             dprintf("ガード補正:%d\n", new object[]
             {
                 damage
@@ -1093,14 +1093,14 @@ public partial class mm4
 
     private static void FixedDamageCalc(int min, int max)
     {
-        int damage = mm4.teisu_keisan(min, max) + (int)btl_para[fac].teisu_dmg_hosei;
-        CalcHitDamage(damage, (int)(btl_para[fac].meicyu + btl_para[fac].meicyu2), mm4.kaihi_set(fad));
+        int damage = mm4.teisu_keisan(min, max) + (int)btl_para[atk_idx].teisu_dmg_hosei;
+        CalcHitDamage(damage, (int)(btl_para[atk_idx].meicyu + btl_para[atk_idx].meicyu2), mm4.kaihi_set(trg_idx));
     }
 
     /// <summary>
     /// Normal attack damage. rate is a percentage scale on the final damage. critical is the
     /// critical chance out of 100, where -1 means take the attacker's default. A nonzero evadeRate
-    /// scales the defender's evasion as a percentage. The result is left in fae through
+    /// scales the defender's evasion as a percentage. The result is left in atk_dmg through
     /// CalcHitDamage.
     /// </summary>
     internal static void AttackDamageCalc(int rate, int critical, int evadeRate)
@@ -1125,36 +1125,36 @@ public partial class mm4
             3,
             3
         };
-        int hitRate = (int)(btl_para[fac].meicyu + btl_para[fac].meicyu2);
+        int hitRate = (int)(btl_para[atk_idx].meicyu + btl_para[atk_idx].meicyu2);
         int damage;
-        switch (btl_para[fac].type)
+        switch (btl_para[atk_idx].type)
         {
             case 3:
             case 4:
             case 5:
                 // Types 3 to 5 use attack power as it stands, and all other types get 125%. For
-                // example, with faj = 80 a non-monster gets 80*125/100 = 100. This value is used
+                // example, with atk_power = 80 a non-monster gets 80*125/100 = 100. This value is used
                 // only when the hit is critical, because the non-critical path recomputes damage
                 // further down.
-                damage = faj;
+                damage = atk_power;
                 dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!会心攻撃力M:%d[%d]\n", new object[]
                 {
-                    fac,
+                    atk_idx,
                     damage
                 });
                 break;
             default:
-                damage = faj * 125 / 100;
+                damage = atk_power * 125 / 100;
                 dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!会心攻撃力P:%d[%d]\n", new object[]
                 {
-                    fac,
+                    atk_idx,
                     damage
                 });
                 break;
         }
         if (critical == -1)
         {
-            switch (btl_para[fac].type)
+            switch (btl_para[atk_idx].type)
             {
                 case 3:
                 case 4:
@@ -1162,56 +1162,56 @@ public partial class mm4
                     critical = 0;
                     break;
                 default:
-                    critical = (int)fak;
+                    critical = (int)atk_kaisin;
                     break;
             }
         }
         // The chance before any bonuses, kept so that the 85 cap below can never push the chance
         // under the caller's own value.
         int baseCritical = critical;
-        if ((btl_para[fac].flg2 & 4) != 0)
+        if ((btl_para[atk_idx].flg2 & 4) != 0)
         {
-            critical *= (int)btl_para[fac].kaisin3;
+            critical *= (int)btl_para[atk_idx].kaisin3;
         }
-        if (btl_para[fac].part_hakai != 0)
+        if (btl_para[atk_idx].part_hakai != 0)
         {
             dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!ウィークショット:%d[%d]\n", new object[]
             {
-                fac,
-                (int)btl_para[fac].part_hakai
+                atk_idx,
+                (int)btl_para[atk_idx].part_hakai
             });
             // If the part-break flag is set, kaisin2 is added only against targets whose
             // MON_TYPE_DATA has bit 2 set. Against other targets only kaisin1 is added.
-            if ((MON_TYPE_DATA[(int)btl_para[fad].syuzoku] & 2) != 0)
+            if ((MON_TYPE_DATA[(int)btl_para[trg_idx].syuzoku] & 2) != 0)
             {
-                critical = critical + (int)btl_para[fac].kaisin1 + (int)btl_para[fac].kaisin2;
+                critical = critical + (int)btl_para[atk_idx].kaisin1 + (int)btl_para[atk_idx].kaisin2;
                 dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!ウィークショット対象機械:%d[%d]\n", new object[]
                 {
-                    fac,
+                    atk_idx,
                     critical
                 });
             }
             else
             {
-                critical += (int)btl_para[fac].kaisin1;
+                critical += (int)btl_para[atk_idx].kaisin1;
                 dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!ウィークショット対象機械でない:%d[%d]\n", new object[]
                 {
-                    fac,
+                    atk_idx,
                     critical
                 });
             }
         }
         else
         {
-            critical = critical + (int)btl_para[fac].kaisin1 + (int)btl_para[fac].kaisin2;
+            critical = critical + (int)btl_para[atk_idx].kaisin1 + (int)btl_para[atk_idx].kaisin2;
             dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!ノーマルショット:%d[%d]会心[%d]\n", new object[]
             {
-                fac,
-                (int)btl_para[fac].part_hakai,
+                atk_idx,
+                (int)btl_para[atk_idx].part_hakai,
                 critical
             });
         }
-        switch (btl_para[fac].type)
+        switch (btl_para[atk_idx].type)
         {
             case 3:
             case 4:
@@ -1219,9 +1219,9 @@ public partial class mm4
                 break;
             default:
                 critical += mm4.kaisin_hosei1;
-                // The global attack bonus changes faj itself, so it carries into the non-critical
-                // subtraction below. It also stays in faj after this call returns.
-                faj = (ushort)((int)faj * (mm4.kougeki_hosei + 100) / 100);
+                // The global attack bonus changes atk_power itself, so it carries into the non-critical
+                // subtraction below. It also stays in atk_power after this call returns.
+                atk_power = (ushort)((int)atk_power * (mm4.kougeki_hosei + 100) / 100);
                 break;
         }
         // The chance is capped at 85, but an incoming chance already above 85 is kept.
@@ -1235,12 +1235,12 @@ public partial class mm4
         }
         // A defender with syubi_type 12 can never take a critical hit, even one forced by the
         // caller.
-        if (btl_para[fad].syubi_type == 12)
+        if (btl_para[trg_idx].syubi_type == 12)
         {
             critical = 0;
         }
         int rand = RANSU_SET2(100);
-        faf = 0;
+        kaisin_kind = 0;
         dprintf("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!会心チェック:%d<%d\n", new object[]
         {
             rand,
@@ -1250,59 +1250,59 @@ public partial class mm4
         if (rand < critical)
         {
             // A critical hit ignores evasion and keeps the boosted damage worked out above,
-            // without the defense subtraction. faf is 1 for a critical hit and 3 for the
+            // without the defense subtraction. kaisin_kind is 1 for a critical hit and 3 for the
             // quadruple-damage variant, which only grp 1 defenders can take. Its chance is 10 plus
             // kaisin_hosei2 out of 100.
             evade = 0;
-            faf = 1;
-            if (btl_para[fad].grp == 1)
+            kaisin_kind = 1;
+            if (btl_para[trg_idx].grp == 1)
             {
                 rand = RANSU_SET2(100);
                 if (rand < 10 + mm4.kaisin_hosei2)
                 {
-                    faf = 3;
+                    kaisin_kind = 3;
                     damage *= 4;
                 }
             }
         }
         else
         {
-            evade = mm4.kaihi_set(fad);
+            evade = mm4.kaihi_set(trg_idx);
             if (evadeRate != 0)
             {
                 evade = evade * evadeRate / 100;
             }
             // Non-critical damage is attack minus half of defense, so it can go to zero or below.
-            // For example, 100 - 150/2 = 25. CalcHitDamage then maps zero or less to fae = 0.
-            damage = (int)faj - (int)(btl_para[fad].syubi / 2);
+            // For example, 100 - 150/2 = 25. CalcHitDamage then maps zero or less to atk_dmg = 0.
+            damage = (int)atk_power - (int)(btl_para[trg_idx].syubi / 2);
             dprintf("ダメージ計算１:%d-(%d/2)=%d\n", new object[]
             {
-                (int)faj,
-                (int)btl_para[fad].syubi,
+                (int)atk_power,
+                (int)btl_para[trg_idx].syubi,
                 damage
             });
         }
-        if (btl_para[fac].type == 0 || btl_para[fac].type == 2 || btl_para[fac].type == 1)
+        if (btl_para[atk_idx].type == 0 || btl_para[atk_idx].type == 2 || btl_para[atk_idx].type == 1)
         {
             // A percentage scale taken from the attacker's job table. It is indexed by the
             // defender's race group from raceGroup, with column 0 for attacking, and applies only
             // to attackers of type 0 to 2. The syuzoku index must be below 17, the length of
             // raceGroup.
-            damage = damage * mm4.JOB_DATA[(int)btl_para[fac].job].Value[(int)raceGroup[(int)btl_para[fad].syuzoku]][0] / 100;
+            damage = damage * mm4.JOB_DATA[(int)btl_para[atk_idx].job].Value[(int)raceGroup[(int)btl_para[trg_idx].syuzoku]][0] / 100;
             dprintf("対種族補正0:d*%d/100)=%d\n", new object[]
             {
-                mm4.JOB_DATA[(int)btl_para[fac].job].Value[(int)raceGroup[(int)btl_para[fad].syuzoku]][0],
+                mm4.JOB_DATA[(int)btl_para[atk_idx].job].Value[(int)raceGroup[(int)btl_para[trg_idx].syuzoku]][0],
                 damage
             });
         }
-        if (btl_para[fad].type == 0 || btl_para[fad].type == 2 || btl_para[fad].type == 1)
+        if (btl_para[trg_idx].type == 0 || btl_para[trg_idx].type == 2 || btl_para[trg_idx].type == 1)
         {
             // Column 1 is the defending side. The defender's job scales damage by the attacker's
             // race group.
-            damage = damage * mm4.JOB_DATA[(int)btl_para[fad].job].Value[(int)raceGroup[(int)btl_para[fac].syuzoku]][1] / 100;
+            damage = damage * mm4.JOB_DATA[(int)btl_para[trg_idx].job].Value[(int)raceGroup[(int)btl_para[atk_idx].syuzoku]][1] / 100;
             dprintf("対種族補正1:d*%d/100)=%d\n", new object[]
             {
-                mm4.JOB_DATA[(int)btl_para[fac].job].Value[(int)raceGroup[(int)btl_para[fad].syuzoku]][1],
+                mm4.JOB_DATA[(int)btl_para[atk_idx].job].Value[(int)raceGroup[(int)btl_para[trg_idx].syuzoku]][1],
                 damage
             });
         }
@@ -1339,19 +1339,19 @@ public partial class mm4
 
 		tank = null;
 
-		switch( btl_para[ fad ].type )
+		switch( btl_para[ trg_idx ].type )
 		{
 		case 5:
 		case 1:
 		case 2:
 
 			// A type 5 defender never has its chassis weighted, whatever the caller passed.
-			if( btl_para[ fad ].type == 5 )
+			if( btl_para[ trg_idx ].type == 5 )
 			{
 				excludeChassis = 1;
 			}
 
-			tankNo = (int) btl_para[ fad ].no;
+			tankNo = (int) btl_para[ trg_idx ].no;
 			tank = new GDTank( tankNo );
 			
 			// When slot 0 has reached 100 or more, slot 0 is returned and no other part is rolled.
@@ -1435,7 +1435,7 @@ public partial class mm4
 			
 			for( idx = 0; idx < 6; idx++ )
 			{
-				if( btl_para[ fad ].kodo[ idx ].kodo_no != 0 )
+				if( btl_para[ trg_idx ].kodo[ idx ].kodo_no != 0 )
 				{
 					count = count + 1;
 				}

@@ -2685,29 +2685,29 @@ public partial class mm4
     public static int btl_wait;
     public static int turn_order_idx;
     public static int act_wait;
-    public static int faa;
-    public static btlmsg_para fab = new btlmsg_para();
+    public static int nakama_kisu_count;
+    public static btlmsg_para btlmsg_work = new btlmsg_para();
     /// <summary>
-    /// Attacker slot (fac), target slot (fad) and the damage worked out for them (fae).
+    /// Attacker slot (atk_idx), target slot (trg_idx) and the damage worked out for them (atk_dmg).
     /// </summary>
-    public static int fac;
-    public static int fad;
-    public static int fae;
-    public static int faf;
-    public static int fag;
-    public static int fah;
-    public static int fai;
-    public static ushort faj;
-    public static byte fak;
-    public static uint fal;
-    public static int fam;
+    public static int atk_idx;
+    public static int trg_idx;
+    public static int atk_dmg;
+    public static int kaisin_kind;
+    public static int atk_kouka_type;
+    public static int atk_zokusei;
+    public static int atk_tama_type;
+    public static ushort atk_power;
+    public static byte atk_kaisin;
+    public static uint atk_data1;
+    public static int atk_data2;
     public static int fan;
-    public static uint fao;
-    public static int fap;
-    public static sbyte faq;
+    public static uint btl_gold_total;
+    public static int konran_act_mode;
+    public static sbyte max_dmg_trg;
     public static ushort far;
     public static int fas;
-    public static int fat;
+    public static int naibu_syori_end;
     public static int fau;
     public static int[] fav = new int[12];
     public static int[] faw = new int[12];

@@ -16,11 +16,11 @@ public class BattleRulesTests
 		mon.id = 14; mon.seizon = 1; mon.type = 3; mon.grp = 1; mon.chinou = -1; mon.hp = mon.hp_max = 100;
 		mon.exp = 7; mon.gold = 9; mon.subayasa = 10;
 		for (int i = 0; i < mon.zokusei.Length; i++) mon.zokusei[i] = 100;
-		mm4.btl_flg = 0; mm4.btl_exp_total = 0; mm4.fao = 0;
+		mm4.btl_flg = 0; mm4.btl_exp_total = 0; mm4.btl_gold_total = 0;
 		// A battle is fought from a map, which keeps its kills and drops; the monster is the table's row 0.
 		GL.m_map ??= new GL.MapData();
 		DATA.MON_DATA ??= new[] { new _SM_DATA() };
-		mm4.fac = 0; mm4.fad = 13; mm4.fah = 0;
+		mm4.atk_idx = 0; mm4.trg_idx = 13; mm4.atk_zokusei = 0;
 		return new SB_ATK();
 	}
 
@@ -28,19 +28,19 @@ public class BattleRulesTests
 	public void DamageThenKillEndsTheBattleWon()
 	{
 		SB_ATK atk = Setup();
-		mm4.fae = 30;
+		mm4.atk_dmg = 30;
 		mm4.HP_genzan(atk, 0, 1, 0);
 		Assert.Equal(70u, mm4.btl_para[13].hp);
 		Assert.Equal(30, atk.data1);
 		mm4.btl_win_check();
 		Assert.Equal(0, mm4.btl_flg);
-		mm4.fae = 80;                      // more than is left: 70 is dealt and the enemy falls
+		mm4.atk_dmg = 80;                      // more than is left: 70 is dealt and the enemy falls
 		mm4.HP_genzan(atk, 0, 1, 0);
 		Assert.Equal(70, atk.data1);
 		Assert.Equal((short)DMG_KEKKA.DMG_KEKKA_SIBOU, atk.data3);
 		Assert.Equal(0, mm4.btl_para[13].seizon);
 		Assert.Equal(7u, mm4.btl_exp_total);
-		Assert.Equal(9u, mm4.fao);
+		Assert.Equal(9u, mm4.btl_gold_total);
 		mm4.btl_win_check();
 		Assert.Equal(mm4.BTL_WIN, mm4.btl_flg);
 	}
@@ -50,7 +50,7 @@ public class BattleRulesTests
 	{
 		SB_ATK atk = Setup();
 		mm4.btl_para[0].miss_ritu = 100;
-		mm4.fae = 30;
+		mm4.atk_dmg = 30;
 		mm4.HP_genzan(atk, 1, 0, 0);
 		Assert.Equal(2, atk.data2);
 		Assert.Equal(100u, mm4.btl_para[13].hp);
