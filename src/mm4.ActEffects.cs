@@ -1131,7 +1131,7 @@ public partial class mm4 {
                 "!!!!!!!!!!!!!!!!!!!!!!!!ゴーストドリフト:%d\n",
                 new object[] { trg_idx }
             );
-            trg_idx = fdp(trg_idx);
+            trg_idx = same_grp_rnd_select(trg_idx);
             dprintf(
                 "!!!!!!!!!!!!!!!!!!!!!!!!ゴーストドリフトターゲットチェンジ:%d\n",
                 new object[] { trg_idx }
@@ -1285,7 +1285,7 @@ public partial class mm4 {
                     if (Encount.wanted_id_check(btl_para[trg_idx].no) == 0
                         && btl_para[trg_idx].syori_no != (int) (35)
                         && btl_para[trg_idx].syori_no != (int) (39)) {
-                        fgl(trg_idx);
+                        mons_ridatu_set(trg_idx);
                         SetAtkResult(atk, 12, 1);
                         done = (int) (1);
                         break;
@@ -2884,7 +2884,7 @@ public partial class mm4 {
     /// Another living unit of the same side as index, picked at random; index itself when it is
     /// alone.
     /// </summary>
-    public static int fdp(int index) {
+    public static int same_grp_rnd_select(int index) {
         int n = 0;
         for (int i = 0; i < 23; i++) {
             if (i != index && btl_para[i].seizon != 0 && btl_para[i].grp == btl_para[index].grp
@@ -2898,7 +2898,7 @@ public partial class mm4 {
     /// <summary>
     /// The monster index is driven off: it leaves the battle without being defeated.
     /// </summary>
-    public static void fgl(int index) {
+    public static void mons_ridatu_set(int index) {
         btl_para[index].seizon = 0;
         btl_para[index].act = -2;
         btl_para[index].flg1 |= (ushort) RIDATU_FLG;

@@ -81,7 +81,7 @@ public partial class mm4
     /// <summary>
     /// Builds the action for combatant a for this turn from act and the sub_act fields. Types 0-2
     /// and 4-6 take the player, tank and skill path; type 3 takes the monster path. Setting cur_btcnt to
-    /// 1 and returning early ends the action with nothing prepared. cur_btcnt 2 together with fbc 1 marks
+    /// 1 and returning early ends the action with nothing prepared. cur_btcnt 2 together with pc_rush_flg 1 marks
     /// a weapon choice that was redirected to another slot.
     /// </summary>
     private static void Btl_Act_Set(int a, int mode = 0)
@@ -94,9 +94,9 @@ public partial class mm4
         {
             chara = new valnetor.GDChara(mm4.btl_para[a].no);
         }
-        // fbc and the per-turn result fields start at zero. The cases below only set them when
+        // pc_rush_flg and the per-turn result fields start at zero. The cases below only set them when
         // something applies.
-        mm4.fbc = 0;
+        mm4.pc_rush_flg = 0;
         mm4.btl_para[a].flg2 = 0;
         mm4.btl_para[a].kaisin2 = 0;
         mm4.btl_para[a].meicyu2 = 0;
@@ -176,7 +176,7 @@ public partial class mm4
                                                 mm4.btl_para[a].sub_act1 = (short)num3;
                                                 mm4.btl_para[a].sub_act2 = 0;
                                                 mm4.cur_btcnt = 2;
-                                                mm4.fbc = 1;
+                                                mm4.pc_rush_flg = 1;
                                             }
                                             else
                                             {
@@ -193,7 +193,7 @@ public partial class mm4
                                                 mm4.btl_para[a].sub_act1 = (short)num3;
                                                 mm4.btl_para[a].sub_act2 = 0;
                                                 mm4.cur_btcnt = 2;
-                                                mm4.fbc = 1;
+                                                mm4.pc_rush_flg = 1;
                                             }
                                             else
                                             {
@@ -212,7 +212,7 @@ public partial class mm4
                                             {
                                                 mm4.btl_para[a].sub_act1 = (short)num3;
                                                 mm4.btl_para[a].sub_act2 = 0;
-                                                mm4.fbc = 1;
+                                                mm4.pc_rush_flg = 1;
                                             }
                                             else
                                             {
@@ -242,7 +242,7 @@ public partial class mm4
                                                 mm4.btl_para[a].sub_act1 = (short)i;
                                                 mm4.btl_para[a].sub_act2 = 0;
                                                 mm4.cur_btcnt = 2;
-                                                mm4.fbc = 1;
+                                                mm4.pc_rush_flg = 1;
                                             }
                                             else
                                             {
@@ -283,7 +283,7 @@ public partial class mm4
                                                 mm4.btl_para[a].sub_act1 = -1;
                                             }
                                             mm4.btl_para[a].sub_act2 = 0;
-                                            mm4.fbc = 1;
+                                            mm4.pc_rush_flg = 1;
                                             break;
                                         }
                                     case 10:
@@ -312,7 +312,7 @@ public partial class mm4
                                                 mm4.btl_para[a].sub_act2 = 0;
                                                 BattleAi.CollectTargetsFor(a, 33);
                                                 mm4.btl_para[a].trg_id = (byte)mm4.trg_list[0];
-                                                mm4.fbc = 1;
+                                                mm4.pc_rush_flg = 1;
                                             }
                                             else
                                             {

@@ -396,7 +396,7 @@ public partial class mm4
                                                 dprintf("[CHILD OK] %d -> %d\n",(int)oyamochi, ( int )result );
                                                 // Links run both ways: the parent records the child
                                                 // slot and the child records the parent slot.
-                                                // atk_hit_pos and fgx read these links.
+                                                // atk_hit_pos and atk_start_pre read these links.
                                                 btl_para[oyamochi].komochi  = result;
                                                 btl_para[result].oyamochi = oyamochi;
                                                 oyamochi = result; //次は生成した子供に親から連鎖させる
@@ -927,7 +927,7 @@ public partial class mm4
         /// Prepares an actor just before it attacks. Sub action 334 marks a swing that misses. Sub
         /// actions 406 to 408 make the linked child attack first.
         /// </summary>
-        private static void fgx( SB_PARA para, SB_ATK atk )
+        private static void atk_start_pre( SB_PARA para, SB_ATK atk )
         {
                 BattleChara    chara = bt_BattleChara( para );
                 if(chara == null)
@@ -1032,10 +1032,10 @@ public partial class mm4
                         break;
                 }
 
-                // Keep sub_act2 now, because fgx may reset it to 0 for the 406 to 408 actions.
+                // Keep sub_act2 now, because atk_start_pre may reset it to 0 for the 406 to 408 actions.
                 int sub_act2 = atk.sub_act2;
 
-                fgx( para, atk );
+                atk_start_pre( para, atk );
 
                 // For these attacks, 37.5% of starts use the scatter range, which spreads hits in
                 // atk_hit_pos.

@@ -918,7 +918,7 @@ public partial class mm4
     /// bits 1 and 2 together (3) rank above 8. A nonzero value with no known bit asserts and
     /// returns 0.
     /// </summary>
-    private static int fgy()
+    private static int btl_flg_priority_get()
     {
         if (btl_flg != 0)
         {

@@ -74,7 +74,7 @@ public partial class mm4
 			efp.atk.rush != 0 )
 		{
 			/*ﾗｯｼｭﾓｰﾄﾞの場合は割り込む*/
-			if( fbd != 0 )
+			if( renzoku_atk_flg != 0 )
 			{
 				bset( ref cam_sys.sp_cam.flag , BT_CAM_FLAG_FORCE_END ) ; /*ｶﾒﾗ強制切り替え*/
 			}
@@ -116,7 +116,7 @@ public partial class mm4
 			}
 		}
 
-		if( fbd != 0 )
+		if( renzoku_atk_flg != 0 )
 		{
 			/*
 			 *	連続攻撃発動時は、カメラワークしない
@@ -627,7 +627,7 @@ float rot = 0;
 	/*
 	 *	武器の攻撃#05のタイミング確認
 	 */
-	static bool fhc( BT_EFF	rcp )
+	static bool atk5_timing_check( BT_EFF	rcp )
 	{
 		/*
 		 *	攻撃#05のタイミング確認
@@ -669,7 +669,7 @@ float rot = 0;
 			if( bep.shot.time_arg == 0 )
 			{
 				/*ﾃﾞﾌｫﾙﾄ引数ならば時間で終了*/
-				if( fhc(bep) == true  )
+				if( atk5_timing_check(bep) == true  )
 				{
 					ret = true ;
 				}

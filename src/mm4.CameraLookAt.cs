@@ -10,7 +10,7 @@ public partial class mm4
     /// </summary>
     public static void bt_cam_lookat_update(BT_CAM work) //void
     {
-        fcr = false;
+        cam_keep_flg = false;
 
         Vector4    out_w = new Vector4(1, 1, 0, 0);
         Vector3 out_v, avg_v, dir_v, s_v = Vector3.zero;
@@ -1295,9 +1295,9 @@ public partial class mm4
         getusr = cam_lottery(DATA.btlfld[bt_bg].camera, bt_work.cam_mode);
 
         /* カメラ結果 */
-        fcr = false;
-        fcs = false;
-        fct = 1;
+        cam_keep_flg = false;
+        cam_bind_lock = false;
+        cam_keep_wait = 1;
 
         //モバイルコントローラー(解像度変更、ジョイスティック、タップ操作)の再設定
         InputManager.ResetBattleCamera();

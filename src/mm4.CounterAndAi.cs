@@ -592,12 +592,12 @@ public partial class mm4
     static void EstimateDamage() 
     {
         AttackDamageCalc(100, 0, 0);
-        // A hit that would be lethal is tripled and flagged in fbb, so AI target selection favours
+        // A hit that would be lethal is tripled and flagged in lethal_hit_flg, so AI target selection favours
         // kills.
         if (btl_para[trg_idx].hp < atk_dmg)
         {//確定
             atk_dmg *= 3;
-            fbb = 1;
+            lethal_hit_flg = 1;
         }
         // Targets with defence type 5 have damage multiplied by ten, and at least atk_power is used
         // (atk_power*10 when atk_zokusei is 0).
@@ -1054,7 +1054,7 @@ public partial class mm4
     {
         int temp = 0;
 
-        fbc = 0;
+        pc_rush_flg = 0;
         // The acting unit is the first living one among slots 0 to 3 whose tank still has HP; if
         // none qualifies, slot 0 is used.
         for (int i = 0; i < 4; i++)

@@ -407,7 +407,7 @@ public partial class mm4
 
 	public static void CameraBindLockSet()
 	{
-		fcs = true;
+		cam_bind_lock = true;
 	}
 
 	/// <summary>
@@ -429,17 +429,17 @@ public partial class mm4
 			// Reuses a cached transform instead of the setting only when storing, with the
 			// countdown at 0, a cache present, and either outside the battle-go phase or with the
 			// bind lock set.
-			if (store && fct == 0 && (!BattleMMS.m_btl_go || fcs) && fcr)
+			if (store && cam_keep_wait == 0 && (!BattleMMS.m_btl_go || cam_bind_lock) && cam_keep_flg)
 			{
 				if (!BattleMMS.m_btl_go)
 				{
-					component.transform.localPosition = fcu;
-					component.transform.localRotation = fcv;
+					component.transform.localPosition = cam_keep_pos;
+					component.transform.localRotation = cam_keep_rot;
 				}
 				else
 				{
-					component.transform.localPosition = fcw;
-					component.transform.localRotation = fcx;
+					component.transform.localPosition = cam_user_pos;
+					component.transform.localRotation = cam_user_rot;
 				}
 				restored = true;
 			}
@@ -458,22 +458,22 @@ public partial class mm4
 			}
 			if (store)
 			{
-				fcr = true;
-				if (fct > 0)
+				cam_keep_flg = true;
+				if (cam_keep_wait > 0)
 				{
-					fct--;
+					cam_keep_wait--;
 				}
-				fcu = component.transform.localPosition;
-				fcv = component.transform.localRotation;
+				cam_keep_pos = component.transform.localPosition;
+				cam_keep_rot = component.transform.localRotation;
 			}
-			// Player camera input is applied after caching fcu/fcv, so fcw/fcx hold the
-			// player-adjusted view. fcs then makes later stores reuse it.
+			// Player camera input is applied after caching cam_keep_pos/cam_keep_rot, so cam_user_pos/cam_user_rot hold the
+			// player-adjusted view. cam_bind_lock then makes later stores reuse it.
 			if (store && !BattleMMS.m_btl_go && !Menu.IsTutorial() && BattleMMS.m_camera_ok)
 			{
 				InputManager.UpdateBattleCamera(component, BattleMMS.m_menu_open);
-				fcw = component.transform.localPosition;
-				fcx = component.transform.localRotation;
-				fcs = true;
+				cam_user_pos = component.transform.localPosition;
+				cam_user_rot = component.transform.localRotation;
+				cam_bind_lock = true;
 			}
 		}
 	}
@@ -837,9 +837,9 @@ public partial class mm4
 			CurrentCamera.Rotate += vector * num3;
 			break;
 		}
-		Vector3 keep_pos = fcu;
-		Quaternion keep_rot = fcv;
-		int keep_count = fct;
+		Vector3 keep_pos = cam_keep_pos;
+		Quaternion keep_rot = cam_keep_rot;
+		int keep_count = cam_keep_wait;
 		// Each step costs one full ScreenInCheck pass over all 23 slots, so ScreenInForceC bounds
 		// the per-call work. With it at zero the camera keeps the forward push unchecked.
 		while (num2 < ScreenInForceC)
@@ -864,9 +864,9 @@ public partial class mm4
 			}
 			num2++;
 		}
-		fcu = keep_pos;
-		fcv = keep_rot;
-		fct = keep_count;
+		cam_keep_pos = keep_pos;
+		cam_keep_rot = keep_rot;
+		cam_keep_wait = keep_count;
 		for (int num6 = 0; num6 < 23; num6++)
 		{
 			btl_para[num6].flag = array[num6];
@@ -964,7 +964,7 @@ public partial class mm4
 			eff.ts_done = BT_EFF_DONE.bt_eff_done_hook;
 			eff.bt_cam = bT_CAM;
 			InputManager.ResetBattleCamera();
-			fcs = false;
+			cam_bind_lock = false;
 		}
 		return bT_CAM;
 	}

@@ -1177,7 +1177,7 @@ public partial class mm4
 		}
 		if (btl_para[index].trg_id != 0)
 		{
-			anime_set(index, 0, fbc);
+			anime_set(index, 0, pc_rush_flg);
 			return;
 		}
 		// Event 25 skips the no-enemies-left action.

@@ -5,7 +5,7 @@ public partial class mm4
 {
 	/// <summary>
 	/// Decides whether a shot may start this frame; returns false to make the caller retry next
-	/// frame. The first ready pass turns the attacker, sets the start position and calls fhd, which
+	/// frame. The first ready pass turns the attacker, sets the start position and calls shot_start_pose_set, which
 	/// sets 67108864u, so that block runs at most once per effect.
 	/// </summary>
 	public static bool shot_start_cam_wait(BT_EFF eff)
@@ -48,7 +48,7 @@ public partial class mm4
 			{
 				if (btst(user.flag, 2097152u))
 				{
-					fhd(eff);
+					shot_start_pose_set(eff);
 				}
 				else if (eff.atk != null && btst(eff.atk.flag, 16))
 				{
@@ -131,7 +131,7 @@ public partial class mm4
 				}
 				if (!btst(eff.flag, 67108864u))
 				{
-					fhd(eff);
+					shot_start_pose_set(eff);
 				}
 			}
 		}
@@ -347,7 +347,7 @@ public partial class mm4
 	/// Starts the attacker's attack pose, weapon mounts and voices. It sets 67108864u first, so
 	/// even the early returns mark the shot as started.
 	/// </summary>
-	private static void fhd(BT_EFF eff)
+	private static void shot_start_pose_set(BT_EFF eff)
 	{
 		bset(ref eff.flag, 67108864u);
 		if (btst(eff.flag, 536870912u))

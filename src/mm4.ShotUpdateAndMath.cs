@@ -1157,6 +1157,6 @@ public partial class mm4
 
 	public static void SetGameFlagForceU32(uint uVal, int iFlagIdx, int iTurnNo = 0)
 	{
-		fcy[iFlagIdx][iTurnNo] = uVal;
+		game_flag_data[iFlagIdx][iTurnNo] = uVal;
 	}
 }

@@ -747,15 +747,15 @@ public partial class mm4
     }
 
     /// <summary>
-    /// Shows the opening message once the delay in fba runs out. Setting fba to -999 marks it as
+    /// Shows the opening message once the delay in start_msg_wait runs out. Setting start_msg_wait to -999 marks it as
     /// done. sensei_flg 1 and 2 set btl_step to 8 and 7 respectively instead of 6, and flag 2 waits
-    /// until fba reaches -6.
+    /// until start_msg_wait reaches -6.
     /// </summary>
     private static void BattleStartMessage()
     {
-        if (fba > 0)
+        if (start_msg_wait > 0)
         {
-            fba--;
+            start_msg_wait--;
             return;
         }
         if (Encount.sensei_flg == 1)
@@ -780,7 +780,7 @@ public partial class mm4
                 }
             }
             btl_step = 8;
-            fba = -999;
+            start_msg_wait = -999;
             // After flag 1, slots 0 to 12 are all set to act -2, so they skip their first action.
             for (int i = 0; i < 13; i++)
             {
@@ -790,7 +790,7 @@ public partial class mm4
         }
         if (Encount.sensei_flg == 2)
         {
-            if (fba <= -6)
+            if (start_msg_wait <= -6)
             {
                 switch (in_mons_check())
                 {
@@ -805,10 +805,10 @@ public partial class mm4
                         break;
                 }
                 btl_step = 7;
-                fba = -999;
+                start_msg_wait = -999;
                 return;
             }
-            fba--;
+            start_msg_wait--;
             return;
         }
         else
@@ -908,7 +908,7 @@ public partial class mm4
                     break;
             }
             btl_step = 6;
-            fba = -999;
+            start_msg_wait = -999;
             return;
         }
     }

@@ -44,7 +44,7 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// Lightweight view over one flag row, so callers can write fcy[flag][idx]. A new instance is
+	/// Lightweight view over one flag row, so callers can write game_flag_data[flag][idx]. A new instance is
 	/// created on every row lookup and holds no state of its own.
 	/// </summary>
 	private class FlagLine
@@ -434,57 +434,57 @@ public partial class mm4
 
 	public static void SetGameFlagForceS32(int val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagU1(byte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU2(byte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU3(byte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU4(byte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU5(byte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU6(byte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU7(byte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU8(byte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU16(ushort val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	public static void SetGameFlagU32(uint val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = val;
+		game_flag_data[flag][idx] = val;
 	}
 
 	/// <summary>
@@ -493,107 +493,107 @@ public partial class mm4
 	/// </summary>
 	public static void SetGameFlagS1(sbyte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS2(sbyte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS3(sbyte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS4(sbyte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS5(sbyte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS6(sbyte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS7(sbyte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS8(sbyte val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS16(short val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static void SetGameFlagS32(int val, int flag, int idx = 0)
 	{
-		fcy[flag][idx] = (uint)val;
+		game_flag_data[flag][idx] = (uint)val;
 	}
 
 	public static uint GetGameFlagForceU32(int flag, int idx1 = 0)
 	{
-		return fcy[flag][idx1];
+		return game_flag_data[flag][idx1];
 	}
 
 	public static int GetGameFlagForceS32(int flag, int idx1 = 0)
 	{
-		return (int)fcy[flag][idx1];
+		return (int)game_flag_data[flag][idx1];
 	}
 
 	public static byte GetGameFlagU1(int flag, int idx = 0)
 	{
-		return (byte)fcy[flag][idx];
+		return (byte)game_flag_data[flag][idx];
 	}
 
 	public static byte GetGameFlagU2(int flag, int idx = 0)
 	{
-		return (byte)fcy[flag][idx];
+		return (byte)game_flag_data[flag][idx];
 	}
 
 	public static byte GetGameFlagU3(int flag, int idx = 0)
 	{
-		return (byte)fcy[flag][idx];
+		return (byte)game_flag_data[flag][idx];
 	}
 
 	public static byte GetGameFlagU4(int flag, int idx = 0)
 	{
-		return (byte)fcy[flag][idx];
+		return (byte)game_flag_data[flag][idx];
 	}
 
 	public static byte GetGameFlagU5(int flag, int idx = 0)
 	{
-		return (byte)fcy[flag][idx];
+		return (byte)game_flag_data[flag][idx];
 	}
 
 	public static byte GetGameFlagU6(int flag, int idx = 0)
 	{
-		return (byte)fcy[flag][idx];
+		return (byte)game_flag_data[flag][idx];
 	}
 
 	public static byte GetGameFlagU7(int flag, int idx = 0)
 	{
-		return (byte)fcy[flag][idx];
+		return (byte)game_flag_data[flag][idx];
 	}
 
 	public static byte GetGameFlagU8(int flag, int idx = 0)
 	{
-		return (byte)fcy[flag][idx];
+		return (byte)game_flag_data[flag][idx];
 	}
 
 	public static ushort GetGameFlagU16(int flag, int idx = 0)
 	{
-		return (ushort)fcy[flag][idx];
+		return (ushort)game_flag_data[flag][idx];
 	}
 
 	/// <summary>
@@ -601,52 +601,52 @@ public partial class mm4
 	/// </summary>
 	public static ushort GetGameFlagU32(int flag, int idx = 0)
 	{
-		return (ushort)fcy[flag][idx];
+		return (ushort)game_flag_data[flag][idx];
 	}
 
 	public static sbyte GetGameFlagS1(int flag, int idx = 0)
 	{
-		return (sbyte)fcy[flag][idx];
+		return (sbyte)game_flag_data[flag][idx];
 	}
 
 	public static sbyte GetGameFlagS2(int flag, int idx = 0)
 	{
-		return (sbyte)fcy[flag][idx];
+		return (sbyte)game_flag_data[flag][idx];
 	}
 
 	public static sbyte GetGameFlagS3(int flag, int idx = 0)
 	{
-		return (sbyte)fcy[flag][idx];
+		return (sbyte)game_flag_data[flag][idx];
 	}
 
 	public static sbyte GetGameFlagS4(int flag, int idx = 0)
 	{
-		return (sbyte)fcy[flag][idx];
+		return (sbyte)game_flag_data[flag][idx];
 	}
 
 	public static sbyte GetGameFlagS5(int flag, int idx = 0)
 	{
-		return (sbyte)fcy[flag][idx];
+		return (sbyte)game_flag_data[flag][idx];
 	}
 
 	public static sbyte GetGameFlagS6(int flag, int idx = 0)
 	{
-		return (sbyte)fcy[flag][idx];
+		return (sbyte)game_flag_data[flag][idx];
 	}
 
 	public static sbyte GetGameFlagS7(int flag, int idx = 0)
 	{
-		return (sbyte)fcy[flag][idx];
+		return (sbyte)game_flag_data[flag][idx];
 	}
 
 	public static sbyte GetGameFlagS8(int flag, int idx = 0)
 	{
-		return (sbyte)fcy[flag][idx];
+		return (sbyte)game_flag_data[flag][idx];
 	}
 
 	public static short GetGameFlagS16(int flag, int idx = 0)
 	{
-		return (short)fcy[flag][idx];
+		return (short)game_flag_data[flag][idx];
 	}
 
 	/// <summary>
@@ -655,7 +655,7 @@ public partial class mm4
 	/// </summary>
 	public static short GetGameFlagS32(int flag, int idx = 0)
 	{
-		return (short)fcy[flag][idx];
+		return (short)game_flag_data[flag][idx];
 	}
 
 	public static int RANSU_SET(int _rand_value)
@@ -934,7 +934,7 @@ public partial class mm4
 
 	/// <summary>
 	/// Clears what a battle leaves on the units and sets up the opening: the start message waits
-	/// fba frames, the turn count btl_turn_cnt starts at 0.
+	/// start_msg_wait frames, the turn count btl_turn_cnt starts at 0.
 	/// </summary>
 	public static void bt_status_clear()
 	{
@@ -948,7 +948,7 @@ public partial class mm4
 		btl_step = 0;
 		btl_sub_step = 0;
 		btl_turn_cnt = 0;
-		fba = 30;
+		start_msg_wait = 30;
 		btl_count = 0;
 		event_msg_flg = 0;
 	}
@@ -960,7 +960,7 @@ public partial class mm4
 	public static void BattleEscapeStart()
 	{
 		BattleStartMessage();
-		if (fba == -999)
+		if (start_msg_wait == -999)
 		{
 			vs_BtlEscape = 32;
 			bt_turn = 6;

@@ -2714,10 +2714,10 @@ public partial class mm4
     public static int fax;
     public static int fay;
     public static int faz;
-    public static int fba;
-    public static int fbb;
-    public static int fbc;
-    public static int fbd;
+    public static int start_msg_wait;
+    public static int lethal_hit_flg;
+    public static int pc_rush_flg;
+    public static int renzoku_atk_flg;
     public static int ࢻ;
     public static int syucyu_target;
     public static ushort yuubaku_rate;
@@ -2748,18 +2748,18 @@ public partial class mm4
     public static uint bt_bg2;
     public static int ScreenInForceC;
     /// <summary>
-    /// Camera kept between frames: fcu/fcv the menu view, fcw/fcx the player's view while the
-    /// battle runs; fcr marks them kept, fcs reuses the player's view, fct skips that many stores.
+    /// Camera kept between frames: cam_keep_pos/cam_keep_rot the menu view, cam_user_pos/cam_user_rot the player's view while the
+    /// battle runs; cam_keep_flg marks them kept, cam_bind_lock reuses the player's view, cam_keep_wait skips that many stores.
     /// </summary>
-    public static bool fcr;
-    public static bool fcs;
-    public static int fct;
-    public static Vector3 fcu;
-    public static Quaternion fcv;
-    public static Vector3 fcw;
-    public static Quaternion fcx;
+    public static bool cam_keep_flg;
+    public static bool cam_bind_lock;
+    public static int cam_keep_wait;
+    public static Vector3 cam_keep_pos;
+    public static Quaternion cam_keep_rot;
+    public static Vector3 cam_user_pos;
+    public static Quaternion cam_user_rot;
     public static GameConfig g_config = new GameConfig();
-    private static FlagData fcy = new FlagData();
+    private static FlagData game_flag_data = new FlagData();
     private static List<SFunc> sfunc_list = new List<SFunc>();
     public static string[] buf = new string[14];
     public static string[] btTempValue = new string[14];
