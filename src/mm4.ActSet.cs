@@ -207,7 +207,7 @@ public partial class mm4
                                         {
                                             // Unlike 64-77, a successful redirect here leaves cur_btcnt
                                             // unchanged.
-                                            int num3 = mm4.ffx(a);
+                                            int num3 = mm4.FindRandomUsableWeapon(a);
                                             if (num3 != -1)
                                             {
                                                 mm4.btl_para[a].sub_act1 = (short)num3;
@@ -576,14 +576,14 @@ public partial class mm4
                 // action list kodo.
                 if (mm4.btl_para[a].act != 13)
                 {
-                    // A multi-action monster has its act reset to -1 and rechosen through ffu.
+                    // A multi-action monster has its act reset to -1 and rechosen through DecideMonsterAct.
                     if (mm4.btl_para[a].fukusuu != 0)
                     {
                         mm4.btl_para[a].act = -1;
-                        mm4.ffu(a);
+                        mm4.DecideMonsterAct(a);
                     }
                     // A queued next_act takes priority and is consumed once. If ࢂ returns -2, act
-                    // falls back to -1 and ffu chooses again.
+                    // falls back to -1 and DecideMonsterAct chooses again.
                     if (mm4.btl_para[a].next_act != -1)
                     {
                         mm4.btl_para[a].act = mm4.btl_para[a].next_act;
@@ -596,7 +596,7 @@ public partial class mm4
                     }
                     if (mm4.btl_para[a].act == -1)
                     {
-                        mm4.ffu(a);
+                        mm4.DecideMonsterAct(a);
                     }
                     Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!"+ "モンスター行動:"+ (int)mm4.btl_para[a].act);
                     if (mm4.btl_para[a].act != -1)

@@ -7,7 +7,7 @@ public partial class mm4
 	/// Level 0 always passes; levels 1 to 3 fail once btl_turn_cnt passes 10, 4 and 5 respectively, and any
 	/// other level fails.
 	/// </summary>
-	private static int ffg(int level)
+	private static int CheckTurnCountAbove(int level)
 	{
 		switch (level)
 		{
@@ -40,7 +40,7 @@ public partial class mm4
 		return -2;
 	}
 
-	private static int ffh(int index, int flag)
+	private static int CheckFlg1Bit(int index, int flag)
 	{
 		if ((btl_para[index].flg1 & flag) != 0)
 		{
@@ -94,12 +94,12 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// Inverts ffh: a set 32768 flag fails the check outright. With the flag clear, it passes only
-	/// when btl_turn_cnt is above 4 and entry 13 is alive; otherwise the -2 from ffh is returned.
+	/// Inverts CheckFlg1Bit: a set 32768 flag fails the check outright. With the flag clear, it passes only
+	/// when btl_turn_cnt is above 4 and entry 13 is alive; otherwise the -2 from CheckFlg1Bit is returned.
 	/// </summary>
 	private static int ffj(int index)
 	{
-		int result = ffh(index, 32768);
+		int result = CheckFlg1Bit(index, 32768);
 		if (result == -2)
 		{
 			if (btl_turn_cnt > 4 && btl_para[13].seizon == 1)
@@ -184,7 +184,7 @@ public partial class mm4
 		return -2;
 	}
 
-	private static int ffl()
+	private static int FindHighHpTarget()
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -209,7 +209,7 @@ public partial class mm4
 		return -2;
 	}
 
-	private static int ffo()
+	private static int CheckAnyPlayerAwake()
 	{
 		for (int i = 0; i < 8; i++)
 		{
@@ -228,7 +228,7 @@ public partial class mm4
 	/// target. Numbers without a case (such as 53 to 56, 68 and 112 to 114) fall to default and
 	/// pass. Cases 81 and 91 keep the initial -2 and always fail.
 	/// </summary>
-	private static int ffp(int index, int condition)
+	private static int CheckActCondition(int index, int condition)
 	{
 		// Each table below is indexed by chinou. Every chinou case reads one, so chinou must stay
 		// between 0 and 3 or the lookup throws.
@@ -596,7 +596,7 @@ public partial class mm4
 				result = BattleAi.CheckMonsterPresent(110);
 				break;
 			case 86:
-				result = ffh(index, 16384);
+				result = CheckFlg1Bit(index, 16384);
 				break;
 			case 87:
 				result = ffi();
@@ -640,7 +640,7 @@ public partial class mm4
 				result = BattleAi.CheckCounterAction(index);
 				break;
 			case 101:
-				result = ffl();
+				result = FindHighHpTarget();
 				break;
 			case 102:
 				result = BattleAi.CheckBurrowed(index);
@@ -656,7 +656,7 @@ public partial class mm4
 				result = BattleAi.CheckMissed(index);
 				break;
 			case 105:
-				result = ffg(btl_para[index].chinou);
+				result = CheckTurnCountAbove(btl_para[index].chinou);
 				break;
 			case 106:
 				result = ffm();
@@ -683,7 +683,7 @@ public partial class mm4
 				result = BattleAi.FindLowestHpTarget();
 				break;
 			case 117:
-				result = ffo();
+				result = CheckAnyPlayerAwake();
 				break;
 			default:
 				result = -1;
@@ -721,7 +721,7 @@ public partial class mm4
 				return -2;
 			}
 		}
-		int result = ffp(index, condition);
+		int result = CheckActCondition(index, condition);
 		return BattleAi.DecideTarget(index, result);
 	}
 
@@ -750,7 +750,7 @@ public partial class mm4
 	/// slots the total is 96+72+48 = 216; the roll is compared against the running sums 96, 168 and
 	/// 216. It retries until ࢂ passes. At most six slots are used, because weights has six entries.
 	/// </summary>
-	private static void ffq(int index)
+	private static void PickActWeighted(int index)
 	{
 		int[] weights = new int[]{96, 72, 48, 24, 12, 4};
 		int total;
@@ -781,7 +781,7 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// Same weighted pick as ffq, with weights leaning more strongly toward slot 0.
+	/// Same weighted pick as PickActWeighted, with weights leaning more strongly toward slot 0.
 	/// </summary>
 	private static void ࢵ(int index)
 	{
@@ -819,7 +819,7 @@ public partial class mm4
 	/// needed to choose it, so slot 0 can come up again only if RANSU_SET can return a negative
 	/// value.
 	/// </summary>
-	private static void ffr(int index)
+	private static void PickActSlot0First(int index)
 	{
 		int[] weights = new int[]{-1, 128, 64, 32, 20, 12};
 		int total;
@@ -884,7 +884,7 @@ public partial class mm4
 	/// turn+1 (at least when RANSU_SET stays in the range 0 to 255). turn+1 is not checked for
 	/// being an empty slot.
 	/// </summary>
-	private static void ffs(int index)
+	private static void PickActInPairs(int index)
 	{
 		int total;
 		int roll;
@@ -937,10 +937,10 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// turn cycles 0 to 5. Turns 0 and 1 use the ࢵ weights, turns 2 and 3 use the ffq weights, and
+	/// turn cycles 0 to 5. Turns 0 and 1 use the ࢵ weights, turns 2 and 3 use the PickActWeighted weights, and
 	/// turns 4 and 5 use a uniform pick.
 	/// </summary>
-	private static void fft(int index)
+	private static void PickActByPhase(int index)
 	{
 		int phase = (int)btl_para[index].turn / 2;
 		if (phase != 0)
@@ -951,7 +951,7 @@ public partial class mm4
 			}
 			else
 			{
-				ffq(index);
+				PickActWeighted(index);
 			}
 		}
 		else
@@ -970,7 +970,7 @@ public partial class mm4
 	/// first scan, which ensures the retry loops above can end. When no slot passes, act is set to
 	/// -1. An unknown kodo_ptn keeps the act from the scan.
 	/// </summary>
-	private static void ffu(int index)
+	private static void DecideMonsterAct(int index)
 	{
 		if (BattleMMS.m_btl_item)
 		{
@@ -1001,25 +1001,25 @@ public partial class mm4
 					ࠋ(index);
 					break;
 				case 1:
-					ffq(index);
+					PickActWeighted(index);
 					break;
 				case 2:
 					ࢵ(index);
 					break;
 				case 3:
-					ffr(index);
+					PickActSlot0First(index);
 					break;
 				case 4:
 					ࠏ(index);
 					break;
 				case 5:
-					ffs(index);
+					PickActInPairs(index);
 					break;
 				case 6:
 					ࢀ(index);
 					break;
 				case 7:
-					fft(index);
+					PickActByPhase(index);
 					break;
 			}
 		}
@@ -1067,7 +1067,7 @@ public partial class mm4
 					case 0:
 						btl_para[index].act = -1;
 						btl_para[index].next_act = -1;
-						ffu(index);
+						DecideMonsterAct(index);
 						break;
 					default:
 						btl_para[index].act = -1;
@@ -1467,7 +1467,7 @@ public partial class mm4
 	/// weapon counts when its housin bits meet directionMask, its fzy is under 100 and its range
 	/// reaches the field. Returns -1 when none is found.
 	/// </summary>
-	private static int ffw(int index, int directionMask, int limit = 11)
+	private static int FindNextUsableWeapon(int index, int directionMask, int limit = 11)
 	{
 		byte[] directionBits = new byte[]
 		{
@@ -1526,16 +1526,16 @@ public partial class mm4
 			case 69:
 			case 5:
 			case 6:
-				result = ffw(index, 7, 11);
+				result = FindNextUsableWeapon(index, 7, 11);
 				break;
 			case 64:
-				result = ffw(index, 1, 11);
+				result = FindNextUsableWeapon(index, 1, 11);
 				break;
 			case 65:
-				result = ffw(index, 2, 11);
+				result = FindNextUsableWeapon(index, 2, 11);
 				break;
 			case 66:
-				result = ffw(index, 4, 11);
+				result = FindNextUsableWeapon(index, 4, 11);
 				break;
 			case 16:
 			case 67:
@@ -1544,20 +1544,20 @@ public partial class mm4
 			case 79:
 			case 80:
 			case 81:
-				result = ffw(index, 7, 6);
+				result = FindNextUsableWeapon(index, 7, 6);
 				break;
 			case 70:
 			case 75:
-				result = ffw(index, 7, 7);
+				result = FindNextUsableWeapon(index, 7, 7);
 				break;
 			case 71:
-				result = ffw(index, 7, 8);
+				result = FindNextUsableWeapon(index, 7, 8);
 				break;
 			case 76:
-				result = ffw(index, 7, 9);
+				result = FindNextUsableWeapon(index, 7, 9);
 				break;
 			case 77:
-				result = ffw(index, 7, 10);
+				result = FindNextUsableWeapon(index, 7, 10);
 				break;
 		}
 		return result;
@@ -1567,7 +1567,7 @@ public partial class mm4
 	/// Starts at a random slot from 5 to 10 and tries all six with wrap-around, so every slot is
 	/// checked once.
 	/// </summary>
-	private static int ffx(int index)
+	private static int FindRandomUsableWeapon(int index)
 	{
 		int no = btl_para[GetTankOrSelf(index)].no;
 		int slot = (int)(RANSU_SET(6) + 5);
@@ -1611,7 +1611,7 @@ public partial class mm4
 	/// Returns 0 when the entry gets out of a living vehicle. Otherwise it returns -1, and boards
 	/// it when the vehicle is alive (noriori 2 for a vehicle of type 2, otherwise 1).
 	/// </summary>
-	private static int ffy(int index)
+	private static int ToggleRiding(int index)
 	{
 		if (index >= 9)
 		{

@@ -72,7 +72,7 @@ public partial class mm4
 		case 9:
 
 			// A result of -1 means nothing suitable was found, so the skill is not used.
-			int up = ffw( cur_pno, 7, 11 );
+			int up = FindNextUsableWeapon( cur_pno, 7, 11 );
 
 			if( up != -1 )
 			{
