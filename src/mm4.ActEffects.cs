@@ -1249,7 +1249,7 @@ public partial class mm4 {
             btl_para[trg_idx].act_zokusei = 0;
             btl_win_check();
             // If the win check set bit 1 of btl_flg, every slot 0..22 whose syori_no is neither 44
-            // nor 37 goes through ࡠ.
+            // nor 37 goes through sibou_kakutei_syori.
             if ((btl_flg & 1) != 0) {
                 for (loopIdx2 = (int) (0); loopIdx2 < (int) (23); loopIdx2++) {
                     if (btl_para[loopIdx2].syori_no != (int) (44)
@@ -1258,7 +1258,7 @@ public partial class mm4 {
                             "！！！！！！！！！！！！再生待機死亡処理へ！= %d\n",
                             new object[] { trg_idx }
                         );
-                        ࡠ(loopIdx2);
+                        sibou_kakutei_syori(loopIdx2);
                     }
                 }
             }
@@ -1270,7 +1270,7 @@ public partial class mm4 {
             break;
         case 195:
             if (btl_para[atk_idx].flg3 != 0) {
-                ࡠ(btl_para[atk_idx].flg3);
+                sibou_kakutei_syori(btl_para[atk_idx].flg3);
             }
             SetAtkResult(atk, 12, 1);
             break;
@@ -2908,7 +2908,7 @@ public partial class mm4 {
     /// Ends a unit for good, for one waiting to come back when the battle is won or one bound to
     /// a unit that fell.
     /// </summary>
-    public static void ࡠ(int index) {
+    public static void sibou_kakutei_syori(int index) {
         SB_PARA t = btl_para[index];
         if (t.seizon == 0) {
             return;

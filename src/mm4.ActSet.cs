@@ -166,10 +166,10 @@ public partial class mm4
                                     case 76:
                                         {
                                             Debug.Log("同時発射チェック=" + mm4.btl_para[a].sub_act1);
-                                            // If ࡈ finds no other slot to fire, the action is
+                                            // If doji_hassya_check finds no other slot to fire, the action is
                                             // dropped: cur_btcnt becomes 1 and the method returns before
                                             // any attack data is written.
-                                            int num3 = mm4.ࡈ(mm4.btl_para[a].sub_act3, a);
+                                            int num3 = mm4.doji_hassya_check(mm4.btl_para[a].sub_act3, a);
                                             if (num3 != -1)
                                             {
                                                 Debug.Log("同時発射=" + num3);
@@ -187,7 +187,7 @@ public partial class mm4
                                         }
                                     case 77:
                                         {
-                                            int num3 = mm4.ࡈ(mm4.btl_para[a].sub_act3, a);
+                                            int num3 = mm4.doji_hassya_check(mm4.btl_para[a].sub_act3, a);
                                             if (num3 != -1)
                                             {
                                                 mm4.btl_para[a].sub_act1 = (short)num3;
@@ -484,8 +484,8 @@ public partial class mm4
                         case 15:
                             {
                                 int num3 = (int)mm4.btl_para[a].sub_act1;
-                                int num4 = mm4.ࡇ(num3, a);
-                                // In konran_act_mode phases 3 and 4 the ࡇ check is overridden, so the skill
+                                int num4 = mm4.skil_siyou_check(num3, a);
+                                // In konran_act_mode phases 3 and 4 the skil_siyou_check check is overridden, so the skill
                                 // always proceeds.
                                 if (mm4.konran_act_mode == 4 || mm4.konran_act_mode == 3)
                                 {
@@ -582,12 +582,12 @@ public partial class mm4
                         mm4.btl_para[a].act = -1;
                         mm4.DecideMonsterAct(a);
                     }
-                    // A queued next_act takes priority and is consumed once. If ࢂ returns -2, act
+                    // A queued next_act takes priority and is consumed once. If kodo_kanou_check returns -2, act
                     // falls back to -1 and DecideMonsterAct chooses again.
                     if (mm4.btl_para[a].next_act != -1)
                     {
                         mm4.btl_para[a].act = mm4.btl_para[a].next_act;
-                        int num16 = mm4.ࢂ(a);
+                        int num16 = mm4.kodo_kanou_check(a);
                         if (num16 == -2)
                         {
                             mm4.btl_para[a].act = -1;
@@ -1160,7 +1160,7 @@ public partial class mm4
 
     private static void ridatu_fukki_start(int a)
     {
-        mm4.ࢩ(a, 59, 15);
+        mm4.jibun_taisyo_act_set(a, 59, 15);
         mm4.dprintf("戦闘離脱者の復帰処理開始！！！！！！！！！！！\n", new object[0]);
     }
 

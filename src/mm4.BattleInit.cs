@@ -65,7 +65,7 @@ public static void Btl_Init()
     btl_flg = 0;
     btl_turn_cnt = 0;
     renzoku_atk_flg = 0;
-    ࢻ = 0;
+    main_taiki_flg = 0;
     act_wait = 0;
     ezr = 0;
     fas = 0;

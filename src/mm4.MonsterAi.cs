@@ -62,7 +62,7 @@ public partial class mm4
 	/// Returns the first entry of trg_list whose flg1 has any bit of flag set, or -2 when none does.
 	/// Slots holding -1 are skipped, not treated as the end of the list.
 	/// </summary>
-	private static int ࢾ(int flag)
+	private static int FindTargetWithFlg1(int flag)
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -78,7 +78,7 @@ public partial class mm4
 	/// Picks the trg_list entry with the highest lv. The comparison is strict, so on a tie the earliest
 	/// entry wins, and if every lv is 0 the result stays -2.
 	/// </summary>
-	private static int ࢋ()
+	private static int FindHighestLvTarget()
 	{
 		int maxLevel = 0;
 		int found = -2;
@@ -141,7 +141,7 @@ public partial class mm4
 		return -2;
 	}
 
-	private static int ࡡ(int index)
+	private static int CheckParentSaiseiWait(int index)
 	{
 		// Bit 8388608 of jyotai is the same bit PC_anime_set uses to skip entries when it searches
 		// for a target.
@@ -152,7 +152,7 @@ public partial class mm4
 		return -2;
 	}
 
-	private static int ࡽ()
+	private static int CheckAnyoneRiding()
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -167,7 +167,7 @@ public partial class mm4
 	/// <summary>
 	/// Passes only when all four tank3 slots are -1.
 	/// </summary>
-	private static int ࡑ()
+	private static int CheckTank3Empty()
 	{
 		for (int i = 0; i < 4; i++)
 		{
@@ -541,7 +541,7 @@ public partial class mm4
 				result = BattleAi.AlwaysFalse();
 				break;
 			case 71:
-				result = ࡡ(index);
+				result = CheckParentSaiseiWait(index);
 				break;
 			case 72:
 				result = BattleAi.CheckSpecialState(index);
@@ -569,7 +569,7 @@ public partial class mm4
 				result = BattleAi.CheckNotPreemptive();
 				break;
 			case 79:
-				result = ࡽ();
+				result = CheckAnyoneRiding();
 				break;
 			case 80:
 				result = BattleAi.CheckTurnCount((int)btl_para[index].chinou);
@@ -581,7 +581,7 @@ public partial class mm4
 				break;
 			case 83:
 				result = ࣅ();
-				// Returning -1 here leaves ࡓ uncalled, because ࢂ receives the value as it is.
+				// Returning -1 here leaves ࡓ uncalled, because kodo_kanou_check receives the value as it is.
 				// Today ࣅ always returns -2, so this return is always taken.
 				if (result == -2)
 				{
@@ -602,7 +602,7 @@ public partial class mm4
 				result = ffi();
 				break;
 			case 88:
-				result = ࢾ(32768);
+				result = FindTargetWithFlg1(32768);
 				break;
 			case 89:
 				result = ffj(index);
@@ -616,7 +616,7 @@ public partial class mm4
 				result = ࠈ(index);
 				break;
 			case 93:
-				result = ࡑ();
+				result = CheckTank3Empty();
 				break;
 			case 94:
 				result = BattleAi.FindGuardingTarget(index);
@@ -625,7 +625,7 @@ public partial class mm4
 				result = BattleAi.FindMountTarget(index, 4);
 				break;
 			case 96:
-				result = ࢋ();
+				result = FindHighestLvTarget();
 				break;
 			case 97:
 				result = BattleAi.CheckNoOtherEnemy(index);
@@ -698,7 +698,7 @@ public partial class mm4
 	/// the range and ࡓ matter. Otherwise, an action whose tamakazu is 0 or whose kodo_jyotai is
 	/// nonzero is rejected at once.
 	/// </summary>
-	private static int ࢂ(int index)
+	private static int kodo_kanou_check(int index)
 	{
 		int condition;
 		int actIndex = (int)btl_para[index].act;
@@ -726,11 +726,11 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// Picks a uniformly random filled slot until one passes ࢂ. Slots are taken to be filled from 0
+	/// Picks a uniformly random filled slot until one passes kodo_kanou_check. Slots are taken to be filled from 0
 	/// with no gaps, ending at the first kodo_no of 0. If no slot can ever pass, this loops
 	/// forever.
 	/// </summary>
-	private static void ࠋ(int index)
+	private static void kodo_select_rand(int index)
 	{
 		int result = -2;
 		while (result == -2)
@@ -741,14 +741,14 @@ public partial class mm4
 				count++;
 			}
 			btl_para[index].act = (sbyte)RANSU_SET(count);
-			result = ࢂ(index);
+			result = kodo_kanou_check(index);
 		}
 	}
 
 	/// <summary>
 	/// Weighted pick over the filled slots, with earlier slots more likely. For example, with three
 	/// slots the total is 96+72+48 = 216; the roll is compared against the running sums 96, 168 and
-	/// 216. It retries until ࢂ passes. At most six slots are used, because weights has six entries.
+	/// 216. It retries until kodo_kanou_check passes. At most six slots are used, because weights has six entries.
 	/// </summary>
 	private static void PickActWeighted(int index)
 	{
@@ -773,7 +773,7 @@ public partial class mm4
 				if (roll <= sum)
 				{
 					btl_para[index].act = (sbyte)slot;
-					result = ࢂ(index);
+					result = kodo_kanou_check(index);
 					break;
 				}
 			}
@@ -783,7 +783,7 @@ public partial class mm4
 	/// <summary>
 	/// Same weighted pick as PickActWeighted, with weights leaning more strongly toward slot 0.
 	/// </summary>
-	private static void ࢵ(int index)
+	private static void kodo_select_front_heavy(int index)
 	{
 		int[] weights = new int[]{128, 64, 32, 20, 10, 2};
 		int total;
@@ -806,7 +806,7 @@ public partial class mm4
 				if (roll <= sum)
 				{
 					btl_para[index].act = (sbyte)slot;
-					result = ࢂ(index);
+					result = kodo_kanou_check(index);
 					break;
 				}
 			}
@@ -828,7 +828,7 @@ public partial class mm4
 		int sum;
 		int result = -2;
 		btl_para[index].act = 0;
-		result = ࢂ(index);
+		result = kodo_kanou_check(index);
 		if (result == -2)
 		{
 			while (result == -2)
@@ -846,7 +846,7 @@ public partial class mm4
 					if (roll <= sum)
 					{
 						btl_para[index].act = (sbyte)slot;
-						result = ࢂ(index);
+						result = kodo_kanou_check(index);
 						break;
 					}
 				}
@@ -859,7 +859,7 @@ public partial class mm4
 	/// turn always advances past the slot it tried, so the next call continues from the following
 	/// slot.
 	/// </summary>
-	private static void ࠏ(int index)
+	private static void kodo_select_jyunban(int index)
 	{
 		int result = -2;
 		while (result == -2)
@@ -869,7 +869,7 @@ public partial class mm4
 				btl_para[index].turn = 0;
 			}
 			btl_para[index].act = (sbyte)btl_para[index].turn;
-			result = ࢂ(index);
+			result = kodo_kanou_check(index);
 			btl_para[index].turn += 1;
 			if (btl_para[index].turn >= 6)
 			{
@@ -907,7 +907,7 @@ public partial class mm4
 			{
 				btl_para[index].act = (sbyte)(btl_para[index].turn + 1);
 			}
-			result = ࢂ(index);
+			result = kodo_kanou_check(index);
 			btl_para[index].turn += 2;
 			if (btl_para[index].turn >= 6)
 			{
@@ -920,14 +920,14 @@ public partial class mm4
 	/// Tries slots in order and stops at the first that passes or at the first empty slot. So act
 	/// can end on a slot that failed.
 	/// </summary>
-	private static void ࢀ(int index)
+	private static void kodo_select_first(int index)
 	{
 		int slot = 0;
 		int result = -2;
 		while (result == -2)
 		{
 			btl_para[index].act = (sbyte)slot;
-			result = ࢂ(index);
+			result = kodo_kanou_check(index);
 			slot++;
 			if (btl_para[index].kodo[slot].kodo_no == 0)
 			{
@@ -937,7 +937,7 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// turn cycles 0 to 5. Turns 0 and 1 use the ࢵ weights, turns 2 and 3 use the PickActWeighted weights, and
+	/// turn cycles 0 to 5. Turns 0 and 1 use the kodo_select_front_heavy weights, turns 2 and 3 use the PickActWeighted weights, and
 	/// turns 4 and 5 use a uniform pick.
 	/// </summary>
 	private static void PickActByPhase(int index)
@@ -947,7 +947,7 @@ public partial class mm4
 		{
 			if (phase != 1)
 			{
-				ࠋ(index);
+				kodo_select_rand(index);
 			}
 			else
 			{
@@ -956,7 +956,7 @@ public partial class mm4
 		}
 		else
 		{
-			ࢵ(index);
+			kodo_select_front_heavy(index);
 		}
 		btl_para[index].turn += 1;
 		if (btl_para[index].turn >= 6)
@@ -986,7 +986,7 @@ public partial class mm4
 			if (btl_para[index].kodo[slot].kodo_no != 0)
 			{
 				btl_para[index].act = (sbyte)slot;
-				result = ࢂ(index);
+				result = kodo_kanou_check(index);
 				if (result != -2)
 				{
 					break;
@@ -998,25 +998,25 @@ public partial class mm4
 			switch (btl_para[index].kodo_ptn)
 			{
 				case 0:
-					ࠋ(index);
+					kodo_select_rand(index);
 					break;
 				case 1:
 					PickActWeighted(index);
 					break;
 				case 2:
-					ࢵ(index);
+					kodo_select_front_heavy(index);
 					break;
 				case 3:
 					PickActSlot0First(index);
 					break;
 				case 4:
-					ࠏ(index);
+					kodo_select_jyunban(index);
 					break;
 				case 5:
 					PickActInPairs(index);
 					break;
 				case 6:
-					ࢀ(index);
+					kodo_select_first(index);
 					break;
 				case 7:
 					PickActByPhase(index);
@@ -1193,7 +1193,7 @@ public partial class mm4
 		return 0;
 	}
 
-	private static int ࡇ(int skill, int index)
+	private static int skil_siyou_check(int skill, int index)
 	{
 		return 1;
 	}
@@ -1203,7 +1203,7 @@ public partial class mm4
 	/// Case 1 becomes a normal attack and gets no cut-in. Case 8 and case 14 may return early with
 	/// act -2 and no cut-in.
 	/// </summary>
-	private static void ࡆ(int index)
+	private static void pc_skil_act_set(int index)
 	{
 		btl_para[index].cutin = 0;
 		switch (btl_para[index].type)
@@ -1247,7 +1247,7 @@ public partial class mm4
 						case 11:
 						case 14:
 							skill = (int)btl_para[index].sub_act3;
-							if (ࡇ(skill, index) == 0)
+							if (skil_siyou_check(skill, index) == 0)
 							{
 								btl_para[index].act = -2;
 							}
@@ -1374,7 +1374,7 @@ public partial class mm4
 										break;
 									}
 								case 8:
-									if (ࡇ(skill, index) == 0)
+									if (skil_siyou_check(skill, index) == 0)
 									{
 										btl_para[index].act = -2;
 										return;
@@ -1416,7 +1416,7 @@ public partial class mm4
 										break;
 									}
 								case 14:
-									if (ࡇ(skill, index) == 0)
+									if (skil_siyou_check(skill, index) == 0)
 									{
 										btl_para[index].act = -2;
 										return;
@@ -1518,7 +1518,7 @@ public partial class mm4
 		return found;
 	}
 
-	private static int ࡈ(int weaponType, int index)
+	private static int doji_hassya_check(int weaponType, int index)
 	{
 		int result = -1;
 		switch (weaponType)
@@ -1641,7 +1641,7 @@ public partial class mm4
 		return -1;
 	}
 
-	private static void ࢩ(int index, int command, byte attribute)
+	private static void jibun_taisyo_act_set(int index, int command, byte attribute)
 	{
 		btlmsg_work.btl_para_idx = (byte)index;
 		btlmsg_work.type = btl_para[index].type;

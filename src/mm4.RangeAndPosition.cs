@@ -38,7 +38,7 @@ public partial class mm4
     /// True for the units of group B, which stand in the second enemy area (bit 64 of their
     /// flag, SB_PARA_FLAG_AREA_B).
     /// </summary>
-    public static bool ࠁ(int group)
+    public static bool is_group_B(int group)
     {
         return group == GRP_B;
     }
@@ -61,8 +61,8 @@ public partial class mm4
         ret.ym = (ret.yp = 0f);
         // Bit 64 of a unit's flag marks side 1. Both side and sideFlag come from the same group
         // test so that they agree.
-        uint side = (uint)(ࠁ(group) ? 1 : 0);
-        uint sideFlag = (uint)(ࠁ(group) ? 64 : 0);
+        uint side = (uint)(is_group_B(group) ? 1 : 0);
+        uint sideFlag = (uint)(is_group_B(group) ? 64 : 0);
         float areaWidth = bt_area_param.ene_area[side].area_x;
         float areaDepth = bt_area_param.ene_area[side].area_z;
         areaPos.x = bt_area_param.ene_area[side].pos_x;

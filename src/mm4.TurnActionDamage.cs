@@ -228,7 +228,7 @@ public partial class mm4
                     btl_para[cur_pno].task_no = 6;
                     return;
             }
-            ࢻ = 1;
+            main_taiki_flg = 1;
             if (mode == 0)
             {
                 skillOwner = cur_pno;
@@ -261,7 +261,7 @@ public partial class mm4
                             {
                                 SetSkillAction(skillId, btl_para[skillOwner].skill_lv[(int)btl_para[cur_pno].sk_cnt]);
                                 cur_btcnt = 1;
-                                ࡆ((int)((byte)cur_pno));
+                                pc_skil_act_set((int)((byte)cur_pno));
                                 cur_kodo_cnt = 0;
                                 btl_para[cur_pno].hatudo_off = 0;
                                 found = 1;
@@ -359,7 +359,7 @@ public partial class mm4
                     charaId = (int)btl_para[cur_pno].id;
                     break;
             }
-            ࢻ = 1;
+            main_taiki_flg = 1;
             // If the fighter is busy, nothing changes and the task is retried on the next call.
             if (IsIdleBTLM((byte)charaId, false))
             {
@@ -373,14 +373,14 @@ public partial class mm4
                     int index = (int)(btl_para[cur_pno].fukusuu * 2);
                     int add = RANSU_SET2(countTable[index + 1] - countTable[index] + 1);
                     cur_btcnt = countTable[index] + add;
-                    ࡆ((int)((byte)cur_pno));
+                    pc_skil_act_set((int)((byte)cur_pno));
                     cur_kodo_cnt = 0;
                     Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理4=pno:" + cur_pno);
                 }
                 int renIndex = (int)(btl_para[cur_pno].renzoku * 2);
                 int renAdd = RANSU_SET2(countTable[renIndex + 1] - countTable[renIndex] + 1);
                 btl_para[cur_pno].atk_cnt = (byte)(countTable[renIndex] + renAdd);
-                ࢻ = 0;
+                main_taiki_flg = 0;
                 Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5s=pno:" + cur_pno);
                 Btl_Act_Set(cur_pno, 0);
                 Debug.LogWarning("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!行動処理5e=pno:" + cur_pno);
@@ -472,7 +472,7 @@ public partial class mm4
     private static void TurnActionProc()
     {
         turn_wait_flg = 0;
-        ࢻ = 0;
+        main_taiki_flg = 0;
         if (btl_flg == 0)
         {
             turn_wait_flg = 0;
@@ -499,7 +499,7 @@ public partial class mm4
                     // are idle the wait is cut short.
                     if (turn_order_timer < turn_order_time[turn_order_idx] && turn_phase != 0)
                     {
-                        ࢻ = 1;
+                        main_taiki_flg = 1;
                         if (IsIdleBTLMAll())
                         {
                             turn_order_timer = turn_order_time[turn_order_idx];
@@ -508,7 +508,7 @@ public partial class mm4
                     }
                     else if (act_wait > 0)
                     {
-                        ࢻ = 1;
+                        main_taiki_flg = 1;
                         if (IsIdleBTLMAll())
                         {
                             turn_order_timer = turn_order_time[turn_order_idx];
@@ -541,7 +541,7 @@ public partial class mm4
                                                     charaId = (int)btl_para[cur_pno].id;
                                                     break;
                                             }
-                                            ࢻ = 1;
+                                            main_taiki_flg = 1;
                                             if (IsIdleBTLM((byte)charaId, false))
                                             {
                                                 if (turn_order_timer >= turn_order_time[turn_order_idx])
@@ -673,7 +673,7 @@ public partial class mm4
                 {
                     // At the end of a phase, once things are idle the next phase starts. After
                     // phase 4 the menu returns and the win check runs.
-                    ࢻ = 1;
+                    main_taiki_flg = 1;
                     if (IsIdleBTLMAll())
                     {
                         if (turn_phase == 4)
@@ -690,7 +690,7 @@ public partial class mm4
             }
             return;
         }
-        ࢻ = 1;
+        main_taiki_flg = 1;
         btl_sub_step++;
     }
 

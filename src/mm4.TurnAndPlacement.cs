@@ -20,7 +20,7 @@ public partial class mm4
 		int num = 0;
 		// num2 selects which enemy area (ene_area[0] or [1]) random placement uses and which way
 		// the x offset and the entry slide go.
-		int num2 = ((ࠁ(tflg)) ? 1 : 0);
+		int num2 = ((is_group_B(tflg)) ? 1 : 0);
 		int num3 = 0;
 		int num4 = size;
 
@@ -971,7 +971,7 @@ public partial class mm4
 		{
 			pos = keep_pos;
 		}
-		BATTLE_AREA_ENEMY area = bt_area_param.ene_area[ࠁ(group) ? 1 : 0];
+		BATTLE_AREA_ENEMY area = bt_area_param.ene_area[is_group_B(group) ? 1 : 0];
 		// Without a kept spot every try, the first too, draws a spot in the group's area.
 		for (int i = 0; i <= num; i++)
 		{
@@ -1295,7 +1295,7 @@ public partial class mm4
 	public static bool BattleMainTaiki()
 	{
 		bool result = false;
-		if (ࢻ == 1)
+		if (main_taiki_flg == 1)
 		{
 			result = true;
 		}

@@ -2718,7 +2718,7 @@ public partial class mm4
     public static int lethal_hit_flg;
     public static int pc_rush_flg;
     public static int renzoku_atk_flg;
-    public static int ࢻ;
+    public static int main_taiki_flg;
     public static int syucyu_target;
     public static ushort yuubaku_rate;
     public static uint btl_exp_total;
