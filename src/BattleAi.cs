@@ -862,7 +862,7 @@ public partial class BattleAi : mm4
 	/// <summary>
 	/// Re-collects with range 33, which overwrites trg_list. Passes only if every candidate's level is
 	/// below the actor's, and returns the last candidate. Gives -1 when nothing is listed or chinou
-	/// is outside 1–3. Type 1 and 2 units are compared through ࢷ, falling back to slot 0.
+	/// is outside 1–3. Type 1 and 2 units are compared through FindRider, falling back to slot 0.
 	/// </summary>
 	internal static int CheckAllTargetsWeaker(int actor)
 	{

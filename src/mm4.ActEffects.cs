@@ -28,8 +28,8 @@ public partial class mm4 {
             SetAtkResult(atk, 12, 0);
             return;
         }
-        // A target of type 0 who is riding is redirected to the slot returned by ࡉ before any
-        // effect applies, as the other callers of ࡉ do. Every branch below therefore sees that
+        // A target of type 0 who is riding is redirected to the slot returned by GetTankOrSelf before any
+        // effect applies, as the other callers of GetTankOrSelf do. Every branch below therefore sees that
         // slot; a member on foot (his car broken) is hit himself.
         if (btl_para[trg_idx].type == 0 && btl_para[trg_idx].noriori != 0) {
             trg_idx = GetTankOrSelf(trg_idx);
@@ -157,7 +157,7 @@ public partial class mm4 {
         case 4:
             // With atk_data2 == 1, the rate scales with the attacker's remaining HP but never falls
             // below 50. For example, atk_data1 = 150 at 40/100 HP gives 60, and at 10/100 HP it gives
-            // 15, which is raised to 50. A atk_data2 of 0 or 1 ends up as -1 before ࠄ runs.
+            // 15, which is raised to 50. A atk_data2 of 0 or 1 ends up as -1 before AttackDamageCalc runs.
             if (atk_data2 == 1) {
                 // hp_max is the divisor here, so a unit whose hp_max is 0 would throw.
                 atk_data1 = (uint) ((int) btl_para[atk_idx].hp * atk_data1 / (int) btl_para[atk_idx].hp_max);
@@ -1660,8 +1660,8 @@ public partial class mm4 {
             atk.data6 = 39;
             break;
         case 149:
-            // The marker bit is set on both linked units: type 0 on its ࡉ partner and types 1–2 on
-            // their ࢷ partner.
+            // The marker bit is set on both linked units: type 0 on its GetTankOrSelf partner and types 1–2 on
+            // their FindRider partner.
             switch (btl_para[trg_idx].type) {
             case 0:
                 btl_para[trg_idx].jyotai |= (uint) (4194304);
@@ -2018,7 +2018,7 @@ public partial class mm4 {
             break;
         case 220:
             carIdx = (int) trg_idx;
-            // Type 0 keeps its target and also repairs its ࡉ partner. Types 1–2 repair their ࢷ
+            // Type 0 keeps its target and also repairs its GetTankOrSelf partner. Types 1–2 repair their FindRider
             // partner first and then the original slot.
             switch (btl_para[trg_idx].type) {
             case 0:

@@ -89,7 +89,7 @@ public partial class mm4
         int num = 0;
         valnetor.GDChara chara = null;
         // chara is built only for indices below 8 and stays null otherwise. The weapon-slot cases
-        // below read chara.ࡿ.
+        // below read chara.Weapon.
         if (a < 8)
         {
             chara = new valnetor.GDChara(mm4.btl_para[a].no);
@@ -255,7 +255,7 @@ public partial class mm4
                                         {
                                             int num3 = 0;
                                             // Starts after the current slot and wraps to 0,
-                                            // checking at most three slots. If no slot passes ࡂ,
+                                            // checking at most three slots. If no slot passes CheckWeaponIcon,
                                             // sub_act1 becomes -1, which 282-284 turn into item 74
                                             // instead of dropping the action.
                                             int i = (int)(mm4.btl_para[a].sub_act1 + 1);
@@ -340,7 +340,7 @@ public partial class mm4
                                     int num5 = mm4.buki_check(num4);
                                     GDCItemData itemData = new GDCItemData(num5);
                                     mm4.btl_para[a].item_id = (ushort)num5;
-                                    // Attack is the base value from ࢽ plus weapon attack scaled by
+                                    // Attack is the base value from CalcUpParam plus weapon attack scaled by
                                     // weapon level in percent. For example, level 150 with kougeki
                                     // 40 adds 60. The ushort cast wraps any sum above 65535.
                                     int num6 = (int)mm4.CalcUpParam(a, 1);
@@ -705,7 +705,7 @@ public partial class mm4
                             num2++;
                         }
                     }
-                    // Riders queue the ࡉ entry instead of themselves. When an earlier rider has
+                    // Riders queue the GetTankOrSelf entry instead of themselves. When an earlier rider has
                     // the same tank number, the entry is skipped, so a shared tank is queued only
                     // once. A negative tank number skips this check.
                     for (int num3 = 0; num3 < 9; num3++)
@@ -792,7 +792,7 @@ public partial class mm4
                     break;
                 }
             case 5:
-                // If the actor is riding and ࡉ gives a valid entry, that entry acts in its place.
+                // If the actor is riding and GetTankOrSelf gives a valid entry, that entry acts in its place.
                 if (mm4.btl_para[mm4.trg_idx].noriori != 0 && mm4.GetTankOrSelf(mm4.trg_idx) != -1)
                 {
                     mm4.trg_idx = mm4.GetTankOrSelf(mm4.trg_idx);
@@ -860,7 +860,7 @@ public partial class mm4
                 int num = (int)array2[mm4.phase_step];
                 int num2 = a;
                 byte hani = mm4.BTL_ACT_DATA[num].hani;
-                // Range 52 is skipped for ids 10-13 (index 9-12) when ࡔ is false. That also ends
+                // Range 52 is skipped for ids 10-13 (index 9-12) when IsTankRidden is false. That also ends
                 // the rest of the status steps for this combatant.
                 if (hani == 52)
                 {

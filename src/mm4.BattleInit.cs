@@ -335,7 +335,7 @@ private static void PutBattleMessage(int kind, string message)
         {
             wait = mm4.fbh[(int)mm4.g_config.btl_speed];
         }
-        // Message mode ࠈ filters output. Mode 0 shows all kinds, mode 1 only kinds 0, 1 and 3,
+        // Message mode Reserved filters output. Mode 0 shows all kinds, mode 1 only kinds 0, 1 and 3,
         // mode 2 only kind 0, and modes 3 and 4 show none.
         switch (mm4.g_config.Reserved)
         {

@@ -864,7 +864,7 @@ public partial class mm4
     {
         byte my = 0;
 
-        // Mode 33 for ࡏ is called before reading trg_list, because this function relies on the list it
+        // Mode 33 for CollectTargetsFor is called before reading trg_list, because this function relies on the list it
         // fills.
         BattleAi.CollectTargetsFor(atk_idx, 33);
 

@@ -313,7 +313,7 @@ public partial class mm4
 				break;
 			case 4:
 				result = BattleAi.GetAttacker(index);
-				// Passes the result of ࡶ on to fea as both of the last two arguments.
+				// Passes the result of GetAttacker on to SelectByIntelligence as both of the last two arguments.
 				result = BattleAi.SelectByIntelligence(index, -1, result, result);
 				break;
 			case 5:
@@ -414,8 +414,8 @@ public partial class mm4
 				break;
 			case 34:
 				result = BattleAi.CheckMonsterCountReached(btl_para[index].no, countByWit[(int)btl_para[index].chinou]);
-				// If fep finds nothing, the -2 stands; otherwise the result is replaced by the
-				// check from ࡶ.
+				// If CheckMonsterCountReached finds nothing, the -2 stands; otherwise the result is replaced by the
+				// check from GetAttacker.
 				if (result != -2)
 				{
 					result = BattleAi.GetAttacker(index);
@@ -515,7 +515,7 @@ public partial class mm4
 				result = BattleAi.FindTargetByMonsterNo(10644);
 				break;
 			case 64:
-				// result stays at -2 unless fez passes, and then it takes fed's answer.
+				// result stays at -2 unless FindTargetByMonsterNo passes, and then it takes FindTargetByType's answer.
 				if (BattleAi.FindTargetByMonsterNo(10644) == -1)
 				{
 					result = BattleAi.FindTargetByType(index, 2);
@@ -581,7 +581,7 @@ public partial class mm4
 				break;
 			case 83:
 				result = ࣅ();
-				// Returning -1 here leaves ࡓ uncalled, because kodo_kanou_check receives the value as it is.
+				// Returning -1 here leaves DecideTarget uncalled, because kodo_kanou_check receives the value as it is.
 				// Today ࣅ always returns -2, so this return is always taken.
 				if (result == -2)
 				{
@@ -694,8 +694,8 @@ public partial class mm4
 
 	/// <summary>
 	/// Checks whether the action in slot act can be used, and sets the range as a side effect
-	/// through ࡏ before any check is made. When chinou is 0, the condition is forced to 0, so only
-	/// the range and ࡓ matter. Otherwise, an action whose tamakazu is 0 or whose kodo_jyotai is
+	/// through CollectTargetsFor before any check is made. When chinou is 0, the condition is forced to 0, so only
+	/// the range and DecideTarget matter. Otherwise, an action whose tamakazu is 0 or whose kodo_jyotai is
 	/// nonzero is rejected at once.
 	/// </summary>
 	private static int kodo_kanou_check(int index)

@@ -4,7 +4,7 @@ using valnetor;
 public partial class mm4
 {
     /// <summary>
-    /// Queues the skill action through ࡋ. The command number and the last argument depend on the
+    /// Queues the skill action through command_set. The command number and the last argument depend on the
     /// skill's use condition. Conditions 6 and 9 also rely on sub_act1 being set earlier in
     /// CheckSkillCondition.
     /// </summary>
@@ -107,7 +107,7 @@ public partial class mm4
         case 16:
         case 18:
 
-            // ࡏ fills trg_list with up to 23 slot indices, where -1 marks an unused entry. The first
+            // CollectTargetsFor fills trg_list with up to 23 slot indices, where -1 marks an unused entry. The first
             // match in that order becomes the target.
             BattleAi.CollectTargetsFor(cur_pno, 46);
 
@@ -134,7 +134,7 @@ public partial class mm4
                 if (trg_list[k] != -1)
                 {
                     int target;
-                    // Types 1 and 2 are resolved to another slot through ࢷ before their status is
+                    // Types 1 and 2 are resolved to another slot through FindRider before their status is
                     // checked.
                     switch (btl_para[trg_list[k]].type)
                     {
@@ -202,7 +202,7 @@ public partial class mm4
 
     /// <summary>
     /// Runs a fighter's skill phase. mode 0 uses the fighter's own skills, and any other mode uses
-    /// those of the slot returned by ࡉ. sk_cnt is the next skill slot to try, so the scan carries
+    /// those of the slot returned by GetTankOrSelf. sk_cnt is the next skill slot to try, so the scan carries
     /// on from where it stopped on a later call. btcnt counts the uses left for the chosen skill.
     /// </summary>
     private static void SkillActionTask(int mode)
