@@ -257,45 +257,45 @@ public partial class mm4
                 int num2 = bt_work.act[i].para.tank_i;
                 int hp = (int)btl_para[num2].hp;
                 int hp_max = (int)btl_para[num2].hp_max;
-                int gey = gDChara.Picture;
-                int ࡿ = gDTank.GetSoubi(0).BodyColor;
-                BattleMMS.BTL_STATUS ja = BattleMMS.BTL_STATUS.NON;
-                BattleMMS.BTL_STATUS nON = BattleMMS.BTL_STATUS.NON;
+                int chara_picture = gDChara.Picture;
+                int body_color = gDTank.GetSoubi(0).BodyColor;
+                BattleMMS.BTL_STATUS chara_jyotai = BattleMMS.BTL_STATUS.NON;
+                BattleMMS.BTL_STATUS tank_jyotai = BattleMMS.BTL_STATUS.NON;
                 // Movement states come from the player's own entry i, while the death and damage
                 // states come from the tank entry num2.
                 if (btst(btl_para[i].jyotai, 524290u))
                 {
-                    ja = BattleMMS.BTL_STATUS.MAHI;
+                    chara_jyotai = BattleMMS.BTL_STATUS.MAHI;
                 }
                 else if (btst(btl_para[i].jyotai, 1048584u))
                 {
-                    ja = BattleMMS.BTL_STATUS.NERU;
+                    chara_jyotai = BattleMMS.BTL_STATUS.NERU;
                 }
                 else if (btst(btl_para[i].jyotai, 2097408u))
                 {
-                    ja = BattleMMS.BTL_STATUS.RAN;
+                    chara_jyotai = BattleMMS.BTL_STATUS.RAN;
                 }
                 if (btl_para[num2].hp == 0)
                 {
-                    nON = BattleMMS.BTL_STATUS.DEATH;
+                    tank_jyotai = BattleMMS.BTL_STATUS.DEATH;
                 }
                 else if (btst(btl_para[num2].jyotai, 4u))
                 {
-                    nON = BattleMMS.BTL_STATUS.SAN;
+                    tank_jyotai = BattleMMS.BTL_STATUS.SAN;
                 }
                 else if (btst(btl_para[num2].jyotai, 16781824u))
                 {
-                    nON = BattleMMS.BTL_STATUS.MOE;
+                    tank_jyotai = BattleMMS.BTL_STATUS.MOE;
                 }
                 else if (btst(btl_para[num2].jyotai, 33563648u))
                 {
-                    nON = BattleMMS.BTL_STATUS.HIE;
+                    tank_jyotai = BattleMMS.BTL_STATUS.HIE;
                 }
                 else if (btst(btl_para[num2].jyotai, 32768u))
                 {
-                    nON = BattleMMS.BTL_STATUS.SEME;
+                    tank_jyotai = BattleMMS.BTL_STATUS.SEME;
                 }
-                bt_work.act[i].stat_work.Set(i, new BT_STATUS_WORK(gDTank.Model(), num2, hp, hp_max, gey, ࡿ, ja, nON));
+                bt_work.act[i].stat_work.Set(i, new BT_STATUS_WORK(gDTank.Model(), num2, hp, hp_max, chara_picture, body_color, chara_jyotai, tank_jyotai));
             }
         }
     }
