@@ -118,7 +118,7 @@ public partial class mm4
 	/// Returns the first trg_list entry whose zokusei value for this attribute is 50 or lower, or -2
 	/// when there is none.
 	/// </summary>
-	private static int ࡿ(int attribute)
+	private static int FindLowZokuseiTarget(int attribute)
 	{
 		for (int i = 0; i < 23; i++)
 		{
@@ -130,7 +130,7 @@ public partial class mm4
 		return -2;
 	}
 
-	private static int ࠈ(int index)
+	private static int CheckChildNoAct(int index)
 	{
 		// A komochi of 0 means there is none, so the index is never read in that case. The check
 		// passes only when that entry's act is -2.
@@ -608,12 +608,12 @@ public partial class mm4
 				result = ffj(index);
 				break;
 			case 90:
-				result = ࡿ(1);
+				result = FindLowZokuseiTarget(1);
 				break;
 			case 91:
 				break;
 			case 92:
-				result = ࠈ(index);
+				result = CheckChildNoAct(index);
 				break;
 			case 93:
 				result = CheckTank3Empty();
@@ -1034,7 +1034,7 @@ public partial class mm4
 	/// acts, and -1 in unused slots. They are then sorted by descending roll, with turn_order swapped
 	/// alongside turn_order_time.
 	/// </summary>
-	private static void ࢡ()
+	private static void SetTurnOrder()
 	{
 		int i = 0;
 		while (i < 24)

@@ -987,7 +987,7 @@ public partial class mm4
 	}
 
 	/// <summary>
-	/// One frame of the turn (btl_step 8). btl_sub_step 0 starts it: the turn count btl_turn_cnt goes up and ࢡ orders
+	/// One frame of the turn (btl_step 8). btl_sub_step 0 starts it: the turn count btl_turn_cnt goes up and SetTurnOrder orders
 	/// every unit by a speed roll. btl_sub_step 1 runs the actions and the phases after them;
 	/// TurnActionProc moves on to 2 after the win check. btl_sub_step 2 ends the turn and goes back to
 	/// command input, where a finished battle (btl_flg) is shown.
@@ -1000,7 +1000,7 @@ public partial class mm4
 			btl_turn_cnt++;
 			btl_count++;
 			BattleTurnStart();
-			ࢡ();
+			SetTurnOrder();
 			turn_phase = 0;
 			turn_order_timer = 0;
 			turn_order_idx = 0;

@@ -75,7 +75,7 @@ public class BattleRulesTests
 	{
 		Setup();
 		// speed 200 rolls 100..200, speed 10 rolls 5..10, so the party member leads the order
-		typeof(mm4).GetMethod("ࢡ", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+		typeof(mm4).GetMethod("SetTurnOrder", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
 		Assert.Equal(0, mm4.turn_order[0]);
 		Assert.Equal(13, mm4.turn_order[1]);
 		Assert.Equal(-1, mm4.turn_order[2]);
