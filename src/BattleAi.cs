@@ -177,19 +177,19 @@ public partial class BattleAi : mm4
 					return;
 				}
 				roll = BattleAi.RANSU_SET2(100);
-				if (roll < (int)BattleAi.btl_para[actor].syucyu && BattleAi.fan != -1)
+				if (roll < (int)BattleAi.btl_para[actor].syucyu && BattleAi.syucyu_mikata_target != -1)
 				{
-					if (BattleAi.btl_para[BattleAi.fan].seizon != 0)
+					if (BattleAi.btl_para[BattleAi.syucyu_mikata_target].seizon != 0)
 					{
-						if ((BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.fan].grp]) != 0 && BattleAi.btl_para[BattleAi.fan].type != 6 && BattleAi.CheckRange(BattleAi.fan, exclude) == -1)
+						if ((BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.syucyu_mikata_target].grp]) != 0 && BattleAi.btl_para[BattleAi.syucyu_mikata_target].type != 6 && BattleAi.CheckRange(BattleAi.syucyu_mikata_target, exclude) == -1)
 						{
-							BattleAi.trg_list[0] = BattleAi.fan;
+							BattleAi.trg_list[0] = BattleAi.syucyu_mikata_target;
 							return;
 						}
 					}
 					else
 					{
-						BattleAi.fan = -1;
+						BattleAi.syucyu_mikata_target = -1;
 					}
 				}
 			}
@@ -248,15 +248,15 @@ public partial class BattleAi : mm4
 				return;
 			}
 			roll = BattleAi.RANSU_SET2(100);
-			if (roll < (int)BattleAi.btl_para[actor].syucyu && BattleAi.fan != -1)
+			if (roll < (int)BattleAi.btl_para[actor].syucyu && BattleAi.syucyu_mikata_target != -1)
 			{
-				if (BattleAi.btl_para[BattleAi.fan].seizon == 0)
+				if (BattleAi.btl_para[BattleAi.syucyu_mikata_target].seizon == 0)
 				{
-					BattleAi.fan = -1;
+					BattleAi.syucyu_mikata_target = -1;
 				}
-				else if (actor != BattleAi.fan && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.fan].grp]) != 0 && BattleAi.btl_para[BattleAi.fan].type != 6 && BattleAi.CheckRange(BattleAi.fan, exclude) == -1)
+				else if (actor != BattleAi.syucyu_mikata_target && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[BattleAi.syucyu_mikata_target].grp]) != 0 && BattleAi.btl_para[BattleAi.syucyu_mikata_target].type != 6 && BattleAi.CheckRange(BattleAi.syucyu_mikata_target, exclude) == -1)
 				{
-					BattleAi.trg_list[0] = BattleAi.fan;
+					BattleAi.trg_list[0] = BattleAi.syucyu_mikata_target;
 					return;
 				}
 			}
@@ -454,11 +454,11 @@ public partial class BattleAi : mm4
 				}
 			}
 			BattleAi.SetTargetId(actor, target);
-			// Same remembering as above, but in fan, which the 43/45/46 ranges of CollectTargets
+			// Same remembering as above, but in syucyu_mikata_target, which the 43/45/46 ranges of CollectTargets
 			// read.
-			if (BattleAi.btl_para[actor].syucyu != 0 && BattleAi.fan == -1 && target >= 0)
+			if (BattleAi.btl_para[actor].syucyu != 0 && BattleAi.syucyu_mikata_target == -1 && target >= 0)
 			{
-				BattleAi.fan = target;
+				BattleAi.syucyu_mikata_target = target;
 			}
 			break;
 		default:

@@ -1755,7 +1755,7 @@ public partial class mm4 {
             break;
         case 158:
             if (atk_data1 == 0) {
-                far = (ushort) atk_data2;
+                yuubaku_grp_rate = (ushort) atk_data2;
 
                 ShowBattleMessage(atk_idx, 1, 22);
             } else {
@@ -2713,11 +2713,11 @@ public partial class mm4 {
     }
 
     /// <summary>
-    /// The luring rates of the battle: far for the group's and yuubaku_rate for the single call.
+    /// The luring rates of the battle: yuubaku_grp_rate for the group's and yuubaku_rate for the single call.
     /// </summary>
     public static void yuubaku_henka(uint group, ushort rate) {
         if (group != 0u) {
-            far = rate;
+            yuubaku_grp_rate = rate;
         } else {
             yuubaku_rate = rate;
         }

@@ -77,12 +77,12 @@ public static void Btl_Init()
     mm4.btl_speed_set();
     btl_exp_total = 0u;
     btl_gold_total = 0u;
-    far = 100;
+    yuubaku_grp_rate = 100;
     yuubaku_rate = 100;
     fau = 0;
     fay = 0;
     syucyu_target = -1;
-    fan = -1;
+    syucyu_mikata_target = -1;
     fax = 0;
     ࢼࡁ[0] = 0;
     ࢼࡁ[1] = 0;

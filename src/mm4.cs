@@ -2701,11 +2701,11 @@ public partial class mm4
     public static byte atk_kaisin;
     public static uint atk_data1;
     public static int atk_data2;
-    public static int fan;
+    public static int syucyu_mikata_target;
     public static uint btl_gold_total;
     public static int konran_act_mode;
     public static sbyte max_dmg_trg;
-    public static ushort far;
+    public static ushort yuubaku_grp_rate;
     public static int fas;
     public static int naibu_syori_end;
     public static int fau;
