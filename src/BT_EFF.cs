@@ -926,7 +926,7 @@ public class BT_EFF : mm4
                 if (!mm4.btst(sb.flag2, 512u))
                 {
                     valnetor.GDTank g = new valnetor.GDTank(sb.no);
-                    int no = g.geu[ts.atk.sub_act1].no;
+                    int no = g.soubi_parts[ts.atk.sub_act1].no;
 
                     GDCItemData item = new GDCItemData(no);
                     switch (item.ItemType)

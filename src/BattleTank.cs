@@ -22,7 +22,7 @@ internal class BattleTank : BattleChara
 		base.SetAnim(0, AnimMode.ANIM_MODE_LOOP);
 		// The chassis type comes from the first equipment slot of the tank data; bikes hide the
 		// node named like "tank07_UB" for model 7.
-		if (new GDCItemData((int)new GDTank(tank_no).geu[0].no).GetST_SYASI().Type() == ST_SYASI_TYPE.ST_BIKE_TYPE)
+		if (new GDCItemData((int)new GDTank(tank_no).soubi_parts[0].no).GetST_SYASI().Type() == ST_SYASI_TYPE.ST_BIKE_TYPE)
 		{
 			this.type = BattleChara.TYPE.TYPE_BIKE;
 			string name = string.Format("tank{0:D2}_UB", this.tankModelId);

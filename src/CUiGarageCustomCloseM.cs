@@ -189,7 +189,7 @@ public class CUiGarageCustomCloseM : CUiPrefab
 		m_ui_tank.set_visible(true);
 
 		valnetor.GDTank tank = new valnetor.GDTank(m_tank);
-		_ST_ITEM syasi = tank.geu[0];
+		_ST_ITEM syasi = tank.soubi_parts[0];
 
 		int ana_kazu = syasi.GetInitAnaKazu();
 		int after_ana = syasi.para3[0];
@@ -204,9 +204,9 @@ public class CUiGarageCustomCloseM : CUiPrefab
 
 			string text;
 			if (i < after_ana) {
-				// geu index 5+i is hole i, matching soubi[5+i]. No 0 means the hole is empty.
-				if (tank.geu[5 + i].no != 0) {
-					text = new GDCItemData((int)tank.geu[5 + i].no).Name();
+				// soubi_parts index 5+i is hole i, matching soubi[5+i]. No 0 means the hole is empty.
+				if (tank.soubi_parts[5 + i].no != 0) {
+					text = new GDCItemData((int)tank.soubi_parts[5 + i].no).Name();
 				} else {
 					text = "装備無し";
 				}

@@ -380,7 +380,7 @@ public class CUiGarageCustomDoubleCu
                 // ReleaseCUnitAndCustomize. A non-zero item number there means a C unit is still
                 // fitted.
                 valnetor.GDTank tank = new valnetor.GDTank(m_tank_number);
-                if (tank.geu[4].no == 0)              //装備していない場合
+                if (tank.soubi_parts[4].no == 0)              //装備していない場合
                 {
                     GL.StartCoroutine(CustomizeDoubleCUnit());
                     // WAIT_API blocks all input until the coroutine moves the mode to GOUSEI.

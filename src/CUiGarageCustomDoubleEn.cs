@@ -325,7 +325,7 @@ public class CUiGarageCustomDoubleEn
                 valnetor.GDTank tank = new valnetor.GDTank(m_tank_number);
                 // Slot 2 holds the second engine. If it is fitted, it is unequipped through the
                 // server before the conversion.
-                if (tank.geu[2].no == 0)                  //装備していない場合
+                if (tank.soubi_parts[2].no == 0)                  //装備していない場合
                 {
                     GL.StartCoroutine(CustomizeDoubleEngine());
                     m_mode = (int)eMODE.WAIT_API;

@@ -121,7 +121,7 @@ public class CUiGarageCustomKurumaSelect
         {
             GDTank tank = new GDTank( m_select_tank_number );
             // Slot 0 holds the chassis; its flags and catalogue data decide the conversion state.
-            _ST_ITEM uitem = tank.geu[0];
+            _ST_ITEM uitem = tank.soubi_parts[0];
             GDCItemData citem = new GDCItemData( (int)uitem.no );
 
             if (m_type == (int)eKAIZOU_TYPE.DOUBLE_ENGINE)
@@ -293,7 +293,7 @@ public class CUiGarageCustomKurumaSelect
         if( slide )
         {
             GDTank tank = new GDTank( m_select_tank_number );
-            _ST_ITEM uitem = tank.geu[0];
+            _ST_ITEM uitem = tank.soubi_parts[0];
             GDCItemData citem = new GDCItemData( (int)uitem.no );
 
             if (m_type == (int)eKAIZOU_TYPE.DOUBLE_ENGINE)
@@ -398,7 +398,7 @@ public class CUiGarageCustomKurumaSelect
                 tmp_id = 0;
             }
             GDTank tank = new GDTank( ids[tmp_id] );
-            if (tank.geu[0].no != 0)
+            if (tank.soubi_parts[0].no != 0)
             {
                 tank_index = tmp_id;
                 break;
@@ -428,7 +428,7 @@ public class CUiGarageCustomKurumaSelect
                 tmp_id = ids.Length - 1;
             }
             GDTank tank = new GDTank( ids[tmp_id] );
-            if (tank.geu[0].no != 0)
+            if (tank.soubi_parts[0].no != 0)
             {
                 tank_index = tmp_id;
                 break;

@@ -301,7 +301,7 @@ public class CUiGarageCustomKurumaSelectL : CUiPrefab
         }
 
         GDTank tank = new GDTank( m_ids[m_select_kuruma] );
-        if (tank.geu[0].no != 0)
+        if (tank.soubi_parts[0].no != 0)
         {
             m_text[(int)eTEXT_ID.TEXT_WEIGHT].SetText(tank.CalcWeight());
             m_text[(int)eTEXT_ID.TEXT_ANA_NO_KAZU].SetText((int)tank.GetSoubi(0).para3[0]);
@@ -441,7 +441,7 @@ public class CUiGarageCustomKurumaSelectL : CUiPrefab
     public void set_tank_not_rerease_model( int id )
     {
         GDTank tank = new GDTank( id );
-        GDCTSyasiData citem = new GDCItemData( (int)tank.geu[0].no ).GetST_SYASI();
+        GDCTSyasiData citem = new GDCItemData( (int)tank.soubi_parts[0].no ).GetST_SYASI();
         m_tank_not_release_model.Add( (int)citem.Model() );
     }
 
@@ -460,7 +460,7 @@ public class CUiGarageCustomKurumaSelectL : CUiPrefab
         foreach (int no in tank_list)
         {
             GDTank tank = new GDTank( no );
-            GDCTSyasiData citem = new GDCItemData( (int)tank.geu[0].no ).GetST_SYASI();
+            GDCTSyasiData citem = new GDCItemData( (int)tank.soubi_parts[0].no ).GetST_SYASI();
             // Vehicles without catalogue chassis data are skipped, so their files are not released
             // here.
             if (citem == null)

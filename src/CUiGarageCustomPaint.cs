@@ -230,7 +230,7 @@ public class CUiGarageCustomPaint
 			{
 				valnetor.GDTank gd_tank = new valnetor.GDTank(tank_list[tank_index]);
 				// A vehicle without a chassis cannot be painted.
-				if (gd_tank.geu[0].no == 0)
+				if (gd_tank.soubi_parts[0].no == 0)
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.NG);
 					return;
@@ -241,13 +241,13 @@ public class CUiGarageCustomPaint
 				paint_l.SlideIn();
 				paint_r.SlideIn();
 				colors = new int[7];
-				colors[0] = gd_tank.geu[0].BodyColor;
+				colors[0] = gd_tank.soubi_parts[0].BodyColor;
 				int paintable = 0;
 				paint_r.SetButtonEnabled(0, 1f, true);
 				paint_r.SetButtonColor(0, gd_tank.Model(), colors[0]);
 				for (int i = 0; i < 6; i++)
 				{
-					_ST_ITEM item = gd_tank.geu[5 + i];
+					_ST_ITEM item = gd_tank.soubi_parts[5 + i];
 					if (item.no == 0)
 					{
 						colors[i + 1] = -1;

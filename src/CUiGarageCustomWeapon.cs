@@ -122,7 +122,7 @@ public class CUiGarageCustomWeapon {
         case 68:
             if (InputManager.IsRelease()) {
                 select_tank_number = kuruma.get_select_tank_number();
-                _ST_ITEM item = new valnetor.GDTank( select_tank_number ).geu[0];
+                _ST_ITEM item = new valnetor.GDTank( select_tank_number ).soubi_parts[0];
                 // The chassis counts as full when its max hole count equals para3[0]. In that case
                 // only a message is shown and no hole screen opens.
                 if (item.GetMaxAnaKazu() == item.para3[0]) {

@@ -198,12 +198,12 @@ public class CUiGarageCustomWeaponHole : CUiPrefab
 		valnetor.GDTank tank = new valnetor.GDTank(tank_no);
 
 		//改造前の穴の数
-		before_hole = tank.geu[0].para3[0];
+		before_hole = tank.soubi_parts[0].para3[0];
 		after_hole	= before_hole;
 		
 		//改造できる穴の数
-		max_hole	= tank.geu[0].GetMaxAnaKazu();
-		Debug.Log( string.Format( "穴の数：現在{0} （初期{1}～最大{2}）", before_hole, tank.geu[0].GetInitAnaKazu(), max_hole ) );
+		max_hole	= tank.soubi_parts[0].GetMaxAnaKazu();
+		Debug.Log( string.Format( "穴の数：現在{0} （初期{1}～最大{2}）", before_hole, tank.soubi_parts[0].GetInitAnaKazu(), max_hole ) );
 
 		// Set_max_hole needs before_hole already set, since it colours holes below before_hole
 		// differently from holes that can still be added.
@@ -217,7 +217,7 @@ public class CUiGarageCustomWeaponHole : CUiPrefab
 		TextureNum.Find(menu_prefab,("kurumaname_num")).SetNum((tank_no + 1), null);
 
 		//武器の穴のインデックス
-		var dataST_SYA_LIST = new GDCItemData(tank.geu[0].no).GetST_SYASI();
+		var dataST_SYA_LIST = new GDCItemData(tank.soubi_parts[0].no).GetST_SYASI();
 
 		// One entry per hole type in the chassis data; there can be more entries than the five
 		// hole widgets show.
@@ -252,14 +252,14 @@ public class CUiGarageCustomWeaponHole : CUiPrefab
 			//穴に装備が付いているかどうか
 			{
 				string itemName;
-				// Equipment for hole idx sits at geu[5 + idx], so the first five geu entries are
+				// Equipment for hole idx sits at soubi_parts[5 + idx], so the first five soubi_parts entries are
 				// not holes. Holes below before_hole show what is fitted, holes below max_hole
 				// show whether they are unopened or carry a fixed weapon, and the rest show that
 				// they cannot be modified.
 				if(idx < before_hole){
-					if(tank.geu[5 + idx].no != 0)
+					if(tank.soubi_parts[5 + idx].no != 0)
 					{
-						var nn = new GDCItemData((int)tank.geu[5 + idx].no).Name();
+						var nn = new GDCItemData((int)tank.soubi_parts[5 + idx].no).Name();
 						itemName = nn;
 					}else{
 						itemName = "装備無し";
@@ -364,7 +364,7 @@ public class CUiGarageCustomWeaponHole : CUiPrefab
 			case BTN_ID.SOKO27:
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				ui_kei.info_visible(true);
-				// Equipment for hole cur_pos is soubi[5 + cur_pos], the same offset used for geu.
+				// Equipment for hole cur_pos is soubi[5 + cur_pos], the same offset used for soubi_parts.
 				ui_kei.set_parts_info_serial(UserWork.GetTank(tank_no).soubi[5 + cur_pos]);
 				break;
 			// ×ボタン押下：装備情報：非表示

@@ -377,11 +377,11 @@ public class CUiGarageFriendCheckTankL : CUiPrefab
             menu_object[(int)eOBJECT_ID.FRIEND_ICON].SetUV(0, 1);
         }
 
-        // The tank is queued for rebuild only when the first geu entry is set; otherwise the old
+        // The tank is queued for rebuild only when the first soubi_parts entry is set; otherwise the old
         // tank stays as it is.
-        if( tank.geu[0].no != 0 ){
-            Debug.Log( "アイテム番号;" + tank.geu[0].no );
-            Debug.Log( new GDCItemData((int)tank.geu[0].no).Name() );
+        if( tank.soubi_parts[0].no != 0 ){
+            Debug.Log( "アイテム番号;" + tank.soubi_parts[0].no );
+            Debug.Log( new GDCItemData((int)tank.soubi_parts[0].no).Name() );
     
             m_hi_text[(int)eTEXT_ID.TEXT_USER_NAME].SetText( friend_chara.glory_history.user_name );
             m_hi_text[(int)eTEXT_ID.TEXT_G_NUM].SetText( friend_chara.another_rental.gold );

@@ -104,7 +104,7 @@ public class CUiGarageKurumaEquip
 		this.m_parts_type = 0;
 		// A vehicle with no chassis counts as unregistered, and its auto button becomes the entry
 		// button.
-		if (new GDTank(CUiGarageKurumaEquip.s_select_tank).geu[0].no == 0)
+		if (new GDTank(CUiGarageKurumaEquip.s_select_tank).soubi_parts[0].no == 0)
 		{
 			this.m_right1.set_button_entry();
 			this.m_is_not_register = true;
@@ -914,7 +914,7 @@ public class CUiGarageKurumaEquip
 			this.m_down.set_kuruma_status(CUiGarageKurumaEquip.s_select_tank);
 			this.m_info = new CUiGarageKurumaEquipInfo();
 			this.m_info.initialize(LAYER.USER_2);
-			if (new GDTank(CUiGarageKurumaEquip.s_select_tank).geu[0].no == 0)
+			if (new GDTank(CUiGarageKurumaEquip.s_select_tank).soubi_parts[0].no == 0)
 			{
 				this.m_right1.set_button_entry();
 				this.m_is_not_register = true;

@@ -336,7 +336,7 @@ public class CUiGarageKurumaEquipL : CUiPrefab
 		m_kuruma_full_up.set_tank_number(kuruma_no);
 		m_text[1].SetText(string.Empty);
 		valnetor.GDTank tankData = new valnetor.GDTank(kuruma_no);
-		m_is_not_register = tankData.geu[0].no == 0;
+		m_is_not_register = tankData.soubi_parts[0].no == 0;
 		if (m_is_visible_tank)
 		{
 			if (type == 0)

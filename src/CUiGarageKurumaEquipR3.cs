@@ -120,7 +120,7 @@ public class CUiGarageKurumaEquipR3 : CUiPrefab
 				case 2:					// 砲制御ユニット
 					// The control unit and the extra fuel slot appear only when the frame's
 					// sts_cunit or sts_hoyuuryu value is not zero.
-					if( target.geu[0].CUnitFlag == 0 )
+					if( target.soubi_parts[0].CUnitFlag == 0 )
 					{
 						continue;
 					}
@@ -128,7 +128,7 @@ public class CUiGarageKurumaEquipR3 : CUiPrefab
 				case 3:					// 副発電機
 					break;
 				case 4:					// 補助燃料
-					if( target.geu[0].EngineFlag == 0 )
+					if( target.soubi_parts[0].EngineFlag == 0 )
 					{
 						continue;
 					}
@@ -136,7 +136,7 @@ public class CUiGarageKurumaEquipR3 : CUiPrefab
 				default:
 					// para3[0] is the frame's weapon slot count. For example, with 2, slots 5 and
 					// 6 are shown and slots 7 to 10 are skipped.
-					if( i - 5 >= target.geu[0].para3[0] )
+					if( i - 5 >= target.soubi_parts[0].para3[0] )
 					{
 						continue;
 					}
@@ -382,17 +382,17 @@ class CUiGarageKurumaStateIcon : CUiPrefab
                 ++c;
             }
 
-            if (target.geu[0].no > 0)
+            if (target.soubi_parts[0].no > 0)
             {
                 // Each value pushed is a UV row for one reason. 2 means equip_info 1 and 2 are
                 // both empty, 3 means 3 and 4 are both empty, 1 means overweight, and 4 means no
                 // frame. Overweight is checked only when reason 3 does not apply.
-                if (target.geu[1].no == 0 && target.geu[2].no == 0)
+                if (target.soubi_parts[1].no == 0 && target.soubi_parts[2].no == 0)
                 {
                     u.Push(2);
                     ++c;
                 }
-                if (target.geu[3].no == 0 && target.geu[4].no == 0)
+                if (target.soubi_parts[3].no == 0 && target.soubi_parts[4].no == 0)
                 {
                     u.Push(3);
                     ++c;
@@ -412,14 +412,14 @@ class CUiGarageKurumaStateIcon : CUiPrefab
         else
         {
             // Outside a team, reasons 0 and 4 are never shown.
-            if (target.geu[0].no > 0)
+            if (target.soubi_parts[0].no > 0)
             {
-                if (target.geu[1].no == 0 && target.geu[2].no == 0)
+                if (target.soubi_parts[1].no == 0 && target.soubi_parts[2].no == 0)
                 {
                     u.Push(2);
                     ++c;
                 }
-                if (target.geu[3].no == 0 && target.geu[4].no == 0)
+                if (target.soubi_parts[3].no == 0 && target.soubi_parts[4].no == 0)
                 {
                     u.Push(3);
                     ++c;

@@ -792,17 +792,17 @@ public class CUiGarageRentalEntry
 
         GDTank usr_data                     = new GDTank( tank_id );
         // 足回り
-        if( usr_data.geu[ 0 ].no > 0 )
+        if( usr_data.soubi_parts[ 0 ].no > 0 )
         {
             // 右タイヤ
-            if( ( usr_data.geu[ 1 ].no == 0 ) && (usr_data.geu[ 2 ].no == 0) )
+            if( ( usr_data.soubi_parts[ 1 ].no == 0 ) && (usr_data.soubi_parts[ 2 ].no == 0) )
             {
                 result = false;
                 bomb_count++;
             }
 
             // エンジン
-            if( ( usr_data.geu[ 3 ].no == 0 ) && ( usr_data.geu[ 4 ].no == 0 ) )
+            if( ( usr_data.soubi_parts[ 3 ].no == 0 ) && ( usr_data.soubi_parts[ 4 ].no == 0 ) )
             {
                 result = false;
                 bomb_count++;

@@ -30,10 +30,10 @@ public class CUiGarageRentalEntryTopL : CUiPrefab
 			// Model of the chosen tank's first equipment and, if the deck's current frame has a
 			// first part fitted, that tank's model too; both are loaded here and released in
 			// release_after.
-			tank_model = new GDCItemData( (int)new GDTank( tank_num ).geu[ 0 ].no ).GetST_SYASI().Model();
+			tank_model = new GDCItemData( (int)new GDTank( tank_num ).soubi_parts[ 0 ].no ).GetST_SYASI().Model();
 			if( UserWork.GetTank( UserWork.RegisterInfo.set_frame.user_set_id ).soubi[0] > 0)
 			{
-				d_tank_model = new GDCItemData( (int)new GDTank( UserWork.RegisterInfo.set_frame.user_set_id ).geu[ 0 ].no ).GetST_SYASI().Model();
+				d_tank_model = new GDCItemData( (int)new GDTank( UserWork.RegisterInfo.set_frame.user_set_id ).soubi_parts[ 0 ].no ).GetST_SYASI().Model();
 			}else{
 				d_tank_model = -1;
 			}

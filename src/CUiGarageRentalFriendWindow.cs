@@ -217,7 +217,7 @@ public class CUiGarageRentalFriendWindow : CUiPrefab
 			obj2.SetUV( gdCarefull.RareLevel , 0.0f );		
 		}
 		//タンクを自分で見れるよう
-		GDCItemData gdWeapon = new GDCItemData( gdTank.geu[0].no );						//武器
+		GDCItemData gdWeapon = new GDCItemData( gdTank.soubi_parts[0].no );						//武器
 		if( gdWeapon != null ){
 			if( gdWeapon.IsST_SYASI() ){										//車ボディを使用している時
 				GDCTSyasiData gdcSyasiData = gdWeapon.GetST_SYASI();							//車ボディのデータ。

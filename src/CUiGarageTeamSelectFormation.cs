@@ -638,7 +638,7 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
 			m_Text[(int)eTEXT_ID.TEXT_SP_NUM].SetText(gdTank.SpMax());
 
             // カバー
-            if (gdTank.geu[0].no != 0)
+            if (gdTank.soubi_parts[0].no != 0)
             {
 				LAYER lay;
 				// In formation mode the tank goes on USER_1 and the messages on USER_2, which are
@@ -883,10 +883,10 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
 		}
 
 		// 戦車がある場合
-        if (gdTank.geu[0].no > 0)
+        if (gdTank.soubi_parts[0].no > 0)
         {
         	// 足の要素がない場合
-        	if (gdTank.geu[1].no == 0 && gdTank.geu[2].no == 0)
+        	if (gdTank.soubi_parts[1].no == 0 && gdTank.soubi_parts[2].no == 0)
         	{
 				b = false;
 				menu_object[(int)eOBJECT_ID.HUNOU_ICON01 + back_02].SetVisible( true, false );
@@ -895,7 +895,7 @@ public class CUiGarageTeamSelectFormationFrame : CUiPrefab
 
 			}
 			// 缶の要素がない場合
-			if (gdTank.geu[3].no == 0 && gdTank.geu[4].no == 0)
+			if (gdTank.soubi_parts[3].no == 0 && gdTank.soubi_parts[4].no == 0)
 			{
 				b = false;
                 menu_object[(int)eOBJECT_ID.HUNOU_ICON01 + back_02].SetVisible(true, false);

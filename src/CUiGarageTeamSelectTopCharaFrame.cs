@@ -223,7 +223,7 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 			obj_text[((int)eTEXT_ID.TEXT_SP_NUM)].SetText(gdtank.SpMax());
 			// A tank model is placed only if its first slot holds a part, matching the check in
 			// check_utilize.
-			if(gdtank.geu[0].no != 0){
+			if(gdtank.soubi_parts[0].no != 0){
 				CUiTank new_ui_tank = new CUiTank();
 				new_ui_tank.initialize(LAYER.USER_1,false);
 				m_tank = new_ui_tank.add_tank(tank,tank_disp_x[pos_num],-170.0f, 0f, 2.2f);
@@ -355,16 +355,16 @@ public class CUiGarageTeamSelectTopCharaFrame : CUiPrefab {
 			menu_object[( int )eOBJECT_ID.HUNOU_ICON01 + m_funou].SetUV(0,0);
 			m_funou++;
 		}
-		if(gtank.geu[0].no > 0 )
+		if(gtank.soubi_parts[0].no > 0 )
 		{
-			if(gtank.geu[1].no == 0 && gtank.geu[2].no == 0 )
+			if(gtank.soubi_parts[1].no == 0 && gtank.soubi_parts[2].no == 0 )
 			{
 				enable_flag=false;
 				menu_object[( int )eOBJECT_ID.HUNOU_ICON01 + m_funou].SetVisible(true);
 				menu_object[( int )eOBJECT_ID.HUNOU_ICON01 + m_funou].SetUV(0,2);
 				m_funou++;
 			}
-			if(gtank.geu[3].no == 0 && gtank.geu[4].no == 0)
+			if(gtank.soubi_parts[3].no == 0 && gtank.soubi_parts[4].no == 0)
 			{
 				enable_flag=false;
 				menu_object[( int )eOBJECT_ID.HUNOU_ICON01 + m_funou].SetVisible(true);

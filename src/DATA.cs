@@ -1476,9 +1476,9 @@ public partial class DATA
 	private static int _KIGEN_KILO_setup(GDTank t, int shiam, int dmg)
 	{
 		int bonus = 0;
-		if (t.geu[shiam].no != 0)
+		if (t.soubi_parts[shiam].no != 0)
 		{
-			GDCItemData item = new GDCItemData(t.geu[shiam].no);
+			GDCItemData item = new GDCItemData(t.soubi_parts[shiam].no);
 			if (item.ItemType == ITEM_CATEGO.CATEGO_T_CUNIT)
 			{
 				_ST_CUNIT cunit = item.GetST_CUNIT();
@@ -1581,15 +1581,15 @@ public partial class DATA
 					}
 					break;
 				case ENGINE_TYPE.ET_SHISHIN:
-					if (shiam == 3 && t.geu[4].no >= 183 && t.geu[4].no <= 192)
+					if (shiam == 3 && t.soubi_parts[4].no >= 183 && t.soubi_parts[4].no <= 192)
 					{
-						bonus += t.geu[4].CalcEnginePower() * 80 / 100;
+						bonus += t.soubi_parts[4].CalcEnginePower() * 80 / 100;
 					}
 					break;
 				case ENGINE_TYPE.ET_CONG:
-					if (shiam == 3 && t.geu[4].no >= 194 && t.geu[4].no <= 202)
+					if (shiam == 3 && t.soubi_parts[4].no >= 194 && t.soubi_parts[4].no <= 202)
 					{
-						bonus += t.geu[4].CalcEnginePower() * 35 / 100;
+						bonus += t.soubi_parts[4].CalcEnginePower() * 35 / 100;
 					}
 					break;
 				case ENGINE_TYPE.ET_NORMAL:
@@ -1633,9 +1633,9 @@ public partial class DATA
 			}
 			for (int i = 5; i < 11; i++)
 			{
-				if (t.geu[i].no == 729)
+				if (t.soubi_parts[i].no == 729)
 				{
-					total += 1000 + t.geu[i].kaizo_lv * 100;
+					total += 1000 + t.soubi_parts[i].kaizo_lv * 100;
 				}
 			}
 		}

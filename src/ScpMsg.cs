@@ -395,7 +395,7 @@ public class ScpMsg
 								continue;
 							}
 							valnetor.GDTank tank = new valnetor.GDTank( tank_id );
-							ST_SYASI_TYPE type = new GDCItemData( (int)( tank.geu[0].no )).GetST_SYASI().Type();
+							ST_SYASI_TYPE type = new GDCItemData( (int)( tank.soubi_parts[0].no )).GetST_SYASI().Type();
 							switch( type )
 							{
 							case ST_SYASI_TYPE.ST_TANK_TYPE:

@@ -37,12 +37,12 @@ public class TankSoubi : mm4
         {
             name = tank.Name;
             // Each slot's item number is cast to int and looked up only to get its display name.
-            ana1 = new GDCItemData((int)tank.geu[5].no).Name();
-            ana2 = new GDCItemData((int)tank.geu[6].no).Name();
-            ana3 = new GDCItemData((int)tank.geu[7].no).Name();
-            ana4 = new GDCItemData((int)tank.geu[8].no).Name();
-            ana5 = new GDCItemData((int)tank.geu[9].no).Name();
-            ana6 = new GDCItemData((int)tank.geu[10].no).Name();
+            ana1 = new GDCItemData((int)tank.soubi_parts[5].no).Name();
+            ana2 = new GDCItemData((int)tank.soubi_parts[6].no).Name();
+            ana3 = new GDCItemData((int)tank.soubi_parts[7].no).Name();
+            ana4 = new GDCItemData((int)tank.soubi_parts[8].no).Name();
+            ana5 = new GDCItemData((int)tank.soubi_parts[9].no).Name();
+            ana6 = new GDCItemData((int)tank.soubi_parts[10].no).Name();
         }
 	}
 }

@@ -1069,7 +1069,7 @@ public static class UserWork
 		foreach(int current in UserWork.GetTankList())
 		{
 			GDTank gDTank = new GDTank(current);
-			if(gDTank.geu[0].no != 0)
+			if(gDTank.soubi_parts[0].no != 0)
 			{
 				int[] soubi = gDTank.gd_tank.soubi;
 				for(int i = 0; i < soubi.Length; i++)

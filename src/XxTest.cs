@@ -124,7 +124,7 @@ public partial class XxTest : GlobalMonoBehaviour
                 Debug.Log(ta.Name);
                 Debug.Log(ta.Model());
                 Debug.Log(string.Format("sp:{0}/{1}", ta.gd_tank.sp, ta.SpMax()));
-                foreach (_ST_ITEM item in ta.geu)
+                foreach (_ST_ITEM item in ta.soubi_parts)
                 {
                     Debug.Log("  " + new GDCItemData((int)item.no));
                 }

@@ -324,7 +324,7 @@ public partial class mm4
                                 }
                                 sub_act = (int)mm4.btl_para[a].sub_act1;
                                 // Values 0-4 are hand-weapon slots (or -1); 5 and above index the
-                                // tank's weapon list geu.
+                                // tank's weapon list soubi_parts.
                                 if (sub_act < 5)
                                 {
                                     Debug.LogWarning("人間攻撃！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！！:" + sub_act);
@@ -381,16 +381,16 @@ public partial class mm4
                                     }
                                     int num9 = sub_act;
                                     valnetor.GDTank tnk = new valnetor.GDTank(no);
-                                    num = (int)tnk.geu[num9].no;
+                                    num = (int)tnk.soubi_parts[num9].no;
                                     if (num != 0)
                                     {
                                         GDCItemData heiki = new GDCItemData(num);
                                         // The weapon fires only while fzy is below 100. At 100 or
                                         // above, ShowBattleMessage(a, 1, 4) runs instead. An empty slot (no 0)
                                         // takes ShowBattleMessage(a, 1, 5).
-                                        if (tnk.geu[num9].DummyByte < 100)
+                                        if (tnk.soubi_parts[num9].DummyByte < 100)
                                         {
-                                            int num12 = tnk.geu[num9].CalcWeaponAttack();
+                                            int num12 = tnk.soubi_parts[num9].CalcWeaponAttack();
                                             int num13 = 0;
                                             if (mm4.btl_para[a].type == 5)
                                             {
@@ -449,7 +449,7 @@ public partial class mm4
                                             {
                                                 mm4.btl_para[a].atk_no = heiki.GetST_HEIKI().tokusei;
                                                 mm4.btl_para[a].atk_hani = heiki.GetST_HEIKI().hani;
-                                                int lv = tnk.geu[num9].para1[0];
+                                                int lv = tnk.soubi_parts[num9].para1[0];
                                                 mm4.btl_para[a].sub_act2 = mm4.heiki_anime_set(num, lv);
                                             }
                                             mm4.btl_para[a].atk_data0 = (ushort)num14;

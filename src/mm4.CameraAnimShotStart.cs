@@ -1089,7 +1089,7 @@ float rot = 0;
 			if( isKuruma( para ) == true )
 			{
 				valnetor.GDTank tank1 = new valnetor.GDTank( para.no ) ;
-				if( tank1.geu[ 0 ].DummyByte >= 100   )
+				if( tank1.soubi_parts[ 0 ].DummyByte >= 100   )
 				{
 					if( ep.atk.act_zokusei == 7 )
 					{
@@ -1110,7 +1110,7 @@ float rot = 0;
                 if( ep.atk.cnt > 1 && isKuruma( para1 ))
 				{
 					valnetor.GDTank tank = new valnetor.GDTank( para1.no ) ;
-					if( tank.geu[ 0 ].DummyByte >= 100   )
+					if( tank.soubi_parts[ 0 ].DummyByte >= 100   )
 					{
 						flag = false ;
 					}

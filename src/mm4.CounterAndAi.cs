@@ -33,12 +33,12 @@ public partial class mm4
     {
         valnetor.GDTank s = new valnetor.GDTank(btl_para[a].no);
 
-        if (s.geu[slot].no != 0)
+        if (s.soubi_parts[slot].no != 0)
         {//装備してたら
             // Durability of 100 or more is treated as broken, so broken parts give no bonus.
-            if (s.geu[slot].DummyByte < 100)
+            if (s.soubi_parts[slot].DummyByte < 100)
             {//壊れてない
-                GDCItemData st = new GDCItemData((int)s.geu[slot].no);
+                GDCItemData st = new GDCItemData((int)s.soubi_parts[slot].no);
                 switch (st.ItemType)
                 {
                     case ITEM_CATEGO.CATEGO_T_SYASI:
@@ -133,9 +133,9 @@ public partial class mm4
         // final roll wins.
         for (int i = 5; i < 11; i++)
         {
-            if (s.geu[i].no != 0)
+            if (s.soubi_parts[i].no != 0)
             {//装備してたら
-                GDCItemData st = new GDCItemData((int)s.geu[i].no);
+                GDCItemData st = new GDCItemData((int)s.soubi_parts[i].no);
                 if (st.IsST_HEIKI() && st.GetST_HEIKI().tokusei == a)
                 {
                     btl_para[h].geigeki = (byte)geigekiId;
@@ -209,11 +209,11 @@ public partial class mm4
     {
         valnetor.GDTank s = new valnetor.GDTank(btl_para[no].no);
 
-        if (s.geu[slot].no != 0)
+        if (s.soubi_parts[slot].no != 0)
         {//装備してたら
-            if (s.geu[slot].DummyByte < 100)
+            if (s.soubi_parts[slot].DummyByte < 100)
             {//壊れてない
-                GDCItemData st = new GDCItemData((int)s.geu[slot].no);
+                GDCItemData st = new GDCItemData((int)s.soubi_parts[slot].no);
                 switch (st.ItemType)
                 {
                     case ITEM_CATEGO.CATEGO_T_SYASI:

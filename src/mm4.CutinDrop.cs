@@ -205,7 +205,7 @@ public partial class mm4
         Debug.Log("武器の連射回数＆連射間隔を取り出し:引数２： " + weapon);
         valnetor.GDTank gDTank = new valnetor.GDTank(btl_para[GetTankOrSelf(index)].no);
         Debug.Log("武器の連射回数＆連射間隔を取り出し:処理１：" + index);
-        int val = gDTank.geu[weapon].CalcRensya();
+        int val = gDTank.soubi_parts[weapon].CalcRensya();
         // CalcRensya packs the shot count into the hundreds and a percent chance of one extra shot
         // into the last two digits. For example, 250 gives 2 shots plus a 50% chance of a third.
         int num = val / 100;
@@ -219,7 +219,7 @@ public partial class mm4
         btl_para[index].atk_cnt = (byte)num;
         Debug.Log("武器の連射回数＆連射間隔を取り出し:連射回数：" + btl_para[index].atk_cnt);
         Debug.Log("武器の連射回数＆連射間隔を取り出し:処理２：" + index);
-        GDCItemData gDCItemData = new GDCItemData(gDTank.geu[weapon].no);
+        GDCItemData gDCItemData = new GDCItemData(gDTank.soubi_parts[weapon].no);
         btl_para[index].atk_speed = gDCItemData.GetST_HEIKI().kankaku;
         Debug.Log("武器の連射回数＆連射間隔を取り出し:処理２：" + gDCItemData.GetST_HEIKI().kankaku);
     }
@@ -232,7 +232,7 @@ public partial class mm4
         Debug.Log("武器の連射回数＆連射間隔を取り出し:処理１：" + index);
         int num = UserWork.SeibiShisetuKouka();
         // The facility bonus is added before the byte cast, so a sum above 255 wraps.
-        btl_para[index].kaisin0 = (byte)(gDTank.geu[weapon].CalcKaisin() + num);
+        btl_para[index].kaisin0 = (byte)(gDTank.soubi_parts[weapon].CalcKaisin() + num);
         Debug.Log("会心率：" + btl_para[index].kaisin0);
     }
 

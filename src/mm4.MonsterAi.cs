@@ -1498,10 +1498,10 @@ public partial class mm4
 		valnetor.GDTank tank = new valnetor.GDTank(no);
 		for (slot++; slot < limit; slot++)
 		{
-			if (tank.geu[slot].no != 0)
+			if (tank.soubi_parts[slot].no != 0)
 			{
-				GDCItemData item = new GDCItemData((int)tank.geu[slot].no);
-				if (item.IsST_HEIKI() && ((int)directionBits[(int)item.GetST_HEIKI().housin] & directionMask) != 0 && tank.geu[slot].DummyByte < 100)
+				GDCItemData item = new GDCItemData((int)tank.soubi_parts[slot].no);
+				if (item.IsST_HEIKI() && ((int)directionBits[(int)item.GetST_HEIKI().housin] & directionMask) != 0 && tank.soubi_parts[slot].DummyByte < 100)
 				{
 					int tokusei = (int)item.GetST_HEIKI().tokusei;
 					int fieldRange = (int)DATA.btlfld[bt_bg].range;
@@ -1575,10 +1575,10 @@ public partial class mm4
 		int tries = 0;
 		while (tries < 6)
 		{
-			if (tank.geu[slot].no != 0)
+			if (tank.soubi_parts[slot].no != 0)
 			{
-				GDCItemData item = new GDCItemData((int)tank.geu[slot].no);
-				if (item.IsST_HEIKI() && item.GetST_HEIKI().housin != 0 && tank.geu[slot].DummyByte < 100)
+				GDCItemData item = new GDCItemData((int)tank.soubi_parts[slot].no);
+				if (item.IsST_HEIKI() && item.GetST_HEIKI().housin != 0 && tank.soubi_parts[slot].DummyByte < 100)
 				{
 					int tokusei = (int)item.GetST_HEIKI().tokusei;
 					int fieldRange = (int)DATA.btlfld[bt_bg].range;

@@ -347,9 +347,9 @@ public partial class mm4
   /// </summary>
   private static int ApplyCUnit(valnetor.GDTank tank, int index, int partNo, int slot)
   {
-    if ((int) tank.geu[partNo].no != 0)
+    if ((int) tank.soubi_parts[partNo].no != 0)
     {
-      GDCItemData gdcItemData = new GDCItemData((int) tank.geu[partNo].no);
+      GDCItemData gdcItemData = new GDCItemData((int) tank.soubi_parts[partNo].no);
       if (gdcItemData.ItemType == ITEM_CATEGO.CATEGO_T_CUNIT)
       {
         int num1 = (int) gdcItemData.GetST_CUNIT().shoki_tokuseisu;
@@ -359,14 +359,14 @@ public partial class mm4
           int num2 = (int) gdcItemData.GetST_CUNIT().tokui[tokui1];
           // The skill level for each trait comes from the part's own para3 entry at the same
           // index.
-          int para3 = (int) tank.geu[partNo].para3[tokui1];
+          int para3 = (int) tank.soubi_parts[partNo].para3[tokui1];
           slot = mm4.AddTokuiSkill(num2, para3, index, slot);
         }
         dprintf("命中加算前:%d\n", new object[] { (object) btl_para[index].meicyu });
         dprintf("回避加算前:%d\n", new object[] { (object) btl_para[index].kaihi });
         // The bonuses are added with ushort casts and no cap, so a high total can wrap.
-        btl_para[index].meicyu += (ushort) ((int) tank.geu[partNo].CalcCUnitMeicyu());
-        btl_para[index].kaihi += (ushort) ((int) tank.geu[partNo].CalcCUnitKaihi());
+        btl_para[index].meicyu += (ushort) ((int) tank.soubi_parts[partNo].CalcCUnitMeicyu());
+        btl_para[index].kaihi += (ushort) ((int) tank.soubi_parts[partNo].CalcCUnitKaihi());
         dprintf("命中加算後:%d\n", new object[] { (object) btl_para[index].meicyu });
         dprintf("回避加算後:%d\n", new object[] { (object) btl_para[index].kaihi });
       }
@@ -393,7 +393,7 @@ public partial class mm4
       btl_para[index].seizon = 0;
     else
       btl_para[index].seizon = 1;
-    GDCItemData gdcItemData = new GDCItemData((int) gdTank.geu[0].no);
+    GDCItemData gdcItemData = new GDCItemData((int) gdTank.soubi_parts[0].no);
     if (gdcItemData.GetST_SYASI().Type() == ST_SYASI_TYPE.ST_BIKE_TYPE)
       btl_para[index].type = 1;
     else
@@ -426,7 +426,7 @@ public partial class mm4
     btl_para[index].kougeki = (ushort) 0;
     // Defense is chassis defense raised by the facility percent. Example: 200 with a bonus of 10
     // gives 220.
-    btl_para[index].syubi = (ushort) ((int) gdTank.geu[0].Syubi * (100 + mm4.tank_hosei) / 100);
+    btl_para[index].syubi = (ushort) ((int) gdTank.soubi_parts[0].Syubi * (100 + mm4.tank_hosei) / 100);
     btl_para[index].meicyu = gdChara.CalcDriveLv();
     btl_para[index].meicyu2 = (ushort) 0;
     btl_para[index].kaihi = gdChara.CalcDriveLv();
@@ -473,7 +473,7 @@ public partial class mm4
     // The order is chassis trait, then unit parts 1 and 2, so skills fill slots in that order and
     // traits that overwrite values are applied last-wins.
     mm4.ApplyTokui((int) gdcItemData.GetST_SYASI().TokuiID, index);
-    num1 = mm4.AddTokuiSkill((int) gdcItemData.GetST_SYASI().TokuiID, (int) gdTank.geu[0].TokuiLv, index, num1);
+    num1 = mm4.AddTokuiSkill((int) gdcItemData.GetST_SYASI().TokuiID, (int) gdTank.soubi_parts[0].TokuiLv, index, num1);
     num1 = mm4.ApplyCUnit(gdTank, index, 1, num1);
     num1 = mm4.ApplyCUnit(gdTank, index, 2, num1);
     // fds is called for the three crew skill entries, after the trait skills.

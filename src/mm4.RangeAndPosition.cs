@@ -938,7 +938,7 @@ public partial class mm4
                     else
                     {
                         valnetor.GDTank tankData = new valnetor.GDTank((int)DATA.in_player[n].tank);
-                        if (tankData.geu[0].DummyByte >= 100 && btst(btl_para[n].flag, 1024u))
+                        if (tankData.soubi_parts[0].DummyByte >= 100 && btst(btl_para[n].flag, 1024u))
                         {
                             act.start = btl_para[n]._tank_i;
                             act.end = n;

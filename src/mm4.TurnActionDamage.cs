@@ -1355,7 +1355,7 @@ public partial class mm4
 			tank = new GDTank( tankNo );
 			
 			// When slot 0 has reached 100 or more, slot 0 is returned and no other part is rolled.
-			if( tank.geu[ 0 ].DummyByte >= 100 )
+			if( tank.soubi_parts[ 0 ].DummyByte >= 100 )
 			{
 				return(0);
 			}
@@ -1368,9 +1368,9 @@ public partial class mm4
 			// and SE 3 give bounds 1, 3 and 6.
 			for( idx = 0; idx < 11; idx++ )
 			{
-				if( tank.geu[ idx ].no != 0 && tank.geu[ idx ].DummyByte < 100 )
+				if( tank.soubi_parts[ idx ].no != 0 && tank.soubi_parts[ idx ].DummyByte < 100 )
 				{
-					item = new GDCItemData( (int) tank.geu[ idx ].no );
+					item = new GDCItemData( (int) tank.soubi_parts[ idx ].no );
 					
 					switch( item.ItemType )
 					{

@@ -723,7 +723,7 @@ public partial class mm4
 			return;
 		}
 
-		// Slots 9..12 hold vehicles. A vehicle with geu[0].DummyByte under 100 and no living player
+		// Slots 9..12 hold vehicles. A vehicle with soubi_parts[0].DummyByte under 100 and no living player
 		// aboard is marked 128 and given a short move from keep_pos+5 x back to keep_pos.
 		for (int j = 9; j < 13; j++)
 		{
@@ -734,7 +734,7 @@ public partial class mm4
 			}
 
 			GDTank gDTank = new GDTank(sB_PARA3.no);
-			if (gDTank.geu[0].DummyByte < 100)
+			if (gDTank.soubi_parts[0].DummyByte < 100)
 			{
 				int num = 0;
 				for (int k = 0; k < 4; k++)
@@ -1085,7 +1085,7 @@ public partial class mm4
 			else if (isKuruma(sB_PARA))
 			{
 				GDTank gDTank = new GDTank(sB_PARA.no);
-				if (gDTank.geu[0].DummyByte < 100 && sB_PARA.proc != 2)
+				if (gDTank.soubi_parts[0].DummyByte < 100 && sB_PARA.proc != 2)
 				{
 					if (bt_work.idelCheckCnt > 600)
 					{
@@ -1097,7 +1097,7 @@ public partial class mm4
 					result = true;
 				}
 
-				if (gDTank.geu[0].DummyByte >= 100 && sB_PARA.proc != 2 && !para_sibou(sB_PARA))
+				if (gDTank.soubi_parts[0].DummyByte >= 100 && sB_PARA.proc != 2 && !para_sibou(sB_PARA))
 				{
 					Debug.Log("@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@");
 					Debug.Log("@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@");

@@ -5,7 +5,7 @@ namespace valnetor {
 		/* userwork */
 		public _STANK gd_tank;
 		/* 装備 0:車体 1,2:Cユニット 3,4:エンジン 5～10:穴 */
-		public _ST_ITEM[] geu = new _ST_ITEM[11];
+		public _ST_ITEM[] soubi_parts = new _ST_ITEM[11];
 
 		/// <summary>
 		/// The empty part that stands in for a slot or serial with nothing in it.
@@ -20,8 +20,8 @@ namespace valnetor {
 		}
 		public GDTank(_STANK t){
 			this.gd_tank = t;
-			for (int i = 0; i < geu.Length; i++) {
-				geu [i] = UserWork.GetParts(t.soubi [i]);
+			for (int i = 0; i < soubi_parts.Length; i++) {
+				soubi_parts [i] = UserWork.GetParts(t.soubi [i]);
 			}
 		}
 
@@ -32,14 +32,14 @@ namespace valnetor {
 		}
 
 		public _ST_ITEM GetSoubi(int idx){
-			return geu [idx];
+			return soubi_parts [idx];
 		}
 
 		/// <summary>
 		/// The part in the slot, or null when the slot is empty.
 		/// </summary>
 		public _ST_ITEM GetParts(HardParts.HARD_PARTS_NO no){
-			_ST_ITEM item = geu [(int)no];
+			_ST_ITEM item = soubi_parts [(int)no];
 			if (item.no == 0) {
 				return null;
 			}
@@ -47,7 +47,7 @@ namespace valnetor {
 		}
 
 		public int Model(){
-			GDCItemData itemData = new GDCItemData (geu [0].no);
+			GDCItemData itemData = new GDCItemData (soubi_parts [0].no);
 			if (!itemData.IsST_SYASI ()) {
 				return 2;
 			}
@@ -55,7 +55,7 @@ namespace valnetor {
 		}
 
 		public byte Color(){
-			return geu [0].BodyColor;
+			return soubi_parts [0].BodyColor;
 		}
 
 		/* 積載量 (エンジンと補正の合計) */
@@ -77,10 +77,10 @@ namespace valnetor {
 		/// A tank without a chassis has none.
 		/// </summary>
 		public int SpMax(){
-			if (!new GDCItemData (geu [0].no).IsST_SYASI ()) {
+			if (!new GDCItemData (soubi_parts [0].no).IsST_SYASI ()) {
 				return 0;
 			}
-			return geu [0].CalcMaxSP () + CalcSekisai () - CalcWeight ();
+			return soubi_parts [0].CalcMaxSP () + CalcSekisai () - CalcWeight ();
 		}
 
 		/// <summary>
@@ -88,7 +88,7 @@ namespace valnetor {
 		/// </summary>
 		public int w_syam {
 			get {
-				return gd_tank.sp - geu [0].CalcMaxSP ();
+				return gd_tank.sp - soubi_parts [0].CalcMaxSP ();
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace valnetor {
 		}
 
 		private int GetAnaId(int idx, ITEM_CATEGO catego){
-			GDCTSyasiData syasi = new GDCItemData (geu [0].no).GetST_SYASI ();
+			GDCTSyasiData syasi = new GDCItemData (soubi_parts [0].no).GetST_SYASI ();
 			int ana = 0;
 			if (idx < syasi.Ana.Length) {
 				ana = syasi.Ana [idx];
@@ -137,7 +137,7 @@ namespace valnetor {
 
 		/* バイクに乗るレーサーか */
 		public bool BikeRacerChk(){
-			GDCItemData itemData = new GDCItemData (geu [0].no);
+			GDCItemData itemData = new GDCItemData (soubi_parts [0].no);
 			if (!itemData.IsST_SYASI ()) {
 				return false;
 			}

@@ -112,7 +112,7 @@ public class DataTests : IDisposable
 		{
 			if ((ITEM_CATEGO)DATA.ITEM_DATA[no]._catego != ITEM_CATEGO.CATEGO_T_SYASI) continue;
 			var tank = new GDTank(new _STANK());
-			tank.geu[0] = new _ST_ITEM { no = (ushort)no };
+			tank.soubi_parts[0] = new _ST_ITEM { no = (ushort)no };
 			for (int i = 0; i < 5; i++)
 			{
 				foreach (ITEM_CATEGO kind in kinds) Assert.InRange(tank.GetAnaData(i, kind).Type, 0, DATA.ST_KAIZOU_DATA.Length - 1);
