@@ -5,14 +5,14 @@ using UnityEngine;
 namespace valnetor {
 	public class GDChara {
 		/* userwork */
-		_ST_ITEM fue;
+		_ST_ITEM chara_record;
 
 		/// <summary>
 		/// Throws when the slot is empty, its number is 0, or the item is not a character.
 		/// </summary>
 		public GDChara(int no){
-			fue = UserWork.GetParts(no);
-			if (fue == null || fue.no == 0) {
+			chara_record = UserWork.GetParts(no);
+			if (chara_record == null || chara_record.no == 0) {
 				throw new KeyNotFoundException(no.ToString());
 			}
 			if (CharacterData == null) {
@@ -23,23 +23,23 @@ namespace valnetor {
 		/// Takes the record as given, with none of the checks above.
 		/// </summary>
 		public GDChara(_ST_ITEM st){
-			this.fue = st;
+			this.chara_record = st;
 		}
 
 		public _CHARACTER_T CharacterData {
 			get {
-				return new GDCItemData(fue.no).GetCHARACTER ();
+				return new GDCItemData(chara_record.no).GetCHARACTER ();
 			}
 		}
 		public _SITEM ItemInfo {
 			get {
-				return new GDCItemData (fue.no).item;
+				return new GDCItemData (chara_record.no).item;
 			}
 		}
 
 		public ushort Level {
 			get {
-				return fue.lv;
+				return chara_record.lv;
 			}
 		}
 		public string Name {
@@ -100,7 +100,7 @@ namespace valnetor {
 		/* UserWork */
 		public uint Experience {
 			get {
-				return fue.exp;
+				return chara_record.exp;
 			}
 		}
 
@@ -255,8 +255,8 @@ namespace valnetor {
 				_CHARACTER_T.Skill[] sk = new _CHARACTER_T.Skill[3];
 				for (int i = 0; i < 3; i++) {
 					sk [i] = new _CHARACTER_T.Skill ();
-					sk [i].id = this.fue.para2 [i];
-					sk [i].lv = this.fue.para3 [i];
+					sk [i].id = this.chara_record.para2 [i];
+					sk [i].lv = this.chara_record.para3 [i];
 				}
 				return sk;
 			}
@@ -286,24 +286,24 @@ namespace valnetor {
 		}
 
 		public string RareName(){
-			return new GDCItemData (fue.no).RareName ();
+			return new GDCItemData (chara_record.no).RareName ();
 		}
 		public bool AddExp(int exp){
 			/* Lv99なら無視 */
-			if (fue.lv >= 99) {
+			if (chara_record.lv >= 99) {
 				return false;
 			}
 
 			bool ret = false;
 			int tablelen = DATA.CHARACTER_EXP.Length;
 			/* 経験値を与えた */
-			fue.exp += (uint)exp;
+			chara_record.exp += (uint)exp;
 
 			/* レベルを繰り上げよう */
-			while(fue.lv < tablelen && fue.exp > DATA.CHARACTER_EXP[fue.lv].exp){
+			while(chara_record.lv < tablelen && chara_record.exp > DATA.CHARACTER_EXP[chara_record.lv].exp){
 				ret = true;
-				fue.exp -= DATA.CHARACTER_EXP [fue.lv].exp;
-				++fue.lv;
+				chara_record.exp -= DATA.CHARACTER_EXP [chara_record.lv].exp;
+				++chara_record.lv;
 			}
 
 			return ret;
@@ -311,7 +311,7 @@ namespace valnetor {
 		internal void Dump(){
 			StringBuilder sb = new StringBuilder ();
 			sb.Append ("itemNo=");
-			sb.Append (this.fue.no);
+			sb.Append (this.chara_record.no);
 			sb.AppendLine ();
 			sb.Append ("name=");
 			sb.Append (this.Name);
