@@ -130,27 +130,27 @@ public class CUiGarageCustomLimitLWeapon : CUiPrefab
 		
 		select_weap_Text_[(int)eTEXT_ID.TEXT_NAME].SetText(cdata.Name());
 		// These are separate checks. A category not listed leaves the type text unchanged.
-		if(cdata.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU)
+		if(cdata.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
 		{
 			select_weap_Text_[(int)eTEXT_ID.TEXT_TYPE].SetText("大砲");
 		}
-		if(cdata.item.gad == ITEM_CATEGO.CATEGO_T_KIJUU)
+		if(cdata.item.item_catego == ITEM_CATEGO.CATEGO_T_KIJUU)
 		{
 			select_weap_Text_[(int)eTEXT_ID.TEXT_TYPE].SetText("機銃");
 		}
-		if(cdata.item.gad == ITEM_CATEGO.CATEGO_T_SE)
+		if(cdata.item.item_catego == ITEM_CATEGO.CATEGO_T_SE)
 		{
 			select_weap_Text_[(int)eTEXT_ID.TEXT_TYPE].SetText("S-E");
 		}
-		if(cdata.item.gad == ITEM_CATEGO.CATEGO_T_K_TAIHOU)
+		if(cdata.item.item_catego == ITEM_CATEGO.CATEGO_T_K_TAIHOU)
 		{
 			select_weap_Text_[(int)eTEXT_ID.TEXT_TYPE].SetText("大砲");
 		}
-		if(cdata.item.gad == ITEM_CATEGO.CATEGO_T_K_KIJUU)
+		if(cdata.item.item_catego == ITEM_CATEGO.CATEGO_T_K_KIJUU)
 		{
 			select_weap_Text_[(int)eTEXT_ID.TEXT_TYPE].SetText("機銃");
 		}
-		if(cdata.item.gad == ITEM_CATEGO.CATEGO_T_K_SE)
+		if(cdata.item.item_catego == ITEM_CATEGO.CATEGO_T_K_SE)
 		{
 			select_weap_Text_[(int)eTEXT_ID.TEXT_TYPE].SetText("S-E");
 		}

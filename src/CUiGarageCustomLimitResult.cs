@@ -587,27 +587,27 @@ public class CUiGarageCustomLimitResult : CUiPrefab
 		_ST_ITEM parts = UserWork.GetParts(a);
 		GDCItemData gDCItemData = new GDCItemData((int)parts.no);
 		this.m_texts[0].SetText(gDCItemData.Name());
-		if (gDCItemData.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU)
+		if (gDCItemData.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
 		{
 			this.m_texts[1].SetText("大砲");
 		}
-		if (gDCItemData.item.gad == ITEM_CATEGO.CATEGO_T_KIJUU)
+		if (gDCItemData.item.item_catego == ITEM_CATEGO.CATEGO_T_KIJUU)
 		{
 			this.m_texts[1].SetText("機銃");
 		}
-		if (gDCItemData.item.gad == ITEM_CATEGO.CATEGO_T_SE)
+		if (gDCItemData.item.item_catego == ITEM_CATEGO.CATEGO_T_SE)
 		{
 			this.m_texts[1].SetText("S-E");
 		}
-		if (gDCItemData.item.gad == ITEM_CATEGO.CATEGO_T_K_TAIHOU)
+		if (gDCItemData.item.item_catego == ITEM_CATEGO.CATEGO_T_K_TAIHOU)
 		{
 			this.m_texts[1].SetText("大砲");
 		}
-		if (gDCItemData.item.gad == ITEM_CATEGO.CATEGO_T_K_KIJUU)
+		if (gDCItemData.item.item_catego == ITEM_CATEGO.CATEGO_T_K_KIJUU)
 		{
 			this.m_texts[1].SetText("機銃");
 		}
-		if (gDCItemData.item.gad == ITEM_CATEGO.CATEGO_T_K_SE)
+		if (gDCItemData.item.item_catego == ITEM_CATEGO.CATEGO_T_K_SE)
 		{
 			this.m_texts[1].SetText("S-E");
 		}

@@ -155,7 +155,7 @@ public class CUiGarageCustomRareMetalSelectML : CUiPrefab {
 		} else if (item.IsST_HEIKI()) {
 			parts = new CUiParts();
 			parts.initialize (LAYER.USER_1, true, true, 2);
-			if (item.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU) {
+			if (item.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU) {
 				// 両肩武器
 				parts.add_parts((int)item.GetST_HEIKI().model, -6, 5, 0f, 0f, 215f, 0f, 1f);
 			} else {

@@ -735,28 +735,28 @@ public class CUiGarageKurumaCustomL2 : CUiPrefab
 		m_text[(int)eTEXT_HEIKI_ID.TEXT_NAME].SetText(gd.Name());
 		// The category checks are independent ifs; a category not listed here leaves the type text
 		// as it was before.
-		if( gd.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU )
+		if( gd.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU )
 		{
 			m_text[(int)eTEXT_HEIKI_ID.TEXT_TYPE].SetText("大砲");
 		}
-		if( gd.item.gad == ITEM_CATEGO.CATEGO_T_KIJUU )
+		if( gd.item.item_catego == ITEM_CATEGO.CATEGO_T_KIJUU )
 		{
 			m_text[(int)eTEXT_HEIKI_ID.TEXT_TYPE].SetText("機銃");
 		}
-		if( gd.item.gad == ITEM_CATEGO.CATEGO_T_SE )
+		if( gd.item.item_catego == ITEM_CATEGO.CATEGO_T_SE )
 		{
 			m_text[(int)eTEXT_HEIKI_ID.TEXT_TYPE].SetText("S-E");
 		}
 
-		if( gd.item.gad == ITEM_CATEGO.CATEGO_T_K_TAIHOU )
+		if( gd.item.item_catego == ITEM_CATEGO.CATEGO_T_K_TAIHOU )
 		{
 			m_text[(int)eTEXT_HEIKI_ID.TEXT_TYPE].SetText("大砲");
 		}
-		if (gd.item.gad == ITEM_CATEGO.CATEGO_T_K_KIJUU)
+		if (gd.item.item_catego == ITEM_CATEGO.CATEGO_T_K_KIJUU)
 		{
 			m_text[(int)eTEXT_HEIKI_ID.TEXT_TYPE].SetText("機銃");
 		}
-		if( gd.item.gad == ITEM_CATEGO.CATEGO_T_K_SE )
+		if( gd.item.item_catego == ITEM_CATEGO.CATEGO_T_K_SE )
 		{
 			m_text[(int)eTEXT_HEIKI_ID.TEXT_TYPE].SetText("S-E");
 		}

@@ -80,27 +80,27 @@ internal class CUiGarageKurumaEquipInfoWeapon : CUiPrefab
 		texts[0].SetText(itemData.Name());
 		// Regular and K-variant categories share one label each. Any other category leaves the
 		// previous type text unchanged.
-		if (itemData.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU)
+		if (itemData.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
 		{
 			texts[1].SetText("大砲");
 		}
-		if (itemData.item.gad == ITEM_CATEGO.CATEGO_T_KIJUU)
+		if (itemData.item.item_catego == ITEM_CATEGO.CATEGO_T_KIJUU)
 		{
 			texts[1].SetText("機銃");
 		}
-		if (itemData.item.gad == ITEM_CATEGO.CATEGO_T_SE)
+		if (itemData.item.item_catego == ITEM_CATEGO.CATEGO_T_SE)
 		{
 			texts[1].SetText("S-E");
 		}
-		if (itemData.item.gad == ITEM_CATEGO.CATEGO_T_K_TAIHOU)
+		if (itemData.item.item_catego == ITEM_CATEGO.CATEGO_T_K_TAIHOU)
 		{
 			texts[1].SetText("大砲");
 		}
-		if (itemData.item.gad == ITEM_CATEGO.CATEGO_T_K_KIJUU)
+		if (itemData.item.item_catego == ITEM_CATEGO.CATEGO_T_K_KIJUU)
 		{
 			texts[1].SetText("機銃");
 		}
-		if (itemData.item.gad == ITEM_CATEGO.CATEGO_T_K_SE)
+		if (itemData.item.item_catego == ITEM_CATEGO.CATEGO_T_K_SE)
 		{
 			texts[1].SetText("S-E");
 		}

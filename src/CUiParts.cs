@@ -81,7 +81,7 @@ public class CUiParts {
         obj.GetMeshBox("weapon_" + string.Format("{0:D3}", itemData.GetST_HEIKI().model), ref minVertex, ref maxVertex);
         float num;
         float num2;
-        if (itemData.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU) {
+        if (itemData.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU) {
             num = -11f + maxVertex.z * 0.25f;
             num2 = 4f + maxVertex.z * 0.08f;
             float num3 = maxVertex.z + maxVertex.y + maxVertex.x;
@@ -118,7 +118,7 @@ public class CUiParts {
         gameObject.GetMeshBox("weapon_" + string.Format("{0:D3}", iTEMDATABASE.GetST_HEIKI().model), ref vector, ref vector2);
         float num;
         float num2;
-        if (iTEMDATABASE.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU) {
+        if (iTEMDATABASE.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU) {
             num = -0f + vector2.z * 0.25f;
             num2 = 2f + vector2.z * 0.12f;
             float num3 = vector2.z + vector2.y + vector2.x;

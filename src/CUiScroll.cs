@@ -1145,15 +1145,15 @@ public class CUiScroll
 						str = string.Format("{0:D4}", model3);
 						string tex_name3 = "icon_parts" + str;
 						UT.SetTexture(gameObject6, CUiManager.create_texture_pack(tex_name3, "ui_tex/tex_icon_parts"));
-						if (gdcitemData.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU)
+						if (gdcitemData.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
 						{
 							num2 = 4;
 						}
-						if (gdcitemData.item.gad == ITEM_CATEGO.CATEGO_T_KIJUU)
+						if (gdcitemData.item.item_catego == ITEM_CATEGO.CATEGO_T_KIJUU)
 						{
 							num2 = 5;
 						}
-						if (gdcitemData.item.gad == ITEM_CATEGO.CATEGO_T_SE)
+						if (gdcitemData.item.item_catego == ITEM_CATEGO.CATEGO_T_SE)
 						{
 							num2 = 6;
 						}
@@ -3249,15 +3249,15 @@ public class CUiScroll
 		}
 		if (item.IsST_HEIKI())
 		{
-			if (Categ == 4 && item.item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU)
+			if (Categ == 4 && item.item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
 			{
 				return true;
 			}
-			if (Categ == 5 && item.item.gad == ITEM_CATEGO.CATEGO_T_KIJUU)
+			if (Categ == 5 && item.item.item_catego == ITEM_CATEGO.CATEGO_T_KIJUU)
 			{
 				return true;
 			}
-			if (Categ == 6 && item.item.gad == ITEM_CATEGO.CATEGO_T_SE)
+			if (Categ == 6 && item.item.item_catego == ITEM_CATEGO.CATEGO_T_SE)
 			{
 				return true;
 			}

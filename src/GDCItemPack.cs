@@ -67,7 +67,7 @@ class GDCItemData : mm4
             int i;
             for(i = 0;i < DATA.ITEM_DATA.Length;i++)
             {
-                if (DATA.ITEM_DATA[i].gad == ITEM_CATEGO.CATEGO_MAX)
+                if (DATA.ITEM_DATA[i].item_catego == ITEM_CATEGO.CATEGO_MAX)
                     break;
             }
             // If no entry has CATEGO_MAX, i ends at Length, so the result is past the end and the
@@ -128,7 +128,7 @@ class GDCItemData : mm4
 
 		// Every IsXxx and GetXxx call goes through this check, so each category test reruns the
 		// mapping.
-		return DATA.ToStructType(item.gad);
+		return DATA.ToStructType(item.item_catego);
 	}
 
 	/// <summary>
@@ -159,11 +159,11 @@ class GDCItemData : mm4
 		
 		// The fixed-weapon table is the fallback for any HEIKI category other than cannon, SE and
 		// machine gun.
-		if (item.gad == ITEM_CATEGO.CATEGO_T_TAIHOU) 
+		if (item.item_catego == ITEM_CATEGO.CATEGO_T_TAIHOU) 
             return DATA.ST_TAIHO[item.index];
-        else if (item.gad == ITEM_CATEGO.CATEGO_T_SE) 
+        else if (item.item_catego == ITEM_CATEGO.CATEGO_T_SE) 
             return DATA.ST_SE[item.index];
-        else if (item.gad == ITEM_CATEGO.CATEGO_T_KIJUU) 
+        else if (item.item_catego == ITEM_CATEGO.CATEGO_T_KIJUU) 
             return DATA.ST_MG[item.index];
 
         return DATA.ST_KOTEI[item.index];
@@ -288,14 +288,14 @@ class GDCItemData : mm4
         // Linear scan; an empty FILTER_PARTS means no item counts as a part.
         foreach(var e in DATA.FILTER_PARTS)
         {
-            if( e == item.gad )return true;
+            if( e == item.item_catego )return true;
         }
         return false;
     }
 
     public bool IsKirifuda()
     {
-        return item.gad == ITEM_CATEGO.CATEGO_KIRIFUDA;
+        return item.item_catego == ITEM_CATEGO.CATEGO_KIRIFUDA;
     }
 
 	/// <summary>
@@ -308,7 +308,7 @@ class GDCItemData : mm4
 
     public override string ToString()
     {
-        return string.Format("{0}:{1}:{2}", m_item_id, item._name, item.gad);
+        return string.Format("{0}:{1}:{2}", m_item_id, item._name, item.item_catego);
     }
 
     public string Name()
@@ -333,7 +333,7 @@ class GDCItemData : mm4
     /// </summary>
     public ITEM_CATEGO ItemType
     {
-        get { return item.gad; }
+        get { return item.item_catego; }
     }
 
     /// <summary>
@@ -415,7 +415,7 @@ class GDCItemData : mm4
             // The category goes in the top byte and the index is added below it. For example,
             // category 3 with index 10 gives 0x0300000A = 50331658. The id stays unique only while
             // the index is below 2^24.
-            int data = (((byte)item.gad) << 24);
+            int data = (((byte)item.item_catego) << 24);
             data += item.index;
 
             return data;

@@ -1062,7 +1062,7 @@ internal class UiGarageGachaResultPartsInfo
 		list_text[0].SetText(gDCItemData.Name());
 		// Both regular and K weapon categories share the cannon, machine-gun and S-E labels. Other
 		// categories leave the panel's text unchanged.
-		ITEM_CATEGO catego = gDCItemData.item.gad;
+		ITEM_CATEGO catego = gDCItemData.item.item_catego;
 		if (catego == ITEM_CATEGO.CATEGO_T_TAIHOU)
 		{
 			list_text[1].SetText("大砲");

@@ -20,5 +20,5 @@
     return _name.Replace("\\n", string.Empty);
   }
 
-  public ITEM_CATEGO gad { get { return (ITEM_CATEGO)_catego; } }
+  public ITEM_CATEGO item_catego { get { return (ITEM_CATEGO)_catego; } }
 }
