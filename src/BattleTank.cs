@@ -15,7 +15,7 @@ internal class BattleTank : BattleChara
 		this.tankModelId = model_no;
 		this.tank_control = base.GetModel().AddComponent<ControlTank>();
 		this.tank_control.Init(base.GetModel(), model_no);
-		TankLoader.FromSTANK(this.tank_control, DATA.fzt[tank_no], this.tankModelId, true);
+		TankLoader.FromSTANK(this.tank_control, DATA.TANK_T[tank_no], this.tankModelId, true);
 		this.m_smoke_no = 0;
 		this.m_tank_no = tank_no;
 		this.type = BattleChara.TYPE.TYPE_TANK;

@@ -307,7 +307,7 @@ public partial class DATA
 		return 0;
 	}
 
-	public static _TANK_T_ACCESSOR fzt
+	public static _TANK_T_ACCESSOR TANK_T
 	{
 		get
 		{
@@ -1679,7 +1679,7 @@ public partial class DATA
 
 	public static int omosa_keisan(int idx, int mode)
 	{
-		_STANK t = fzt[idx];
+		_STANK t = TANK_T[idx];
 		return omosa_keisan_sub(t, mode);
 	}
 

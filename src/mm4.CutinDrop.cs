@@ -253,7 +253,7 @@ public partial class mm4
             {
                 valnetor.GDChara gDChara = new valnetor.GDChara(DATA.in_player[i].no);
                 int num = DATA.in_player[i].tank;
-                valnetor.GDTank gDTank = new valnetor.GDTank(DATA.fzt[num]);
+                valnetor.GDTank gDTank = new valnetor.GDTank(DATA.TANK_T[num]);
                 int num2 = bt_work.act[i].para.tank_i;
                 int hp = (int)btl_para[num2].hp;
                 int hp_max = (int)btl_para[num2].hp_max;
