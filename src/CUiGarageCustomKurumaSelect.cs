@@ -45,7 +45,7 @@ public class CUiGarageCustomKurumaSelect
     /// <summary>
     /// Same value as get_select_tank_number.
     /// </summary>
-    public int gcc { get { return m_select_tank_number; } } 
+    public int select_tank_no { get { return m_select_tank_number; } } 
 
     public void initialize(bool kaizou_state_visible = false)
     {
