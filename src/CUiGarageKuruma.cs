@@ -84,7 +84,7 @@ public class CUiGarageKuruma
 
 						// Read before releasing the equip panel so the custom panel opens on the
 						// same garage entry.
-						int garage_id = mp_equip.gcd;
+						int garage_id = mp_equip.select_tank;
 						//カスタムモードに変更
 
 						mp_equip.release();

@@ -78,7 +78,7 @@ public class CUiGarageKurumaEquip
 	/// </summary>
 	private int m_select_id = -1;
 
-	public int gcd
+	public int select_tank
 	{
 		get
 		{
@@ -181,7 +181,7 @@ public class CUiGarageKurumaEquip
 		case 3:
 			// Mode 3 checks the preview's weight once before the comparison screen. Overweight
 			// asks for confirmation; declining restores the normal list.
-			if (new GDTank(200 + this.gcd).IsWeightOver())
+			if (new GDTank(200 + this.select_tank).IsWeightOver())
 			{
 				if (this.m_message == null)
 				{
@@ -393,7 +393,7 @@ public class CUiGarageKurumaEquip
 				}
 				if (!this.m_is_not_register)
 				{
-					_STANK newTank = UserWork.OmakaseTank(this.gcd);
+					_STANK newTank = UserWork.OmakaseTank(this.select_tank);
 					string text = null;
 					// The proposal is rejected when the chassis, engine or unit slot (0, 3, 1) is
 					// empty, or when none of the 11 slots differs from the current equipment.
@@ -412,7 +412,7 @@ public class CUiGarageKurumaEquip
 					else
 					{
 						bool flag = false;
-						_STANK tank = UserWork.GetTank(this.gcd);
+						_STANK tank = UserWork.GetTank(this.select_tank);
 						for (int j = 0; j < 11; j++)
 						{
 							if (newTank.soubi[j] != tank.soubi[j])
@@ -440,13 +440,13 @@ public class CUiGarageKurumaEquip
 						this.m_right3 = new CUiGarageKurumaEquipR3();
 						this.m_right3.initialize();
 						this.m_right3.set_enable_scroll_button(false);
-						// The preview is stored under index 200 + gcd, so the live vehicle stays
+						// The preview is stored under index 200 + select_tank, so the live vehicle stays
 						// unchanged until it is confirmed.
-						UserWork.CreatePreviewTank(newTank, 200 + this.gcd);
-						this.m_right3.set_tank_id(200 + this.gcd, this.gcd);
-						this.m_left.SetKuruma(200 + this.gcd, 0);
+						UserWork.CreatePreviewTank(newTank, 200 + this.select_tank);
+						this.m_right3.set_tank_id(200 + this.select_tank, this.select_tank);
+						this.m_left.SetKuruma(200 + this.select_tank, 0);
 						this.m_left.set_arrow_button(false);
-						this.m_down.set_kuruma_status(200 + this.gcd);
+						this.m_down.set_kuruma_status(200 + this.select_tank);
 						this.m_select_id = -1;
 						this.m_show_after = true;
 						this.m_mode = 3;
@@ -745,9 +745,9 @@ public class CUiGarageKurumaEquip
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 					this.m_right3.set_tab(0);
-					this.m_right3.set_tank_id(200 + this.gcd, this.gcd);
-					this.m_left.SetKuruma(200 + this.gcd, 0);
-					this.m_down.set_kuruma_status(200 + this.gcd);
+					this.m_right3.set_tank_id(200 + this.select_tank, this.select_tank);
+					this.m_left.SetKuruma(200 + this.select_tank, 0);
+					this.m_down.set_kuruma_status(200 + this.select_tank);
 					this.m_select_id = -1;
 					this.m_show_after = true;
 				}
@@ -757,9 +757,9 @@ public class CUiGarageKurumaEquip
 				{
 					SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 					this.m_right3.set_tab(1);
-					this.m_right3.set_tank_id(this.gcd, 200 + this.gcd);
-					this.m_left.SetKuruma(this.gcd, 0);
-					this.m_down.set_kuruma_status(this.gcd);
+					this.m_right3.set_tank_id(this.select_tank, 200 + this.select_tank);
+					this.m_left.SetKuruma(this.select_tank, 0);
+					this.m_down.set_kuruma_status(this.select_tank);
 					this.m_select_id = -1;
 					this.m_show_after = false;
 				}
@@ -800,11 +800,11 @@ public class CUiGarageKurumaEquip
 			// Slot details come from whichever vehicle, preview or live, the active tab shows.
 			if (this.m_show_after)
 			{
-				tank_id = 200 + this.gcd;
+				tank_id = 200 + this.select_tank;
 			}
 			else
 			{
-				tank_id = this.gcd;
+				tank_id = this.select_tank;
 			}
 			GDTank gDTank = new GDTank(tank_id);
 			int parts_serial = gDTank.gd_tank.soubi[select_parts];
@@ -824,10 +824,10 @@ public class CUiGarageKurumaEquip
 		this.m_right3.release();
 		this.m_right3 = null;
 		this.m_right1 = new CUiGarageKurumaEquipR1();
-		this.m_right1.initialize(this.gcd, -1);
-		this.m_left.SetKuruma(this.gcd, 0);
+		this.m_right1.initialize(this.select_tank, -1);
+		this.m_left.SetKuruma(this.select_tank, 0);
 		this.m_left.set_arrow_button(true);
-		this.m_down.set_kuruma_status(this.gcd);
+		this.m_down.set_kuruma_status(this.select_tank);
 		this.m_select_id = -1;
 		this.m_mode = 0;
 		CUiGarage.set_system_message("クルマ画面の『装備モード』では、クルマの装備を確認できます。装備一覧から項目をタップすることで、装備の変更が行えます。おまかせ装備ボタンをタップすると、自動的に装備が設定されます。");
@@ -835,15 +835,15 @@ public class CUiGarageKurumaEquip
 
 	private System.Collections.IEnumerator omakase_api()
 	{
-		_STANK newTank = UserWork.GetTank(200 + this.gcd);
+		_STANK newTank = UserWork.GetTank(200 + this.select_tank);
 		// The preview's equipment is sent under the live vehicle's index.
-		AGAPI.Context_ArrayT<AGSetFrame> ctx = AGAPI.SetTank(this.gcd, newTank);
+		AGAPI.Context_ArrayT<AGSetFrame> ctx = AGAPI.SetTank(this.select_tank, newTank);
 		yield return GL.StartCoroutine(ctx.WaitForAPI());
 		if (ctx.result == AGAPI.APIResult.Success)
 		{
 			SoundManager.RawPlaySE(SPKG_L.SPKG000_0199);
-			this.m_left.SetKuruma(this.gcd, 0);
-			this.m_down.set_kuruma_status(this.gcd);
+			this.m_left.SetKuruma(this.select_tank, 0);
+			this.m_down.set_kuruma_status(this.select_tank);
 			this.m_message = new CUiMessageWindow();
 			this.m_message.initialize(2, 1, LAYER.DIALOG);
 			this.m_message.set_text("おまかせ装備機能にて装備を変更しました。");
