@@ -399,7 +399,7 @@ public class CUiGarageRentalEntry
                 {
                     SoundManager.PlayMenuSE( SoundManager.MENU_SE.MONEY );
                     // Only OK copies the picked price. Cancel keeps the previous m_money_id.
-                    m_money_id          = m_money.gcf;
+                    m_money_id          = m_money.money_num;
 
                     m_righthand.set_money( m_money_id );
                     m_money.release();

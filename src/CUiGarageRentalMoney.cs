@@ -36,7 +36,7 @@ public class CUiGarageRentalMoney : CUiPrefab
 	private string			sztext			= string.Empty;				//文章テキスト
 	#endregion
 	
-	public int gcf {
+	public int money_num {
 		get {return config_;}
 	}
 

@@ -316,12 +316,12 @@ public class CUiGarageRentalRental
 				// sets the maximum.
 				if (m_mode == 3)
 				{
-					m_min_money = m_money.gcf;
+					m_min_money = m_money.money_num;
 					m_search.set_min_money(m_min_money);
 				}
 				if (m_mode == 4)
 				{
-					m_max_money = m_money.gcf;
+					m_max_money = m_money.money_num;
 					m_search.set_max_money(m_max_money);
 				}
 				m_money.release();
