@@ -355,7 +355,7 @@ public class CUiGarageRentalRental
 			{
 				// The vehicle the player scrolled to becomes the selection, and the driver view
 				// opens on that same offer.
-				m_rental_car_id = m_kuruma.gcg;
+				m_rental_car_id = m_kuruma.select_rental_tank;
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				m_kuruma.release();
 				m_kuruma = null;
@@ -367,7 +367,7 @@ public class CUiGarageRentalRental
 		case 127:
 			if (InputManager.IsRelease(true))
 			{
-				m_rental_car_id = m_kuruma.gcg;
+				m_rental_car_id = m_kuruma.select_rental_tank;
 				SoundManager.PlayMenuSE(SoundManager.MENU_SE.OK);
 				UserWork.SetPreview(UserWork.RentalSearchFriends[m_rental_car_id].another_rental);
 				m_kuruma.set_enable_touch(false);

@@ -1,6 +1,6 @@
 /// <summary>
 /// Vehicle view for rental offers. It shows the tank, a parts list and a parts info panel. Flicks
-/// or arrows step through UserWork.RentalSearchFriends, and gcg returns the offer currently shown.
+/// or arrows step through UserWork.RentalSearchFriends, and select_rental_tank returns the offer currently shown.
 /// </summary>
 public class CUiGarageRentalRentalKuruma
 {
@@ -28,7 +28,7 @@ public class CUiGarageRentalRentalKuruma
 
 	private int m_mode;
 
-	public int gcg
+	public int select_rental_tank
 	{
 		get
 		{
@@ -248,7 +248,7 @@ public class CUiGarageRentalRentalKuruma
 	}
 
 	/// <summary>
-	/// Sets m_select_tank to _CardOrder, so gcg returns the offer shown.
+	/// Sets m_select_tank to _CardOrder, so select_rental_tank returns the offer shown.
 	/// </summary>
 	public void set_rental(int _CardOrder)
 	{
