@@ -155,7 +155,7 @@ public class Scp {
 	private bool num_branch = false;
 	private string num_branch_term;
 
-	private bool ngt				= false;
+	private bool gold_check_flg				= false;
 	private string gold_check_str;
 
 	private CUiGarageGachaResult m_garage_gatya;
@@ -304,7 +304,7 @@ public class Scp {
 		num_branch			= false;
 		num_branch_term		= null;
 		
-		ngt 				= false;
+		gold_check_flg 				= false;
 		gold_check_str		= null;
 
 		btn_metal_detector_branch = false;
@@ -376,7 +376,7 @@ public class Scp {
 			sel_branch != false ||
 			jump_label != 0 ||
 			num_branch != false ||
-			ngt != false ||
+			gold_check_flg != false ||
 			btn_metal_detector_branch != false ) {
 
 			return true;
@@ -1133,15 +1133,15 @@ public class Scp {
 				}
 
 				if( ret == true ) {
-					ngt					= true;
+					gold_check_flg					= true;
 					gold_check_str		= terms[i];
 					break;
 				}
 			}
 			// When no condition matches, the search goes to the TERMS_NEXT labelled "一致なし". This
 			// means a TERMS command always starts a search.
-			if( ngt == false ) {
-				ngt					= true;
+			if( gold_check_flg == false ) {
+				gold_check_flg					= true;
 				gold_check_str		= "一致なし";
 			}
 		}
@@ -1157,9 +1157,9 @@ public class Scp {
 
 			// The block whose label equals the picked term becomes the current branch. There is no
 			// id check, unlike the other branch targets.
-			if( ngt == true && term == gold_check_str ) {
+			if( gold_check_flg == true && term == gold_check_str ) {
 				this.branch = dbg;
-				ngt = false;
+				gold_check_flg = false;
 				gold_check_str = null;
 			}
 		}
