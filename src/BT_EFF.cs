@@ -128,7 +128,7 @@ public class BT_EFF : mm4
                 break;
 
             case 3:
-                Ccc(this);
+                Shot_Simple(this);
                 break;
 
             case 4: //レーザー
@@ -1473,7 +1473,7 @@ public class BT_EFF : mm4
 	/// Straight shot like Shot_Command but without special cases. On the hit it keeps its effects
 	/// (bit 1073741824) and does not free them.
 	/// </summary>
-	private static void Ccc(BT_EFF ts)
+	private static void Shot_Simple(BT_EFF ts)
 	{
 		if (ts.frame == 0)
 		{
