@@ -168,7 +168,7 @@ public partial class BattleAi : mm4
 			// or fdx check then rejects it, so trg_list can come back empty.
 			if (range != 54)
 			{
-				if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) != 0)
+				if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].grp]) != 0)
 				{
 					if (BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.CheckRange((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
 					{
@@ -242,7 +242,7 @@ public partial class BattleAi : mm4
 			BattleAi.ShuffleOrder(count);
 			break;
 		case 45:
-			if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && BattleAi.btl_para[actor].next_trg != actor && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[actor].grp]) != 0 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.CheckRange((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
+			if (BattleAi.btl_para[actor].next_trg != -1 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].seizon != 0 && BattleAi.btl_para[actor].next_trg != actor && (BattleAi.fbk[(int)grp] & BattleAi.fbk[(int)BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].grp]) != 0 && BattleAi.btl_para[(int)BattleAi.btl_para[actor].next_trg].type != 6 && BattleAi.CheckRange((int)BattleAi.btl_para[actor].next_trg, exclude) == -1)
 			{
 				BattleAi.trg_list[0] = (int)BattleAi.btl_para[actor].next_trg;
 				return;

@@ -116,4 +116,19 @@ public class BattleRulesTests
 		mm4.btl_para[13].type = 1; mm4.btl_para[13].no = 1;
 		Assert.InRange(mm4.hidan_kayso_check(0), 0, 9);
 	}
+
+	[Fact]
+	public void AnAllyRangeSkipsTheRememberedAttackerOfTheOtherSide()
+	{
+		Setup();
+		// The monster hit the hunter last, so it is his remembered target; a heal or aid (ranges 43, 45) takes allies only.
+		mm4.btl_para[0].next_trg = 13;
+		SB_PARA ally = mm4.btl_para[1];
+		ally.id = 2; ally.seizon = 1; ally.type = 0; ally.grp = 0;
+		foreach (int range in new[] { 43, 45 })
+		{
+			BattleAi.CollectTargets(0, range);
+			Assert.Contains(mm4.trg_list[0], new[] { 0, 1 });
+		}
+	}
 }
