@@ -535,8 +535,8 @@ public class ControlEffect : MonoBehaviour
 	{
 		// instantでアニメ終了した時は自動消滅
 		if (m_instant_f && m_obj != null) {
-			// After Delete, m_obj is set to null so that later frames skip this check. IsAnimEnd
-			// and SetLayer would then dereference null.
+			// After Delete, m_obj is set to null so that later frames skip this check; IsAnimEnd
+			// reports it as ended, while SetLayer would still dereference null.
 			if (m_obj.IsAnimEnd(child_check:true) == true) {
 				m_obj.Delete();
 				m_obj = null;	// アニメーションが続くかもしれないので、m_objは参照終わりにして置く
@@ -549,7 +549,7 @@ public class ControlEffect : MonoBehaviour
 	/// </summary>
 	public bool		IsAnimEnd()
 	{
-		return m_obj.IsAnimEnd(child_check:true);
+		return m_obj == null || m_obj.IsAnimEnd(child_check:true);
 	}
 	
 	/// <summary>

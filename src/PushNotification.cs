@@ -199,12 +199,8 @@ class GCMListener
 
 	public void Destroy()
 	{
-		// Before registration finishes, this returns without unregistering, and the handlers stay
-		// attached.
-		if (!isReady) {
-			return;
-		}
-
+		// Also before registration finishes, so that no handler stays attached to a dropped
+		// listener.
 		Prime31.GoogleCloudMessaging.unRegister();
 
 		Prime31.GoogleCloudMessagingManager.registrationSucceededEvent -= OnRegistrationSucceeded;

@@ -817,7 +817,7 @@ public partial class mm4
 	public static float MIN(float x, float y)
 	{
 		float result;
-		if (x < y)
+		if (x > y)
 		{
 			result = y;
 		}
@@ -830,7 +830,7 @@ public partial class mm4
 	public static float MAX(float x, float y)
 	{
 		float result;
-		if (x > y)
+		if (x < y)
 		{
 			result = y;
 		}
@@ -873,7 +873,7 @@ public partial class mm4
 	public static int MIN(int x, int y)
 	{
 		int result;
-		if (x < y)
+		if (x > y)
 		{
 			result = y;
 		}
@@ -886,7 +886,7 @@ public partial class mm4
 	public static int MAX(int x, int y)
 	{
 		int result;
-		if (x > y)
+		if (x < y)
 		{
 			result = y;
 		}
