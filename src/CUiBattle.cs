@@ -435,8 +435,8 @@ public class CUiBattle
     {
         if (this.m_text_lose.is_end() == true)
         {
-            // The continue and refuel answers must be read before release, because the prompt
-            // object is discarded right after.
+            // The continue answer must be read before release, because the prompt object is
+            // discarded right after. This prompt offers no refuel (CUiBattleTextTurnOver does).
             this.m_is_continue = this.m_text_lose.is_continue();
             this.m_text_lose.release();
             this.m_text_lose = null;
