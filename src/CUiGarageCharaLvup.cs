@@ -325,7 +325,7 @@ public class CUiGarageCharaLvup
 						select_chara_id_backup[select_touch_idx] = -1;
 
 						// amount to exp.
-						player_exp -= DATA.GOUSEI_EXP[UserWork.GetParts(serial_id).Rare].exp + (int)((float)UserWork.GetParts(serial_id).exp * 0.2f);
+						player_exp -= DATA.GOUSEI_EXP[(int)new valnetor.GDChara(serial_id).Rarity].exp + (int)((float)new valnetor.GDChara(serial_id).CalcCumulativeExp() * 0.2f);
 						lvup_d1.set_enable_gouse_btn ( false );
 						lvup_d1.set_exp(player_exp);
 
@@ -453,7 +453,7 @@ public class CUiGarageCharaLvup
 			top_l.set_chara_status(chara_id, false);
 
 			// Serial ids of 0 or below show 0 exp. The preview uses GDChara.CalcCumulativeExp,
-			// while removal in update_normal subtracts UserWork.GetParts(...).exp.
+			// as removal in update_normal does.
 			if(chara_id>0)
 				lvup_d2.set_exp_num( DATA.GOUSEI_EXP[(int)new valnetor.GDChara(chara_id).Rarity].exp + (int)((float)new valnetor.GDChara(chara_id).CalcCumulativeExp() * 0.2f));
 			else
