@@ -140,6 +140,14 @@ public class CharacterLevelUpTests : CharacterTests, IClassFixture<StartFixture>
 		TapRow("メカニック");
 		TapRow("ソルジャー");
 		Tap("T_btn_2L_kettei", () => f.TextOf("charapage_slctbunshi") == "1");
+		// Taken out again by a touch on its slot, the soldier (Lv 3) takes all its exp with it; then it is taken again.
+		Assert.NotEqual("0", f.TextOf("charapage_successnum"));
+		Tap("T_icon_sozaislctR_parts01", () => f.TextOf("charapage_slctbunshi") == "0");
+		Assert.Equal("0", f.TextOf("charapage_successnum"));
+		Tap("T_icon_sozaislctR_parts01", () => f.Shows("T_btn_2L_kettei"));
+		f.Until(() => false, 60);
+		TapRow("ソルジャー");
+		Tap("T_btn_2L_kettei", () => f.TextOf("charapage_slctbunshi") == "1");
 		// Rare materials ask first; then Custom.CharaSynthesis and its effect, played through untouched (its clips, art missing,
 		// end at once): a tap at its end closes it, the level up shows.
 		Tap("T_btn_kyoukagousei", () => f.Shows("T_btn_dialog_ok"));
