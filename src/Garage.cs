@@ -1214,9 +1214,12 @@ public class CUiGarageGachaFrame : CUiPrefab
 		menu_object[(int)eOBJECT_ID.WINDOW]	= new GameObject2(menu_prefab.FindObject("gacha_top01"));
 		menu_object[(int)eOBJECT_ID.BAR]		= new GameObject2(menu_prefab.FindObject("gacha_top01_bar"));
 		// Forcing -1 here means the next set_banner call always loads a texture, even for the
-		// index that was shown before the prefab was rebuilt.
+		// index that was shown before the prefab was rebuilt. The stored type is set again the
+		// same way, so its frame texture is applied to the new prefab.
 		bannar_visible = -1;
-		set_type(gacha_type);
+		int t = gacha_type;
+		gacha_type = -1;
+		set_type(t);
 	}
 
 	/// <summary>
@@ -1358,8 +1361,8 @@ public class CUiGarageGachaFrame : CUiPrefab
 			return;
 		}
 		gacha_type	= t;
-		// Before create() there is no prefab, so only the type is stored; create() resets
-		// gacha_type to the stored value, and the texture is applied then.
+		// Before create() there is no prefab, so only the type is stored; create() clears
+		// gacha_type and sets the stored value again, and the texture is applied then.
 		if (menu_prefab == null)
 		{
 			return;
