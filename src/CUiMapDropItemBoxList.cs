@@ -236,6 +236,12 @@ public class CUiMapDropItemBoxList {
                 CUiManager.release_file_tex( m_flash03_list[i] );
                 CUiManager.release_file_tex( m_item_get_list[i] );
             }
+            foreach( var path in m_file_list ) {
+                CUiManager.release_file_tex( path );
+            }
+            foreach( var id in m_tank_list ) {
+                CUiManager.release_file_tank_direct( id );
+            }
 
             if( m_gacha_list != null ) {
                 m_gacha_list.Delete();
