@@ -58,7 +58,7 @@ public class CUiGarageCustomDoubleCu
         DIALOG,
         /// <summary>
         /// No case in update() handles WAIT_API, so the screen sits idle here until a coroutine
-        /// moves it on; if a server call fails, nothing moves it out of this mode.
+        /// moves it on; if a server call fails, the coroutine moves it back to SELECT_AF.
         /// </summary>
         WAIT_API,
         RELEASE,
@@ -383,7 +383,8 @@ public class CUiGarageCustomDoubleCu
                 if (tank.soubi_parts[4].no == 0)              //装備していない場合
                 {
                     GL.StartCoroutine(CustomizeDoubleCUnit());
-                    // WAIT_API blocks all input until the coroutine moves the mode to GOUSEI.
+                    // WAIT_API blocks all input until the coroutine moves the mode to GOUSEI, or
+                    // back to SELECT_AF on failure.
                     m_mode = (int)eMODE.WAIT_API;
                 }
                 else                                    //装備中の場合 (確認画面をスキップするので、ここで装備解除をしておく)
@@ -540,9 +541,10 @@ public class CUiGarageCustomDoubleCu
         AGAPI.Context_ArrayT<AGSetFrame> con = AGAPI.SetTank(m_tank_number, Tank);
         yield return GL.StartCoroutine(con.WaitForAPI());
 
-        // On failure nothing happens, and the mode stays WAIT_API.
+        // On failure (WaitForAPI has shown the server's message) the cost screen takes input again.
         if( con.result != AGAPI.APIResult.Success )
         {
+            m_mode = (int)eMODE.SELECT_AF;
         }
         else
         {
@@ -569,6 +571,7 @@ public class CUiGarageCustomDoubleCu
 
         if (con.result != AGAPI.APIResult.Success)
         {
+            m_mode = (int)eMODE.SELECT_AF;
         }
         else
         {

@@ -478,9 +478,10 @@ public class CUiGarageCustomDoubleEn
         AGAPI.Context_ArrayT<AGSetFrame> con = AGAPI.SetTank(m_tank_number, Tank);
         yield return GL.StartCoroutine(con.WaitForAPI());
 
-        // On failure the mode stays WAIT_API and no input is handled.
+        // On failure (WaitForAPI has shown the server's message) the cost screen takes input again.
         if( con.result != AGAPI.APIResult.Success )
         {
+            m_mode = (int)eMODE.SELECT_AF;
         }
         else
         {
@@ -504,6 +505,7 @@ public class CUiGarageCustomDoubleEn
 
         if (con.result != AGAPI.APIResult.Success)
         {
+            m_mode = (int)eMODE.SELECT_AF;
         }
         else
         {
