@@ -111,4 +111,21 @@ public class CustomWeaponTests : IClassFixture<StartFixture>
 		Assert.Equal(0, (int)Chassis(s)["item_para_3_1"]);
 		Assert.Equal(40000, (int)s["user_admin"]["gold"]);
 	}
+
+	[Fact]
+	public void J32DoubleEngineTheServerRefusesShowsWhyAndTheScreenGoesOn()
+	{
+		Open(4);
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_ok"), "T_jyodan_slct_mae"));
+		Assert.True(f.TapUntil(() => f.TextOf("list03_soubihenkouparts") == "バギー", "T_btn_1C_ok"));
+		// The gold is spent elsewhere while the cost screen is open: the server refuses the conversion.
+		LitJson.JsonData p = f.State();
+		p["user_admin"]["gold"] = 40000;
+		System.IO.File.WriteAllText(f.StateFile, p.ToJson());
+		Assert.True(f.TapUntil(() => f.Shows("素材またはゴールドが足りません。"), "T_btn_engine_run"), f.Log());
+		Assert.True(f.TapUntil(() => !f.Shows("素材またはゴールドが足りません。"), "T_btn_close"), f.Log());
+		// The cost screen still answers: back goes to the vehicle pick.
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_engine_run"), "T_btn_1pageback"), f.Log());
+		Assert.Equal(0, (int)Chassis(f.State())["item_para_3_1"]);
+	}
 }
