@@ -747,6 +747,8 @@ public class CUiGarageRentalEntry
         yield return GL.StartCoroutine(ctx.WaitForAPI());
         if(ctx.result != 0)
         {
+            m_lefthand.set_enable_touch( true );
+            m_righthand.set_enable_touch( true );
             m_mode              = eMODE.TOP;
             yield break;
         }
