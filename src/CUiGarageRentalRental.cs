@@ -396,8 +396,6 @@ public class CUiGarageRentalRental
 			}
 			break;
 		}
-		// Unlike button 117, this path does not call release_textures, so the loaded textures stay
-		// in memory.
 		if (CUiGarage.is_press_return())
 		{
 			SoundManager.PlayMenuSE(SoundManager.MENU_SE.NO);
@@ -405,6 +403,7 @@ public class CUiGarageRentalRental
 			m_tab = null;
 			m_kuruma.release();
 			m_kuruma = null;
+			release_textures();
 			m_search = new CUiGarageRentalRentalSearch();
 			m_search.initialize(m_min_money, m_max_money, m_type);
 			m_mode = 1;
