@@ -141,8 +141,8 @@ public class CUiGarageFriendDialog : CUiPrefab
 
         // 選択中の車
 		valnetor.GDTank user_tank = new valnetor.GDTank(110);	// 車
-        // Stays null when no preview character serial is set, but the job UV, background UV and
-        // level number below read it anyway; only the icon block checks for null.
+        // Stays null when no preview character serial is set; the job UV, background UV, level
+        // number, icon and name below are then left as the prefab has them.
         valnetor.GDChara user_chara = null;
 
         if (UserWork.CurrentPreviewrCharaSerial != 0)
@@ -162,10 +162,13 @@ public class CUiGarageFriendDialog : CUiPrefab
         this.menu_object[(int)eOBJECT_ID.BG]        = new GameObject2( menu_prefab.FindObject("BG_frend_fresagasu_chara") );
         this.menu_object[(int)eOBJECT_ID.TANK_STATUS] = new GameObject2(menu_prefab.FindObject("kuruma_status"));
 
-        // 仕事UVセット
-        menu_object[(int)eOBJECT_ID.JOB].SetUV( 0f, user_chara.Job);
-        // 背景UVセット
-        menu_object[(int)eOBJECT_ID.BG].SetUV( user_chara.Rarity, 0f);           
+        if (user_chara != null)
+        {
+            // 仕事UVセット
+            menu_object[(int)eOBJECT_ID.JOB].SetUV( 0f, user_chara.Job);
+            // 背景UVセット
+            menu_object[(int)eOBJECT_ID.BG].SetUV( user_chara.Rarity, 0f);           
+        }
       
         // 表示物
         this.visible_object = new GameObject2[2];
@@ -178,7 +181,10 @@ public class CUiGarageFriendDialog : CUiPrefab
         // 人レベル
         this.m_TexNum[(int)eNUM_ID.NUM_CHARA_LV] = TextureNum.Find( menu_prefab, "ren_fre_lv_num" );
         // ※Textureの操作を直接せずにSetNumを使うこと※
-        this.m_TexNum[(int)eNUM_ID.NUM_CHARA_LV].SetNum(user_chara.Level, null);
+        if (user_chara != null)
+        {
+            this.m_TexNum[(int)eNUM_ID.NUM_CHARA_LV].SetNum(user_chara.Level, null);
+        }
 
         // TextTop
 		FindList.Text( menu_prefab, ref m_TextTopGlory,
