@@ -112,4 +112,31 @@ public class FriendTests : IClassFixture<StartFixture>
 		Assert.Null(FriendOf(a, b));
 		Assert.Null(FriendOf(b, a));
 	}
+
+	[Fact]
+	public void J36ARequestFromAPlayerWhoseFirstTeamHasNoCharacter()
+	{
+		// BETA, with his character as his icon but out of his first team, has asked ALPHA (set in both server files); ALPHA
+		// accepts.
+		f.Player(p => p["user_name"] = "BETA");
+		int b = UserWork.UserId;
+		f.GarageTop(p => { p["user_name"] = "ALPHA"; p["friends"].Add(LitJson.JsonMapper.ToObject("{\"user_id\": " + b + ", \"status\": 3}")); });
+		int a = UserWork.UserId;
+		string other = Path.Combine(f.StateDir, b + ".json");
+		LitJson.JsonData pb = LitJson.JsonMapper.ToObject(File.ReadAllText(other));
+		pb["friends"].Add(LitJson.JsonMapper.ToObject("{\"user_id\": " + a + ", \"status\": 2}"));
+		foreach (LitJson.JsonData x in pb["parts_list"])
+		{
+			if ((int)x["user_item_serial"] == (int)pb["team"][0]["set_character_1"])
+			{
+				pb["user_icon"] = x["item_no"];
+			}
+		}
+		pb["team"][0]["set_character_1"] = 0;
+		File.WriteAllText(other, pb.ToJson());
+		Assert.True(Menu(0, () => f.TextOf("rental_username") == "BETA"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド申請を承認しますか？"), "btn_list_main03"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("承認しました。"), "T_btn_dialog_yes"), f.Log());
+		Assert.Equal(1, (int)FriendOf(a, b)["status"]);
+	}
 }
