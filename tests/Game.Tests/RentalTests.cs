@@ -109,4 +109,29 @@ public class RentalTests : IClassFixture<StartFixture>
 		Assert.Null(f.State()["register_info"]);
 		Assert.Equal(4, f.Buttons().Count);
 	}
+
+	[Fact]
+	public void J35SearchingAgainAfterGoingBackFromTheResults()
+	{
+		// ALPHA lends his first team's tank with his character; his icon is a hunter he has.
+		Player("ALPHA", 700, p => { CharacterTests.Give(p, 28, 1, 1, 2); p["user_icon"] = 28; });
+		LitJson.JsonData team = f.State()["team"][0];
+		Assert.True(f.Api(AGAPI.Rental.Register((int)team["set_team_1"], (int)team["set_character_1"], 500).WaitForAPI()));
+		string a = f.StateFile, icon = "ui_tex/tex_icon_chara/icon_charabig" + new GDCItemData(28).GetCHARACTER().pic.ToString("D3");
+		// BETA finds it (the hunter's picture loaded) and goes back to the search; ALPHA takes his character as his icon
+		// meanwhile (set in his server file); BETA's next search finds the tank with that icon, and he leaves: the hunter's
+		// picture is let go.
+		Player("BETA", 700);
+		Assert.True(Menu(2, () => f.Shows("T_btn_rtank_kensaku")), f.Log());
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "ALPHA", "T_btn_rtank_kensaku"), f.Log());
+		Assert.NotNull(CUiManager.create_texture(icon));
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_rtank_kensaku"), "T_btn_1pageback"), f.Log());
+		LitJson.JsonData pa = LitJson.JsonMapper.ToObject(File.ReadAllText(a));
+		pa["user_icon"] = -1;
+		File.WriteAllText(a, pa.ToJson());
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "ALPHA", "T_btn_rtank_kensaku"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_rtank_kensaku"), "T_btn_1pageback"), f.Log());
+		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_1pageback"), f.Log());
+		Assert.Null(CUiManager.create_texture(icon));
+	}
 }
