@@ -480,6 +480,7 @@ public class CUiGarageRentalRental
 			m_tab = null;
 			m_chara.release();
 			m_chara = null;
+			release_textures();
 			m_search = new CUiGarageRentalRentalSearch();
 			m_search.initialize(m_min_money, m_max_money, m_type);
 			m_mode = 1;
