@@ -522,7 +522,7 @@ public class CUiGarageFriendCheck
 				// must be called before each friend's path is built.
 				UserWork.SetPreview( fre.another_rental );
 				
-				{
+				if( UserWork.CurrentPreviewrCharaSerial > 0 ){
 					String path = UT.GetCharaBigPath( UserWork.CurrentPreviewrCharaSerial );
 					CUiManager.load_file_tex(path);
 				}
@@ -550,7 +550,7 @@ public class CUiGarageFriendCheck
 			if( fre.status == 1 ){
 				UserWork.SetPreview( fre.another_rental );
 				
-				{
+				if( UserWork.CurrentPreviewrCharaSerial > 0 ){
 					String path = UT.GetCharaBigPath( UserWork.CurrentPreviewrCharaSerial );
 					CUiManager.release_file_tex(path);
 				}

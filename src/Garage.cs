@@ -161,7 +161,10 @@ public class CUiGarageFriendSearch
 		// built at load.
 		if (m_result != null)
 		{
-			CUiManager.release_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial));
+			if (UserWork.CurrentPreviewrCharaSerial > 0)
+			{
+				CUiManager.release_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial));
+			}
 			GDCItemData ic = new GDCItemData(m_result.glory_history.user_icon);
 			var d_color = ic.GetCHARACTER();
 			int num = d_color.pic;
@@ -299,7 +302,10 @@ public class CUiGarageFriendSearch
 		{
 			m_result = ctx.value;
 			UserWork.SetPreview(m_result.another_rental);
-			CUiManager.load_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial));
+			if (UserWork.CurrentPreviewrCharaSerial > 0)
+			{
+				CUiManager.load_file_tex(UT.GetCharaBigPath(UserWork.CurrentPreviewrCharaSerial));
+			}
 			
 			GDCItemData ic = new GDCItemData(m_result.glory_history.user_icon);
 			var d_color = ic.GetCHARACTER();
