@@ -225,6 +225,10 @@ public class CUiGarageFriendCheckCharaD : CUiPrefab
 		m_num[ (int)eNUM_ID.NUM_CURRENT_TOP ].SetNum( index + 1,null);
 		m_num[ (int)eNUM_ID.NUM_MAX_TOP ].SetNum( m_max_index,null);
 		
+		if( UserWork.CurrentPreviewrCharaSerial <= 0 ){
+			return;
+		}
+		
 		// 上半身表示
 		cur_chara_top_full.set_texture_chara_serial( UserWork.CurrentPreviewrCharaSerial );
 		

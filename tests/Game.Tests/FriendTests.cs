@@ -138,10 +138,16 @@ public class FriendTests : IClassFixture<StartFixture>
 		Assert.True(f.TapUntil(() => f.Shows("BETAさんのフレンド申請を承認しますか？"), "btn_list_main03"), f.Log());
 		Assert.True(f.TapUntil(() => f.Shows("承認しました。"), "T_btn_dialog_yes"), f.Log());
 		Assert.Equal(1, (int)FriendOf(a, b)["status"]);
-		// ALPHA's friends list has BETA, and is left; so does a search by BETA's id.
+		// ALPHA's friends list has BETA: his tank, the character tab (its panel empty) and back, and the list is left;
+		// then a search by BETA's id.
 		Assert.True(f.TapUntil(() => f.Shows("現在、フレンド申請は届いていません。"), "T_btn_close"), f.Log());
 		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_close"), f.Log());
 		Assert.True(Menu(3, () => f.TextOf("rental_username") == "BETA"), f.Log());
+		Assert.True(f.TapUntil(() => f.TextOf("kuruma_username") == "BETA", "btn_list_mainR"), f.Log());
+		Assert.True(f.Until(() => f.Shows("tank01(Clone)"), 600), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("rental_chara_nakami(Clone)"), "T_btn_tab_chara"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("tank01(Clone)"), "T_btn_tab_kuruma"), f.Log());
+		Assert.True(f.TapUntil(() => f.TextOf("rental_username") == "BETA", "T_btn_1pageback"), f.Log());
 		Assert.True(f.TapUntil(() => f.Buttons().Count == 4, "T_btn_1pageback"), f.Log());
 		Assert.True(Menu(1, () => f.Shows("お友達のＩＤを入力して")), f.Log());
 		Type(b.ToString("000000000"));
