@@ -910,8 +910,8 @@ public class CUiGarage {
 		m_eMode = (int)eMODE.SALLY;
 
 		m_apiResult = AGAPI.APIResult.None;
-		// SALLY is held in update until this call returns AG_SUCCESS; on any other result the
-		// sortie screen is never updated.
+		// SALLY is held in update until this call returns AG_SUCCESS; on any other result update
+		// goes back to the team select, as the sortie screen's return does.
 		GL.StartCoroutine(request_quest_play_map_battle(Menu.IsTutorial()));
 	}
 
@@ -1141,8 +1141,8 @@ public class CUiGarage {
 		case (int)eMODE.PRESENT: proc_present(); break;
 		case (int)eMODE.TEAM_SELECT: proc_team_select(); break;
 		// The sortie screen waits here until the map list call started in proc_sally_in has
-		// succeeded.
-		case (int)eMODE.SALLY: if(m_apiResult == AGAPI.APIResult.Success) { proc_sally(); } break;
+		// succeeded; a failed call leaves for the team select.
+		case (int)eMODE.SALLY: if(m_apiResult == AGAPI.APIResult.Success) { proc_sally(); } else if(m_apiResult != AGAPI.APIResult.None) { m_eModeNext = (int)eMODE.TEAM_SELECT; start_fadeout(); } break;
 		case (int)eMODE.DIALOG_01: proc_dialog_01(); break;
 		case (int)eMODE.DIALOG_02: proc_dialog_02(); break;
 		}

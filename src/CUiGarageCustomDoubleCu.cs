@@ -23,7 +23,7 @@ public class CUiGarageCustomDoubleCu
     /// <summary>
     /// Stays 0 until a vehicle is confirmed; Update_KURUMA reads any value above 0 as "a chassis
     /// was already chosen" and returns to the cost screen instead of the start screen. The
-    /// cost-screen back paths set it to -1.
+    /// cost-screen back paths, a "no" in the dialog and a finished conversion clear it.
     /// </summary>
     private int m_select_syasi = 0;   //Cユニットを搭載するシャシーのシリアル
     private int m_tank_number  = 0;
@@ -216,6 +216,7 @@ public class CUiGarageCustomDoubleCu
                 {
                     m_gui_dialog.release();
                     m_gui_dialog = null;
+                    m_select_syasi = -1;
                     m_mode = (int)eMODE.KURUMA;
                 }
             }
@@ -431,6 +432,7 @@ public class CUiGarageCustomDoubleCu
                 m_gui_result.release();
                 m_gui_result = null;
                 ReleaseMenu_SELECT_AF();
+                m_select_syasi = -1;
                 InitMenu();
             }
             break;

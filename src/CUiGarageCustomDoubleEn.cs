@@ -176,6 +176,7 @@ public class CUiGarageCustomDoubleEn
                 {
                     m_gui_dialog.release();
                     m_gui_dialog = null;
+                    m_select_syasi = -1;
                     m_mode = (int)eMODE.KURUMA;
                 }
             }
@@ -372,6 +373,7 @@ public class CUiGarageCustomDoubleEn
                 m_gui_result.release();
                 m_gui_result = null;
                 ReleaseMenu_SELECT_AF();
+                m_select_syasi = -1;
                 InitMenu();
             }
             break;

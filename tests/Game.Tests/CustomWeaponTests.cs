@@ -96,6 +96,30 @@ public class CustomWeaponTests : IClassFixture<StartFixture>
 		Assert.Equal(0, (int)s["set_frame"][0]["set_user_c_unit_w"]);
 		Assert.Equal(50000, (int)s["user_admin"]["gold"]);
 		Assert.Equal(metamite - 5, Metamite(s));
+		// After the result, return in the vehicle pick goes to the start screen, not to the converted chassis' cost screen.
+		Assert.True(f.TapUntil(() => f.TextOf("list03_soubihenkouparts") == "", "T_btn_dialog_ok"), f.Log());
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_ok"), "T_jyodan_slct_mae"), f.Log());
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_1C_ok"), "T_btn_1pageback"), f.Log());
+		f.Until(() => false, 30);
+		Assert.Equal("", f.TextOf("list03_soubihenkouparts"));
+	}
+
+	[Fact]
+	public void J32NoToTheConversionQuestionLeavesTheChassisUnchosen()
+	{
+		// A chassis with one conversion, in the other's screen (4 double engine, 5 double C-unit), which asks before it takes
+		// that one off.
+		foreach (var c in new[] { Tuple.Create(4, "item_para_3_2", "ダブルCユニットに改造済みです。"), Tuple.Create(5, "item_para_3_1", "ダブルエンジンに改造済みです。") })
+		{
+			Open(c.Item1, p => Chassis(p)[c.Item2] = 1);
+			Assert.True(f.TapUntil(() => f.Shows("T_btn_1C_ok"), "T_jyodan_slct_mae"));
+			Assert.True(f.TapUntil(() => f.Shows(c.Item3), "T_btn_1C_ok"));
+			Assert.True(f.TapUntil(() => !f.Shows(c.Item3), "T_btn_dialog_cancel"), f.Log());
+			// Return in the vehicle pick goes to the start screen, not to the cost screen of the chassis declined.
+			Assert.True(f.TapUntil(() => !f.Shows("T_btn_1C_ok"), "T_btn_1pageback"), f.Log());
+			f.Until(() => false, 30);
+			Assert.Equal("", f.TextOf("list03_soubihenkouparts"));
+		}
 	}
 
 	[Fact]

@@ -48,6 +48,23 @@ public class SortieTests : IClassFixture<StartFixture>
 		Assert.True(f.Shows("T_btn_quewin_OK"), f.Log());
 	}
 	[Fact]
+	public void J14TheQuestListFailingToLoadGoesBackToTheTeamCheck()
+	{
+		f.Player();
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_tmslct_go"), "T_btn_syutsugeki"), f.Log());
+		// The server fails on the player's file: each try of the quest list asks, and once they are spent the team check is
+		// back.
+		string file = System.IO.File.ReadAllText(f.StateFile);
+		System.IO.File.WriteAllText(f.StateFile, "{");
+		Assert.True(f.TapUntil(() => !f.Shows("T_btn_tmslct_go"), "T_btn_tmslct_go"), f.Log());
+		int n = 0;
+		bool back = f.Until(() => { if (++n % 30 == 0 && !f.Host.TapObject("T_btn_dialog_cancel")) f.Host.TapObject("T_btn_close"); return f.Shows("T_btn_tmslct_go"); });
+		System.IO.File.WriteAllText(f.StateFile, file);
+		Assert.True(back, f.Log());
+		// With the server well again, the sortie goes on.
+		Assert.True(f.TapUntil(() => f.Shows("T_btn_syutsuselect_story"), "T_btn_tmslct_go"), f.Log());
+	}
+	[Fact]
 	public void J15TheSearchQuestAsksAboutItsFuelAndStartsTheMap()
 	{
 		// Search opens once story quest 1-1 is cleared.
